@@ -1,0 +1,32 @@
+using System;
+using System.Windows.Forms;
+using System.Data;
+
+namespace ThirdPartyTools
+{
+    /// <summary>
+    /// Only the column headers are copied; the returned table has no rows.
+    /// </summary>
+    public class DataTable_Interchange
+    {
+        /// <summary>
+        /// Converts DataGridView to Datatable
+        /// </summary>
+        /// <param name="dgv">DataGridView Which You want to Convert</param>
+        public DataTable DataGridView2DataTable(DataGridView dgv)
+        {
+            //Create the return table
+            var dt = new DataTable();
+            //Add All the Header Text in the Data table
+            foreach (DataGridViewColumn column in dgv.Columns)
+            {
+                // Duplicate header texts make Columns.Add throw, since DataTable column names must
+                // be unique.
+                var hederColumn = new DataColumn(column.HeaderText.ToString());
+                dt.Columns.Add(hederColumn);
+            }
+
+            return dt;
+        }
+    }
+}
