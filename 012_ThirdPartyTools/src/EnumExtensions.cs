@@ -33,5 +33,9 @@ namespace ThirdPartyTools
             return retVale.Select(x => x.Trim()).ToArray();
 
         }
+
+        public static class AttributeExtension
+        {
+        }
     }
 }

@@ -274,7 +274,21 @@ namespace ThirdPartyTools
     public enum HEX_TYPE
     {
         LITTLE_ENDIAN = 0,
-        BIG_ENDIAN = 1
+        BIG_ENDIAN = 1,
+        Hex,
+        HEX_Hex,
+        Hex_0x,
+        HEX_8Bit,
+        strHEX,
+        without_0x,
+        I2C_HEX,
+        StringTo2Bytes,
+        UNSIGN,
+        Len_16Bit,
+        __16_BIT,
+        FW,
+        DEC,
+        int_type,
     }
     #endregion
 

@@ -144,6 +144,16 @@ namespace ThirdPartyTools
             return (T)Enum.Parse(typeof(T), value, true);
         }
 
+        public static bool IsEnumDefined<T>(string value)
+        {
+            return !string.IsNullOrEmpty(value) && Enum.IsDefined(typeof(T), value);
+        }
+
+        public static T ToEnum<T>(string value)
+        {
+            return (T)Enum.Parse(typeof(T), value, true);
+        }
+
         /// <summary>
         /// 찾은 Enum값을 가진 모든 Desription List 리턴하기(인덱스 순서 보장됨)
         /// </summary>
