@@ -239,7 +239,7 @@ namespace ExcelExportDLL
 
             string FirstName = "";
             Excel.Application xlApp=null;
-            xlApp     = new Microsoft.Office.Interop.Excel.ApplicationClass();
+            xlApp     = new Excel.Application();
           
             Excel.Workbooks wbs = xlApp.Workbooks;
             Excel.Workbook wb = wbs.Open(FilePath, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing);
@@ -248,9 +248,9 @@ namespace ExcelExportDLL
             try
             {
                 FirstName = FilePath.Replace(".csv", ".xls");
-                // Writes the file under a .xls name while passing the xlAddIn format; the same
-                // pair is used for every save in this class.
-                wb.SaveAs(FirstName, Excel.XlFileFormat.xlAddIn, missing, missing, missing, missing, Excel.XlSaveAsAccessMode.xlNoChange, missing, missing, missing, missing, missing);
+                // Saves in the Excel 97-2003 .xls format (xlExcel8); the same format is used for
+                // every save in this class.
+                wb.SaveAs(FirstName, Excel.XlFileFormat.xlExcel8, missing, missing, missing, missing, Excel.XlSaveAsAccessMode.xlNoChange, missing, missing, missing, missing, missing);
 
                 xlApp.Quit();
                 // The GC calls help release COM references so the Excel process can exit after
@@ -295,7 +295,7 @@ namespace ExcelExportDLL
             string SecondName = "";
 
             Excel.Application xlApp = null;
-            xlApp = new Microsoft.Office.Interop.Excel.ApplicationClass();
+            xlApp = new Excel.Application();
           
             Excel.Workbooks wbs = xlApp.Workbooks;
             Excel.Workbook wb = wbs.Open(ExcelFilePath, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing);
@@ -324,7 +324,7 @@ namespace ExcelExportDLL
            
              // Replace changes every match of the base name in the path, directory parts included.
              SecondName = ExcelFilePath.Replace(Path.GetFileNameWithoutExtension(ExcelFilePath), NweFileName);
-                  wb.SaveAs(SecondName, Excel.XlFileFormat.xlAddIn, missing , missing , missing ,
+                  wb.SaveAs(SecondName, Excel.XlFileFormat.xlExcel8, missing , missing , missing ,
                         missing , Excel.XlSaveAsAccessMode.xlNoChange , missing , missing ,
                         missing , missing , missing) ;
                   xlApp.Quit();
@@ -351,7 +351,7 @@ namespace ExcelExportDLL
         {
             QuertExcel();
             Excel.Application xlApp = null;
-            xlApp = new Microsoft.Office.Interop.Excel.ApplicationClass();
+            xlApp = new Excel.Application();
 
 
             Excel.Workbook wb = xlApp.Workbooks.Open(ExcelFilePath, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing, missing);
@@ -420,7 +420,7 @@ namespace ExcelExportDLL
 
             // Puts the raw data sheet first in the saved workbook.
             wsFrom.Move(wb.Worksheets.get_Item(1), missing);
-            wb.SaveAs(ExcelFilePath, Excel.XlFileFormat.xlAddIn, missing, missing, missing,
+            wb.SaveAs(ExcelFilePath, Excel.XlFileFormat.xlExcel8, missing, missing, missing,
                         missing, Excel.XlSaveAsAccessMode.xlNoChange, missing, missing,
                         missing, missing, missing);
 
