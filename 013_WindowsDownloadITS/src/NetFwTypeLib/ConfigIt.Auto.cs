@@ -34,9 +34,9 @@ public enum NET_FW_IP_PROTOCOL_
 [System.Runtime.InteropServices.GuidAttribute("B5E64FFA-C2C5-444E-A301-FB5E00018050")]
 public interface INetFwAuthorizedApplication
 {	
-	string Name {[System.Runtime.InteropServices.DispIdAttribute(1), System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.BStr)] get;[System.Runtime.InteropServices.DispIdAttribute(1)][param:System.Runtime.InteropServices.In, System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.BStr)] set; }
+	string Name {[System.Runtime.InteropServices.DispIdAttribute(1)][return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.BStr)] get;[System.Runtime.InteropServices.DispIdAttribute(1)][param:System.Runtime.InteropServices.In, System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.BStr)] set; }
 	
-	string ProcessImageFileName {[System.Runtime.InteropServices.DispIdAttribute(2), System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.BStr)] get;[System.Runtime.InteropServices.DispIdAttribute(2)][param:System.Runtime.InteropServices.In, System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.BStr)] set; }
+	string ProcessImageFileName {[System.Runtime.InteropServices.DispIdAttribute(2)][return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.BStr)] get;[System.Runtime.InteropServices.DispIdAttribute(2)][param:System.Runtime.InteropServices.In, System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.BStr)] set; }
 	
 	NET_FW_SCOPE_ Scope {[System.Runtime.InteropServices.DispIdAttribute(4)] get;[System.Runtime.InteropServices.DispIdAttribute(4)][param:System.Runtime.InteropServices.In] set; }
 	
@@ -61,7 +61,7 @@ public interface INetFwAuthorizedApplications : System.Collections.IEnumerable
 [System.Runtime.InteropServices.GuidAttribute("F7898AF5-CAC4-4632-A2EC-DA06E5111AF2")]
 public interface INetFwMgr
 {	
-	INetFwPolicy LocalPolicy {[System.Runtime.InteropServices.DispIdAttribute(1), System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Interface)] get; }
+	INetFwPolicy LocalPolicy {[System.Runtime.InteropServices.DispIdAttribute(1)][return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Interface)] get; }
 	
 	NET_FW_PROFILE_TYPE_ CurrentProfileType {[System.Runtime.InteropServices.DispIdAttribute(2)] get; }
 }
@@ -71,7 +71,7 @@ public interface INetFwMgr
 [System.Runtime.InteropServices.GuidAttribute("E0483BA0-47FF-4D9C-A6D6-7741D0B195F7")]
 public interface INetFwOpenPort
 {	
-	string Name {[System.Runtime.InteropServices.DispIdAttribute(1), System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.BStr)] get;[System.Runtime.InteropServices.DispIdAttribute(1)][param:System.Runtime.InteropServices.In, System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.BStr)] set; }
+	string Name {[System.Runtime.InteropServices.DispIdAttribute(1)][return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.BStr)] get;[System.Runtime.InteropServices.DispIdAttribute(1)][param:System.Runtime.InteropServices.In, System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.BStr)] set; }
 	
 	NET_FW_IP_PROTOCOL_ Protocol {[System.Runtime.InteropServices.DispIdAttribute(3)] get;[System.Runtime.InteropServices.DispIdAttribute(3)][param:System.Runtime.InteropServices.In] set; }
 	
@@ -103,7 +103,7 @@ public interface INetFwOpenPorts : System.Collections.IEnumerable
 [System.Runtime.InteropServices.GuidAttribute("D46D2478-9AC9-4008-9DC7-5563CE5536CC")]
 public interface INetFwPolicy
 {	
-	INetFwProfile CurrentProfile {[System.Runtime.InteropServices.DispIdAttribute(1), System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Interface)] get; }
+	INetFwProfile CurrentProfile {[System.Runtime.InteropServices.DispIdAttribute(1)][return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Interface)] get; }
 	
 	[System.Runtime.InteropServices.DispIdAttribute(2)]
 	[return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Interface)]
@@ -124,7 +124,7 @@ public interface INetFwPolicy2
 		set;
 	} 
 
-	INetFwRules Rules {[System.Runtime.InteropServices.DispIdAttribute(7), System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Interface)] get; }
+	INetFwRules Rules {[System.Runtime.InteropServices.DispIdAttribute(7)][return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Interface)] get; }
 }
 
 [System.Runtime.InteropServices.TypeIdentifierAttribute]
@@ -134,9 +134,9 @@ public interface INetFwProfile
 {	
 	bool FirewallEnabled {[System.Runtime.InteropServices.DispIdAttribute(2)] get;[System.Runtime.InteropServices.DispIdAttribute(2)][param:System.Runtime.InteropServices.In] set; }
 	
-	INetFwOpenPorts GloballyOpenPorts {[System.Runtime.InteropServices.DispIdAttribute(8), System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Interface)] get; }
+	INetFwOpenPorts GloballyOpenPorts {[System.Runtime.InteropServices.DispIdAttribute(8)][return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Interface)] get; }
 	
-	INetFwAuthorizedApplications AuthorizedApplications {[System.Runtime.InteropServices.DispIdAttribute(10), System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Interface)] get; }
+	INetFwAuthorizedApplications AuthorizedApplications {[System.Runtime.InteropServices.DispIdAttribute(10)][return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Interface)] get; }
 }
 
 [System.Runtime.InteropServices.TypeIdentifierAttribute]
@@ -144,13 +144,13 @@ public interface INetFwProfile
 [System.Runtime.InteropServices.GuidAttribute("AF230D27-BABA-4E42-ACED-F524F22CFCE2")]
 public interface INetFwRule
 {	
-	string Name {[System.Runtime.InteropServices.DispIdAttribute(1), System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.BStr)] get;[System.Runtime.InteropServices.DispIdAttribute(1)][param:System.Runtime.InteropServices.In, System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.BStr)] set; }
+	string Name {[System.Runtime.InteropServices.DispIdAttribute(1)][return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.BStr)] get;[System.Runtime.InteropServices.DispIdAttribute(1)][param:System.Runtime.InteropServices.In, System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.BStr)] set; }
 	
-	string Description {[System.Runtime.InteropServices.DispIdAttribute(2), System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.BStr)] get;[System.Runtime.InteropServices.DispIdAttribute(2)][param:System.Runtime.InteropServices.In, System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.BStr)] set; }
+	string Description {[System.Runtime.InteropServices.DispIdAttribute(2)][return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.BStr)] get;[System.Runtime.InteropServices.DispIdAttribute(2)][param:System.Runtime.InteropServices.In, System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.BStr)] set; }
 	
-	string ApplicationName {[System.Runtime.InteropServices.DispIdAttribute(3), System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.BStr)] get;[System.Runtime.InteropServices.DispIdAttribute(3)][param:System.Runtime.InteropServices.In, System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.BStr)] set; }
+	string ApplicationName {[System.Runtime.InteropServices.DispIdAttribute(3)][return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.BStr)] get;[System.Runtime.InteropServices.DispIdAttribute(3)][param:System.Runtime.InteropServices.In, System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.BStr)] set; }
 	
-	string InterfaceTypes {[System.Runtime.InteropServices.DispIdAttribute(13), System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.BStr)] get;[System.Runtime.InteropServices.DispIdAttribute(13)][param:System.Runtime.InteropServices.In, System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.BStr)] set; }
+	string InterfaceTypes {[System.Runtime.InteropServices.DispIdAttribute(13)][return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.BStr)] get;[System.Runtime.InteropServices.DispIdAttribute(13)][param:System.Runtime.InteropServices.In, System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.BStr)] set; }
 	
 	bool Enabled {[System.Runtime.InteropServices.DispIdAttribute(14)] get;[System.Runtime.InteropServices.DispIdAttribute(14)][param:System.Runtime.InteropServices.In] set; }
 	

@@ -270,7 +270,7 @@ namespace Windows_Download_ITS
 
                     if (cur_version >= support_version)
                     {
-                        if (m_downloadTools.Call_Signin_Dlg() != DialogResult.OK)
+                        if (m_downloadTools.Call_Signin_Dlg() != PWCheck.Pass)
                         {
                             Environment.Exit(0);
                         }
@@ -301,7 +301,7 @@ namespace Windows_Download_ITS
                 else if (m_tabIdx == (int)ITS_Action.Update)
                 {
 
-                    if (m_downloadTools.Call_Signin_Dlg() != DialogResult.OK)
+                    if (m_downloadTools.Call_Signin_Dlg() != PWCheck.Pass)
                     {
                         Environment.Exit(0);
                     }

@@ -18,7 +18,7 @@ namespace Windows_Download_ITS
         /// <summary>
         /// The designer also writes this address into rtb_ip, so change both together.
         /// </summary>
-        private string m_ping_ip = "203.0.113.212";//待ping的IP
+        private string m_ping_ip = Properties.Settings.Default.ping_ip;//待ping的IP
         /// <summary>
         /// Stays -1 unless Set is clicked, so callers can tell whether the dialog was cancelled.
         /// </summary>

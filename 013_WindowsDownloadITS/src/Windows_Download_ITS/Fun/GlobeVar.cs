@@ -12,7 +12,7 @@ namespace Windows_Download_ITS.Fun
 {
     class GlobeVar
     {
-        public static string m_internal_URL = "http://192.168.7.220:9970/HTTPServer/";
+        public static string m_internal_URL = Properties.Settings.Default.internal_URL;
         public static string m_external_URL = "http://203.0.113.10:9970/HTTPServer/";
         public static string m_RootUrl;
         public const string m_Subversion = "1";
@@ -21,7 +21,7 @@ namespace Windows_Download_ITS.Fun
         public static string m_sTargetPath = AppDomain.CurrentDomain.BaseDirectory;
         public static List<Tool_CV> m_Tool_List = new List<Tool_CV>();
         public static List<Customer_CV> m_Customer_List = new List<Customer_CV>();
-        public static List<IXBENIX_Member_CV> m_Ixbenix_List = new List<IXBENIX_Member_CV>();
+        public static List<ILI_Member_CV> m_Ixbenix_List = new List<ILI_Member_CV>();
         public static Customer_CV m_login_customer = new Customer_CV();
         public static UpdateInfo m_UpdateInfo;
         public static WebClient m_wc = new WebClient();
@@ -171,7 +171,7 @@ namespace Windows_Download_ITS.Fun
             Customer_CV customer = m_Customer_List.Find(x => x.Name == m_login_customer.Name);
             if (customer == null)
             {
-                IXBENIX_Member_CV ixbenix_customer = m_Ixbenix_List.Find(x => x.Name == m_login_customer.Name);
+                ILI_Member_CV ixbenix_customer = m_Ixbenix_List.Find(x => x.Name == m_login_customer.Name);
                 if (ixbenix_customer.Name != null)
                 {
                     string[] strs = ixbenix_customer.Tools.TrimEnd(';').Split(';');

@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using ThirdPartyTool;
 using System.Windows.Forms;
 using WaitWnd;
 using System.Diagnostics;

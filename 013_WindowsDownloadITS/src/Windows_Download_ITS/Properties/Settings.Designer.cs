@@ -95,5 +95,23 @@ namespace Windows_Download_ITS.Properties {
                 this["ping_timeout"] = value;
             }
         }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("http://192.168.7.220:9970/HTTPServer/")]
+        public string internal_URL {
+            get {
+                return ((string)(this["internal_URL"]));
+            }
+        }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("203.0.113.212")]
+        public string ping_ip {
+            get {
+                return ((string)(this["ping_ip"]));
+            }
+        }
     }
 }
