@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
+using CSharp_PlayBar;
 
 
 namespace CommonExt

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
-using ThirdPartyTool;
 using System.Drawing;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;

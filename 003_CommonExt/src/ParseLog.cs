@@ -7,6 +7,7 @@ using Microsoft.Win32;
 using System.Linq;
 using System.Reflection;
 using System.Globalization;
+using CSharp_PlayBar;
 
 namespace CommonExt
 {

@@ -1,0 +1,272 @@
+using System;
+using System.ComponentModel;
+
+namespace CommonExt
+{
+    /// <summary>
+    /// Pen CDC modes. The value of each mode is the sub-command sent with the pen CDC request;
+    /// the _X / _Y enums name the modes that carry X and Y pen data.
+    /// </summary>
+    public class Pen_CDC_Format
+    {
+        public enum enPenType
+        {
+            [Description("None")]
+            None = 0,
+            [Description("WGP")]
+            WGP = 1,
+            [Description("USI")]
+            USI = 2,
+            [Description("MPP")]
+            MPP = 3,
+        }
+
+        public enum TEST_MODE_PEN_WGP
+        {
+            [Description("WGP Pen")]
+            WGP_Pen = 0x30,
+            [Description("WGP Pen 2")]
+            WGP_Pen_2 = 0x31,
+        }
+        public enum TEST_MODE_PEN_WGP_X
+        {
+            [Description("WGP Pen")]
+            WGP_Pen = 0x30,
+            [Description("WGP Pen 2")]
+            WGP_Pen_2 = 0x31,
+        }
+        public enum TEST_MODE_PEN_WGP_Y
+        {
+            [Description("WGP Pen")]
+            WGP_Pen = 0x30,
+            [Description("WGP Pen 2")]
+            WGP_Pen_2 = 0x31,
+        }
+
+        public enum TEST_MODE_PEN_USI
+        {
+            [Description("USI Pen")]
+            USI_Pen = 0x32,
+        }
+        public enum TEST_MODE_PEN_USI_X
+        {
+            [Description("USI Pen")]
+            USI_Pen = 0x32,
+        }
+        public enum TEST_MODE_PEN_USI_Y
+        {
+            [Description("USI Pen")]
+            USI_Pen = 0x32,
+        }
+
+        public enum TEST_MODE_PEN_MPP
+        {
+            [Description("MPP Pen")]
+            MPP_Pen = 0x33,
+        }
+        public enum TEST_MODE_PEN_MPP_X
+        {
+            [Description("MPP Pen")]
+            MPP_Pen = 0x33,
+        }
+        public enum TEST_MODE_PEN_MPP_Y
+        {
+            [Description("MPP Pen")]
+            MPP_Pen = 0x33,
+        }
+
+        public enum TEST_MODE_PEN_X
+        {
+            [Description("Pen X")]
+            Pen_X = 0,
+        }
+        public enum TEST_MODE_PEN_Y
+        {
+            [Description("Pen Y")]
+            Pen_Y = 0,
+        }
+    }
+
+    /// <summary>
+    /// CDC modes of the V3 protocol. A mode named N has a self part when CDC_Type_Self holds
+    /// "N_SELF" and a key part when CDC_Type_Key holds "N_KEY". The resolution and sign enums are
+    /// written into the decode formats by name: the decoders look for "_16_BITS" and "_SIGNED".
+    /// </summary>
+    public class V3_CDC_MODE_Define
+    {
+        public enum CDC_Type_Mutual
+        {
+            [Description("Mutual Auto")]
+            Cap_MUTUAL_AUTO = 0x01,
+            [Description("Mutual Raw")]
+            Cap_MUTUAL_RAW = 0x02,
+            [Description("Mutual Open")]
+            Cap_MUTUAL_OPEN = 0x03,
+            [Description("Short")]
+            M_Short = 0x04,
+        }
+
+        public enum CDC_Type_Self
+        {
+            [Description("None")]
+            Cap_MUTUAL_AUTO = 0x01,
+            [Description("Self Raw")]
+            Cap_MUTUAL_RAW_SELF = 0x02,
+        }
+
+        public enum CDC_Type_Key
+        {
+            [Description("None")]
+            Cap_NO_KEY = 0x00,
+            [Description("Key Raw")]
+            Cap_MUTUAL_RAW_KEY = 0x02,
+        }
+
+        public enum _DATA_Resolution
+        {
+            _8_BITS = 0,
+            _16_BITS = 1,
+        }
+
+        public enum _CDC_Signed
+        {
+            _UNSIGNED = 0,
+            _SIGNED = 1,
+        }
+
+        [Flags]
+        public enum _CDC_Data_Style_Mask
+        {
+            _Mutual = 0x01,
+            _Self_X = 0x02,
+            _Self_Y = 0x04,
+            _Key = 0x08,
+            _Pen = 0x10,
+        }
+
+        /// <summary>
+        /// One selectable CDC mode. Built from the object[] the CDC tool fills: index, shown text,
+        /// mode, mutual, self and key names, style, then resolution and sign of mutual and self.
+        /// </summary>
+        public struct CDC_Contain
+        {
+            public int index;
+            public string strCDCFormatText;
+            public CDC_Type_Mutual CDC_Type;
+            public CDC_Type_Mutual Mutual_CDC_Name;
+            public CDC_Type_Self Self_CDC_Name;
+            public CDC_Type_Key Key_CDC_Name;
+            public enCDCSMStyle CDC_Data_Style;
+            public _DATA_Resolution DATA_Resolution_Mutual;
+            public _CDC_Signed CDC_Signed_Mutual;
+            public _DATA_Resolution DATA_Resolution_Self;
+            public _CDC_Signed CDC_Signed_Self;
+
+            public CDC_Contain(object[] Items)
+            {
+                index = (int)Items[0];
+                strCDCFormatText = (string)Items[1];
+                CDC_Type = (CDC_Type_Mutual)Items[2];
+                Mutual_CDC_Name = (CDC_Type_Mutual)Items[3];
+                Self_CDC_Name = (CDC_Type_Self)Items[4];
+                Key_CDC_Name = (CDC_Type_Key)Items[5];
+                CDC_Data_Style = (enCDCSMStyle)Items[6];
+                DATA_Resolution_Mutual = (_DATA_Resolution)Items[7];
+                CDC_Signed_Mutual = (_CDC_Signed)Items[8];
+                DATA_Resolution_Self = (_DATA_Resolution)Items[9];
+                CDC_Signed_Self = (_CDC_Signed)Items[10];
+            }
+        }
+    }
+
+    /// <summary>
+    /// CDC modes of the V6 protocol. The value of a mutual mode is the CDC type the device is
+    /// asked for (MutualCDC_CMD); a mode has a self, key or pen part when the same name stands in
+    /// CDC_Type_Self, CDC_Type_MutualKey or CDC_Type_Pen (None = 0 marks no such part).
+    /// </summary>
+    public class V6_CDC_MODE_Define
+    {
+        public enum CDC_Type_Mutual
+        {
+            [Description("Mutual Raw")]
+            Mutual_Raw = 0x01,
+            [Description("Mutual Delta")]
+            Mutual_Delta = 0x02,
+            [Description("Mutual Key")]
+            Mutual_Key = 0x03,
+            [Description("Open")]
+            Open = 0x04,
+            [Description("Short")]
+            Short = 0x05,
+            [Description("WGP Pen")]
+            WGP_Pen_0x30 = 0x30,
+            [Description("WGP Pen 2")]
+            WGP_Pen_0x31 = 0x31,
+            [Description("USI Pen")]
+            USI_Pen_0x32 = 0x32,
+            [Description("MPP Pen")]
+            MPP_Pen_0x33 = 0x33,
+        }
+
+        public enum CDC_Type_Self
+        {
+            None = 0,
+            Mutual_Raw = 0x01,
+            Mutual_Delta = 0x02,
+        }
+
+        public enum CDC_Type_MutualKey
+        {
+            None = 0,
+            Mutual_Key = 0x03,
+        }
+
+        public enum CDC_Type_SelfKey
+        {
+            None = 0,
+        }
+
+        public enum CDC_Type_Pen
+        {
+            None = 0,
+            WGP_Pen_0x30 = 0x30,
+            WGP_Pen_0x31 = 0x31,
+            USI_Pen_0x32 = 0x32,
+            MPP_Pen_0x33 = 0x33,
+        }
+
+        /// <summary>
+        /// One selectable CDC mode. Built from the object[] the CDC tool fills: index, shown text,
+        /// mode, mutual, self, mutual-key, self-key and pen names, then the style.
+        /// </summary>
+        public struct CDC_Contain
+        {
+            public int index;
+            public string strCDCFormatText;
+            public CDC_Type_Mutual CDC_Type;
+            public CDC_Type_Mutual Mutual_CDC_Name;
+            public CDC_Type_Self Self_CDC_Name;
+            public CDC_Type_MutualKey MutualKey_CDC_Name;
+            public CDC_Type_SelfKey SelfKey_CDC_Name;
+            public CDC_Type_Pen Pen_CDC_Name;
+            public enCDCSMStyle CDC_Data_Style;
+            public int MutualCDC_CMD;
+            public int SelfCDC_CMD;
+
+            public CDC_Contain(object[] Items)
+            {
+                index = (int)Items[0];
+                strCDCFormatText = (string)Items[1];
+                CDC_Type = (CDC_Type_Mutual)Items[2];
+                Mutual_CDC_Name = (CDC_Type_Mutual)Items[3];
+                Self_CDC_Name = (CDC_Type_Self)Items[4];
+                MutualKey_CDC_Name = (CDC_Type_MutualKey)Items[5];
+                SelfKey_CDC_Name = (CDC_Type_SelfKey)Items[6];
+                Pen_CDC_Name = (CDC_Type_Pen)Items[7];
+                CDC_Data_Style = (enCDCSMStyle)Items[8];
+                MutualCDC_CMD = (int)Mutual_CDC_Name;
+                SelfCDC_CMD = (int)Self_CDC_Name;
+            }
+        }
+    }
+}
