@@ -1,0 +1,250 @@
+/* Stand-in for Windows user32.dll (the calls the programs P/Invoke). The program's own window
+ * messages reach its windows through Mono's System.Windows.Forms: SendMessage runs the window
+ * procedure on the window's thread and waits for it (Control.Invoke over XplatUI.SendMessage),
+ * PostMessage queues the message (XplatUI.PostMessage). Window rectangles go through the
+ * Control / XplatUI of the window; display queries read the X display and the monitors' EDID.
+ * Global hotkeys and Windows hooks do not exist here: RegisterHotKey and SetWindowsHookEx
+ * report failure, which the callers handle. */
+#define _GNU_SOURCE
+#include <stdio.h>
+#include <stdlib.h>
+#include <string.h>
+#include <stdint.h>
+#include <errno.h>
+#include <dlfcn.h>
+#include <glob.h>
+#include "monobridge.h"
+
+#define EXPORT __attribute__((visibility("default")))
+#define SWF "System.Windows.Forms"
+#define ERROR_INVALID_WINDOW_HANDLE 1400
+#define ERROR_CALL_NOT_IMPLEMENTED 120
+
+static MonoObject *control_of(intptr_t h)
+{
+    int failed;
+    if (!h || !mb_ready()) return NULL;
+    MonoMethod *from = mb_method(mb_class(SWF, SWF, "Control"), "Control:FromHandle(intptr)");
+    void *args[] = { &h };
+    MonoObject *c = mb_invoke(from, NULL, args, &failed);
+    return failed ? NULL : c;
+}
+
+static MonoObject *box_msg(unsigned msg)
+{
+    int m = (int)msg;
+    return mb_box(mb_class(SWF, SWF, "Msg"), &m);
+}
+
+static intptr_t send_message(intptr_t h, unsigned msg, intptr_t w, intptr_t l)
+{
+    MonoObject *ctl = control_of(h);
+    if (!ctl) { errno = ERROR_INVALID_WINDOW_HANDLE; return 0; }
+    int failed;
+    MonoClass *xplat = mb_class(SWF, SWF, "XplatUI");
+    MonoClass *wndproc = mb_class(SWF, SWF, "XplatUIDriver/WndProc");
+    MonoClass *delegate = mb_class("mscorlib", "System", "Delegate");
+    MonoMethod *send = mb_method(xplat, "XplatUI:SendMessage(intptr,Msg,intptr,intptr)");
+    MonoMethod *create = mb_method(delegate, "Delegate:CreateDelegate(Type,MethodInfo)");
+    MonoMethod *invoke = mb_method(mb_class(SWF, SWF, "Control"), "Control:Invoke(Delegate,object[])");
+    if (!send || !wndproc || !create || !invoke) return 0;
+    void *cargs[] = { mb_type_object(wndproc), mb_method_object(send, xplat) };
+    MonoObject *del = mb_invoke(create, NULL, cargs, &failed);
+    if (failed) return 0;
+    MonoObject *items[] = { mb_box(mb_intptr_class(), &h), box_msg(msg), mb_box(mb_intptr_class(), &w), mb_box(mb_intptr_class(), &l) };
+    void *iargs[] = { del, mb_object_array(4, items) };
+    MonoObject *r = mb_invoke(invoke, ctl, iargs, &failed);
+    return failed || !r ? 0 : *(intptr_t *)mb_unbox(r);
+}
+
+static int post_message(intptr_t h, unsigned msg, intptr_t w, intptr_t l)
+{
+    if (!control_of(h)) { errno = ERROR_INVALID_WINDOW_HANDLE; return 0; }
+    int failed;
+    MonoMethod *post = mb_method(mb_class(SWF, SWF, "XplatUI"), "XplatUI:PostMessage(intptr,Msg,intptr,intptr)");
+    int m = (int)msg;
+    void *args[] = { &h, &m, &w, &l };
+    MonoObject *r = mb_invoke(post, NULL, args, &failed);
+    return failed || !r ? 0 : *(uint8_t *)mb_unbox(r);
+}
+
+EXPORT intptr_t SendMessageW(intptr_t h, unsigned msg, intptr_t w, intptr_t l) { return send_message(h, msg, w, l); }
+EXPORT intptr_t SendMessageA(intptr_t h, unsigned msg, intptr_t w, intptr_t l) { return send_message(h, msg, w, l); }
+EXPORT int PostMessageW(intptr_t h, unsigned msg, intptr_t w, intptr_t l) { return post_message(h, msg, w, l); }
+EXPORT int PostMessageA(intptr_t h, unsigned msg, intptr_t w, intptr_t l) { return post_message(h, msg, w, l); }
+
+typedef struct { int left, top, right, bottom; } RECT;
+
+EXPORT int GetWindowRect(intptr_t h, RECT *rc)
+{
+    MonoObject *ctl = control_of(h);
+    if (!ctl || !rc) { errno = ERROR_INVALID_WINDOW_HANDLE; return 0; }
+    int failed;
+    MonoClass *control = mb_class(SWF, SWF, "Control");
+    MonoObject *b = mb_invoke(mb_method(control, "Control:get_Bounds()"), ctl, NULL, &failed);
+    if (failed || !b) return 0;
+    int r[4];
+    memcpy(r, mb_unbox(b), sizeof(r));                 /* Rectangle: x, y, width, height */
+    MonoObject *parent = mb_invoke(mb_method(control, "Control:get_Parent()"), ctl, NULL, &failed);
+    if (!failed && parent) {
+        void *args[] = { r };
+        MonoObject *s = mb_invoke(mb_method(control, "Control:RectangleToScreen(Rectangle)"), parent, args, &failed);
+        if (!failed && s) memcpy(r, mb_unbox(s), sizeof(r));
+    }
+    rc->left = r[0];
+    rc->top = r[1];
+    rc->right = r[0] + r[2];
+    rc->bottom = r[1] + r[3];
+    return 1;
+}
+
+EXPORT int MoveWindow(intptr_t h, int x, int y, int w, int hgt, int repaint)
+{
+    (void)repaint;
+    if (!control_of(h)) { errno = ERROR_INVALID_WINDOW_HANDLE; return 0; }
+    int failed;
+    MonoMethod *set = mb_method(mb_class(SWF, SWF, "XplatUI"), "XplatUI:SetWindowPos(intptr,int,int,int,int)");
+    void *args[] = { &h, &x, &y, &w, &hgt };
+    mb_invoke(set, NULL, args, &failed);
+    return !failed;
+}
+
+EXPORT int RegisterHotKey(intptr_t h, int id, unsigned mods, unsigned vk)
+{
+    (void)h; (void)id; (void)mods; (void)vk;
+    errno = ERROR_CALL_NOT_IMPLEMENTED;
+    return 0;
+}
+
+EXPORT int UnregisterHotKey(intptr_t h, int id)
+{
+    (void)h; (void)id;
+    errno = ERROR_CALL_NOT_IMPLEMENTED;
+    return 0;
+}
+
+EXPORT intptr_t SetWindowsHookExA(int id, void *proc, intptr_t inst, int thread) { (void)id; (void)proc; (void)inst; (void)thread; errno = ERROR_CALL_NOT_IMPLEMENTED; return 0; }
+EXPORT intptr_t SetWindowsHookExW(int id, void *proc, intptr_t inst, int thread) { return SetWindowsHookExA(id, proc, inst, thread); }
+EXPORT int UnhookWindowsHookEx(intptr_t hook) { (void)hook; return 0; }
+EXPORT intptr_t CallNextHookEx(intptr_t hook, int code, intptr_t w, intptr_t l) { (void)hook; (void)code; (void)w; (void)l; return 0; }
+
+/* ---- display ---- */
+
+typedef struct __attribute__((packed)) {
+    int cb;
+    char DeviceName[32];
+    char DeviceString[128];
+    int StateFlags;
+    char DeviceID[128];
+    char DeviceKey[128];
+} DISPLAY_DEVICEA;
+
+typedef struct __attribute__((packed)) {
+    char dmDeviceName[32];
+    short dmSpecVersion, dmDriverVersion, dmSize, dmDriverExtra;
+    int dmFields;
+    int dmPositionX, dmPositionY, dmDisplayOrientation, dmDisplayFixedOutput;
+    short dmColor, dmDuplex, dmYResolution, dmTTOption, dmCollate;
+    char dmFormName[32];
+    short dmLogPixels;
+    int dmBitsPerPel, dmPelsWidth, dmPelsHeight, dmDisplayFlags, dmDisplayFrequency;
+} DEVMODEA_HEAD;
+
+#define DISPLAY_DEVICE_ATTACHED_TO_DESKTOP 0x1
+#define DISPLAY_DEVICE_PRIMARY_DEVICE 0x4
+#define DISPLAY_DEVICE_ACTIVE 0x1
+#define DM_BITSPERPEL 0x40000
+#define DM_PELSWIDTH 0x80000
+#define DM_PELSHEIGHT 0x100000
+#define DM_DISPLAYFREQUENCY 0x400000
+#define DM_DISPLAYORIENTATION 0x80
+#define DM_POSITION 0x20
+
+/* Size and depth of the X display; 0 when there is none. */
+static int x_display(int *w, int *h, int *depth)
+{
+    void *x = dlopen("libX11.so.6", RTLD_NOW);
+    if (!x) return 0;
+    void *(*open)(const char *) = dlsym(x, "XOpenDisplay");
+    int (*def)(void *) = dlsym(x, "XDefaultScreen");
+    int (*dw)(void *, int) = dlsym(x, "XDisplayWidth");
+    int (*dh)(void *, int) = dlsym(x, "XDisplayHeight");
+    int (*dd)(void *, int) = dlsym(x, "XDefaultDepth");
+    int (*cl)(void *) = dlsym(x, "XCloseDisplay");
+    void *d = open && def && dw && dh && dd && cl ? open(NULL) : NULL;
+    if (!d) return 0;
+    int s = def(d);
+    *w = dw(d, s);
+    *h = dh(d, s);
+    *depth = dd(d, s);
+    cl(d);
+    return 1;
+}
+
+/* PnP id (e.g. "ABC1234") of the n-th connected monitor that has an EDID; 0 if none. */
+static int monitor_pnp(unsigned n, char *out)
+{
+    glob_t g;
+    int found = 0;
+    if (glob("/sys/class/drm/card*-*/edid", 0, NULL, &g) != 0) return 0;
+    unsigned k = 0;
+    for (size_t i = 0; i < g.gl_pathc && !found; i++) {
+        unsigned char e[128];
+        FILE *f = fopen(g.gl_pathv[i], "rb");
+        if (!f) continue;
+        size_t r = fread(e, 1, sizeof(e), f);
+        fclose(f);
+        if (r < 12 || k++ != n) continue;
+        unsigned m = (e[8] << 8) | e[9];
+        sprintf(out, "%c%c%c%04X", '@' + ((m >> 10) & 31), '@' + ((m >> 5) & 31), '@' + (m & 31), e[10] | (e[11] << 8));
+        found = 1;
+    }
+    globfree(&g);
+    return found;
+}
+
+EXPORT int EnumDisplayDevicesA(const char *device, unsigned num, DISPLAY_DEVICEA *dd, unsigned flags)
+{
+    (void)flags;
+    int w, h, depth;
+    if (!dd || !x_display(&w, &h, &depth)) return 0;
+    int cb = dd->cb;
+    memset(dd, 0, sizeof(*dd));
+    dd->cb = cb;
+    if (!device) {
+        if (num != 0) return 0;
+        strcpy(dd->DeviceName, "\\\\.\\DISPLAY1");
+        strcpy(dd->DeviceString, "X11 display");
+        dd->StateFlags = DISPLAY_DEVICE_ATTACHED_TO_DESKTOP | DISPLAY_DEVICE_PRIMARY_DEVICE;
+        return 1;
+    }
+    char pnp[16];
+    if (!monitor_pnp(num, pnp)) return 0;
+    snprintf(dd->DeviceName, sizeof(dd->DeviceName), "%s\\Monitor%u", device, num);
+    strcpy(dd->DeviceString, "Generic PnP Monitor");
+    dd->StateFlags = DISPLAY_DEVICE_ACTIVE | DISPLAY_DEVICE_ATTACHED_TO_DESKTOP;
+    snprintf(dd->DeviceID, sizeof(dd->DeviceID), "MONITOR\\%s\\{4d36e96e-e325-11ce-bfc1-08002be10318}\\%04u", pnp, num);
+    return 1;
+}
+
+EXPORT int EnumDisplaySettingsA(const char *device, int mode, DEVMODEA_HEAD *dm)
+{
+    int w, h, depth;
+    if (!dm || (mode != -1 && mode != -2 && mode != 0) || !x_display(&w, &h, &depth)) return 0;
+    snprintf(dm->dmDeviceName, sizeof(dm->dmDeviceName), "%s", device ? device : "\\\\.\\DISPLAY1");
+    dm->dmFields = DM_BITSPERPEL | DM_PELSWIDTH | DM_PELSHEIGHT | DM_DISPLAYFREQUENCY | DM_DISPLAYORIENTATION | DM_POSITION;
+    dm->dmPositionX = dm->dmPositionY = 0;
+    dm->dmDisplayOrientation = 0;
+    dm->dmBitsPerPel = depth;
+    dm->dmPelsWidth = w;
+    dm->dmPelsHeight = h;
+    dm->dmDisplayFrequency = 60;
+    return 1;
+}
+
+/* The X display's mode is not changed from here: DISP_CHANGE_FAILED. */
+EXPORT int ChangeDisplaySettingsExA(const char *device, void *dm, intptr_t hwnd, unsigned flags, void *param)
+{
+    (void)device; (void)dm; (void)hwnd; (void)flags; (void)param;
+    return -1;
+}
