@@ -14,7 +14,6 @@ using System.Text.RegularExpressions;
 using System.Management;
 using System.Reflection;
 using System.Xml.Serialization;
-using LogAnalysisTool;
 
 namespace LogAnalysisTool_Lib
 {

@@ -5,7 +5,6 @@ using System.Linq;
 using System.Windows.Forms;
 using LogAnalysisTool_Lib.Func;
 using System.Windows.Forms.DataVisualization.Charting;
-using Steema.TeeChart.Themes;
 using Steema.TeeChart;
 using Steema.TeeChart.Drawing;
 using Steema.TeeChart.Styles;

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Linq;
-using static LogAnalysisTool_Lib.GBV;
+using static LogAnalysisTool_Lib.Func.GBV;
 
 namespace LogAnalysisTool_Lib.Func
 {

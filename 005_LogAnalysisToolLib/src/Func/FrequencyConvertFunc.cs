@@ -84,7 +84,7 @@ namespace LogAnalysisTool_Lib.Func
         /// </summary>
         public void _GetFreq()
         {
-            Enum_NoiseScanMode[] modes = EnumTool_LAT.EnumToList<Enum_NoiseScanMode>();
+            Enum_NoiseScanMode[] modes = EnumTool_LAT.EnumToList<Enum_NoiseScanMode>().ToArray();
             foreach (Enum_NoiseScanMode mode in modes)
             {
                 switch (mode)

@@ -431,7 +431,7 @@ namespace LogAnalysisTool_Lib.Func
         /// percentage is in percent, not a fraction. For example, 10 and base 1000 give 1100 for
         /// the upper limit and 900 for the lower, rounded to two decimals.
         /// </summary>
-        public static double ConvertPercentage2Value(double percentage, double base_val, bool is_max)
+        public static double ConvertPercentage2Value(double percentage, double base_val, bool is_max = true)
         {
             if(is_max)
                 // percentage is tw percentage value which is up range from center value.
@@ -550,11 +550,11 @@ namespace LogAnalysisTool_Lib.Func
                 m_OutlierSetting[_current].OutlierAlgEnable = ini.IniReadValue(_section, "OutlierAlg", "False") == "True" ? true : false;
                 // short.Parse throws on an empty or non-numeric corner size.
                 m_OutlierSetting[_current].CornerSz = short.Parse(CornerSito[t]);
-                // AutoGen limits are stored as plain numbers with '%' removed, in the order upper,
-                // upper edge, lower, lower edge. For example, "30%" becomes 30.
+                // AutoGen limits are stored as plain numbers with '%' removed, in the Fence_Limit
+                // order upper, lower, upper edge, lower edge. For example, "30%" becomes 30.
                 m_OutlierSetting[_current].AuotGen_Fence_Limit[0] = Convert.ToDouble(AG_UF_Ratio[t].Trim().Replace("%", ""));
-                m_OutlierSetting[_current].AuotGen_Fence_Limit[1] = Convert.ToDouble(AG_UF_EdgeRatio[t].Trim().Replace("%", "")); ;
-                m_OutlierSetting[_current].AuotGen_Fence_Limit[2] = Convert.ToDouble(AG_LF_Ratio[t].Trim().Replace("%", ""));
+                m_OutlierSetting[_current].AuotGen_Fence_Limit[2] = Convert.ToDouble(AG_UF_EdgeRatio[t].Trim().Replace("%", "")); ;
+                m_OutlierSetting[_current].AuotGen_Fence_Limit[1] = Convert.ToDouble(AG_LF_Ratio[t].Trim().Replace("%", ""));
                 m_OutlierSetting[_current].AuotGen_Fence_Limit[3] = Convert.ToDouble(AG_LF_EdgeRatio[t].Replace("%", ""));
             }
 

@@ -115,7 +115,16 @@ namespace LogAnalysisTool_Lib.Func
         MicroOpen_TXAvgDelta = 16,
 
         [Description("P2P_Test")]
-        P2P = 17
+        P2P = 17,
+
+        [Description("Snr_Options")]
+        Snr_Options = 18,
+
+        [Description("NoiseFreq_Scan_Options")]
+        NoiseFreq_Scan_Options = 19,
+
+        [Description("Last_Data_Check")]
+        Last_Data_Check = 20
     }
 
     /// <summary>

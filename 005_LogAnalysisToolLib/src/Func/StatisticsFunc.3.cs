@@ -1,4 +1,3 @@
-using LogAnalysisTool_Lib.XmlDocCreate;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

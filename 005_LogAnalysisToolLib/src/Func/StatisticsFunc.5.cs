@@ -469,7 +469,7 @@ namespace LogAnalysisTool_Lib.Func
             {
                 if ((GBV.m_PF_Thr.block_ch_x == GBV.m_PF_Thr.iChannelX) && (GBV.m_PF_Thr.block_ch_y == GBV.m_PF_Thr.iChannelY))
                 {
-                    if (this.m_Bkfunc.GenBlockLayout_byProfile(GBV.m_PF_Thr.file, true) != ErrCode.Success)
+                    if (this.m_Bkfunc.GenBlockLayout_byProfile(GBV.m_PF_Thr.file, true) != ErrCode._OK)
                     {
                         errmeg = "There is something wrong in block layout of this profile\n";
                         GBV.m_bModify_BlockLayout_En = false;
@@ -483,7 +483,7 @@ namespace LogAnalysisTool_Lib.Func
                 // channel counts.
                 GBV.m_PF_Thr.block_ch_x = GBV.m_PF_Thr.iChannelX;
                 GBV.m_PF_Thr.block_ch_y = GBV.m_PF_Thr.iChannelY;
-                if (this.m_Bkfunc.GenBlockLayout_byProfile(GBV.m_PF_Thr.file, true) != ErrCode.Success)
+                if (this.m_Bkfunc.GenBlockLayout_byProfile(GBV.m_PF_Thr.file, true) != ErrCode._OK)
                 {
                     GBV.m_bModify_BlockLayout_En = false;
                     this.m_Bkfunc.GenBlockLayout_byParams(GBV.m_PF_Thr.iChannelX, GBV.m_PF_Thr.iChannelY);
@@ -522,7 +522,7 @@ namespace LogAnalysisTool_Lib.Func
                 Convert.ToInt32(GBV.m_PF_Thr.ProfileVer.Trim().Replace(".", ""));
                 if ((pF_Thr_Profile_ver >= new Version(1, 0, 3, 7)) && ((GBV.m_PF_Thr.block_ch_x == GBV.m_PF_Thr.iChannelX) && (GBV.m_PF_Thr.block_ch_y == GBV.m_PF_Thr.iChannelY)))
                 {
-                    if (this.m_Bkfunc.GenBlockLayout_byProfile(GBV.m_PF_Thr.file, true) != ErrCode.Success)
+                    if (this.m_Bkfunc.GenBlockLayout_byProfile(GBV.m_PF_Thr.file, true) != ErrCode._OK)
                     {
                         if (checkbox_action)
                         {
@@ -553,7 +553,7 @@ namespace LogAnalysisTool_Lib.Func
                         this.m_Bkfunc.GenBlockLayout_byParams(GBV.m_PF_Thr.iChannelX, GBV.m_PF_Thr.iChannelY);
                         GBV.m_bModify_BlockLayout_En = true;
                     }
-                    else if (this.m_Bkfunc.GenBlockLayout_byProfile(GBV.m_PF_Thr.file, false) != ErrCode.Success)
+                    else if (this.m_Bkfunc.GenBlockLayout_byProfile(GBV.m_PF_Thr.file, false) != ErrCode._OK)
                     {
                         GBV.m_bModify_BlockLayout_En = false;
                         if (checkbox_action)
@@ -581,7 +581,7 @@ namespace LogAnalysisTool_Lib.Func
                     }
                     GBV.m_PF_Thr.block_ch_x = GBV.m_PF_Thr.iChannelX;
                     GBV.m_PF_Thr.block_ch_y = GBV.m_PF_Thr.iChannelY;
-                    if (this.m_Bkfunc.GenBlockLayout_byProfile(GBV.m_PF_Thr.file, true) != ErrCode.Success)
+                    if (this.m_Bkfunc.GenBlockLayout_byProfile(GBV.m_PF_Thr.file, true) != ErrCode._OK)
                     {
                         GBV.m_bModify_BlockLayout_En = false;
                         this.m_Bkfunc.GenBlockLayout_byParams(GBV.m_PF_Thr.iChannelX, GBV.m_PF_Thr.iChannelY);
