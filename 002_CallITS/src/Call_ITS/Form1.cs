@@ -4,13 +4,8 @@ using System.ComponentModel;
 using System.Management;
 using System.Threading;
 using ThirdPartyTools;
-using MyTool;
 using System.Linq;
-using ILIProgramSys;
-using LoadMCU;
 using GlobeVariable;
-using IniFile_N;
-using Locate_HIDTool;
 using System.IO;
 using System.Diagnostics;
 using System.Windows.Forms;
@@ -57,6 +52,7 @@ namespace Call_ITS
         private bool inThreadUSBMonitorStatus = true;
         private GBV GBVHandle = new GBV();
         private USBHID HIDHandle = new USBHID();
+        private DynamicTool MyTool = new DynamicTool();
         public static readonly string Tool_CurrentDirectory = string.Format("{0}", AppDomain.CurrentDomain.SetupInformation.ApplicationBase);
         private string strCurrentPath = string.Empty;
         private string strPathRule = string.Empty;
@@ -87,14 +83,14 @@ namespace Call_ITS
             strPathRule = ini.IniReadValue("PATH", "PathRule", "");
             strExecutableFile = ini.IniReadValue("PATH", "Executable_File_Name", "");
 
-            string strAblosute_Path = MyTool.Tool.GetEnumDescription(enReportPathRule.Relative_Path);
+            string strAblosute_Path = EnumTool.GetEnumDescription(enReportPathRule.Relative_Path);
             // Only the exact text "Relative_Path" selects this branch. Path is joined to the
             // application base, and an empty Path means the base itself.
             if (strPathRule == strAblosute_Path)
             {
                 if (strCurrentPath != "")
                 {                  
-                    strCurrentPath = MyTool.Tool.CombineAbsolutePath(Tool_CurrentDirectory + @"\", strCurrentPath);
+                    strCurrentPath = MyTool.CombineAbsolutePath(Tool_CurrentDirectory + @"\", strCurrentPath);
                 }                
                 else
                 {
@@ -182,7 +178,7 @@ namespace Call_ITS
                 iicDataBuf = BridgePowerControlCMD_3();
                 GBV.Globe_M[inDev].HIDHandle.USB_WriteData(0, (IntPtr)0, iicDataBuf, true);
 
-                Tool.Delay_ms(250);
+                MyTool.Delay_ms(250);
             }
 
             // --- Go into test menu ---
@@ -315,11 +311,11 @@ namespace Call_ITS
             // below has no timeout.
             this.inThreadUSBMonitorStatus = false;
             GBV.Globe_M[inDev].HIDHandle.CancelIOEX();
-            Tool.Delay_ms(100);
+            MyTool.Delay_ms(100);
 
             while (!((ThreadUSBMonitor.ThreadState == System.Threading.ThreadState.Stopped) || (ThreadUSBMonitor.ThreadState == System.Threading.ThreadState.Aborted)))
             {
-                Tool.Delay_ms(20);
+                MyTool.Delay_ms(20);
             }
 
             ThreadUSBMonitor = null;
@@ -386,12 +382,12 @@ namespace Call_ITS
                 MessageBox.Show("History.ini doesn't exist\n", "Error");
                 goto Exit;
             }
-            IniFile_N.INIFile myIni = new IniFile_N.INIFile(strCurrentPath + @"\Config\History.ini");
-            myIni.Write("SensorTest_ProfilePath", "Path", TG_PF_Path);
+            INI_Tool myIni = new INI_Tool(strCurrentPath + @"\Config\History.ini");
+            myIni.IniWriteValue("SensorTest_ProfilePath", "Path", TG_PF_Path);
 
             // The value is read back to confirm the write took effect. The comparison ignores
             // case.
-            string TmpStr = myIni.Read("SensorTest_ProfilePath", "Path");
+            string TmpStr = myIni.IniReadValue("SensorTest_ProfilePath", "Path");
             if (TG_PF_Path.Equals(TmpStr, StringComparison.OrdinalIgnoreCase) == false)
             {
                 MessageBox.Show("Writting INI file was failure\n", "Error");
@@ -536,10 +532,10 @@ namespace Call_ITS
                 MessageBox.Show("History.ini doesn't exist\n", "Error");
                 goto Exit;
             }
-            IniFile_N.INIFile myIni = new IniFile_N.INIFile(strCurrentPath + @"\Config\History.ini");
-            myIni.Write("SensorTest_ProfilePath", "Path", EDID_Find);
+            INI_Tool myIni = new INI_Tool(strCurrentPath + @"\Config\History.ini");
+            myIni.IniWriteValue("SensorTest_ProfilePath", "Path", EDID_Find);
 
-            string TmpStr = myIni.Read("SensorTest_ProfilePath", "Path");
+            string TmpStr = myIni.IniReadValue("SensorTest_ProfilePath", "Path");
             if (EDID_Find.Equals(TmpStr, StringComparison.OrdinalIgnoreCase) == false)
             {
                 MessageBox.Show("Writting INI file was failure\n", "Error");
@@ -633,10 +629,10 @@ namespace Call_ITS
                 MessageBox.Show("History.ini doesn't exist\n", "Error");
                 goto Exit;
             }
-            IniFile_N.INIFile myIni = new IniFile_N.INIFile(strCurrentPath + @"\Config\History.ini");
-            myIni.Write("SensorTest_ProfilePath", "Path", FWID_Find);
+            INI_Tool myIni = new INI_Tool(strCurrentPath + @"\Config\History.ini");
+            myIni.IniWriteValue("SensorTest_ProfilePath", "Path", FWID_Find);
 
-            string TmpStr = myIni.Read("SensorTest_ProfilePath", "Path");
+            string TmpStr = myIni.IniReadValue("SensorTest_ProfilePath", "Path");
             if (FWID_Find.Equals(TmpStr, StringComparison.OrdinalIgnoreCase) == false)
             {
                 MessageBox.Show("Writting INI file was failure\n", "Error");

@@ -6,7 +6,6 @@ using System.Data;
 using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
-using IXBENIXProgramSys;
 
 
 namespace GlobeVariable
