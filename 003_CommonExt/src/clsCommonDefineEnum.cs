@@ -246,7 +246,13 @@ namespace CommonExt
     }
     public enum enPaintingCount
     {
-        Painting1, Painting2
+        Painting1, Painting2,
+        /// <summary>
+        /// The painting tools key their two finger/pen sets by these names; Normal is the first set.
+        /// </summary>
+        FingerMax = Painting1,
+        FingerMin = Painting2,
+        Normal = FingerMax
     }
     public enum enReadFrom
     {

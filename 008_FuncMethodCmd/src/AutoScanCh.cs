@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using ThirdPartyTools;
-using CommonDefine;
-using CommonDefine.Converter;
 using CommonExt;
 using FuncMethodCmd.CommandFlow;
 

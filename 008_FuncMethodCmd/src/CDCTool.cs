@@ -11,11 +11,9 @@ using System.Security.Cryptography;
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
 using static CommonExt.StaticVar;
-using static CommonExt.LogFileData;
-using static CommonExt.LogFileData.LogData;
 using static CommonExt.ITS_Directory;
 using System.Diagnostics;
-using static GenLog;
+using static FuncMethodCmd.GenLog;
 
 namespace FuncMethodCmd
 {

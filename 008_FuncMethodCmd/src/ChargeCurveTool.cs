@@ -14,9 +14,6 @@ using ThirdPartyTools;
 using static CommonExt.ChargeCurveTool_VAR;
 using static ThirdPartyTools.EnumExtensions;
 using static ThirdPartyTools.EnumTool;
-using static ThirdPartyTools.HID_Driect_Escape;
-using static ThirdPartyTools.Img_Save_And_Load;
-using static ThirdPartyTools.RegexTool;
 using static ThirdPartyTools.StringTool;
 using static ThirdPartyTools.XML_Tool;
 

@@ -11,7 +11,6 @@ using System.Net.Sockets;
 using System.Data;
 
 using ThirdPartyTools;
-using ThirdPartyTools.MyExtend;
 using CyveNex;
 using System.ComponentModel;
 using CommonExt;

@@ -1,9 +1,8 @@
 using System;
 using System.Text;
 using System.Runtime.InteropServices;
-using ThirdPartyTool;
+using ThirdPartyTools;
 using System.Windows.Forms;
-using CommonDefine;
 
 
 namespace FuncMethodCmd
@@ -296,7 +295,7 @@ namespace FuncMethodCmd
             /// must match what the native function expects.
             /// </summary>
             [DllImport("CommonFlow.dll", EntryPoint = "WriteFreqData", CharSet = CharSet.Unicode, CallingConvention = CallingConvention.Cdecl)]
-            public static extern void WriteFreqData(System.IntPtr handle, ref CommonFlow.welrovik_common_info dev_info, [MarshalAs(UnmanagedType.LPWStr)] string filename, ref CommonFlow.CDC.freq_settings freq_set);
+            public static extern void WriteFreqData(System.IntPtr handle, ref CommonFlow.ilitek_common_info dev_info, [MarshalAs(UnmanagedType.LPWStr)] string filename, ref CommonFlow.CDC.freq_settings freq_set);
 
             [DllImport("CommonFlow.dll", EntryPoint = "WriteFreqData_60A", CharSet = CharSet.Unicode, CallingConvention = CallingConvention.Cdecl)]
             public static extern void WriteFreqData_60A(System.IntPtr handle, [MarshalAs(UnmanagedType.LPWStr)] string filename, int mc_frame_cnt, int sc_frame_cnt, int dump_frame_cnt, int scan_type);
@@ -400,7 +399,7 @@ namespace FuncMethodCmd
 
             [DllImport("CommonFlow.dll", EntryPoint = "IcVerify", CharSet = CharSet.Unicode, CallingConvention = CallingConvention.Cdecl)]
             [return: MarshalAs(UnmanagedType.I1)]
-            public static extern bool IcVerify(System.IntPtr handle, ref CommonFlow.welrovik_common_info dev_info);
+            public static extern bool IcVerify(System.IntPtr handle, ref CommonFlow.ilitek_common_info dev_info);
 
             /// <summary>
             /// is_pass has no MarshalAs attribute, so it is marshalled as a 4-byte BOOL.
@@ -575,7 +574,7 @@ namespace FuncMethodCmd
             /// a raw IntPtr without any marshalling.
             /// </summary>
             [DllImport("CommonFlow.dll", EntryPoint = "FrequencyScanTest", CharSet = CharSet.Unicode, CallingConvention = CallingConvention.Cdecl)]
-            public static extern System.IntPtr FrequencyScanTest(System.IntPtr _handle, ref CommonFlow.welrovik_common_info dev_info, int[] sine, int sine_size, int[] mc_swcap, int mc_swcap_size, int[] sc_swcap, int sc_swcap_size, int dump1_val, int[] dump1, int dump1_size, int dump2_val, int[] dump2, int dump2_size);
+            public static extern System.IntPtr FrequencyScanTest(System.IntPtr _handle, ref CommonFlow.ilitek_common_info dev_info, int[] sine, int sine_size, int[] mc_swcap, int mc_swcap_size, int[] sc_swcap, int sc_swcap_size, int dump1_val, int[] dump1, int dump1_size, int dump2_val, int[] dump2, int dump2_size);
 
             /// <summary>
             /// post_idle is a 16-bit unsigned value written by the native call.

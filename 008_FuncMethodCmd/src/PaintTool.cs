@@ -5,13 +5,11 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using ThirdPartyTools;
-using Ext = CommonExt.StaticMethod;
 using FuncMethodCmd.CommandFlow;
 using System.ComponentModel;
 using System.Diagnostics;
 using CyveNex;
 using System.Runtime.InteropServices;
-using PeltaNia_Command;
 using CommonExt;
 namespace FuncMethodCmd
 {      

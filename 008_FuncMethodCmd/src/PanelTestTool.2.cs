@@ -1,8 +1,7 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using CommonDefine;
-using ThirdPartyTool;
+using ThirdPartyTools;
 using CommonExt;
 
 namespace FuncMethodCmd

@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using System.Drawing.Drawing2D;
 using System.Collections.Generic;
 using System.IO;
-using CommonDefine;
 using ThirdPartyTools;
 
 namespace FuncMethodCmd

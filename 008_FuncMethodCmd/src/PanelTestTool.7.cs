@@ -4,7 +4,7 @@ using System.Linq;
 using System.Management;
 using System.Windows.Forms;
 using CyveNex;
-using ThirdPartyTool;
+using ThirdPartyTools;
 using System.IO.Ports;
 using System.Data.OleDb;
 using CommonExt;

@@ -5,8 +5,6 @@ using System.Linq;
 using System.Windows.Forms;
 
 using CommonExt;
-using static CommonExt.CommonVar;
-using static CommonExt.ExtendFunc;
 
 using NPOI;
 using NPOI.XSSF;

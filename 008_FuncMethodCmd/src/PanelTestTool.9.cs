@@ -1,6 +1,5 @@
-using MPDLL_API_SPACE;
 
-using ThirdPartyTool;
+using ThirdPartyTools;
 
 using NPOI.XSSF.UserModel;
 
@@ -13,7 +12,6 @@ using System.Xml.Serialization;
 using System.Drawing;
 
 
-using FuncMethodCmd.SourceCodeExtend;
 
 namespace FuncMethodCmd
 {
@@ -22,7 +20,6 @@ namespace FuncMethodCmd
     /// </summary>
     public partial class PanelTestTool
     {
-        protected CommonExt.NotStaticVar m_Panel_LocalVar;
 
 
         #region "Devide WriteLog to Score & Multi"

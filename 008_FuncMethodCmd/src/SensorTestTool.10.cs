@@ -7,9 +7,8 @@ using System.Runtime.InteropServices;
 using System.Data;
 using System.Data.SqlTypes;
 using System.Windows.Forms;
-using GBV;
-using CommonDefine;
-using CommonFlow;
+using static FuncMethodCmd.GBV;
+using static FuncMethodCmd.CommonFlow;
 using System.Runtime.CompilerServices;
 using ThirdPartyTools;
 

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using ThirdPartyTools;
-using static GenLog.SensorTest;
+using static FuncMethodCmd.GenLog.SensorTest;
 
 namespace FuncMethodCmd
 {

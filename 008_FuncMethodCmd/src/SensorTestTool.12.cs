@@ -1,24 +1,18 @@
-using ITS_MAIN;
 using System.IO;
 using System.Windows.Forms;
-using Welrovik_Dev;
 using CommonExt;
-using ThirdPartyExport;
 using System.Runtime.InteropServices;
-using MultiTouch;
 using System.Text;
-using GenLog;
-using ChartExt;
+using static FuncMethodCmd.GenLog;
 using FuncMethodCmd.Tools;
 using System.Data;
 using System.Collections.Generic;
 using System.Linq;
 using System;
 using ThirdPartyTools;
-using CommonFlow;
+using static FuncMethodCmd.CommonFlow;
 using NPOI.XSSF.UserModel;
 using NPOI.HSSF.UserModel;
-using CommonFlow.UCNew_Interface;
 
 namespace FuncMethodCmd
 {
@@ -227,11 +221,11 @@ namespace FuncMethodCmd
         //GenLog前置作業
         private void pre_ic_verify(IntPtr data)
         {
-            CommonFlow.welrovik_sys_info verify;
-            verify = new CommonFlow.welrovik_sys_info();
+            CommonFlow.ilitek_sys_info verify;
+            verify = new CommonFlow.ilitek_sys_info();
             // Only the PID is set; the other fields keep their default values.
             verify.pid = StaticVar.lsMain_USBDevInfo[m_iSelectedDev].usPID;
-            CommonFlow.welrovik_dev_set_sys_info(LocalVariable.tpdev.dev, ref verify);
+            CommonFlow.ilitek_dev_set_sys_info(LocalVariable.tpdev.dev, ref verify);
         }
 
 

@@ -8,7 +8,7 @@ namespace FuncMethodCmd
     using System.Windows.Forms;
     using CommonExt;
 
-    public class SensorTestTool
+    public partial class SensorTestTool
     {
         /// <summary>
         /// Only items registered here can enter the test table, because Reset_TestItemList skips

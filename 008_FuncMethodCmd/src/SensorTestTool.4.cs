@@ -5,8 +5,8 @@ using System.IO;
 using System.Data;
 using System.Windows.Forms;
 using CommonExt;
-using CommonExt.MultiSenTest_VAR;
-using GBV;
+using static CommonExt.MultiSenTest_VAR;
+using static FuncMethodCmd.GBV;
 using ThirdPartyTools;
 
 namespace FuncMethodCmd

@@ -7,7 +7,7 @@ using System.Management;
 using CommonExt;
 using System.Windows.Forms;
 using ThirdPartyTools;
-using GenLog;
+using static FuncMethodCmd.GenLog;
 using System.Security.Cryptography;
 
 

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using GBV;
+using static FuncMethodCmd.GBV;
 using CommonExt;
 using ThirdPartyTools;
 using Color = System.Drawing.Color;

@@ -10,7 +10,6 @@ using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using CommonExt;
 
-using GBV = GlobeVariable;
 using ThirdPartyTools;
 using FuncMethodCmd.Tools;
 namespace FuncMethodCmd

@@ -8,7 +8,7 @@ using System.Windows.Forms;
 using System.Runtime.InteropServices;
 using CommonExt;
 using ThirdPartyTools;
-using CommonFlow;
+using static FuncMethodCmd.CommonFlow;
 
 namespace FuncMethodCmd
 {

@@ -11,14 +11,9 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using FuncMethodCmd.Tools;
-using GBV;
+using static FuncMethodCmd.GBV;
 using ThirdPartyTools;
-using static CommonExt.StaticFunc;
-using static FuncMethodCmd.JudgmentAndSpec_Auto_And_MSCTest;
-using static ThirdPartyTools.RegistryTool;
 using static ThirdPartyTools.ArrayTool;
-using static ThirdPartyTools.IniTool;
-using static ThirdPartyTools.CommandCMD;
 using static ThirdPartyTools.StringTool;
 using static CommonExt.MultiSenTest_VAR;
 #region Alias

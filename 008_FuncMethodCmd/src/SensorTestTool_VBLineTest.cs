@@ -6,13 +6,9 @@ using System.Drawing.Drawing2D;
 using System.Linq;
 using System.Data;
 
-using Welrovik_Driving_Code.Util;
-using Welrovik_Driving_Code.Command;
 
 using ThirdPartyTools;
 
-using FuncMethodCmd.LocalVariable;
-using FuncMethodCmd.SubCommandExt;
 using CommonExt;
 
 namespace FuncMethodCmd

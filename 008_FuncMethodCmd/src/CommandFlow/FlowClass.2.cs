@@ -2,12 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using ThirdPartyTools;
-using ThirdPartyTools.Converter.ByteArrayToBase;
-using ThirdPartyTools.Converter.StringConvert;
-using ThirdPartyTools.Serial_Port;
-using static CommonExt;
 using static CommonExt.V6_CDC_MODE_Define;
-using static Command;
+using CommonExt;
+using static FuncMethodCmd.Command;
 using static CommonExt.V3_CDC_MODE_Define;
 namespace FuncMethodCmd.CommandFlow
 {

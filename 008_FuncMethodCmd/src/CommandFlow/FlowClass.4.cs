@@ -1,5 +1,5 @@
 using CommonExt;
-using FuncMethodCmd.Command;
+using static FuncMethodCmd.Command;
 using CyveNex;
 using System;
 using System.Collections.Generic;

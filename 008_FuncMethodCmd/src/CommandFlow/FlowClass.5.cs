@@ -11,28 +11,19 @@ using ThirdPartyTools;
 
 using CommonExt;
 
-using FuncMethodCmd.Service;
-using static FuncMethodCmd.Service.TpEv;
 
 using static CommonExt.NotStaticVar;
-using static CommonExt.SingletonVar;
 
 
-using static CommonExt.ExtFunc;
-using static CommonExt.ExtMethodItems;
-using static CommonExt.GlobalVar;
 using static CommonExt.ITS_Directory;
 using static CommonExt.NoiseFrqVariable;
 
 
-using static CommonFlow;
-using static CommonFlow.CDC;
-using static CommonFlow.FileSystem;
+using static FuncMethodCmd.CommonFlow;
+using static FuncMethodCmd.CommonFlow.CDC;
 
 
 
-using static ThirdPartyTools.CryptographyTool;
-using static ThirdPartyTools.ConstDefine;
 using static CommonExt.V3_CDC_MODE_Define;
 
 #endregion // Using

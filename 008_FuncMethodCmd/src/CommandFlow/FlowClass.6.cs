@@ -1,6 +1,3 @@
-using Combine_Coordinate_Struct;
-using General_Struct;
-using Serializable_Struct;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

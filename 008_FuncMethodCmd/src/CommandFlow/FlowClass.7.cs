@@ -1,15 +1,12 @@
 using CommonExt;
-using ErrorExt;
-using WELROVIKCommand;
 using CyveNex;
-using RawDataCtrl;
 using System;
 using System.Xml.Serialization;
 using System.Text;
 using System.Windows.Forms;
 
 using System.Runtime.InteropServices;
-using CommonFlow;
+using static FuncMethodCmd.CommonFlow;
 using ThirdPartyTools;
 using System.Data;
 
@@ -37,7 +34,7 @@ namespace FuncMethodCmd.CommandFlow
         #region ----Public Method----
 
         #region -----V6 Firmware Update----
-        public int fw_update(int id,string fw_path,ref CommonFlow.Update.welrovik_fw_settings set, IntPtr data)
+        public int fw_update(int id,string fw_path,ref CommonFlow.Update.ilitek_fw_settings set, IntPtr data)
         {
             TestItemNameDefine type;
             string calculateCheckcode = string.Empty;

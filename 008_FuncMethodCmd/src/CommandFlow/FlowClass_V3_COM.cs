@@ -7,12 +7,9 @@ using System.Threading;
 using CyveNex;
 
 using ThirdPartyTools;
-using ThirdPartyTools.CSV;
 
 namespace FuncMethodCmd.CommandFlow
 {
-    using ExtCMD = CyveNex.Ver200_7;
-    using FW_Ctrl = CyveNex._20130816;
     /// <summary>
     /// Command flow for controllers on the older V3 protocol. Each step is built as rows of a
     /// string table and run through SrciptAction: column 0 says how the row is executed, column 1

@@ -1,4 +1,3 @@
-using DefineExternDll;
 using System;
 using System.Collections.Generic;
 using System.Collections.Concurrent;
@@ -6,7 +5,6 @@ using System.Linq;
 using System.Windows.Forms;
 using CommonExt;
 using CyveNex;
-using FuncMethodCmd.UI.FlowLayoutPanel;
 
 namespace FuncMethodCmd.CommandFlow
 {

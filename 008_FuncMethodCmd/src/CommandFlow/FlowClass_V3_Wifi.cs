@@ -3,11 +3,10 @@ using System.IO.Ports;
 using System.Linq;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using CommonFlow.CDC;
+using static FuncMethodCmd.CommonFlow.CDC;
 using CyveNex;
 using System.Runtime.InteropServices;
 using ThirdPartyTools;
-using static ThirdPartyTools.EnumExtensions.AttributeExtension;
 using CommonExt;
 
 namespace FuncMethodCmd.CommandFlow

@@ -6,7 +6,6 @@ using System.Linq;
 using System.Runtime.InteropServices;
 using System.Threading;
 using System.Windows.Forms;
-using static FuncMethodCmd.CDC_Tool_INI;
 
 namespace FuncMethodCmd.CommandFlow
 {

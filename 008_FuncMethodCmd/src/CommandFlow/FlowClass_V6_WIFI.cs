@@ -5,7 +5,6 @@ using System.Data;
 using ThirdPartyTools;
 using System.Xml.Serialization;
 using CyveNex;
-using CommonDefine;
 using CommonExt;
 using FuncMethodCmd;
 

@@ -7,7 +7,7 @@ using System.ComponentModel;
 using System.Diagnostics;
 using CyveNex;
 using System.Runtime.InteropServices;
-using CommonFlow.CDC;
+using static FuncMethodCmd.CommonFlow.CDC;
 using ThirdPartyTools;
 using System.IO;
 using System.Text;

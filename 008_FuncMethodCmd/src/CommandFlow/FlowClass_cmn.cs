@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using CommonExt;
 using ThirdPartyTools;  //USB
 using CyveNex;
-using CommandStation.SupportFunction;
 
 
 namespace FuncMethodCmd.CommandFlow

@@ -2,11 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using ThirdPartyTools;
-using GBV;
+using static FuncMethodCmd.GBV;
 using CommonExt;
-using Command;
+using static FuncMethodCmd.Command;
 using FuncMethodCmd.CommandFlow;
-using FuncMethodCmd.Function;
 
 namespace FuncMethodCmd.Tools
 {

@@ -5,7 +5,6 @@ using System.Runtime.CompilerServices;
 using CommonExt;
 using FuncMethodCmd;
 using FuncMethodCmd.CommandFlow;
-using ProtocolCmd;
 using ThirdPartyTools;
 
 namespace FuncMethodCmd.V3

@@ -1,7 +1,6 @@
 using CommonExt;
 using FuncMethodCmd;
 using FuncMethodCmd.CommandFlow;
-using ProtocolCmd;
 
 namespace FuncMethodCmd.V3
 {

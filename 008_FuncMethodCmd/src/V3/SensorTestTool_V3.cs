@@ -7,7 +7,7 @@ using System.Linq;
 using CommonExt;
 using static CommonExt.MultiSenTest_VAR;
 using ThirdPartyTools;
-using GBV;
+using static FuncMethodCmd.GBV;
 
 namespace FuncMethodCmd.V3
 {

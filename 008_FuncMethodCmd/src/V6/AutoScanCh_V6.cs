@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using CommonDefine;
 using System.Windows.Forms.Design;
 using Microsoft.Win32;
-using ExcelLib;
 using CommonExt;
 
 using static CommonExt.StaticVar;
@@ -12,9 +10,9 @@ using static CommonExt.V6_CDC_MODE_Define;
 
 namespace FuncMethodCmd.V6
 {
-    public class AutoScanCh_V6 : Command.AutoScanCh
+    public class AutoScanCh_V6 : AutoScanCh
     {
-        public AutoScanCh_V6(int inIndex, ref GV.GBV _GBV)
+        public AutoScanCh_V6(int inIndex, ref GBV _GBV)
             : base(inIndex, ref _GBV)
         {
             m_FlowClass = _GBV.Globe_Multi.m_Flow;

@@ -2,7 +2,6 @@ namespace FuncMethodCmd.V6
 {
     using CommonExt;
     using FuncMethodCmd.CommandFlow;
-    using FuncMethodCmd.XmlClass;
     using System;
     using System.Linq;
     using ThirdPartyTools;

@@ -1,4 +1,3 @@
-using CommonDefine;
 using CommonExt;
 using ThirdPartyTools;
 using System;

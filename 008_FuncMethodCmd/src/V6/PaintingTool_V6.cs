@@ -1,6 +1,6 @@
 using System.Linq;
 using System.Drawing;
-using CommonExt.MultiPaintTool_VAR;
+using static CommonExt.MultiPaintTool_VAR;
 using FuncMethodCmd.CommandFlow;
 
 namespace FuncMethodCmd.V6

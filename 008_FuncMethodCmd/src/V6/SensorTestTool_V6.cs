@@ -7,8 +7,8 @@ using System.Text.RegularExpressions;
 
 using CommonExt;
 using ThirdPartyTools;
-using GBV;
-using Command;
+using static FuncMethodCmd.GBV;
+using static FuncMethodCmd.Command;
 
 namespace FuncMethodCmd.V6
 {

@@ -5,8 +5,8 @@ using System.Text;
 using CommonExt;
 using System.IO;
 using ThirdPartyTools;
-using CommonExt.MultiFirmwareTool_VAR;
-using CommonExt.TuningVariable;
+using static CommonExt.MultiFirmwareTool_VAR;
+using static CommonExt.TuningVariable;
 using FuncMethodCmd.CommandFlow;
 using FuncMethodCmd.Tools.ProcessorTools;
 

@@ -4,13 +4,11 @@ using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 using FuncMethodCmd.CommandFlow;
-using ThirdPartyTools.MPRAM;
 using ThirdPartyTools;
 using System.Drawing;
 using CommonExt;
-using Xml_Tool;
-using CommonExt.TuningVariable;
-using CommonExt.MultiFirmwareTool_VAR;
+using static CommonExt.TuningVariable;
+using static CommonExt.MultiFirmwareTool_VAR;
 using CyveNex;
 
 namespace FuncMethodCmd.V6

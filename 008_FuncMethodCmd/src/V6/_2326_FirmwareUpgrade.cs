@@ -1,6 +1,5 @@
 using CommonExt;
 using FuncMethodCmd.CommandFlow;
-using LocalVariable;
 using System;
 using System.Linq;
 

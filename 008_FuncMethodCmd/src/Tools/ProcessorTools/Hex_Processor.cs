@@ -1,4 +1,3 @@
-using CommonDefine;
 using CommonExt;
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,3 @@
-using CommonDefine;
 using System;
 using System.Collections.Generic;
 using System.IO;
