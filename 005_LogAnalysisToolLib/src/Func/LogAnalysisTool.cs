@@ -394,7 +394,7 @@ namespace LogAnalysisTool_Lib.Func
     {
         /// <summary>
         /// Ids start above 0x0400 (WM_USER) so they never collide with Windows' own message
-        /// numbers; adding a new one means taking the next free offset, here 0x0400 + 13.
+        /// numbers; adding a new one means taking the next free offset, here 0x0400 + 14.
         /// </summary>
         WM_UPDATA_NODE_CHART = 0x0400 + 1,
         WM_CHANGE_RUN_BTN_STATUS = 0x0400 + 2,
@@ -408,7 +408,8 @@ namespace LogAnalysisTool_Lib.Func
         WM_BLOCK_ADD = 0x0400 + 9,
         WM_BLOCK_MODIFY = 0x0400 + 10,
         WM_ZERO_VALID_FILE_CNT = 0x0400 + 11,
-        WM_BY_GOLDEN_ENABLE = 0x0400 + 12
+        WM_BY_GOLDEN_ENABLE = 0x0400 + 12,
+        INITPLAYBAR = 0x0400 + 13
     }
 
     /// <summary>
