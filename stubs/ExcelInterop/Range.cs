@@ -260,8 +260,10 @@ namespace Microsoft.Office.Interop.Excel
             }
             set
             {
+                // Set on the record: HSSFExtendedColor.RGB's setter leaves the colour unset in NPOI 2.7.2.
                 int c = Convert.ToInt32(value);
-                color.RGB = new byte[] { (byte)(c & 0xFF), (byte)(c >> 8 & 0xFF), (byte)(c >> 16 & 0xFF) };
+                color.ExtendedColor.RGBA = new byte[] { (byte)(c & 0xFF), (byte)(c >> 8 & 0xFF), (byte)(c >> 16 & 0xFF), 0xFF };
+                color.ExtendedColor.Type = NPOI.HSSF.Record.Common.ExtendedColor.TYPE_RGB;
             }
         }
     }

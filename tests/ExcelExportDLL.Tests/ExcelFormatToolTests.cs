@@ -1,0 +1,49 @@
+using System;
+using System.IO;
+using System.Linq;
+using ExcelExportDLL;
+using NPOI.HSSF.UserModel;
+using NPOI.SS.UserModel;
+using Xunit;
+
+namespace ExcelExportDLL.Tests
+{
+    public class ExcelFormatToolTests
+    {
+        // Each [section] with a table becomes a sheet holding its blocks, after the raw data sheet;
+        // a section without a table is dropped; "*" and "#" marks are stripped so the values are
+        // numbers again, and each block gets a colour scale.
+        [Fact]
+        public void DllEntryMain_SplitsSectionsIntoSheets()
+        {
+            string strDir = Path.Combine(Path.GetTempPath(), "xlsplit_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(strDir);
+            string strCsv = Path.Combine(strDir, "report.csv");
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "report.csv"), strCsv);
+
+            ExcelFormatTool.DllEntryMain(strCsv);
+
+            Assert.False(File.Exists(Path.Combine(strDir, "report.xls")));
+            HSSFWorkbook wb;
+            using (FileStream fs = File.OpenRead(Path.Combine(strDir, "report_Split_Sheet.xls")))
+                wb = new HSSFWorkbook(fs);
+            Assert.Equal(new[] { "report", "Open_Test", "Short_Test" },
+                Enumerable.Range(0, wb.NumberOfSheets).Select(i => wb.GetSheetAt(i).SheetName).ToArray());
+            Assert.Equal("798*", wb.GetSheet("report").GetRow(7).GetCell(2).StringCellValue);
+
+            ISheet open = wb.GetSheet("Open_Test");
+            Assert.Null(open.GetRow(0));
+            Assert.Equal("Ch", open.GetRow(1).GetCell(0).StringCellValue);
+            Assert.Equal(798, open.GetRow(2).GetCell(2).NumericCellValue);
+            Assert.Equal(799, open.GetRow(3).GetCell(2).NumericCellValue);
+            Assert.Equal(1, open.SheetConditionalFormatting.NumConditionalFormattings);
+            Assert.Equal("A1:D4", open.SheetConditionalFormatting.GetConditionalFormattingAt(0).GetFormattingRanges()[0].FormatAsString());
+
+            ISheet shortTest = wb.GetSheet("Short_Test");
+            Assert.Equal(6, shortTest.LastRowNum);
+            Assert.Equal("TX4", shortTest.GetRow(4).GetCell(4).StringCellValue);
+            Assert.Equal(2, shortTest.SheetConditionalFormatting.NumConditionalFormattings);
+            Directory.Delete(strDir, true);
+        }
+    }
+}
