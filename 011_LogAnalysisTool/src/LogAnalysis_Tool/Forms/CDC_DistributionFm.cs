@@ -142,31 +142,31 @@ namespace LogAnalysis_Tool.Forms
                         list.fme_idx = fme_idx;
                         switch (m_RadioName)
                         {
-                            case Enum_CdcName.AA_Mutual:
+                            case Enum_CdcName.Mutual:
                                 list.iVal = this.m_cdcdata.LocalVariable._PlayBar_VAR[tp_idx].PlayBar_Frame_New[fme_idx].AA_Mutual[x, y];
                                 break;
-                            case Enum_CdcName.AA_TX:
+                            case Enum_CdcName.Self_X:
                                 list.iVal = this.m_cdcdata.LocalVariable._PlayBar_VAR[tp_idx].PlayBar_Frame_New[fme_idx].AA_Self_X[x];
                                 break;
-                            case Enum_CdcName.AA_RX:
+                            case Enum_CdcName.Self_Y:
                                 list.iVal = this.m_cdcdata.LocalVariable._PlayBar_VAR[tp_idx].PlayBar_Frame_New[fme_idx].AA_Self_Y[y];
                                 break;
-                            case Enum_CdcName.Key_TX:
+                            case Enum_CdcName.Key_X:
                                 list.iVal = this.m_cdcdata.LocalVariable._PlayBar_VAR[tp_idx].PlayBar_Frame_New[fme_idx].Key_Self_X[x];
                                 break;
-                            case Enum_CdcName.Key_RX:
+                            case Enum_CdcName.Key_Y:
                                 list.iVal = this.m_cdcdata.LocalVariable._PlayBar_VAR[tp_idx].PlayBar_Frame_New[fme_idx].Key_Self_Y[y];
                                 break;
-                            case Enum_CdcName.Key_M:
+                            case Enum_CdcName.Key_Mutual:
                                 list.iVal = this.m_cdcdata.LocalVariable._PlayBar_VAR[tp_idx].PlayBar_Frame_New[fme_idx].Key_Mutual[x];
                                 break;
-                            case Enum_CdcName.Row_Pen:
+                            case Enum_CdcName.Pen_X:
                                 // Pen data is a flat array. Row_Pen uses y * iChannelX + x, so
                                 // with iChannelX 20, x=3 and y=2 read element 43. Col_Pen uses x *
                                 // iChannelY + y.
                                 list.iVal = this.m_cdcdata.LocalVariable._PlayBar_VAR[tp_idx].PlayBar_Frame_New[fme_idx].Record_PenData[CommonExt.enPenCDC._X][y*m_cdcdata.m_loginfo_db[this.m_cdcdata.m_db_id].iChannelX + x];
                                 break;
-                            case Enum_CdcName.Col_Pen:
+                            case Enum_CdcName.Pen_Y:
                                 list.iVal = this.m_cdcdata.LocalVariable._PlayBar_VAR[tp_idx].PlayBar_Frame_New[fme_idx].Record_PenData[CommonExt.enPenCDC._Y][x*m_cdcdata.m_loginfo_db[this.m_cdcdata.m_db_id].iChannelY + y];
                                 break;
 
@@ -218,18 +218,18 @@ namespace LogAnalysis_Tool.Forms
             // By file, AVG is used unless MAX, MIN or P2P is checked.
             if (this.m_Form.radio_byfile.Checked)
             {
-                enDF m_DT = enDF.AVG;
+                enDF m_DT = enDF._Avg;
                 if (this.rd_max_byfile.Checked)
                 {
-                    m_DT = enDF.MAX;
+                    m_DT = enDF._Max;
                 }
                 else if (this.rd_min_byfile.Checked)
                 {
-                    m_DT = enDF.MIN;
+                    m_DT = enDF._Min;
                 }
                 else if (this.rd_p2p_byfile.Checked)
                 {
-                    m_DT = enDF.P2P;
+                    m_DT = enDF._P2P;
                 }
                 // The header's P2P figure is the node's _checked value, the same field the green
                 // line plots.
@@ -256,12 +256,12 @@ namespace LogAnalysis_Tool.Forms
             }
             else
             {
-                if (this.m_now_AxisLabel >= m_cdcdata.m_NodeRet[m_RadioName][(int)enDF.RAW].Count)
+                if (this.m_now_AxisLabel >= m_cdcdata.m_NodeRet[m_RadioName][(int)enDF._RawD].Count)
                 {
-                    this.m_now_AxisLabel = m_cdcdata.m_NodeRet[m_RadioName][(int)enDF.RAW].Count - 1;
+                    this.m_now_AxisLabel = m_cdcdata.m_NodeRet[m_RadioName][(int)enDF._RawD].Count - 1;
                 }
-                this.lb_NodeBox.Items.Add(string.Format("Location:{0},   Avg:{1},    P2P:{2}", this.m_now_AxisLabel.ToString(), m_cdcdata.m_NodeRet[this.m_RadioName][(int)enDF.RAW][this.m_now_AxisLabel].davg, this.m_cdcdata.m_NodeRet[this.m_RadioName][(int)enDF.RAW][this.m_now_AxisLabel]._checked));
-                var cdc_list = this.m_cdcdata.m_DataList[this.m_RadioName][this.m_now_AxisLabel][(int)enDF.RAW];
+                this.lb_NodeBox.Items.Add(string.Format("Location:{0},   Avg:{1},    P2P:{2}", this.m_now_AxisLabel.ToString(), m_cdcdata.m_NodeRet[this.m_RadioName][(int)enDF._RawD][this.m_now_AxisLabel].davg, this.m_cdcdata.m_NodeRet[this.m_RadioName][(int)enDF._RawD][this.m_now_AxisLabel]._checked));
+                var cdc_list = this.m_cdcdata.m_DataList[this.m_RadioName][this.m_now_AxisLabel][(int)enDF._RawD];
 
                 cdc_list = cdc_list.OrderBy(xx => { return xx.iVal; }).ToList();
 
@@ -282,110 +282,6 @@ namespace LogAnalysis_Tool.Forms
             this.Enabled = true;
         }
         #endregion
-        /// <summary>
-        /// Colours a point: red past the limit, green within it. OpenShort fails outside
-        /// dmin..dmax. The Retry and Gyro items go Chocolate while the over-limit count is within
-        /// the item's Tol. The two Trx_Short items pass above dmax instead. For TX_Short, nodeVal
-        /// is used as an index into _list. Key items are always Olive, AA items keep the series
-        /// colour, and FastPoint leaves every colour unchanged.
-        /// </summary>
-        private void SetPntColor(Enum_KeyName idx, NodeDesc node, List<LogList> _list, double nodeVal,int over_max_cnt, ref DataPoint newDP)
-        {
-            if (this.m_pnt_type == SeriesChartType.FastPoint)
-            {
-                return;
-            }
-
-            switch (idx)
-            {
-                case Enum_KeyName.OpenShort:
-                    if ((nodeVal > node.dmax) || (nodeVal < node.dmin))
-                    {
-                        newDP.Color = Color.Red;
-                    }
-                    else
-                    {
-                        newDP.Color = Color.Green;
-                    }
-                    break;
-
-                case Enum_KeyName.TRx_Section_Short:
-                case Enum_KeyName.TRx_Section_Open:
-                    if (nodeVal > node.dmax)
-                    {
-                        newDP.Color = Color.Red;
-                    }
-                    else
-                    {
-                        newDP.Color = Color.Green;
-                    }
-
-                    break;
-
-                case Enum_KeyName.Retry_Global:
-                case Enum_KeyName.Retry_Local:
-                case Enum_KeyName.Gyro_BurstTime:
-                    if (nodeVal > node.dmax)
-                    {
-                        if (over_max_cnt > GBV.m_TestItemInfo[idx].Tol)
-                        {
-                            newDP.Color = Color.Red;
-                        }
-                        else
-                        {
-                            newDP.Color = Color.Chocolate;
-                        }
-                    }
-                    else
-                    {
-                        newDP.Color = Color.Green;
-                    }
-
-                    break;
-
-                case Enum_KeyName.Trx_Short_RX_Short:
-                    if (nodeVal > node.dmax)
-                    {
-                        newDP.Color = Color.Green;
-                    }
-                    else
-                    {
-                        newDP.Color = Color.Red;
-                    }
-                    break;
-
-                case Enum_KeyName.Trx_Short_TX_Short:
-                    if (_list[(int)nodeVal].dVal > node.dmax)
-                    {
-                        newDP.Color = Color.Green;
-                    }
-                    else
-                    {
-                        newDP.Color = Color.Red;
-                    }
-                    break;
-
-                case Enum_KeyName.Key_TX:
-                case Enum_KeyName.Key_RX:
-                    newDP.Color = Color.Olive;
-                    break;
-
-                case Enum_KeyName.AA_Mutual:
-                case Enum_KeyName.AA_TXRX:
-                    break;
-
-                default:
-                    if (nodeVal > node.dmax)
-                    {
-                        newDP.Color = Color.Red;
-                    }
-                    else
-                    {
-                        newDP.Color = Color.Green;
-                    }
-                    break;
-            }
-        }
         public void ShowPointChart()
         {
             Stopwatch sp2 = new Stopwatch();
@@ -412,32 +308,32 @@ namespace LogAnalysis_Tool.Forms
             // an index into X/Y. A data type with no case here keeps the previous size.
             switch (m_RadioName)
             {
-                case Enum_CdcName.AA_Mutual:
+                case Enum_CdcName.Mutual:
                     GBV.m_cdc_x = this.m_cdcdata.m_loginfo_db[this.m_cdcdata.m_db_id].iChannelX;
                     GBV.m_cdc_y = this.m_cdcdata.m_loginfo_db[this.m_cdcdata.m_db_id].iChannelY;
                     break;
-                case Enum_CdcName.AA_TX:
+                case Enum_CdcName.Self_X:
                     GBV.m_cdc_x = this.m_cdcdata.m_loginfo_db[this.m_cdcdata.m_db_id].iChannelX;
                     GBV.m_cdc_y = 1;
                     break;
-                case Enum_CdcName.AA_RX:
+                case Enum_CdcName.Self_Y:
                     GBV.m_cdc_x = 1;
                     GBV.m_cdc_y = this.m_cdcdata.m_loginfo_db[this.m_cdcdata.m_db_id].iChannelY;
                     break;
-                case Enum_CdcName.Key_RX:
+                case Enum_CdcName.Key_Y:
                      GBV.m_cdc_x = 1;
                      GBV.m_cdc_y = 1;          
                     break;
-                case Enum_CdcName.Key_TX:
-                case Enum_CdcName.Key_M:
+                case Enum_CdcName.Key_X:
+                case Enum_CdcName.Key_Mutual:
                      GBV.m_cdc_x = this.m_cdcdata.m_loginfo_db[this.m_cdcdata.m_db_id].iKeyAmounts;
                      GBV.m_cdc_y = 1;
                     break;
-                case Enum_CdcName.Row_Pen:
+                case Enum_CdcName.Pen_X:
                      GBV.m_cdc_x = this.m_cdcdata.m_loginfo_db[this.m_cdcdata.m_db_id].iChannelX;  
                      GBV.m_cdc_y = this.m_cdcdata.m_loginfo_db[this.m_cdcdata.m_db_id].iPenTermsRow;
                     break;
-                case Enum_CdcName.Col_Pen:
+                case Enum_CdcName.Pen_Y:
                     GBV.m_cdc_x = this.m_cdcdata.m_loginfo_db[this.m_cdcdata.m_db_id].iPenTermsCol;
                     GBV.m_cdc_y = m_cdcdata.m_loginfo_db[this.m_cdcdata.m_db_id].iChannelY;
                     break;
@@ -466,7 +362,7 @@ namespace LogAnalysis_Tool.Forms
                         // The (int) cast drops the fraction before plotting, so 12.7 plots as 12
                         // and -12.7 as -12. The dictionary must hold a key for every index up to
                         // m_cdc_x * m_cdc_y - 1, or the indexer throws KeyNotFoundException.
-                        newDP = new DataPoint(y * GBV.m_cdc_x + x, (double)(int)this.m_cdcdata.m_NodeRet[m_RadioName][(int)enDF.RAW][nodeidx].dmax);
+                        newDP = new DataPoint(y * GBV.m_cdc_x + x, (double)(int)this.m_cdcdata.m_NodeRet[m_RadioName][(int)enDF._RawD][nodeidx].dmax);
                     }
                     else
                     {
@@ -481,7 +377,7 @@ namespace LogAnalysis_Tool.Forms
                     System.Windows.Forms.DataVisualization.Charting.DataPoint newDP2;
                     if (m_Form.radio_byframe.Checked)
                     {
-                        newDP2 = new DataPoint(y * GBV.m_cdc_x + x, (double)(int)this.m_cdcdata.m_NodeRet[m_RadioName][(int)enDF.RAW][nodeidx].dmin);
+                        newDP2 = new DataPoint(y * GBV.m_cdc_x + x, (double)(int)this.m_cdcdata.m_NodeRet[m_RadioName][(int)enDF._RawD][nodeidx].dmin);
                     }
                     else
                     {
@@ -507,7 +403,7 @@ namespace LogAnalysis_Tool.Forms
             //Draw avg & p2p line
             if (m_Form.radio_byframe.Checked)
             {
-                Draw_ThrLine(m_cdcdata.m_NodeRet[m_RadioName][(int)enDF.RAW]);
+                Draw_ThrLine(m_cdcdata.m_NodeRet[m_RadioName][(int)enDF._RawD]);
             }
             else
             {
@@ -774,22 +670,22 @@ namespace LogAnalysis_Tool.Forms
                 switch (rd.Name)
                 {
                     case "rd_avg_byfile":
-                        m_DataType_byFile = enDF.AVG;
+                        m_DataType_byFile = enDF._Avg;
                         break;
                     case "rd_max_byfile":
-                        m_DataType_byFile = enDF.MAX;
+                        m_DataType_byFile = enDF._Max;
                         break;
                     case "rd_min_byfile":
-                        m_DataType_byFile = enDF.MIN;
+                        m_DataType_byFile = enDF._Min;
                         break;
                     case "rd_p2p_byfile":
-                        m_DataType_byFile = enDF.P2P;
+                        m_DataType_byFile = enDF._P2P;
                         break;
                 }
                 // Outside by-file mode the chart uses RAW data whatever is ticked here.
                 if (this.m_Form.radio_byfile.Checked == false)
                 {
-                    m_DataType_byFile = enDF.RAW;
+                    m_DataType_byFile = enDF._RawD;
                 }
                 UpdataNodeChart();
                 // The list box is rebuilt only in by-file mode, because its lines depend on the

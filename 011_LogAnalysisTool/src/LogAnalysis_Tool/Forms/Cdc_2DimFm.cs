@@ -35,8 +35,8 @@ namespace LogAnalysis_Tool.Forms
         }
         private Node m_AllNode = new Node();
 
-        private enDF m_ShowDataType = enDF.enAVG;
-        private enDF m_DataType_byFile = enDF.enAVG;
+        private enDF m_ShowDataType = enDF._Avg;
+        private enDF m_DataType_byFile = enDF._Avg;
 
         public Cdc_2DimFm(Cdc_StatisticsFm UpForm, CdcFunc cdc_data)
         {
@@ -109,32 +109,32 @@ namespace LogAnalysis_Tool.Forms
                 // the previous GBV.m_cdc_x and m_cdc_y.
                 switch (m_RadioName)
                 {
-                    case Enum_CdcName._2Dim_chstep:
+                    case Enum_CdcName.Mutual:
                         GBV.m_cdc_x = m_cdcdata.m_loginfo_db[m_cdcdata.m_db_id].iChannelX;
                         GBV.m_cdc_y = m_cdcdata.m_loginfo_db[m_cdcdata.m_db_id].iChannelY;
                         break;
-                    case Enum_CdcName._1Dim_chstep_row:
+                    case Enum_CdcName.Self_X:
                         GBV.m_cdc_x = m_cdcdata.m_loginfo_db[m_cdcdata.m_db_id].iChannelX;
                         GBV.m_cdc_y = 1;
                         break;
-                    case Enum_CdcName._1Dim_chstep_col:
+                    case Enum_CdcName.Self_Y:
                         GBV.m_cdc_x = 1;
                         GBV.m_cdc_y = m_cdcdata.m_loginfo_db[m_cdcdata.m_db_id].iChannelY;
                         break;
-                    case Enum_CdcName._0Dim_cdata_chstep:
+                    case Enum_CdcName.Key_Y:
                         GBV.m_cdc_x = 1;
                         GBV.m_cdc_y = 1;
                         break;
-                    case Enum_CdcName._1Dim_key_fme_chstep:
-                    case Enum_CdcName._1Dim_key_avg_chstep:
+                    case Enum_CdcName.Key_X:
+                    case Enum_CdcName.Key_Mutual:
                         GBV.m_cdc_x = m_cdcdata.m_loginfo_db[m_cdcdata.m_db_id].iKeyAmounts;
                         GBV.m_cdc_y = 1;
                         break;
-                    case Enum_CdcName._2Dim_grid_fme_chstep:
+                    case Enum_CdcName.Pen_X:
                         GBV.m_cdc_x = m_cdcdata.m_loginfo_db[m_cdcdata.m_db_id].iChannelX;
                         GBV.m_cdc_y = m_cdcdata.m_loginfo_db[m_cdcdata.m_db_id].iPenTermsRow;
                         break;
-                    case Enum_CdcName._2Dim_grid_fme_line:
+                    case Enum_CdcName.Pen_Y:
                         GBV.m_cdc_x = m_cdcdata.m_loginfo_db[m_cdcdata.m_db_id].iPenTermsCol;
                         GBV.m_cdc_y = m_cdcdata.m_loginfo_db[m_cdcdata.m_db_id].iChannelY;
                         break;
@@ -288,16 +288,16 @@ namespace LogAnalysis_Tool.Forms
                 switch (rd.Name)
                 {
                     case "rd_avg":
-                        m_ShowDataType = enDF.enAVG;
+                        m_ShowDataType = enDF._Avg;
                         break;
                     case "rd_max":
-                        m_ShowDataType = enDF.enMAX;
+                        m_ShowDataType = enDF._Max;
                         break;
                     case "rd_min":
-                        m_ShowDataType = enDF.enMIN;
+                        m_ShowDataType = enDF._Min;
                         break;
                     case "rd_p2p":
-                        m_ShowDataType = enDF.enP2P;
+                        m_ShowDataType = enDF._P2P;
                         break;
                 }
                 ShowChartAct();
@@ -343,16 +343,16 @@ namespace LogAnalysis_Tool.Forms
                 switch (rd.Name)
                 {
                     case "rd_avg_byfile":
-                        m_DataType_byFile = enDF.enAVG;
+                        m_DataType_byFile = enDF._Avg;
                         break;
                     case "rd_max_byfile":
-                        m_DataType_byFile = enDF.enMAX;
+                        m_DataType_byFile = enDF._Max;
                         break;
                     case "rd_min_byfile":
-                        m_DataType_byFile = enDF.enMIN;
+                        m_DataType_byFile = enDF._Min;
                         break;
                     case "rd_p2p_byfile":
-                        m_DataType_byFile = enDF.enP2P;
+                        m_DataType_byFile = enDF._P2P;
                         break;
                 }
                 ShowChartAct();

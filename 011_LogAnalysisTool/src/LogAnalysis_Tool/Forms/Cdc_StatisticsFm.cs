@@ -218,7 +218,7 @@ namespace LogAnalysis_Tool.Forms
             if (text_DataPath.Text == "")
             {
                 MessageBoxEx.Show("Please input the folder path first\n", "Load Logs", MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
-                Win32API.SendMessage(GBV.CDCFormHandle, WM_MSG.THREAD_COMPLETED, (IntPtr)0, (IntPtr)0);
+                Win32API.SendMessage(GBV.CDCFormHandle, WM_MSG.WM_LAYOUT_RADIOBUTTON, (IntPtr)0, (IntPtr)0);
             }
             else
             {
@@ -271,7 +271,7 @@ namespace LogAnalysis_Tool.Forms
             {
                 // SendMessage is synchronous. The worker waits until WndProc has added the name,
                 // so the local my_lparam stays valid while the UI thread reads it.
-                Win32API.SendMessage(GBV.CDCFormHandle, WM_MSG.Add_FileName, (IntPtr)0, ref my_lparam);
+                Win32API.SendMessage(GBV.CDCFormHandle, WM_MSG.WM_SHOW_FILE_NAME, (IntPtr)0, ref my_lparam);
             }
             return true;
         }
@@ -284,7 +284,7 @@ namespace LogAnalysis_Tool.Forms
 
             if (GBV.m_run_ui)
             {
-                Win32API.SendMessage(GBV.CDCFormHandle, WM_MSG.PleaseWait, (IntPtr)(int)WM_WPARAM.Display, GBV.CDC_Wait_Handle);
+                Win32API.SendMessage(GBV.CDCFormHandle, WM_MSG.WM_PLEASE_WAIT, (IntPtr)(int)WM_WPARAM.Display, GBV.CDC_Wait_Handle);
             }
 
             DirectoryInfo dir = new DirectoryInfo(this.text_DataPath.Text);
@@ -375,11 +375,11 @@ namespace LogAnalysis_Tool.Forms
 
         private void bw_WorkerCompleted_ReadAllFiles(object sender, System.ComponentModel.RunWorkerCompletedEventArgs e)
         {
-            Win32API.SendMessage(GBV.CDCFormHandle, WM_MSG.PleaseWait, (IntPtr)(int)WM_WPARAM.Hide, GBV.CDC_Wait_Handle);
+            Win32API.SendMessage(GBV.CDCFormHandle, WM_MSG.WM_PLEASE_WAIT, (IntPtr)(int)WM_WPARAM.Hide, GBV.CDC_Wait_Handle);
             // THREAD_COMPLETED rebuilds the radio buttons, which read m_loginfo_db[m_db_id]. It is
             // sent only when at least one log was classified.
             if (m_CdcFunc.m_loginfo_db.Count != 0)
-                Win32API.SendMessage(GBV.CDCFormHandle, WM_MSG.THREAD_COMPLETED, (IntPtr)0, (IntPtr)0);
+                Win32API.SendMessage(GBV.CDCFormHandle, WM_MSG.WM_LAYOUT_RADIOBUTTON, (IntPtr)0, (IntPtr)0);
         }
 
         public void Data_Refresh()
@@ -404,7 +404,7 @@ namespace LogAnalysis_Tool.Forms
                 Utility.mMessageReceiver[wm_m](ref m);
             }
 
-            if (m.Msg == (int)(WM_MSG.Add_FileName))
+            if (m.Msg == (int)(WM_MSG.WM_SHOW_FILE_NAME))
             {
                 string ss = m.WParam.ToString();
                 Win32API.My_lParam lParam = new Win32API.My_lParam();
@@ -423,9 +423,9 @@ namespace LogAnalysis_Tool.Forms
                 // Owner drawing lets listBox_Files_DrawItem color each name.
                 listBox_Files.DrawMode = DrawMode.OwnerDrawVariable;
             }
-            else if (m.Msg == (int)WM_MSG.PleaseWait)
+            else if (m.Msg == (int)WM_MSG.WM_PLEASE_WAIT)
                 OnShow_PleaseWait(ref m);
-            else if (m.Msg == (int)WM_MSG.THREAD_COMPLETED)
+            else if (m.Msg == (int)WM_MSG.WM_LAYOUT_RADIOBUTTON)
             {
                 Layout_RadioButton(m_CdcDistributionFm.FLP_Node);
                 Layout_RadioButton(m_Cdc2DimFm.FLP_ShowData);
@@ -434,9 +434,9 @@ namespace LogAnalysis_Tool.Forms
             if (m.Msg == (int)WM_MSG.INITPLAYBAR)
             {
                 // The sequence ends with the wait view hidden.
-                Win32API.SendMessage(GBV.CDCFormHandle, WM_MSG.PleaseWait, (IntPtr)(int)WM_WPARAM.Hide, GBV.panel_Wait_Handle);
-                Win32API.SendMessage(GBV.CDCFormHandle, WM_MSG.PleaseWait, (IntPtr)(int)WM_WPARAM.Display, GBV.panel_Wait_Handle);
-                Win32API.SendMessage(GBV.CDCFormHandle, WM_MSG.PleaseWait, (IntPtr)(int)WM_WPARAM.Hide, GBV.panel_Wait_Handle);
+                Win32API.SendMessage(GBV.CDCFormHandle, WM_MSG.WM_PLEASE_WAIT, (IntPtr)(int)WM_WPARAM.Hide, GBV.panel_Wait_Handle);
+                Win32API.SendMessage(GBV.CDCFormHandle, WM_MSG.WM_PLEASE_WAIT, (IntPtr)(int)WM_WPARAM.Display, GBV.panel_Wait_Handle);
+                Win32API.SendMessage(GBV.CDCFormHandle, WM_MSG.WM_PLEASE_WAIT, (IntPtr)(int)WM_WPARAM.Hide, GBV.panel_Wait_Handle);
             }
             base.WndProc(ref m);
         }
@@ -542,7 +542,7 @@ namespace LogAnalysis_Tool.Forms
                     else if (cdc_emum == CommonExt.enCDCSMStyle.Key)
                     {
                         RadioButton radio_Key = new RadioButton();
-                        radio_Key.Name = Enum_CdcName.Key.ToString();
+                        radio_Key.Name = Enum_CdcName.Key_Mutual.ToString();
                         radio_Key.Text = radio_Key.Name;
                         radio_Key.Visible = true;
                         if (flp.Name == "FLP_Node")
@@ -552,7 +552,7 @@ namespace LogAnalysis_Tool.Forms
                         flp.Controls.Add(radio_Key);
 
                         RadioButton radio_Far_act = new RadioButton();
-                        radio_Far_act.Name = Enum_CdcName.Key_Far.ToString();
+                        radio_Far_act.Name = Enum_CdcName.Key_X.ToString();
                         radio_Far_act.Text = radio_Far_act.Name;
                         radio_Far_act.Visible = true;
                         if (flp.Name == "FLP_Node")
@@ -562,7 +562,7 @@ namespace LogAnalysis_Tool.Forms
                         flp.Controls.Add(radio_Far_act);
 
                         RadioButton radio_Far_ref = new RadioButton();
-                        radio_Far_ref.Name = Enum_CdcName.Key_Ref.ToString();
+                        radio_Far_ref.Name = Enum_CdcName.Key_Y.ToString();
                         radio_Far_ref.Text = radio_Far_ref.Name;
                         radio_Far_ref.Visible = true;
                         if (flp.Name == "FLP_Node")
@@ -574,7 +574,7 @@ namespace LogAnalysis_Tool.Forms
                     else if (cdc_emum == CommonExt.enCDCSMStyle.Pen)
                     {
                         RadioButton radio_PEN = new RadioButton();
-                        radio_PEN.Name = Enum_CdcName.Pen.ToString();
+                        radio_PEN.Name = Enum_CdcName.Pen_X.ToString();
                         radio_PEN.Text = radio_PEN.Name;
                         radio_PEN.Visible = true;
 
@@ -586,7 +586,7 @@ namespace LogAnalysis_Tool.Forms
                         flp.Controls.Add(radio_PEN);
 
                         RadioButton radio_PEN_F30 = new RadioButton();
-                        radio_PEN_F30.Name = Enum_CdcName.Pen_Far30.ToString();
+                        radio_PEN_F30.Name = Enum_CdcName.Pen_Y.ToString();
                         radio_PEN_F30.Text = radio_PEN_F30.Name;
                         radio_PEN_F30.Visible = true;
                         if (flp.Name == "FLP_Node")

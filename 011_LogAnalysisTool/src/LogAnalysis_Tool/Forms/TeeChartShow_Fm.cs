@@ -6,7 +6,6 @@ using LogAnalysisTool_Lib.Func;
 
 using Steema.TeeChart.Drawing;
 using Steema.TeeChart.Styles;
-using Steema.TeeChart.Themes;
 
 using System.Linq;
 
@@ -53,7 +52,7 @@ namespace LogAnalysis_Tool.Forms
 
             // The format is raw until SetDataFmt is called again, and ShowChart and TChartAdd
             // branch on it.
-            SetDataFmt(enDF.enDF_raw);
+            SetDataFmt(enDF._RawD);
 
 
             SetCurFile(file); //Read file
@@ -131,7 +130,7 @@ namespace LogAnalysis_Tool.Forms
 
             if (data.Checked)
             {
-                if (data.Text == Enum_KeyName.Delta.ToString())
+                if (data.Text == Enum_KeyName.Uniformity_TxDiff.ToString())
                 {
                 }
             }
@@ -172,12 +171,12 @@ namespace LogAnalysis_Tool.Forms
                 tChart2D.Axes.Bottom.SetMinMax(0, GBV.m_cdc_x + 1);
                 tChart2D.Axes.Left.SetMinMax(0, GBV.m_cdc_y + 1);
 
-                if (m_RadioName == Enum_CdcName.cdc_intensity_term)
+                if (m_RadioName == Enum_CdcName.Pen_X)
                 {
                     tChart2D.Axes.Left.Title.Caption = "Term";
                     tChart2D.Axes.Bottom.Title.Caption = "Channel";
                 }
-                else if (m_RadioName == Enum_CdcName.cdc_intensity_ch)
+                else if (m_RadioName == Enum_CdcName.Pen_Y)
                 {
                     tChart2D.Axes.Left.Title.Caption = "Channel";
                     tChart2D.Axes.Bottom.Title.Caption = "Term";
@@ -192,8 +191,8 @@ namespace LogAnalysis_Tool.Forms
             else
             {
                 m_RadioIdx = (Enum_KeyName)RadioIdx;
-                if ((m_RadioIdx == Enum_KeyName.Delta)
-                   || (m_RadioIdx == Enum_KeyName.SigRatio))
+                if ((m_RadioIdx == Enum_KeyName.Uniformity_TxDiff)
+                   || (m_RadioIdx == Enum_KeyName.Uniformity_RxDiff))
                 {
                     // Delta and SigRatio are fractional, so they show two decimals. Every other
                     // type shows whole numbers.
@@ -216,7 +215,7 @@ namespace LogAnalysis_Tool.Forms
             // standalone view always scales from the raw table.
             if (mount == true)
             {
-                if (m_CurDataFmt == enDF.enDF_raw)
+                if (m_CurDataFmt == enDF._RawD)
                 {
                     GetMaxMin(ref max, ref min);
                 }
@@ -257,7 +256,7 @@ namespace LogAnalysis_Tool.Forms
                 y = GBV.m_TestItemInfo[m_RadioIdx].Ych;
             }
 
-            if (m_CurDataFmt == enDF.enDF_raw)
+            if (m_CurDataFmt == enDF._RawD)
             {
                 for (int i = 0; i < x; i++)
                 {
@@ -265,12 +264,12 @@ namespace LogAnalysis_Tool.Forms
                     {
                         if (m_bCdcData == false)
                         {
-                            if ((m_RadioIdx == Enum_KeyName.Delta) ||
-                                (m_RadioIdx == Enum_KeyName.SigRatio))
+                            if ((m_RadioIdx == Enum_KeyName.Uniformity_TxDiff) ||
+                                (m_RadioIdx == Enum_KeyName.Uniformity_RxDiff))
                             {
                                 // Delta and SigRatio read the difference set chosen by the
                                 // averaging type. Avg20Frame falls back to the plain raw table.
-                                if (GBV.m_avgtype != AvgType.Avg20Frame)
+                                if (GBV.m_avgtype != AvgType.ByLog)
                                 {
                                     data = m_CurFile.Diff_RawData_Set[(int)GBV.m_avgtype] [m_RadioIdx] [k] [i];
                                 }
@@ -303,12 +302,12 @@ namespace LogAnalysis_Tool.Forms
                     x_idx = ((Idx % x) + 1);
                     y_idx = ((Idx / x) + 1);
 
-                    if (m_CurDataFmt == enDF.enDF_avg) { data = mCurRes_Data[Idx].davg; }
-                    else if (m_CurDataFmt == enDF.enDF_max) { data = mCurRes_Data[Idx].dmax; }
-                    else if (m_CurDataFmt == enDF.enDF_min) { data = mCurRes_Data[Idx].dmin; }
-                    else if (m_CurDataFmt == enDF.enDF_pf) { data = mCurRes_Data[Idx]._checked; }
-                    else if (m_CurDataFmt == enDF.enDF_max_limit) { data = (double)mCurRes_Data[Idx].dmax_limit; }
-                    else if (m_CurDataFmt == enDF.enDF_min_limit) { data = (double)mCurRes_Data[Idx].dmin_limit; }
+                    if (m_CurDataFmt == enDF._Avg) { data = mCurRes_Data[Idx].davg; }
+                    else if (m_CurDataFmt == enDF._Max) { data = mCurRes_Data[Idx].dmax; }
+                    else if (m_CurDataFmt == enDF._Min) { data = mCurRes_Data[Idx].dmin; }
+                    else if (m_CurDataFmt == enDF._P2P) { data = mCurRes_Data[Idx]._checked; }
+                    else if (m_CurDataFmt == enDF._LimitMax) { data = (double)mCurRes_Data[Idx].dmax_limit; }
+                    else if (m_CurDataFmt == enDF._LimitMin) { data = (double)mCurRes_Data[Idx].dmin_limit; }
 
                     colorGrid_2D.Add(x_idx, data, y_idx);
                 }
@@ -411,12 +410,12 @@ namespace LogAnalysis_Tool.Forms
 
             for (int Idx = 0; Idx < TotalNum; Idx++)
             {
-                if (m_CurDataFmt == enDF.enDF_avg) { data = mCurRes_Data[Idx].davg; }
-                else if (m_CurDataFmt == enDF.enDF_max) { data = mCurRes_Data[Idx].dmax; }
-                else if (m_CurDataFmt == enDF.enDF_min) { data = mCurRes_Data[Idx].dmin; }
-                else if (m_CurDataFmt == enDF.enDF_pf) { data = mCurRes_Data[Idx]._checked; }
-                else if (m_CurDataFmt == enDF.enDF_max_limit) { data = (double)mCurRes_Data[Idx].dmax_limit; }
-                else if (m_CurDataFmt == enDF.enDF_min_limit) { data = (double)mCurRes_Data[Idx].dmin_limit; }
+                if (m_CurDataFmt == enDF._Avg) { data = mCurRes_Data[Idx].davg; }
+                else if (m_CurDataFmt == enDF._Max) { data = mCurRes_Data[Idx].dmax; }
+                else if (m_CurDataFmt == enDF._Min) { data = mCurRes_Data[Idx].dmin; }
+                else if (m_CurDataFmt == enDF._P2P) { data = mCurRes_Data[Idx]._checked; }
+                else if (m_CurDataFmt == enDF._LimitMax) { data = (double)mCurRes_Data[Idx].dmax_limit; }
+                else if (m_CurDataFmt == enDF._LimitMin) { data = (double)mCurRes_Data[Idx].dmin_limit; }
 
                 if (max < data)
                 {

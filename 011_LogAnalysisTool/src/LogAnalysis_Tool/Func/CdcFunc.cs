@@ -43,14 +43,14 @@ namespace LogAnalysis_Tool.Func
 
             foreach (Enum_CdcName item in Enum.GetValues(typeof(Enum_CdcName)))
             {
-                // The array is indexed by enDF and sized by enDF.totaltype, so every enDF value
-                // below totaltype needs its own dictionary here.
+                // The array is indexed by enDF and sized by enDF.totaltype; every enDF value that
+                // is read (_Avg to _RawD) needs its own dictionary here.
                 m_NodeRet.Add(item, new Dictionary<int, NodeDesc>[(int)enDF.totaltype]);//use array saving each type of nodeDesc
-                m_NodeRet[item][(int)enDF.average] = new Dictionary<int, NodeDesc>();
-                m_NodeRet[item][(int)enDF.delta_max] = new Dictionary<int, NodeDesc>();
-                m_NodeRet[item][(int)enDF.delta_min] = new Dictionary<int, NodeDesc>();
-                m_NodeRet[item][(int)enDF.@checked] = new Dictionary<int, NodeDesc>();
-                m_NodeRet[item][(int)enDF.value_range] = new Dictionary<int, NodeDesc>();
+                m_NodeRet[item][(int)enDF._Avg] = new Dictionary<int, NodeDesc>();
+                m_NodeRet[item][(int)enDF._Max] = new Dictionary<int, NodeDesc>();
+                m_NodeRet[item][(int)enDF._Min] = new Dictionary<int, NodeDesc>();
+                m_NodeRet[item][(int)enDF._P2P] = new Dictionary<int, NodeDesc>();
+                m_NodeRet[item][(int)enDF._RawD] = new Dictionary<int, NodeDesc>();
 
                 m_DataList.Add(item, new Dictionary<int, List<Val_Detail>[]>());
             }
@@ -133,7 +133,7 @@ namespace LogAnalysis_Tool.Func
             {
                 switch (item_t)
                 {
-                    case Enum_CdcName.MUTUAL_CDC:
+                    case Enum_CdcName.Mutual:
                         if ((m_loginfo_db[m_db_id].CDC_Data_Style & enCDCSMStyle.Mutual) != enCDCSMStyle.Mutual)
                         {
                             // A kind whose style bit is not set is skipped, and its dictionaries
@@ -143,7 +143,7 @@ namespace LogAnalysis_Tool.Func
                         w = m_loginfo_db[m_db_id].iChannelX;
                         h = m_loginfo_db[m_db_id].iChannelY;
                         break;
-                    case Enum_CdcName.SELF_X_CDC:
+                    case Enum_CdcName.Self_X:
                         if ((m_loginfo_db[m_db_id].CDC_Data_Style & enCDCSMStyle.Self_X) != enCDCSMStyle.Self_X)
                         {
                             continue;
@@ -151,7 +151,7 @@ namespace LogAnalysis_Tool.Func
                         w = m_loginfo_db[m_db_id].iChannelX;
                         h = 1;
                         break;
-                    case Enum_CdcName.SELF_Y_CDC:
+                    case Enum_CdcName.Self_Y:
                         if ((m_loginfo_db[m_db_id].CDC_Data_Style & enCDCSMStyle.Self_Y) != enCDCSMStyle.Self_Y)
                         {
                             continue;
@@ -159,7 +159,7 @@ namespace LogAnalysis_Tool.Func
                         w = 1;
                         h = m_loginfo_db[m_db_id].iChannelY;
                        break;
-                    case Enum_CdcName.KEY_MUTUAL_CDC:
+                    case Enum_CdcName.Key_Y:
                         if ((m_loginfo_db[m_db_id].CDC_Data_Style & enCDCSMStyle.Key) != enCDCSMStyle.Key)
                         {
                             continue;
@@ -167,8 +167,8 @@ namespace LogAnalysis_Tool.Func
                         w = 1;
                         h = 1;
                         break;
-                    case Enum_CdcName.KEY_SELF_X_CDC:
-                    case Enum_CdcName.KEY_SELF_Y_CDC:
+                    case Enum_CdcName.Key_X:
+                    case Enum_CdcName.Key_Mutual:
                         if ((m_loginfo_db[m_db_id].CDC_Data_Style & enCDCSMStyle.Key) != enCDCSMStyle.Key)
                         {
                             continue;
@@ -178,7 +178,7 @@ namespace LogAnalysis_Tool.Func
                         w = m_loginfo_db[m_db_id].iKeyAmounts;
                         h = 1;
                         break;
-                    case Enum_CdcName.PEN_X_CDC:
+                    case Enum_CdcName.Pen_X:
                         if ((m_loginfo_db[m_db_id].CDC_Data_Style & enCDCSMStyle.Pen) != enCDCSMStyle.Pen)
                         {
                             continue;
@@ -186,7 +186,7 @@ namespace LogAnalysis_Tool.Func
                         w = m_loginfo_db[m_db_id].iChannelX;
                         h = m_loginfo_db[m_db_id].iPenTermsRow;
                         break;
-                    case Enum_CdcName.PEN_Y_CDC:
+                    case Enum_CdcName.Pen_Y:
                         if ((m_loginfo_db[m_db_id].CDC_Data_Style & enCDCSMStyle.Pen) != enCDCSMStyle.Pen)
                         {
                             continue;
@@ -204,11 +204,11 @@ namespace LogAnalysis_Tool.Func
                     for (int k = 0; k < w; k++)
                     {
                         _val = new List<Val_Detail>[(int)enDF.totaltype];
-                        _val[(int)enDF.average] = new List<Val_Detail>();
-                        _val[(int)enDF.delta_max] = new List<Val_Detail>();
-                        _val[(int)enDF.delta_min] = new List<Val_Detail>();
-                        _val[(int)enDF.@checked] = new List<Val_Detail>();
-                        _val[(int)enDF.value_range] = new List<Val_Detail>();
+                        _val[(int)enDF._Avg] = new List<Val_Detail>();
+                        _val[(int)enDF._Max] = new List<Val_Detail>();
+                        _val[(int)enDF._Min] = new List<Val_Detail>();
+                        _val[(int)enDF._P2P] = new List<Val_Detail>();
+                        _val[(int)enDF._RawD] = new List<Val_Detail>();
 
                         ListNodeData(k, i, w, item_t, ref _val);
 
@@ -239,38 +239,38 @@ namespace LogAnalysis_Tool.Func
                         _val_detail.fme_idx = n;
                         switch (cdc_type)
                         {
-                            case Enum_CdcName.MUTUAL_CDC:
+                            case Enum_CdcName.Mutual:
 
                                 _val_detail.iVal = LocalVariable._PlayBar_VAR[i].PlayBar_Frame_New[n].AA_Mutual[x, y];
                                 break;
-                            case Enum_CdcName.SELF_X_CDC:
+                            case Enum_CdcName.Self_X:
 
                                 _val_detail.iVal = LocalVariable._PlayBar_VAR[i].PlayBar_Frame_New[n].AA_Self_X[x];
                                 break;
-                            case Enum_CdcName.SELF_Y_CDC:
+                            case Enum_CdcName.Self_Y:
                                 _val_detail.iVal = LocalVariable._PlayBar_VAR[i].PlayBar_Frame_New[n].AA_Self_Y[y];
 
                                 break;
-                            case Enum_CdcName.KEY_SELF_Y_CDC:
+                            case Enum_CdcName.Key_Mutual:
 
                                 _val_detail.iVal = LocalVariable._PlayBar_VAR[i].PlayBar_Frame_New[n].Key_Mutual[x];
 
                                 break;
-                            case Enum_CdcName.KEY_SELF_X_CDC:
+                            case Enum_CdcName.Key_X:
 
                                 _val_detail.iVal = LocalVariable._PlayBar_VAR[i].PlayBar_Frame_New[n].Key_Self_X[x];
                                 break;
-                            case Enum_CdcName.KEY_MUTUAL_CDC:
+                            case Enum_CdcName.Key_Y:
                                 _val_detail.iVal = LocalVariable._PlayBar_VAR[i].PlayBar_Frame_New[n].Key_Self_Y[y];
 
                                 break;
-                            case Enum_CdcName.PEN_X_CDC:
+                            case Enum_CdcName.Pen_X:
                                 // Pen X data is flat and row-major with iChannelX per row. Pen Y
                                 // is column-major with iChannelY per column.
                                 _val_detail.iVal = LocalVariable._PlayBar_VAR[i].PlayBar_Frame_New[n].Record_PenData[enPenCDC._X][y * m_loginfo_db[m_db_id].iChannelX + x];
 
                                 break;
-                            case Enum_CdcName.PEN_Y_CDC:
+                            case Enum_CdcName.Pen_Y:
                                 _val_detail.iVal = LocalVariable._PlayBar_VAR[i].PlayBar_Frame_New[n].Record_PenData[enPenCDC._Y][x * m_loginfo_db[m_db_id].iChannelY + y];
 
                                 break;
@@ -284,7 +284,7 @@ namespace LogAnalysis_Tool.Func
 
                     foreach (Val_Detail item in _val)
                     {
-                        val[(int)enDF.value_range].Add(item);
+                        val[(int)enDF._RawD].Add(item);
                     }
 
                     NodeDesc _dval = new NodeDesc();
@@ -301,22 +301,22 @@ namespace LogAnalysis_Tool.Func
 
                             switch ((enDF)n)
                             {
-                                case enDF.average:
+                                case enDF._Avg:
                                     // The average is truncated to int, so fractions are lost. For
                                     // example, 12.75 becomes 12.
                                     _val_detail_times[n].iVal = (int)_dval.davg;
 
                                     break;
-                                case enDF.delta_max:
+                                case enDF._Max:
 
                                     _val_detail_times[n].iVal = (int)_dval.dmax;
 
                                     break;
-                                case enDF.delta_min:
+                                case enDF._Min:
                                     _val_detail_times[n].iVal = (int)_dval.dmin;
 
                                     break;
-                                case enDF.@checked:
+                                case enDF._P2P:
                                     _val_detail_times[n].iVal = _dval._checked;
                                     break;
                             }
@@ -334,22 +334,22 @@ namespace LogAnalysis_Tool.Func
                 NodeDesc sort_4 = new NodeDesc();
                 NodeDesc sort_5 = new NodeDesc();
 
-                SortData(false, val[(int)enDF.average], ref sort_1);
+                SortData(false, val[(int)enDF._Avg], ref sort_1);
                 // Dictionary.Add throws on a duplicate key, so each node may be processed only
                 // once per run, which DB_Init ensures.
-                m_NodeRet[cdc_type][(int)enDF.average].Add(y * w + x, sort_1);
+                m_NodeRet[cdc_type][(int)enDF._Avg].Add(y * w + x, sort_1);
 
-                SortData(false, val[(int)enDF.delta_max], ref sort_2);
-                m_NodeRet[cdc_type][(int)enDF.delta_max].Add(y * w + x, sort_2);
+                SortData(false, val[(int)enDF._Max], ref sort_2);
+                m_NodeRet[cdc_type][(int)enDF._Max].Add(y * w + x, sort_2);
 
-                SortData(false, val[(int)enDF.delta_min], ref sort_3);
-                m_NodeRet[cdc_type][(int)enDF.delta_min].Add(y * w + x, sort_3);
+                SortData(false, val[(int)enDF._Min], ref sort_3);
+                m_NodeRet[cdc_type][(int)enDF._Min].Add(y * w + x, sort_3);
 
-                SortData(false, val[(int)enDF.@checked], ref sort_4);
-                m_NodeRet[cdc_type][(int)enDF.@checked].Add(y * w + x, sort_4);
+                SortData(false, val[(int)enDF._P2P], ref sort_4);
+                m_NodeRet[cdc_type][(int)enDF._P2P].Add(y * w + x, sort_4);
 
-                SortData(false, val[(int)enDF.value_range], ref sort_5);
-                m_NodeRet[cdc_type][(int)enDF.value_range].Add(y * w + x, sort_5);
+                SortData(false, val[(int)enDF._RawD], ref sort_5);
+                m_NodeRet[cdc_type][(int)enDF._RawD].Add(y * w + x, sort_5);
 
             }
         }

@@ -1,0 +1,286 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using LogAnalysisTool_Lib.Func;
+using CSharp_PlayBar;
+using CommonExt;
+
+namespace LogAnalysis_Tool.Func
+{
+    /// <summary>
+    /// Reads back the CDC records that the CDC tool writes (CDCTool.RecordFile_Header and
+    /// RecordCDC_RAW/RecordPen_RAW through CreateCdcHandle, UpdateCdcLogInfo, WriteFileHeader and
+    /// WriteRawData). A record file starts with the log info, one CDC_INFO_TAG per line, where X
+    /// Channel, Y Channel and Key Amounts are the sizes given to CreateCdcHandle. Each
+    /// WriteRawData call then adds one record; the records of one frame_id make one frame.
+    /// .cdc: info "tag=value;" (the tag as its number), record
+    ///       "F=frame_id;T=time_ms;D=data_type;X=x;Y=y;S=swap_xy(0/1);V=v,v,...;".
+    /// .csv: info "tag description,value", frame "Frame,frame_id,time_ms", record
+    ///       "data type name (CDC_DATA_TYPE without CDC_DATA_),x,y,swap_xy" and then the x*y values
+    ///       on the lines that follow.
+    /// Values run x per row; a record written with swap_xy holds them y per column and is turned
+    /// back here, e.g. pen Y (x = Y channels, y = terms) is kept term by term.
+    /// </summary>
+    public class CDC_Replay
+    {
+        /// <summary>
+        /// Every imported file by full name. isValidFile is set once the file has been read.
+        /// </summary>
+        public Dictionary<string, CdcLogContent> m_AllLogs = new Dictionary<string, CdcLogContent>();
+
+        /// <summary>
+        /// _PlayBar_VAR, VarCDCTool_Multi and Var_Multi hold one entry per file at the file's
+        /// m_idx, so the three lists stay the same length and order.
+        /// </summary>
+        public NotStaticVar LocalVariable = new NotStaticVar();
+
+        private class CdcRecord
+        {
+            public int iFrameId;
+            public double dTime;
+            public CDC.CDC_DATA_TYPE DataType;
+            public int iX;
+            public int iY;
+            public bool bSwap;
+            public List<int> Val = new List<int>();
+        }
+
+        /// <summary>
+        /// Adds one empty entry to each of the three lists and returns its index.
+        /// </summary>
+        public int Buffer_Init()
+        {
+            LocalVariable._PlayBar_VAR.Add(new PlayBar_Var());
+            LocalVariable.VarCDCTool_Multi.Add(new MultiCDCTool_VAR());
+            LocalVariable.Var_Multi.Add(new MultiCommon_VAR());
+            return LocalVariable._PlayBar_VAR.Count - 1;
+        }
+
+        public bool Load_RecordFile_CDC(string filename)
+        {
+            Dictionary<CDC.CDC_INFO_TAG, string> info = new Dictionary<CDC.CDC_INFO_TAG, string>();
+            List<CdcRecord> records = new List<CdcRecord>();
+
+            foreach (string line in GetLines(filename))
+            {
+                string str = line.Trim();
+                if (str.StartsWith("F="))
+                {
+                    Dictionary<string, string> fields = new Dictionary<string, string>();
+                    foreach (string item in str.Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries))
+                    {
+                        int pos = item.IndexOf('=');
+                        if (pos > 0)
+                            fields[item.Substring(0, pos)] = item.Substring(pos + 1);
+                    }
+                    CdcRecord rec = new CdcRecord();
+                    int type;
+                    if (!new string[] { "F", "T", "D", "X", "Y", "V" }.All(fields.ContainsKey) || !int.TryParse(fields["F"], out rec.iFrameId) || !double.TryParse(fields["T"], out rec.dTime)
+                        || !int.TryParse(fields["D"], out type) || !int.TryParse(fields["X"], out rec.iX) || !int.TryParse(fields["Y"], out rec.iY)
+                        || !AddValues(fields["V"], rec.Val))
+                        return SetResult(filename, null, null);
+                    rec.DataType = (CDC.CDC_DATA_TYPE)type;
+                    rec.bSwap = fields.ContainsKey("S") && fields["S"] == "1";
+                    records.Add(rec);
+                }
+                else if (str.EndsWith(";") && str.IndexOf('=') > 0)
+                {
+                    int tag;
+                    if (int.TryParse(str.Substring(0, str.IndexOf('=')), out tag))
+                        info[(CDC.CDC_INFO_TAG)tag] = str.Substring(str.IndexOf('=') + 1).TrimEnd(';');
+                }
+            }
+            return SetResult(filename, info, records);
+        }
+
+        public bool Load_RecordFile_CSV(string filename)
+        {
+            Dictionary<string, CDC.CDC_INFO_TAG> labels = new Dictionary<string, CDC.CDC_INFO_TAG>();
+            foreach (CDC.CDC_INFO_TAG tag in Enum.GetValues(typeof(CDC.CDC_INFO_TAG)))
+                labels[Utility.GetDescriptionFromEnumValue(tag)] = tag;
+
+            Dictionary<CDC.CDC_INFO_TAG, string> info = new Dictionary<CDC.CDC_INFO_TAG, string>();
+            List<CdcRecord> records = new List<CdcRecord>();
+            int frame_id = 0;
+            double time = 0;
+            CdcRecord rec = null;
+
+            foreach (string line in GetLines(filename))
+            {
+                string str = line.Trim();
+                if (str == "")
+                    continue;
+                // Lines after a record header are its values until x*y of them are read.
+                if (rec != null && rec.Val.Count < rec.iX * rec.iY)
+                {
+                    if (!AddValues(str, rec.Val) || rec.Val.Count > rec.iX * rec.iY)
+                        return SetResult(filename, null, null);
+                    continue;
+                }
+                string[] cells = str.Split(',');
+                CDC.CDC_DATA_TYPE type;
+                if (cells[0] == "Frame")
+                {
+                    if (cells.Length < 3 || !int.TryParse(cells[1], out frame_id) || !double.TryParse(cells[2], out time))
+                        return SetResult(filename, null, null);
+                }
+                else if (Enum.TryParse("CDC_DATA_" + cells[0], out type) && cells.Length >= 3)
+                {
+                    rec = new CdcRecord();
+                    rec.iFrameId = frame_id;
+                    rec.dTime = time;
+                    rec.DataType = type;
+                    if (!int.TryParse(cells[1], out rec.iX) || !int.TryParse(cells[2], out rec.iY))
+                        return SetResult(filename, null, null);
+                    rec.bSwap = cells.Length > 3 && cells[3].Trim().ToLower() == "true";
+                    records.Add(rec);
+                }
+                else if (cells.Length >= 2 && labels.ContainsKey(cells[0]))
+                {
+                    info[labels[cells[0]]] = str.Substring(cells[0].Length + 1);
+                }
+            }
+            if (rec != null && rec.Val.Count != rec.iX * rec.iY)
+                return SetResult(filename, null, null);
+            return SetResult(filename, info, records);
+        }
+
+        private IEnumerable<string> GetLines(string filename)
+        {
+            CdcLogContent log = m_AllLogs[filename];
+            if (log.content != null)
+                return log.content;
+            return File.ReadAllLines(filename);
+        }
+
+        private bool AddValues(string str, List<int> val)
+        {
+            foreach (string item in str.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                int v;
+                if (!int.TryParse(item.Trim(), out v))
+                    return false;
+                val.Add(v);
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// Fills the file's entries from its info and records. A file that cannot be read (info or
+        /// records null, no channel size, no frame, or a record whose value count is not x*y)
+        /// keeps isValidFile false.
+        /// </summary>
+        private bool SetResult(string filename, Dictionary<CDC.CDC_INFO_TAG, string> info, List<CdcRecord> records)
+        {
+            CdcLogContent log = m_AllLogs[filename];
+            PlayBar_Var bar = LocalVariable._PlayBar_VAR[log.m_idx];
+            bar.full_fn = filename;
+            bar.fn = Path.GetFileName(filename);
+            log.fn = bar.fn;
+            log.isValidFile = false;
+
+            int iX, iY, iKey = 0;
+            if (info == null || records.Count == 0
+                || !info.ContainsKey(CDC.CDC_INFO_TAG.CDC_INFO_X_CH) || !int.TryParse(info[CDC.CDC_INFO_TAG.CDC_INFO_X_CH], out iX)
+                || !info.ContainsKey(CDC.CDC_INFO_TAG.CDC_INFO_Y_CH) || !int.TryParse(info[CDC.CDC_INFO_TAG.CDC_INFO_Y_CH], out iY)
+                || records.Any(r => r.Val.Count != r.iX * r.iY))
+                return false;
+            if (info.ContainsKey(CDC.CDC_INFO_TAG.CDC_INFO_KEY_CNTS))
+                int.TryParse(info[CDC.CDC_INFO_TAG.CDC_INFO_KEY_CNTS], out iKey);
+
+            enCDCSMStyle style = enCDCSMStyle.None;
+            _PlayBar_Frame_New frame = new _PlayBar_Frame_New();
+            for (int i = 0; i < records.Count; i++)
+            {
+                CdcRecord rec = records[i];
+                if (i == 0 || rec.iFrameId != records[i - 1].iFrameId)
+                {
+                    frame = new _PlayBar_Frame_New();
+                    frame.FrameNo = rec.iFrameId;
+                    frame.FrameTime = rec.dTime;
+                    frame.Record_PenData = new Dictionary<enPenCDC, List<short>>();
+                }
+                int[] val = rec.Val.ToArray();
+                if (rec.bSwap)
+                {
+                    // Value (x, y) is at x * Y + y in a swapped record and goes to y * X + x.
+                    for (int x = 0; x < rec.iX; x++)
+                        for (int y = 0; y < rec.iY; y++)
+                            val[y * rec.iX + x] = rec.Val[x * rec.iY + y];
+                }
+                switch (rec.DataType)
+                {
+                    case CDC.CDC_DATA_TYPE.CDC_DATA_MC:
+                        frame.AA_Mutual = new int[rec.iX, rec.iY];
+                        for (int y = 0; y < rec.iY; y++)
+                            for (int x = 0; x < rec.iX; x++)
+                                frame.AA_Mutual[x, y] = val[y * rec.iX + x];
+                        style |= enCDCSMStyle.Mutual;
+                        break;
+                    case CDC.CDC_DATA_TYPE.CDC_DATA_SC_X:
+                        frame.AA_Self_X = val;
+                        style |= enCDCSMStyle.Self_X;
+                        break;
+                    case CDC.CDC_DATA_TYPE.CDC_DATA_SC_Y:
+                        frame.AA_Self_Y = val;
+                        style |= enCDCSMStyle.Self_Y;
+                        break;
+                    case CDC.CDC_DATA_TYPE.CDC_DATA_SC_LK_X:
+                        frame.AA_Self_LK_X = val;
+                        break;
+                    case CDC.CDC_DATA_TYPE.CDC_DATA_SC_LK_Y:
+                        frame.AA_Self_LK_Y = val;
+                        break;
+                    case CDC.CDC_DATA_TYPE.CDC_DATA_PEN_X:
+                        frame.Record_PenData[enPenCDC._X] = val.Select(v => (short)v).ToList();
+                        bar.cdcinfo.iPenTermsRow = rec.iY;
+                        style |= enCDCSMStyle.Pen;
+                        break;
+                    case CDC.CDC_DATA_TYPE.CDC_DATA_PEN_Y:
+                        frame.Record_PenData[enPenCDC._Y] = val.Select(v => (short)v).ToList();
+                        bar.cdcinfo.iPenTermsCol = rec.iY;
+                        style |= enCDCSMStyle.Pen;
+                        break;
+                    case CDC.CDC_DATA_TYPE.CDC_DATA_KEY_MC:
+                        frame.Key_Mutual = val;
+                        style |= enCDCSMStyle.Key;
+                        break;
+                    case CDC.CDC_DATA_TYPE.CDC_DATA_KEY_SC_X:
+                        frame.Key_Self_X = val;
+                        style |= enCDCSMStyle.Key;
+                        break;
+                    case CDC.CDC_DATA_TYPE.CDC_DATA_KEY_SC_Y:
+                        frame.Key_Self_Y = val;
+                        style |= enCDCSMStyle.Key;
+                        break;
+                }
+                if (i == records.Count - 1 || records[i + 1].iFrameId != rec.iFrameId)
+                    bar.PlayBar_Frame_New.Add(frame);
+            }
+
+            bar.cdcinfo.iChannelX = iX;
+            bar.cdcinfo.iChannelY = iY;
+            bar.cdcinfo.iKeyAmounts = iKey;
+            bar.cdcinfo.sMCU = info.ContainsKey(CDC.CDC_INFO_TAG.CDC_INFO_MCU_TYPE) ? info[CDC.CDC_INFO_TAG.CDC_INFO_MCU_TYPE] : "";
+            bar.cdcinfo.Mutual_CDC_Name = info.ContainsKey(CDC.CDC_INFO_TAG.CDC_INFO_SENSING_METHOD) ? info[CDC.CDC_INFO_TAG.CDC_INFO_SENSING_METHOD] : "";
+            bar.cdcinfo.CDC_Data_Style = style;
+
+            MultiCDCTool_VAR cdc_var = LocalVariable.VarCDCTool_Multi[log.m_idx];
+            cdc_var.CDC_Data_Style = style;
+            cdc_var.iAA_X = iX;
+            cdc_var.iAA_Y = iY;
+            cdc_var.iKeyAmounts = iKey;
+            Panel_Info panel = LocalVariable.Var_Multi[log.m_idx].DevPanelInfo;
+            panel.iAA_X = iX;
+            panel.iAA_Y = iY;
+            panel.iKeyAmounts = iKey;
+
+            log.iChannelX = iX;
+            log.iChannelY = iY;
+            log.IC_type = info.ContainsKey(CDC.CDC_INFO_TAG.CDC_INFO_IC_TYPE) ? info[CDC.CDC_INFO_TAG.CDC_INFO_IC_TYPE] : "";
+            log.isValidFile = true;
+            return true;
+        }
+    }
+}
