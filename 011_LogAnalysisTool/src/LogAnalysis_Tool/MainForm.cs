@@ -12,7 +12,7 @@ using System.Windows.Forms;
 
 namespace LogAnalysis_Tool
 {
-    using Func = LogAnalysisTool_Lib.Func;
+    using LibFunc = LogAnalysisTool_Lib.Func;
     public class MainForm : Form
     {
         public StatisticsFm AnalysisFm;
@@ -31,8 +31,8 @@ namespace LogAnalysis_Tool
         public MainForm()
         {
             InitializeComponent();
-            this.Text = Func.GBV.GetAppVersion(false);
-            Func.GBV.CreateTestItem();
+            this.Text = LibFunc.GBV.GetAppVersion(false);
+            LibFunc.GBV.CreateTestItem();
             Assembly assembly = Assembly.GetExecutingAssembly();
             string assemblyPath = assembly.Location;
             string FileVersion = System.Diagnostics.FileVersionInfo.GetVersionInfo(assemblyPath).FileVersion;
@@ -52,27 +52,27 @@ namespace LogAnalysis_Tool
             string _outputPath = "";
             // If neither dll nor MP_dll exists under m_upper_path, the prefix is cleared and the
             // config path below becomes relative to the current directory.
-            if (System.IO.Directory.Exists(Func.GBV.m_upper_path + "dll\\") || System.IO.Directory.Exists(Func.GBV.m_upper_path + "MP_dll\\"))
+            if (System.IO.Directory.Exists(LibFunc.GBV.m_upper_path + "dll\\") || System.IO.Directory.Exists(LibFunc.GBV.m_upper_path + "MP_dll\\"))
             {
                 //OK, dll is exist
             }
             else
             {
-                Func.GBV.m_upper_path = "";
+                LibFunc.GBV.m_upper_path = "";
             }
             bool ret;
             // The result of reading the settings is handed to Cdc_StatisticsFm.
-            ret = Func.GBV.ReadToolSettingINI();
+            ret = LibFunc.GBV.ReadToolSettingINI();
             //computer info
             this.ToolInfoFm = new AboutToolInfoFm(this, _cpname, _outputPath);
             this.ToolInfoFm.MountMyForm(this.panelInfo);
 
             this.AnalysisFm = new StatisticsFm(this);
-            this.AnalysisFm.MountMyForm(this.panelStatistics, Func.GBV.histroy_logPath);
+            this.AnalysisFm.MountMyForm(this.panelStatistics, LibFunc.GBV.histroy_logPath);
             this.CdcFm = new Cdc_StatisticsFm(this, ret);
             // This must follow the m_upper_path check above, since the config path is built from
             // it.
-            Func.INI_Tool_LAT _ini_Setting = new Func.INI_Tool_LAT(Func.GBV.m_upper_path + "config\\AnalyzerSetting.ini");
+            LibFunc.INI_Tool_LAT _ini_Setting = new LibFunc.INI_Tool_LAT(LibFunc.GBV.m_upper_path + "config\\AnalyzerSetting.ini");
             string cdcLogPath = _ini_Setting.IniReadValue("Tool_Setting", "CDC_Log_Path", AppDomain.CurrentDomain.BaseDirectory);
             this.CdcFm.MountMyForm(this.panelCdcStatistics, cdcLogPath);
 
@@ -90,13 +90,13 @@ namespace LogAnalysis_Tool
 
             // The ids 103 (Ctrl+F5) and 104 (Ctrl+F4) must match the cases in WndProc. A failed
             // registration is only logged, and the form runs without that hotkey.
-            bool success = Func.HotKey.RegisterHotKey(this.Handle, 103, Func.HotKey.KeyModifiers.Control, Keys.F5);
+            bool success = LibFunc.HotKey.RegisterHotKey(this.Handle, 103, LibFunc.HotKey.KeyModifiers.Ctrl, Keys.F5);
             if (success == false)
             {
                 Console.WriteLine("Global Hotkey F5 couldn't be registered !");
             }
 
-            success = Func.HotKey.RegisterHotKey(this.Handle, 104, Func.HotKey.KeyModifiers.Control, Keys.F4);
+            success = LibFunc.HotKey.RegisterHotKey(this.Handle, 104, LibFunc.HotKey.KeyModifiers.Ctrl, Keys.F4);
             if (success == false)
             {
                 Console.WriteLine("Global Hotkey F4 couldn't be registered !");
@@ -109,15 +109,15 @@ namespace LogAnalysis_Tool
 
         protected unsafe override void WndProc(ref Message m)
         {
-            Func.WM_MSG message = (Func.WM_MSG)m.Msg;
+            LibFunc.WM_MSG message = (LibFunc.WM_MSG)m.Msg;
             // Registered receivers see the message first. It then still reaches the hotkey check
             // and base.WndProc.
-            if (Func.Utility.mMessageReceiver.Keys.Contains(message))
+            if (LibFunc.Utility.mMessageReceiver.Keys.Contains(message))
             {
-                Func.Utility.mMessageReceiver[message](ref m);
+                LibFunc.Utility.mMessageReceiver[message](ref m);
             }
 
-            if (m.Msg == Func.HotKey.WM_HOTKEY)
+            if (m.Msg == LibFunc.HotKey.WM_HOTKEY)
             {
                 IntPtr id = m.WParam;
                 switch (id.ToInt32())
@@ -137,9 +137,9 @@ namespace LogAnalysis_Tool
                                 // no input arrives mid-refresh. Init resets item attributes and
                                 // must come before Data_Refresh.
                                 this.Enabled = false;
-                                this.CdcFm.Init(auto_detectPath: false); // reset item attribute 
+                                this.CdcFm.Init(reset: false); // reset item attribute 
                                 this.CdcFm.Data_Refresh();
-                                Func.Win32API.SendMessage(LogAnalysisTool_Lib.Func.GBV.CDCFormHandle, LogAnalysisTool_Lib.Func.WM_MSG.WM_Cdc_Get__MessageEvent, (IntPtr)0, (IntPtr)0);
+                                LibFunc.Win32API.SendMessage(LogAnalysisTool_Lib.Func.GBV.CDCFormHandle, LogAnalysisTool_Lib.Func.WM_MSG.WM_Cdc_Get__MessageEvent, (IntPtr)0, (IntPtr)0);
                                 fmTemp.Hide();
                                 this.Enabled = true;
                                 // This returns without calling base.WndProc, as does the branch
@@ -190,7 +190,7 @@ namespace LogAnalysis_Tool
                     {
                         // Each time Log Statistics is opened, the checkbox is re-synced from the
                         // global m_AssignProfile flag.
-                        this.AnalysisFm.chk_referProfile.Checked = Func.GBV.m_AssignProfile;
+                        this.AnalysisFm.chk_referProfile.Checked = LibFunc.GBV.m_AssignProfile;
                         break;
                     }
                 case "tabCDC":
