@@ -10,7 +10,7 @@ namespace CommonExt
     {
         //日後若是改為interrupt in = 0 , polling in =1的方式, 要注意有些project尚使用用終止碼的方式
         private System.Threading.Mutex Mutex_DECODE_TYPE_             = new System.Threading.Mutex();
-        private enDECODE_TYPE DECODE_TYPE_tmp                         = enDECODE_TYPE.InterruptIn_Other;
+        private enDECODE_TYPE DECODE_TYPE_tmp                         = enDECODE_TYPE.DEMOKIT_VERSION;
 
         public enDECODE_TYPE DECODE_TYPE
         {

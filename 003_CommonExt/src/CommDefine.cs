@@ -14,6 +14,9 @@ namespace CommonExt
 
         [Description("Return data total buffer, => GBV.Globe_M[iDev].ICMemory")]
         Get_ToICMemory = 2,
+
+        [Description("Store the bytes at the given indexes into the named variables")]
+        ForSpecific = 3,
     }
 
     /// <summary>
@@ -170,40 +173,40 @@ namespace CommonExt
         /// <summary>
         /// 只寫命令不回報
         /// </summary>
-        WriteOnly = 0,
+        Send = 0,
 
         /// <summary>
         /// 查詢結果，旗標先做同步讀寫 _Flag[Idx]，Width:[Idx+1]
         /// </summary>
-        Query,
+        Read,
 
         /// <summary>
         /// 查詢結果來自別的旗標，_Flag[Idx], _Flag[res_Idx]
         /// </summary>
-        QueryRes,
+        InterruptIn,
 
         /// <summary>
         /// 透過Id_Length與Fea.Idx(此數值會改變)，作為Get_Feature參數來取得結果
         /// </summary>
-        QueryRes_Feature,
+        LongPkt,
 
         /// <summary>
         /// 工安措施，不同Protocol做延遲
         /// </summary>
-        Delay,
+        Sleep,
 
         /// <summary>
         /// 客戶特殊處理，I2C的斜線要改，但命令要保持與原本的檔案一致
         /// </summary>
-        I2C_Write_AC,
+        SendAC,
 
         /// <summary>
-        /// These take implicit values after I2C_Write_AC, so inserting a member earlier shifts all
+        /// These take implicit values after SendAC, so inserting a member earlier shifts all
         /// of them.
         /// </summary>
-        Read_Feature,
-        ContinueData,
-        ContinueInData_In
+        ReadFeature,
+        SendMulti,
+        MultiInterruptIn
     }
     public enum ChargeCurveResult
     {

@@ -725,6 +725,10 @@ namespace CommonExt
         Y_LK,
         X_DIFF,
         Y_DIFF,
+        TX_SHORT_VALUE,
+        TX_SHORT_RATIO,
+        RX_SHORT_VALUE,
+        RX_SHORT_RATIO,
     }
 
     /// <summary>

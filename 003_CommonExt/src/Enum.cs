@@ -59,6 +59,7 @@ namespace CommonExt
         HW_Key_1,
         HW_Key_2,
         Virtual_Key,
+        HW_Self_Key,
         /// <summary>
         /// FW_disable is set apart at 255 so it cannot collide with the sequential key modes 0 to
         /// 3.
@@ -1001,19 +1002,21 @@ namespace CommonExt
     /// </summary>
     public enum enDECODE_TYPE
     {
-        RawDataIn_Mutual = 0,
-        RawDataIn_Self = 1,
-        RawDataIn_FreeRun,
-        RawDataIn_Short,
-        RawDataIn_Key,
-        RawDataIn_Pen,
-        RawDataIn_Tuning,
+        CDC_mutual = 0,
+        CDC_self = 1,
+        FREE_BASE_DATA,
+        CDC_SHORT,
+        CDC_key,
+        CDC_pen,
+        VOLTAGE,
         RawDataIn_MPResult,
-        RawDataIn_V6NoiseFreq,
-        RawDataIn_ChargeCurve,
-        InterruptIn_V3Open,
-        InterruptIn_Other,
+        FREQUENCY_OFFSET,
+        CHARGE_CURVE,
+        NEW_OPEN_HID,
+        DEMOKIT_VERSION,
         RawDataIn_SerieNumber,
+        DC_VOLTAGE,
+        NORMALIZE_FREQUENCY,
     }
 
     public enum enDumpType

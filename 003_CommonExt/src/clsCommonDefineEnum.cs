@@ -264,7 +264,7 @@ namespace CommonExt
     }
     public enum enSelf
     {
-        Sense,Drive
+        Sense,Drive,X,Y
     }
     public enum enSensorTest
     {

@@ -2,11 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
-using CommonDefine;
 using ThirdPartyTools;
-using Main = CommonExt.cFormMain;
 using LocalVariable = CommonExt.NotStaticVar;
-using CommonMethod = CommonExt.ComExtMethod;
 
 namespace CyveNex
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using CommonDefine;
 using CommonExt;
 using System.Text.RegularExpressions;
 
@@ -72,7 +71,7 @@ namespace CyveNex
                     {
                         // Low byte first. The Int16 cast turns raw values of 0x8000 and above into
                         // negatives.
-                        this.LocalVariable.VarCDCTool_Multi.SelfData[enSelf.SELF_X][AA_Addr] = (Int16)((InBuffer[iRangee_Start_A] | ((InBuffer[iRangee_Start_B] << 8))));
+                        this.LocalVariable.VarCDCTool_Multi.SelfData[enSelf.X][AA_Addr] = (Int16)((InBuffer[iRangee_Start_A] | ((InBuffer[iRangee_Start_B] << 8))));
                     }
                 }
                 else if (i > (this.LocalVariable.Var_Multi.DevPanelInfo.iSelf_Channel_X - 1))
@@ -85,7 +84,7 @@ namespace CyveNex
 
                     if ((iY <= (this.LocalVariable.Var_Multi.DevPanelInfo.iSelf_Channel_Y - 1)))
                     {
-                        this.LocalVariable.VarCDCTool_Multi.SelfData[enSelf.SELF_Y][iY] = (Int16)((InBuffer[iRangee_Start_A] | ((InBuffer[iRangee_Start_B] << 8))));
+                        this.LocalVariable.VarCDCTool_Multi.SelfData[enSelf.Y][iY] = (Int16)((InBuffer[iRangee_Start_A] | ((InBuffer[iRangee_Start_B] << 8))));
                     }
                 }
             }
@@ -192,13 +191,13 @@ namespace CyveNex
                 // X is filled first, up to iPenXSize, then Y up to iPenYSize. Values past both
                 // sizes are dropped. The lists are only appended to here, so they must be cleared
                 // between traces elsewhere.
-                if ((this.LocalVariable.VarCDCTool_Multi.Orig_PenData[enPenCDC.X].Count < iPenXSize))
+                if ((this.LocalVariable.VarCDCTool_Multi.Orig_PenData[enPenCDC._X].Count < iPenXSize))
                 {
-                    this.LocalVariable.VarCDCTool_Multi.Orig_PenData[enPenCDC.X].Add((Int16)iHEX);
+                    this.LocalVariable.VarCDCTool_Multi.Orig_PenData[enPenCDC._X].Add((Int16)iHEX);
                 }
-                else if ((this.LocalVariable.VarCDCTool_Multi.Orig_PenData[enPenCDC.Y].Count < iPenYSize))
+                else if ((this.LocalVariable.VarCDCTool_Multi.Orig_PenData[enPenCDC._Y].Count < iPenYSize))
                 {
-                    this.LocalVariable.VarCDCTool_Multi.Orig_PenData[enPenCDC.Y].Add((Int16)iHEX);
+                    this.LocalVariable.VarCDCTool_Multi.Orig_PenData[enPenCDC._Y].Add((Int16)iHEX);
                 }
             }
             return true;
@@ -227,7 +226,7 @@ namespace CyveNex
             if (!isCheckCDCNameSuccess)
                 return false;
 
-            if (strCDC_Type == enCDC_DecodeType.KeyRaw.ToString())
+            if (strCDC_Type == enCDC_DecodeType.MUTUAL_KEY.ToString())
             {
                 int iTotleLen = this.LocalVariable.VarCDCTool_Multi.MutualKey.Length;
                 int iStarAddr = iRangee_Start;
@@ -263,7 +262,7 @@ namespace CyveNex
                     this.LocalVariable.VarCDCTool_Multi.Dic_ShortValue[SHORT_NAME.RX_SHORT_VALUE].ListArray.Add(iHEX);
                 }
             }
-            else if (strCDC_Type == enCDC_DecodeType.SelfKeyRaw.ToString())
+            else if (strCDC_Type == enCDC_DecodeType.SELF_XY_KEY.ToString())
             {
                 int iStarAddr = iRangee_Start;
 
@@ -431,7 +430,7 @@ namespace CyveNex
             {
                 if (cnt >= readDataLen)
                     return false;
-                this.LocalVariable.VarCDCTool_Multi.SelfData[enSelf.SELF_X][i] = (Int16)((InBuffer[cnt + 1] << 8) + InBuffer[cnt + 0]);
+                this.LocalVariable.VarCDCTool_Multi.SelfData[enSelf.X][i] = (Int16)((InBuffer[cnt + 1] << 8) + InBuffer[cnt + 0]);
                 cnt += 1;
                 cnt += 1;
             }
@@ -440,7 +439,7 @@ namespace CyveNex
             {
                 if (cnt >= readDataLen)
                     return false;
-                this.LocalVariable.VarCDCTool_Multi.SelfData[enSelf.SELF_Y][i] = (Int16)((InBuffer[cnt + 1] << 8) + InBuffer[cnt + 0]);
+                this.LocalVariable.VarCDCTool_Multi.SelfData[enSelf.Y][i] = (Int16)((InBuffer[cnt + 1] << 8) + InBuffer[cnt + 0]);
                 cnt += 1;
                 cnt += 1;
             }
@@ -450,7 +449,7 @@ namespace CyveNex
         {
             int readLen = InBuffer.Length;
 
-            if (cmd == enCDC_DecodeType.KeyRaw.ToString())
+            if (cmd == enCDC_DecodeType.MUTUAL_KEY.ToString())
             {
                 int iTotleLen = this.LocalVariable.VarCDCTool_Multi.MutualKey.Length;
                 int iStarAddr = 0;
@@ -486,7 +485,7 @@ namespace CyveNex
                     this.LocalVariable.VarCDCTool_Multi.Dic_ShortValue[SHORT_NAME.RX_SHORT_VALUE].ListArray.Add(iHEX);
                 }
             }
-            else if (cmd == enCDC_DecodeType.SelfKeyRaw.ToString())
+            else if (cmd == enCDC_DecodeType.SELF_XY_KEY.ToString())
             {
                 int iStarAddr = 0;
 
@@ -524,10 +523,10 @@ namespace CyveNex
             {
                 short EndIndex;
                 EndIndex = (short)(InBuffer[iInBufferAddr] | (InBuffer[iInBufferAddr + 1] << 8));
-                if (this.LocalVariable.VarCDCTool_Multi.Orig_PenData[enPenCDC.X].Count < ReadLen_XSize)
-                    this.LocalVariable.VarCDCTool_Multi.Orig_PenData[enPenCDC.X].Add(EndIndex);
-                else if (this.LocalVariable.VarCDCTool_Multi.Orig_PenData[enPenCDC.Y].Count < ReadLen_YSize)
-                    this.LocalVariable.VarCDCTool_Multi.Orig_PenData[enPenCDC.Y].Add(EndIndex);
+                if (this.LocalVariable.VarCDCTool_Multi.Orig_PenData[enPenCDC._X].Count < ReadLen_XSize)
+                    this.LocalVariable.VarCDCTool_Multi.Orig_PenData[enPenCDC._X].Add(EndIndex);
+                else if (this.LocalVariable.VarCDCTool_Multi.Orig_PenData[enPenCDC._Y].Count < ReadLen_YSize)
+                    this.LocalVariable.VarCDCTool_Multi.Orig_PenData[enPenCDC._Y].Add(EndIndex);
 
                 iDataCnt++;
                 iInBufferAddr += 2;

@@ -223,11 +223,11 @@ namespace CyveNex
                             {
                                 if (IsSign)
                                 {
-                                    LocalVariable.VarCDCTool_Multi.SelfData[enSelf.SelfX][sChannel] = (short)((InBuffer[sDataIndex + 1] << 8) | InBuffer[sDataIndex]);
+                                    LocalVariable.VarCDCTool_Multi.SelfData[enSelf.X][sChannel] = (short)((InBuffer[sDataIndex + 1] << 8) | InBuffer[sDataIndex]);
                                 }
                                 else
                                 {
-                                    LocalVariable.VarCDCTool_Multi.SelfData[enSelf.SelfX][sChannel] = (ushort)((InBuffer[sDataIndex + 1] << 8) | InBuffer[sDataIndex]);
+                                    LocalVariable.VarCDCTool_Multi.SelfData[enSelf.X][sChannel] = (ushort)((InBuffer[sDataIndex + 1] << 8) | InBuffer[sDataIndex]);
                                 }
                             }
                             else
@@ -235,11 +235,11 @@ namespace CyveNex
                                 sCHIndex = sChannel - LocalVariable.Var_Multi.DevPanelInfo.iSelf_Channel_X;
                                 if (IsSign)
                                 {
-                                    LocalVariable.VarCDCTool_Multi.SelfData[enSelf.SelfY][sCHIndex] = (short)((InBuffer[sDataIndex + 1] << 8) | InBuffer[sDataIndex]);
+                                    LocalVariable.VarCDCTool_Multi.SelfData[enSelf.Y][sCHIndex] = (short)((InBuffer[sDataIndex + 1] << 8) | InBuffer[sDataIndex]);
                                 }
                                 else
                                 {
-                                    LocalVariable.VarCDCTool_Multi.SelfData[enSelf.SelfY][sCHIndex] = (ushort)((InBuffer[sDataIndex + 1] << 8) | InBuffer[sDataIndex]);
+                                    LocalVariable.VarCDCTool_Multi.SelfData[enSelf.Y][sCHIndex] = (ushort)((InBuffer[sDataIndex + 1] << 8) | InBuffer[sDataIndex]);
                                 }
                             }
                         }
@@ -248,11 +248,11 @@ namespace CyveNex
                         {
                             if (IsSign)
                             {
-                                LocalVariable.VarCDCTool_Multi.SelfData[enSelf.SelfY][sChannel] = (short)((InBuffer[sDataIndex + 1] << 8) | InBuffer[sDataIndex]);
+                                LocalVariable.VarCDCTool_Multi.SelfData[enSelf.Y][sChannel] = (short)((InBuffer[sDataIndex + 1] << 8) | InBuffer[sDataIndex]);
                             }
                             else
                             {
-                                LocalVariable.VarCDCTool_Multi.SelfData[enSelf.SelfY][sChannel] = (ushort)((InBuffer[sDataIndex + 1] << 8) | InBuffer[sDataIndex]);
+                                LocalVariable.VarCDCTool_Multi.SelfData[enSelf.Y][sChannel] = (ushort)((InBuffer[sDataIndex + 1] << 8) | InBuffer[sDataIndex]);
                             }
                         }
                     }
@@ -265,11 +265,11 @@ namespace CyveNex
                             {
                                 if (IsSign)
                                 {
-                                    LocalVariable.VarCDCTool_Multi.SelfData[enSelf.SelfX][sChannel] = (sbyte)InBuffer[sDataIndex];
+                                    LocalVariable.VarCDCTool_Multi.SelfData[enSelf.X][sChannel] = (sbyte)InBuffer[sDataIndex];
                                 }
                                 else
                                 {
-                                    LocalVariable.VarCDCTool_Multi.SelfData[enSelf.SelfX][sChannel] = InBuffer[sDataIndex];
+                                    LocalVariable.VarCDCTool_Multi.SelfData[enSelf.X][sChannel] = InBuffer[sDataIndex];
                                 }
                             }
                             else
@@ -277,11 +277,11 @@ namespace CyveNex
                                 sCHIndex = sChannel - LocalVariable.Var_Multi.DevPanelInfo.iSelf_Channel_X;
                                 if (IsSign)
                                 {
-                                    LocalVariable.VarCDCTool_Multi.SelfData[enSelf.SelfY][sCHIndex] = (sbyte)InBuffer[sDataIndex];
+                                    LocalVariable.VarCDCTool_Multi.SelfData[enSelf.Y][sCHIndex] = (sbyte)InBuffer[sDataIndex];
                                 }
                                 else
                                 {
-                                    LocalVariable.VarCDCTool_Multi.SelfData[enSelf.SelfY][sCHIndex] = InBuffer[sDataIndex];
+                                    LocalVariable.VarCDCTool_Multi.SelfData[enSelf.Y][sCHIndex] = InBuffer[sDataIndex];
                                 }
                             }
                         }
@@ -289,11 +289,11 @@ namespace CyveNex
                         {
                             if (IsSign)
                             {
-                                LocalVariable.VarCDCTool_Multi.SelfData[enSelf.SelfY][sChannel] = (sbyte)InBuffer[sDataIndex];
+                                LocalVariable.VarCDCTool_Multi.SelfData[enSelf.Y][sChannel] = (sbyte)InBuffer[sDataIndex];
                             }
                             else
                             {
-                                LocalVariable.VarCDCTool_Multi.SelfData[enSelf.SelfY][sChannel] = InBuffer[sDataIndex];
+                                LocalVariable.VarCDCTool_Multi.SelfData[enSelf.Y][sChannel] = InBuffer[sDataIndex];
                             }
                         }
                     }

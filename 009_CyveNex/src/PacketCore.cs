@@ -567,7 +567,7 @@ namespace CyveNex
             {
                 if (StaticVar.iNowDeviceCnts == 0)
                     return false;
-                if (StaticVar.lsMain_USBDevInfo[m_iSelectedDev].stuDeviceType == DEV_INTERFACE_TYPE.DEV_I2CHIDConverterV5)
+                if (StaticVar.lsMain_USBDevInfo[m_iSelectedDev].stuDeviceType == DEV_INTERFACE_TYPE.USB_BRIDGE)
                 {
                     string[] OneItem = strFormat_Feature.Split(',');
                     string strMaxI2C = OneItem.Where(x => x.Contains("I2C")).ToArray()[0].Split(':')[1];
@@ -961,7 +961,7 @@ namespace CyveNex
             if (!Wifi_Var.useWifi)
             {
                 
-                if (StaticVar.lsMain_USBDevInfo[m_iSelectedDev].stuDeviceType == DEV_INTERFACE_TYPE.DEV_I2CHIDConverterV5)
+                if (StaticVar.lsMain_USBDevInfo[m_iSelectedDev].stuDeviceType == DEV_INTERFACE_TYPE.USB_BRIDGE)
                 {
                     // On the V5 I2C converter, 0xA3 commands clear the ACK flag before the write
                     // at clock setting 4 and above. Below 4 the code waits for the ACK after the
@@ -979,7 +979,7 @@ namespace CyveNex
                 {
                     return false;
                 }
-                if (StaticVar.lsMain_USBDevInfo[m_iSelectedDev].stuDeviceType == DEV_INTERFACE_TYPE.DEV_I2CHIDConverterV5)
+                if (StaticVar.lsMain_USBDevInfo[m_iSelectedDev].stuDeviceType == DEV_INTERFACE_TYPE.USB_BRIDGE)
                 {
                     if ((LocalVariable.BriSettings_Var.byI2CClock_CM < 4) && (Outbuf[1] == 0xa3))     //  Only 0xA3 will change.
                     {

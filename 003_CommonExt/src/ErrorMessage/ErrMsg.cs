@@ -42,7 +42,27 @@ namespace ErrorMessage
             /// 確認設備號碼
             /// </summary>
             [Description("設備裝置符合")]
-            DeviceID_Match = 1
+            DeviceID_Match = 1,
+            /// <summary>
+            /// 沒有錯誤
+            /// </summary>
+            [Description("沒有錯誤")]
+            NO_ERROR = 2,
+            /// <summary>
+            /// 找不到HID類別
+            /// </summary>
+            [Description("找不到HID類別")]
+            NO_SetupDiClassGuidsFromName = -5,
+            /// <summary>
+            /// 取得設備清單失敗
+            /// </summary>
+            [Description("取得設備清單失敗")]
+            SetupDiGetClassDevs_Error = -6,
+            /// <summary>
+            /// 沒有該設備
+            /// </summary>
+            [Description("沒有該設備")]
+            NO_SetupDiEnumDeviceInfo = -7
         }
 
         /// <summary>
