@@ -147,7 +147,7 @@ namespace SocketNamespace
                     }
                 case PacketType.Message:
                     {
-                        string message = string.Format(" {0} : {1}", RemoteEndPoint, Encoding.UTF8.GetString(remainingBuffer));
+                        string message = string.Format(" {0} : {1}", RemoteEndPoint, Encoding.UTF8.GetString(remainingBuffer, 0, PayloadSize - 1));
                         Socket_StaticVar.SendMessage(FormHandle, enSocketWM_MSG.WM_Message, message, (int)enColor.Normal);
                         if (message.Contains(str_connect_pass))
                         {
@@ -186,7 +186,7 @@ namespace SocketNamespace
             if (!Directory.Exists(FilePath))
                 Directory.CreateDirectory(FilePath);
 
-            string FullName = string.Format(@"{0}\{1}", FilePath, FILENAME);
+            string FullName = Path.Combine(FilePath, FILENAME);
             string baseFullPath = Path.GetFullPath(FilePath).TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar) + Path.DirectorySeparatorChar;
             if (!Path.GetFullPath(FullName).StartsWith(baseFullPath, StringComparison.OrdinalIgnoreCase))
                 throw new IOException(string.Format("Invalid file name : {0}", FILENAME));

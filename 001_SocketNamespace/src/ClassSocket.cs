@@ -226,7 +226,7 @@ namespace SocketNamespace
                     byte[] tmp = new byte[1];
                     socket.Blocking = false;
                     socket.Send(tmp, 0, 0);
-                    connected = true;
+                    connected = socket.Connected;
                 }
                 catch (SocketException e)
                 {

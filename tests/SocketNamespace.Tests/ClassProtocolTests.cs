@@ -1,0 +1,86 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using SocketNamespace;
+using Xunit;
+
+public class ClassProtocolTests
+{
+    static int FreePort()
+    {
+        var l = new TcpListener(IPAddress.Loopback, 0);
+        l.Start();
+        int port = ((IPEndPoint)l.LocalEndpoint).Port;
+        l.Stop();
+        return port;
+    }
+
+    static byte[] FilePacket(string name, byte[] content)
+    {
+        var pkt = new List<byte> { (byte)PacketType.File, 0 };
+        byte[] bName = Encoding.UTF8.GetBytes(name);
+        pkt.AddRange(BitConverter.GetBytes(bName.Length));
+        pkt.AddRange(bName);
+        pkt.AddRange(content);
+        return pkt.ToArray();
+    }
+
+    static T Take<T>(BlockingCollection<T> q, [System.Runtime.CompilerServices.CallerLineNumber] int line = 0)
+    {
+        T item;
+        Assert.True(q.TryTake(out item, 10000), "nothing arrived at line " + line);
+        return item;
+    }
+
+    [Fact]
+    public void ServerAndClientExchangeMessageCommandAndFiles()
+    {
+        string root = Path.Combine(Path.GetTempPath(), "socktest_" + Guid.NewGuid().ToString("N"));
+        var shown = new BlockingCollection<string>();
+        var cmds = new BlockingCollection<byte[]>();
+        var files = new BlockingCollection<string>();
+        var acks = new BlockingCollection<byte[]>();
+
+        var server = new ClassProtocol { m_RcvedPath = root, _GetSocketMessage = (s, c) => { } };
+        server.mMessageShow_DelObj = (msg, color) => shown.Add(msg);
+        server.mRecvCmd_DelObj = (ep, buf, size) => cmds.Add(buf.Take(size).ToArray());
+        server.mServerGetFile_DelObj = (ep, path) => files.Add(path);
+        int port = FreePort();
+        server.StartSocket(IPAddress.Loopback, port, new Dictionary<string, Socket>());
+
+        var client = new ClassProtocol { _GetSocketMessage = (s, c) => { } };
+        client.mRecvCmd_DelObj = (ep, buf, size) => acks.Add(buf.Take(size).ToArray());
+        var sock = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+        client.AsyncConnectServer(sock, IPAddress.Loopback, port);
+
+        // message: the client's join message reaches the server's message handler
+        Assert.Contains("join server success", Take(shown));
+        Assert.True(client.ConnectServerSuccess);
+
+        // command: packet type, command, 4-byte length
+        client.AsyncSendPacket(sock, client.CreatePacket(PacketType.Cmd, ProtocolCmd.GetICType, 0, new byte[0]));
+        Assert.Equal(new byte[] { (byte)ProtocolCmd.GetICType, 0, 0, 0, 0 }, Take(cmds));
+
+        // file: written under the received path, acknowledged with FileACK
+        client.AsyncSendPacket(sock, FilePacket("report.txt", Encoding.UTF8.GetBytes("panel ok")));
+        string got = Take(files);
+        Assert.Equal("panel ok", File.ReadAllText(got));
+        Assert.Equal((byte)ProtocolCmd.FileACK, Take(acks)[0]);
+
+        // a file sent in parts is merged in part order once the last part arrives
+        client.AsyncSendPacket(sock, FilePacket("big.bin.Part1_2.vin", Encoding.UTF8.GetBytes("one")));
+        Take(acks);
+        Assert.Empty(files);
+        client.AsyncSendPacket(sock, FilePacket("big.bin.Part2_2.vin", Encoding.UTF8.GetBytes("-two")));
+        string merged = Take(files);
+        Assert.Equal("big.bin", Path.GetFileName(merged));
+        Assert.Equal("one-two", File.ReadAllText(merged));
+        sock.Close();
+    }
+}
