@@ -145,6 +145,80 @@ namespace CommonExt
         }
 
         /// <summary>
+        /// Short-test modes: the value packs the three bytes sent for the mode (command, then two
+        /// configuration bytes); the Description holds "mode,name", the name keying the result.
+        /// </summary>
+        public enum TEST_MODE_SHORT
+        {
+            [Description("Short,X_SLK")]
+            X_SLK = 0x0C0100,
+            [Description("Short,Y_SLK")]
+            Y_SLK = 0x0C0200,
+            [Description("Short,X_LK")]
+            X_LK = 0x0C0101,
+            [Description("Short,Y_LK")]
+            Y_LK = 0x0C0201,
+        }
+
+        /// <summary>
+        /// Short-test thresholds used when the default-spec file names none.
+        /// </summary>
+        public enum ShortTestDefaultSpec
+        {
+            [Description("20")]
+            Threshold,
+            [Description("20")]
+            KeyTXThreshold,
+            [Description("20")]
+            KeyRXThreshold,
+        }
+
+        /// <summary>
+        /// Bit of each mode in the resolution word the device reports (set = 2-byte data);
+        /// "N_SELF" is the bit of the self part of mode N.
+        /// </summary>
+        [Flags]
+        public enum DataLengthIndex
+        {
+            Cap_MUTUAL_AUTO = 0x01,
+            Cap_MUTUAL_AUTO_SELF = 0x02,
+            Cap_MUTUAL_RAW = 0x04,
+            Cap_MUTUAL_RAW_SELF = 0x08,
+        }
+
+        /// <summary>
+        /// As DataLengthIndex, for the DAC modes.
+        /// </summary>
+        [Flags]
+        public enum DAC_DataLengthIndex
+        {
+            Cap_MUTUAL_OPEN = 0x01,
+            Cap_MUTUAL_OPEN_SELF = 0x02,
+        }
+
+        /// <summary>
+        /// Bit of each mode in the sign word the device reports (set = signed data).
+        /// </summary>
+        [Flags]
+        public enum Data_SIGN
+        {
+            Cap_MUTUAL_AUTO = 0x01,
+            Cap_MUTUAL_AUTO_SELF = 0x02,
+            Cap_MUTUAL_RAW = 0x04,
+            Cap_MUTUAL_RAW_SELF = 0x08,
+        }
+
+        /// <summary>
+        /// As Data_SIGN, for the DAC modes.
+        /// </summary>
+        [Flags]
+        public enum DAC_Data_SIGN
+        {
+            Cap_MUTUAL_OPEN = 0x10,
+            Cap_MUTUAL_OPEN_SELF = 0x20,
+        }
+
+        /// <summary>
         /// One selectable CDC mode. Built from the object[] the CDC tool fills: index, shown text,
         /// mode, mutual, self and key names, style, then resolution and sign of mutual and self.
         /// </summary>
@@ -233,6 +307,96 @@ namespace CommonExt
             WGP_Pen_0x31 = 0x31,
             USI_Pen_0x32 = 0x32,
             MPP_Pen_0x33 = 0x33,
+        }
+
+        /// <summary>
+        /// Short-test parameters: the INI key ([ShortTest]) is the member name and the Description
+        /// the default text (hex bytes; v_ref_L in volts).
+        /// </summary>
+        public enum ShortTestPara
+        {
+            [Description("0x0A")]
+            vtt,
+            [Description("0x0A")]
+            vrst,
+            [Description("1.0")]
+            v_ref_L,
+            [Description("0x00")]
+            post_idle_delay_ms,
+            [Description("0x00")]
+            post_idle_delay_us,
+            [Description("0x14")]
+            Max_Threshold,
+            [Description("0x00")]
+            FailLimit,
+            [Description("0x64")]
+            Timeout,
+        }
+
+        /// <summary>
+        /// Short-test parameters of the 29xx series, read like ShortTestPara.
+        /// </summary>
+        public enum ShortTestPara_29XX
+        {
+            [Description("0x0A")]
+            vtt,
+            [Description("0x0A")]
+            vrst,
+            [Description("1.0")]
+            v_ref_L,
+            [Description("0x00")]
+            post_idle_delay_ms,
+            [Description("0x00")]
+            post_idle_delay_us,
+        }
+
+        /// <summary>
+        /// Open-delta parameters: INI key = member name ([OpenDelta_Info]); the Description holds
+        /// the allowed range and the default ("Range,lo~hi;Default,n").
+        /// </summary>
+        public enum OpenDeltaInfoPara
+        {
+            [Description("Range,0~65535;Default,100")]
+            Freq,
+            [Description("Range,0~7;Default,3")]
+            Gain,
+            [Description("Range,0~7;Default,3")]
+            Gain_RFB,
+            [Description("Range,0~3;Default,1")]
+            AFE_Res,
+            [Description("Range,0~3;Default,0")]
+            MC_FSEL,
+            [Description("Range,1~100;Default,10")]
+            Frame,
+        }
+
+        /// <summary>
+        /// Short-test thresholds used when the default-spec file names none.
+        /// </summary>
+        public enum ShortTestDefaultSpec
+        {
+            [Description("20")]
+            Threshold,
+            [Description("20")]
+            KeyTX_threshold,
+            [Description("20")]
+            KeyRX_threshold,
+            [Description("0")]
+            FailLimit,
+            [Description("20")]
+            Series2901_Threshold,
+            [Description("20")]
+            Series2901_KeyTX_threshold,
+            [Description("20")]
+            Series2901_KeyRX_threshold,
+            [Description("0")]
+            Series2901_FailLimit,
+        }
+
+        public enum TEST_MODE_BG_BK_Params
+        {
+            BG = 0,
+            BK = 1,
         }
 
         /// <summary>
