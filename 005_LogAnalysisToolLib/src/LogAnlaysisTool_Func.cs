@@ -780,8 +780,8 @@ namespace LogAnalysisTool_Lib
                         {
                             case Enum_KeyName.Uniformity_RxDiff :
                             case Enum_KeyName.Uniformity_TxDiff :
-                            case Enum_KeyName.Uniformity_Win1 :
-                            case Enum_KeyName.Uniformity_Win2 :
+                            case Enum_KeyName.MicroOpen_RXDelta :
+                            case Enum_KeyName.MicroOpen_TXAvgDelta :
                                 // For each log, the backed-up original data for these four keys is
                                 // copied back over the raw data set. GetRange gives a new list, so
                                 // later edits do not touch the backup.

@@ -250,7 +250,7 @@ namespace LogAnalysisTool_Lib.Func
                     // size excludes the final terminator, so size - 1 also drops the last
                     // separator: "baud=57600\0port=1\0\0" returns 18, reads 17 characters and
                     // splits into two entries.
-                    string sectionData = Marshal.PtrToStringAuto(ptr, size - 1);
+                    string sectionData = Marshal.PtrToStringUni(ptr, size - 1);
                     Marshal.FreeCoTaskMem(ptr);
                     return sectionData.Split('\0').ToList();
                 }
