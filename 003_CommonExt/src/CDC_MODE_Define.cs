@@ -19,6 +19,12 @@ namespace CommonExt
             USI = 2,
             [Description("MPP")]
             MPP = 3,
+            [System.ComponentModel.Description("USI_WGP_ONLY")]
+            USI_WGP_ONLY,
+            [System.ComponentModel.Description("USI_ONLY")]
+            USI_ONLY,
+            [System.ComponentModel.Description("MPP_ONLY")]
+            MPP_ONLY,
         }
 
         public enum TEST_MODE_PEN_WGP
@@ -104,6 +110,16 @@ namespace CommonExt
             Cap_MUTUAL_OPEN = 0x03,
             [Description("Short")]
             M_Short = 0x04,
+            [System.ComponentModel.Description("NC_Short")]
+            NC_Short,
+            [System.ComponentModel.Description("AutoPeakDelAA_2")]
+            AutoPeakDelAA_2,
+            [System.ComponentModel.Description("MICRO_OPEN")]
+            MICRO_OPEN,
+            [System.ComponentModel.Description("UNIFORMITY_BK")]
+            UNIFORMITY_BK,
+            [System.ComponentModel.Description("UNIFORMITY_WAKEUP")]
+            UNIFORMITY_WAKEUP,
         }
 
         public enum CDC_Type_Self
@@ -280,6 +296,38 @@ namespace CommonExt
             USI_Pen_0x32 = 0x32,
             [Description("MPP Pen")]
             MPP_Pen_0x33 = 0x33,
+            [System.ComponentModel.Description("_Increase")]
+            _Increase,
+            [System.ComponentModel.Description("Reduce_Min")]
+            Reduce_Min,
+            [System.ComponentModel.Description("Reduce_Max")]
+            Reduce_Max,
+            [System.ComponentModel.Description("Reduce_MaxMin")]
+            Reduce_MaxMin,
+            [System.ComponentModel.Description("BG")]
+            BG,
+            [System.ComponentModel.Description("Open_Delta")]
+            Open_Delta,
+            [System.ComponentModel.Description("Mutual_JustKeyDiff")]
+            Mutual_JustKeyDiff,
+            [System.ComponentModel.Description("KeyCDC_extend")]
+            KeyCDC_extend,
+            [System.ComponentModel.Description("MICRO_OPEN")]
+            MICRO_OPEN,
+            [System.ComponentModel.Description("UNIFORMITY")]
+            UNIFORMITY,
+            [System.ComponentModel.Description("Open_OverlayStruct")]
+            Open_OverlayStruct,
+            [System.ComponentModel.Description("FastP2P")]
+            FastP2P,
+            [System.ComponentModel.Description("OpenMicroDelta")]
+            OpenMicroDelta,
+            [System.ComponentModel.Description("OpenDelta")]
+            OpenDelta,
+            [System.ComponentModel.Description("Mutual_Raw_VerifyMode_16")]
+            Mutual_Raw_VerifyMode_16 = 0x16,
+            [System.ComponentModel.Description("Mutual_Uniformity_Test")]
+            Mutual_Uniformity_Test,
         }
 
         public enum CDC_Type_Self

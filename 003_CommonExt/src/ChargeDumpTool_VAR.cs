@@ -59,7 +59,19 @@ namespace CommonExt
             OneShot_Sine,
             TwoShot_Raw_Sine,
             TwoShot_DeltaCs_Sine,
-            TwoShot_DeltaCsPercent_Sine
+            TwoShot_DeltaCsPercent_Sine,
+            FixChargePress_OneShot,
+            Dump_OneShot,
+            Dump_PostIdle,
+            FixChargePress_PostIdle,
+            Charge_PostIdle,
+            Charge_OneShot,
+            Dump_OneShot_DeltaCs,
+            Dump_OneShot_DeltaCsPercent,
+            Dump_PostIdle_DeltaCs,
+            Dump_PostIdle_DeltaCsPercent,
+            Charge_OneShot_DeltaCs,
+            Charge_OneShot_DeltaCsPercent,
         }
 
         /// <summary>

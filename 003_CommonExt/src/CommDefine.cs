@@ -17,6 +17,8 @@ namespace CommonExt
 
         [Description("Store the bytes at the given indexes into the named variables")]
         ForSpecific = 3,
+        [System.ComponentModel.Description("WithoutCheckData_WithSinglePacketSize")]
+        WithoutCheckData_WithSinglePacketSize,
     }
 
     /// <summary>
@@ -108,6 +110,8 @@ namespace CommonExt
         _On = 0,
         _Off = 1,
         _Reset = 2,
+        Power_Cycle,
+        ON_OFF,
     }
 
     /// <summary>
@@ -206,7 +210,19 @@ namespace CommonExt
         /// </summary>
         ReadFeature,
         SendMulti,
-        MultiInterruptIn
+        MultiInterruptIn,
+        MultiCommand,
+        Check,
+        PacketInfo,
+        Read_Back,
+        WAIT_INT,
+        WAIT_ACK,
+        script_WaitQuery,
+        script_HID_waitAPK_GetData,
+        RecordData,
+        WT_ListenDataIn_STR,
+        WaitINT_Even_STR,
+        GetBuffer,
     }
     public enum ChargeCurveResult
     {
@@ -220,7 +236,8 @@ namespace CommonExt
         Charge_Range_Error,
         Dump_Range_Error,
         PostIdle_Error,
-        Position_Error
+        Position_Error,
+        ParamError,
     }
     public enum CustomID
     {
@@ -324,6 +341,28 @@ namespace CommonExt
         Error,
         None,
         Dbg,
+        LogHex,
+        ERR_MSG,
+        SystemInfo,
+        MUST_SHOW,
+        Normal,
+        LOGFILE,
+        Title,
+        ErrorMsg,
+        LogFile,
+        Both,
+        Log,
+        Test,
+        Mark,
+        Run,
+        SPEC,
+        LOG,
+        General,
+        PASS,
+        FAIL,
+        ConsoleLogType2,
+        ConsoleMsg,
+        Result,
     };
 
     /// <summary>

@@ -227,6 +227,7 @@ namespace CommonExt
         Result,
         Barcode,
         UID,
+        TestResult,
     }
 
     public enum enReportFolderRule

@@ -19,6 +19,38 @@ namespace CommonExt
         [Description("I2C")]         USB_BRIDGE     = 0x05,
         [Description("WIFI")]        WIFI_I2C = 0x06,
         [Description("WIFI")]        WIFI_HID = 0x07,
+        [System.ComponentModel.Description("HID")]
+        USB = 0x08,
+        [System.ComponentModel.Description("HID")]
+        ITS008 = 0x17,
+        [System.ComponentModel.Description("SPI")]
+        DEV_SPI = 0x11,
+        [System.ComponentModel.Description("I2C")]
+        USB_HID_I2C = 0x0D,
+        [System.ComponentModel.Description("WIFI")]
+        WIFI_ = 0x13,
+        [System.ComponentModel.Description("COM")]
+        SerialPort = 0x15,
+        [System.ComponentModel.Description("SPI")]
+        DEV_HID_SPI = 0x12,
+        [System.ComponentModel.Description("I2C")]
+        DEV_HID_I2C = 0x0B,
+        [System.ComponentModel.Description("I2C")]
+        DEV_I2CHID = 0x0C,
+        [System.ComponentModel.Description("SPI")]
+        SPI = 0x10,
+        [System.ComponentModel.Description("HID")]
+        Bridge_USB = 0x09,
+        [System.ComponentModel.Description("I2C")]
+        INTERFACE_I2C = 0x0E,
+        [System.ComponentModel.Description("I2C")]
+        I2C_Over_USB = 0x0F,
+        [System.ComponentModel.Description("COM")]
+        CDC_ACM = 0x16,
+        [System.ComponentModel.Description("GPIO")]
+        GPIO = 0x14,
+        [System.ComponentModel.Description("HID")]
+        TYPE_C = 0x0A,
     }
 
     public enum ICTableColumn
@@ -42,6 +74,17 @@ namespace CommonExt
     {
         _Set = 0,
         _Get = 1,
+        I2C,
+        Data_Write,
+        DevToBridge,
+        _W2R,
+        _R2W,
+        Out,
+        In,
+        PC_Tool_Read,
+        PC_Tool_Write,
+        Input,
+        Output,
     }
 
     public enum DataDisplayMode
@@ -85,6 +128,11 @@ namespace CommonExt
     {
         Master = 0xFF,
         Slave = 0x00,
+        LOCAL,
+        OnTouch,
+        File,
+        MainThread,
+        Both,
     }
 
     public enum DevEnumResult
@@ -93,6 +141,9 @@ namespace CommonExt
         NewJoin = 1,
         Removed = 2,
         Existed = 3,
+        Stop,
+        NoChange,
+        Re_enum,
     }
 
     /// <summary>
@@ -114,12 +165,25 @@ namespace CommonExt
         Connected = 2,
         HID_Programming = 3,
         Wifi_Connecting = 4,
+        PAGE_PRE,
+        PAGE_NORMAL,
+        Opened,
+        Run,
+        FWMode,
+        DevOpen,
+        Demo_Mode,
+        ControlCode,
+        BOOT_MODE,
+        Upgrading,
+        Open,
+        DevExist,
     }
 
     public enum ExcelFontStyle
     {
         Arial = 0,
         Calibri = 1,
+        Meiryo,
     }
 
     /// <summary>
@@ -150,17 +214,27 @@ namespace CommonExt
         TX_Avg_Delta_Threshold_AvoidCorner = 2,
         RX_Delta_Threshold = 3,
         RX_Delta_Threshold_Tolerance = 4,
+        Report_Col,
+        ST_UIFixThreshold,
+        ST_Fix_Checker,
+        ST_Threshold,
+        Enable_HWShortToRx,
+        Frame_Cnt,
+        Frame_Delay,
     }
 
     public enum INI_Name_SRAMBist
     {
         Return_Value = 0,
+        step,
     }
 
     public enum INI_Name_PowerTest
     {
         VDD33_LVD_Level_Sel = 0,
         VDD33_LVD_Flag_BitMask = 1,
+        Number,
+        Total,
     }
 
     public enum INI_Name_MPResultTest
@@ -182,6 +256,27 @@ namespace CommonExt
         HIGH = 0x01,
         SAVE_NOW_SETTING = 0x02,
         RECOVER_SETTING = 0x03,
+        FALLING_EDGE = 0x81,
+        HWReset = 0x11,
+        NULL = 0x17,
+        Interrupt = 0x16,
+        GPIO_0 = 0x10,
+        TRI_STATE = 4,
+        DATA_READY = 0x14,
+        PULL_HIGH_MUCH = 5,
+        PULL_HIGH = 1,
+        FLOATING = 4,
+        Float = 4,
+        HiZ = 4,
+        ON = 0x18,
+        INPUT = 4,
+        OUTPUT_FLOAT = 4,
+        ERROR = 0x15,
+        Wait_Key = 0x1A,
+        UpDown = 0x19,
+        Null = 0x17,
+        Clear = 0x12,
+        Set = 0x13,
     }   
 
     /// <summary>
@@ -196,6 +291,16 @@ namespace CommonExt
         [Description("Color-Rectangle=0xFF00FF")]      Rectangle = 2,
         [Description("FingerNum=10")]                  FingerNum = 3,
         [Description("CountDown(s)=0")]                CountDown = 4,
+        [System.ComponentModel.Description("TapNth=1")]
+        TapNth,
+        [System.ComponentModel.Description("INI_Interval=0")]
+        INI_Interval,
+        [System.ComponentModel.Description("INI_LegendPath=")]
+        INI_LegendPath,
+        [System.ComponentModel.Description("INI_StdReportPath=")]
+        INI_StdReportPath,
+        [System.ComponentModel.Description("INI_SpotSize=0")]
+        INI_SpotSize,
     }   
 
     public enum INI_Name_PaintRectangle
@@ -216,7 +321,29 @@ namespace CommonExt
         [Description("Color-Direction=0x8080FF")]                   Direction = 8,
         [Description("Color-PassEllipse=0x008000")]                 PassEllipse = 9,
         [Description("Color-Background=0xFFFFFF")]                  Background = 10,
-        [Description("RangeWidth=5")]                               RangeWidth = 11, 
+        [Description("RangeWidth=5")]                               RangeWidth = 11,
+        [System.ComponentModel.Description("StdJsonPath=")]
+        StdJsonPath,
+        [System.ComponentModel.Description("INI_StdReportPath=")]
+        INI_StdReportPath,
+        [System.ComponentModel.Description("INI_HotkeyPath=")]
+        INI_HotkeyPath,
+        [System.ComponentModel.Description("RealReportPath=")]
+        RealReportPath,
+        [System.ComponentModel.Description("LayoutPath=")]
+        LayoutPath,
+        [System.ComponentModel.Description("Legend_Rectangle=")]
+        Legend_Rectangle,
+        [System.ComponentModel.Description("TouchSpotSize=0")]
+        TouchSpotSize,
+        [System.ComponentModel.Description("PaintLines=1")]
+        PaintLines,
+        [System.ComponentModel.Description("Interval_X=0")]
+        Interval_X,
+        [System.ComponentModel.Description("ReportLinesFlag=0")]
+        ReportLinesFlag,
+        [System.ComponentModel.Description("StdLayoutPath=")]
+        StdLayoutPath,
     }
 
     public enum INI_Name_FreeDrawing
@@ -225,6 +352,14 @@ namespace CommonExt
         [Description("Color-Background=0xFFFFFF")]      Background = 1,
         [Description("Color-Rectangle=0xFF00FF")]       Rectangle = 2,
         [Description("ClickResultButton=False")]        ClickResultButton = 3,
+        [System.ComponentModel.Description("PaintToNumOfTimes=1")]
+        PaintToNumOfTimes,
+        [System.ComponentModel.Description("StdLayoutPath=")]
+        StdLayoutPath,
+        [System.ComponentModel.Description("INI_StdReportPath=")]
+        INI_StdReportPath,
+        [System.ComponentModel.Description("Report_FreeDraw_Check=False")]
+        Report_FreeDraw_Check,
     }
 
     public enum INI_Name_PaintKey
@@ -235,6 +370,18 @@ namespace CommonExt
         [Description("Color-TestKey=0xFFFF00")]                   TestKey = 3,
         [Description("Color-TouchKey=0xFFFF00")]                   TouchKey = 4,
         [Description("Color-PassKey=0xFFFF00")]                   PassKey = 5,
+        [System.ComponentModel.Description("PaintTime=1")]
+        PaintTime,
+        [System.ComponentModel.Description("KeyTouchTimes=1")]
+        KeyTouchTimes,
+        [System.ComponentModel.Description("INI_HotkeyPath=")]
+        INI_HotkeyPath,
+        [System.ComponentModel.Description("INI_StdReportPath=")]
+        INI_StdReportPath,
+        [System.ComponentModel.Description("INI_StdJsonPath=")]
+        INI_StdJsonPath,
+        [System.ComponentModel.Description("INI_LegendPath=")]
+        INI_LegendPath,
     }
 
     public enum INI_Name_PaintCross
@@ -253,6 +400,24 @@ namespace CommonExt
         [Description("Color-Background=0xFFFFFF")] Background = 6,
         [Description("Color-PassEllipse=0x008000")] PassEllipse = 7,
         [Description("RangeWidth=5")] RangeWidth = 8,
+        [System.ComponentModel.Description("PaintLines=1")]
+        PaintLines,
+        [System.ComponentModel.Description("Legend_Cross=")]
+        Legend_Cross,
+        [System.ComponentModel.Description("ReportLinesFlag=0")]
+        ReportLinesFlag,
+        [System.ComponentModel.Description("StdReportPath=")]
+        StdReportPath,
+        [System.ComponentModel.Description("Hotkeypath=")]
+        Hotkeypath,
+        [System.ComponentModel.Description("JsonPath=")]
+        JsonPath,
+        [System.ComponentModel.Description("LayoutPath=")]
+        LayoutPath,
+        [System.ComponentModel.Description("StdJsonPath=")]
+        StdJsonPath,
+        [System.ComponentModel.Description("TouchSpotSize=0")]
+        TouchSpotSize,
     }
 
     public enum INI_Name_TrajectoryCross
@@ -266,6 +431,24 @@ namespace CommonExt
         [Description("Color-Rectangle=0x0015AB")]                   Rectangle = 6,
         [Description("Color-PassColor=0x008000")]                   PassColor = 7,
         [Description("Color-FailColor=0xFA0D00")]                   FailColor = 8,
+        [System.ComponentModel.Description("AnalysisFrames=1")]
+        AnalysisFrames,
+        [System.ComponentModel.Description("PlotDirection=False")]
+        PlotDirection,
+        [System.ComponentModel.Description("PlotHooverDv=False")]
+        PlotHooverDv,
+        [System.ComponentModel.Description("ReportLinesFlag=1")]
+        ReportLinesFlag,
+        [System.ComponentModel.Description("StdLayoutPath=")]
+        StdLayoutPath,
+        [System.ComponentModel.Description("INI_StdReportPath=")]
+        INI_StdReportPath,
+        [System.ComponentModel.Description("INI_HotkeyPath=")]
+        INI_HotkeyPath,
+        [System.ComponentModel.Description("LayoutPath=")]
+        LayoutPath,
+        [System.ComponentModel.Description("INI_StdJsonPath=")]
+        INI_StdJsonPath,
     }
 
     public enum INI_Name_TrajectoryRectangle
@@ -284,6 +467,26 @@ namespace CommonExt
         /// </summary>
         [Description("Color-FailColor=0xFF0000")]                   FailColor = 8,
         [Description("CornerReliability=Exact")]                   CornerReliability = 9,
+        [System.ComponentModel.Description("AnalysisFrames=1")]
+        AnalysisFrames,
+        [System.ComponentModel.Description("PlotDirection=False")]
+        PlotDirection,
+        [System.ComponentModel.Description("PlotHooverDv=False")]
+        PlotHooverDv,
+        [System.ComponentModel.Description("ReportLinesFlag=1")]
+        ReportLinesFlag,
+        [System.ComponentModel.Description("StdLayoutPath=")]
+        StdLayoutPath,
+        [System.ComponentModel.Description("INI_StdReportPath=")]
+        INI_StdReportPath,
+        [System.ComponentModel.Description("INI_HotkeyPath=")]
+        INI_HotkeyPath,
+        [System.ComponentModel.Description("LayoutPath=")]
+        LayoutPath,
+        [System.ComponentModel.Description("INI_StdJsonPath=")]
+        INI_StdJsonPath,
+        [System.ComponentModel.Description("Reliability=")]
+        Reliability,
     }
 
     public enum INI_Name_GPIOTest
@@ -303,6 +506,44 @@ namespace CommonExt
         SensorID_Test = 12,
         SensorID_BitMask = 13,
         SensorID_CheckValue = 14,
+        GPIO_Reset,
+        GPIO_MultiChip,
+        GPIO_Force_INT,
+        Item_BothSide_Reset_Pin,
+        Item_Int_Pin,
+        Item_WakeUp_Pin,
+        Item_BothWide_UART_FW_or_OPT_or_FPC,
+        FW_InterruptPin,
+        FW_DirectionPins,
+        test_pin1,
+        test_pin2,
+        FW_ResetPin,
+        SensorID_Value,
+        CommUART,
+        i2c_ChipID,
+        Test_Round,
+        I2C_SDA_Direct,
+        I2C_SCL_Direct,
+        I2C_INT_Direct,
+        I2C_INT_IC_Direct,
+        I2C_RST_Direct,
+        SDA_Pin,
+        SCL_Pin,
+        INT_Pin,
+        INT_IC_Or_VDD,
+        RST_Pin,
+        Pin_Mode_Conflict,
+        Scanning_in_the_firmware,
+        CMD_OFF,
+        CMD_ON,
+        Reset_BridgePin,
+        SenseID,
+        Reset_Pin_Status,
+        LCM_Reset_Pin_Test,
+        LCM_BL_Enable_Test,
+        LCM_VSYNC_Test,
+        Bridge_RESET_Pin_Test,
+        SENSORID_CHECK,
     }
 	
     public enum INI_Name_FW_Verify
@@ -322,6 +563,33 @@ namespace CommonExt
         FW_CheckOnly = 12,
         By_Pass_Block = 13,
         By_Pass_Block_Control = 14,
+        Final_FW_CRC,
+        FW_Verify_Code,
+        Bin_File_FW_Version,
+        IC_FW_Version,
+        IC_Verify_Code_After,
+        Block_Checksum_before,
+        Block_Checksum_After,
+        FWVerify_FW_Upgrade_Block_Index,
+        Bin_File_Path,
+        FW_Force_Upgrade_Enable,
+        Upgrade_FW_Page_Disable,
+        Use_Panel_Command_Doing_Update,
+        IC_FW_Version_After,
+        FW_Fixed,
+        M2V_FirmwareVer,
+        ConfigVer,
+        FilePath,
+        Enable_IC_FW_Upgrade,
+        VerifyCode_Profile,
+        IC_VerifyCode,
+        FW_Version,
+        MP_CheckSum,
+        IC_ConfigVer,
+        ICNum_Profile,
+        IC_CheckedConrinueMode,
+        Update,
+        VerifyCode_from_DeviceHex,
     }
 
     public enum INI_Name_FW_Fixed
@@ -331,6 +599,13 @@ namespace CommonExt
         FW_Ver = 2,
         Master_CRC = 3,
         Slave_CRC = 4,
+        File_Path,
+        Block_Checksum,
+        FW_Version_FromBIN,
+        FilePath,
+        VerifyCode_Profile,
+        IC_VerifyCode,
+        ConfigVer,
     }
 
     public enum INI_Name_FrequencyScan_V6
@@ -353,6 +628,18 @@ namespace CommonExt
         Dump_Step = 15,
         Window_Type = 16,
         Best_Frequency_Window_Type = 17,
+        FrameCnt_Total,
+        FrameCnt_Dump,
+        FrameCnt_MC_Sine,
+        Sensor_MC_Start,
+        Sensor_MC_End,
+        Sensor_MC_Step,
+        Sensor_SW_Start,
+        Sensor_SW_End,
+        Sensor_SW_Step,
+        Sensor_SC_Start,
+        Sensor_SC_End,
+        Sensor_SC_Step,
     }
 
     public enum INI_Name_CurrentTest
@@ -360,6 +647,12 @@ namespace CommonExt
         SamplingTime = 0,
         TestCounts = 1,
         Threshold = 2,
+        DetectWait,
+        TestCnt,
+        Limit,
+        Operation____uA,
+        Sense_ON____uA,
+        Sense_Idle_uA,
     }
 
     public enum INI_Name_OpenTest
@@ -371,6 +664,15 @@ namespace CommonExt
         FPC_Test_Timeout = 4,
         Min_Threshold = 5,
         Key_Threshold = 6,
+        Channel_Short_SingleY,
+        Channel_Short_SingleX,
+        Report_Col,
+        FPC_Threshold,
+        FPC_Fail_Limit,
+        FPC_LowLimit,
+        FPC_Open_Limit,
+        ST_Open_ShortRateLimit,
+        ST_Open_ShortCntLimit,
     }
 
     public enum INI_Name_ShortTest
@@ -389,6 +691,35 @@ namespace CommonExt
         PatternDelayTime = 11,
         Frequency_Auto_PostIdle = 12,
         ShortJudgeByPassRate = 13,
+        Item_ShortTestPattern,
+        Item_Short_Test_Delay_Time,
+        Item_Short_Pattern,
+        RX_Skip,
+        BOTH_Skip,
+        TX_Skip,
+        Keyline_Skip,
+        Relay_ChargeDelay,
+        Relay_DisChargeDelay,
+        S_Threshold,
+        Refix,
+        SHT_Pattern,
+        SHT_Color,
+        Refix_V,
+        bNoDCDC_CmdMode,
+        SHT_Base,
+        ShotTestCount,
+        ChkFailAmount,
+        ChkPassAmount,
+        ShortTestDifference,
+        Enable_Pattern_N,
+        shortTestPattern_Timeout,
+        ShortTestPatternType,
+        FrameCnts,
+        Total_Test_Cnts,
+        Total_Pass_Cnts,
+        Threshold_Max,
+        Enable_Continue_Pass,
+        Report_TX,
     }
 
     public enum INI_Name_P2PTest
@@ -396,6 +727,7 @@ namespace CommonExt
         Frame_Count = 0,
         P2P_Delta_Threshold = 1,
         P2P_Type = 2,
+        FrameCnts,
     }
 
     /// <summary>
@@ -439,6 +771,16 @@ namespace CommonExt
         [Description("0001b")]      APCode = 0x0,
         [Description("0010b")]      DataCode = 0x1,
         [Description("0011b")]      Both = 0x2,
+        [System.ComponentModel.Description("HEX_M2")]
+        HEX_M2,
+        [System.ComponentModel.Description("Hex1_AP_Tuning")]
+        Hex1_AP_Tuning,
+        [System.ComponentModel.Description("BIN")]
+        BIN,
+        [System.ComponentModel.Description("Main")]
+        Main,
+        [System.ComponentModel.Description("BL")]
+        BL,
     }
 
     /// <summary>
@@ -474,12 +816,32 @@ namespace CommonExt
         [Description("Report_Mode")]     REPORT,
         [Description("Stress_Test")]     STRESS_TEST,
         [Description("Verify_Test")]     VERIFY_TEST,
+        [System.ComponentModel.Description("CDC")]
+        CDC,
+        [System.ComponentModel.Description("Second")]
+        Second,
+        [System.ComponentModel.Description("Detect_Sensor_Ready")]
+        Detect_Sensor_Ready,
+        [System.ComponentModel.Description("TP_frNVDD_toOS")]
+        TP_frNVDD_toOS,
+        [System.ComponentModel.Description("FPC_Mode")]
+        FPC_Mode,
+        [System.ComponentModel.Description("PTL")]
+        PTL,
+        [System.ComponentModel.Description("TAP_Mode2")]
+        TAP_Mode2,
+        [System.ComponentModel.Description("FPC_Test_PreI2C")]
+        FPC_Test_PreI2C,
+        [System.ComponentModel.Description("FinalTest")]
+        FinalTest,
     }
 
     public enum MicroOpen_TestItems
     {
         [Description("RX_Delta")]       RX_Delta = 0,
         [Description("TX_Avg_Delta")]   TX_Avg_Delta,
+        [System.ComponentModel.Description("Tx_delta")]
+        Tx_delta,
     }
 
     public enum Judgemant_Criteria
@@ -487,6 +849,10 @@ namespace CommonExt
         Tolerance = 0,
         LSM,
         TLS,
+        None,
+        HASE,
+        ByPanel,
+        ByBestFit,
     }
 
     public enum ScreenList
@@ -501,6 +867,8 @@ namespace CommonExt
         BridgeR_0xA2 = 0xA2,
         IC_0xA3 = 0xA3,
         BridgeLong_0xA4 = 0xA4,
+        Read_Key = 0xE8,
+        I2C_DIFF_W_ADDR_MODE = 0xC3,
     }
 
     /// <summary>
@@ -537,6 +905,7 @@ namespace CommonExt
         PacketSz_1024_ = 1024,
         PacketSz_2048_ = 2048,
         PacketSz_4096_ = 4096,
+        BL_Read_ROM = 128,
     }
 
     public enum MCU_Type
@@ -598,6 +967,7 @@ namespace CommonExt
         StartPointY,
         EndPointX,
         EndPointY,
+        PatternType,
     }
 
     public enum Pattern_Style
@@ -606,6 +976,14 @@ namespace CommonExt
         Dot,
         ContinuouslyDrawing,
         Circle,
+        CATNotify,
+        EN_Pattern,
+        stMutual,
+        stOctagon,
+        Squre,
+        ContinuouslyDrawing_Circle,
+        Vertical,
+        Horizontal,
     }
 
     /// <summary>
@@ -695,6 +1073,14 @@ namespace CommonExt
         UNKNOW_MODE = 0xFF,
         AP_MODE = 0x5A,
         BL_MODE = 0x55,
+        Slave_Mode,
+        ROM_Mode,
+        FW_Demo_Mode,
+        Demo,
+        ICE_MODE,
+        Main,
+        iTP_SPI_MODE,
+        iTP_BL_SPI_MODE,
     }
 
     /// <summary>
@@ -729,6 +1115,24 @@ namespace CommonExt
         TX_SHORT_RATIO,
         RX_SHORT_VALUE,
         RX_SHORT_RATIO,
+        RecvY,
+        TransY,
+        RecvX,
+        TransX,
+        Xout,
+        Xout_off,
+        Yout,
+        Yout_off,
+        SHORT_X2,
+        SHORT_X1,
+        SHORT_Y2,
+        SHORT_Y1,
+        Xshort,
+        Yshort,
+        ShortX_1,
+        ShortY_1,
+        X_TX_RX,
+        Y_TX_RX,
     }
 
     /// <summary>
@@ -755,7 +1159,43 @@ namespace CommonExt
         [Description("1D X軸")]      Normal_HorizontalAxis = 0x00010000,
         [Description("1D Y軸少一條")]     Y_Avg_VerticalAxis = 0x00100000,      
         [Description("2D X軸少一條，需要Golden做處理")]    X_Delta_Golden = 0x01000000,      
-        [Description("2D Y軸少一條，需要Golden做處理")]    Y_Delta_Golden = 0x10000000,  
+        [Description("2D Y軸少一條，需要Golden做處理")]    Y_Delta_Golden = 0x10000000,
+        [System.ComponentModel.Description("ShortTest")]
+        ShortTest,
+        [System.ComponentModel.Description("Normal")]
+        Normal,
+        [System.ComponentModel.Description("FreqScan_Avg")]
+        FreqScan_Avg,
+        [System.ComponentModel.Description("FreqScan_EachFreq")]
+        FreqScan_EachFreq,
+        [System.ComponentModel.Description("vbUniformityTest_Fn")]
+        vbUniformityTest_Fn,
+        [System.ComponentModel.Description("vbUniformityTest_Tr")]
+        vbUniformityTest_Tr,
+        [System.ComponentModel.Description("Rep_SHT_Data")]
+        Rep_SHT_Data,
+        [System.ComponentModel.Description("RawData_2D")]
+        RawData_2D,
+        [System.ComponentModel.Description("RawData_1D")]
+        RawData_1D,
+        [System.ComponentModel.Description("Avg_1D")]
+        Avg_1D,
+        [System.ComponentModel.Description("Report_RawData_AA")]
+        Report_RawData_AA,
+        [System.ComponentModel.Description("Report_P2P")]
+        Report_P2P,
+        [System.ComponentModel.Description("Report_RTX_Curve_Vertify_Percent")]
+        Report_RTX_Curve_Vertify_Percent,
+        [System.ComponentModel.Description("Report_RTX_Curve_Vertify_Status")]
+        Report_RTX_Curve_Vertify_Status,
+        [System.ComponentModel.Description("Report_RTX_Curve_Vertify_Distance")]
+        Report_RTX_Curve_Vertify_Distance,
+        [System.ComponentModel.Description("Report_RTX_Curve_Vertify_Percent2")]
+        Report_RTX_Curve_Vertify_Percent2,
+        [System.ComponentModel.Description("Report_Coordinate_Roughness_RM")]
+        Report_Coordinate_Roughness_RM,
+        [System.ComponentModel.Description("Report_Coordinate_Roughness_IP")]
+        Report_Coordinate_Roughness_IP,
     }
 
     /// <summary>
@@ -771,6 +1211,21 @@ namespace CommonExt
         Uniformity_Benchmark = 0x00010000,
         X_Delta = 0x00100000,
         Y_Avg = 0x01000000,
+        RawDataSave_Time,
+        RawDataSave_Manually,
+        RawDataSave_FreqScan,
+        RawDataSave_EachFreq,
+        RawDataSave_vbUniformityTest_BK,
+        RawDataSave_vbUniformityTest_Fn,
+        Judge_LowLimit,
+        RX_Delta,
+        TX_Average_Delta,
+        OpenTest_SetFreq_TX_InUse,
+        RTX_Curve_CheckRotate,
+        RTX_Curve_CheckDeltaCDC,
+        Uniformity_Check_DC,
+        KeyCenter_Check_DC,
+        SenterKey_Check_DC,
     }
     #endregion
 
@@ -784,12 +1239,18 @@ namespace CommonExt
     public enum MPResult_SRAMBist
     {
         [Description("Return_Value")]       Return_Value = 0,
+        [System.ComponentModel.Description("CRC")]
+        CRC,
     }
 
     public enum MPResult_PowerTest
     {
         [Description("VDD33_LVD_Level_Sel")]       VDD33_Low_Voltage_Detect_Sel = 0,
         [Description("VDD33_LVD_Flag")]            VDD33_Low_Voltage_Detect_Flag = 1,
+        [System.ComponentModel.Description("number")]
+        number,
+        [System.ComponentModel.Description("total")]
+        total,
     }
 
     public enum FileIdx
@@ -806,12 +1267,47 @@ namespace CommonExt
         Test,
         ReplayLog,
         VerifyTest,
+        GUI_STATUS,
+        Get_OnlyValue,
+        SenTest_Normal,
+        Cmd_Return_ASetting_Line,
+        START,
+        RETEST,
+        RETEST_SINGLE_ITEM,
+        JudgeTest,
+        ReportAPI,
+        SaveReport,
+        UnReady,
+        Real_Test,
+        ReTest,
+        Initial,
+        Para_Normal,
+        Para_GetGolden,
+        Para_ReGolden,
+        Para_Init,
+        FT_Proc__ALLTest,
+        FT_Ret__Judge,
+        FT_Init__ALL,
+        FT_UI_CHK_EditStringData,
+        TestItemDataGridView,
+        Monitor,
+        Autotest,
+        Get_IC_Information,
+        Start_Test,
+        SensorTestTool,
+        SensorTestLocalTool,
+        Upgrade,
+        DirectlyTest,
     }
 
     public enum Machine
     {
         NewSunUp = 0,
         ConneXion,
+        Handheld,
+        MultiDisplay,
+        novatek,
+        MFT,
     }
     #endregion
 

@@ -35,7 +35,8 @@ namespace CommonExt
     {
         LANG_TRADITIONAL_CHINESE = 0,
         LANG_SIMPLIFIED_CHINESE = 1,
-        LANG_ENGLISH = 2
+        LANG_ENGLISH = 2,
+        En,
     }
     public enum NumberFormat
     {
@@ -64,7 +65,12 @@ namespace CommonExt
         /// FW_disable is set apart at 255 so it cannot collide with the sequential key modes 0 to
         /// 3.
         /// </summary>
-        FW_disable = 255
+        FW_disable = 255,
+        Type_XY,
+        Type_HW,
+        无按鍵,
+        I2C,
+        USB,
     }
 
     public enum enCustomFormatMember
@@ -82,6 +88,9 @@ namespace CommonExt
         Touch_EN,
         GPIO_0,
         GPIO_1,
+        Reset_Pin,
+        MultiChip_Pin,
+        Force_INT_Pin,
     }
 
     public enum enGPIO_RST_Direct
@@ -91,20 +100,23 @@ namespace CommonExt
         /// IN (or OUT for INT), not OFF.
         /// </summary>
         OFF = -1,
-        IN = 0
+        IN = 0,
+        ERROR,
     }
 
     public enum enGPIO_INT_Direct
     {
         OFF = -1,
-        OUT = 0
+        OUT = 0,
+        ERROR,
     }
 
     public enum enGPIO_Direct
     {
         OFF = -1,
         IN = 0,
-        OUT = 1
+        OUT = 1,
+        ERROR,
     }
 
     public enum TriggerMode
@@ -130,7 +142,40 @@ namespace CommonExt
         FrequcecySpec,
         PanelTest,
         CModelReplay,
-        OTHER_MODE = 99
+        OTHER_MODE = 99,
+        WaitIntRelease,
+        MCUDebug_data,
+        DebugData,
+        CDCData,
+        INT,
+        DATA_I2C_DataReady,
+        DATA_I2C_UnKnown,
+        IDATATYPE_CDC_KEY,
+        DATA_UART_Test,
+        INT_CMD,
+        Debug_Mode,
+        MultiDev_USB_Self_HID,
+        MultiDev_GhostMode_USB_Self_HID,
+        MultiDev_DownloadMode_USB_Self_HID,
+        MultiDev_USB_HID,
+        mutual,
+        ChargeMode,
+        Auto,
+        AutoMode,
+        FULL_RAW,
+        PaintingTool,
+        Normal,
+        PaintingTool_InterruptOnly,
+        ConsolePrint,
+        CDC_Short,
+        NoiseFreTool_InterruptOnly,
+        CallPaintTool,
+        PAT_START,
+        MultiDev,
+        MutualDebug,
+        ProtocolV3,
+        WaitEvents,
+        byUpgradeHIDType,
     }
 
     public enum _KeyEventArg
@@ -299,6 +344,16 @@ namespace CommonExt
         Key = 8,
         [Description("PenData")]
         Pen = 16,
+        [System.ComponentModel.Description("KeyData")]
+        _Key_X = 10,
+        [System.ComponentModel.Description("KeyData")]
+        _Key_Mutual = 9,
+        [System.ComponentModel.Description("JitterData")]
+        IS_RESULT_JITTER = 64,
+        [System.ComponentModel.Description("OpenData")]
+        IS_M_S_OPEN = 32,
+        [System.ComponentModel.Description("SelfData")]
+        SelfContained = 6,
     }
 
     public enum enCDCDataFormat
@@ -331,7 +386,19 @@ namespace CommonExt
         [Description("Short Dump2")]
         _SC_Dump2_ = 4,
         [Description("Pen")]
-        _Pen_ = 5
+        _Pen_ = 5,
+        [System.ComponentModel.Description("MC_TCS")]
+        MC_TCS,
+        [System.ComponentModel.Description("MC_TCS2")]
+        MC_TCS2,
+        [System.ComponentModel.Description("FrqType_TP")]
+        FrqType_TP,
+        [System.ComponentModel.Description("EN_SEL_SENSE")]
+        EN_SEL_SENSE,
+        [System.ComponentModel.Description("EN_SEL_DRIVE")]
+        EN_SEL_DRIVE,
+        [System.ComponentModel.Description("EN_DRIVE_SEL")]
+        EN_DRIVE_SEL,
     }
 
     public enum enFuncGenDataType
@@ -436,7 +503,10 @@ namespace CommonExt
         SELF_XY,
         MUTUAL_KEY,
         SELF_XY_KEY,
-        PEN
+        PEN,
+        NORMAL,
+        enV6_intrrup_KeyCDC_MData,
+        DECODE_24_BITS_TYPE,
     }
     public enum TableHeaderName
     {
@@ -496,7 +566,18 @@ namespace CommonExt
     {
         none = 0x0,
         V3 = 0x3,
-        V6 = 0x6
+        V6 = 0x6,
+        ILI9881,
+        Cmd_0x48,
+        WELROVIK,
+        APROTOCOL_B_00_003,
+        Ver_2,
+        Ver_7,
+        I8,
+        I9,
+        IIC_2E,
+        UART,
+        ProtocolV351,
     }
 
     public struct TrajectoryTemplate //V3 complier
@@ -522,7 +603,11 @@ namespace CommonExt
         Y_CH,
         Y_SLK,
         Y_LK,
-        Y_DIFF
+        Y_DIFF,
+        X_RawData,
+        Y_RawData,
+        X_NodeIsLimit,
+        Y_NodeIsLimit,
     }
 
     public enum V6_ShortTestRowHeader
@@ -621,16 +706,19 @@ namespace CommonExt
         TS_2,
         TS_1,
         PN_0,
+        PIN_ERROR,
     }
 
     public enum enBridge_INTPin
     {
         INT,
+        PIN_INT,
     }
 
     public enum enBridge_RSTPin
     {
         RST,
+        PIN_RST,
     }
 
     [Flags]
@@ -661,7 +749,8 @@ namespace CommonExt
     public enum SignatureType
     {
         Checksum =0x00,
-        CRC = 0x01
+        CRC = 0x01,
+        Type_UseCRC16,
     }
 
     public enum _SaveFilterChange
@@ -683,6 +772,18 @@ namespace CommonExt
         DebugMode,
         SuspendMode,
         Playback = 0xFF,
+        HandShake,
+        HandShake_Count,
+        MPTool,
+        DeInit,
+        Sense,
+        FingerTouch,
+        IDLE_MODE,
+        AIT_MODE,
+        BL_Mode,
+        FuncMode,
+        TestModeSensor,
+        ModeFactory,
     }
     public enum TouchMode_UI
     {
@@ -714,7 +815,24 @@ namespace CommonExt
         RDMode = 0x01,
         OPMode,
         Multi_OPMode,
-        Console_Mode
+        Console_Mode,
+        V6_CDC,
+        ProductionTest,
+        Normal,
+        ITSP,
+        ITS_Tool,
+        AUTO_TEST,
+        ITS,
+        ITSTOOL_V3,
+        NoneMode,
+        InSpector,
+        MP_Mode,
+        Sheldon,
+        M_2,
+        Auto_Test,
+        TouchTest,
+        MonitorMode,
+        RawData,
     }
 
     public enum TuningPage
@@ -824,6 +942,56 @@ namespace CommonExt
         [Description("TxDiff_Max(%)")] Uniformity_TxDiff_Max = 6,
         [Description("RxDiff_Max(%)")] Uniformity_RxDiff_Max = 7,
         [Description("MinMax_Min(%)")] Uniformity_RawData_MinMax_Min = 8,
+        [System.ComponentModel.Description("Normal_Raw")]
+        Normal_Raw,
+        [System.ComponentModel.Description("Normal_Delta")]
+        Normal_Delta,
+        [System.ComponentModel.Description("Key_Raw")]
+        Key_Raw,
+        [System.ComponentModel.Description("Key_Delta")]
+        Key_Delta,
+        [System.ComponentModel.Description("Rx_Diff")]
+        Rx_Diff,
+        [System.ComponentModel.Description("Win1_Diff")]
+        Win1_Diff,
+        [System.ComponentModel.Description("Tx_Diff")]
+        Tx_Diff,
+        [System.ComponentModel.Description("Win2_Diff")]
+        Win2_Diff,
+        [System.ComponentModel.Description("Diff_Max_Min")]
+        Diff_Max_Min,
+        [System.ComponentModel.Description("TX_Diff")]
+        TX_Diff,
+        [System.ComponentModel.Description("RX_Diff")]
+        RX_Diff,
+        [System.ComponentModel.Description("KeyMax")]
+        KeyMax,
+        [System.ComponentModel.Description("KeyMin")]
+        KeyMin,
+        [System.ComponentModel.Description("MaxMinusMin")]
+        MaxMinusMin,
+        [System.ComponentModel.Description("Win1")]
+        Win1,
+        [System.ComponentModel.Description("Win2")]
+        Win2,
+        [System.ComponentModel.Description("RawdataMax")]
+        RawdataMax,
+        [System.ComponentModel.Description("RawdataMin")]
+        RawdataMin,
+        [System.ComponentModel.Description("P2P")]
+        P2P,
+        [System.ComponentModel.Description("DA_P2P")]
+        DA_P2P,
+        [System.ComponentModel.Description("F2F_P2P")]
+        F2F_P2P,
+        [System.ComponentModel.Description("Linearity_P2P")]
+        Linearity_P2P,
+        [System.ComponentModel.Description("Average")]
+        Average,
+        [System.ComponentModel.Description("Variance")]
+        Variance,
+        [System.ComponentModel.Description("LCM_Driving")]
+        LCM_Driving,
     }
 
     public enum Uniformity_SectorName
@@ -835,6 +1003,13 @@ namespace CommonExt
         Uniformity_TxDiff = 4,
         Uniformity_RxDiff = 5,
         Uniformity_RawData_MinMax = 6,
+        RawData,
+        PanelDiff_Tx,
+        PanelDiff_Rx,
+        KeyRawData,
+        Uniformity_Sensitivity_Row,
+        Uniformity_Sensitivity_Col,
+        Golden_En,
     }
 
     public enum _MagRatioIndex
@@ -1017,6 +1192,25 @@ namespace CommonExt
         RawDataIn_SerieNumber,
         DC_VOLTAGE,
         NORMALIZE_FREQUENCY,
+        IDLE,
+        ITO_KEY,
+        KEYMODE_AA_HEX,
+        DECODE_NONE,
+        MUTUAL_JUNGLE_IC,
+        NULL,
+        Decode_Null,
+        DecodeFromBootLoader_HID,
+        NON,
+        CDC_Data_2,
+        CDC_Data_AllViewer,
+        ROM_Data,
+        SRAM_Data,
+        timing_specific_CDC_RawData,
+        reading_SENSORTest,
+        reading_SENSORTest_Pen,
+        waiting_response_PKG,
+        DATA_DecodeRawDataWithSEQ,
+        DATA_DecodeRawData,
     }
 
     public enum enDumpType
@@ -1024,6 +1218,8 @@ namespace CommonExt
         None,
         Dump1,
         Dump2,
+        TX,
+        RX,
     }
 
     public enum enDBG_MSG_
@@ -1126,7 +1322,134 @@ namespace CommonExt
         [Description("Pen Rectangle type3")] Paint_PenRectangle3 = 0x2000,
         [Description("Pen Cross type3")] Paint_PenCross3 = 0x4000,
         [Description("Pen Free Drawing")] Paint_PenFreeDrawing = 0x8000,
-
+        [System.ComponentModel.Description("Key")]
+        Key,
+        [System.ComponentModel.Description("Gesture")]
+        Gesture,
+        [System.ComponentModel.Description("Gesture_Aod")]
+        Gesture_Aod,
+        [System.ComponentModel.Description("Rectangle")]
+        Rectangle,
+        [System.ComponentModel.Description("Rectangle_OnLine")]
+        Rectangle_OnLine,
+        [System.ComponentModel.Description("CrossLine")]
+        CrossLine,
+        [System.ComponentModel.Description("CrossLine_OnLine")]
+        CrossLine_OnLine,
+        [System.ComponentModel.Description("DetectFingers")]
+        DetectFingers,
+        [System.ComponentModel.Description("TrajectoryTracking")]
+        TrajectoryTracking,
+        [System.ComponentModel.Description("DoubleClickTest")]
+        DoubleClickTest,
+        [System.ComponentModel.Description("DrawTriangle")]
+        DrawTriangle,
+        [System.ComponentModel.Description("DrawName")]
+        DrawName,
+        [System.ComponentModel.Description("Rectangle2")]
+        Rectangle2,
+        [System.ComponentModel.Description("Rectangle3")]
+        Rectangle3,
+        [System.ComponentModel.Description("CrossLine2")]
+        CrossLine2,
+        [System.ComponentModel.Description("CrossLine3")]
+        CrossLine3,
+        [System.ComponentModel.Description("P2Pxy")]
+        P2Pxy,
+        [System.ComponentModel.Description("P2Pxy_V")]
+        P2Pxy_V,
+        [System.ComponentModel.Description("P2PReport_Line")]
+        P2PReport_Line,
+        [System.ComponentModel.Description("P2P_SE_xy")]
+        P2P_SE_xy,
+        [System.ComponentModel.Description("P2P_SE_xy_V")]
+        P2P_SE_xy_V,
+        [System.ComponentModel.Description("P2P_SE_Report_Line")]
+        P2P_SE_Report_Line,
+        [System.ComponentModel.Description("P2P_Detail_xy")]
+        P2P_Detail_xy,
+        [System.ComponentModel.Description("P2P_Detail_xy_V")]
+        P2P_Detail_xy_V,
+        [System.ComponentModel.Description("P2P_Detail_R_Line")]
+        P2P_Detail_R_Line,
+        [System.ComponentModel.Description("PaintRectangle3")]
+        PaintRectangle3,
+        [System.ComponentModel.Description("PaintRectangle3Multi")]
+        PaintRectangle3Multi,
+        [System.ComponentModel.Description("PaintCross")]
+        PaintCross,
+        [System.ComponentModel.Description("PaintCrossMulti")]
+        PaintCrossMulti,
+        [System.ComponentModel.Description("PaintCross3")]
+        PaintCross3,
+        [System.ComponentModel.Description("PaintCross3Multi")]
+        PaintCross3Multi,
+        [System.ComponentModel.Description("InputTest")]
+        InputTest,
+        [System.ComponentModel.Description("PaintKey")]
+        PaintKey,
+        [System.ComponentModel.Description("PaintRectangle")]
+        PaintRectangle,
+        [System.ComponentModel.Description("PaintRectangleMulti")]
+        PaintRectangleMulti,
+        [System.ComponentModel.Description("RectangleCorner")]
+        RectangleCorner,
+        [System.ComponentModel.Description("Cross")]
+        Cross,
+        [System.ComponentModel.Description("CrossCorner")]
+        CrossCorner,
+        [System.ComponentModel.Description("AreaMap")]
+        AreaMap,
+        [System.ComponentModel.Description("DeadZone")]
+        DeadZone,
+        [System.ComponentModel.Description("colorDeviation")]
+        colorDeviation,
+        [System.ComponentModel.Description("Trajectory")]
+        Trajectory,
+        [System.ComponentModel.Description("TrajectoryCorner")]
+        TrajectoryCorner,
+        [System.ComponentModel.Description("TrajectoryDistortion")]
+        TrajectoryDistortion,
+        [System.ComponentModel.Description("TrajectoryLinearity")]
+        TrajectoryLinearity,
+        [System.ComponentModel.Description("Rectangle3_TEST")]
+        Rectangle3_TEST,
+        [System.ComponentModel.Description("Cross3")]
+        Cross3,
+        [System.ComponentModel.Description("Cross3_TEST")]
+        Cross3_TEST,
+        [System.ComponentModel.Description("DeltaX")]
+        DeltaX,
+        [System.ComponentModel.Description("SensitivetyNoise")]
+        SensitivetyNoise,
+        [System.ComponentModel.Description("Paint_2mms_Rectangle")]
+        Paint_2mms_Rectangle,
+        [System.ComponentModel.Description("Paint_TwoTap_Rectangle")]
+        Paint_TwoTap_Rectangle,
+        [System.ComponentModel.Description("Paint_3mms_FreeDrawing")]
+        Paint_3mms_FreeDrawing,
+        [System.ComponentModel.Description("Paint_Rootkey")]
+        Paint_Rootkey,
+        [System.ComponentModel.Description("Paint_Cross")]
+        Paint_Cross,
+        [System.ComponentModel.Description("Paint_TwoTap_Cross")]
+        Paint_TwoTap_Cross,
+        [System.ComponentModel.Description("Paint_3mms_Cross")]
+        Paint_3mms_Cross,
+        [System.ComponentModel.Description("Paint_2mms_Cross")]
+        Paint_2mms_Cross,
+        [System.ComponentModel.Description("Paint_Trajectory_Rectangle")]
+        Paint_Trajectory_Rectangle,
+        [System.ComponentModel.Description("Paint_Trajectory_Rectangle_RL")]
+        Paint_Trajectory_Rectangle_RL,
+        [System.ComponentModel.Description("Paint_Trajectory_Cross")]
+        Paint_Trajectory_Cross,
+        [System.ComponentModel.Description("Paint_Trajectory_Cross_RL")]
+        Paint_Trajectory_Cross_RL,
+        [System.ComponentModel.Description("Paint_Rectangle")]
+        Paint_Rectangle,
+        [System.ComponentModel.Description("Paint_3mms_Rectangle")]
+        Paint_3mms_Rectangle,
     }
 
     public enum enBackGroundPattern

@@ -10,7 +10,8 @@ namespace CommonExt
         public enum C_MODEL_CDC_RECORD_TYPE {
             MC,
             MC_SC,
-            PEN
+            PEN,
+            PEN_INFO,
         }
 
         public Boolean bRunningStatus;

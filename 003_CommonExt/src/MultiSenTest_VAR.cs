@@ -48,6 +48,8 @@ namespace CommonExt
 
             [Description("有裝置，還沒測")]
             NT = 3,
+            [System.ComponentModel.Description("In")]
+            In,
         }
         public struct TestControl
         {

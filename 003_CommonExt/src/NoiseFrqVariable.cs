@@ -17,6 +17,7 @@ namespace CommonExt
             Maximum = 1,
             Average = 2,
             FrequencyCnts = 4,
+            SINE,
         }
 
         public struct _NoiseData_

@@ -19,7 +19,18 @@ namespace CommonExt
     public enum enToolName
     {
         Main, ConsoleTool, PaintTool, CDCTool, UpgradeTool, TuningTool, FreSpectrumTool, ChargeDumpTool, SensorTestTool,
-        MultiSensorTestTool, AnalyzerTool, C_Model,HexToIxbenix,PanelTest
+        MultiSensorTestTool, AnalyzerTool, C_Model,HexToIxbenix,PanelTest,
+        FW_Upgrade,
+        VendorCmdTool,
+        Maximum_Coordinate_Mapping,
+        MPAPTool,
+        Pen_Status,
+        ITS_Tool,
+        enPaintTool,
+        ITS_SensorTest_MultiDev,
+        MultiAutoTest,
+        ParametersSetting,
+        ItoSocket,
     }
     public enum enSpinDirection
     {
@@ -94,7 +105,117 @@ namespace CommonExt
         /// <summary>
         /// Set explicitly to 0xFF, so its value does not depend on the members above it.
         /// </summary>
-        WM_Input = 0xFF
+        WM_Input = 0xFF,
+        WM_Update_Form_A,
+        WM_ShowErrMessageBox,
+        WM_FormInvoke_CDCTool,
+        WM_UPDATE_C_MODEL_DATA,
+        WM_UPDATE_C_MODEL_REPORT,
+        WM_UPDATE_C_MODEL_RECORD_STATUS,
+        WM_MsgReadDevInfo,
+        WM_MsgChangePage,
+        WM_MsgCheckChecksum,
+        WMP_Command_Process,
+        WMP_SHOWmsg,
+        WM_ShowMessage,
+        WM_UPDATE_STATIC_TEXT,
+        WM_UPDATE_PROGRESS_INT,
+        WM_UPDATE_PROGRESS,
+        WM_GET_USB_INFO,
+        USER_REPORT_PROTOCL_REZ,
+        FUNCTIONMETHOD_UP_DATA,
+        USER_REPORT_PROTOCL_PEN,
+        WM_INIT_TEST_ITEM_PROGRESS,
+        WM_UPDATE_TEST_ITEM_RESULT,
+        WM_USER_PRINT_MSG_TO_PAINTBOOTH,
+        WM_USER_MAIN_SEND_DATA_2_PAINTFORM,
+        WM_USER_FW_MODE_STATUS,
+        WM_USER_ITS_COMMAND_STATUS,
+        WM_USER_UPDATE_FIRMWARE_ARYS,
+        WM_USER_DECODE_DATA,
+        OP_GRID,
+        OP_USB_USE,
+        OP_STATUS_MSG,
+        OP_DSTATUS,
+        WM_FWTOOL,
+        WM_Add_String,
+        WM_Last_Message,
+        MultiDevice_MSG,
+        MessageBox_MSG,
+        LogWrite,
+        Check_Device_IsConnected,
+        FormEvt,
+        RefreshFWForm_ShowMSG,
+        WM_Update_MainForm,
+        WM_Update_FirmwareUpgradeForm,
+        WM_Update_Process,
+        WM_MESSAGE_OUT,
+        DL_MESSAGE,
+        TextMsg,
+        WM_UPDATE_CONSOLE,
+        WM_REPORT_RATE,
+        WM_REPORT_RATE_1,
+        WM_AP_LOG_UPDATE,
+        WM_PENETRATION_TEST_MESSAGE,
+        WM_UPDATE_STATUS,
+        WM_MAC_UI_CONTROL,
+        WM_MAIN_TEST_STATUS,
+        WM_MAIN_ERROR_CODE_MSG,
+        WM_TSET_RESULT_CHANGE,
+        WM_MAIN_PROGRESS_BAR,
+        WM_USER_MultiModeFunction,
+        WM_USER_UPDATE_RESET_STATUS,
+        WM_USER_TOOL_MSG,
+        WM_MSG_MULTIDEV_MSGBOX,
+        WM_MULTI_SHOW_ERR,
+        WM_Multi_DeviceControl,
+        WM_MultiDev_Progressbar,
+        WM_TESTRUN_CTRL,
+        WM_UpdateTestProcessBar,
+        WM_SHOW_MASSAGE_BOX,
+        WM_ChangeTotalProcessBar,
+        THREAD_STEP_INFO,
+        THREAD_MAX_STEP,
+        WM_MY_SHOW_TIMEOUT,
+        csWM_UI_GET_MainFormReadFlagColor,
+        csWM_UI_LST_TabButton,
+        csWM_UI_SET_MainFormReadFlagColor,
+        PriFormData,
+        RecoverWarningTool,
+        UPDATE_PHOTO,
+        UPDATE_TEST_RESULT,
+        SHOW_WARNINGBOX_MSG,
+        RETURN_Connect_ITS,
+        CLOSEMESSAGEBOXBYTIMER,
+        UPDATE_TEST_ITEM_STATUS,
+        MP_TEST_DIALOG_MSG,
+        Finish_Test,
+        Click_Button,
+        Close_Dialog,
+        Message_Dialog,
+        WM_AutoMsgBox,
+        WM_USER_DISPLAY_MSGBOX,
+        s_Message_rev_show,
+        s_Message_rev_cdc_add_items,
+        s_Message_rev_CDC_Select_item,
+        AddTextMsg,
+        UpdateProgressBar,
+        Process_Bar_Exit_Loop,
+        Process_Bar_Control,
+        WmUpDateProgressBar,
+        WmShowProgressBar,
+        WmInitialProgressBar,
+        WmCustAPI,
+        enShow_Window,
+        WM_DATA_SEND,
+        WM_VCHECK_SEND,
+        BaseMsg,
+        WM_SET_STEP_COUNT,
+        WM_UPDATE_STEP_COUNT,
+        WM_SHOW_MESSAGE_BOX_FORM,
+        MS_MSG_UPDATERICHTEXTBOX,
+        WM_DisconnectHID_REDRAW,
+        WM_MULTIDEV_FWUPGRADE,
     }
     public enum enReport
     {
@@ -125,15 +246,76 @@ namespace CommonExt
     }
     public enum enSPECFormat
     {
-        _Hex, _Double, _String, _Bool
+        _Hex, _Double, _String, _Bool,
+        Text,
+        Number,
+        FORMAT_STRING,
+        FORMAT_BOOL,
+        FORMAT_NONE,
+        FORMAT_INT,
+        Integer,
+        Boolean,
+        Value,
+        Data,
+        Int_DEC,
+        Int_HEX,
+        TEXT_Tab,
+        Int,
+        Select,
+        Condition,
+        ReadFilePath,
+        None,
+        NonEmpy,
+        Combo,
     }
     public enum enSPECVisible
     {
-        False, True, Setting_Only
+        False, True, Setting_Only,
+        Visible,
+        VISIBLE,
+        INVISIBLE,
+        DEBUG_VISIBLE,
+        Sub_Function_Keep_Hide,
+        Sub_Function_Show,
+        Sub_Function_Show_Edit,
+        Hide,
+        Disable,
+        Normal,
+        Visble,
+        None,
+        Both,
+        UI,
+        visible,
+        normal,
+        unvisible,
+        Default,
+        InSideVisible,
+        OutSideVisible,
     }
     public enum enSPECShowType
     {
-        DataGridViewTextBox, DataGridViewComboBox, DataTable, Checkbox, ComboBox
+        DataGridViewTextBox, DataGridViewComboBox, DataTable, Checkbox, ComboBox,
+        NoShow,
+        SingleShowAndCheck,
+        ExtraControl,
+        SHOW_ONLY,
+        Show_UerDefine,
+        Is_TextEdit,
+        HIDE,
+        HEX,
+        HEX2,
+        None,
+        Const,
+        Boolean,
+        Lab,
+        TextBox,
+        Image,
+        ComBox,
+        Edit,
+        SpecArea,
+        Combo,
+        Min_Only,
+        Auto,
     }
     public enum enReportPathRule
     {
@@ -168,7 +350,32 @@ namespace CommonExt
         AAXmin,
         AAYmax,
         AAYmin,
-        PenType
+        PenType,
+        AA_X,
+        AA_Y,
+        Panel_Code,
+        Panel_GenerationFilter,
+        Panel_MaterialName,
+        Panel_ProductsSuppliers,
+        AAX,
+        AAY,
+        KeyAmount,
+        Physical_X,
+        Report_X,
+        Physical_Y,
+        Report_Y,
+        JP_Mode,
+        ReportRate,
+        MaxPoint,
+        KeyAmounts,
+        X_RES,
+        PhysicalRes_X,
+        Y_RES,
+        PhysicalRes_Y,
+        PhysicalRes_Press,
+        Sensor_Counts,
+        MaxTouchPoint,
+        PenSupport,
     }
     public enum enPenTiltType
     {
@@ -184,7 +391,12 @@ namespace CommonExt
         /// none is -1 so that _X and _Y stay 0 and 1 and can be used directly as indexes.
         /// </summary>
         none = -1,
-        _X = 0, _Y
+        _X = 0, _Y,
+        End,
+        PenOrgData,
+        PenOrgData_Signal,
+        X_pen_CDC,
+        Y_pen_CDC,
     }
     public enum enPenSNRX
     {
@@ -252,11 +464,23 @@ namespace CommonExt
         /// </summary>
         FingerMax = Painting1,
         FingerMin = Painting2,
-        Normal = FingerMax
+        Normal = FingerMax,
+        Main,
+        MutualFirst,
+        MutualSecond,
     }
     public enum enReadFrom
     {
-        INI,Memory,Report
+        INI,Memory,Report,
+        File,
+        MainSetting_KeyNames,
+        MainSetting_MEMORY,
+        fReport,
+        CSV,
+        File_Path,
+        base_value,
+        active_value,
+        Device,
     }
     public enum enSwitch
     {
@@ -264,11 +488,24 @@ namespace CommonExt
     }
     public enum enSelf
     {
-        Sense,Drive,X,Y
+        Sense,Drive,X,Y,
+        XSelf,
+        YSelf,
+        TX_OpenShort,
     }
     public enum enSensorTest
     {
-        Stop,SingleMode,MultiMode
+        Stop,SingleMode,MultiMode,
+        SENSOR_START_TEST,
+        CloseSensorTest,
+        Penetrability_Test,
+        MUTUAL_SENSE,
+        SELF_SENSE,
+        SENSEE_OFF,
+        Painting,
+        IdleMode,
+        AutoMode,
+        UnSet,
     }
     public enum enPenSyncStatus
     {
@@ -279,7 +516,8 @@ namespace CommonExt
     }
     public enum enTouchStatus
     {
-        Touch = 0, Release, Hover
+        Touch = 0, Release, Hover,
+        TouchButNoMove,
     }
     /// <summary>
     /// Backed by byte, and the member value is the standard SPI mode number, with CPOL as the high
@@ -303,6 +541,8 @@ namespace CommonExt
         Close_Monitor = 0,
         [System.ComponentModel.Description("NewForm")]
         NewForm = 1,
+        [System.ComponentModel.Description("Solid_GreenBlock")]
+        Solid_GreenBlock,
     }
     public enum enSenTest_FPC_OpenTest
     {
@@ -335,7 +575,17 @@ namespace CommonExt
         [System.ComponentModel.Description("X channel")]
         _RX,
         [System.ComponentModel.Description("X channel & Y channel")]
-        _Dual
+        _Dual,
+        ShortChannelX,
+        ShortChannelY,
+        Short,
+        YtoGND,
+        XtoGND,
+        Note,
+        C_TX_Y,
+        C_RX_X,
+        TX_MODE,
+        RX_MODE,
     }
     public enum enShortDataFormat
     {
@@ -343,5 +593,9 @@ namespace CommonExt
         inOriginal = 0,
         [System.ComponentModel.Description("Resistance")]
         iResistance,
+        [System.ComponentModel.Description("PHY_ADDR")]
+        PHY_ADDR,
+        [System.ComponentModel.Description("IIR_Readable")]
+        IIR_Readable,
     }
 }

@@ -77,7 +77,7 @@ namespace FuncMethodCmd
             LogInfo.Append(CDC.CDC_INFO_TAG.CDC_INFO_PTL_TYPE.format_str_helper("{0}_{1}", (object)this.LocalVariable.Var_Multi.ProtocolType, (object)str));
             // For protocol v6.0, the data format is written as fixed 16-bit and the over-8-bits
             // flag as always true. Other protocols take both from the selected resolution.
-            if (this.LocalVariable.Var_Multi.ProtocolType == enPROTOCOL.Protocol_v6_0)
+            if (this.LocalVariable.Var_Multi.ProtocolType == enPROTOCOL.V6)
             {
                 LogInfo.Append(CDC.CDC_INFO_TAG.CDC_INFO_SENSING_METHOD.format_str_helper((object)this.LocalVariable.VarCDCTool_Multi.V6_NowSelect_CDC.Mutual_CDC_Name));
                 // When no pen sub-mode is set, the CDC type is the mutual mode name. Otherwise the
@@ -112,7 +112,7 @@ namespace FuncMethodCmd
                 LogInfo.Append(CDC.CDC_INFO_TAG.CDC_INFO_SENSING_METHOD.format_str_helper("{0}", (object)this.LocalVariable.VarCDCTool_Multi.V3_NowSelect_CDC.Mutual_CDC_Name));
                 LogInfo.Append(CDC.CDC_INFO_TAG.CDC_INFO_CDC_TYPE.format_str_helper("{0}", (object)this.LocalVariable.VarCDCTool_Multi.V3_NowSelect_CDC.Mutual_CDC_Name));
                 LogInfo.Append(CDC.CDC_INFO_TAG.CDC_INFO_DATA_FORMAT.format_str_helper("{0}", (object)this.LocalVariable.VarCDCTool_Multi.V3_NowSelect_CDC.DATA_Resolution_Mutual));
-                LogInfo.Append(CDC.CDC_INFO_TAG.CDC_INFO_OVER_8BITS.format_str_helper("{0}", (object)(this.LocalVariable.VarCDCTool_Multi.V3_NowSelect_CDC.DATA_Resolution_Mutual == V3_CDC_MODE_Define._DATA_Resolution._16_Bit)));
+                LogInfo.Append(CDC.CDC_INFO_TAG.CDC_INFO_OVER_8BITS.format_str_helper("{0}", (object)(this.LocalVariable.VarCDCTool_Multi.V3_NowSelect_CDC.DATA_Resolution_Mutual == V3_CDC_MODE_Define._DATA_Resolution._16_BITS)));
             }
             LogInfo.Append(CDC.CDC_INFO_TAG.CDC_INFO_MCU_TYPE.format_str_helper("{0}", (object)this.LocalVariable.Var_Multi.DevPanelInfo.MCU));
             LogInfo.Append(CDC.CDC_INFO_TAG.CDC_INFO_KEY_CNTS.format_str_helper((object)this.LocalVariable.Var_Multi.DevPanelInfo.iKeyAmounts));
@@ -160,7 +160,7 @@ namespace FuncMethodCmd
                 if ((int)i == -1)
                     continue;
                 var ls = LocalVariable.VarCDCTool_Multi.Orig_PenData[i];
-                if (i == enPenCDC.X)
+                if (i == enPenCDC._X)
                 {
                     // Integer division drops a trailing partial row. With 100 values and an AA
                     // width of 30, only 3 rows (90 values) are copied.
@@ -175,7 +175,7 @@ namespace FuncMethodCmd
                             i_X[idx++] = vARITEM;
                     }
                 }
-                else if (i == enPenCDC.Y)
+                else if (i == enPenCDC._Y)
                 {
                     // The Y data is stored column by column with stride iAA_Y and is copied out
                     // row by row. Value y of column c comes from ls[c * iAA_Y + y].
@@ -278,7 +278,7 @@ namespace FuncMethodCmd
                 // Self key data is recorded only for protocol v6.0, and not in the _Increase
                 // mutual mode. SelfKey_X and SelfKey_Y stay null otherwise, and their writes are
                 // skipped.
-                if ((LocalVariable.Var_Multi.ProtocolType == enPROTOCOL.Protocol_v6_0) && (LocalVariable.VarCDCTool_Multi.V6_NowSelect_CDC.Mutual_CDC_Name != V6_CDC_MODE_Define.CDC_Type_Mutual._Increase))
+                if ((LocalVariable.Var_Multi.ProtocolType == enPROTOCOL.V6) && (LocalVariable.VarCDCTool_Multi.V6_NowSelect_CDC.Mutual_CDC_Name != V6_CDC_MODE_Define.CDC_Type_Mutual._Increase))
                 {
                     SelfKey_X = new int[LocalVariable.VarCDCTool_Multi.SelfKey[enSelf.X].Length];
 
@@ -324,10 +324,10 @@ namespace FuncMethodCmd
                 iPenDataSz_X = 8;
                 i_PenX = new int[iPenDataSz_X * iKeyCounts];
                 var iIdx = 0;
-                if (LocalVariable.VarCDCTool_Multi.Orig_PenData[enPenCDC.X].Count != 0)
+                if (LocalVariable.VarCDCTool_Multi.Orig_PenData[enPenCDC._X].Count != 0)
                     for (int r = 0; r < iPenDataSz_X; r++)
                     {
-                        var lqsRange = LocalVariable.VarCDCTool_Multi.Orig_PenData[enPenCDC.X].GetRange(r * iKeyCounts, iKeyCounts);
+                        var lqsRange = LocalVariable.VarCDCTool_Multi.Orig_PenData[enPenCDC._X].GetRange(r * iKeyCounts, iKeyCounts);
                         foreach (var VARITEM in lqsRange)
                             i_PenX[iIdx++] = VARITEM;
                     }
@@ -337,12 +337,12 @@ namespace FuncMethodCmd
                 iIdx = 0;
                 // Pen Y is read with stride iAA_Y and written out so that the 8 values of each Y
                 // position sit together. This needs at least 8 × iAA_Y values.
-                if (LocalVariable.VarCDCTool_Multi.Orig_PenData[enPenCDC.Y].Count != 0)
+                if (LocalVariable.VarCDCTool_Multi.Orig_PenData[enPenCDC._Y].Count != 0)
                     for (int y = 0; y < iY_Size; y++)
                         for (int c = 0; c < iPenDataSz_Y; c++)
                         {
                             var iRange = y + (c * iY_Size);
-                            i_PenY[iIdx++] = LocalVariable.VarCDCTool_Multi.Orig_PenData[enPenCDC.Y][iRange];
+                            i_PenY[iIdx++] = LocalVariable.VarCDCTool_Multi.Orig_PenData[enPenCDC._Y][iRange];
                         }
             }
 
@@ -409,7 +409,7 @@ namespace FuncMethodCmd
             {
                 // For protocol v6.0 only RecvX and TransX are recorded. The Y lines are skipped,
                 // so the key channels stay null there.
-                if (LocalVariable.Var_Multi.ProtocolType == enPROTOCOL.Protocol_v6_0)
+                if (LocalVariable.Var_Multi.ProtocolType == enPROTOCOL.V6)
                 {
                     switch (i)
                     {
@@ -463,22 +463,22 @@ namespace FuncMethodCmd
             var CDC_DATA_TYPE = (enCDCDataFormat)LocalVariable._CDCTool_VAR.CDCDataType;
             switch (CDC_DATA_TYPE)
             {
-                case enCDCDataFormat._Raw:
+                case enCDCDataFormat.inOriginal:
                     douValue = LocalVariable.VarCDCTool_Multi.MutualData[X, Y];
                     break;
-                case enCDCDataFormat._Max:
+                case enCDCDataFormat.inMax:
                     douValue = LocalVariable.VarCDCTool_Multi.MutualData_Max[X, Y];
                     break;
-                case enCDCDataFormat._Min:
+                case enCDCDataFormat.inMin:
                     douValue = LocalVariable.VarCDCTool_Multi.MutualData_Min[X, Y];
                     break;
-                case enCDCDataFormat._Delta:
+                case enCDCDataFormat.iDelta:
                     douValue = LocalVariable.VarCDCTool_Multi.MutualData_Delta[X, Y];
                     break;
-                case enCDCDataFormat._Signal:
+                case enCDCDataFormat.iSignal:
                     douValue = LocalVariable.VarCDCTool_Multi.MutualData_Signal[X, Y];
                     break;
-                case enCDCDataFormat._Win2:
+                case enCDCDataFormat.iWindows2:
                     douValue = LocalVariable.VarCDCTool_Multi.MutualData_Win2[X, Y];
                     break;
                 default:
@@ -494,27 +494,27 @@ namespace FuncMethodCmd
         public void GetNowSelfValue(enCDCSMStyle _Self, ref List<double> ls)
         {
             // Any style other than _Self_X selects the Y data.
-            var _CDC_Type = _Self == enCDCSMStyle._Self_X ? enSelf.X : enSelf.Y;
+            var _CDC_Type = _Self == enCDCSMStyle.Self_X ? enSelf.X : enSelf.Y;
             var CDC_DATA_TYPE = (enCDCDataFormat)LocalVariable._CDCTool_VAR.CDCDataType;
             switch (CDC_DATA_TYPE)
             {
-                case enCDCDataFormat._Raw:
+                case enCDCDataFormat.inOriginal:
                     ls = new List<double>(LocalVariable.VarCDCTool_Multi.SelfData[_CDC_Type].Select(x => (double)x));
                     break;
-                case enCDCDataFormat._Max:
+                case enCDCDataFormat.inMax:
                     ls = new List<double>(LocalVariable.VarCDCTool_Multi.SelfData_Max[_CDC_Type].Select(x => (double)x));
                     break;
-                case enCDCDataFormat._Min:
+                case enCDCDataFormat.inMin:
                     ls = new List<double>(LocalVariable.VarCDCTool_Multi.SelfData_Min[_CDC_Type].Select(x => (double)x));
                     break;
-                case enCDCDataFormat._Delta:
+                case enCDCDataFormat.iDelta:
                     // Delta is recomputed in place from the stored max and min every time, so the
                     // shared SelfData_Delta follows the latest extremes.
                     for (int Self = LocalVariable.VarCDCTool_Multi.SelfData_Max[_CDC_Type].Length, i = 0; i < Self; i++)
                         LocalVariable.VarCDCTool_Multi.SelfData_Delta[_CDC_Type][i] = LocalVariable.VarCDCTool_Multi.SelfData_Max[_CDC_Type][i] - LocalVariable.VarCDCTool_Multi.SelfData_Min[_CDC_Type][i];
                     ls = new List<double>(LocalVariable.VarCDCTool_Multi.SelfData_Delta[_CDC_Type].Select(x => (double)x));
                     break;
-                case enCDCDataFormat._Signal:
+                case enCDCDataFormat.iSignal:
                     // Signal is the first frame minus the current frame. A drop from 500 to 480
                     // shows as +20. It is computed only after the first frame has been captured.
                     for (int i = LocalVariable.VarCDCTool_Multi.SelfData_1stFrame[_CDC_Type].Length, j = 0; j < i; j++)
@@ -537,31 +537,31 @@ namespace FuncMethodCmd
             var _Self = _CDC_Type == enCDCSMStyle._Key_X ? enSelf.X : enSelf.Y;
             switch (CDC_DATA_TYPE)
             {
-                case enCDCDataFormat._Raw:
+                case enCDCDataFormat.inOriginal:
                     if (_CDC_Type == enCDCSMStyle._Key_Mutual)
                         douValue = LocalVariable.VarCDCTool_Multi.MutualKey[iKey];
                     else
                         douValue = LocalVariable.VarCDCTool_Multi.SelfKey[_Self][iKey];
                     break;
-                case enCDCDataFormat._Max:
+                case enCDCDataFormat.inMax:
                     if (_CDC_Type == enCDCSMStyle._Key_Mutual)
                         douValue = LocalVariable.VarCDCTool_Multi.MutualKey_Max[iKey];
                     else
                         douValue = LocalVariable.VarCDCTool_Multi.SelfKey_Max[_Self][iKey];
                     break;
-                case enCDCDataFormat._Min:
+                case enCDCDataFormat.inMin:
                     if (_CDC_Type == enCDCSMStyle._Key_Mutual)
                         douValue = LocalVariable.VarCDCTool_Multi.MutualKey_Min[iKey];
                     else
                         douValue = LocalVariable.VarCDCTool_Multi.SelfKey_Min[_Self][iKey];
                     break;
-                case enCDCDataFormat._Delta:
+                case enCDCDataFormat.iDelta:
                     if (_CDC_Type == enCDCSMStyle._Key_Mutual)
                         douValue = LocalVariable.VarCDCTool_Multi.MutualKey_Max[iKey] - LocalVariable.VarCDCTool_Multi.MutualKey_Min[iKey];
                     else
                         douValue = LocalVariable.VarCDCTool_Multi.SelfKey_Max[_Self][iKey] - LocalVariable.VarCDCTool_Multi.SelfKey_Min[_Self][iKey];
                     break;
-                case enCDCDataFormat._Signal:
+                case enCDCDataFormat.iSignal:
                     if (_CDC_Type == enCDCSMStyle._Key_Mutual)
                     {
                         douValue = LocalVariable.VarCDCTool_Multi.MutualKey_1stFrame[iKey] - LocalVariable.VarCDCTool_Multi.MutualKey[iKey];
@@ -590,21 +590,21 @@ namespace FuncMethodCmd
             {
                 switch (CDC_DATA_TYPE)
                 {
-                    case enCDCDataFormat._Raw:
+                    case enCDCDataFormat.inOriginal:
                         uValue = LocalVariable.VarCDCTool_Multi.Orig_PenData[_CDC_Type][idx];
                         break;
-                    case enCDCDataFormat._Max:
+                    case enCDCDataFormat.inMax:
                         uValue = LocalVariable.VarCDCTool_Multi.PenData_Max[_CDC_Type][idx];
                         break;
-                    case enCDCDataFormat._Min:
+                    case enCDCDataFormat.inMin:
                         uValue = LocalVariable.VarCDCTool_Multi.PenData_Min[_CDC_Type][idx];
                         break;
-                    case enCDCDataFormat._Delta:
+                    case enCDCDataFormat.iDelta:
                         // The difference is cast back to short, so a delta larger than 32767 wraps
                         // to a negative value.
                         uValue = (short)(LocalVariable.VarCDCTool_Multi.PenData_Max[_CDC_Type][idx] - LocalVariable.VarCDCTool_Multi.PenData_Min[_CDC_Type][idx]);
                         break;
-                    case enCDCDataFormat._Signal:
+                    case enCDCDataFormat.iSignal:
                         uValue = (short)(LocalVariable.VarCDCTool_Multi.PenData_1stFrame[_CDC_Type][idx] - LocalVariable.VarCDCTool_Multi.Orig_PenData[_CDC_Type][idx]);
                         break;
                 }
@@ -633,27 +633,27 @@ namespace FuncMethodCmd
             {
                 switch (CDC_DATA_TYPE)
                 {
-                    case enCDCDataFormat._Raw:
+                    case enCDCDataFormat.inOriginal:
                         // iRow is used as the starting element index, not as a row number. The
                         // caller must multiply by the row width.
                         uValue = LocalVariable.VarCDCTool_Multi.Orig_PenData[_CDC_Type].GetRange(iRow, iSize).ToArray();
                         Result = true;
                         break;
-                    case enCDCDataFormat._Max:
+                    case enCDCDataFormat.inMax:
                         uValue = LocalVariable.VarCDCTool_Multi.PenData_Max[_CDC_Type].GetRange(iRow, iSize).ToArray();
                         Result = true;
                         break;
-                    case enCDCDataFormat._Min:
+                    case enCDCDataFormat.inMin:
                         uValue = LocalVariable.VarCDCTool_Multi.PenData_Min[_CDC_Type].GetRange(iRow, iSize).ToArray();
                         Result = true;
                         break;
-                    case enCDCDataFormat._Delta:
+                    case enCDCDataFormat.iDelta:
                         var baMax = LocalVariable.VarCDCTool_Multi.PenData_Max[_CDC_Type].GetRange(iRow, iSize).ToArray();
                         var baMin = LocalVariable.VarCDCTool_Multi.PenData_Min[_CDC_Type].GetRange(iRow, iSize).ToArray();
                         uValue = ThirdPartyTools.ArrayTool.SubtractTwoArray(baMax, baMin);
                         Result = true;
                         break;
-                    case enCDCDataFormat._Signal:
+                    case enCDCDataFormat.iSignal:
                         var b1stFrame = LocalVariable.VarCDCTool_Multi.PenData_1stFrame[_CDC_Type].GetRange(iRow, iSize).ToArray();
                         var borRaw = LocalVariable.VarCDCTool_Multi.Orig_PenData[_CDC_Type].GetRange(iRow, iSize).ToArray();
                         uValue = ThirdPartyTools.ArrayTool.SubtractTwoArray(b1stFrame, borRaw);
@@ -740,10 +740,10 @@ namespace FuncMethodCmd
                     }
                     if (LocalVariable.Var_Multi.DevPanelInfo.SupportPenType != Pen_CDC_Format.enPenType.None)
                     {
-                        LocalVariable.VarCDCTool_Multi.PenData_1stFrame[enPenCDC.X].Clear();
-                        LocalVariable.VarCDCTool_Multi.PenData_1stFrame[enPenCDC.X].AddRange(LocalVariable._PlayBar_VAR.PlayBar_Frame[0].Record_PenData[enPenCDC.X]);
-                        LocalVariable.VarCDCTool_Multi.PenData_1stFrame[enPenCDC.Y].Clear();
-                        LocalVariable.VarCDCTool_Multi.PenData_1stFrame[enPenCDC.Y].AddRange(LocalVariable._PlayBar_VAR.PlayBar_Frame[0].Record_PenData[enPenCDC.Y]);
+                        LocalVariable.VarCDCTool_Multi.PenData_1stFrame[enPenCDC._X].Clear();
+                        LocalVariable.VarCDCTool_Multi.PenData_1stFrame[enPenCDC._X].AddRange(LocalVariable._PlayBar_VAR.PlayBar_Frame[0].Record_PenData[enPenCDC._X]);
+                        LocalVariable.VarCDCTool_Multi.PenData_1stFrame[enPenCDC._Y].Clear();
+                        LocalVariable.VarCDCTool_Multi.PenData_1stFrame[enPenCDC._Y].AddRange(LocalVariable._PlayBar_VAR.PlayBar_Frame[0].Record_PenData[enPenCDC._Y]);
                     }
                 }
             }
@@ -779,10 +779,10 @@ namespace FuncMethodCmd
                 {
                     // Clear then AddRange keeps the same list instance, so anything holding a
                     // reference to PenData_1stFrame sees the new baseline.
-                    LocalVariable.VarCDCTool_Multi.PenData_1stFrame[enPenCDC.X].Clear();
-                    LocalVariable.VarCDCTool_Multi.PenData_1stFrame[enPenCDC.X].AddRange(LocalVariable.VarCDCTool_Multi.Orig_PenData[enPenCDC.X]);
-                    LocalVariable.VarCDCTool_Multi.PenData_1stFrame[enPenCDC.Y].Clear();
-                    LocalVariable.VarCDCTool_Multi.PenData_1stFrame[enPenCDC.Y].AddRange(LocalVariable.VarCDCTool_Multi.Orig_PenData[enPenCDC.Y]);
+                    LocalVariable.VarCDCTool_Multi.PenData_1stFrame[enPenCDC._X].Clear();
+                    LocalVariable.VarCDCTool_Multi.PenData_1stFrame[enPenCDC._X].AddRange(LocalVariable.VarCDCTool_Multi.Orig_PenData[enPenCDC._X]);
+                    LocalVariable.VarCDCTool_Multi.PenData_1stFrame[enPenCDC._Y].Clear();
+                    LocalVariable.VarCDCTool_Multi.PenData_1stFrame[enPenCDC._Y].AddRange(LocalVariable.VarCDCTool_Multi.Orig_PenData[enPenCDC._Y]);
                 }
             }
             LocalVariable.VarCDCTool_Multi.bGet1stFrame = true;
@@ -794,7 +794,7 @@ namespace FuncMethodCmd
         /// </summary>
         protected virtual PacketSz ReturnFW_PrePacketSize
         {
-            get { return PacketSz._64_Bytes; }
+            get { return PacketSz.PacketSz_64_; }
         }
         /// <summary>
         /// Key_CDC命令
@@ -875,18 +875,18 @@ namespace FuncMethodCmd
         {
             // Without the UI, every channel the panel supports is read. With the UI, only the
             // channels selected in CDC_DataType are read.
-            if (!IsNeedShowUI || ((enCDC_Data.Mutual & StaticVar.CDC_DataType) == enCDC_Data.Mutual))
+            if (!IsNeedShowUI || ((enCDC_Data.MutualData & StaticVar.CDC_DataType) == enCDC_Data.MutualData))
             {
                 // Each reading step returns on failure. The remaining channels, the baseline and
                 // the max/min update are then skipped for this frame.
                 if (!m_FlowClass.mc_main(ref err_msg)) return;
             }
-            if (!IsNeedShowUI || ((enCDC_Data.Self & StaticVar.CDC_DataType) == enCDC_Data.Self))
+            if (!IsNeedShowUI || ((enCDC_Data.SelfData & StaticVar.CDC_DataType) == enCDC_Data.SelfData))
             {
                 if (((int)LocalVariable.VarCDCTool_Multi.CDC_Data_Style & ((int)V3_CDC_MODE_Define._CDC_Data_Style_Mask._Self_X | (int)V3_CDC_MODE_Define._CDC_Data_Style_Mask._Self_Y)) != 0)
                     if (!m_FlowClass.sc_main(ref err_msg)) return;
             }
-            if (!IsNeedShowUI || ((enCDC_Data.Key & StaticVar.CDC_DataType) == enCDC_Data.Key))
+            if (!IsNeedShowUI || ((enCDC_Data.KeyData & StaticVar.CDC_DataType) == enCDC_Data.KeyData))
             {
                 if (((int)LocalVariable.VarCDCTool_Multi.CDC_Data_Style & (int)V3_CDC_MODE_Define._CDC_Data_Style_Mask._Key) != 0)
                     if (LocalVariable.Var_Multi.DevPanelInfo != null)
@@ -894,7 +894,7 @@ namespace FuncMethodCmd
                             if (!m_FlowClass.key_main(ref err_msg)) return;
             }
             //Pen_CDC
-            if (!IsNeedShowUI || ((enCDC_Data.Pen & StaticVar.CDC_DataType) == enCDC_Data.Pen))
+            if (!IsNeedShowUI || ((enCDC_Data.PenData & StaticVar.CDC_DataType) == enCDC_Data.PenData))
             {
                 if ((LocalVariable.Var_Multi.DevPanelInfo.SupportPenType != Pen_CDC_Format.enPenType.None) && (((int)LocalVariable.VarCDCTool_Multi.CDC_Data_Style & (int)V3_CDC_MODE_Define._CDC_Data_Style_Mask._Pen) != 0))
                     if (!m_FlowClass.pen_main(ref err_msg)) return;
@@ -907,7 +907,7 @@ namespace FuncMethodCmd
             {
                 GetFirstFrameData();
                 if (bIsNeedLimit) MaxMinAnalysis(0);
-                if (((enCDC_Data.Pen & StaticVar.CDC_DataType) == enCDC_Data.Pen) && (LocalVariable.Var_Multi.DevPanelInfo.SupportPenType != Pen_CDC_Format.enPenType.None) && (((int)LocalVariable.VarCDCTool_Multi.CDC_Data_Style & (int)V3_CDC_MODE_Define._CDC_Data_Style_Mask._Pen) != 0))
+                if (((enCDC_Data.PenData & StaticVar.CDC_DataType) == enCDC_Data.PenData) && (LocalVariable.Var_Multi.DevPanelInfo.SupportPenType != Pen_CDC_Format.enPenType.None) && (((int)LocalVariable.VarCDCTool_Multi.CDC_Data_Style & (int)V3_CDC_MODE_Define._CDC_Data_Style_Mask._Pen) != 0))
                 {
                     PenDataClassification_Main();
                 }
@@ -928,10 +928,10 @@ namespace FuncMethodCmd
             object CDC_TYPE = null;
             switch (LocalVariable.Var_Multi.ProtocolType)
             {
-                case enPROTOCOL.Protocol_v3:
+                case enPROTOCOL.V3:
                     CDC_TYPE = LocalVariable.VarCDCTool_Multi.V3_NowSelect_CDC.Mutual_CDC_Name;
                     break;
-                case enPROTOCOL.Protocol_v6_0:
+                case enPROTOCOL.V6:
                     CDC_TYPE = LocalVariable.VarCDCTool_Multi.V6_NowSelect_CDC.Mutual_CDC_Name;
                     break;
                 // Protocols other than v3 and v6.0 are rejected before anything is read.
@@ -939,20 +939,20 @@ namespace FuncMethodCmd
                     return false;
             }
 
-            if (!IsNeedShowUI || ((enCDC_Data.Mutual & StaticVar.CDC_DataType) == enCDC_Data.Mutual))
+            if (!IsNeedShowUI || ((enCDC_Data.MutualData & StaticVar.CDC_DataType) == enCDC_Data.MutualData))
             {
                 if (!m_FlowClass.MutualCDC_Main(CDC_TYPE, ref strMsg, IsNeedShowUI)) return false;
             }
 
-            var CDC_TPYE = enCDCSMStyle._Self_X | enCDCSMStyle._Self_Y;
-            if (!IsNeedShowUI || ((enCDC_Data.Self & StaticVar.CDC_DataType) == enCDC_Data.Self))
+            var CDC_TPYE = enCDCSMStyle.Self_X | enCDCSMStyle.Self_Y;
+            if (!IsNeedShowUI || ((enCDC_Data.SelfData & StaticVar.CDC_DataType) == enCDC_Data.SelfData))
             {
                 if ((LocalVariable.VarCDCTool_Multi.CDC_Data_Style & CDC_TPYE) != 0)
                     if (!m_FlowClass.SelfCDC_Main(ref strMsg)) return false;
             }
 
-            CDC_TPYE = enCDCSMStyle._Key;
-            if (!IsNeedShowUI || ((enCDC_Data.Key & StaticVar.CDC_DataType) == enCDC_Data.Key))
+            CDC_TPYE = enCDCSMStyle.Key;
+            if (!IsNeedShowUI || ((enCDC_Data.KeyData & StaticVar.CDC_DataType) == enCDC_Data.KeyData))
             {
                 if ((LocalVariable.VarCDCTool_Multi.CDC_Data_Style & CDC_TPYE) != 0)
                     if (LocalVariable.Var_Multi.DevPanelInfo != null)
@@ -960,8 +960,8 @@ namespace FuncMethodCmd
                             if (!KeyCDC_Main(ref strMsg)) return false;
             }
 
-            CDC_TPYE = enCDCSMStyle._Pen;
-            if (!IsNeedShowUI || ((enCDC_Data.Pen & StaticVar.CDC_DataType) == enCDC_Data.Pen))
+            CDC_TPYE = enCDCSMStyle.Pen;
+            if (!IsNeedShowUI || ((enCDC_Data.PenData & StaticVar.CDC_DataType) == enCDC_Data.PenData))
             {
                 if ((LocalVariable.Var_Multi.DevPanelInfo.SupportPenType != Pen_CDC_Format.enPenType.None) && ((LocalVariable.VarCDCTool_Multi.CDC_Data_Style & CDC_TPYE) != 0))
                     if (!m_FlowClass.PenCDC_Main(ref strMsg)) return false;
@@ -971,7 +971,7 @@ namespace FuncMethodCmd
             {
                 GetFirstFrameData();
                 if (bIsNeedLimit) MaxMinAnalysis(0);
-                if (((enCDC_Data.Pen & StaticVar.CDC_DataType) == enCDC_Data.Pen) && (LocalVariable.Var_Multi.DevPanelInfo.SupportPenType != Pen_CDC_Format.enPenType.None) && ((LocalVariable.VarCDCTool_Multi.CDC_Data_Style & CDC_TPYE) != 0))
+                if (((enCDC_Data.PenData & StaticVar.CDC_DataType) == enCDC_Data.PenData) && (LocalVariable.Var_Multi.DevPanelInfo.SupportPenType != Pen_CDC_Format.enPenType.None) && ((LocalVariable.VarCDCTool_Multi.CDC_Data_Style & CDC_TPYE) != 0))
                 {
                     PenDataClassification_Main();
                 }
@@ -1094,66 +1094,66 @@ namespace FuncMethodCmd
                 // When the pen data length changes, the lists are reset to short.MinValue for the
                 // max and short.MaxValue for the min. The first value seen then becomes both
                 // extremes.
-                if (LocalVariable.VarCDCTool_Multi.PenData_Max[enPenCDC.X].Count != LocalVariable.VarCDCTool_Multi.Orig_PenData[enPenCDC.X].Count)
-                    LocalVariable.VarCDCTool_Multi.PenData_Max[enPenCDC.X] = Enumerable.Repeat(short.MinValue, LocalVariable.VarCDCTool_Multi.Orig_PenData[enPenCDC.X].Count).ToList();
-                if (LocalVariable.VarCDCTool_Multi.PenData_Min[enPenCDC.X].Count != LocalVariable.VarCDCTool_Multi.Orig_PenData[enPenCDC.X].Count)
-                    LocalVariable.VarCDCTool_Multi.PenData_Min[enPenCDC.X] = Enumerable.Repeat(short.MaxValue, LocalVariable.VarCDCTool_Multi.Orig_PenData[enPenCDC.X].Count).ToList();
-                if (LocalVariable.VarCDCTool_Multi.PenData_Max[enPenCDC.Y].Count != LocalVariable.VarCDCTool_Multi.Orig_PenData[enPenCDC.Y].Count)
-                    LocalVariable.VarCDCTool_Multi.PenData_Max[enPenCDC.Y] = Enumerable.Repeat(short.MinValue, LocalVariable.VarCDCTool_Multi.Orig_PenData[enPenCDC.Y].Count).ToList();
-                if (LocalVariable.VarCDCTool_Multi.PenData_Min[enPenCDC.Y].Count != LocalVariable.VarCDCTool_Multi.Orig_PenData[enPenCDC.Y].Count)
-                    LocalVariable.VarCDCTool_Multi.PenData_Min[enPenCDC.Y] = Enumerable.Repeat(short.MaxValue, LocalVariable.VarCDCTool_Multi.Orig_PenData[enPenCDC.Y].Count).ToList();
-                for (int I = 0; I < LocalVariable.VarCDCTool_Multi.Orig_PenData[enPenCDC.X].Count; I++)
+                if (LocalVariable.VarCDCTool_Multi.PenData_Max[enPenCDC._X].Count != LocalVariable.VarCDCTool_Multi.Orig_PenData[enPenCDC._X].Count)
+                    LocalVariable.VarCDCTool_Multi.PenData_Max[enPenCDC._X] = Enumerable.Repeat(short.MinValue, LocalVariable.VarCDCTool_Multi.Orig_PenData[enPenCDC._X].Count).ToList();
+                if (LocalVariable.VarCDCTool_Multi.PenData_Min[enPenCDC._X].Count != LocalVariable.VarCDCTool_Multi.Orig_PenData[enPenCDC._X].Count)
+                    LocalVariable.VarCDCTool_Multi.PenData_Min[enPenCDC._X] = Enumerable.Repeat(short.MaxValue, LocalVariable.VarCDCTool_Multi.Orig_PenData[enPenCDC._X].Count).ToList();
+                if (LocalVariable.VarCDCTool_Multi.PenData_Max[enPenCDC._Y].Count != LocalVariable.VarCDCTool_Multi.Orig_PenData[enPenCDC._Y].Count)
+                    LocalVariable.VarCDCTool_Multi.PenData_Max[enPenCDC._Y] = Enumerable.Repeat(short.MinValue, LocalVariable.VarCDCTool_Multi.Orig_PenData[enPenCDC._Y].Count).ToList();
+                if (LocalVariable.VarCDCTool_Multi.PenData_Min[enPenCDC._Y].Count != LocalVariable.VarCDCTool_Multi.Orig_PenData[enPenCDC._Y].Count)
+                    LocalVariable.VarCDCTool_Multi.PenData_Min[enPenCDC._Y] = Enumerable.Repeat(short.MaxValue, LocalVariable.VarCDCTool_Multi.Orig_PenData[enPenCDC._Y].Count).ToList();
+                for (int I = 0; I < LocalVariable.VarCDCTool_Multi.Orig_PenData[enPenCDC._X].Count; I++)
                 {
                     if (StaticVar.IsPlayback_Mode)
                     {
                         if (!isNewFormat)
                         {
-                            if (LocalVariable._PlayBar_VAR.PlayBar_Frame[Frame_Idx].Record_PenData[enPenCDC.X][I] > LocalVariable.VarCDCTool_Multi.PenData_Max[enPenCDC.X][I])
+                            if (LocalVariable._PlayBar_VAR.PlayBar_Frame[Frame_Idx].Record_PenData[enPenCDC._X][I] > LocalVariable.VarCDCTool_Multi.PenData_Max[enPenCDC._X][I])
                             {
-                                LocalVariable.VarCDCTool_Multi.PenData_Max[enPenCDC.X][I] = LocalVariable._PlayBar_VAR.PlayBar_Frame[Frame_Idx].Record_PenData[enPenCDC.X][I];
+                                LocalVariable.VarCDCTool_Multi.PenData_Max[enPenCDC._X][I] = LocalVariable._PlayBar_VAR.PlayBar_Frame[Frame_Idx].Record_PenData[enPenCDC._X][I];
                             }
-                            else if (LocalVariable._PlayBar_VAR.PlayBar_Frame[Frame_Idx].Record_PenData[enPenCDC.X][I] < LocalVariable.VarCDCTool_Multi.PenData_Min[enPenCDC.X][I])
+                            else if (LocalVariable._PlayBar_VAR.PlayBar_Frame[Frame_Idx].Record_PenData[enPenCDC._X][I] < LocalVariable.VarCDCTool_Multi.PenData_Min[enPenCDC._X][I])
                             {
-                                LocalVariable.VarCDCTool_Multi.PenData_Min[enPenCDC.X][I] = LocalVariable._PlayBar_VAR.PlayBar_Frame[Frame_Idx].Record_PenData[enPenCDC.X][I];
+                                LocalVariable.VarCDCTool_Multi.PenData_Min[enPenCDC._X][I] = LocalVariable._PlayBar_VAR.PlayBar_Frame[Frame_Idx].Record_PenData[enPenCDC._X][I];
                             }
                         }
                         else
                         {
-                            LocalVariable.VarCDCTool_Multi.PenData_Max[enPenCDC.X][I] = Math.Max(LocalVariable.VarCDCTool_Multi.PenData_Max[enPenCDC.X][I], LocalVariable.VarCDCTool_Multi.Orig_PenData[enPenCDC.X][I]);
-                            LocalVariable.VarCDCTool_Multi.PenData_Min[enPenCDC.X][I] = Math.Min(LocalVariable.VarCDCTool_Multi.PenData_Min[enPenCDC.X][I], LocalVariable.VarCDCTool_Multi.Orig_PenData[enPenCDC.X][I]);
+                            LocalVariable.VarCDCTool_Multi.PenData_Max[enPenCDC._X][I] = Math.Max(LocalVariable.VarCDCTool_Multi.PenData_Max[enPenCDC._X][I], LocalVariable.VarCDCTool_Multi.Orig_PenData[enPenCDC._X][I]);
+                            LocalVariable.VarCDCTool_Multi.PenData_Min[enPenCDC._X][I] = Math.Min(LocalVariable.VarCDCTool_Multi.PenData_Min[enPenCDC._X][I], LocalVariable.VarCDCTool_Multi.Orig_PenData[enPenCDC._X][I]);
                         }
 
                     }
                     else
                     {
-                        LocalVariable.VarCDCTool_Multi.PenData_Max[enPenCDC.X][I] = Math.Max(LocalVariable.VarCDCTool_Multi.PenData_Max[enPenCDC.X][I], LocalVariable.VarCDCTool_Multi.Orig_PenData[enPenCDC.X][I]);
-                        LocalVariable.VarCDCTool_Multi.PenData_Min[enPenCDC.X][I] = Math.Min(LocalVariable.VarCDCTool_Multi.PenData_Min[enPenCDC.X][I], LocalVariable.VarCDCTool_Multi.Orig_PenData[enPenCDC.X][I]);
+                        LocalVariable.VarCDCTool_Multi.PenData_Max[enPenCDC._X][I] = Math.Max(LocalVariable.VarCDCTool_Multi.PenData_Max[enPenCDC._X][I], LocalVariable.VarCDCTool_Multi.Orig_PenData[enPenCDC._X][I]);
+                        LocalVariable.VarCDCTool_Multi.PenData_Min[enPenCDC._X][I] = Math.Min(LocalVariable.VarCDCTool_Multi.PenData_Min[enPenCDC._X][I], LocalVariable.VarCDCTool_Multi.Orig_PenData[enPenCDC._X][I]);
                     }
 
                 }
-                for (int I = 0; I < LocalVariable.VarCDCTool_Multi.Orig_PenData[enPenCDC.Y].Count; I++)
+                for (int I = 0; I < LocalVariable.VarCDCTool_Multi.Orig_PenData[enPenCDC._Y].Count; I++)
                 {
                     if (StaticVar.IsPlayback_Mode)
                     {
                         if (!isNewFormat)
                         {
-                            if (LocalVariable._PlayBar_VAR.PlayBar_Frame[Frame_Idx].Record_PenData[enPenCDC.Y][I] > LocalVariable.VarCDCTool_Multi.PenData_Max[enPenCDC.Y][I])
+                            if (LocalVariable._PlayBar_VAR.PlayBar_Frame[Frame_Idx].Record_PenData[enPenCDC._Y][I] > LocalVariable.VarCDCTool_Multi.PenData_Max[enPenCDC._Y][I])
                             {
-                                LocalVariable.VarCDCTool_Multi.PenData_Max[enPenCDC.Y][I] = LocalVariable._PlayBar_VAR.PlayBar_Frame[Frame_Idx].Record_PenData[enPenCDC.Y][I];
+                                LocalVariable.VarCDCTool_Multi.PenData_Max[enPenCDC._Y][I] = LocalVariable._PlayBar_VAR.PlayBar_Frame[Frame_Idx].Record_PenData[enPenCDC._Y][I];
                             }
-                            LocalVariable.VarCDCTool_Multi.PenData_Max[enPenCDC.Y][I] = Math.Max(LocalVariable.VarCDCTool_Multi.PenData_Max[enPenCDC.Y][I], LocalVariable._PlayBar_VAR.PlayBar_Frame[Frame_Idx].Record_PenData[enPenCDC.Y][I]);
-                            LocalVariable.VarCDCTool_Multi.PenData_Min[enPenCDC.Y][I] = Math.Min(LocalVariable.VarCDCTool_Multi.PenData_Min[enPenCDC.Y][I], LocalVariable._PlayBar_VAR.PlayBar_Frame[Frame_Idx].Record_PenData[enPenCDC.Y][I]);
+                            LocalVariable.VarCDCTool_Multi.PenData_Max[enPenCDC._Y][I] = Math.Max(LocalVariable.VarCDCTool_Multi.PenData_Max[enPenCDC._Y][I], LocalVariable._PlayBar_VAR.PlayBar_Frame[Frame_Idx].Record_PenData[enPenCDC._Y][I]);
+                            LocalVariable.VarCDCTool_Multi.PenData_Min[enPenCDC._Y][I] = Math.Min(LocalVariable.VarCDCTool_Multi.PenData_Min[enPenCDC._Y][I], LocalVariable._PlayBar_VAR.PlayBar_Frame[Frame_Idx].Record_PenData[enPenCDC._Y][I]);
                         }
                         else
                         {
-                            LocalVariable.VarCDCTool_Multi.PenData_Max[enPenCDC.Y][I] = Math.Max(LocalVariable.VarCDCTool_Multi.PenData_Max[enPenCDC.Y][I], LocalVariable.VarCDCTool_Multi.Orig_PenData[enPenCDC.Y][I]);
-                            LocalVariable.VarCDCTool_Multi.PenData_Min[enPenCDC.Y][I] = Math.Min(LocalVariable.VarCDCTool_Multi.PenData_Min[enPenCDC.Y][I], LocalVariable.VarCDCTool_Multi.Orig_PenData[enPenCDC.Y][I]);
+                            LocalVariable.VarCDCTool_Multi.PenData_Max[enPenCDC._Y][I] = Math.Max(LocalVariable.VarCDCTool_Multi.PenData_Max[enPenCDC._Y][I], LocalVariable.VarCDCTool_Multi.Orig_PenData[enPenCDC._Y][I]);
+                            LocalVariable.VarCDCTool_Multi.PenData_Min[enPenCDC._Y][I] = Math.Min(LocalVariable.VarCDCTool_Multi.PenData_Min[enPenCDC._Y][I], LocalVariable.VarCDCTool_Multi.Orig_PenData[enPenCDC._Y][I]);
                         }
                     }
                     else
                     {
-                        LocalVariable.VarCDCTool_Multi.PenData_Max[enPenCDC.Y][I] = Math.Max(LocalVariable.VarCDCTool_Multi.PenData_Max[enPenCDC.Y][I], LocalVariable.VarCDCTool_Multi.Orig_PenData[enPenCDC.Y][I]);
-                        LocalVariable.VarCDCTool_Multi.PenData_Min[enPenCDC.Y][I] = Math.Min(LocalVariable.VarCDCTool_Multi.PenData_Min[enPenCDC.Y][I], LocalVariable.VarCDCTool_Multi.Orig_PenData[enPenCDC.Y][I]);
+                        LocalVariable.VarCDCTool_Multi.PenData_Max[enPenCDC._Y][I] = Math.Max(LocalVariable.VarCDCTool_Multi.PenData_Max[enPenCDC._Y][I], LocalVariable.VarCDCTool_Multi.Orig_PenData[enPenCDC._Y][I]);
+                        LocalVariable.VarCDCTool_Multi.PenData_Min[enPenCDC._Y][I] = Math.Min(LocalVariable.VarCDCTool_Multi.PenData_Min[enPenCDC._Y][I], LocalVariable.VarCDCTool_Multi.Orig_PenData[enPenCDC._Y][I]);
                     }
                 }
             }

@@ -90,7 +90,7 @@ namespace FuncMethodCmd
 
             Write_ChargeCurve_ReportStream(HeaderShift, "{1}\t\t\t,{0}\n", _selectedFrqDataType, KeyWord.ScanDataType);
             Write_ChargeCurve_ReportStream(HeaderShift, "{1}\t\t\t\t,{0},\n", _params.Frame_Cnt, KeyWord.Frame_Count);
-            if (_selectedFrqDataType == enFrqDataType.Sine)
+            if (_selectedFrqDataType == enFrqDataType._MC_SINE_)
             {
                 Write_ChargeCurve_ReportStream(
                     HeaderShift: HeaderShift,
@@ -158,7 +158,7 @@ namespace FuncMethodCmd
                             // MC_TCS2 keep only OriSC and OriMC. This matches which buffers
                             // Get_CurveData_API fills for each mode.
                             if (
-                                (_selectedFrqDataType == enFrqDataType.Sine &&
+                                (_selectedFrqDataType == enFrqDataType._MC_SINE_ &&
                                 Pair.Key != ChargeData_Type.OneShot_ReconsSC)
                                 ||
                                 ((_selectedFrqDataType == enFrqDataType.MC_TCS || _selectedFrqDataType == enFrqDataType.MC_TCS2) &&
@@ -180,9 +180,9 @@ namespace FuncMethodCmd
                                 Pair.Key == ChargeData_Type.TwoShot_ReconsSC_DeltaCs ||
                                 Pair.Key == ChargeData_Type.TwoShot_ReconsSC_DeltaCsPercent;
                             if (
-                                (_selectedFrqDataType == enFrqDataType.Sine && bSineData)
+                                (_selectedFrqDataType == enFrqDataType._MC_SINE_ && bSineData)
                                 ||
-                                (_selectedFrqDataType != enFrqDataType.Sine && !bSineData)
+                                (_selectedFrqDataType != enFrqDataType._MC_SINE_ && !bSineData)
                                 )
                             {
                                 if (iShotCnts >= 2)
@@ -271,7 +271,7 @@ namespace FuncMethodCmd
                 if (strArr[0].Contains(KeyWord.ScanDataType.Desc()))
                 {
                     NowSelectedScanMode = ParseEnum<enFrqDataType>(strArr[1]);
-                    if (NowSelectedScanMode == enFrqDataType.Sine)
+                    if (NowSelectedScanMode == enFrqDataType._MC_SINE_)
                     {
                         bSINE = true;
                     }
@@ -621,7 +621,7 @@ namespace FuncMethodCmd
 
                     // Sine uses only the dump and frequency sweep. All charge-related fields are
                     // set to -1, which Get_CurveData_API reads as Sine.
-                    if (_SelectScanMode == enFrqDataType.Sine)
+                    if (_SelectScanMode == enFrqDataType._MC_SINE_)
                     {
 
                         Params.SweepDump_PostIdle = -1;
@@ -856,7 +856,7 @@ namespace FuncMethodCmd
             // The result comes from the info-result call, and Steps_PerSetCDC_Init sets the batch
             // size for Get_CurveData_API.
             bool bRet = m_FlowClass.Get_ChargeCurveInfoResult_API(ref Result, out Steps_PerSetCDC_Init);
-            if (Result != ChargeCurveResult.Success)
+            if (Result != ChargeCurveResult.OK)
             {
                 strResult += ($"(Set_ChargeCurveInfo_API) Error Status : {Result}");
             }

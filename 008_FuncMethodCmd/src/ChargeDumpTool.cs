@@ -214,7 +214,7 @@ namespace FuncMethodCmd
 
             // A non-success status is appended to strResult, but the return value still comes from
             // the API call.
-            if (enResult != CommonExt.ChargeDumpResult.Success)
+            if (enResult != CommonExt.ChargeDumpResult.OK)
                 strResult += string.Format("(Set_ChargeCurveInfo_API) Error Status : {0}", enResult);
             return bRet;
         }

@@ -60,7 +60,7 @@ namespace FuncMethodCmd
 
                 // Ver_6 and any unlisted protocol register both the V3 and the V6 command sets;
                 // only Ver_7 adds the tuning mode count read.
-                case enPROTOCOL.Ver_6:
+                case enPROTOCOL.V6:
                 default:
                     Send_CMD_List.Add("V3 [0x68] Change Mode (0)", ChangeMode);
                     Send_CMD_List.Add("V3 [0x68] Change Mode (1)", ChangeMode);

@@ -1184,10 +1184,10 @@ namespace FuncMethodCmd
                         if (SlaveIC_PORT != 0)
                         {
                             FW_MODE test = (FW_MODE)MCU_FWMode[i];
-                            LocalVariable.Var_Multi.MultiDev_SendMSG(StaticVar.FirmwareUpgradeFormHandle, enWM_MSG.TextMsg, IntPtr.Zero, string.Format("[{0}] MODE : {1}\n", DevObject.MASTER, test));
+                            LocalVariable.Var_Multi.MultiDev_SendMSG(StaticVar.FirmwareUpgradeFormHandle, enWM_MSG.TextMsg, IntPtr.Zero, string.Format("[{0}] MODE : {1}\n", DevObject.Master, test));
                             // Any slave not in APP_MODE makes the check fail, but the rest are
                             // still recorded.
-                            if (test != FW_MODE.APP_MODE)
+                            if (test != FW_MODE.AP_MODE)
                                 bResult = false;
                             LocalVariable.FW_Upgrade_DevStatus.Slave_Mode[ErrorSlaveCount] = test;
                             ErrorSlaveCount++;

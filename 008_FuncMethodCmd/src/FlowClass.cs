@@ -79,9 +79,9 @@ namespace FuncMethodCmd
             {
                 switch (_Ctrl)
                 {
-                    case Bridge.Power_On:// Bridge Power_On
+                    case Bridge._On:// Bridge Power_On
                         return m_MethodClass.SetBridgePwr_En(Interval.ToString());
-                    case Bridge.Power_Off:// Bridge Power_Off
+                    case Bridge._Off:// Bridge Power_Off
                         return m_MethodClass.SetBridgePwr_Dis(Interval.ToString());
                     case Bridge.Power_Cycle:// Bridge Power_Cycle
                         if (!m_MethodClass.SetBridgePwr_Dis(Interval.ToString()))
@@ -420,7 +420,7 @@ namespace FuncMethodCmd
                             }
                             else
                             {
-                                CommonExt.StaticVar.LogWrite(CommonExt.ConsoleLogType.Err, "I2C Error !! I2C Interface Error (0xF0)\r\n");
+                                CommonExt.StaticVar.LogWrite(CommonExt.ConsoleLogType.Error, "I2C Error !! I2C Interface Error (0xF0)\r\n");
                             }
                             inputDataQ.Clear();
                         }
@@ -699,7 +699,7 @@ namespace FuncMethodCmd
                 {// Add Device
                     iDevCnt = Static_HID.EnumDevice(100);
                     DevEnumResult EnmuResult = Static_HID.JudgeEnumDeviceResult();
-                    Result = EnmuResult == DevEnumResult.NewDevice;
+                    Result = EnmuResult == DevEnumResult.NewJoin;
                     if (Result) { break; }
                     MyTool.Delay_ms(1000);
                 } while (iEnumTimeout-- > 0 && !Result);

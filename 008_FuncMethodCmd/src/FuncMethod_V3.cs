@@ -48,13 +48,13 @@ namespace FuncMethodCmd
 
             // Four payload bytes: 0x68 then the fixed pair 0x55, 0xAA, then Mode. The V6 form uses
             // 0x5A, 0xA5 instead, so the pair is version specific.
-            lineText[no, 1] = LocalVariable.Var_Multi.SendCMD_Format(CommonExt.REPORT_ID.WRITE_CMD, CommonExt.Head_0XA.TUNING_SENS, ByteLen, ByteOffset, 0x68, 0x55, 0xAA, Mode);
+            lineText[no, 1] = LocalVariable.Var_Multi.SendCMD_Format(CommonExt.REPORT_ID._0X03, CommonExt.Head_0XA.IC_0xA3, ByteLen, ByteOffset, 0x68, 0x55, 0xAA, Mode);
 
             no++;
 
             // Fixed 500 ms pause after the mode switch, added whatever _CMD_Type was, so the
             // device has settled before the next script runs.
-            lineText[no, 0] = CommonExt.CMD_Type.DELAY.ToString();
+            lineText[no, 0] = CommonExt.CMD_Type.Sleep.ToString();
 
             lineText[no, 1] = "500";
 
@@ -80,7 +80,7 @@ namespace FuncMethodCmd
             StartAddr = 8;
             Data_Size = 0x43;
 
-            KeyValuePair<CommonExt.CMD_Type, dynamic> Tmp_Cmd = new KeyValuePair<CommonExt.CMD_Type, dynamic>(CommonExt.CMD_Type.SEND_RESPONSE, LocalVariable.Var_Multi.SendCMD_Format(CommonExt.REPORT_ID.WRITE_CMD, CommonExt.Head_0XA.TUNING_SENS, ByteLen, StartAddr, Data_Size));
+            KeyValuePair<CommonExt.CMD_Type, dynamic> Tmp_Cmd = new KeyValuePair<CommonExt.CMD_Type, dynamic>(CommonExt.CMD_Type.Read, LocalVariable.Var_Multi.SendCMD_Format(CommonExt.REPORT_ID._0X03, CommonExt.Head_0XA.IC_0xA3, ByteLen, StartAddr, Data_Size));
 
             Script_Cmd_List.Add(Tmp_Cmd);
             List<string> Available_StartByte_List;
@@ -88,8 +88,8 @@ namespace FuncMethodCmd
             // before the first ',' is the variable name read back below.
             Available_StartByte_List = BackData_Format(typeof(Command.enum_VERSION), "Core_Ver", 4, StartAddr).Split(new char[] { ':' }).ToList();
 
-            CommonExt.QUERY_RES_FORMAT Response_Format = new CommonExt.QUERY_RES_FORMAT((byte)Data_Size, StartAddr, CommonExt.AnalysisType.Byte, Available_StartByte_List);
-            Script_Cmd_List.Add(new KeyValuePair<CommonExt.CMD_Type, dynamic>(CommonExt.CMD_Type.QUERY_RES, Response_Format));
+            CommonExt.QUERY_RES_FORMAT Response_Format = new CommonExt.QUERY_RES_FORMAT((byte)Data_Size, StartAddr, CommonExt.AnalysisType.Get_ToICMemory, Available_StartByte_List);
+            Script_Cmd_List.Add(new KeyValuePair<CommonExt.CMD_Type, dynamic>(CommonExt.CMD_Type.InterruptIn, Response_Format));
 
 
             bool complete = SrciptAction(ref Script_Cmd_List);
@@ -120,12 +120,12 @@ namespace FuncMethodCmd
 
 
             lineText[no, 0] = _CMD_Type.ToString();
-            lineText[no, 1] = LocalVariable.Var_Multi.SendCMD_Format(CommonExt.REPORT_ID.WRITE_CMD, CommonExt.Head_0XA.TUNING_SENS, ByteLen, ByteOffset, Command.TP_CMD_0XF.Set_AllPoint_F3, iSetParameter);
+            lineText[no, 1] = LocalVariable.Var_Multi.SendCMD_Format(CommonExt.REPORT_ID._0X03, CommonExt.Head_0XA.IC_0xA3, ByteLen, ByteOffset, Command.TP_CMD_0XF.Set_AllPoint_F3, iSetParameter);
             no++;
             // Only a plain SEND gets the 10 ms pause; other step types run without it.
-            if (_CMD_Type == CommonExt.CMD_Type.SEND)
+            if (_CMD_Type == CommonExt.CMD_Type.Send)
             {
-                lineText[no, 0] = CommonExt.CMD_Type.DELAY.ToString();
+                lineText[no, 0] = CommonExt.CMD_Type.Sleep.ToString();
                 lineText[no, 1] = "10";
                 no++;
             }
@@ -173,12 +173,12 @@ namespace FuncMethodCmd
             else if (_SetStatus == CommonExt.GPIO_PIN_TYPE.FLOATING)
                 Mode_Data = 4;
 
-            lineText[no, 0] = CommonExt.CMD_Type.SEND.ToString();
+            lineText[no, 0] = CommonExt.CMD_Type.Send.ToString();
             // Header 0xA3 with sub command 0xF5 and the mode byte; ByteLen 2 covers those two
             // bytes.
-            lineText[no, 1] = LocalVariable.Var_Multi.SendCMD_Format(CommonExt.REPORT_ID.WRITE_CMD, 0xA3, ByteLen, ByteOffset, 0xF5, Mode_Data);
+            lineText[no, 1] = LocalVariable.Var_Multi.SendCMD_Format(CommonExt.REPORT_ID._0X03, 0xA3, ByteLen, ByteOffset, 0xF5, Mode_Data);
             no++;
-            lineText[no, 0] = CommonExt.CMD_Type.DELAY.ToString();
+            lineText[no, 0] = CommonExt.CMD_Type.Sleep.ToString();
             lineText[no, 1] = Delay.ToString();
             no++;
 

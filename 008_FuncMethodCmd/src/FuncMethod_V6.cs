@@ -36,8 +36,8 @@ namespace FuncMethodCmd
             // R_W_Parameter_65.
             Command.TP_CMD_0X6 P5_108 = Command.TP_CMD_0X6.R_W_Parameter_65;
 
-            lineText[no, 0] = CommonExt.CMD_Type.SEND.ToString();
-            lineText[no, 1] = LocalVariable.Var_Multi.SendCMD_Format(CommonExt.REPORT_ID.WRITE_CMD, 0xA3, ByteLen, ByteOffset, P5_108, sub_cmd[0], sub_cmd[1], sub_cmd[2]);
+            lineText[no, 0] = CommonExt.CMD_Type.Send.ToString();
+            lineText[no, 1] = LocalVariable.Var_Multi.SendCMD_Format(CommonExt.REPORT_ID._0X03, 0xA3, ByteLen, ByteOffset, P5_108, sub_cmd[0], sub_cmd[1], sub_cmd[2]);
             no++;
 
             return SrciptAction(no, lineText);
@@ -66,10 +66,10 @@ namespace FuncMethodCmd
             /// <summary>
             /// indicate to Send
             /// </summary>
-            lineText[no, 0] = CommonExt.CMD_Type.SEND.ToString();
+            lineText[no, 0] = CommonExt.CMD_Type.Send.ToString();
             // Only the low 24 bits of each address are sent; bits 24-31 are dropped. Example:
             // 0x012345 goes out as 0x45, 0x23, 0x01.
-            lineText[no, 1] = LocalVariable.Var_Multi.SendCMD_Format(CommonExt.REPORT_ID.WRITE_CMD, CommonExt.Head_0XA.TUNING_SENS, ByteLen, ByteOffset, Command.TP_CMD_0XC.Get_RangeCRC16_CD, 2, (iStartAddress & (uint)0x000000FF), (iStartAddress & (uint)0x0000FF00) >> 8, (iStartAddress & (uint)0x00FF0000) >> 16, (iEndAddress & (uint)0x000000FF), (iEndAddress & (uint)0x0000FF00) >> 8, (iEndAddress & (uint)0x00FF0000) >> 16);
+            lineText[no, 1] = LocalVariable.Var_Multi.SendCMD_Format(CommonExt.REPORT_ID._0X03, CommonExt.Head_0XA.IC_0xA3, ByteLen, ByteOffset, Command.TP_CMD_0XC.Get_RangeCRC16_CD, 2, (iStartAddress & (uint)0x000000FF), (iStartAddress & (uint)0x0000FF00) >> 8, (iStartAddress & (uint)0x00FF0000) >> 16, (iEndAddress & (uint)0x000000FF), (iEndAddress & (uint)0x0000FF00) >> 8, (iEndAddress & (uint)0x00FF0000) >> 16);
             no++;
 
 
@@ -95,8 +95,8 @@ namespace FuncMethodCmd
             /// <summary>
             /// indicate to Send
             /// </summary>
-            lineText[no, 0] = CommonExt.CMD_Type.SEND.ToString();
-            lineText[no, 1] = LocalVariable.Var_Multi.SendCMD_Format(CommonExt.REPORT_ID.WRITE_CMD, CommonExt.Head_0XA.TUNING_SENS, ByteLen, ByteOffset, Command.TP_CMD_0XC.Get_RangeCRC16_CD, 0, (iStartAddress & (uint)0x000000FF), (iStartAddress & (uint)0x0000FF00) >> 8, (iStartAddress & (uint)0x00FF0000) >> 16, (iEndAddress & (uint)0x000000FF), (iEndAddress & (uint)0x0000FF00) >> 8, (iEndAddress & (uint)0x00FF0000) >> 16);
+            lineText[no, 0] = CommonExt.CMD_Type.Send.ToString();
+            lineText[no, 1] = LocalVariable.Var_Multi.SendCMD_Format(CommonExt.REPORT_ID._0X03, CommonExt.Head_0XA.IC_0xA3, ByteLen, ByteOffset, Command.TP_CMD_0XC.Get_RangeCRC16_CD, 0, (iStartAddress & (uint)0x000000FF), (iStartAddress & (uint)0x0000FF00) >> 8, (iStartAddress & (uint)0x00FF0000) >> 16, (iEndAddress & (uint)0x000000FF), (iEndAddress & (uint)0x0000FF00) >> 8, (iEndAddress & (uint)0x00FF0000) >> 16);
             no++;
 
 
@@ -124,18 +124,18 @@ namespace FuncMethodCmd
             // run and nothing is sent.
             switch (_CMD_Type)
             {
-                case CommonExt.CMD_Type.SEND:
+                case CommonExt.CMD_Type.Send:
 
-                    lineText[no, 0] = CommonExt.CMD_Type.SEND.ToString();
-                    lineText[no, 1] = LocalVariable.Var_Multi.SendCMD_Format(CommonExt.REPORT_ID.WRITE_CMD, CommonExt.Head_0XA.TUNING_SENS, ByteLen, ByteOffset, TP_CMD_0X68, 0x5A, 0xA5, Mode);
+                    lineText[no, 0] = CommonExt.CMD_Type.Send.ToString();
+                    lineText[no, 1] = LocalVariable.Var_Multi.SendCMD_Format(CommonExt.REPORT_ID._0X03, CommonExt.Head_0XA.IC_0xA3, ByteLen, ByteOffset, TP_CMD_0X68, 0x5A, 0xA5, Mode);
                     no++;
                     break;
-                case CommonExt.CMD_Type.SEND_RESPONSE:
-                    lineText[no, 0] = CommonExt.CMD_Type.SEND_RESPONSE.ToString();
-                    lineText[no, 1] = LocalVariable.Var_Multi.SendCMD_Format(CommonExt.REPORT_ID.WRITE_CMD, CommonExt.Head_0XA.TUNING_SENS, ByteLen, ByteOffset, TP_CMD_0X68, 0x5A, 0xA5, Mode);
+                case CommonExt.CMD_Type.Read:
+                    lineText[no, 0] = CommonExt.CMD_Type.Read.ToString();
+                    lineText[no, 1] = LocalVariable.Var_Multi.SendCMD_Format(CommonExt.REPORT_ID._0X03, CommonExt.Head_0XA.IC_0xA3, ByteLen, ByteOffset, TP_CMD_0X68, 0x5A, 0xA5, Mode);
                     no++;
 
-                    lineText[no, 0] = CommonExt.CMD_Type.QUERY_RES.ToString();
+                    lineText[no, 0] = CommonExt.CMD_Type.InterruptIn.ToString();
                     // Expects a two-byte reply echoing 0x68 with HID_ACK status; the response
                     // check is what makes the returned flag meaningful.
                     lineText[no, 1] = ReturnDataFormat(2, TP_CMD_0X68, 1, Command.enum_STATUS.HID_ACK);
@@ -159,14 +159,14 @@ namespace FuncMethodCmd
             StartAddr = 4;
             Data_Size = 0x43;
 
-            KeyValuePair<CommonExt.CMD_Type, dynamic> Tmp_Cmd = new KeyValuePair<CommonExt.CMD_Type, dynamic>(CommonExt.CMD_Type.SEND_RESPONSE, LocalVariable.Var_Multi.SendCMD_Format(CommonExt.REPORT_ID.WRITE_CMD, CommonExt.Head_0XA.TUNING_SENS, ByteLen, StartAddr, Data_Size));
+            KeyValuePair<CommonExt.CMD_Type, dynamic> Tmp_Cmd = new KeyValuePair<CommonExt.CMD_Type, dynamic>(CommonExt.CMD_Type.Read, LocalVariable.Var_Multi.SendCMD_Format(CommonExt.REPORT_ID._0X03, CommonExt.Head_0XA.IC_0xA3, ByteLen, StartAddr, Data_Size));
 
             Script_Cmd_List.Add(Tmp_Cmd);
             List<string> Available_StartByte_List;
             Available_StartByte_List = BackData_Format(typeof(Command.enum_VERSION), "Core_Ver", 4, StartAddr).Split(new char[] { ':' }).ToList();
 
-            CommonExt.QUERY_RES_FORMAT Response_Format = new CommonExt.QUERY_RES_FORMAT((byte)Data_Size, StartAddr, CommonExt.AnalysisType.Byte, Available_StartByte_List);
-            Script_Cmd_List.Add(new KeyValuePair<CommonExt.CMD_Type, dynamic>(CommonExt.CMD_Type.QUERY_RES, Response_Format));
+            CommonExt.QUERY_RES_FORMAT Response_Format = new CommonExt.QUERY_RES_FORMAT((byte)Data_Size, StartAddr, CommonExt.AnalysisType.Get_ToICMemory, Available_StartByte_List);
+            Script_Cmd_List.Add(new KeyValuePair<CommonExt.CMD_Type, dynamic>(CommonExt.CMD_Type.InterruptIn, Response_Format));
 
 
             bool complete = SrciptAction(ref Script_Cmd_List);
@@ -194,19 +194,19 @@ namespace FuncMethodCmd
             // Only SEND_NO_RESPONSE and SEND_RESPONSE build rows; other step types send nothing.
             switch (_CMD_Type)
             {
-                case CommonExt.CMD_Type.SEND_NO_RESPONSE:
-                    lineText[no, 0] = CommonExt.CMD_Type.SEND_NO_RESPONSE.ToString();
+                case CommonExt.CMD_Type.Send:
+                    lineText[no, 0] = CommonExt.CMD_Type.Send.ToString();
                     // This branch uses the raw opcode 0xF1 while the response branch uses the
                     // named Set_CDC_Initial_F1 enum value.
-                    lineText[no, 1] = LocalVariable.Var_Multi.SendCMD_Format(CommonExt.REPORT_ID.WRITE_CMD, CommonExt.Head_0XA.TUNING_SENS, ByteLen, ByteOffset, 0xF1) + string.Join(",", iSetParameter.Select(x => MyTool.IntToHexStr(x, 1, ThirdPartyTools.HEX_TYPE.DEC)).ToArray());
+                    lineText[no, 1] = LocalVariable.Var_Multi.SendCMD_Format(CommonExt.REPORT_ID._0X03, CommonExt.Head_0XA.IC_0xA3, ByteLen, ByteOffset, 0xF1) + string.Join(",", iSetParameter.Select(x => MyTool.IntToHexStr(x, 1, ThirdPartyTools.HEX_TYPE.DEC)).ToArray());
                     no++;
                     break;
-                case CommonExt.CMD_Type.SEND_RESPONSE:
-                    lineText[no, 0] = CommonExt.CMD_Type.SEND_RESPONSE.ToString();
-                    lineText[no, 1] = LocalVariable.Var_Multi.SendCMD_Format(CommonExt.REPORT_ID.WRITE_CMD, CommonExt.Head_0XA.TUNING_SENS, ByteLen, ByteOffset, Command.TP_CMD_0XF.Set_CDC_Initial_F1) + string.Join(",", iSetParameter.Select(x => MyTool.IntToHexStr(x, 1, ThirdPartyTools.HEX_TYPE.DEC)).ToArray());
+                case CommonExt.CMD_Type.Read:
+                    lineText[no, 0] = CommonExt.CMD_Type.Read.ToString();
+                    lineText[no, 1] = LocalVariable.Var_Multi.SendCMD_Format(CommonExt.REPORT_ID._0X03, CommonExt.Head_0XA.IC_0xA3, ByteLen, ByteOffset, Command.TP_CMD_0XF.Set_CDC_Initial_F1) + string.Join(",", iSetParameter.Select(x => MyTool.IntToHexStr(x, 1, ThirdPartyTools.HEX_TYPE.DEC)).ToArray());
                     no++;
 
-                    lineText[no, 0] = CommonExt.CMD_Type.QUERY_RES.ToString();
+                    lineText[no, 0] = CommonExt.CMD_Type.InterruptIn.ToString();
                     lineText[no, 1] = ReturnDataFormat(2, Command.TP_CMD_0XF.Set_CDC_Initial_F1, 1, Command.enum_STATUS.HID_ACK);
                     no++;
                     break;
@@ -243,12 +243,12 @@ namespace FuncMethodCmd
             ByteLen = 2;
             ByteOffset = 0;
 
-            lineText[no, 0] = CommonExt.CMD_Type.SEND.ToString();
+            lineText[no, 0] = CommonExt.CMD_Type.Send.ToString();
             // Unlike V3, the GPIO_PIN_TYPE value is sent as its own numeric value with sub command
             // 0x29, so enum numbering must match the firmware.
-            lineText[no, 1] = LocalVariable.Var_Multi.SendCMD_Format(CommonExt.REPORT_ID.WRITE_CMD, 0xA3, ByteLen, ByteOffset, 0x29, (int)_SetStatus);
+            lineText[no, 1] = LocalVariable.Var_Multi.SendCMD_Format(CommonExt.REPORT_ID._0X03, 0xA3, ByteLen, ByteOffset, 0x29, (int)_SetStatus);
             no++;
-            lineText[no, 0] = CommonExt.CMD_Type.DELAY.ToString();
+            lineText[no, 0] = CommonExt.CMD_Type.Sleep.ToString();
             lineText[no, 1] = Delay.ToString();
             no++;
 
@@ -273,8 +273,8 @@ namespace FuncMethodCmd
             ByteLen = 2;
             ByteOffset = 0;
 
-            string Tmp_Cmd = LocalVariable.Var_Multi.SendCMD_Format(CommonExt.REPORT_ID.WRITE_CMD, CommonExt.Head_0XA.TUNING_SENS, ByteLen, ByteOffset, Command.TP_CMD_0X3.LockPoint_38, _Enable);
-            Script_Cmd_List.Add(new KeyValuePair<CommonExt.CMD_Type, dynamic>(CommonExt.CMD_Type.SEND, Tmp_Cmd));
+            string Tmp_Cmd = LocalVariable.Var_Multi.SendCMD_Format(CommonExt.REPORT_ID._0X03, CommonExt.Head_0XA.IC_0xA3, ByteLen, ByteOffset, Command.TP_CMD_0X3.LockPoint_38, _Enable);
+            Script_Cmd_List.Add(new KeyValuePair<CommonExt.CMD_Type, dynamic>(CommonExt.CMD_Type.Send, Tmp_Cmd));
 
 
             return SrciptAction(ref Script_Cmd_List);
@@ -295,7 +295,7 @@ namespace FuncMethodCmd
             // so an unmatched name drives the INT pin.
             int no = 0;
             string[,] lineText = new string[20, 2] { { "", "" }, { "", "" }, { "", "" }, { "", "" }, { "", "" }, { "", "" }, { "", "" }, { "", "" }, { "", "" }, { "", "" }, { "", "" }, { "", "" }, { "", "" }, { "", "" }, { "", "" }, { "", "" }, { "", "" }, { "", "" }, { "", "" }, { "", "" } };
-            CommonExt.enGPIO_Pin enGPIO_Pin = CommonExt.enGPIO_Pin.INT_Pin;
+            CommonExt.enGPIO_Pin enGPIO_Pin = CommonExt.enGPIO_Pin.INT_PIN;
 
             enGPIO_Pin = GPIO_Pin == CommonExt.INI_Name_GPIOTest.GPIO_Reset ? CommonExt.enGPIO_Pin.Reset_Pin : enGPIO_Pin;
             enGPIO_Pin = GPIO_Pin == CommonExt.INI_Name_GPIOTest.GPIO_MultiChip ? CommonExt.enGPIO_Pin.MultiChip_Pin : enGPIO_Pin;
@@ -305,11 +305,11 @@ namespace FuncMethodCmd
             int ByteOffset = 0;
 
 
-            lineText[no, 0] = CommonExt.CMD_Type.SEND.ToString();
+            lineText[no, 0] = CommonExt.CMD_Type.Send.ToString();
             // Four bytes: opcode, direction, pin and status, each taken as its enum value.
-            lineText[no, 1] = LocalVariable.Var_Multi.SendCMD_Format(CommonExt.REPORT_ID.WRITE_CMD, CommonExt.Head_0XA.TUNING_SENS, ByteLen, ByteOffset, Command.TP_CMD_0X2.IO_Pin_Test_2B, _enGPIO_Direct, enGPIO_Pin, _SetStatus);
+            lineText[no, 1] = LocalVariable.Var_Multi.SendCMD_Format(CommonExt.REPORT_ID._0X03, CommonExt.Head_0XA.IC_0xA3, ByteLen, ByteOffset, Command.TP_CMD_0X2.IO_Pin_Test_2B, _enGPIO_Direct, enGPIO_Pin, _SetStatus);
             no++;
-            lineText[no, 0] = CommonExt.CMD_Type.DELAY.ToString();
+            lineText[no, 0] = CommonExt.CMD_Type.Sleep.ToString();
             lineText[no, 1] = Delay.ToString();
             no++;
 
@@ -358,13 +358,13 @@ namespace FuncMethodCmd
             // Reply length 70 bytes read from offset 4, laid out by the Chrome_Info entries.
             int FW_Str_Data_Size = 70;
 
-            string Tmp_Cmd = LocalVariable.Var_Multi.SendCMD_Format(CommonExt.REPORT_ID.WRITE_CMD, CommonExt.Head_0XA.TUNING_SENS, Data_Lenth, Start_Addr, FW_Str_Data_Size);
-            Script_Cmd_List.Add(new KeyValuePair<CommonExt.CMD_Type, dynamic>(CommonExt.CMD_Type.SEND_RESPONSE, Tmp_Cmd));
+            string Tmp_Cmd = LocalVariable.Var_Multi.SendCMD_Format(CommonExt.REPORT_ID._0X03, CommonExt.Head_0XA.IC_0xA3, Data_Lenth, Start_Addr, FW_Str_Data_Size);
+            Script_Cmd_List.Add(new KeyValuePair<CommonExt.CMD_Type, dynamic>(CommonExt.CMD_Type.Read, Tmp_Cmd));
 
 
             List<string> Available_Offset_List = BackData_Format(typeof(Command.enum_VERSION), "Chrome_Info", 4, Start_Addr).Split(new char[] { ':' }).ToList();
-            CommonExt.QUERY_RES_FORMAT Response_Format = new CommonExt.QUERY_RES_FORMAT((byte)FW_Str_Data_Size, Start_Addr, CommonExt.AnalysisType.Byte, Available_Offset_List);
-            Script_Cmd_List.Add(new KeyValuePair<CommonExt.CMD_Type, dynamic>(CommonExt.CMD_Type.QUERY_RES, Response_Format));
+            CommonExt.QUERY_RES_FORMAT Response_Format = new CommonExt.QUERY_RES_FORMAT((byte)FW_Str_Data_Size, Start_Addr, CommonExt.AnalysisType.Get_ToICMemory, Available_Offset_List);
+            Script_Cmd_List.Add(new KeyValuePair<CommonExt.CMD_Type, dynamic>(CommonExt.CMD_Type.InterruptIn, Response_Format));
 
 
             SrciptAction(ref Script_Cmd_List);
@@ -410,13 +410,13 @@ namespace FuncMethodCmd
             int Start_Addr = 6;
             int FW_Str_Data_Size = 72;
 
-            string Tmp_Cmd = LocalVariable.Var_Multi.SendCMD_Format(CommonExt.REPORT_ID.WRITE_CMD, CommonExt.Head_0XA.TUNING_SENS, Data_Lenth, Start_Addr, FW_Str_Data_Size);
-            Script_Cmd_List.Add(new KeyValuePair<CommonExt.CMD_Type, dynamic>(CommonExt.CMD_Type.SEND_RESPONSE, Tmp_Cmd));
+            string Tmp_Cmd = LocalVariable.Var_Multi.SendCMD_Format(CommonExt.REPORT_ID._0X03, CommonExt.Head_0XA.IC_0xA3, Data_Lenth, Start_Addr, FW_Str_Data_Size);
+            Script_Cmd_List.Add(new KeyValuePair<CommonExt.CMD_Type, dynamic>(CommonExt.CMD_Type.Read, Tmp_Cmd));
 
 
             List<string> Available_Offset_List = BackData_Format(typeof(Command.enum_VERSION), "HID_INFO", 4, Start_Addr).Split(new char[] { ':' }).ToList();
-            CommonExt.QUERY_RES_FORMAT Response_Format = new CommonExt.QUERY_RES_FORMAT((byte)FW_Str_Data_Size, Start_Addr, CommonExt.AnalysisType.Byte, Available_Offset_List);
-            Script_Cmd_List.Add(new KeyValuePair<CommonExt.CMD_Type, dynamic>(CommonExt.CMD_Type.QUERY_RES, Response_Format));
+            CommonExt.QUERY_RES_FORMAT Response_Format = new CommonExt.QUERY_RES_FORMAT((byte)FW_Str_Data_Size, Start_Addr, CommonExt.AnalysisType.Get_ToICMemory, Available_Offset_List);
+            Script_Cmd_List.Add(new KeyValuePair<CommonExt.CMD_Type, dynamic>(CommonExt.CMD_Type.InterruptIn, Response_Format));
 
             SrciptAction(ref Script_Cmd_List);
 
@@ -467,13 +467,13 @@ namespace FuncMethodCmd
             int Start_Addr = 3;
             int FW_Str_Data_Size = 0x27;
 
-            string Tmp_Cmd = LocalVariable.Var_Multi.SendCMD_Format(CommonExt.REPORT_ID.WRITE_CMD, CommonExt.Head_0XA.TUNING_SENS, Data_Lenth, Start_Addr, FW_Str_Data_Size);
-            Script_Cmd_List.Add(new KeyValuePair<CommonExt.CMD_Type, dynamic>(CommonExt.CMD_Type.SEND_RESPONSE, Tmp_Cmd));
+            string Tmp_Cmd = LocalVariable.Var_Multi.SendCMD_Format(CommonExt.REPORT_ID._0X03, CommonExt.Head_0XA.IC_0xA3, Data_Lenth, Start_Addr, FW_Str_Data_Size);
+            Script_Cmd_List.Add(new KeyValuePair<CommonExt.CMD_Type, dynamic>(CommonExt.CMD_Type.Read, Tmp_Cmd));
 
 
             List<string> Available_Offset_List = BackData_Format(typeof(Command.enum_VERSION), "TP_SensorID", 4, Start_Addr).Split(new char[] { ':' }).ToList();
-            CommonExt.QUERY_RES_FORMAT Response_Format = new CommonExt.QUERY_RES_FORMAT((byte)FW_Str_Data_Size, Start_Addr, CommonExt.AnalysisType.Byte, Available_Offset_List);
-            Script_Cmd_List.Add(new KeyValuePair<CommonExt.CMD_Type, dynamic>(CommonExt.CMD_Type.QUERY_RES, Response_Format));
+            CommonExt.QUERY_RES_FORMAT Response_Format = new CommonExt.QUERY_RES_FORMAT((byte)FW_Str_Data_Size, Start_Addr, CommonExt.AnalysisType.Get_ToICMemory, Available_Offset_List);
+            Script_Cmd_List.Add(new KeyValuePair<CommonExt.CMD_Type, dynamic>(CommonExt.CMD_Type.InterruptIn, Response_Format));
 
             SrciptAction(ref Script_Cmd_List);
 
@@ -521,13 +521,13 @@ namespace FuncMethodCmd
             // Reply length 69 bytes read from offset 8, laid out by the IC_ProductionInfo entries.
             int FW_Str_Data_Size = 69;
 
-            string Tmp_Cmd = LocalVariable.Var_Multi.SendCMD_Format(CommonExt.REPORT_ID.WRITE_CMD, CommonExt.Head_0XA.TUNING_SENS, Data_Lenth, Start_Addr, FW_Str_Data_Size);
-            Script_Cmd_List.Add(new KeyValuePair<CommonExt.CMD_Type, dynamic>(CommonExt.CMD_Type.SEND_RESPONSE, Tmp_Cmd));
+            string Tmp_Cmd = LocalVariable.Var_Multi.SendCMD_Format(CommonExt.REPORT_ID._0X03, CommonExt.Head_0XA.IC_0xA3, Data_Lenth, Start_Addr, FW_Str_Data_Size);
+            Script_Cmd_List.Add(new KeyValuePair<CommonExt.CMD_Type, dynamic>(CommonExt.CMD_Type.Read, Tmp_Cmd));
 
 
             List<string> Available_Offset_List = BackData_Format(typeof(Command.enum_VERSION), "IC_ProductionInfo", 4, Start_Addr).Split(new char[] { ':' }).ToList();
-            CommonExt.QUERY_RES_FORMAT Response_Format = new CommonExt.QUERY_RES_FORMAT((byte)FW_Str_Data_Size, Start_Addr, CommonExt.AnalysisType.Byte, Available_Offset_List);
-            Script_Cmd_List.Add(new KeyValuePair<CommonExt.CMD_Type, dynamic>(CommonExt.CMD_Type.QUERY_RES, Response_Format));
+            CommonExt.QUERY_RES_FORMAT Response_Format = new CommonExt.QUERY_RES_FORMAT((byte)FW_Str_Data_Size, Start_Addr, CommonExt.AnalysisType.Get_ToICMemory, Available_Offset_List);
+            Script_Cmd_List.Add(new KeyValuePair<CommonExt.CMD_Type, dynamic>(CommonExt.CMD_Type.InterruptIn, Response_Format));
 
             SrciptAction(ref Script_Cmd_List);
 

@@ -276,10 +276,10 @@ namespace FuncMethodCmd
         /// </summary>
         protected bool SendTP(object cmd, params object[] data)
         {
-            List<object> lsCmd = new List<object>() { REPORT_ID.WRITE_CMD, Head_0XA.TUNING_SENS, 1 + DataLength(data), 0, cmd };
+            List<object> lsCmd = new List<object>() { REPORT_ID._0X03, Head_0XA.IC_0xA3, 1 + DataLength(data), 0, cmd };
             lsCmd.AddRange(data);
             string[,] lineText = new string[2, 2];
-            lineText[0, 0] = CMD_Type.SEND.ToString();
+            lineText[0, 0] = CMD_Type.Send.ToString();
             lineText[0, 1] = LocalVariable.Var_Multi.SendCMD_Format(lsCmd.ToArray());
             return SrciptAction(1, lineText);
         }
@@ -289,10 +289,10 @@ namespace FuncMethodCmd
         /// </summary>
         protected bool SendBridge(Command.Bridge_CMD cmd, params object[] data)
         {
-            List<object> lsCmd = new List<object>() { REPORT_ID.WRITE_CMD, cmd };
+            List<object> lsCmd = new List<object>() { REPORT_ID._0X03, cmd };
             lsCmd.AddRange(data);
             string[,] lineText = new string[2, 2];
-            lineText[0, 0] = CMD_Type.SEND.ToString();
+            lineText[0, 0] = CMD_Type.Send.ToString();
             lineText[0, 1] = LocalVariable.Var_Multi.SendCMD_Format(lsCmd.ToArray());
             return SrciptAction(1, lineText);
         }
@@ -318,7 +318,7 @@ namespace FuncMethodCmd
         /// </summary>
         protected bool QueryTP(int iCmd, int iReadLen, Type enumType, string strName, out byte[] returnData, params object[] data)
         {
-            List<object> lsCmd = new List<object>() { REPORT_ID.WRITE_CMD, Head_0XA.TUNING_SENS, 1 + DataLength(data), iReadLen, iCmd };
+            List<object> lsCmd = new List<object>() { REPORT_ID._0X03, Head_0XA.IC_0xA3, 1 + DataLength(data), iReadLen, iCmd };
             lsCmd.AddRange(data);
             return Query(lsCmd.ToArray(), iCmd, iReadLen, enumType, strName, out returnData);
         }
@@ -328,7 +328,7 @@ namespace FuncMethodCmd
         /// </summary>
         protected bool QueryBridge(Command.Bridge_CMD cmd, int iReadLen, Type enumType, string strName, out byte[] returnData, params object[] data)
         {
-            List<object> lsCmd = new List<object>() { REPORT_ID.WRITE_CMD, cmd };
+            List<object> lsCmd = new List<object>() { REPORT_ID._0X03, cmd };
             lsCmd.AddRange(data);
             return Query(lsCmd.ToArray(), (int)cmd, iReadLen, enumType, strName, out returnData);
         }
@@ -341,9 +341,9 @@ namespace FuncMethodCmd
             else
                 names = Enumerable.Range(0, iReadLen).Select(x => string.Format("{0}{1}", strName, x)).ToArray();
             string[,] lineText = new string[3, 2];
-            lineText[0, 0] = CMD_Type.SEND_RESPONSE.ToString();
+            lineText[0, 0] = CMD_Type.Read.ToString();
             lineText[0, 1] = LocalVariable.Var_Multi.SendCMD_Format(aryCmd);
-            lineText[1, 0] = CMD_Type.QUERY_RES.ToString();
+            lineText[1, 0] = CMD_Type.InterruptIn.ToString();
             lineText[1, 1] = ReturnDataFormat(2, iCmd, iReadLen, names);
             foreach (string name in names)
                 LocalVariable.Var_Multi.AddVab(name);

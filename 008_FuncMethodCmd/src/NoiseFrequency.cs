@@ -100,36 +100,36 @@ namespace FuncMethodCmd
             LocalVariable.NoiseFrqVar.iScanDataRet = 0;
             if (max)
             {
-                LocalVariable.NoiseFrqVar.SelectDataType |= CommonExt.NoiseFrqVariable.enDataType.Max;
-                LocalVariable.NoiseFrqVar.iScanDataRet |= (int)CommonExt.NoiseFrqVariable.enDataType.Max;
+                LocalVariable.NoiseFrqVar.SelectDataType |= CommonExt.NoiseFrqVariable.enDataType.Maximum;
+                LocalVariable.NoiseFrqVar.iScanDataRet |= (int)CommonExt.NoiseFrqVariable.enDataType.Maximum;
                 Counter++;
             }
             else
             {
-                LocalVariable.NoiseFrqVar.SelectDataType &= ~CommonExt.NoiseFrqVariable.enDataType.Max;
-                LocalVariable.NoiseFrqVar.iScanDataRet &= ~(int)CommonExt.NoiseFrqVariable.enDataType.Max;
+                LocalVariable.NoiseFrqVar.SelectDataType &= ~CommonExt.NoiseFrqVariable.enDataType.Maximum;
+                LocalVariable.NoiseFrqVar.iScanDataRet &= ~(int)CommonExt.NoiseFrqVariable.enDataType.Maximum;
             }
             if (avg)
             {
-                LocalVariable.NoiseFrqVar.SelectDataType |= CommonExt.NoiseFrqVariable.enDataType.Avg;
-                LocalVariable.NoiseFrqVar.iScanDataRet |= (int)CommonExt.NoiseFrqVariable.enDataType.Avg;
+                LocalVariable.NoiseFrqVar.SelectDataType |= CommonExt.NoiseFrqVariable.enDataType.Average;
+                LocalVariable.NoiseFrqVar.iScanDataRet |= (int)CommonExt.NoiseFrqVariable.enDataType.Average;
                 Counter++;
             }
             else
             {
-                LocalVariable.NoiseFrqVar.SelectDataType &= ~CommonExt.NoiseFrqVariable.enDataType.Avg;
-                LocalVariable.NoiseFrqVar.iScanDataRet &= ~(int)CommonExt.NoiseFrqVariable.enDataType.Avg;
+                LocalVariable.NoiseFrqVar.SelectDataType &= ~CommonExt.NoiseFrqVariable.enDataType.Average;
+                LocalVariable.NoiseFrqVar.iScanDataRet &= ~(int)CommonExt.NoiseFrqVariable.enDataType.Average;
             }
             if (frame_cnt)
             {
-                LocalVariable.NoiseFrqVar.SelectDataType |= CommonExt.NoiseFrqVariable.enDataType.Frame_Counter;
-                LocalVariable.NoiseFrqVar.iScanDataRet |= (int)CommonExt.NoiseFrqVariable.enDataType.Frame_Counter;
+                LocalVariable.NoiseFrqVar.SelectDataType |= CommonExt.NoiseFrqVariable.enDataType.FrequencyCnts;
+                LocalVariable.NoiseFrqVar.iScanDataRet |= (int)CommonExt.NoiseFrqVariable.enDataType.FrequencyCnts;
                 Counter++;
             }
             else
             {
-                LocalVariable.NoiseFrqVar.SelectDataType &= ~CommonExt.NoiseFrqVariable.enDataType.Frame_Counter;
-                LocalVariable.NoiseFrqVar.iScanDataRet &= ~(int)CommonExt.NoiseFrqVariable.enDataType.Frame_Counter;
+                LocalVariable.NoiseFrqVar.SelectDataType &= ~CommonExt.NoiseFrqVariable.enDataType.FrequencyCnts;
+                LocalVariable.NoiseFrqVar.iScanDataRet &= ~(int)CommonExt.NoiseFrqVariable.enDataType.FrequencyCnts;
             }
 
             // Number of selected data types, from 0 to 3.
@@ -289,27 +289,27 @@ namespace FuncMethodCmd
             // Changing this order would read another type's results.
             switch (SelectType)
             {
-                case enFrqDataType.Sine:
+                case enFrqDataType._MC_SINE_:
                     select = 0;
                     break;
 
-                case enFrqDataType.SWCap:
+                case enFrqDataType._MC_SW_Cap_:
                     select = 1;
                     break;
 
-                case enFrqDataType.Self_Cap:
+                case enFrqDataType._SC_SW_Cap_:
                     select = 2;
                     break;
 
-                case enFrqDataType.Pen:
+                case enFrqDataType._Pen_:
                     select = 3;
                     break;
 
-                case enFrqDataType.Dump_1:
+                case enFrqDataType._SC_Dump1_:
                     select = 4;
                     break;
 
-                case enFrqDataType.Dump_2:
+                case enFrqDataType._SC_Dump2_:
                     select = 5;
                     break;
 
@@ -394,11 +394,11 @@ namespace FuncMethodCmd
                         char[] newinfo = item.ToCharArray();
                         newinfo[pos] = ':';
                         string new_value = new string(newinfo);
-                        StaticVar.LogWrite(ConsoleLogType.WARN, "{0}\r\n", new_value);
+                        StaticVar.LogWrite(ConsoleLogType.Warning, "{0}\r\n", new_value);
                     }
                     else
                     {
-                        StaticVar.LogWrite(ConsoleLogType.WARN, "{0}\r\n", item);
+                        StaticVar.LogWrite(ConsoleLogType.Warning, "{0}\r\n", item);
                     }
                 }
             }
@@ -584,7 +584,7 @@ namespace FuncMethodCmd
             {
                 switch (frq_par.Key)
                 {
-                    case enFrqDataType.Sine:
+                    case enFrqDataType._MC_SINE_:
                         #region Sine
                         // Expected shape is "Interval: (start;step;end)". For example, "Interval:
                         // (100;5;200)" gives start 100, step 5 and end 200.
@@ -663,7 +663,7 @@ namespace FuncMethodCmd
                         }
                         break;
                     #endregion
-                    case enFrqDataType.SWCap:
+                    case enFrqDataType._MC_SW_Cap_:
                         #region SWC
                         DataInfoIndex = frq_par.Value.FindIndex(0, x => x.Contains("Interval"));
                         if (DataInfoIndex != -1)
@@ -731,7 +731,7 @@ namespace FuncMethodCmd
                         }
                         break;
                     #endregion
-                    case enFrqDataType.Self_Cap:
+                    case enFrqDataType._SC_SW_Cap_:
                         #region SelfCap
                         DataInfoIndex = frq_par.Value.FindIndex(0, x => x.Contains("Interval"));
                         if (DataInfoIndex != -1)
@@ -799,7 +799,7 @@ namespace FuncMethodCmd
                         }
                         break;
                     #endregion
-                    case enFrqDataType.Pen:
+                    case enFrqDataType._Pen_:
                         #region Pen
                         DataInfoIndex = frq_par.Value.FindIndex(0, x => x.Contains("Interval"));
                         if (DataInfoIndex != -1)
@@ -886,7 +886,7 @@ namespace FuncMethodCmd
             {
                 switch (frq_par.Key)
                 {
-                    case enFrqDataType.Sine:
+                    case enFrqDataType._MC_SINE_:
                         #region Sine
                         // The spacing in "Data Type    ,1" must match the report exactly. Codes 1,
                         // 2 and 4 fill the Max, Avg and frame-count lists.
@@ -952,7 +952,7 @@ namespace FuncMethodCmd
                         }
                         break;
                     #endregion
-                    case enFrqDataType.SWCap:
+                    case enFrqDataType._MC_SW_Cap_:
                         #region SWC
                         DataInfoIndex = frq_par.Value.FindIndex(0, x => x.Contains("Data Type    ,1"));
                         if (DataInfoIndex != -1)
@@ -1029,7 +1029,7 @@ namespace FuncMethodCmd
                         }
                         break;
                     #endregion
-                    case enFrqDataType.Self_Cap:
+                    case enFrqDataType._SC_SW_Cap_:
                         #region SelfCap
                         DataInfoIndex = frq_par.Value.FindIndex(0, x => x.Contains("Data Type    ,1"));
                         if (DataInfoIndex != -1)
@@ -1102,7 +1102,7 @@ namespace FuncMethodCmd
                         }
                         break;
                     #endregion
-                    case enFrqDataType.Dump_1:
+                    case enFrqDataType._SC_Dump1_:
                         #region Dump1
                         DataInfoIndex = frq_par.Value.FindIndex(0, x => x.Contains("Data Type    ,1"));
                         if (DataInfoIndex != -1)
@@ -1175,7 +1175,7 @@ namespace FuncMethodCmd
                         }
                         break;
                     #endregion
-                    case enFrqDataType.Dump_2:
+                    case enFrqDataType._SC_Dump2_:
                         #region Dump2
                         DataInfoIndex = frq_par.Value.FindIndex(0, x => x.Contains("Data Type    ,1"));
                         if (DataInfoIndex != -1)
@@ -1248,7 +1248,7 @@ namespace FuncMethodCmd
                         }
                         break;
                     #endregion
-                    case enFrqDataType.Pen:
+                    case enFrqDataType._Pen_:
                         #region Pen
                         DataInfoIndex = frq_par.Value.FindIndex(0, x => x.Contains("Data Type    ,1"));
                         if (DataInfoIndex != -1)

@@ -330,19 +330,19 @@ namespace FuncMethodCmd
                 XmlNode xmlNode = xmlNodes.Item(0);
                 switch (enumValue)
                 {
-                    case CommonExt.SettingXML.MachineSelectedIndex:
+                    case CommonExt.SettingXML.Machine:
                         re_settingFormat.iMachineSelectedIndex= Convert.ToInt32(xmlNode.InnerText);
                         break;
-                    case CommonExt.SettingXML.Columns:
+                    case CommonExt.SettingXML.Cloumns:
                         re_settingFormat.iColumns = Convert.ToInt32(xmlNode.InnerText);
                         break;
                     case CommonExt.SettingXML.Rows:
                         re_settingFormat.iRows = Convert.ToInt32(xmlNode.InnerText);
                         break;
-                    case CommonExt.SettingXML.XRes:
+                    case CommonExt.SettingXML.X_Res:
                         re_settingFormat.iXRes = Convert.ToInt32(xmlNode.InnerText);
                         break;
-                    case CommonExt.SettingXML.YRes:
+                    case CommonExt.SettingXML.Y_Res:
                         re_settingFormat.iYRes = Convert.ToInt32(xmlNode.InnerText);
                         break;
                     case CommonExt.SettingXML.Width:
@@ -351,31 +351,31 @@ namespace FuncMethodCmd
                     case CommonExt.SettingXML.Height:
                         re_settingFormat.dHeight = Convert.ToDouble(xmlNode.InnerText);
                         break;
-                    case CommonExt.SettingXML.BorderWidth:
+                    case CommonExt.SettingXML.Border_Width:
                         re_settingFormat.dBorderWidth = Convert.ToDouble(xmlNode.InnerText);
                         break;
-                    case CommonExt.SettingXML.BorderHeight:
+                    case CommonExt.SettingXML.Border_Height:
                         re_settingFormat.dBorderHeight = Convert.ToDouble(xmlNode.InnerText);
                         break;
-                    case CommonExt.SettingXML.PatternURL:
+                    case CommonExt.SettingXML.Patten_URL:
                         re_settingFormat.sPattern_URL = xmlNode.InnerText;
                         break;
-                    case CommonExt.SettingXML.EdgeLimit:
+                    case CommonExt.SettingXML.Edge_Limit:
                         re_settingFormat.dEdgeLimit = Convert.ToDouble(xmlNode.InnerText);
                         break;
-                    case CommonExt.SettingXML.CenterLimit:
+                    case CommonExt.SettingXML.Center_Limit:
                         re_settingFormat.dCenterLimit = Convert.ToDouble(xmlNode.InnerText);
                         break;
-                    case CommonExt.SettingXML.JudgementSelectedIndex:
+                    case CommonExt.SettingXML.Judgement_Criteria:
                         re_settingFormat.iJudgementSelectedIndex = Convert.ToInt32(xmlNode.InnerText);
                         break;
-                    case CommonExt.SettingXML.IDEALMAPPING:
+                    case CommonExt.SettingXML.IDEAL_MAPPING:
                         re_settingFormat.isIDEALMAPPING = Convert.ToBoolean(xmlNode.InnerText);
                         break;
-                    case CommonExt.SettingXML.LCM_SCALE_X_Default:
+                    case CommonExt.SettingXML.LCM_SCALE_X_DEFAULT:
                         re_settingFormat.iLCM_SCALE_X_Default = Convert.ToInt32(xmlNode.InnerText);
                         break;
-                    case CommonExt.SettingXML.LCM_SCALE_Y_Default:
+                    case CommonExt.SettingXML.LCM_SCALE_Y_DEFAULT:
                         re_settingFormat.iLCM_SCALE_Y_Default = Convert.ToInt32(xmlNode.InnerText);
                         break;
                     case CommonExt.SettingXML.LCM_SCALE_X:
@@ -404,50 +404,50 @@ namespace FuncMethodCmd
                     case CommonExt.SettingXML.OFFSET_Y:
                         re_settingFormat.iOFFSET_Y = Convert.ToInt32(xmlNode.InnerText);
                         break;
-                    case CommonExt.SettingXML.HoldingTime:
+                    case CommonExt.SettingXML.Holding_Time:
                         re_settingFormat.dHoldingTime = Convert.ToDouble(xmlNode.InnerText);
                         break;
-                    case CommonExt.SettingXML.isSaveRawData:
+                    case CommonExt.SettingXML.Save_Raw:
                         re_settingFormat.isSaveRawData = Convert.ToBoolean(xmlNode.InnerText);
                         break;
-                    case CommonExt.SettingXML.isCalculateScale:
+                    case CommonExt.SettingXML.CalculateScale:
                         re_settingFormat.isCalculateScale = Convert.ToBoolean(xmlNode.InnerText);
                         break;                       
-                    case CommonExt.SettingXML.LeftTopX:
+                    case CommonExt.SettingXML.MachineLeftTopX:
                         re_settingFormat.dLeftTopX = Convert.ToDouble(xmlNode.InnerText);
                         break;
-                    case CommonExt.SettingXML.LeftTopY:
+                    case CommonExt.SettingXML.MachineLeftTopY:
                         re_settingFormat.dLeftTopY = Convert.ToDouble(xmlNode.InnerText);
                         break;
-                    case CommonExt.SettingXML.LeftDownX:
+                    case CommonExt.SettingXML.MachineLeftDownX:
                         re_settingFormat.dLeftDownX = Convert.ToDouble(xmlNode.InnerText);
                         break;
-                    case CommonExt.SettingXML.LeftDownY:
+                    case CommonExt.SettingXML.MachineLeftDownY:
                         re_settingFormat.dLeftDownY = Convert.ToDouble(xmlNode.InnerText);
                         break;
-                    case CommonExt.SettingXML.RightTopX:
+                    case CommonExt.SettingXML.MachineRightTopX:
                         re_settingFormat.dRightTopX = Convert.ToDouble(xmlNode.InnerText);
                         break;
-                    case CommonExt.SettingXML.RightTopY:
+                    case CommonExt.SettingXML.MachineRightTopY:
                         re_settingFormat.dRightTopY = Convert.ToDouble(xmlNode.InnerText);
                         break;
-                    case CommonExt.SettingXML.RightDownX:
+                    case CommonExt.SettingXML.MachineRightDownX:
                         re_settingFormat.dRightDownX = Convert.ToDouble(xmlNode.InnerText);
                         break;
-                    case CommonExt.SettingXML.RightDownY:
+                    case CommonExt.SettingXML.MachineRightDownY:
                         re_settingFormat.dRightDownY = Convert.ToDouble(xmlNode.InnerText);
                         break;
 
                     case CommonExt.SettingXML.NewSunUp_Indentation:
                         re_settingFormat.NewSunUp_Indentation = Convert.ToBoolean(xmlNode.InnerText);
                         break;
-                    case CommonExt.SettingXML.dStDevP_StartIndex:
+                    case CommonExt.SettingXML.StDevP_StartIndex:
                         re_settingFormat.dStDevP_StartIndex = Convert.ToDouble(xmlNode.InnerText);
                         break;
-                    case CommonExt.SettingXML.GenBriveriaReport:
+                    case CommonExt.SettingXML.Gen_BRIVERIA_Report:
                         re_settingFormat.GenBriveriaReport = Convert.ToBoolean(xmlNode.InnerText);
                         break;
-                    case CommonExt.SettingXML.PassRateByID:
+                    case CommonExt.SettingXML.Pass_Rate_ByID:
                         re_settingFormat.PassRateByID = Convert.ToBoolean(xmlNode.InnerText);
                         break;
 
@@ -475,19 +475,19 @@ namespace FuncMethodCmd
                 XmlElement xmlNew = xmlDoc.CreateElement(enumValue.ToString());
                 switch(enumValue)
                 {
-                    case CommonExt.SettingXML.MachineSelectedIndex:
+                    case CommonExt.SettingXML.Machine:
                         xmlNew.InnerText = settingFormat.iMachineSelectedIndex.ToString();
                         break;
-                    case CommonExt.SettingXML.Columns:
+                    case CommonExt.SettingXML.Cloumns:
                         xmlNew.InnerText = settingFormat.iColumns.ToString();
                         break;
                     case CommonExt.SettingXML.Rows:
                         xmlNew.InnerText = settingFormat.iRows.ToString();
                         break;
-                    case CommonExt.SettingXML.XRes:
+                    case CommonExt.SettingXML.X_Res:
                         xmlNew.InnerText = settingFormat.iXRes.ToString();
                         break;
-                    case CommonExt.SettingXML.YRes:
+                    case CommonExt.SettingXML.Y_Res:
                         xmlNew.InnerText = settingFormat.iYRes.ToString();
                         break;
                     case CommonExt.SettingXML.Width:
@@ -496,33 +496,33 @@ namespace FuncMethodCmd
                     case CommonExt.SettingXML.Height:
                         xmlNew.InnerText = settingFormat.dHeight.ToString();
                         break;
-                    case CommonExt.SettingXML.BorderWidth:
+                    case CommonExt.SettingXML.Border_Width:
                         xmlNew.InnerText = settingFormat.dBorderWidth.ToString();
                         break;
-                    case CommonExt.SettingXML.BorderHeight:
+                    case CommonExt.SettingXML.Border_Height:
                         xmlNew.InnerText = settingFormat.dBorderHeight.ToString();
                         break;
-                    case CommonExt.SettingXML.PatternURL:
+                    case CommonExt.SettingXML.Patten_URL:
                         // A null sPattern_URL leaves the element empty, and it loads back as an
                         // empty string.
                         xmlNew.InnerText = settingFormat.sPattern_URL;
                         break;
-                    case CommonExt.SettingXML.EdgeLimit:
+                    case CommonExt.SettingXML.Edge_Limit:
                         xmlNew.InnerText = settingFormat.dEdgeLimit.ToString();
                         break;
-                    case CommonExt.SettingXML.CenterLimit:
+                    case CommonExt.SettingXML.Center_Limit:
                         xmlNew.InnerText = settingFormat.dCenterLimit.ToString();
                         break;
-                    case CommonExt.SettingXML.JudgementSelectedIndex:
+                    case CommonExt.SettingXML.Judgement_Criteria:
                         xmlNew.InnerText = settingFormat.iJudgementSelectedIndex.ToString();
                         break;
-                    case CommonExt.SettingXML.IDEALMAPPING:
+                    case CommonExt.SettingXML.IDEAL_MAPPING:
                         xmlNew.InnerText = settingFormat.isIDEALMAPPING.ToString();
                         break;
-                    case CommonExt.SettingXML.LCM_SCALE_X_Default:
+                    case CommonExt.SettingXML.LCM_SCALE_X_DEFAULT:
                         xmlNew.InnerText = settingFormat.iLCM_SCALE_X_Default.ToString();
                         break;
-                    case CommonExt.SettingXML.LCM_SCALE_Y_Default:
+                    case CommonExt.SettingXML.LCM_SCALE_Y_DEFAULT:
                         xmlNew.InnerText = settingFormat.iLCM_SCALE_Y_Default.ToString();
                         break;
                     case CommonExt.SettingXML.LCM_SCALE_X:
@@ -549,50 +549,50 @@ namespace FuncMethodCmd
                     case CommonExt.SettingXML.OFFSET_Y:
                         xmlNew.InnerText = settingFormat.iOFFSET_Y.ToString();
                         break;
-                    case CommonExt.SettingXML.HoldingTime:
+                    case CommonExt.SettingXML.Holding_Time:
                         xmlNew.InnerText = settingFormat.dHoldingTime.ToString();
                         break;
-                    case CommonExt.SettingXML.isSaveRawData:
+                    case CommonExt.SettingXML.Save_Raw:
                         xmlNew.InnerText = settingFormat.isSaveRawData.ToString();
                         break;
-                    case CommonExt.SettingXML.isCalculateScale:
+                    case CommonExt.SettingXML.CalculateScale:
                         xmlNew.InnerText = settingFormat.isCalculateScale.ToString();
                         break;
-                    case CommonExt.SettingXML.LeftTopX:
+                    case CommonExt.SettingXML.MachineLeftTopX:
                         xmlNew.InnerText = settingFormat.dLeftTopX.ToString();
                         break;
-                    case CommonExt.SettingXML.LeftTopY:
+                    case CommonExt.SettingXML.MachineLeftTopY:
                         xmlNew.InnerText = settingFormat.dLeftTopY.ToString();
                         break;
-                    case CommonExt.SettingXML.LeftDownX:
+                    case CommonExt.SettingXML.MachineLeftDownX:
                         xmlNew.InnerText = settingFormat.dLeftDownX.ToString();
                         break;
-                    case CommonExt.SettingXML.LeftDownY:
+                    case CommonExt.SettingXML.MachineLeftDownY:
                         xmlNew.InnerText = settingFormat.dLeftDownY.ToString();
                         break;
-                    case CommonExt.SettingXML.RightTopX:
+                    case CommonExt.SettingXML.MachineRightTopX:
                         xmlNew.InnerText = settingFormat.dRightTopX.ToString();
                         break;
-                    case CommonExt.SettingXML.RightTopY:
+                    case CommonExt.SettingXML.MachineRightTopY:
                         xmlNew.InnerText = settingFormat.dRightTopY.ToString();
                         break;
-                    case CommonExt.SettingXML.RightDownX:
+                    case CommonExt.SettingXML.MachineRightDownX:
                         xmlNew.InnerText = settingFormat.dRightDownX.ToString();
                         break;
-                    case CommonExt.SettingXML.RightDownY:
+                    case CommonExt.SettingXML.MachineRightDownY:
                         xmlNew.InnerText = settingFormat.dRightDownY.ToString();
                         break;
 
                     case CommonExt.SettingXML.NewSunUp_Indentation:
                         xmlNew.InnerText = settingFormat.NewSunUp_Indentation.ToString();
                         break;
-                    case CommonExt.SettingXML.dStDevP_StartIndex:
+                    case CommonExt.SettingXML.StDevP_StartIndex:
                         xmlNew.InnerText = settingFormat.dStDevP_StartIndex.ToString();
                         break;
-                    case CommonExt.SettingXML.GenBriveriaReport:
+                    case CommonExt.SettingXML.Gen_BRIVERIA_Report:
                         xmlNew.InnerText = settingFormat.GenBriveriaReport.ToString();
                         break;
-                    case CommonExt.SettingXML.PassRateByID:
+                    case CommonExt.SettingXML.Pass_Rate_ByID:
                         xmlNew.InnerText = settingFormat.PassRateByID.ToString();
                         break;
 

@@ -241,7 +241,7 @@ namespace FuncMethodCmd
                             // If the criterion is neither DotNetLSM nor TLS, k and b keep their
                             // default values.
                             LineEquation lineEquation = new LineEquation();
-                            if (m_Panel_LocalVar.PanelTestTool_Var.judgementCriteria == CommonExt.Judgemant_Criteria.DotNetLSM)
+                            if (m_Panel_LocalVar.PanelTestTool_Var.judgementCriteria == CommonExt.Judgemant_Criteria.LSM)
                             {
                                 lineEquation.k = LsmRst.Slope;
                                 lineEquation.b = LsmRst.YIntercept;

@@ -336,7 +336,7 @@ namespace FuncMethodCmd
                     #region"LSM Method"
                     // LSM and best-fit share one rule, comparing the LSM deviation instead of the
                     // raw tolerance.
-                    case Judgemant_Criteria.ByLSM:
+                    case Judgemant_Criteria.LSM:
                     case Judgemant_Criteria.ByBestFit:
                         foreach (MultiPanelTest_VAR.LogFormate v in m_Panel_LocalVar.VarPanelTest_Multi.TotalLog)
                         {

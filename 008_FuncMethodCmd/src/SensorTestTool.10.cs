@@ -149,7 +149,7 @@ namespace FuncMethodCmd
                 string rowValue = null;
                 switch (item)
                 {
-                    case MPResult_PowerTest.VDD33_LVD_Flag:
+                    case MPResult_PowerTest.VDD33_Low_Voltage_Detect_Flag:
                     {
                         // If the header does not match, both power rows show "*Not Support". The
                         // "*" marks the cell the same way a failure is marked.
@@ -165,7 +165,7 @@ namespace FuncMethodCmd
                         }
                     }
                     break;
-                    case MPResult_PowerTest.VDD33_LVD_LEVEL_SEL:
+                    case MPResult_PowerTest.VDD33_Low_Voltage_Detect_Sel:
                     {
                         if (!result.header_matched)
                         {
@@ -461,7 +461,7 @@ namespace FuncMethodCmd
             { // update SequenceNumber, result
                 // At Begin, the main form gets "sequence,ON_GOING" for the selected device before
                 // any progress update.
-                LocalVariable.Var_Multi.MultiDev_SendMSG(StaticVar.MainFormHandle, enWM_MSG.WM_MAIN_TEST_STATUS, (IntPtr)m_iSelectedDev, string.Format("{0},{1}", ArrTestResult[item].iTestSequence, MultiSenTest_VAR.TestResult.ON_GOING));
+                LocalVariable.Var_Multi.MultiDev_SendMSG(StaticVar.MainFormHandle, enWM_MSG.WM_MAIN_TEST_STATUS, (IntPtr)m_iSelectedDev, string.Format("{0},{1}", ArrTestResult[item].iTestSequence, MultiSenTest_VAR.TestResult.Testing));
 
                 if (item == TestItemNameDefine.ST_SHORT_TEST && LocalVariable.VarSenTest_Multi.NowStation == SensorTestStation.FPC)
                 {//Test FPC, show FPC warning message to notify user to retest Shore Test
@@ -769,7 +769,7 @@ namespace FuncMethodCmd
             // default of true.
             GenLog.SensorTest.GpioTest_V3(genlog, rtnStu.iFailCnts == 0, resultUART, resultINT, resultBridgePin, true);
             // The touch mode is set back to Normal after the GPIO test, whatever the result.
-            m_GBV_globe._DeviceMain.SetTouchMode_API(TouchMode.Normal, Command._SWITCH.Dis);
+            m_GBV_globe._DeviceMain.SetTouchMode_API(TouchMode.NormalMode, Command._SWITCH.Dis);
             #endregion
         }
         #endregion

@@ -311,7 +311,7 @@ namespace FuncMethodCmd
             #endregion
 
             // The device is returned to Demo mode after the Idle command sent at the start.
-            m_GBV_globe._DeviceMain.SetTouchMode_API(TouchMode.Demo, Command._SWITCH.Dis);
+            m_GBV_globe._DeviceMain.SetTouchMode_API(TouchMode.NormalMode, Command._SWITCH.Dis);
         }
 
         int gpio_test(IntPtr genlog, bool is_v6, IntPtr data)
@@ -605,7 +605,7 @@ namespace FuncMethodCmd
                         case enPaintTestPattern.Key:
                             // The key test runs only when the panel has keys and the device is a
                             // Bridge_I2C device; otherwise the result is left unchanged.
-                            if ((LocalVariable.Var_Multi.DevPanelInfo.iKeyAmounts <= 0) || (StaticVar.lsMain_USBDevInfo[m_iSelectedDev].stuDeviceType == DEV_INTERFACE_TYPE.Bridge_I2C) == false)
+                            if ((LocalVariable.Var_Multi.DevPanelInfo.iKeyAmounts <= 0) || (StaticVar.lsMain_USBDevInfo[m_iSelectedDev].stuDeviceType == DEV_INTERFACE_TYPE.USB_BRIDGE) == false)
                             {
                                 result = result;
                                 break;
@@ -624,7 +624,7 @@ namespace FuncMethodCmd
  
             // On a Bridge I2C device, the interrupt pin is set back to float once painting is
             // finished.
-            if(StaticVar.lsMain_USBDevInfo[m_iSelectedDev].stuDeviceType == DEV_INTERFACE_TYPE.Bridge_I2C)
+            if(StaticVar.lsMain_USBDevInfo[m_iSelectedDev].stuDeviceType == DEV_INTERFACE_TYPE.USB_BRIDGE)
             {
                 m_GBV_globe.m_Flow.SetBridge_INT_Status_API(GPIO_PIN_TYPE.Float);
             }

@@ -253,7 +253,7 @@ namespace FuncMethodCmd
             string strReportFileName_NG = "";
             string strCopyCSV_Path = GetMainSetValue(SectionName.Report.ToString(), KeyName.Path.ToString());
             string strCopyPathRule = GetMainSetValue(SectionName.Report.ToString(), KeyName.PathRule.ToString());
-            string strFolderMoiblePath = enReportPathRule.AbsolutePath.Desc();
+            string strFolderMoiblePath = enReportPathRule.Absolute_Path.Desc();
 
             if (strCopyPathRule == strFolderMoiblePath)
             {
@@ -374,7 +374,7 @@ namespace FuncMethodCmd
 
             //BarCode
             bool bIsAttachBarCode = false;
-            if (MyTool.GetIntegerSomeBit(iReportFileRule, (int)enReportFileRule.BarCode) == 1)
+            if (MyTool.GetIntegerSomeBit(iReportFileRule, (int)enReportFileRule.Barcode) == 1)
             {
                 bIsAttachBarCode = true;
                 var valueTmp = lsKeyValue.Find(x => x.Contains("Barcode"));

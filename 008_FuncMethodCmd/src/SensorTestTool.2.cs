@@ -74,7 +74,7 @@ namespace FuncMethodCmd
             // 6, and its enum name goes into strTmp.
             if (tmp_ver.Major != 3 && tmp_ver.Major != 6)
             {
-                LocalVariable.Var_Multi.ProtocolType = enPROTOCOL.UNKNOW;
+                LocalVariable.Var_Multi.ProtocolType = enPROTOCOL.none;
             }
             else
             {
@@ -95,7 +95,7 @@ namespace FuncMethodCmd
             }
             else
             {
-                m_GBV_globe.TestInterface = DEV_INTERFACE_TYPE.UNKNOWN;
+                m_GBV_globe.TestInterface = DEV_INTERFACE_TYPE.DEF;
             }
 
 
@@ -461,7 +461,7 @@ namespace FuncMethodCmd
                 StaticVar.bStartTimerOnTouch = _Profile_File.IniReadBool(TestName, "Paint_StartTimerOnTouch", false);
                 StaticVar.bAutoRotationAngle = _Profile_File.IniReadBool(TestName, "AutoRotationAngle", false);
 
-                StaticVar.bDrawingTestFailStop = _Profile_File.IniReadBool(_SecOperator_Mode, enOP_Mode.DrawingTestFailStop.ToString(), false);
+                StaticVar.bDrawingTestFailStop = _Profile_File.IniReadBool(_SecOperator_Mode, enOP_Mode.Drawing_Test_FailStop.ToString(), false);
                 StaticVar.bTestFinishPwrDown = _Profile_File.IniReadBool(_SecOperator_Mode, enOP_Mode.TestFinishPwrDown.ToString(), false);
                 StaticVar.bTestAllDone_FailStop = _Profile_File.IniReadBool(_SecOperator_Mode, enOP_Mode.TestAllDone_FailStop.ToString(), false);
                 StaticVar.bTestAllDone_FailClose = _Profile_File.IniReadBool(_SecOperator_Mode, enOP_Mode.TestAllDone_FailClose.ToString(), false);

@@ -26,10 +26,10 @@ namespace FuncMethodCmd
             //Init Flow -> bridge device
             m_GBV_globe.m_Flow.g_OpenReadMonitor();
             string _ProocolType = StaticVar.lsMain_USBDevInfo[m_iSelectedDev].stuDeviceType.Desc();
-            if (StaticVar.lsMain_USBDevInfo[m_iSelectedDev].stuDeviceType == DEV_INTERFACE_TYPE.I2C_Bridge)
+            if (StaticVar.lsMain_USBDevInfo[m_iSelectedDev].stuDeviceType == DEV_INTERFACE_TYPE.USB_BRIDGE)
             {
                 if (!m_GBV_globe.m_Flow.BridgeSettingInit_API(StaticVar.bridgeSetting.m_bridge_var.iPower_On_DelayTime) ||
-                            !m_GBV_globe.m_Flow.SetBridge_INT_Status_API(GPIO_PIN_TYPE.High))
+                            !m_GBV_globe.m_Flow.SetBridge_INT_Status_API(GPIO_PIN_TYPE.HIGH))
                 {
                     ErrMsg += string.Format("Bridge initial error or connection error!!\n");
                     return false;
@@ -70,11 +70,11 @@ namespace FuncMethodCmd
                 LocalVariable.Var_Multi.Protocol_VerNum.Build);
 
             NowProtocol = string.Format("Protocol_V{0}_{1}", (LocalVariable.Var_Multi.ProtocolType == 
-                enPROTOCOL.ProtocolV6 ? 6 : 3), _ProocolType);
+                enPROTOCOL.V6 ? 6 : 3), _ProocolType);
 
             // The out strings are already filled before this check, so a caller gets the protocol
             // and MCU text even when the device is not in AP mode.
-            if (LocalVariable.FW_Upgrade_DevStatus.Master_Mode != FW_MODE.APP_MODE)
+            if (LocalVariable.FW_Upgrade_DevStatus.Master_Mode != FW_MODE.AP_MODE)
             {
                 ErrMsg += string.Format("[MSG] Now Device is not AP Mode!!\n");
                 return false;
@@ -90,13 +90,13 @@ namespace FuncMethodCmd
             string sCustomerID = "not support";
             string sFWID = "not support";
 
-            FW_MODE nowMode = FW_MODE.APP_MODE;
+            FW_MODE nowMode = FW_MODE.AP_MODE;
 
             bool ret_b = false;
             bool btemp = m_GBV_globe._DeviceMain.CheckDevMode_API(ref ret_b, FW_MODE.ICE_MODE);
             // ret_b set means the mode query itself failed (UNKNOWN_MODE); otherwise the call's
             // return value tells ICE mode from AP mode.
-            nowMode = (ret_b ? FW_MODE.UNKNOWN_MODE : (btemp ? FW_MODE.ICE_MODE : FW_MODE.APP_MODE));
+            nowMode = (ret_b ? FW_MODE.UNKNOW_MODE : (btemp ? FW_MODE.ICE_MODE : FW_MODE.AP_MODE));
             if (ret_b)
                 return false;
 
@@ -136,7 +136,7 @@ namespace FuncMethodCmd
 
             switch (_ItemFunType)
             {
-                case FunType.INIT:
+                case FunType.Init:
                     return IC_VerifyTest_Init();
                 case FunType.START:
                 case FunType.RETEST:
@@ -174,10 +174,10 @@ namespace FuncMethodCmd
                 , enSPECShowType.SingleShowAndCheck, enSPECFormat.Text, enSPECVisible.Visible);
             // The Interface spec offers I2C and I2C_Bridge as the selectable choices.
             AddTestItemAttributes(ref item.SPEC, "Interface", "", string.Join(";",
-                    new string[]{ DEV_INTERFACE_TYPE.I2C.ToString(),DEV_INTERFACE_TYPE.I2C_Bridge.ToString()})
+                    new string[]{ DEV_INTERFACE_TYPE.I2C.ToString(),DEV_INTERFACE_TYPE.USB_BRIDGE.ToString()})
                 , enSPECShowType.ExtraControl, enSPECFormat.Text, enSPECVisible.Visible);
             AddTestItemAttributes(ref item.SPEC, "PID", "0x0001" , "0x{0:X}"
-                , enSPECShowType.SingleShowAndCheck, enSPECFormat.Hex, enSPECVisible.Visible);
+                , enSPECShowType.SingleShowAndCheck, enSPECFormat._Hex, enSPECVisible.Visible);
             AddTestItemAttributes(ref item.SPEC, "XChannel", "0" , "{0}"
                 , enSPECShowType.SingleShowAndCheck, enSPECFormat.Number, enSPECVisible.Visible);
             AddTestItemAttributes(ref item.SPEC, "YChannel", "0" , "{0}"
@@ -200,7 +200,7 @@ namespace FuncMethodCmd
             {
                 StaticVar.LogWrite(ConsoleLogType.Title, "\r\n************Sensor Test - IC Verify************\r\n");
 
-                if (LocalVariable.Var_Multi.ProtocolType == enPROTOCOL.ProtocolV6)
+                if (LocalVariable.Var_Multi.ProtocolType == enPROTOCOL.V6)
                 {
                     // The touch mode used during the test depends on the protocol generation.
                     // Debug mode is set again after a START run.
@@ -237,15 +237,15 @@ namespace FuncMethodCmd
             if (_ItemFunType == FunType.START)
             {
                 //Test HandShack Mode
-                if (!m_GBV_globe._DeviceMain.CheckDevMode_API(ref LocalVariable.VarSenTest_Multi.bIsDevErr, FW_MODE.APP_MODE))
+                if (!m_GBV_globe._DeviceMain.CheckDevMode_API(ref LocalVariable.VarSenTest_Multi.bIsDevErr, FW_MODE.AP_MODE))
                 {
                     if (LocalVariable.VarSenTest_Multi.bIsDevErr)
                     {
-                        LocalVariable.VarSenTest_Multi._GridView_Cell.strTotleReult_ErrCode += ErrorMessage.ErrMsg.SensorTest.TestDevErrMsg_3.Desc() + "\r\n";
+                        LocalVariable.VarSenTest_Multi._GridView_Cell.strTotleReult_ErrCode += ErrorMessage.ErrMsg.SensorTest.DeviceNotFound.Desc() + "\r\n";
                     }
                     else
                     {
-                        LocalVariable.VarSenTest_Multi._GridView_Cell.strTotleReult_ErrCode += ErrorMessage.ErrMsg.SensorTest.TestDevErrMsg_4.Desc() + "\r\n";
+                        LocalVariable.VarSenTest_Multi._GridView_Cell.strTotleReult_ErrCode += ErrorMessage.ErrMsg.SensorTest.Device_Not_AP_Mode.Desc() + "\r\n";
                     }
                     bNeedTestFail = true;
                 }
@@ -256,7 +256,7 @@ namespace FuncMethodCmd
                 if (ConnectCnts.Count == 0)
                 {
                     bNeedTestFail = true;
-                    LocalVariable.VarSenTest_Multi._GridView_Cell.strTotleReult_ErrCode += ErrorMessage.ErrMsg.SensorTest.TestDevErrMsg_3.Desc() + "\r\n";
+                    LocalVariable.VarSenTest_Multi._GridView_Cell.strTotleReult_ErrCode += ErrorMessage.ErrMsg.SensorTest.DeviceNotFound.Desc() + "\r\n";
                 }
             }
             else if (_Report.ContainsKey(TestItemNameDefine.IC_Verify))
@@ -264,8 +264,8 @@ namespace FuncMethodCmd
                 var vfResult = _Report[TestItemNameDefine.IC_Verify];
                 // On a retest, a saved report that contains either device error message fails
                 // again without reading any values.
-                bNeedTestFail = (vfResult.Find(x => x.Contains(ErrorMessage.ErrMsg.SensorTest.TestDevErrMsg_3.Desc()))) != null;
-                bNeedTestFail |= (vfResult.Find(x => x.Contains(ErrorMessage.ErrMsg.SensorTest.TestDevErrMsg_4.Desc()))) != null;
+                bNeedTestFail = (vfResult.Find(x => x.Contains(ErrorMessage.ErrMsg.SensorTest.DeviceNotFound.Desc()))) != null;
+                bNeedTestFail |= (vfResult.Find(x => x.Contains(ErrorMessage.ErrMsg.SensorTest.Device_Not_AP_Mode.Desc()))) != null;
                 // A saved "[IC_Verify]" line marked NG does not stop the values from being rebuilt
                 // and shown. It still forces a fail at the end.
                 bIsReportNull |= vfResult.Find(x => x.Contains("[IC_Verify]")).Contains("NG");
@@ -397,7 +397,7 @@ namespace FuncMethodCmd
 
                 //2016/12/07 V1.0.10.0 pt 10.1 add Hidinfo PID
                 hidInfo = new byte[0];
-                m_GBV_globe.m_Method_CMD.Get_HID_Info(FW_MODE.APP_MODE, LocalVariable.Var_Multi.Protocol_VerNum, out hidInfo);
+                m_GBV_globe.m_Method_CMD.Get_HID_Info(FW_MODE.AP_MODE, LocalVariable.Var_Multi.Protocol_VerNum, out hidInfo);
                 if (hidInfo != null)
                 {
                     // The HID PID is little-endian. For example, hidInfo[0]=0x01 and
@@ -413,7 +413,7 @@ namespace FuncMethodCmd
                     if (!StaticVar.lsMain_USBDevInfo[m_iSelectedDev].bIsHID_Over_I2C)
                         sReadIcPID = string.Format("{0:X4}", StaticVar.lsMain_USBDevInfo[m_iSelectedDev].usPID);
                     else
-                        GetSpecData(_result.SPEC, Testitem_IC_Verify.Hid_PID.ToString(), out sReadIcPID);
+                        GetSpecData(_result.SPEC, Testitem_IC_Verify.PID.ToString(), out sReadIcPID);
                 }
 
                 sReadCh = string.Format("X:{0} Y:{1}", LocalVariable.Var_Multi.DevPanelInfo.iAA_X, LocalVariable.Var_Multi.DevPanelInfo.iAA_Y);
@@ -496,16 +496,16 @@ namespace FuncMethodCmd
                 {
 
                 tempStr = "";
-                GetSpecData(_result.SPEC, Testitem_IC_Verify.Mcu_Type.ToString(), out tempStr);
+                GetSpecData(_result.SPEC, Testitem_IC_Verify.IC_Type.ToString(), out tempStr);
                 // Otherwise each value read from the report is compared as text with the current
                 // spec entry.
                 b_sReadMcu = (sReadMcu.Equals(tempStr)) ? true : false;
 
                 // 2017/05/08 v1.0.11.2 pt 1.1 fix Sensor Test,IC Verify re-test cannot do icverify.
-                GetSpecData(_result.SPEC, Testitem_IC_Verify.Interface_Type.ToString(), out tempStr);
+                GetSpecData(_result.SPEC, Testitem_IC_Verify.Interface.ToString(), out tempStr);
                 b_sReadInterface = (sReadInterface.Equals(tempStr)) ? true : false;
 
-                GetSpecData(_result.SPEC, Testitem_IC_Verify.Hid_PID.ToString(), out tempStr);
+                GetSpecData(_result.SPEC, Testitem_IC_Verify.PID.ToString(), out tempStr);
                 if(!tempStr.Equals("No Judge"))
                 {
                     tempStr = tempStr.ToUpper().Replace("0X", "");
@@ -546,18 +546,18 @@ namespace FuncMethodCmd
 
                 switch (type)
                 {
-                    case Testitem_IC_Verify.Mcu_Type:
+                    case Testitem_IC_Verify.IC_Type:
 
                         Cell_XYchNum = sReadMcu;
                         bResult = b_sReadMcu;
                         break;
 
-                    case Testitem_IC_Verify.Interface_Type:
+                    case Testitem_IC_Verify.Interface:
                         Cell_XYchNum = sReadInterface;
                         bResult = b_sReadInterface;
                         break;
 
-                    case Testitem_IC_Verify.Hid_PID:
+                    case Testitem_IC_Verify.PID:
                         Cell_XYchNum = sReadIcPID;
                         bResult = b_sReadIcPID;
                         break;
@@ -633,7 +633,7 @@ namespace FuncMethodCmd
             FunType _ItemFunType = (FunType)(Parameters[0]);
             switch (_ItemFunType)
             {
-                case FunType.INIT:
+                case FunType.Init:
                     return GPIOTest_Init();
                 case FunType.START:
                 case FunType.RETEST:

@@ -40,39 +40,39 @@ namespace FuncMethodCmd
             // ERROR or PIN_ERROR member, so an unconfigured pin shows as an error rather than a
             // real pin.
             string str_enum = string.Join(";", EnumTool.EnumToList<enGPIO_Direct>().Select(x => x.ToString()).ToArray());
-            AddTestItemAttributes(ref NowTestitem.SPEC, INI_Name_GPIOTest.I2C_SDA_Direct, enGPIO_Direct.ERROR, str_enum, enSPECShowType.COMBOBOX,
+            AddTestItemAttributes(ref NowTestitem.SPEC, INI_Name_GPIOTest.I2C_SDA_Direct, enGPIO_Direct.ERROR, str_enum, enSPECShowType.ComboBox,
                 enSPECFormat.FORMAT_STRING, enSPECVisible.VISIBLE, 0, 15);
-            AddTestItemAttributes(ref NowTestitem.SPEC, INI_Name_GPIOTest.I2C_SCL_Direct, enGPIO_Direct.ERROR, str_enum, enSPECShowType.COMBOBOX,
+            AddTestItemAttributes(ref NowTestitem.SPEC, INI_Name_GPIOTest.I2C_SCL_Direct, enGPIO_Direct.ERROR, str_enum, enSPECShowType.ComboBox,
                 enSPECFormat.FORMAT_STRING, enSPECVisible.VISIBLE, 0, 15);
-            AddTestItemAttributes(ref NowTestitem.SPEC, INI_Name_GPIOTest.I2C_INT_Direct, enGPIO_Direct.ERROR, str_enum, enSPECShowType.COMBOBOX,
+            AddTestItemAttributes(ref NowTestitem.SPEC, INI_Name_GPIOTest.I2C_INT_Direct, enGPIO_Direct.ERROR, str_enum, enSPECShowType.ComboBox,
             enSPECFormat.FORMAT_STRING, enSPECVisible.VISIBLE, 0, 15);
 
             str_enum = string.Join(";", EnumTool.EnumToList<enGPIO_INT_Direct>().Select(x => x.ToString()).ToArray());
-            AddTestItemAttributes(ref NowTestitem.SPEC, INI_Name_GPIOTest.I2C_INT_IC_Direct, enGPIO_INT_Direct.ERROR, str_enum, enSPECShowType.COMBOBOX,
+            AddTestItemAttributes(ref NowTestitem.SPEC, INI_Name_GPIOTest.I2C_INT_IC_Direct, enGPIO_INT_Direct.ERROR, str_enum, enSPECShowType.ComboBox,
                 enSPECFormat.FORMAT_STRING, enSPECVisible.VISIBLE, 0, 15);
             str_enum = string.Join(";", EnumTool.EnumToList<enGPIO_RST_Direct>().Select(x => x.ToString()).ToArray());
-            AddTestItemAttributes(ref NowTestitem.SPEC, INI_Name_GPIOTest.I2C_RST_Direct, enGPIO_RST_Direct.ERROR, str_enum, enSPECShowType.COMBOBOX,
+            AddTestItemAttributes(ref NowTestitem.SPEC, INI_Name_GPIOTest.I2C_RST_Direct, enGPIO_RST_Direct.ERROR, str_enum, enSPECShowType.ComboBox,
                 enSPECFormat.FORMAT_STRING, enSPECVisible.VISIBLE, 0, 15);
 
             str_enum = string.Join(";", EnumTool.EnumToList<enBridge_Pin>().Select(x => x.ToString()).ToArray());
-            AddTestItemAttributes(ref NowTestitem.SPEC, INI_Name_GPIOTest.SDA_Pin, enBridge_Pin.PIN_ERROR, str_enum, enSPECShowType.COMBOBOX,
+            AddTestItemAttributes(ref NowTestitem.SPEC, INI_Name_GPIOTest.SDA_Pin, enBridge_Pin.PIN_ERROR, str_enum, enSPECShowType.ComboBox,
                 enSPECFormat.FORMAT_STRING, enSPECVisible.VISIBLE, 0, 15);
-            AddTestItemAttributes(ref NowTestitem.SPEC, INI_Name_GPIOTest.SCL_Pin, enBridge_Pin.PIN_ERROR, str_enum, enSPECShowType.COMBOBOX,
+            AddTestItemAttributes(ref NowTestitem.SPEC, INI_Name_GPIOTest.SCL_Pin, enBridge_Pin.PIN_ERROR, str_enum, enSPECShowType.ComboBox,
                 enSPECFormat.FORMAT_STRING, enSPECVisible.VISIBLE, 0, 15);
-            AddTestItemAttributes(ref NowTestitem.SPEC, INI_Name_GPIOTest.INT_Pin, enBridge_Pin.PIN_ERROR, str_enum, enSPECShowType.COMBOBOX,
+            AddTestItemAttributes(ref NowTestitem.SPEC, INI_Name_GPIOTest.INT_Pin, enBridge_Pin.PIN_ERROR, str_enum, enSPECShowType.ComboBox,
                 enSPECFormat.FORMAT_STRING, enSPECVisible.VISIBLE, 0, 15);
             str_enum = string.Join(";", EnumTool.EnumToList<enBridge_INTPin>().Select(x => x.ToString()).ToArray());
             // INT and RST have their own enums with a concrete default pin, unlike SDA/SCL/INT
             // bridge pins, which default to PIN_ERROR.
-            AddTestItemAttributes(ref NowTestitem.SPEC, INI_Name_GPIOTest.INT_IC_Or_VDD, enBridge_INTPin.PIN_INT, str_enum, enSPECShowType.COMBOBOX,
+            AddTestItemAttributes(ref NowTestitem.SPEC, INI_Name_GPIOTest.INT_IC_Or_VDD, enBridge_INTPin.PIN_INT, str_enum, enSPECShowType.ComboBox,
                 enSPECFormat.FORMAT_STRING, enSPECVisible.VISIBLE, 0, 15);
 
             str_enum = string.Join(";", EnumTool.EnumToList<enBridge_RSTPin>().Select(x => x.ToString()).ToArray());
-            AddTestItemAttributes(ref NowTestitem.SPEC, INI_Name_GPIOTest.RST_Pin, enBridge_RSTPin.PIN_RST, str_enum, enSPECShowType.COMBOBOX,
+            AddTestItemAttributes(ref NowTestitem.SPEC, INI_Name_GPIOTest.RST_Pin, enBridge_RSTPin.PIN_RST, str_enum, enSPECShowType.ComboBox,
                 enSPECFormat.FORMAT_STRING, enSPECVisible.VISIBLE, 0, 15);
-            AddTestItemAttributes(ref NowTestitem.SPEC, INI_Name_GPIOTest.Pin_Mode_Conflict, false, "", enSPECShowType.CHECK_BOX,
+            AddTestItemAttributes(ref NowTestitem.SPEC, INI_Name_GPIOTest.Pin_Mode_Conflict, false, "", enSPECShowType.Checkbox,
                 enSPECFormat.FORMAT_BOOL, enSPECVisible.VISIBLE, 0, 0);
-            AddTestItemAttributes(ref NowTestitem.SPEC, INI_Name_GPIOTest.Scanning_in_the_firmware, false, "", enSPECShowType.CHECK_BOX,
+            AddTestItemAttributes(ref NowTestitem.SPEC, INI_Name_GPIOTest.Scanning_in_the_firmware, false, "", enSPECShowType.Checkbox,
                 enSPECFormat.FORMAT_BOOL, enSPECVisible.VISIBLE, 0, 0);
             // CMD_OFF and CMD_ON are hidden hex-text settings, kept as strings, not numbers.
             AddTestItemAttributes(ref NowTestitem.SPEC, INI_Name_GPIOTest.CMD_OFF, "0xFF", "{0}", enSPECShowType.SHOW_ONLY,
@@ -100,44 +100,44 @@ namespace FuncMethodCmd
                 m_GBV_globe.m_Method_CMD.Set_IC_GPIO_Status(_enGPIO_Direct, TestItem, GPIO_PIN_TYPE.INPUT, 100);
                 // IC pin as input: the bridge drives high, then low, and the IC's read-back must
                 // match each level.
-                if (_enGPIO_Direct == enGPIO_Direct.GPIO_DIRECT_INPUT)//設置I2C_GPIO
+                if (_enGPIO_Direct == enGPIO_Direct.IN)//設置I2C_GPIO
                 {
-                    m_GBV_globe.m_Method_CMD.SetBridge_Pin_Status(Bridge_Pin, GPIO_PIN_TYPE.OUTPUT_HIGH, "100");
+                    m_GBV_globe.m_Method_CMD.SetBridge_Pin_Status(Bridge_Pin, GPIO_PIN_TYPE.HIGH, "100");
                     // Result is accumulated with &=, so once a step fails it stays false. The
                     // low-level step below therefore appends its fail text too, even if only the
                     // high step failed.
-                    Result &= m_GBV_globe.m_Method_CMD.Get_Pin_Status(TestItem, GPIO_PIN_TYPE.OUTPUT_HIGH);
+                    Result &= m_GBV_globe.m_Method_CMD.Get_Pin_Status(TestItem, GPIO_PIN_TYPE.HIGH);
                     if (!Result)
                     {
-                        strFailDetail = strFailDetail + string.Format("{0}_{1} Test Fail, ", _enGPIO_Direct, GPIO_PIN_TYPE.OUTPUT_HIGH);
+                        strFailDetail = strFailDetail + string.Format("{0}_{1} Test Fail, ", _enGPIO_Direct, GPIO_PIN_TYPE.HIGH);
                     }
                     // The 100 ms gap separates the high and low checks, so the second read does
                     // not catch the line mid-transition.
                     MyTool.Delay_ms(100);
-                    m_GBV_globe.m_Method_CMD.SetBridge_Pin_Status(Bridge_Pin, GPIO_PIN_TYPE.OUTPUT_LOW, "100");
-                    Result &= m_GBV_globe.m_Method_CMD.Get_Pin_Status(TestItem, GPIO_PIN_TYPE.OUTPUT_LOW);
+                    m_GBV_globe.m_Method_CMD.SetBridge_Pin_Status(Bridge_Pin, GPIO_PIN_TYPE.LOW, "100");
+                    Result &= m_GBV_globe.m_Method_CMD.Get_Pin_Status(TestItem, GPIO_PIN_TYPE.LOW);
                     if (!Result)
                     {
-                        strFailDetail = strFailDetail + string.Format("{0}_{1} Test Fail, ", _enGPIO_Direct, GPIO_PIN_TYPE.OUTPUT_LOW);
+                        strFailDetail = strFailDetail + string.Format("{0}_{1} Test Fail, ", _enGPIO_Direct, GPIO_PIN_TYPE.LOW);
                     }
                 }
                 // IC pin as output: the IC drives and the bridge reads back, which is the reverse
                 // of the input case. Any other direction value drives nothing and leaves Result
                 // true.
-                if (_enGPIO_Direct == enGPIO_Direct.GPIO_DIRECT_OUTPUT)//設置Bridge
+                if (_enGPIO_Direct == enGPIO_Direct.OUT)//設置Bridge
                 {
-                    m_GBV_globe.m_Method_CMD.Set_Pin_Status(TestItem, GPIO_PIN_TYPE.OUTPUT_HIGH);
-                    Result &= m_GBV_globe.m_Method_CMD.GetBridge_Pin_Status(Bridge_Pin, GPIO_PIN_TYPE.OUTPUT_HIGH);
+                    m_GBV_globe.m_Method_CMD.Set_Pin_Status(TestItem, GPIO_PIN_TYPE.HIGH);
+                    Result &= m_GBV_globe.m_Method_CMD.GetBridge_Pin_Status(Bridge_Pin, GPIO_PIN_TYPE.HIGH);
                     if (!Result)
                     {
-                        strFailDetail = strFailDetail + string.Format("{0}_{1} Test Fail, ", _enGPIO_Direct, GPIO_PIN_TYPE.OUTPUT_HIGH);
+                        strFailDetail = strFailDetail + string.Format("{0}_{1} Test Fail, ", _enGPIO_Direct, GPIO_PIN_TYPE.HIGH);
                     }
                     MyTool.Delay_ms(100);
-                    m_GBV_globe.m_Method_CMD.Set_Pin_Status(TestItem, GPIO_PIN_TYPE.OUTPUT_LOW);
-                    Result &= m_GBV_globe.m_Method_CMD.GetBridge_Pin_Status(Bridge_Pin, GPIO_PIN_TYPE.OUTPUT_LOW);
+                    m_GBV_globe.m_Method_CMD.Set_Pin_Status(TestItem, GPIO_PIN_TYPE.LOW);
+                    Result &= m_GBV_globe.m_Method_CMD.GetBridge_Pin_Status(Bridge_Pin, GPIO_PIN_TYPE.LOW);
                     if (!Result)
                     {
-                        strFailDetail = strFailDetail + string.Format("{0}_{1} Test Fail, ", _enGPIO_Direct, GPIO_PIN_TYPE.OUTPUT_LOW);
+                        strFailDetail = strFailDetail + string.Format("{0}_{1} Test Fail, ", _enGPIO_Direct, GPIO_PIN_TYPE.LOW);
                     }
                 }
                 // The pin is always released to float after the test, whatever the result, so a
@@ -182,12 +182,12 @@ namespace FuncMethodCmd
                 // or ends in "Fail" at the step that failed. The second pass relies on the word
                 // "Fail".
                 strFailDetail = strFailDetail + string.Format("RISING Test ");
-                m_GBV_globe.m_Method_CMD.Set_IC_INT_Status(GPIO_PIN_TYPE.OUTPUT_HIGH, 100);
+                m_GBV_globe.m_Method_CMD.Set_IC_INT_Status(GPIO_PIN_TYPE.HIGH, 100);
                 m_GBV_globe.m_Method_CMD.Get_Bridge_INT_Status(ref getInt);
 
                 // If the rising step fails, the falling step is skipped entirely, so the detail
                 // ends "RISING Test Fail".
-                if (getInt != GPIO_PIN_TYPE.OUTPUT_HIGH)
+                if (getInt != GPIO_PIN_TYPE.HIGH)
                 {
                     Result = false;
                     strFailDetail = strFailDetail + string.Format("Fail");
@@ -198,9 +198,9 @@ namespace FuncMethodCmd
                     // for the falling check.
                     MyTool.Delay_ms(30);
                     strFailDetail = strFailDetail + string.Format("FALLING Test ");
-                    m_GBV_globe.m_Method_CMD.Set_IC_INT_Status(GPIO_PIN_TYPE.OUTPUT_LOW, 100);
+                    m_GBV_globe.m_Method_CMD.Set_IC_INT_Status(GPIO_PIN_TYPE.LOW, 100);
                     m_GBV_globe.m_Method_CMD.Get_Bridge_INT_Status(ref getInt);
-                    if (getInt != GPIO_PIN_TYPE.OUTPUT_LOW)
+                    if (getInt != GPIO_PIN_TYPE.LOW)
                     {
                         Result = false;
                         strFailDetail = strFailDetail + string.Format("Fail");
@@ -286,11 +286,11 @@ namespace FuncMethodCmd
             #endregion
             AddTestItemAttributes(ref NowTestitem.SPEC, "Path", "", "{0:S}"
                 , enSPECShowType.SHOW_ONLY, enSPECFormat.FORMAT_STRING, enSPECVisible.VISIBLE, 0, 0);
-            AddTestItemAttributes(ref NowTestitem.SPEC, "Force_Upgrade", false, "", enSPECShowType.CHECK_BOX, enSPECFormat.FORMAT_BOOL, enSPECVisible.VISIBLE, 0, 0);
+            AddTestItemAttributes(ref NowTestitem.SPEC, "Force_Upgrade", false, "", enSPECShowType.Checkbox, enSPECFormat.FORMAT_BOOL, enSPECVisible.VISIBLE, 0, 0);
             // Checksum is stored as the text "0" and shown as hex with the format "0x{0:X}".
             AddTestItemAttributes(ref NowTestitem.SPEC, "FW_Checksum", "0", "0x{0:X}"
                               , enSPECShowType.SHOW_ONLY, enSPECFormat.FORMAT_NONE, enSPECVisible.VISIBLE, 0x0FFFFFF, 0);
-            AddTestItemAttributes(ref NowTestitem.SPEC, "Bridge_HW_Reset", false, "", enSPECShowType.CHECK_BOX, enSPECFormat.FORMAT_BOOL, enSPECVisible.INVISIBLE, 0, 0); 
+            AddTestItemAttributes(ref NowTestitem.SPEC, "Bridge_HW_Reset", false, "", enSPECShowType.Checkbox, enSPECFormat.FORMAT_BOOL, enSPECVisible.INVISIBLE, 0, 0); 
             ArrTestResult[TestItemNameDefine.Item_DownloadFW] = NowTestitem;
             
             return true;
@@ -475,7 +475,7 @@ namespace FuncMethodCmd
                             enSPECShowType.SHOW_ONLY, enSPECFormat.FORMAT_INT, enSPECVisible.INVISIBLE, 100, 1);
             AddTestItemAttributes(ref NowTestitem.SPEC, INI_Name_ShortTest.S_Threshold, 8000, "{0}",
                             enSPECShowType.SHOW_ONLY, enSPECFormat.FORMAT_INT, enSPECVisible.INVISIBLE, 50000, 0);
-            AddTestItemAttributes(ref NowTestitem.SPEC, INI_Name_ShortTest.Refix, false, "", enSPECShowType.CHECK_BOX, enSPECFormat.FORMAT_BOOL, enSPECVisible.INVISIBLE, 0, 0);
+            AddTestItemAttributes(ref NowTestitem.SPEC, INI_Name_ShortTest.Refix, false, "", enSPECShowType.Checkbox, enSPECFormat.FORMAT_BOOL, enSPECVisible.INVISIBLE, 0, 0);
             AddTestItemAttributes(ref NowTestitem.SPEC, INI_Name_ShortTest.SHT_Pattern, enPatternType.Solid_GreenBlock.ToString(), "{0}", enSPECShowType.SHOW_ONLY,
     enSPECFormat.FORMAT_STRING, enSPECVisible.INVISIBLE, 0, 0);
             AddTestItemAttributes(ref NowTestitem.SPEC, INI_Name_ShortTest.SHT_Color, "#FFFFFF", "{0:X}", enSPECShowType.SHOW_ONLY,
@@ -483,9 +483,9 @@ namespace FuncMethodCmd
             AddTestItemAttributes(ref NowTestitem.SPEC, INI_Name_ShortTest.Refix_V, 1000, "{0}",
     enSPECShowType.SHOW_ONLY, enSPECFormat.FORMAT_INT, enSPECVisible.INVISIBLE, 50000, 0);
             AddTestItemAttributes(ref NowTestitem.SPEC, INI_Name_ShortTest.bNoDCDC_CmdMode, false, "",
-    enSPECShowType.CHECK_BOX, enSPECFormat.FORMAT_BOOL, enSPECVisible.INVISIBLE, 0, 0);
+    enSPECShowType.Checkbox, enSPECFormat.FORMAT_BOOL, enSPECVisible.INVISIBLE, 0, 0);
             AddTestItemAttributes(ref NowTestitem.SPEC, INI_Name_ShortTest.SHT_Base, false, "",
-enSPECShowType.CHECK_BOX, enSPECFormat.FORMAT_BOOL, enSPECVisible.INVISIBLE, 0, 0);
+enSPECShowType.Checkbox, enSPECFormat.FORMAT_BOOL, enSPECVisible.INVISIBLE, 0, 0);
 
             NowTestitem.Spec_UI_PageName = Judgement.ReturnTestName(TestItemNameDefine.Item_Short_Test);
 

@@ -147,11 +147,11 @@ namespace FuncMethodCmd
             object _Cdc_t = null;
             if (LocalVariable.Var_Multi.ProtocolType == enPROTOCOL.V3)
             {
-                _Cdc_t = V3_CDC_MODE_Define.CDC_Type_Mutual.OpenTest;
+                _Cdc_t = V3_CDC_MODE_Define.CDC_Type_Mutual.Cap_MUTUAL_OPEN;
             }
             else
             {
-                _Cdc_t = V6_CDC_MODE_Define.CDC_Type_Mutual.OpenTest;
+                _Cdc_t = V6_CDC_MODE_Define.CDC_Type_Mutual.Open;
             }
             // Raw frames are read from the device only on a real test and only once per CDC type.
             // A cached entry is reused, and a failed read adds nothing.
@@ -175,7 +175,7 @@ namespace FuncMethodCmd
             
             // Replay and retest rebuild a single frame from the logged data instead of the device.
             // That frame is cached only when no frame is already stored for this CDC type.
-            if (_Act == FunType.Replay_Log || _Act == FunType.ReTest)
+            if (_Act == FunType.ReplayLog || _Act == FunType.ReTest)
             {
                 double[][,] _dumpRawData = new double[1][,];
                 _dumpRawData[0] = (double[,])this.ProcessingRawData_Calculate_ReplayLog(null, TestItemNameDefine.Open_Test);
@@ -204,7 +204,7 @@ namespace FuncMethodCmd
 
             #region 5.Call DLL
             // Replay skips the DLL call, so node_failed keeps whatever it last held.
-            if (_Act != FunType.Replay_Log) 
+            if (_Act != FunType.ReplayLog) 
             {
                 // The failure map has one entry per active-area node, plus one per key when
                 // hardware keys exist. For example, 10 x 16 nodes with 3 keys gives 163 entries.
@@ -445,7 +445,7 @@ namespace FuncMethodCmd
             }
             // Replay and retest need no per-frame tables, because no frames are read from the
             // device.
-            if (_Act == FunType.Replay_Log || _Act == FunType.ReTest)
+            if (_Act == FunType.ReplayLog || _Act == FunType.ReTest)
             {
                 return true;
             }
@@ -577,7 +577,7 @@ namespace FuncMethodCmd
                     break;
                 case FunType.Real_Test:
                 case FunType.ReTest:
-                case FunType.Replay_Log:
+                case FunType.ReplayLog:
                     if (_Act == FunType.Real_Test) StaticVar.LogWrite(ConsoleLogType.Test, "\r\n************Sensor Test - MicroOpen_Test************\r\n");
                     bResult &= this.MicroOpenTest_Action(Parameters);
                     break;
@@ -622,11 +622,11 @@ namespace FuncMethodCmd
             {
                 // Each micro-open item gets two spec entries: an enable check box named
                 // "<item>_En" and a text value named after the item itself.
-                this.AddTestItemAttributes(ref NowTestitem.SPEC, $@"{item.ToString()}_En", false, "", enSPECShowType.Check_Box, enSPECFormat.Boolean, enSPECVisible.Sub_Function_Show_Edit, 0, 0);
-                this.AddTestItemAttributes(ref NowTestitem.SPEC, $@"{item.ToString()}"   , null , "", enSPECShowType.Is_TextEdit, enSPECFormat.String , enSPECVisible.Sub_Function_Show, 0, 0);
+                this.AddTestItemAttributes(ref NowTestitem.SPEC, $@"{item.ToString()}_En", false, "", enSPECShowType.Checkbox, enSPECFormat.Boolean, enSPECVisible.Sub_Function_Show_Edit, 0, 0);
+                this.AddTestItemAttributes(ref NowTestitem.SPEC, $@"{item.ToString()}"   , null , "", enSPECShowType.Is_TextEdit, enSPECFormat._String , enSPECVisible.Sub_Function_Show, 0, 0);
             }
             this.AddTestItemAttributes(ref NowTestitem.SPEC, INI_Name_MicroOpenTest.ST_UIFixThreshold, 0, "", enSPECShowType.Show_UerDefine, enSPECFormat.Integer, enSPECVisible.Sub_Function_Show, 0, 0);
-            this.AddTestItemAttributes(ref NowTestitem.SPEC, INI_Name_MicroOpenTest.ST_Fix_Checker, false, "", enSPECShowType.Check_Box, enSPECFormat.Boolean, enSPECVisible.Sub_Function_Show_Edit, 0, 0);
+            this.AddTestItemAttributes(ref NowTestitem.SPEC, INI_Name_MicroOpenTest.ST_Fix_Checker, false, "", enSPECShowType.Checkbox, enSPECFormat.Boolean, enSPECVisible.Sub_Function_Show_Edit, 0, 0);
             this.AddTestItemAttributes(ref NowTestitem.SPEC, INI_Name_MicroOpenTest.ST_Threshold, 0, "", enSPECShowType.Show_UerDefine, enSPECFormat.Integer, enSPECVisible.Sub_Function_Show_Edit, 0, 0);
 
         }

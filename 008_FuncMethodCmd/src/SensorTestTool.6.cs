@@ -162,7 +162,7 @@ namespace FuncMethodCmd
 
                 // A golden run counts as having data if at least one of the two sectors came back
                 // from the replay log.
-                if (!sector_data.ContainsKey(MicroOpen_TestItems.Rx_Delta) && !sector_data.ContainsKey(MicroOpen_TestItems.Tx_Avg_Delta))
+                if (!sector_data.ContainsKey(MicroOpen_TestItems.RX_Delta) && !sector_data.ContainsKey(MicroOpen_TestItems.TX_Avg_Delta))
                 {
                     NowTestitem.strErrCode += "No Data";
                     NowTestitem.iFailCnts++;
@@ -203,16 +203,16 @@ namespace FuncMethodCmd
                 switch (JudgeCondition)
                 {
                     case RawDataJudgeCondition.RX_Delta:
-                        if (_Act != FunType.Para_GetGolden || Spec_Ens[MicroOpen_TestItems.Rx_Delta])
+                        if (_Act != FunType.Para_GetGolden || Spec_Ens[MicroOpen_TestItems.RX_Delta])
                         {
                             // i is the report page index. Page 0 is RX delta and page 1 is TX
                             // average delta, matching the IsReportNull slots.
                             i = 0;
                             iTmpFailCount = NowTestitem.iFailCnts;
-                            Judgement.Judge_Rx_Delta(Spec_Ens[MicroOpen_TestItems.Rx_Delta], LocalVariable.Var_Multi.DevPanelInfo.iAA_X - 1, LocalVariable.Var_Multi.DevPanelInfo.iAA_Y, LocalVariable.VarSenTest_Multi.MOpen.rx_delta, LocalVariable.VarSenTest_Multi.MOpen.rx_delta_node_failed, i, Frame_Cnt, ref NowTestitem);
+                            Judgement.Judge_Rx_Delta(Spec_Ens[MicroOpen_TestItems.RX_Delta], LocalVariable.Var_Multi.DevPanelInfo.iAA_X - 1, LocalVariable.Var_Multi.DevPanelInfo.iAA_Y, LocalVariable.VarSenTest_Multi.MOpen.rx_delta, LocalVariable.VarSenTest_Multi.MOpen.rx_delta_node_failed, i, Frame_Cnt, ref NowTestitem);
                             // A disabled item still runs through the judge, but its report page is
                             // marked empty.
-                            NowTestitem.IsReportNull[i] = !Spec_Ens[MicroOpen_TestItems.Rx_Delta];
+                            NowTestitem.IsReportNull[i] = !Spec_Ens[MicroOpen_TestItems.RX_Delta];
 
                             if (m_AutoGen.m_setting.enable)
                             {
@@ -222,14 +222,14 @@ namespace FuncMethodCmd
                         }
                         break;
                     case RawDataJudgeCondition.TX_Average_Delta:
-                        if (_Act != FunType.Para_GetGolden || Spec_Ens[MicroOpen_TestItems.Tx_Avg_Delta])
+                        if (_Act != FunType.Para_GetGolden || Spec_Ens[MicroOpen_TestItems.TX_Avg_Delta])
                         {
                             i = 1;
                             bool HWShort = false;
                             GetSpecData(NowTestitem.SPEC, INI_Name_MicroOpenTest.Enable_HWShortToRx.ToString(), out HWShort);
 
-                            Judgement.Judge_Tx_Delta(Spec_Ens[MicroOpen_TestItems.Tx_Avg_Delta], LocalVariable.Var_Multi.DevPanelInfo.iAA_Y - 1, LocalVariable.VarSenTest_Multi.MOpen.tx_avg_delta, LocalVariable.VarSenTest_Multi.MOpen.tx_avg_delta_node_failed, i, ref NowTestitem);
-                            NowTestitem.IsReportNull[i] = !Spec_Ens[MicroOpen_TestItems.Tx_Avg_Delta];
+                            Judgement.Judge_Tx_Delta(Spec_Ens[MicroOpen_TestItems.TX_Avg_Delta], LocalVariable.Var_Multi.DevPanelInfo.iAA_Y - 1, LocalVariable.VarSenTest_Multi.MOpen.tx_avg_delta, LocalVariable.VarSenTest_Multi.MOpen.tx_avg_delta_node_failed, i, ref NowTestitem);
+                            NowTestitem.IsReportNull[i] = !Spec_Ens[MicroOpen_TestItems.TX_Avg_Delta];
 
                             if (m_AutoGen.m_setting.enable)
                             {
@@ -278,15 +278,15 @@ namespace FuncMethodCmd
 
         protected virtual void AddUniformityTestItem(ref MultiSenTest_VAR.TestStatus NowTestitem)
         {
-            AddTestItemAttributes(ref NowTestitem.SPEC, "Detail_Log", false, "{0}", enSPECShowType.HIDE, enSPECFormat.Bool, enSPECVisible.Hide, 0, 0);
-            AddTestItemAttributes(ref NowTestitem.SPEC, "OpenFail_DontTestUniformity", false, "{0}", enSPECShowType.HIDE, enSPECFormat.Bool, enSPECVisible.Disable, 0, 0);
+            AddTestItemAttributes(ref NowTestitem.SPEC, "Detail_Log", false, "{0}", enSPECShowType.HIDE, enSPECFormat._Bool, enSPECVisible.Hide, 0, 0);
+            AddTestItemAttributes(ref NowTestitem.SPEC, "OpenFail_DontTestUniformity", false, "{0}", enSPECShowType.HIDE, enSPECFormat._Bool, enSPECVisible.Disable, 0, 0);
             AddTestItemAttributes(ref NowTestitem.SPEC, "Frame_Count", 0, "{0}", enSPECShowType.HEX, enSPECFormat.Value, enSPECVisible.Disable, 0, 100);
 
             //SectorTest
             foreach (Uniformity_SectorName sector in EnumTool.EnumToList<Uniformity_SectorName>())
             {
                 //En
-                AddTestItemAttributes(ref NowTestitem.SPEC, string.Format("{0}_En", sector), false, "", enSPECShowType.HIDE, enSPECFormat.Bool, enSPECVisible.Hide, 0, 0);
+                AddTestItemAttributes(ref NowTestitem.SPEC, string.Format("{0}_En", sector), false, "", enSPECShowType.HIDE, enSPECFormat._Bool, enSPECVisible.Hide, 0, 0);
 
                 //Threshold info
                 string[] names = Enum.GetNames(typeof(Uniformity_TestItems));

@@ -43,7 +43,7 @@ namespace FuncMethodCmd
             {
                 // Demo mode is switched off before the IC information is read and the paint tool
                 // is set up.
-                m_GBV_globe._DeviceMain.SetTouchMode_API(TouchMode.FW_DEMO_MODE, Command._SWITCH.Dis);
+                m_GBV_globe._DeviceMain.SetTouchMode_API(TouchMode.NormalMode, Command._SWITCH.Dis);
 
                 //取得機種訊息(通訊協定版本)
                 string strMCU_Ver = "";
@@ -66,9 +66,9 @@ namespace FuncMethodCmd
                     // The pattern's description decides the input object: any description
                     // containing "Pen" is tested as a stylus, all others as a finger.
                     if (EnumExtensions.Desc(Pattern).Contains("Pen"))
-                        LocalVariable.VarPaint_Multi.NowPaintTestObj = enPaintTestObj.StylusObj;
+                        LocalVariable.VarPaint_Multi.NowPaintTestObj = enPaintTestObj.Pen;
                     else
-                        LocalVariable.VarPaint_Multi.NowPaintTestObj = enPaintTestObj.FingerObj;
+                        LocalVariable.VarPaint_Multi.NowPaintTestObj = enPaintTestObj.Finger;
                     LocalVariable.PaintTool_Var.g_NowTestPattern = Pattern;
 
                     // Find returns the default value when no "Paint_" spec carries this pattern's
@@ -162,7 +162,7 @@ namespace FuncMethodCmd
 
                 // Only I2C devices get the bridge INT pin driven low after all patterns.
                 if (StaticVar.lsMain_USBDevInfo[m_iSelectedDev].stuDeviceType == DEV_INTERFACE_TYPE.INTERFACE_I2C)
-                    m_GBV_globe.m_Flow.SetBridge_INT_Status_API(GPIO_PIN_TYPE.Low);
+                    m_GBV_globe.m_Flow.SetBridge_INT_Status_API(GPIO_PIN_TYPE.LOW);
             }
             else //****************************Data Parser****************************
             {

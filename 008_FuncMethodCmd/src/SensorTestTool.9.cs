@@ -34,7 +34,7 @@ namespace FuncMethodCmd
                 string info = null;
                 switch (items.ToArray()[idx])
                 {
-                    case Testitem_IC_Verify.Type:
+                    case Testitem_IC_Verify.IC_Type:
                         is_pass = result.ic_type_matched;
                         info = new string(result.ic_name);
                         break;
@@ -42,7 +42,7 @@ namespace FuncMethodCmd
                         is_pass = result.interface_matched;
                         info = new string(result.ic_interface);
                         break;
-                    case Testitem_IC_Verify.Pid:
+                    case Testitem_IC_Verify.PID:
                         is_pass = result.pid_matched;
                         info = new string(result.ic_pid);
                         break;

@@ -107,15 +107,15 @@ namespace FuncMethodCmd
                         // match before the raw result is read.
                         if (LocalVariable.Var_Multi.Protocol_VerNum >= CommonExt.Ver.AP_604)
                         {
-                            LocalVariable.iFW_PrePacketSize = CommonExt.PacketSz.hex400;
+                            LocalVariable.iFW_PrePacketSize = CommonExt.PacketSz.PacketSz_1024_;
                         }
                         else if (LocalVariable.Var_Multi.Protocol_VerNum == CommonExt.Ver.BL_180)
                         {
-                            LocalVariable.iFW_PrePacketSize = CommonExt.PacketSz.hex400;
+                            LocalVariable.iFW_PrePacketSize = CommonExt.PacketSz.PacketSz_1024_;
                         }
                         else
                         {
-                            LocalVariable.iFW_PrePacketSize = CommonExt.PacketSz.hex800;
+                            LocalVariable.iFW_PrePacketSize = CommonExt.PacketSz.PacketSz_2048_;
                         }
                         LocalVariable.TuningVar.iTuningDataOriginal = new Byte[(Int32)LocalVariable.iFW_PrePacketSize];
                         m_GBV_globe.m_Flow.Is29SeriesBLmode = m_MPResult.Read_MPResult_Rawdata_BL_V6();
@@ -335,7 +335,7 @@ namespace FuncMethodCmd
             bCheck_Measure = bCheck_Measure && _Act == CommonExt.FunType.Autotest;
             // Only an I2C over USB bridge on the 2E protocol needs its packet length set. At
             // hex400 this call is skipped.
-            if (LocalVariable.Var_Multi.ProtocolType == CommonExt.enPROTOCOL.IIC_2E && LocalVariable.iFW_PrePacketSize != CommonExt.PacketSz.hex400 && CommonExt.StaticVar.lsMain_USBDevInfo[m_iSelectedDev].stuDeviceType == CommonExt.DEV_INTERFACE_TYPE.I2C_Over_USB)
+            if (LocalVariable.Var_Multi.ProtocolType == CommonExt.enPROTOCOL.IIC_2E && LocalVariable.iFW_PrePacketSize != CommonExt.PacketSz.PacketSz_1024_ && CommonExt.StaticVar.lsMain_USBDevInfo[m_iSelectedDev].stuDeviceType == CommonExt.DEV_INTERFACE_TYPE.I2C_Over_USB)
             {
                 m_GBV_globe.m_Flow.Set_SinglePacketLength((Int32)LocalVariable.iFW_PrePacketSize);
             }
@@ -515,7 +515,7 @@ namespace FuncMethodCmd
             /* log path*/
             string sReportPath = GetMainSetValue("Report", "Path");
             string sReportPathRule = GetMainSetValue("Report", "PathRule");
-            String RelativePath = CommonExt.enReportPathRule.Relative.Desc();
+            String RelativePath = CommonExt.enReportPathRule.Relative_Path.Desc();
             // A relative rule resolves the path against the tool directory. AutoGen overrides both
             // with its own log path.
             if (sReportPathRule == RelativePath)

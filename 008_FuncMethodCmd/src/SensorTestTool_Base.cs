@@ -45,7 +45,7 @@ namespace FuncMethodCmd
                     break;
                 case FunType.Real_Test:
                 case FunType.ReTest:
-                case FunType.Replay_Log:
+                case FunType.ReplayLog:
                     if (_Act == FunType.Real_Test) StaticVar.LogWrite(ConsoleLogType.Test, "\r\n************Sensor Test - P2P_Test************\r\n");
                     bResult &= P2PTest_Test(Parameters);
                     break;

@@ -124,7 +124,7 @@ namespace FuncMethodCmd
                                 {
                                     List<string> strLines = StructSpec.strDataFormat.Split(new char[] { ';' }).ToList();
                                     string Readed = "";
-                                    if (CommonExt.enSPECFormat.Bool == StructSpec.Format)
+                                    if (CommonExt.enSPECFormat._Bool == StructSpec.Format)
                                     {
                                         StructSpec.bTestEn = LoadIni.IniReadBool(strTestItemNameInside, StructSpec.Name, false);
                                         Readed = StructSpec.bTestEn.ToString();
@@ -158,7 +158,7 @@ namespace FuncMethodCmd
                                     string readback = LoadIni.IniReadValue(StructSpec.Name, DrawingSpec.Name, "NULL");
                                     if (readback == "NULL")
                                     {
-                                        if (DrawingSpec.ValueFormat == CommonExt.enSPECFormat.Hex)
+                                        if (DrawingSpec.ValueFormat == CommonExt.enSPECFormat._Hex)
                                         {
                                             // A hex default is normalised to "0x" and six
                                             // upper-case digits, for example "0x1f" becomes
@@ -185,7 +185,7 @@ namespace FuncMethodCmd
                         {
                             switch (StructSpec.ShowType)
                             {
-                                case CommonExt.enSPECShowType.CheckBox:
+                                case CommonExt.enSPECShowType.Checkbox:
                                     {
                                         StructSpec.bTestEn = LoadIni.IniReadBool(strTestItemNameInside, StructSpec.Name, false);
                                         break;
@@ -262,7 +262,7 @@ namespace FuncMethodCmd
                                         if (CommonExt.enReadFrom.File_Path == ReadFrom)
                                         {
                                             string Readed = "";
-                                            if (CommonExt.enSPECFormat.Bool == StructSpec.Format)
+                                            if (CommonExt.enSPECFormat._Bool == StructSpec.Format)
                                                 Readed = LoadIni.IniReadBool(strTestItemNameInside, StructSpec.Name, false).ToString();
                                             else if (CommonExt.enSPECFormat.Integer == StructSpec.Format)
                                                 Readed = LoadIni.IniReadInt(strTestItemNameInside, StructSpec.Name, 0).ToString();
@@ -428,7 +428,7 @@ namespace FuncMethodCmd
             {
                 string strFinalReportPath = GetMainSetValue("Report", "Path");
                 string strReportPathRuleValue = GetMainSetValue("Report", "PathRule");
-                string strStandard = enReportPathRule.Use_Relative.Desc();
+                string strStandard = enReportPathRule.Relative_Path.Desc();
                 // The report path is taken relative to the tool folder only when PathRule equals
                 // the Use_Relative description. Otherwise it is used as written.
                 if (strReportPathRuleValue == strStandard)

@@ -99,22 +99,22 @@ namespace FuncMethodCmd
                         strargs = EnumExtensions.DescArr(INI_Name_PaintRectangle.StdLayoutPath, '=').Select(x => x.Trim()).ToArray();
                         // The path settings use enSPECVisible.None, so they are registered with
                         // their default values but marked with no visible target.
-                        AddLineTestItemAttributes(ref tmpStatus.SPEC, itemDesp, strargs[0], strargs[1], enSPECShowType.Edit, enSPECFormat.String, enSPECVisible.None);
+                        AddLineTestItemAttributes(ref tmpStatus.SPEC, itemDesp, strargs[0], strargs[1], enSPECShowType.Edit, enSPECFormat._String, enSPECVisible.None);
 
                         strargs = EnumExtensions.DescArr(INI_Name_PaintRectangle.StdJsonPath, '=').Select(x => x.Trim()).ToArray();
-                        AddLineTestItemAttributes(ref tmpStatus.SPEC, itemDesp, strargs[0], strargs[1], enSPECShowType.Edit, enSPECFormat.String, enSPECVisible.None);
+                        AddLineTestItemAttributes(ref tmpStatus.SPEC, itemDesp, strargs[0], strargs[1], enSPECShowType.Edit, enSPECFormat._String, enSPECVisible.None);
 
                         strargs = EnumExtensions.DescArr(INI_Name_PaintRectangle.INI_StdReportPath, '=').Select(x => x.Trim()).ToArray();
-                        AddLineTestItemAttributes(ref tmpStatus.SPEC, itemDesp, strargs[0], strargs[1], enSPECShowType.Edit, enSPECFormat.String, enSPECVisible.None);
+                        AddLineTestItemAttributes(ref tmpStatus.SPEC, itemDesp, strargs[0], strargs[1], enSPECShowType.Edit, enSPECFormat._String, enSPECVisible.None);
 
                         strargs = EnumExtensions.DescArr(INI_Name_PaintRectangle.INI_HotkeyPath, '=').Select(x => x.Trim()).ToArray();
-                        AddLineTestItemAttributes(ref tmpStatus.SPEC, itemDesp, strargs[0], strargs[1], enSPECShowType.Edit, enSPECFormat.String, enSPECVisible.None);
+                        AddLineTestItemAttributes(ref tmpStatus.SPEC, itemDesp, strargs[0], strargs[1], enSPECShowType.Edit, enSPECFormat._String, enSPECVisible.None);
 
                         strargs = EnumExtensions.DescArr(INI_Name_PaintRectangle.RealReportPath, '=').Select(x => x.Trim()).ToArray();
-                        AddLineTestItemAttributes(ref tmpStatus.SPEC, itemDesp, strargs[0], strargs[1], enSPECShowType.Edit, enSPECFormat.String, enSPECVisible.None);
+                        AddLineTestItemAttributes(ref tmpStatus.SPEC, itemDesp, strargs[0], strargs[1], enSPECShowType.Edit, enSPECFormat._String, enSPECVisible.None);
 
                         strargs = EnumExtensions.DescArr(INI_Name_PaintRectangle.LayoutPath, '=').Select(x => x.Trim()).ToArray();
-                        AddLineTestItemAttributes(ref tmpStatus.SPEC, itemDesp, strargs[0], strargs[1], enSPECShowType.Edit, enSPECFormat.String, enSPECVisible.None);
+                        AddLineTestItemAttributes(ref tmpStatus.SPEC, itemDesp, strargs[0], strargs[1], enSPECShowType.Edit, enSPECFormat._String, enSPECVisible.None);
 
                         strargs = EnumExtensions.DescArr(INI_Name_PaintRectangle.Legend_Rectangle, '=').Select(x => x.Trim()).ToArray();
                         // The legend is kept as its raw string with Max and Min both 0.
@@ -141,10 +141,10 @@ namespace FuncMethodCmd
                         AddLineTestItemAttributes(ref tmpStatus.SPEC, itemDesp, strargs[0], Int32.Parse(strargs[1]), enSPECShowType.Edit, enSPECFormat.Integer, enSPECVisible.Both, Max: 9999, Min: 1);
 
                         strargs = EnumExtensions.DescArr(INI_Name_FreeDrawing.StdLayoutPath, '=').Select(x => x.Trim()).ToArray();
-                        AddLineTestItemAttributes(ref tmpStatus.SPEC, itemDesp, strargs[0], strargs[1], enSPECShowType.Edit, enSPECFormat.String, enSPECVisible.None);
+                        AddLineTestItemAttributes(ref tmpStatus.SPEC, itemDesp, strargs[0], strargs[1], enSPECShowType.Edit, enSPECFormat._String, enSPECVisible.None);
 
                         strargs = EnumExtensions.DescArr(INI_Name_FreeDrawing.INI_StdReportPath, '=').Select(x => x.Trim()).ToArray();
-                        AddLineTestItemAttributes(ref tmpStatus.SPEC, itemDesp, strargs[0], strargs[1], enSPECShowType.Edit, enSPECFormat.String, enSPECVisible.None);
+                        AddLineTestItemAttributes(ref tmpStatus.SPEC, itemDesp, strargs[0], strargs[1], enSPECShowType.Edit, enSPECFormat._String, enSPECVisible.None);
 
                         strargs = EnumExtensions.DescArr(INI_Name_FreeDrawing.Report_FreeDraw_Check, '=').Select(x => x.Trim()).ToArray();
                         // Boolean.Parse accepts only "True" or "False" in any letter case, with
@@ -164,10 +164,10 @@ namespace FuncMethodCmd
                         AddLineTestItemAttributes(ref tmpStatus.SPEC, itemDesp, strargs[0], Int32.Parse(strargs[1]), enSPECShowType.Edit, enSPECFormat.Integer, enSPECVisible.Both, Max: 10, Min: 0);
 
                         strargs = EnumExtensions.DescArr(INI_Name_FingerDetection.INI_LegendPath, '=').Select(x => x.Trim()).ToArray();
-                        AddLineTestItemAttributes(ref tmpStatus.SPEC, itemDesp, strargs[0], strargs[1], enSPECShowType.Edit, enSPECFormat.String, enSPECVisible.None);
+                        AddLineTestItemAttributes(ref tmpStatus.SPEC, itemDesp, strargs[0], strargs[1], enSPECShowType.Edit, enSPECFormat._String, enSPECVisible.None);
 
                         strargs = EnumExtensions.DescArr(INI_Name_FingerDetection.INI_StdReportPath, '=').Select(x => x.Trim()).ToArray();
-                        AddLineTestItemAttributes(ref tmpStatus.SPEC, itemDesp, strargs[0], strargs[1], enSPECShowType.Edit, enSPECFormat.String, enSPECVisible.None);
+                        AddLineTestItemAttributes(ref tmpStatus.SPEC, itemDesp, strargs[0], strargs[1], enSPECShowType.Edit, enSPECFormat._String, enSPECVisible.None);
 
                         // This setting is split with EnumTool.GetEnumDescription(...).Split('=')
                         // rather than DescArr. The result must still follow the same [key,
@@ -187,16 +187,16 @@ namespace FuncMethodCmd
                         AddLineTestItemAttributes(ref tmpStatus.SPEC, itemDesp, strargs[0], Int32.Parse(strargs[1]), enSPECShowType.Edit, enSPECFormat.Integer, enSPECVisible.Both, Max: 9999, Min: 1);
 
                         strargs = EnumExtensions.DescArr(INI_Name_PaintKey.INI_HotkeyPath, '=').Select(x => x.Trim()).ToArray();
-                        AddLineTestItemAttributes(ref tmpStatus.SPEC, itemDesp, strargs[0], strargs[1], enSPECShowType.Edit, enSPECFormat.String, enSPECVisible.None);
+                        AddLineTestItemAttributes(ref tmpStatus.SPEC, itemDesp, strargs[0], strargs[1], enSPECShowType.Edit, enSPECFormat._String, enSPECVisible.None);
 
                         strargs = EnumExtensions.DescArr(INI_Name_PaintKey.INI_StdReportPath, '=').Select(x => x.Trim()).ToArray();
-                        AddLineTestItemAttributes(ref tmpStatus.SPEC, itemDesp, strargs[0], strargs[1], enSPECShowType.Edit, enSPECFormat.String, enSPECVisible.None);
+                        AddLineTestItemAttributes(ref tmpStatus.SPEC, itemDesp, strargs[0], strargs[1], enSPECShowType.Edit, enSPECFormat._String, enSPECVisible.None);
 
                         strargs = EnumExtensions.DescArr(INI_Name_PaintKey.INI_StdJsonPath, '=').Select(x => x.Trim()).ToArray();
-                        AddLineTestItemAttributes(ref tmpStatus.SPEC, itemDesp, strargs[0], strargs[1], enSPECShowType.Edit, enSPECFormat.String, enSPECVisible.None);
+                        AddLineTestItemAttributes(ref tmpStatus.SPEC, itemDesp, strargs[0], strargs[1], enSPECShowType.Edit, enSPECFormat._String, enSPECVisible.None);
 
                         strargs = EnumExtensions.DescArr(INI_Name_PaintKey.INI_LegendPath, '=').Select(x => x.Trim()).ToArray();
-                        AddLineTestItemAttributes(ref tmpStatus.SPEC, itemDesp, strargs[0], strargs[1], enSPECShowType.Edit, enSPECFormat.String, enSPECVisible.None);
+                        AddLineTestItemAttributes(ref tmpStatus.SPEC, itemDesp, strargs[0], strargs[1], enSPECShowType.Edit, enSPECFormat._String, enSPECVisible.None);
                         break;
                     // cross
                     case enPaintTestPattern.Paint_Cross:
@@ -217,19 +217,19 @@ namespace FuncMethodCmd
                         AddLineTestItemAttributes(ref tmpStatus.SPEC, itemDesp, strargs[0], Int32.Parse(strargs[1]), enSPECShowType.Edit, enSPECFormat.Select, enSPECVisible.Both);
 
                         strargs = EnumExtensions.DescArr(INI_Name_PaintCross.StdReportPath, '=').Select(x => x.Trim()).ToArray();
-                        AddLineTestItemAttributes(ref tmpStatus.SPEC, itemDesp, strargs[0], strargs[1], enSPECShowType.Edit, enSPECFormat.String, enSPECVisible.None);
+                        AddLineTestItemAttributes(ref tmpStatus.SPEC, itemDesp, strargs[0], strargs[1], enSPECShowType.Edit, enSPECFormat._String, enSPECVisible.None);
 
                         strargs = EnumExtensions.DescArr(INI_Name_PaintCross.Hotkeypath, '=').Select(x => x.Trim()).ToArray();
-                        AddLineTestItemAttributes(ref tmpStatus.SPEC, itemDesp, strargs[0], strargs[1], enSPECShowType.Edit, enSPECFormat.String, enSPECVisible.None);
+                        AddLineTestItemAttributes(ref tmpStatus.SPEC, itemDesp, strargs[0], strargs[1], enSPECShowType.Edit, enSPECFormat._String, enSPECVisible.None);
 
                         strargs = EnumExtensions.DescArr(INI_Name_PaintCross.JsonPath, '=').Select(x => x.Trim()).ToArray();
-                        AddLineTestItemAttributes(ref tmpStatus.SPEC, itemDesp, strargs[0], strargs[1], enSPECShowType.Edit, enSPECFormat.String, enSPECVisible.None);
+                        AddLineTestItemAttributes(ref tmpStatus.SPEC, itemDesp, strargs[0], strargs[1], enSPECShowType.Edit, enSPECFormat._String, enSPECVisible.None);
 
                         strargs = EnumExtensions.DescArr(INI_Name_PaintCross.LayoutPath, '=').Select(x => x.Trim()).ToArray();
-                        AddLineTestItemAttributes(ref tmpStatus.SPEC, itemDesp, strargs[0], strargs[1], enSPECShowType.Edit, enSPECFormat.String, enSPECVisible.None);
+                        AddLineTestItemAttributes(ref tmpStatus.SPEC, itemDesp, strargs[0], strargs[1], enSPECShowType.Edit, enSPECFormat._String, enSPECVisible.None);
 
                         strargs = EnumExtensions.DescArr(INI_Name_PaintCross.StdJsonPath, '=').Select(x => x.Trim()).ToArray();
-                        AddLineTestItemAttributes(ref tmpStatus.SPEC, itemDesp, strargs[0], strargs[1], enSPECShowType.Edit, enSPECFormat.String, enSPECVisible.None);
+                        AddLineTestItemAttributes(ref tmpStatus.SPEC, itemDesp, strargs[0], strargs[1], enSPECShowType.Edit, enSPECFormat._String, enSPECVisible.None);
 
                         if (p == enPaintTestPattern.Paint_TwoTap_Cross || p == enPaintTestPattern.Paint_2mms_Cross)
                         {
@@ -266,16 +266,16 @@ namespace FuncMethodCmd
                         AddLineTestItemAttributes(ref tmpStatus.SPEC, itemDesp, strargs[0], strargs[1], enSPECShowType.Edit, enSPECFormat.Integer, enSPECVisible.Both);
 
                         strargs = EnumExtensions.DescArr(INI_Name_TrajectoryRectangle.INI_StdReportPath, '=').Select(x => x.Trim()).ToArray();
-                        AddLineTestItemAttributes(ref tmpStatus.SPEC, itemDesp, strargs[0], strargs[1], enSPECShowType.Edit, enSPECFormat.String, enSPECVisible.None);
+                        AddLineTestItemAttributes(ref tmpStatus.SPEC, itemDesp, strargs[0], strargs[1], enSPECShowType.Edit, enSPECFormat._String, enSPECVisible.None);
 
                         strargs = EnumExtensions.DescArr(INI_Name_TrajectoryRectangle.INI_HotkeyPath, '=').Select(x => x.Trim()).ToArray();
-                        AddLineTestItemAttributes(ref tmpStatus.SPEC, itemDesp, strargs[0], strargs[1], enSPECShowType.Edit, enSPECFormat.String, enSPECVisible.None);
+                        AddLineTestItemAttributes(ref tmpStatus.SPEC, itemDesp, strargs[0], strargs[1], enSPECShowType.Edit, enSPECFormat._String, enSPECVisible.None);
 
                         strargs = EnumExtensions.DescArr(INI_Name_TrajectoryRectangle.LayoutPath, '=').Select(x => x.Trim()).ToArray();
-                        AddLineTestItemAttributes(ref tmpStatus.SPEC, itemDesp, strargs[0], strargs[1], enSPECShowType.Edit, enSPECFormat.String, enSPECVisible.None);
+                        AddLineTestItemAttributes(ref tmpStatus.SPEC, itemDesp, strargs[0], strargs[1], enSPECShowType.Edit, enSPECFormat._String, enSPECVisible.None);
 
                         strargs = EnumExtensions.DescArr(INI_Name_TrajectoryRectangle.INI_StdJsonPath, '=').Select(x => x.Trim()).ToArray();
-                        AddLineTestItemAttributes(ref tmpStatus.SPEC, itemDesp, strargs[0], strargs[1], enSPECShowType.Edit, enSPECFormat.String, enSPECVisible.None);
+                        AddLineTestItemAttributes(ref tmpStatus.SPEC, itemDesp, strargs[0], strargs[1], enSPECShowType.Edit, enSPECFormat._String, enSPECVisible.None);
 
                         strargs = EnumExtensions.DescArr(INI_Name_TrajectoryRectangle.Reliability, '=').Select(x => x.Trim()).ToArray();
                         // The default is parsed into a TestReliability value, and the combo
@@ -306,16 +306,16 @@ namespace FuncMethodCmd
                         AddLineTestItemAttributes(ref tmpStatus.SPEC, itemDesp, strargs[0], strargs[1], enSPECShowType.Edit, enSPECFormat.Integer, enSPECVisible.Both);
 
                         strargs = EnumExtensions.DescArr(INI_Name_TrajectoryCross.INI_StdReportPath, '=').Select(x => x.Trim()).ToArray();
-                        AddLineTestItemAttributes(ref tmpStatus.SPEC, itemDesp, strargs[0], strargs[1], enSPECShowType.Edit, enSPECFormat.String, enSPECVisible.None);
+                        AddLineTestItemAttributes(ref tmpStatus.SPEC, itemDesp, strargs[0], strargs[1], enSPECShowType.Edit, enSPECFormat._String, enSPECVisible.None);
 
                         strargs = EnumExtensions.DescArr(INI_Name_TrajectoryCross.INI_HotkeyPath, '=').Select(x => x.Trim()).ToArray();
-                        AddLineTestItemAttributes(ref tmpStatus.SPEC, itemDesp, strargs[0], strargs[1], enSPECShowType.Edit, enSPECFormat.String, enSPECVisible.None);
+                        AddLineTestItemAttributes(ref tmpStatus.SPEC, itemDesp, strargs[0], strargs[1], enSPECShowType.Edit, enSPECFormat._String, enSPECVisible.None);
 
                         strargs = EnumExtensions.DescArr(INI_Name_TrajectoryCross.LayoutPath, '=').Select(x => x.Trim()).ToArray();
-                        AddLineTestItemAttributes(ref tmpStatus.SPEC, itemDesp, strargs[0], strargs[1], enSPECShowType.Edit, enSPECFormat.String, enSPECVisible.None);
+                        AddLineTestItemAttributes(ref tmpStatus.SPEC, itemDesp, strargs[0], strargs[1], enSPECShowType.Edit, enSPECFormat._String, enSPECVisible.None);
 
                         strargs = EnumExtensions.DescArr(INI_Name_TrajectoryCross.INI_StdJsonPath, '=').Select(x => x.Trim()).ToArray();
-                        AddLineTestItemAttributes(ref tmpStatus.SPEC, itemDesp, strargs[0], strargs[1], enSPECShowType.Edit, enSPECFormat.String, enSPECVisible.None);
+                        AddLineTestItemAttributes(ref tmpStatus.SPEC, itemDesp, strargs[0], strargs[1], enSPECShowType.Edit, enSPECFormat._String, enSPECVisible.None);
                         break;
                     // Any pattern not listed keeps only the pass/fail switch added above.
                     default:

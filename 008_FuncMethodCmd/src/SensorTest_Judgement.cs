@@ -421,7 +421,7 @@ namespace FuncMethodCmd
         /// </summary>
         public void Judge_Rx_Delta(bool TestEn, int X, int Y, int[] Rx_Delta, bool[] Rx_Delta_Result, int iReportIndex, int iRX_Diff_Tolerance, ref MultiSenTest_VAR.TestStatus NowTestitem)
         {
-            string StringOfTest = ThirdPartyTools.StringTool.AppendRight(string.Format("      ({0})", MicroOpen_TestItems.Rx_delta.ToString()), 33, ' ');
+            string StringOfTest = ThirdPartyTools.StringTool.AppendRight(string.Format("      ({0})", MicroOpen_TestItems.RX_Delta.ToString()), 33, ' ');
 
             if (!TestEn)
             {

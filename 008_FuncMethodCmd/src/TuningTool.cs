@@ -875,7 +875,7 @@ namespace FuncMethodCmd
             bool RetSuc = false;
             //This tools just use in not-touch mode
            RetSuc=  m_GBV.Globe_Multi._TuningTool_.vbReadParameter(ref errMessage);
-           m_GBV.Globe_Multi._DeviceMain.SetTouchMode_API(TouchMode.ONDEBUG, Command._SWITCH.Dis);
+           m_GBV.Globe_Multi._DeviceMain.SetTouchMode_API(TouchMode.DebugMode, Command._SWITCH.Dis);
            
     
             return RetSuc;

@@ -115,7 +115,7 @@ namespace FuncMethodCmd.CommandFlow
             // Master_Mode keeps track of the mode the device is currently in. Slave_Mode is
             // recorded only when the re-check passed. Otherwise the device is assumed to still be
             // in Bootloader_Mode.
-            LocalVariable.FW_Upgrade_DevStatus.Master_Mode = bCheckFWMode ? FW_MODE.Slave_Mode : FW_MODE.Bootloader_Mode;
+            LocalVariable.FW_Upgrade_DevStatus.Master_Mode = bCheckFWMode ? FW_MODE.Slave_Mode : FW_MODE.BL_MODE;
 
             return bCheckFWMode;
         }
@@ -127,7 +127,7 @@ namespace FuncMethodCmd.CommandFlow
         public virtual bool HID_OVER_I2C_EndProgram(ref string strmessage)
         {
             // Set Normal Mode
-            bool bCheckFWMode = Switch_FW_Mode(FW_MODE.Bootloader_Mode, ref strmessage, 0);
+            bool bCheckFWMode = Switch_FW_Mode(FW_MODE.BL_MODE, ref strmessage, 0);
             if (!bCheckFWMode) return false;
 
             // CHIP Reset
@@ -139,13 +139,13 @@ namespace FuncMethodCmd.CommandFlow
             MyTool.Delay_ms(1000);
 
             // 1 second, Check FW mode
-            bCheckFWMode = CheckDevMode(FW_MODE.Bootloader_Mode);
+            bCheckFWMode = CheckDevMode(FW_MODE.BL_MODE);
 
             // 改狀態 : Master & Slave -> PAGE_NORMAL
             StaticVar.lsMain_USBDevInfo[m_iSelectedDev].NowDevStatus = DevStatus.PAGE_NORMAL;
             // Bootloader_Mode is recorded when the device answered as expected after the
             // one-second settle time. Otherwise it is recorded as still in Slave_Mode.
-            LocalVariable.FW_Upgrade_DevStatus.Master_Mode = bCheckFWMode ? FW_MODE.Bootloader_Mode : FW_MODE.Slave_Mode;
+            LocalVariable.FW_Upgrade_DevStatus.Master_Mode = bCheckFWMode ? FW_MODE.BL_MODE : FW_MODE.Slave_Mode;
 
             // 把Touch Mode改為正常使用
             if (StaticVar._ITSTool_Var != enMode.ProductionTest)
@@ -165,13 +165,13 @@ namespace FuncMethodCmd.CommandFlow
                                 enWM_MSG.WM_MsgReadDevInfo, (IntPtr)7, (IntPtr)2);
 
             // Set Normal Mode
-            this.HID_Switch_FW_Mode_DualUSB(FW_MODE.Bootloader_Mode);
+            this.HID_Switch_FW_Mode_DualUSB(FW_MODE.BL_MODE);
             bool bCheckFWMode = true;
             if (!bCheckFWMode) return false;
 
             // 改狀態 : Master & Slave -> PAGE_NORMAL
             StaticVar.lsMain_USBDevInfo[m_iSelectedDev].NowDevStatus = DevStatus.PAGE_NORMAL;
-            LocalVariable.FW_Upgrade_DevStatus.Master_Mode = bCheckFWMode ? FW_MODE.Bootloader_Mode : FW_MODE.Slave_Mode;
+            LocalVariable.FW_Upgrade_DevStatus.Master_Mode = bCheckFWMode ? FW_MODE.BL_MODE : FW_MODE.Slave_Mode;
 
             // 把Touch Mode改為正常使用
             if (StaticVar._ITSTool_Var != enMode.ProductionTest)
@@ -182,7 +182,7 @@ namespace FuncMethodCmd.CommandFlow
             MyTool.Delay_ms(1000);
             // The one-second wait before this check lets the chip restart into the mode that was
             // just requested.
-            bool bCheck = CheckDevMode_DualUSB(FW_MODE.Bootloader_Mode);
+            bool bCheck = CheckDevMode_DualUSB(FW_MODE.BL_MODE);
 
             // double check
             if (!bCheck)
@@ -192,11 +192,11 @@ namespace FuncMethodCmd.CommandFlow
                 MyTool.Delay_ms(100);
                 m_MethodClass.ResetByEn_DualUSB();
                 MyTool.Delay_ms(500);
-                this.HID_Switch_FW_Mode_DualUSB(FW_MODE.Bootloader_Mode);
+                this.HID_Switch_FW_Mode_DualUSB(FW_MODE.BL_MODE);
             }
 
             // FW_Mode true = Bootloader_Mode. (v1.0.45.29)
-            return CheckDevMode_DualUSB(FW_MODE.Bootloader_Mode);
+            return CheckDevMode_DualUSB(FW_MODE.BL_MODE);
         }
 
         public int Transform_ALL_SLAVE_ID(int iSlaveCnts)
@@ -231,7 +231,7 @@ namespace FuncMethodCmd.CommandFlow
             m_MethodClass.Set_SlaveID(DataBlock);
             // A USB-to-I2C bridge signals completion on the interrupt line. The other interfaces
             // answer with an ACK packet.
-            bool bCheckACKResult = DevType == DEV_INTERFACE_TYPE.USB_Bridge_I2C ? this.Wait_INT_Even(ref iWaitAckTimeout, false)// (v2.4.8.3 SPI always go in I2C function)
+            bool bCheckACKResult = DevType == DEV_INTERFACE_TYPE.USB_BRIDGE ? this.Wait_INT_Even(ref iWaitAckTimeout, false)// (v2.4.8.3 SPI always go in I2C function)
                                                                                 : WaitAck(iWaitAckTimeout, ref strmessage);
 
             if (!bCheckACKResult)
@@ -774,7 +774,7 @@ namespace FuncMethodCmd.CommandFlow
 
             foreach (enPenCDC enu in EnumTool.EnumToList<enPenCDC>())
             {
-                if (enu != enPenCDC.None)
+                if (enu != enPenCDC.none)
                 {
                     LocalVariable.VarCDCTool_Multi.Orig_PenData[enu] = new List<short>();
                     LocalVariable.VarCDCTool_Multi.PenData_Max[enu] = new List<short>();
@@ -831,7 +831,7 @@ namespace FuncMethodCmd.CommandFlow
             strScript[iPointer, 1] = "0x03,0xA1,0x0A,0xFE";
             iPointer++;
 
-            strScript[iPointer, 0] = CMD_Type.SETRESET.ToString();
+            strScript[iPointer, 0] = CMD_Type.Send.ToString();
             strScript[iPointer, 1] = SetParameter.ToString();
             iPointer++;
 

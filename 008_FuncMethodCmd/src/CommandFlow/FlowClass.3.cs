@@ -28,21 +28,21 @@ namespace FuncMethodCmd.CommandFlow
             CommonFlow.__ilitek_get_info(dev, ref info);
 
             LocalVariable.Var_Multi.DevPanelInfo = new Panel_Info();
-            LocalVariable.Var_Multi.DevPanelInfo.g_KeyInfo = new Key_Prototype(enKey_Mode.NoKey, null);
+            LocalVariable.Var_Multi.DevPanelInfo.g_KeyInfo = new Key_Prototype(enKey_Mode.NO_Key, null);
             // The protocol version is packed in one integer as 0x00MMmmbb. For example, 0x060102
             // becomes version 6.1.2.
             LocalVariable.Var_Multi.Protocol_VerNum = new Version((int)info.protocol.ver >> 16 & 0xff, (int)info.protocol.ver >> 8 & 0xff, (int)info.protocol.ver & 0xff);
 
             switch (info.protocol.flag)
             {
-                case 3: LocalVariable.Var_Multi.ProtocolType = enPROTOCOL.Protocol_v3; break;
-                case 6: LocalVariable.Var_Multi.ProtocolType = enPROTOCOL.Protocol_v6; break;
-                default: LocalVariable.Var_Multi.ProtocolType = enPROTOCOL.Protocol_Unknow; break;
+                case 3: LocalVariable.Var_Multi.ProtocolType = enPROTOCOL.V3; break;
+                case 6: LocalVariable.Var_Multi.ProtocolType = enPROTOCOL.V6; break;
+                default: LocalVariable.Var_Multi.ProtocolType = enPROTOCOL.none; break;
             }
 
             // This only warns the user; reading continues even when the firmware protocol is newer
             // than the tool supports.
-            if (LocalVariable.Var_Multi.ProtocolType == enPROTOCOL.Protocol_v6 && LocalVariable.Var_Multi.Protocol_VerNum > Ver.MaxSupportProtocolVersion)
+            if (LocalVariable.Var_Multi.ProtocolType == enPROTOCOL.V6 && LocalVariable.Var_Multi.Protocol_VerNum > Ver.MaxSupportProtocolVersion)
             {
                 LocalVariable.Var_Multi.MultiDev_SendMSG(StaticVar.MainFormHandle, enWM_MSG.WMP_Command_Process, (IntPtr)2, string.Format(
                     "The current supported Protocol Version for the tool is only up to {0}.{1}.{2}. Please ensure that the firmware is correct."
@@ -62,15 +62,15 @@ namespace FuncMethodCmd.CommandFlow
             // Check M2V FW 
             switch (info.ic[0].mode)
             {
-                case (byte)FW_MODE.APP_Mode: LocalVariable.FW_Upgrade_DevStatus.Master_Mode = FW_MODE.APP_Mode; break;
-                case (byte)FW_MODE.BL_Mode: LocalVariable.FW_Upgrade_DevStatus.Master_Mode = FW_MODE.BL_Mode; break;
-                default: LocalVariable.FW_Upgrade_DevStatus.Master_Mode = FW_MODE.NO_Support_Mode; break;
+                case (byte)FW_MODE.AP_MODE: LocalVariable.FW_Upgrade_DevStatus.Master_Mode = FW_MODE.AP_MODE; break;
+                case (byte)FW_MODE.BL_MODE: LocalVariable.FW_Upgrade_DevStatus.Master_Mode = FW_MODE.BL_MODE; break;
+                default: LocalVariable.FW_Upgrade_DevStatus.Master_Mode = FW_MODE.UNKNOW_MODE; break;
             }
 
             // Everything after this point is read only when the master IC is in application mode.
             // In bootloader or unknown mode the panel fields keep the fresh defaults set above,
             // and the CDC buffers are not rebuilt.
-            if (LocalVariable.FW_Upgrade_DevStatus.Master_Mode != FW_MODE.APP_Mode)
+            if (LocalVariable.FW_Upgrade_DevStatus.Master_Mode != FW_MODE.AP_MODE)
                 return;
 
             LocalVariable.Var_Multi.DevPanelInfo.M2V_FirmwareVer.Clear();
@@ -111,7 +111,7 @@ namespace FuncMethodCmd.CommandFlow
             // A v3 controller signals flexible mode support only with the 0x55AA header. Without
             // that header it is limited to a single fixed mode 0, and whatever values the mode
             // fields reported are overridden.
-            if (LocalVariable.Var_Multi.ProtocolType == enPROTOCOL.Protocol_v3)
+            if (LocalVariable.Var_Multi.ProtocolType == enPROTOCOL.V3)
             {
                 if (info.func.header != 0x55AA)
                 {
@@ -147,7 +147,7 @@ namespace FuncMethodCmd.CommandFlow
             #region Key 格式
             // The key layout is reset here so that a panel without keys does not keep the layout
             // from a previously connected device.
-            LocalVariable.Var_Multi.DevPanelInfo.g_KeyInfo = new Key_Prototype(enKey_Mode.NoKey, null);
+            LocalVariable.Var_Multi.DevPanelInfo.g_KeyInfo = new Key_Prototype(enKey_Mode.NO_Key, null);
 
             if (info.tp.key_num > 0)
             {
@@ -247,7 +247,7 @@ namespace FuncMethodCmd.CommandFlow
 
             #region PenData
 
-            if (LocalVariable.Var_Multi.DevPanelInfo.SupportPenType != Pen_CDC_Format.enPenType.NONE)
+            if (LocalVariable.Var_Multi.DevPanelInfo.SupportPenType != Pen_CDC_Format.enPenType.None)
             {
                 foreach (var _penCDC in EnumTool.EnumToList<enPenCDC>())
                 {
@@ -266,12 +266,12 @@ namespace FuncMethodCmd.CommandFlow
                     // it, so several pen types can each get buffers in one pass.
                     Pen_CDC_Format.enPenType _useType = LocalVariable.Var_Multi.DevPanelInfo.SupportPenType & _penType;
 
-                    if (_useType == Pen_CDC_Format.enPenType.NONE)
+                    if (_useType == Pen_CDC_Format.enPenType.None)
                         continue;
 
                     switch (_useType)
                     {
-                        case Pen_CDC_Format.enPenType.USI_1_0:
+                        case Pen_CDC_Format.enPenType.USI:
                             LocalVariable.VarCDCTool_Multi.USI_PenData.Clear();
 
                             foreach (var _penData in EnumTool.EnumToList<Pen_CDC_Format.TEST_MODE_PEN_USI>())
@@ -308,7 +308,7 @@ namespace FuncMethodCmd.CommandFlow
                                 }
                             }
                             break;
-                        case Pen_CDC_Format.enPenType.MPP_2_0:
+                        case Pen_CDC_Format.enPenType.MPP:
                             LocalVariable.VarCDCTool_Multi.MPP_PenData.Clear();
 
                             foreach (var _penData in EnumTool.EnumToList<Pen_CDC_Format.TEST_MODE_PEN_MPP>())
@@ -335,7 +335,7 @@ namespace FuncMethodCmd.CommandFlow
                                 }
                             }
                             break;
-                        case Pen_CDC_Format.enPenType.WGP_3_0:
+                        case Pen_CDC_Format.enPenType.WGP:
                             LocalVariable.VarCDCTool_Multi.WGP_PenData.Clear();
 
                             foreach (var _penData in EnumTool.EnumToList<Pen_CDC_Format.TEST_MODE_PEN_WGP>())
@@ -417,7 +417,7 @@ namespace FuncMethodCmd.CommandFlow
             quirks |= (uint)(StaticVar.lsMain_USBDevInfo[m_iSelectedDev].stuDeviceType == DEV_INTERFACE_TYPE.ITS008 ? 8 : 0);
 
             // ILI78xx bridge issue workaround
-            quirks |= (uint)(StaticVar.lsMain_USBDevInfo[m_iSelectedDev].stuDeviceType == DEV_INTERFACE_TYPE.Bridge ? 2 : 0);
+            quirks |= (uint)(StaticVar.lsMain_USBDevInfo[m_iSelectedDev].stuDeviceType == DEV_INTERFACE_TYPE.USB_BRIDGE ? 2 : 0);
 
             // Quirk bits are ORed so that each device type can add its own flag independently.
             CommonFlow.ilitek_dev_set_quirks(dev, quirks);
@@ -473,7 +473,7 @@ namespace FuncMethodCmd.CommandFlow
         }
         public int commonflow_add_dev(string tag)
         {
-            if (StaticVar.lsMain_USBDevInfo[m_iSelectedDev].stuDeviceType == DEV_INTERFACE_TYPE.Bridge)
+            if (StaticVar.lsMain_USBDevInfo[m_iSelectedDev].stuDeviceType == DEV_INTERFACE_TYPE.USB_BRIDGE)
             {
                 if (StaticVar.NowExecuteTool == enToolName.VendorCmdTool || StaticVar.NowExecuteTool == enToolName.FW_Upgrade)
                 {

@@ -28,7 +28,7 @@ namespace FuncMethodCmd.CommandFlow
             }
             else
             {
-                if (StaticVar.lsMain_USBDevInfo[m_iSelectedDev].stuDeviceType == DEV_INTERFACE_TYPE.I2C_WIFI)
+                if (StaticVar.lsMain_USBDevInfo[m_iSelectedDev].stuDeviceType == DEV_INTERFACE_TYPE.WIFI_I2C)
                 {
                     // Bridge feature reads always use a 4096-byte buffer whatever rlen is; only
                     // report IDs 2 and 3 are distinguished, any other rid becomes 0x03.
@@ -94,7 +94,7 @@ namespace FuncMethodCmd.CommandFlow
             rbuf = result.Item2;
 
 
-            if (StaticVar.lsMain_USBDevInfo[m_iSelectedDev].stuDeviceType == DEV_INTERFACE_TYPE.I2C_WIFI)
+            if (StaticVar.lsMain_USBDevInfo[m_iSelectedDev].stuDeviceType == DEV_INTERFACE_TYPE.WIFI_I2C)
             {
                 // A bridge reply of 0x03 0xF0 marks an I2C error; no_retry is then set so the
                 // remaining reads and ack waits stop instead of retrying.
@@ -102,7 +102,7 @@ namespace FuncMethodCmd.CommandFlow
                 {
                     CommonFlow.setting[m_iSelectedDev].no_retry = true;
                     CommonFlow.ilitek_dev_setting(LocalVariable.tpdev.dev, ref CommonFlow.setting[m_iSelectedDev]);
-                    if (StaticVar.lsMain_USBDevInfo[m_iSelectedDev].stuDeviceType == DEV_INTERFACE_TYPE.I2C_WIFI)
+                    if (StaticVar.lsMain_USBDevInfo[m_iSelectedDev].stuDeviceType == DEV_INTERFACE_TYPE.WIFI_I2C)
                     {
                         LocalVariable.Var_Multi.bI2CError = true;
                         LocalVariable.Var_Multi.bI2C_NACK_ERROR_RETURN_HOME = true;
@@ -275,7 +275,7 @@ namespace FuncMethodCmd.CommandFlow
             {
                 return FlowClass_Wifi_COM._read_interrupt_in(out rbuf, _rlen, timeout_ms, data);
             }
-            if (StaticVar.lsMain_USBDevInfo[m_iSelectedDev].stuDeviceType == DEV_INTERFACE_TYPE.I2C_WIFI)
+            if (StaticVar.lsMain_USBDevInfo[m_iSelectedDev].stuDeviceType == DEV_INTERFACE_TYPE.WIFI_I2C)
             {
                 int size;
                 byte rid;
@@ -401,7 +401,7 @@ namespace FuncMethodCmd.CommandFlow
             // no_retry is set; the loop runs at least once.
             do
             {
-                if (StaticVar.lsMain_USBDevInfo[m_iSelectedDev].stuDeviceType == DEV_INTERFACE_TYPE.I2C_WIFI)
+                if (StaticVar.lsMain_USBDevInfo[m_iSelectedDev].stuDeviceType == DEV_INTERFACE_TYPE.WIFI_I2C)
                 {
                     // On the bridge an ack is the bridge report with 0xAD in byte 1; otherwise
                     // byte 4 must be the interrupt marker.
@@ -493,7 +493,7 @@ namespace FuncMethodCmd.CommandFlow
             {
                 // Only bridge devices need their engineer mode and I2C trigger settings restored
                 // after the mode switch.
-                if (CommonExt.StaticVar.lsMain_USBDevInfo[m_iSelectedDev].stuDeviceType != DEV_INTERFACE_TYPE.I2C_WIFI)
+                if (CommonExt.StaticVar.lsMain_USBDevInfo[m_iSelectedDev].stuDeviceType != DEV_INTERFACE_TYPE.WIFI_I2C)
                 {
                     return;
                 }
@@ -721,21 +721,21 @@ namespace FuncMethodCmd.CommandFlow
         public virtual void BridgeDebugMode(bool enable, uint read_len, uint total_len, bool use_scan_time)
         {
 
-            if (StaticVar.lsMain_USBDevInfo[m_iSelectedDev].stuDeviceType != DEV_INTERFACE_TYPE.I2C_WIFI)
+            if (StaticVar.lsMain_USBDevInfo[m_iSelectedDev].stuDeviceType != DEV_INTERFACE_TYPE.WIFI_I2C)
                 return;
 
             var param = new System.Collections.Generic.List<KeyValuePair<CommonExt.CMD_Type, object>>();
 
             // Lengths are sent as little-endian 16-bit values, so values above 0xFFFF are
             // truncated.
-            var cmd_buf = LocalVariable.Var_Multi.SendCMD_Format(CommonExt.REPORT_ID.Data_Feature_3, Bridge_CMD.Set_BridgeDebugMode_F5,
+            var cmd_buf = LocalVariable.Var_Multi.SendCMD_Format(CommonExt.REPORT_ID._0X03, Bridge_CMD.Set_BridgeDebugMode_F5,
                 enable ? 1 : 0,
                 ((read_len >> 0) & 0xff), ((read_len >> 8) & 0xff),
                 ((total_len >> 0) & 0xff), ((total_len >> 8) & 0xff),
                 use_scan_time ? 1 : 0);
 
 
-            param.Add(new KeyValuePair<CommonExt.CMD_Type, object>(CommonExt.CMD_Type.COMMAND, cmd_buf));
+            param.Add(new KeyValuePair<CommonExt.CMD_Type, object>(CommonExt.CMD_Type.Send, cmd_buf));
 
             m_MethodClass.SrciptAction(ref param);
         }
@@ -744,7 +744,7 @@ namespace FuncMethodCmd.CommandFlow
         {
             m_HID_API.HID_CreateHandle(StaticVar.lsMain_USBDevInfo[m_iSelectedDev].strDevPath);
 
-            if (StaticVar.lsMain_USBDevInfo[m_iSelectedDev].stuDeviceType == DEV_INTERFACE_TYPE.I2C_WIFI)
+            if (StaticVar.lsMain_USBDevInfo[m_iSelectedDev].stuDeviceType == DEV_INTERFACE_TYPE.WIFI_I2C)
             {
                 BridgeModeReset();
 

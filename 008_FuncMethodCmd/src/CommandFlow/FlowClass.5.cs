@@ -75,7 +75,7 @@ namespace FuncMethodCmd.CommandFlow
 
         public bool is_short()
         {
-            return ((int)LocalVariable.Var_Multi.ProtocolType == 3 && LocalVariable.VarCDCTool_Multi.V3_NowSelect_CDC.Mutual_CDC_Name == V3_CDC_MODE_Define.CDC_Type_Mutual.Short) ||
+            return ((int)LocalVariable.Var_Multi.ProtocolType == 3 && LocalVariable.VarCDCTool_Multi.V3_NowSelect_CDC.Mutual_CDC_Name == V3_CDC_MODE_Define.CDC_Type_Mutual.M_Short) ||
                    ((int)LocalVariable.Var_Multi.ProtocolType == 6 && LocalVariable.VarCDCTool_Multi.V6_NowSelect_CDC.Mutual_CDC_Name == V6_CDC_MODE_Define.CDC_Type_Mutual.Short);
         }
 
@@ -151,7 +151,7 @@ namespace FuncMethodCmd.CommandFlow
 
             switch (LocalVariable.Var_Multi.ProtocolType)
             {
-                case enPROTOCOL._3XXX:
+                case enPROTOCOL.V3:
                     setting.cmd = (byte)LocalVariable.VarCDCTool_Multi.iSetAllNodeInitParameter_mutual[(int)enRecordInitParameters.enCMD];
                     // With more than three init parameters, the config value is 16 bits: enConfig
                     // is the high byte and element 3 is the low byte. For example, 0x12 and 0x34
@@ -161,7 +161,7 @@ namespace FuncMethodCmd.CommandFlow
                     else
                         setting.config = Convert.ToUInt16(LocalVariable.VarCDCTool_Multi.iSetAllNodeInitParameter_mutual[(int)enRecordInitParameters.enConfig]);
                     break;
-                case enPROTOCOL._6XXX:
+                case enPROTOCOL.V6:
                     setting.cmd = (byte)LocalVariable.VarCDCTool_Multi.iSetAllNodeInitParameter_mutual[0];
                     // When BG_SelectedParam is null, setting.config is left as it was, so the
                     // value from the previous read is sent again.
@@ -195,13 +195,13 @@ namespace FuncMethodCmd.CommandFlow
         {
             switch (LocalVariable.Var_Multi.ProtocolType)
             {
-                case enPROTOCOL._3XXX:
+                case enPROTOCOL.V3:
                     setting.cmd = (byte)LocalVariable.VarCDCTool_Multi.iSetAllNodeInitParameter_Self[(int)enRecordInitParameters.enCMD];
                     // For 3XXX the self config is cast to byte, so only the low 8 bits of the
                     // parameter are sent.
                     setting.config = (byte)LocalVariable.VarCDCTool_Multi.iSetAllNodeInitParameter_Self[(int)enRecordInitParameters.enConfig];
                     break;
-                case enPROTOCOL._6XXX:
+                case enPROTOCOL.V6:
                     setting.cmd = (byte)LocalVariable.VarCDCTool_Multi.iSetAllNodeInitParameter_Self[0];
                     if (LocalVariable.VarCDCTool_Multi.BG_SelectedParam != null)
                         setting.config = Convert.ToUInt16((int)LocalVariable.VarCDCTool_Multi.BG_SelectedParam);
@@ -218,9 +218,9 @@ namespace FuncMethodCmd.CommandFlow
                 // X values come from sc_x and Y values from sc_y, each copied for as many entries
                 // as the panel has channels in that direction.
                 for (int i = 0; i < info[m_iSelectedDev].tp.x_ch; i++)
-                    LocalVariable.VarCDCTool_Multi.SelfData[enSelf.x][i] = LocalVariable.VarCDCTool_Multi.sc_x[i];
+                    LocalVariable.VarCDCTool_Multi.SelfData[enSelf.X][i] = LocalVariable.VarCDCTool_Multi.sc_x[i];
                 for (int i = 0; i < info[m_iSelectedDev].tp.y_ch; i++)
-                    LocalVariable.VarCDCTool_Multi.SelfData[enSelf.y][i] = LocalVariable.VarCDCTool_Multi.sc_y[i];
+                    LocalVariable.VarCDCTool_Multi.SelfData[enSelf.Y][i] = LocalVariable.VarCDCTool_Multi.sc_y[i];
             }
 
             return true;
@@ -393,9 +393,9 @@ namespace FuncMethodCmd.CommandFlow
         {
             switch (LocalVariable.Var_Multi.ProtocolType)
             {
-                case enPROTOCOL._3XXX:
+                case enPROTOCOL.V3:
                     return short_main_v3(ref err_msg);
-                case enPROTOCOL._6XXX:
+                case enPROTOCOL.V6:
                     return short_main_v6(ref err_msg);
                 default:
                     return false;
@@ -451,11 +451,11 @@ namespace FuncMethodCmd.CommandFlow
 
 
                 for (int i = 0; i < info[m_iSelectedDev].tp.key_num; i++)
-                    LocalVariable.VarCDCTool_Multi.SelfKey[enSelf.x][i] = LocalVariable.VarCDCTool_Multi.key_x[i];
+                    LocalVariable.VarCDCTool_Multi.SelfKey[enSelf.X][i] = LocalVariable.VarCDCTool_Multi.key_x[i];
 
                 // Only the first Y key value is kept, matching the single key_y entry used in the
                 // short lists.
-                LocalVariable.VarCDCTool_Multi.SelfKey[enSelf.y][0] = LocalVariable.VarCDCTool_Multi.key_y[0];
+                LocalVariable.VarCDCTool_Multi.SelfKey[enSelf.Y][0] = LocalVariable.VarCDCTool_Multi.key_y[0];
             }
 
             return true;
@@ -483,9 +483,9 @@ namespace FuncMethodCmd.CommandFlow
         {
             switch (LocalVariable.Var_Multi.ProtocolType)
             {
-                case enPROTOCOL._3XXX:
+                case enPROTOCOL.V3:
                     return key_main_v3(ref err_msg);
-                case enPROTOCOL._6XXX:
+                case enPROTOCOL.V6:
                     return key_main_v6(ref err_msg);
                 default:
                     return false;
@@ -505,14 +505,14 @@ namespace FuncMethodCmd.CommandFlow
                 return false;
 
 
-            LocalVariable.VarCDCTool_Multi.Orig_PenData[enPenCDC.X].Clear();
+            LocalVariable.VarCDCTool_Multi.Orig_PenData[enPenCDC._X].Clear();
             // Convert.ToInt16 throws OverflowException for any value outside -32768..32767.
             for (int i = 0; i < LocalVariable.VarCDCTool_Multi.pen_x.Length; i++)
-                LocalVariable.VarCDCTool_Multi.Orig_PenData[enPenCDC.X].Add(Convert.ToInt16(LocalVariable.VarCDCTool_Multi.pen_x[i]));
+                LocalVariable.VarCDCTool_Multi.Orig_PenData[enPenCDC._X].Add(Convert.ToInt16(LocalVariable.VarCDCTool_Multi.pen_x[i]));
 
-            LocalVariable.VarCDCTool_Multi.Orig_PenData[enPenCDC.Y].Clear();
+            LocalVariable.VarCDCTool_Multi.Orig_PenData[enPenCDC._Y].Clear();
             for (int i = 0; i < LocalVariable.VarCDCTool_Multi.pen_y.Length; i++)
-                LocalVariable.VarCDCTool_Multi.Orig_PenData[enPenCDC.Y].Add(Convert.ToInt16(LocalVariable.VarCDCTool_Multi.pen_y[i]));
+                LocalVariable.VarCDCTool_Multi.Orig_PenData[enPenCDC._Y].Add(Convert.ToInt16(LocalVariable.VarCDCTool_Multi.pen_y[i]));
 
             return true;
         }
@@ -535,7 +535,7 @@ namespace FuncMethodCmd.CommandFlow
             int[] arr_src_data = new int[src.size];
             Marshal.Copy(src.data, arr_src_data, 0, arr_src_data.Length);
 
-            if (LocalVariable.NoiseFrqVar.SelectDataType.HasFlag(CommonExt.NoiseFrqVariable.enDataType.Peek))
+            if (LocalVariable.NoiseFrqVar.SelectDataType.HasFlag(CommonExt.NoiseFrqVariable.enDataType.Maximum))
             {
                 // dataIndex < arr_src_data.Length stops reading at the end of the buffer when size
                 // is smaller than the blocks expect. Entries past that point keep their old
@@ -550,7 +550,7 @@ namespace FuncMethodCmd.CommandFlow
                 }
             }
 
-            if (LocalVariable.NoiseFrqVar.SelectDataType.HasFlag(CommonExt.NoiseFrqVariable.enDataType.Avg))
+            if (LocalVariable.NoiseFrqVar.SelectDataType.HasFlag(CommonExt.NoiseFrqVariable.enDataType.Average))
             {
                 for (int i = 0; i < count && dataIndex < arr_src_data.Length; i++, dataIndex++)
                 {
@@ -560,7 +560,7 @@ namespace FuncMethodCmd.CommandFlow
                 }
             }
 
-            if (LocalVariable.NoiseFrqVar.SelectDataType.HasFlag(CommonExt.NoiseFrqVariable.enDataType.FrameCount))
+            if (LocalVariable.NoiseFrqVar.SelectDataType.HasFlag(CommonExt.NoiseFrqVariable.enDataType.FrequencyCnts))
             {
                 for (int i = 0; i < count && dataIndex < arr_src_data.Length; i++, dataIndex++)
                 {

@@ -613,7 +613,7 @@ namespace FuncMethodCmd.CommandFlow
                         }
 
                         #region Key Mode
-                        if (LocalVariable.Var_Multi.DevPanelInfo.g_KeyInfo.Key_Mode != CommonExt.enKey_Mode.Key_Disable)
+                        if (LocalVariable.Var_Multi.DevPanelInfo.g_KeyInfo.Key_Mode != CommonExt.enKey_Mode.FW_disable)
                         {
                             if (_Touch || (LocalVariable.VarPaint_Multi.dicFinger_Old[_PaintIdx][_fid].bTouch == true))
                             {
@@ -706,11 +706,11 @@ namespace FuncMethodCmd.CommandFlow
 
                     if (_temp.bInRange == true)
                     {
-                        m_iTouchHover = CommonExt.PaintTool_Var.enum_Pen_Status.PEN_IN_RANGE;
+                        m_iTouchHover = CommonExt.PaintTool_Var.enum_Pen_Status.Hover;
                     }
                     if (_temp.bTouch == true)
                     {
-                        m_iTouchHover = CommonExt.PaintTool_Var.enum_Pen_Status.PEN_TOUCH;
+                        m_iTouchHover = CommonExt.PaintTool_Var.enum_Pen_Status.Touch;
                     }
 
                     _temp.iPosition_X = _report.pen.pen.x;
@@ -728,7 +728,7 @@ namespace FuncMethodCmd.CommandFlow
                     if (LastTimeTouch == false && _temp.bTouch == true)
                         LocalVariable.VarPaint_Multi.PenTouchStatus = CommonExt.enTouchStatus.Touch;
                     if (LastTimeTouch == true && _temp.bTouch == false)
-                        LocalVariable.VarPaint_Multi.PenTouchStatus = CommonExt.enTouchStatus.Leave;
+                        LocalVariable.VarPaint_Multi.PenTouchStatus = CommonExt.enTouchStatus.Release;
 
                     LastTimeTouch = _temp.bTouch;
 
@@ -802,7 +802,7 @@ namespace FuncMethodCmd.CommandFlow
             if ((CommonExt.StaticVar.lsMain_USBDevInfo[m_iSelectedDev].stuDeviceType == CommonExt.DEV_INTERFACE_TYPE.DEV_SPI)
                 && info.protocol.flag == 6)
             {
-                SetBridge_INT_Status_API(CommonExt.GPIO_PIN_TYPE.GPIO_PIN_HIGH);
+                SetBridge_INT_Status_API(CommonExt.GPIO_PIN_TYPE.HIGH);
             }
 
             int ret = CommonFlow.api_get_ic_crc(dev, 0);

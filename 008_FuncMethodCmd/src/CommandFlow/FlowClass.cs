@@ -26,7 +26,7 @@ namespace FuncMethodCmd.CommandFlow
 
 		protected ThirdPartyTools.DynamicTool MyTool = new ThirdPartyTools.DynamicTool();
 
-		private CommonExt.REPORT_ID LongPktReportID = CommonExt.REPORT_ID.REPORT_ID_3;
+		private CommonExt.REPORT_ID LongPktReportID = CommonExt.REPORT_ID._0X03;
 
 		private bool m_bStart2Received0x0C = true;
 
@@ -132,7 +132,7 @@ namespace FuncMethodCmd.CommandFlow
 			}
 			else
 			{
-				if (this.m_MethodClass.Set_FW_TuningMode_Cmd(_mode, CommonExt.CMD_Type.MainCommand))
+				if (this.m_MethodClass.Set_FW_TuningMode_Cmd(_mode, CommonExt.CMD_Type.Send))
 				{
 					flag &= this.m_MethodClass.Check_FW_TuningMode_Status(_mode);
 				}
@@ -470,7 +470,7 @@ namespace FuncMethodCmd.CommandFlow
 			}
 			else
 			{
-				this.LocalVariable.FW_Upgrade_DevStatus.Master_Mode = CommonExt.FW_MODE.UNKNOWN_MODE;
+				this.LocalVariable.FW_Upgrade_DevStatus.Master_Mode = CommonExt.FW_MODE.UNKNOW_MODE;
 			}
 			// The result compares the raw answer with the enum value, so it assumes the enum
 			// values of FW_MODE match these raw codes.
@@ -503,7 +503,7 @@ namespace FuncMethodCmd.CommandFlow
 			}
 			else
 			{
-				this.LocalVariable.FW_Upgrade_DevStatus.Master_Mode = CommonExt.FW_MODE.UNKNOWN_MODE;
+				this.LocalVariable.FW_Upgrade_DevStatus.Master_Mode = CommonExt.FW_MODE.UNKNOW_MODE;
 			}
 			return num == (int)Expected;
 		}
@@ -529,7 +529,7 @@ namespace FuncMethodCmd.CommandFlow
 				}
 				else
 				{
-					this.LocalVariable.FW_Upgrade_DevStatus.Master_Mode = CommonExt.FW_MODE.UNKNOWN_MODE;
+					this.LocalVariable.FW_Upgrade_DevStatus.Master_Mode = CommonExt.FW_MODE.UNKNOW_MODE;
 				}
 				result = (num == (int)Expected);
 			}
@@ -599,14 +599,14 @@ namespace FuncMethodCmd.CommandFlow
 			string[,] array = new string[20, 2];
 			int num = 0;
 			string text = Parameter.ToString();
-			array[num, 0] = CommonExt.CMD_Type.MainCommand.ToString();
+			array[num, 0] = CommonExt.CMD_Type.Send.ToString();
 			// The parameter must look like "XXXXXX:YYYYYY": each side is split into three hex
 			// bytes, which become the range sent after the write-enable command. Shorter text
 			// throws.
 			array[num, 1] = this.LocalVariable.Var_Multi.SendCMD_Format(new object[]
 			{
-				CommonExt.REPORT_ID.REPORT_ID_3,
-				CommonExt.Head_0XA.Bridge_CMD,
+				CommonExt.REPORT_ID._0X03,
+				CommonExt.Head_0XA.BridgeW_0xA1,
 				9,
 				0,
 				Command.TP_CMD_0XC.Set_Slave_Func_CB,
@@ -840,7 +840,7 @@ namespace FuncMethodCmd.CommandFlow
 				// IO power and the interrupt config are set before bridge power is turned on;
 				// clock, timing, read length and repeat start follow after. Any failing step stops
 				// the sequence and returns false.
-				if (!this.BridgePowerControl(CommonExt.Bridge.BridgePwr_On, iBridgePwrOn))
+				if (!this.BridgePowerControl(CommonExt.Bridge._On, iBridgePwrOn))
 				{
 					result = false;
 				}

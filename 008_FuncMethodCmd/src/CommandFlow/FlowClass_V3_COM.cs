@@ -96,7 +96,7 @@ namespace FuncMethodCmd.CommandFlow
             strErrCode = "";
 
             // 宣告一次性設定的狀態
-            m_MethodClass.Set_AllNodeInitial(LocalVariable.VarCDCTool_Multi.iSetAllNodeInitParameter_M_key, CommonExt.CMD_Type.CMD_TYPE_DEFAULT);
+            m_MethodClass.Set_AllNodeInitial(LocalVariable.VarCDCTool_Multi.iSetAllNodeInitParameter_M_key, CommonExt.CMD_Type.Send);
 
             #region Check Busy State
             int _timeout = 1000;
@@ -206,9 +206,9 @@ namespace FuncMethodCmd.CommandFlow
                 // Only the first block uses step 1; every later block is sent with step 0.
                 iStep = (i == 0) ? iStep : 0;
 
-                func[iCount, 0] = CommonExt.CMD_Type.CMD_TYPE_REPORT_ID.ToString();
-                func[iCount, 1] = LocalVariable.Var_Multi.SendCMD_Format(CommonExt.REPORT_ID._DAC,
-                                                                         CommonExt.Head_0XA.Head_A3,
+                func[iCount, 0] = CommonExt.CMD_Type.Send.ToString();
+                func[iCount, 1] = LocalVariable.Var_Multi.SendCMD_Format(CommonExt.REPORT_ID._0X03,
+                                                                         CommonExt.Head_0XA.IC_0xA3,
                                                                          iStep,
                                                                          iUpperBound,
                                                                          (int)id
@@ -220,8 +220,8 @@ namespace FuncMethodCmd.CommandFlow
                 var SubList = EnumList.GetRange(_iStart, iUpperBound).ToArray();
                 strData = m_MethodClass.BackData_Format(SubList.Select(x => x.ToString()).ToArray(), 4);
 
-                func[iCount, 0] = CommonExt.CMD_Type.CMD_TYPE_Script.ToString();
-                func[iCount, 1] = m_MethodClass.ReturnDataFormat((int)CommonExt.CMD_Type.CMD_TYPE_Script, id, iUpperBound) + strData;
+                func[iCount, 0] = CommonExt.CMD_Type.InterruptIn.ToString();
+                func[iCount, 1] = m_MethodClass.ReturnDataFormat((int)CommonExt.CMD_Type.InterruptIn, id, iUpperBound) + strData;
                 iCount++;
 
                 // The result of the script run is not checked here. The method always returns
@@ -256,9 +256,9 @@ namespace FuncMethodCmd.CommandFlow
             Command.TP_CMD_0X2 id = Command.TP_CMD_0X2.Get_PanelInfo_20;
             int iReadLen = ThirdPartyTools.EnumTool.EnumToList<CMD_V3.enum_PANEL_INFO>().Count();
             var iStep = 1;
-            func[iCount, 0] = CommonExt.CMD_Type.CMD_TYPE_REPORT_ID.ToString();
-            func[iCount, 1] = LocalVariable.Var_Multi.SendCMD_Format(CommonExt.REPORT_ID._DAC,
-                                                                     CommonExt.Head_0XA.Head_A3,
+            func[iCount, 0] = CommonExt.CMD_Type.Send.ToString();
+            func[iCount, 1] = LocalVariable.Var_Multi.SendCMD_Format(CommonExt.REPORT_ID._0X03,
+                                                                     CommonExt.Head_0XA.IC_0xA3,
                                                                      iStep,
                                                                      iReadLen,
                                                                      (int)id
@@ -268,8 +268,8 @@ namespace FuncMethodCmd.CommandFlow
             var m = typeof(CMD_V3.enum_PANEL_INFO);
             string strData = m_MethodClass.BackData_Format(m, "all", 4, 0);
 
-            func[iCount, 0] = CommonExt.CMD_Type.CMD_TYPE_Script.ToString();
-            func[iCount, 1] = m_MethodClass.ReturnDataFormat((int)CommonExt.CMD_Type.CMD_TYPE_Script, id, iReadLen) + strData;
+            func[iCount, 0] = CommonExt.CMD_Type.InterruptIn.ToString();
+            func[iCount, 1] = m_MethodClass.ReturnDataFormat((int)CommonExt.CMD_Type.InterruptIn, id, iReadLen) + strData;
             iCount++;
 
             bool _Bret = m_MethodClass.SrciptAction(iCount, func);
@@ -296,10 +296,10 @@ namespace FuncMethodCmd.CommandFlow
             int iCount = 0;
             string[,] func = new string[20, 2]; // 第一行決定執行指令方式, 第二行為執行內容
             Command.TP_CMD_0XF id = Command.TP_CMD_0XF.Set_ScanChannelInfo_V3_FA;
-            func[iCount, 0] = CommonExt.CMD_Type.CMD_TYPE_REPORT_ID.ToString();
+            func[iCount, 0] = CommonExt.CMD_Type.Send.ToString();
             func[iCount, 1] = LocalVariable.Var_Multi.SendCMD_Format(
-                                                                      CommonExt.REPORT_ID._DAC,
-                                                                      CommonExt.Head_0XA.Head_A3,
+                                                                      CommonExt.REPORT_ID._0X03,
+                                                                      CommonExt.Head_0XA.IC_0xA3,
                                                                         2,
                                                                         iReadLength,
                                                                         id,
@@ -310,10 +310,10 @@ namespace FuncMethodCmd.CommandFlow
 
             string strData = m_MethodClass.BackData_Format(md, "ALL", 4, 0);
 
-            func[iCount, 0] = CommonExt.CMD_Type.CMD_TYPE_Script.ToString();
+            func[iCount, 0] = CommonExt.CMD_Type.InterruptIn.ToString();
             // This script row ends with an extra ';' that the other readers in this class do not
             // add.
-            func[iCount, 1] = m_MethodClass.ReturnDataFormat((int)CommonExt.CMD_Type.CMD_TYPE_Script, id, iReadLength) + strData + ";";
+            func[iCount, 1] = m_MethodClass.ReturnDataFormat((int)CommonExt.CMD_Type.InterruptIn, id, iReadLength) + strData + ";";
             iCount++;
 
             bool _retB = m_MethodClass.SrciptAction(iCount, func);
@@ -337,16 +337,16 @@ namespace FuncMethodCmd.CommandFlow
             if (!vbCheckFWFormat(ref strmessage))
                 return false;
 
-            if (CheckDevMode(CommonExt.FW_MODE.BootLoader))
+            if (CheckDevMode(CommonExt.FW_MODE.BL_MODE))
                 return true;
 
-            if (!Switch_FW_Mode(CommonExt.FW_MODE.BootLoader, ref strmessage, 0))
+            if (!Switch_FW_Mode(CommonExt.FW_MODE.BL_MODE, ref strmessage, 0))
             {
                 // The forms are told about the result only outside AUTO_TEST; in AUTO_TEST the
                 // failure is written to the log instead.
                 if (CommonExt.StaticVar._ITSTool_Var != CommonExt.enMode.AUTO_TEST)
                 {
-                    LocalVariable.Var_Multi.MultiDev_SendMSG(CommonExt.StaticVar.MainFormHandle, CommonExt.enWM_MSG.WM_USER_FW_MODE_STATUS, (IntPtr)0, (IntPtr)CommonExt.FW_MODE.BootLoader);
+                    LocalVariable.Var_Multi.MultiDev_SendMSG(CommonExt.StaticVar.MainFormHandle, CommonExt.enWM_MSG.WM_USER_FW_MODE_STATUS, (IntPtr)0, (IntPtr)CommonExt.FW_MODE.BL_MODE);
                     LocalVariable.Var_Multi.MultiDev_SendMSG(CommonExt.StaticVar.FirmwareUpgradeFormHandle, CommonExt.enWM_MSG.WM_USER_ITS_COMMAND_STATUS, (IntPtr)CommonExt.enITS_FUNC_TODO.EXIT_MODE, (IntPtr)CommonExt.enITS_FUNC_RETURN_RESULT.FAIL);
                 }
                 else
@@ -359,11 +359,11 @@ namespace FuncMethodCmd.CommandFlow
             // Waits 1000 ms so the controller has re-enumerated in its new mode before that mode
             // is checked.
             MyTool.Delay_ms(1000);
-            bool isBL_Mode = CheckDevMode(CommonExt.FW_MODE.BootLoader);
-            LocalVariable.FW_Upgrade_DevStatus.Master_Mode = isBL_Mode ? CommonExt.FW_MODE.BootLoader : CommonExt.FW_MODE.AppMode;
+            bool isBL_Mode = CheckDevMode(CommonExt.FW_MODE.BL_MODE);
+            LocalVariable.FW_Upgrade_DevStatus.Master_Mode = isBL_Mode ? CommonExt.FW_MODE.BL_MODE : CommonExt.FW_MODE.AP_MODE;
             CommonExt.StaticVar.lsMain_USBDevInfo[m_iSelectedDev].NowDevStatus = CommonExt.DevStatus.Opened;
             // The result comes from a fresh mode check, not from isBL_Mode.
-            return CheckDevMode(CommonExt.FW_MODE.BootLoader);
+            return CheckDevMode(CommonExt.FW_MODE.BL_MODE);
         }
         /// <summary>
         /// Switches back to application firmware and reports the mode that was actually reached to
@@ -371,19 +371,19 @@ namespace FuncMethodCmd.CommandFlow
         /// </summary>
         public override bool HID_OVER_I2C_EndProgram(ref String strmessage)
         {
-            if (!Switch_FW_Mode(CommonExt.FW_MODE.AppMode, ref strmessage, 0))
+            if (!Switch_FW_Mode(CommonExt.FW_MODE.AP_MODE, ref strmessage, 0))
             {
                 if (CommonExt.StaticVar._ITSTool_Var != CommonExt.enMode.AUTO_TEST)
                 {
-                    LocalVariable.Var_Multi.MultiDev_SendMSG(CommonExt.StaticVar.MainFormHandle, CommonExt.enWM_MSG.WM_USER_FW_MODE_STATUS, (IntPtr)0, (IntPtr)CommonExt.FW_MODE.BootLoader);
+                    LocalVariable.Var_Multi.MultiDev_SendMSG(CommonExt.StaticVar.MainFormHandle, CommonExt.enWM_MSG.WM_USER_FW_MODE_STATUS, (IntPtr)0, (IntPtr)CommonExt.FW_MODE.BL_MODE);
                 }
                 else
                     CommonExt.StaticVar.LogWrite(CommonExt.ConsoleLogType.ERR_MSG, "Switching to BL mode was failure\r\n");
                 return false;
             }
             MyTool.Delay_ms(1000);
-            bool isAP_Mode = CheckDevMode(CommonExt.FW_MODE.AppMode);
-            LocalVariable.FW_Upgrade_DevStatus.Master_Mode = isAP_Mode ? CommonExt.FW_MODE.AppMode : CommonExt.FW_MODE.BootLoader;
+            bool isAP_Mode = CheckDevMode(CommonExt.FW_MODE.AP_MODE);
+            LocalVariable.FW_Upgrade_DevStatus.Master_Mode = isAP_Mode ? CommonExt.FW_MODE.AP_MODE : CommonExt.FW_MODE.BL_MODE;
             LocalVariable.Var_Multi.MultiDev_SendMSG(CommonExt.StaticVar.MainFormHandle, CommonExt.enWM_MSG.WM_USER_UPDATE_FIRMWARE_ARYS, (IntPtr)LocalVariable.FW_Upgrade_DevStatus.Master_Mode, (IntPtr)1000);
             CommonExt.StaticVar.lsMain_USBDevInfo[m_iSelectedDev].NowDevStatus = CommonExt.DevStatus.Opened;
             return isAP_Mode;
@@ -407,7 +407,7 @@ namespace FuncMethodCmd.CommandFlow
                 LocalVariable.NoiseFrqVar.Sine._params.iStep,
             };
 
-            m_MethodClass.Set_AllNodeInitial(useFreq, CommonExt.CMD_Type.CMD_TYPE_DEFAULT);
+            m_MethodClass.Set_AllNodeInitial(useFreq, CommonExt.CMD_Type.Send);
             // The 200 ms delay comes before polling: the sweep needs time to begin, and
             // PollingBusy then gives it 200 ms at a 100 ms interval.
             MyTool.Delay_ms(200);
@@ -458,10 +458,10 @@ namespace FuncMethodCmd.CommandFlow
             string[,] func = new string[40, 2]; // 第一行決定執行指令方式, 第二行為執行內容
             string strSetMode = Parameter.ToString();
 
-            func[i, 0] = CommonExt.CMD_Type.CMD_TYPE_DEFAULT.ToString();
+            func[i, 0] = CommonExt.CMD_Type.Send.ToString();
             if (String.IsNullOrEmpty(strSetMode))
-                func[i, 1] = LocalVariable.Var_Multi.SendCMD_Format(CommonExt.REPORT_ID._DAC,
-                                                                    CommonExt.Head_0XA.Head_A3,
+                func[i, 1] = LocalVariable.Var_Multi.SendCMD_Format(CommonExt.REPORT_ID._0X03,
+                                                                    CommonExt.Head_0XA.IC_0xA3,
                                                                     3,
                                                                     0,
                                                                     (int)Command.TP_CMD_0X2.Set_EnterAP_C4,
@@ -474,8 +474,8 @@ namespace FuncMethodCmd.CommandFlow
                 // here.
                 string[] strValue = strSetMode.Split(':');
 
-                func[i, 1] = LocalVariable.Var_Multi.SendCMD_Format(CommonExt.REPORT_ID._DAC,
-                                                                    CommonExt.Head_0XA.Head_A3,
+                func[i, 1] = LocalVariable.Var_Multi.SendCMD_Format(CommonExt.REPORT_ID._0X03,
+                                                                    CommonExt.Head_0XA.IC_0xA3,
                                                                     10,
                                                                     0,
                                                                     (int)Command.TP_CMD_0X2.Set_EnterAP_C4,
@@ -503,14 +503,14 @@ namespace FuncMethodCmd.CommandFlow
             // 宣告一次性設定的狀態
             int i = 0;
             string[,] func = new string[40, 2]; // 第一行決定執行指令方式, 第二行為執行內容
-            int dataMode = (Mode == CommonExt.FW_MODE.AppMode) ?
+            int dataMode = (Mode == CommonExt.FW_MODE.AP_MODE) ?
                             0xC1 : 0xC2;
 
 
 
-            func[i, 0] = CommonExt.CMD_Type.CMD_TYPE_DEFAULT.ToString();
-            func[i, 1] = LocalVariable.Var_Multi.SendCMD_Format(CommonExt.REPORT_ID._DAC,
-                                                                CommonExt.Head_0XA.Head_A3,
+            func[i, 0] = CommonExt.CMD_Type.Send.ToString();
+            func[i, 1] = LocalVariable.Var_Multi.SendCMD_Format(CommonExt.REPORT_ID._0X03,
+                                                                CommonExt.Head_0XA.IC_0xA3,
                                                                 1,
                                                                 0,
                                                                 dataMode
@@ -549,16 +549,16 @@ namespace FuncMethodCmd.CommandFlow
             }
 
             int _timeout;
-            func[i, 0] = CommonExt.CMD_Type.CMD_TYPE_DEFAULT.ToString();
-            func[i, 1] = LocalVariable.Var_Multi.SendCMD_Format(CommonExt.REPORT_ID._DAC,
-                                                                CommonExt.Head_0XA.Head_A3,
+            func[i, 0] = CommonExt.CMD_Type.Send.ToString();
+            func[i, 1] = LocalVariable.Var_Multi.SendCMD_Format(CommonExt.REPORT_ID._0X03,
+                                                                CommonExt.Head_0XA.IC_0xA3,
                                                                 wrLen,
                                                                                                           (int)0
                                                                                                         ) + DataStr;
             i++;
 
             // A 3 ms delay row follows the write before the busy poll is started.
-            func[i, 0] = CommonExt.CMD_Type.CMD_TYPE_DELAY.ToString();
+            func[i, 0] = CommonExt.CMD_Type.Sleep.ToString();
             func[i, 1] = "3";
             i++;
 
@@ -586,7 +586,7 @@ namespace FuncMethodCmd.CommandFlow
         /// </summary>
         public override bool SetTouchMode(CommonExt.TouchMode TouchMode, Command._SWITCH EngMode_En)
         {
-            if (TouchMode == CommonExt.TouchMode.normal && !CommonExt.StaticVar.bIsChangeToNormalMode)
+            if (TouchMode == CommonExt.TouchMode.NormalMode && !CommonExt.StaticVar.bIsChangeToNormalMode)
             {
                 return true;
             }
@@ -658,8 +658,8 @@ namespace FuncMethodCmd.CommandFlow
 
                 // Test pin 0 is used on the I2C path and pin 1 on every other path.
                 _iTestPin = 0;
-                func[iCount, 0] = CommonExt.CMD_Type.CMD_TYPE_DEFAULT.ToString();
-                func[iCount, 1] = LocalVariable.Var_Multi.SendCMD_Format(CommonExt.REPORT_ID._DAC,
+                func[iCount, 0] = CommonExt.CMD_Type.Send.ToString();
+                func[iCount, 1] = LocalVariable.Var_Multi.SendCMD_Format(CommonExt.REPORT_ID._0X03,
                                                                          0xA3,
                                                                          4,
                                                                                                           _iTestPin,
@@ -669,7 +669,7 @@ namespace FuncMethodCmd.CommandFlow
                                                                                                           0x49
                                                                                                                             );
                 iCount++;
-                func[iCount, 0] = CommonExt.CMD_Type.CMD_TYPE_DELAY.ToString();
+                func[iCount, 0] = CommonExt.CMD_Type.Sleep.ToString();
                 func[iCount, 1] = "200";
                 iCount++;
 
@@ -678,8 +678,8 @@ namespace FuncMethodCmd.CommandFlow
             }
 
             _iTestPin = 1;
-            func[iCount, 0] = CommonExt.CMD_Type.CMD_TYPE_REPORT_ID.ToString();
-            func[iCount, 1] = LocalVariable.Var_Multi.SendCMD_Format(CommonExt.REPORT_ID._DAC,
+            func[iCount, 0] = CommonExt.CMD_Type.Send.ToString();
+            func[iCount, 1] = LocalVariable.Var_Multi.SendCMD_Format(CommonExt.REPORT_ID._0X03,
                                                                      0xA3,
                                                                      1,
                                                                                                         _iTestPin,
@@ -688,11 +688,11 @@ namespace FuncMethodCmd.CommandFlow
             iCount++;
 
 
-            string strCMD = CommonExt.PacketSz.SPI_4K.ToString();
+            string strCMD = CommonExt.PacketSz.PacketSz_4096_.ToString();
             string strData = m_MethodClass.BackData_Format(typeof(CommonExt.PacketSz), strCMD, 4, _iTestPin);
 
-            func[iCount, 0] = CommonExt.CMD_Type.CMD_TYPE_Script.ToString();
-            func[iCount, 1] = m_MethodClass.ReturnDataFormat((int)CommonExt.CMD_Type.CMD_TYPE_Script, Command.TP_CMD_0X2.UART_Pin_Test_2A, _iTestPin) + strData;
+            func[iCount, 0] = CommonExt.CMD_Type.InterruptIn.ToString();
+            func[iCount, 1] = m_MethodClass.ReturnDataFormat((int)CommonExt.CMD_Type.InterruptIn, Command.TP_CMD_0X2.UART_Pin_Test_2A, _iTestPin) + strData;
             iCount++;
 
             m_MethodClass.SrciptAction(iCount, func);
@@ -735,7 +735,7 @@ namespace FuncMethodCmd.CommandFlow
             }
             else
             {
-                if (NowDeviceFW_Mode != CommonExt.FW_MODE.AppMode)
+                if (NowDeviceFW_Mode != CommonExt.FW_MODE.AP_MODE)
                 {
                     InfoMsg += String.Format("Now Device FW_Mode : {0}\n", NowDeviceFW_Mode);
                     return true;
@@ -873,10 +873,10 @@ namespace FuncMethodCmd.CommandFlow
             LocalVariable.Var_Multi.DevPanelInfo.iKeyAmounts = LocalVariable.Var_Multi.GetVal(CMD_V3.enum_PANEL_INFO.TouchKey_Num);
             LocalVariable.Var_Multi.DevPanelInfo.iKeyAmounts = LocalVariable.Var_Multi.DevPanelInfo.iKeyAmounts;
             LocalVariable.Var_Multi.DevPanelInfo.iMaxTouchPoint = LocalVariable.Var_Multi.GetVal(CMD_V3.enum_PANEL_INFO.MaxFingerPoint);
-            LocalVariable.Var_Multi.DevPanelInfo.SupportPenType = CommonExt.Pen_CDC_Format.enPenType.NONE;
+            LocalVariable.Var_Multi.DevPanelInfo.SupportPenType = CommonExt.Pen_CDC_Format.enPenType.None;
 
 
-            CommonExt.enKey_Mode Key_Mode = CommonExt.enKey_Mode.Type_NoKey;
+            CommonExt.enKey_Mode Key_Mode = CommonExt.enKey_Mode.NO_Key;
             int _iwX = 0, _iwY = 0;
             // A key count of 255 is treated the same as 0, meaning no keys, and no key info is
             // read.
@@ -1011,7 +1011,7 @@ namespace FuncMethodCmd.CommandFlow
                 LocalVariable.Var_Multi.DevPanelInfo = new CommonExt.Panel_Info();
 
             if (LocalVariable.Var_Multi.DevPanelInfo.g_KeyInfo == null)
-                LocalVariable.Var_Multi.DevPanelInfo.g_KeyInfo = new CommonExt.Key_Prototype(CommonExt.enKey_Mode.Type_NoKey, null);
+                LocalVariable.Var_Multi.DevPanelInfo.g_KeyInfo = new CommonExt.Key_Prototype(CommonExt.enKey_Mode.NO_Key, null);
 
             LocalVariable.Var_Multi.ICMemory.Clear();
 
@@ -1021,7 +1021,7 @@ namespace FuncMethodCmd.CommandFlow
             LocalVariable.Var_Multi.ProtocolEnumType(typeof(Command.enum_VERSION));
             LocalVariable.Var_Multi.ProtocolEnumType(typeof(CMD_V3.enum_ScanChInfo_v3));
             LocalVariable.Var_Multi.ProtocolEnumType(typeof(CMD_V3.enum_KeyInfo_v3));
-            LocalVariable.Var_Multi.ProtocolEnumType(typeof(CommonExt.PacketSz), (int)CommonExt.PacketSz.SPI_4K);
+            LocalVariable.Var_Multi.ProtocolEnumType(typeof(CommonExt.PacketSz), (int)CommonExt.PacketSz.PacketSz_4096_);
         }
         #endregion
 
@@ -1055,7 +1055,7 @@ namespace FuncMethodCmd.CommandFlow
             foreach (var ShortPair in teModeShort)
             {
                 LocalVariable.VarCDCTool_Multi.iSetAllNodeInitParameter_mutual = ShortPair.Value;
-                m_MethodClass.Set_AllNodeInitial(ShortPair.Value, CommonExt.CMD_Type.CMD_TYPE_DEFAULT);
+                m_MethodClass.Set_AllNodeInitial(ShortPair.Value, CommonExt.CMD_Type.Send);
 
                 _timeout = 300;
                 if (!PollingBusy(_timeout, 10, true))
@@ -1120,9 +1120,9 @@ namespace FuncMethodCmd.CommandFlow
                 NowValueSize = NowValueSize >= PacketSize ? PacketSize + 2 : NowValueSize + 2;
 
                 #region 設定Command Type_1
-                func[iCount, 0] = CommonExt.CMD_Type.CMD_TYPE_REPORT_ID.ToString();
-                func[iCount, 1] = LocalVariable.Var_Multi.SendCMD_Format(CommonExt.REPORT_ID._DAC,
-                                                                         CommonExt.Head_0XA.Head_A3,
+                func[iCount, 0] = CommonExt.CMD_Type.Send.ToString();
+                func[iCount, 1] = LocalVariable.Var_Multi.SendCMD_Format(CommonExt.REPORT_ID._0X03,
+                                                                         CommonExt.Head_0XA.IC_0xA3,
                                                                          1,
                                                                                                                    NowValueSize,
                                                                                                                    _iLogType
@@ -1131,10 +1131,10 @@ namespace FuncMethodCmd.CommandFlow
                 #endregion //End of 設定Command Type_1
 
                 #region 設定TYPE_2
-                func[iCount, 0] = CommonExt.CMD_Type.CMD_TYPE_Script.ToString();
+                func[iCount, 0] = CommonExt.CMD_Type.InterruptIn.ToString();
                 // Every packet carries the data name, the total size and whether it is the first
                 // packet, so the decoder can place the values.
-                func[iCount, 1] = m_MethodClass.ReturnDataFormat((int)CommonExt.CMD_Type.CMD_TYPE_Script, _iLogType, NowValueSize, "", "", "STARTBYTE_6") + String.Format("DataName,{0}:Range,{1}:bIsFirstPacket,{2}", short_PAIR.Key, OrgSize, isFirstPacket);
+                func[iCount, 1] = m_MethodClass.ReturnDataFormat((int)CommonExt.CMD_Type.InterruptIn, _iLogType, NowValueSize, "", "", "STARTBYTE_6") + String.Format("DataName,{0}:Range,{1}:bIsFirstPacket,{2}", short_PAIR.Key, OrgSize, isFirstPacket);
                 iCount++;
                 #endregion //End of 設定TYPE_2
 
@@ -1148,7 +1148,7 @@ namespace FuncMethodCmd.CommandFlow
 
             // SHORT decoding is in effect only during the script run and is set back to IDLE
             // afterwards.
-            LocalVariable.VarThread_Multi.Data_Decode_Type.DECODE_TYPE = CommonExt.enDECODE_TYPE.SHORT;
+            LocalVariable.VarThread_Multi.Data_Decode_Type.DECODE_TYPE = CommonExt.enDECODE_TYPE.CDC_SHORT;
 
             m_MethodClass.SrciptAction(iCount, func);
 
@@ -1289,7 +1289,7 @@ namespace FuncMethodCmd.CommandFlow
                             LocalVariable.VarPaint_Multi.MonitorFingerBuff[i] = new CommonExt.MultiPaintTool_VAR.FingerStatus(true, true, iPosX, iPosY, iPressure);
                         #endregion
                         #region Old key to Paint                        
-                        if (LocalVariable.Var_Multi.DevPanelInfo.g_KeyInfo.Key_Mode != CommonExt.enKey_Mode.Type_NoKey)
+                        if (LocalVariable.Var_Multi.DevPanelInfo.g_KeyInfo.Key_Mode != CommonExt.enKey_Mode.NO_Key)
                         {
                             // A touch that lands exactly on a key's start point marks that key. A
                             // default template, with finger ID 0, means no key matched.

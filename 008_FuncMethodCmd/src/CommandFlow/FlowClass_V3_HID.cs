@@ -26,7 +26,7 @@ namespace FuncMethodCmd.CommandFlow
             if (!vbCheckFWFormat(ref strmessage))//判斷dll是否含有standard mode的mcu flow
                 return false;
 
-            FW_MODE downloadMode = FW_MODE.MODE_UNKNOWN;
+            FW_MODE downloadMode = FW_MODE.UNKNOW_MODE;
             // If the device is already in the wanted mode, the method returns before taking the
             // USB enumeration mutex.
             if (CheckDevMode(downloadMode))
@@ -66,7 +66,7 @@ namespace FuncMethodCmd.CommandFlow
                         else
                         {
                             if (StaticVar._ITSTool_Var == enMode.ITS)
-                                StaticVar.LogWrite(ConsoleLogType.ERR, "ReEnumUSB in BeginProgram() was failure\r\n");
+                                StaticVar.LogWrite(ConsoleLogType.Error, "ReEnumUSB in BeginProgram() was failure\r\n");
                             else
                             {
                                 LocalVariable.Var_Multi.MultiDev_SendMSG(StaticVar.MainFormHandle, enWM_MSG.OP_DSTATUS, 0, (int)downloadMode);
@@ -90,7 +90,7 @@ namespace FuncMethodCmd.CommandFlow
             if (!is_status)
             {
                 if (StaticVar._ITSTool_Var == enMode.ITS)
-                    StaticVar.LogWrite(ConsoleLogType.ERR, "Switching to BL mode was failure\r\n");
+                    StaticVar.LogWrite(ConsoleLogType.Error, "Switching to BL mode was failure\r\n");
                 else
                 {
                     LocalVariable.Var_Multi.MultiDev_SendMSG(StaticVar.MainFormHandle, enWM_MSG.OP_DSTATUS, 0, (int)downloadMode);
@@ -111,7 +111,7 @@ namespace FuncMethodCmd.CommandFlow
             if (StaticVar._ITSTool_Var != enMode.ITS)
                 LocalVariable.Var_Multi.MultiDev_SendMSG(StaticVar.FirmwareUpgradeFormHandle, enWM_MSG.OP_GRID, (IntPtr)7, (IntPtr)(int)enFW_UpgradeStatus.Programing);
 
-            FW_MODE NextStatus = FW_MODE.MODE_AP;
+            FW_MODE NextStatus = FW_MODE.AP_MODE;
             StaticVar._ManualEnumUSB.WaitOne();
             LocalVariable.Var_Multi.MultiDev_SendMSG(StaticVar.MainFormHandle, enWM_MSG.OP_USB_USE, (IntPtr)m_iSelectedDev, IntPtr.Zero);
 
@@ -121,7 +121,7 @@ namespace FuncMethodCmd.CommandFlow
             is_status &= ManualEnumUSB(ref strmessage);
 
             if (is_status)
-                LocalVariable.FW_Upgrade_DevStatus.Master_Mode = (is_status) ? NextStatus : FW_MODE.MODE_UNKNOWN;
+                LocalVariable.FW_Upgrade_DevStatus.Master_Mode = (is_status) ? NextStatus : FW_MODE.UNKNOW_MODE;
 
             LocalVariable.Var_Multi.MultiDev_SendMSG(StaticVar.MainFormHandle, enWM_MSG.OP_USB_USE, (IntPtr)m_iSelectedDev, StaticVar.MainFormHandle);
             StaticVar._ManualEnumUSB.ReleaseMutex();
@@ -137,7 +137,7 @@ namespace FuncMethodCmd.CommandFlow
 
             strErrCode = "";
 
-            m_MethodClass.Set_AllNodeInitial(LocalVariable.VarCDCTool_Multi.iSetAllNodeInitParameter_mutual, CMD_Type.ENGI_CMD);
+            m_MethodClass.Set_AllNodeInitial(LocalVariable.VarCDCTool_Multi.iSetAllNodeInitParameter_mutual, CMD_Type.Send);
 
             // Check Busy State 時間為1000ms
             int iPollingTimeout_Ms = 1000;
@@ -173,7 +173,7 @@ namespace FuncMethodCmd.CommandFlow
                     if (MutualCDCType == CDC_Type_Mutual.TF_HW_AA)
                         LocalVariable.VarThread_Multi.Data_Decode_Type.DECODE_TYPE = enDECODE_TYPE.KEYMODE_AA_HEX;
                     else
-                        LocalVariable.VarThread_Multi.Data_Decode_Type.DECODE_TYPE = enDECODE_TYPE.MUTUAL;
+                        LocalVariable.VarThread_Multi.Data_Decode_Type.DECODE_TYPE = enDECODE_TYPE.CDC_mutual;
 
                     // This flag is cleared before the script runs so that data from a previous
                     // read is not counted as complete.
@@ -201,7 +201,7 @@ namespace FuncMethodCmd.CommandFlow
             bool bResult = false;
             strErrCode = "";
 
-            m_MethodClass.Set_AllNodeInitial(LocalVariable.VarCDCTool_Multi.iSetAllNodeInitParameter_Self, CMD_Type.ENGI_CMD);
+            m_MethodClass.Set_AllNodeInitial(LocalVariable.VarCDCTool_Multi.iSetAllNodeInitParameter_Self, CMD_Type.Send);
 
             // Check Busy State 時間為1000ms
             int iPollingTimeout_Ms = 1000;
@@ -258,8 +258,8 @@ namespace FuncMethodCmd.CommandFlow
             _PACKET_ID = 1;
             #endregion
             #region 記錄此次需求次數
-            strData[inCMDLen, 0] = CMD_Type.CMD.ToString();
-            strData[inCMDLen, 1] = LocalVariable.Var_Multi.SendCMD_Format(REPORT_ID.DEV_FEATURE, (int)Head_0XA.Packet_Related, _PACKET_ID, (Send_CMD_LEN + 2), GetInfoCmdByte);
+            strData[inCMDLen, 0] = CMD_Type.Send.ToString();
+            strData[inCMDLen, 1] = LocalVariable.Var_Multi.SendCMD_Format(REPORT_ID._0X03, (int)Head_0XA.IC_0xA3, _PACKET_ID, (Send_CMD_LEN + 2), GetInfoCmdByte);
             inCMDLen++;
             #endregion
 
@@ -313,7 +313,7 @@ namespace FuncMethodCmd.CommandFlow
 
             #region 記錄此次需求次數
             strData[inCMDLen, 0] = CMD_Type.PacketInfo.ToString();
-            strData[inCMDLen, 1] = LocalVariable.Var_Multi.SendCMD_Format(REPORT_ID.DEV_FEATURE, (int)Head_0XA.Packet_Related, 0X01, (MaxPacketSize + 2), GetInfoCmdByte);
+            strData[inCMDLen, 1] = LocalVariable.Var_Multi.SendCMD_Format(REPORT_ID._0X03, (int)Head_0XA.IC_0xA3, 0X01, (MaxPacketSize + 2), GetInfoCmdByte);
 
             inCMDLen++;
             #endregion
@@ -325,7 +325,7 @@ namespace FuncMethodCmd.CommandFlow
                 // branch depends on DECODE_TYPE having been set before this method is called.
                 int iVOLT_DEBOUNCE_HighNoise = LocalVariable.VarCDCTool_Multi.iSetAllNodeInitParameter_mutual[(LocalVariable.VarCDCTool_Multi.iSetAllNodeInitParameter_mutual.Length)-1];
 
-                strData[inCMDLen, 0] = CMD_Type.Data_StartByte.ToString();
+                strData[inCMDLen, 0] = CMD_Type.InterruptIn.ToString();
 
                 strData[inCMDLen, 1] = m_MethodClass.ReturnDataFormat(2, GetInfoCmdByte, (MaxPacketSize + 2), "ADDR_Y", "ADDR_X", "DATA_START") +
                            string.Format("DATA_Resolution_Mutual,{0}:CDC_Signed_Mutual,{1}:DecodeCuts,{2}:Volt,{3}"
@@ -339,7 +339,7 @@ namespace FuncMethodCmd.CommandFlow
             }
             else
             {
-                strData[inCMDLen, 0] = CMD_Type.Data_StartByte.ToString();
+                strData[inCMDLen, 0] = CMD_Type.InterruptIn.ToString();
                 strData[inCMDLen, 1] = m_MethodClass.ReturnDataFormat(2, GetInfoCmdByte, (MaxPacketSize + 2), "ADDR_Y", "ADDR_X", "DATA_START") +
                            string.Format("DATA_Resolution_Mutual,{0}:CDC_Signed_Mutual,{1}:DecodeCuts,{2}"
                                                 , LocalVariable.VarCDCTool_Multi.V3_NowSelect_CDC.DATA_Resolution_Mutual
@@ -380,13 +380,13 @@ namespace FuncMethodCmd.CommandFlow
 
             #region 取得頻率及其他資訊CMD
             strData[inCMDLen, 0] = CMD_Type.PacketInfo.ToString();
-            strData[inCMDLen, 1] = LocalVariable.Var_Multi.SendCMD_Format(REPORT_ID.DEV_FEATURE, Head_0XA.Packet_Related, 0X01, (MaxPacketSize + 2), iSetInfoCmdByte_Self);
+            strData[inCMDLen, 1] = LocalVariable.Var_Multi.SendCMD_Format(REPORT_ID._0X03, Head_0XA.IC_0xA3, 0X01, (MaxPacketSize + 2), iSetInfoCmdByte_Self);
             inCMDLen++;
             #endregion
 
             #region  Read Key CMD
 
-            strData[inCMDLen, 0] = CMD_Type.Data_StartByte.ToString();
+            strData[inCMDLen, 0] = CMD_Type.InterruptIn.ToString();
             strData[inCMDLen, 1] = m_MethodClass.ReturnDataFormat(2, iSetInfoCmdByte_Self, (MaxPacketSize + 2), "ADDR_Y", "ADDR_X", "STARTBYTE_6") +
                        string.Format("DATA_Resolution_Self,{0}:CDC_Signed_Self,{1}:DecodeCuts,{2}"
                                             , LocalVariable.VarCDCTool_Multi.V3_NowSelect_CDC.DATA_Resolution_Self
@@ -397,7 +397,7 @@ namespace FuncMethodCmd.CommandFlow
 
             // The decode type is set before the script runs and reset to none afterwards, so IN
             // data received outside this read is not decoded as self data.
-            LocalVariable.VarThread_Multi.Data_Decode_Type.DECODE_TYPE = enDECODE_TYPE.SELF;
+            LocalVariable.VarThread_Multi.Data_Decode_Type.DECODE_TYPE = enDECODE_TYPE.CDC_self;
             LocalVariable.VarThread_Multi.Data_Decode_Type.bContinueDataAllRcved = false;
 
             m_MethodClass.SrciptAction(inCMDLen, strData);
@@ -410,7 +410,7 @@ namespace FuncMethodCmd.CommandFlow
             // 進入Engineer Mode
             m_MethodClass.SetEngineerMode(Command._SWITCH.Dis);
             // Engineer mode is turned off first so that enabling it starts from a known state.
-            m_MethodClass.SetEngineerMode(Command._SWITCH.En, GPIO_PIN_TYPE.PIN_LOW);
+            m_MethodClass.SetEngineerMode(Command._SWITCH.En, GPIO_PIN_TYPE.LOW);
             return true;
         }
 

@@ -30,7 +30,7 @@ namespace FuncMethodCmd.CommandFlow
             if (!vbCheckFWFormat(ref strmessage))
                 return false;
 
-            FW_MODE m_FW_Mode = FW_MODE.BL_Mode;
+            FW_MODE m_FW_Mode = FW_MODE.BL_MODE;
 
             // If the device is already in BL mode, no switch is sent and the method returns true.
             if (CheckDevMode(m_FW_Mode)) return true;
@@ -82,7 +82,7 @@ namespace FuncMethodCmd.CommandFlow
         //This function intents to exit Update mode.
         public override bool EndProgram(ref string strmessage)
         {
-            FW_MODE m_FW_Mode = FW_MODE.AP_Mode;
+            FW_MODE m_FW_Mode = FW_MODE.AP_MODE;
             //部分Contatact Garbage FW,接收Reset指令後，IC會晚個500ms才開始Reset.
             //為了避免FW Upgrade與Reset指令在FW Reset前通訊,會跳出BL_return_fail.
             //所以先送reset後,在等待1Sec後再進行FW_Mode check,看是否已進入AP_Mode.
@@ -160,7 +160,7 @@ namespace FuncMethodCmd.CommandFlow
                     if (DataType.Equals(V3_CDC_MODE_Define.CDC_Type_Mutual.AutoPeakDelAA_2))
                         LocalVariable.VarThread_Multi.Data_Decode_Type.DECODE_TYPE = enDECODE_TYPE.MUTUAL_JUNGLE_IC;
                     else
-                        LocalVariable.VarThread_Multi.Data_Decode_Type.DECODE_TYPE = enDECODE_TYPE.MUTUAL_COMMON_FORMAT;
+                        LocalVariable.VarThread_Multi.Data_Decode_Type.DECODE_TYPE = enDECODE_TYPE.CDC_mutual;
                     m_MethodClass.SrciptAction(iTmpCMDLen, Main_sTxRxDiagnosticMode);
                     LocalVariable.VarThread_Multi.Data_Decode_Type.DECODE_TYPE = enDECODE_TYPE.NULL;
                 }
@@ -214,10 +214,10 @@ namespace FuncMethodCmd.CommandFlow
             int iPackDataCount = (iKeyCount > iTmpPacketSize) ? iTmpPacketSize : iKeyCount;
             int iPackOffset = (1 + 0) + 0;
 
-            strData[inCMDLen, 0] = CMD_Type.Write.ToString();
+            strData[inCMDLen, 0] = CMD_Type.Send.ToString();
             strData[inCMDLen, 1] = LocalVariable.Var_Multi.SendCMD_Format(
-                REPORT_ID.Mutual_Raw_Data_Report_ID
-                , Head_0XA.I2C_W_MODE
+                REPORT_ID._0X08
+                , Head_0XA.IC_0xA3
                 , iPackOffset
                 , iPackDataCount + 2
                 , iCDCInitialVlue);
@@ -259,7 +259,7 @@ namespace FuncMethodCmd.CommandFlow
             // Two bytes of each packet are header, and 16-bit data holds half as many points. For
             // example, SetParameter 64 gives 62 points at 8 bits or 31 at 16 bits.
             int DataMaxSize = SetParameter - 2;
-            if (LocalVariable.VarCDCTool_Multi.V3_NowSelect_CDC.DATA_Resolution_Mutual == V3_CDC_MODE_Define._DATA_Resolution._16Bit)
+            if (LocalVariable.VarCDCTool_Multi.V3_NowSelect_CDC.DATA_Resolution_Mutual == V3_CDC_MODE_Define._DATA_Resolution._16_BITS)
             {
                 DataMaxSize = DataMaxSize / 2;
             }
@@ -277,7 +277,7 @@ namespace FuncMethodCmd.CommandFlow
                     int Total = TotalSize - (i * DataMaxSize);
                     // Only the last packet is sized from what is left, in bytes: 7 points left at
                     // 16 bits give 14.
-                    iPackDataCount = (LocalVariable.VarCDCTool_Multi.V3_NowSelect_CDC.DATA_Resolution_Mutual.Equals(V3_CDC_MODE_Define._DATA_Resolution._16Bit)) ? Total * 2 : Total;
+                    iPackDataCount = (LocalVariable.VarCDCTool_Multi.V3_NowSelect_CDC.DATA_Resolution_Mutual.Equals(V3_CDC_MODE_Define._DATA_Resolution._16_BITS)) ? Total * 2 : Total;
                 }
                 else
                 {
@@ -287,9 +287,9 @@ namespace FuncMethodCmd.CommandFlow
                 // Only the first packet carries offset 0x01; the packets after it use 0x00.
                 iPackOffset = ((i).Equals(0)) ? 0x01 : 0x00;
                 //UpdateCDCInit
-                strData[inCMDLen, 0] = CMD_Type.Write.ToString();
+                strData[inCMDLen, 0] = CMD_Type.Send.ToString();
                 strData[inCMDLen, 1] = LocalVariable.Var_Multi.SendCMD_Format(
-                     REPORT_ID.Mutual_Raw_Data_Report_ID
+                     REPORT_ID._0X08
                     , 0xA3
                     , iPackOffset
                     , iPackDataCount + 2
@@ -344,7 +344,7 @@ namespace FuncMethodCmd.CommandFlow
             int iPackOffset = 0;
             int iCDCInitialVlue = 230;
 
-            if (LocalVariable.VarCDCTool_Multi.V3_NowSelect_CDC.DATA_Resolution_Self == V3_CDC_MODE_Define._DATA_Resolution._16Bit)
+            if (LocalVariable.VarCDCTool_Multi.V3_NowSelect_CDC.DATA_Resolution_Self == V3_CDC_MODE_Define._DATA_Resolution._16_BITS)
             {
                 // The self packet count also rounds up. For example, 40 channels at 16 bits with
                 // DataMaxSize 64 give 80 bytes, which need 2 packets of 62.
@@ -363,10 +363,10 @@ namespace FuncMethodCmd.CommandFlow
                 //UpdateCDCInit
                 iPackOffset = ((i).Equals(0)) ? 0x01 : 0x00;
 
-                sTxRxDiagnosticMode[iCmdCount, 0] = CMD_Type.Write.ToString();
+                sTxRxDiagnosticMode[iCmdCount, 0] = CMD_Type.Send.ToString();
                 sTxRxDiagnosticMode[iCmdCount, 1] = LocalVariable.Var_Multi.SendCMD_Format(
-                     REPORT_ID.Mutual_Raw_Data_Report_ID
-                    , Head_0XA.I2C_W_MODE
+                     REPORT_ID._0X08
+                    , Head_0XA.IC_0xA3
                     , iPackOffset
                     , DataMaxSize
                     , iCDCInitialVlue);
@@ -386,7 +386,7 @@ namespace FuncMethodCmd.CommandFlow
                 iCmdCount++;
             }
             //Send Script and Recevice Data
-            LocalVariable.VarThread_Multi.Data_Decode_Type.DECODE_TYPE = enDECODE_TYPE.Self;
+            LocalVariable.VarThread_Multi.Data_Decode_Type.DECODE_TYPE = enDECODE_TYPE.CDC_self;
             m_MethodClass.SrciptAction(iCmdCount, sTxRxDiagnosticMode);
             LocalVariable.VarThread_Multi.Data_Decode_Type.DECODE_TYPE = enDECODE_TYPE.NULL;
 
@@ -423,7 +423,7 @@ namespace FuncMethodCmd.CommandFlow
             }
             // A painting report must start with the mutual raw-data report ID, then 0xA3, then
             // 0x10; anything else is rejected without decoding.
-            if (pBuffer[0] != (byte)REPORT_ID.Mutual_Raw_Data_Report_ID || pBuffer[1] != 0xA3 || pBuffer[2] != 0x10)
+            if (pBuffer[0] != (byte)REPORT_ID._0X08 || pBuffer[1] != 0xA3 || pBuffer[2] != 0x10)
             {
                 return false;
             }
@@ -454,7 +454,7 @@ namespace FuncMethodCmd.CommandFlow
                 // iDataSize used.
                 var i2CBufsizeTag = StaticVar.lsMain_USBDevInfo[m_iSelectedDev].Dev_Item_Tag.First(x => g_iTmpSize < x.Value.I2C_Buff_Size);
 
-                TmpScript[iTmpDataCnt, 0] = CMD_Type.Write.ToString();
+                TmpScript[iTmpDataCnt, 0] = CMD_Type.Send.ToString();
                 // The length is sent as two bytes, low then high, and counts the write-command
                 // byte plus the data. A 100-byte chunk gives 101, sent as 0x65,0x00.
                 TmpScript[iTmpDataCnt, 1] = String.Format("0x{0:X2},0xA4,0x{1:X2},0x{2:X2},0x00,0x00,0x{3:X2},0x{4}",
@@ -469,7 +469,7 @@ namespace FuncMethodCmd.CommandFlow
                 // Chunks of 63 bytes or fewer fit in one short report with a single length byte
                 // (chunk + 1, at most 0x40), and are written without waiting for an
                 // acknowledgement.
-                TmpScript[iTmpDataCnt, 0] = CMD_Type.Write_No_Ack.ToString();
+                TmpScript[iTmpDataCnt, 0] = CMD_Type.Send.ToString();
                 TmpScript[iTmpDataCnt, 1] = String.Format("0x03,0xA3,0x{0:X2},0x00,0x{1:X2},0x{2}",
                         (iSendPackSize + 1)
                         , (byte)CommonExt.Head_0XA.I2C_DIFF_W_ADDR_MODE//0xC3//W_CMD

@@ -92,7 +92,7 @@ namespace FuncMethodCmd.CommandFlow
                         iRcvLen++;
                 }
 
-                if (!FlowClass_Wifi_COM.cdc_helper(ref LocalVariable, enDECODE_TYPE.DECODE_SHORT, m_MethodClass.getDCS(), dic.Key, iRcvLen, LocalVariable.iFW_PrePacketSize, x_ch, y_ch, false, (byte)(dic.Value)[0], (ushort)(byte)(dic.Value)[2]))
+                if (!FlowClass_Wifi_COM.cdc_helper(ref LocalVariable, enDECODE_TYPE.CDC_SHORT, m_MethodClass.getDCS(), dic.Key, iRcvLen, LocalVariable.iFW_PrePacketSize, x_ch, y_ch, false, (byte)(dic.Value)[0], (ushort)(byte)(dic.Value)[2]))
                     return false;
             }
             return true;
@@ -107,7 +107,7 @@ namespace FuncMethodCmd.CommandFlow
             int iCDC_Mutal_Type = LocalVariable.Var_Multi.DevPanelInfo.iAA_Mutual_Points;
             int x_ch = LocalVariable.Var_Multi.DevPanelInfo.iAA_X;
             int y_ch = LocalVariable.Var_Multi.DevPanelInfo.iAA_Y;
-            bool bIs16bitMutualOption = LocalVariable.VarCDCTool_Multi.V3_NowSelect_CDC.DATA_Resolution_Mutual == V3_CDC_MODE_Define._DATA_Resolution._16bit_Type;
+            bool bIs16bitMutualOption = LocalVariable.VarCDCTool_Multi.V3_NowSelect_CDC.DATA_Resolution_Mutual == V3_CDC_MODE_Define._DATA_Resolution._16_BITS;
 
             if (LocalVariable.Var_Multi.bForceStopCDC)
                 return false;
@@ -126,7 +126,7 @@ namespace FuncMethodCmd.CommandFlow
             else
                 config = Convert.ToUInt16(LocalVariable.VarCDCTool_Multi.iSetAllNodeInitParameter_mutual[2]);
 
-            return FlowClass_Wifi_COM.cdc_helper(ref LocalVariable, enDECODE_TYPE.DECODE_MUTUAL, m_MethodClass.getDCS(), null, iCDC_Mutal_Type, LocalVariable.iFW_PrePacketSize, x_ch, y_ch, bIs16bitMutualOption, (byte)LocalVariable.VarCDCTool_Multi.iSetAllNodeInitParameter_mutual[0], config);
+            return FlowClass_Wifi_COM.cdc_helper(ref LocalVariable, enDECODE_TYPE.CDC_mutual, m_MethodClass.getDCS(), null, iCDC_Mutal_Type, LocalVariable.iFW_PrePacketSize, x_ch, y_ch, bIs16bitMutualOption, (byte)LocalVariable.VarCDCTool_Multi.iSetAllNodeInitParameter_mutual[0], config);
         }
 
         /// <summary>
@@ -144,10 +144,10 @@ namespace FuncMethodCmd.CommandFlow
             if (LocalVariable.Var_Multi.bForceStopCDC)
                 return false;
 
-            bool bIs16bitSelfOption = LocalVariable.VarCDCTool_Multi.V3_NowSelect_CDC.DATA_Resolution_Self == V3_CDC_MODE_Define._DATA_Resolution._16bit_Type;
+            bool bIs16bitSelfOption = LocalVariable.VarCDCTool_Multi.V3_NowSelect_CDC.DATA_Resolution_Self == V3_CDC_MODE_Define._DATA_Resolution._16_BITS;
             if (bIs16bitSelfOption)
                 iRcvLen *= 2;
-            return FlowClass_Wifi_COM.cdc_helper(ref LocalVariable, enDECODE_TYPE.DECODE_SELFT, m_MethodClass.getDCS(), null, iRcvLen, LocalVariable.iFW_PrePacketSize, x_ch, y_ch, bIs16bitSelfOption, (byte)LocalVariable.VarCDCTool_Multi.iSetAllNodeInitParameter_Self[0], (ushort)(byte)LocalVariable.VarCDCTool_Multi.iSetAllNodeInitParameter_Self[2]);
+            return FlowClass_Wifi_COM.cdc_helper(ref LocalVariable, enDECODE_TYPE.CDC_self, m_MethodClass.getDCS(), null, iRcvLen, LocalVariable.iFW_PrePacketSize, x_ch, y_ch, bIs16bitSelfOption, (byte)LocalVariable.VarCDCTool_Multi.iSetAllNodeInitParameter_Self[0], (ushort)(byte)LocalVariable.VarCDCTool_Multi.iSetAllNodeInitParameter_Self[2]);
         }
 
         /// <summary>
@@ -162,7 +162,7 @@ namespace FuncMethodCmd.CommandFlow
             int iRcvLen = 0;
             int x_ch = LocalVariable.Var_Multi.DevPanelInfo.iAA_X;
             int y_ch = LocalVariable.Var_Multi.DevPanelInfo.iAA_Y;
-            bool bIs16bitOption = LocalVariable.VarCDCTool_Multi.V3_NowSelect_CDC.DATA_Resolution_Mutual == V3_CDC_MODE_Define._DATA_Resolution._16bit_Type;
+            bool bIs16bitOption = LocalVariable.VarCDCTool_Multi.V3_NowSelect_CDC.DATA_Resolution_Mutual == V3_CDC_MODE_Define._DATA_Resolution._16_BITS;
             int Max_Packet_Size = 32;
             // Two bytes per key, capped at 32. Example: 20 keys give 40, which is cut to 32.
             iRcvLen = LocalVariable.Var_Multi.DevPanelInfo.iKeyAmounts * 2;
@@ -170,7 +170,7 @@ namespace FuncMethodCmd.CommandFlow
             if (LocalVariable.Var_Multi.bForceStopCDC)
                 return false;
 
-            if (!FlowClass_Wifi_COM.cdc_helper(ref LocalVariable, enDECODE_TYPE.DECODE_KEYCDC, m_MethodClass.getDCS(), enCDC_DecodeType.Key_Mutual.ToString(), iRcvLen, LocalVariable.iFW_PrePacketSize, x_ch, y_ch, bIs16bitOption, (byte)LocalVariable.VarCDCTool_Multi.iSetAllNodeInitParameter_M_key[0], (ushort)(byte)LocalVariable.VarCDCTool_Multi.iSetAllNodeInitParameter_M_key[2]))
+            if (!FlowClass_Wifi_COM.cdc_helper(ref LocalVariable, enDECODE_TYPE.CDC_key, m_MethodClass.getDCS(), enCDC_DecodeType.MUTUAL_KEY.ToString(), iRcvLen, LocalVariable.iFW_PrePacketSize, x_ch, y_ch, bIs16bitOption, (byte)LocalVariable.VarCDCTool_Multi.iSetAllNodeInitParameter_M_key[0], (ushort)(byte)LocalVariable.VarCDCTool_Multi.iSetAllNodeInitParameter_M_key[2]))
             {
                 strErrCode = string.Format("Get_KeyCDC Error");
                 return false;

@@ -271,14 +271,14 @@ namespace FuncMethodCmd.CommandFlow
             //IDLE = 0, HOVER = 1, TOUCH = 2
             if (PenDraw.bInRange == true)
             {
-                m_iTouchHover = PaintTool_Var.enum_Pen_Status.HOVER_IN_RANGE;
+                m_iTouchHover = PaintTool_Var.enum_Pen_Status.Hover;
             }
 
             // Runs after the in-range check, so a pen that is both touching and in range ends up
             // as TOUCH_ON. If neither bit is set, m_iTouchHover keeps its previous value.
             if (PenDraw.bTouch == true)
             {
-                m_iTouchHover = PaintTool_Var.enum_Pen_Status.TOUCH_ON;
+                m_iTouchHover = PaintTool_Var.enum_Pen_Status.Touch;
             }
 
 
@@ -294,11 +294,11 @@ namespace FuncMethodCmd.CommandFlow
             // the status unchanged.
             if (LastTimeTouch == false && PenDraw.bTouch == false)
             {
-                LocalVariable.VarPaint_Multi.PenTouchStatus = enTouchStatus.BeTouched;
+                LocalVariable.VarPaint_Multi.PenTouchStatus = enTouchStatus.Touch;
             }
             if (LastTimeTouch == false && PenDraw.bTouch == true)
             {
-                LocalVariable.VarPaint_Multi.PenTouchStatus = enTouchStatus.TouchOff;
+                LocalVariable.VarPaint_Multi.PenTouchStatus = enTouchStatus.Release;
             }
             if (LastTimeTouch == true && PenDraw.bTouch == false)
             {
@@ -314,7 +314,7 @@ namespace FuncMethodCmd.CommandFlow
             {
                 // While the Pen_Status tool is running, a new pen sample whose status is BeTouched
                 // does not replace the old slot.
-                if (LocalVariable.VarPaint_Multi.PenTouchStatus == enTouchStatus.BeTouched && StaticVar.NowExecuteTool == enToolName.Pen_Status)
+                if (LocalVariable.VarPaint_Multi.PenTouchStatus == enTouchStatus.Touch && StaticVar.NowExecuteTool == enToolName.Pen_Status)
                 {
                     return;
                 }
@@ -715,7 +715,7 @@ namespace FuncMethodCmd.CommandFlow
 
             // The 16-bit values are sent low byte first.
             var sCMD = LocalVariable.Var_Multi.SendCMD_Format(
-                    REPORT_ID.ENGINEER_IC_MODE,
+                    REPORT_ID._0X03,
                     0xA4,
                     _keyMode & 0xFF,
                     (_keyMode & 0xFF00) >> 8,
@@ -724,15 +724,15 @@ namespace FuncMethodCmd.CommandFlow
                     _CMD
                     );
 
-            lsCMDSet.Add(new KeyValuePair<CommonExt.CMD_Type, object>(CommonExt.CMD_Type.SET_CMD, sCMD));
+            lsCMDSet.Add(new KeyValuePair<CommonExt.CMD_Type, object>(CommonExt.CMD_Type.Send, sCMD));
 
-            string strBackData = PacketSz.PACKET_64.ToString();
+            string strBackData = PacketSz.PacketSz_64_.ToString();
             string strQureyCMD = m_MethodClass.BackData_Format(typeof(PacketSz), strBackData, 1, _Dlength);
             List<string> lsOneLineResolution = strQureyCMD.Split(':').ToList();
 
             var arQureyResult = new QUERY_RES_FORMAT((byte)_CMD, ArrayTool.IntToByteArray((ushort)_Dlength, true), AnalysisType.WithoutCheckData_WithSinglePacketSize, lsOneLineResolution);
 
-            lsCMDSet.Add(new KeyValuePair<CommonExt.CMD_Type, object>(CommonExt.CMD_Type.GET_Rx_CMD, arQureyResult));
+            lsCMDSet.Add(new KeyValuePair<CommonExt.CMD_Type, object>(CommonExt.CMD_Type.InterruptIn, arQureyResult));
 
             ///////////////////////Send CMD////////////
             bool bIsSuccess = m_MethodClass.SrciptAction(ref lsCMDSet);
@@ -759,12 +759,12 @@ namespace FuncMethodCmd.CommandFlow
             int _DataLen = Enum.GetValues(typeof(CMD_V6.enum_PANEL_INFO)).Cast<CMD_V6.enum_PANEL_INFO>().Count();
             int _cnts = 0x01;
             //////////////////////////////////
-            sCMDArray_1[i, 0] = CommonExt.CMD_Type.SET_CMD.ToString();
-            sCMDArray_1[i++, 1] = LocalVariable.Var_Multi.SendCMD_Format(REPORT_ID.ENGINEER_IC_MODE, 0xA3, _cnts, _DataLen, Command.TP_CMD_0X2.Get_PanelInfo_20);
+            sCMDArray_1[i, 0] = CommonExt.CMD_Type.Send.ToString();
+            sCMDArray_1[i++, 1] = LocalVariable.Var_Multi.SendCMD_Format(REPORT_ID._0X03, 0xA3, _cnts, _DataLen, Command.TP_CMD_0X2.Get_PanelInfo_20);
 
             string strBackData = m_MethodClass.BackData_Format(typeof(CMD_V6.enum_PANEL_INFO), "all", 4);
-            sCMDArray_1[i, 0] = CommonExt.CMD_Type.GET_Rx_CMD.ToString();
-            sCMDArray_1[i++, 1] = m_MethodClass.ReturnDataFormat((int)CommonExt.CMD_Type.GET_Rx_CMD, _getCMD, _DataLen) + strBackData;
+            sCMDArray_1[i, 0] = CommonExt.CMD_Type.InterruptIn.ToString();
+            sCMDArray_1[i++, 1] = m_MethodClass.ReturnDataFormat((int)CommonExt.CMD_Type.InterruptIn, _getCMD, _DataLen) + strBackData;
             //////////////////////////////////
             bool bIsSuccess = m_MethodClass.SrciptAction(i, sCMDArray_1);
             //////////////////////////////////
@@ -790,8 +790,8 @@ namespace FuncMethodCmd.CommandFlow
             string[,] sCMDArray_1 = new string[20, 2];
 
             ////////////////////////////////////
-            sCMDArray_1[i, 0] = CMD_Type.SET_CMD.ToString();
-            sCMDArray_1[i++, 1] = LocalVariable.Var_Multi.SendCMD_Format(REPORT_ID.ENGINEER_IC_MODE, 0xA3, iDlen, iDLength,
+            sCMDArray_1[i, 0] = CMD_Type.Send.ToString();
+            sCMDArray_1[i++, 1] = LocalVariable.Var_Multi.SendCMD_Format(REPORT_ID._0X03, 0xA3, iDlen, iDLength,
                                                                   (int)Command.TP_CMD_0X2.Get_SensorTestMap_FW_Sensor_Pin_28,
                                                                   _cnts);
 
@@ -800,11 +800,11 @@ namespace FuncMethodCmd.CommandFlow
             // Each back-data entry is "PACKET_64<k>,<k+4>:". The third entry is read as the pin
             // ID.
             for (var k = 0; k < iDLength; k++)
-                strBackData = strBackData + string.Format("{0}{1},{2}:", PacketSz.PACKET_64, k, k + 4);
+                strBackData = strBackData + string.Format("{0}{1},{2}:", PacketSz.PacketSz_64_, k, k + 4);
 
             ////////////////////////////////////
-            sCMDArray_1[i, 0] = CMD_Type.GET_Rx_CMD.ToString();
-            sCMDArray_1[i++, 1] = m_MethodClass.ReturnDataFormat((int)(CMD_Type.GET_Rx_CMD), Command.TP_CMD_0X2.Sensor_ID_test_28, iDLength) + String.Format("{0}", strBackData);
+            sCMDArray_1[i, 0] = CMD_Type.InterruptIn.ToString();
+            sCMDArray_1[i++, 1] = m_MethodClass.ReturnDataFormat((int)(CMD_Type.InterruptIn), Command.TP_CMD_0X2.Sensor_ID_test_28, iDLength) + String.Format("{0}", strBackData);
 
             bool iResult = m_MethodClass.SrciptAction(i, sCMDArray_1);
 
@@ -829,13 +829,13 @@ namespace FuncMethodCmd.CommandFlow
             // Both branches send the same command and differ only in the mode byte.
             if (mode == 1)
             {
-                sCMDArray_1[i, 0] = ((int)CMD_Type.SET_CMD).ToString();
+                sCMDArray_1[i, 0] = ((int)CMD_Type.Send).ToString();
 
                 // We use iReadLength to get the correct scanchinfo length
-                sCMDArray_1[i++, 1] = LocalVariable.Var_Multi.SendCMD_Format(REPORT_ID.ENGINEER_IC_MODE, 0xA3, 0x02, iReadLength, 0x67, mode);
+                sCMDArray_1[i++, 1] = LocalVariable.Var_Multi.SendCMD_Format(REPORT_ID._0X03, 0xA3, 0x02, iReadLength, 0x67, mode);
 
                 strBackData = m_MethodClass.BackData_Format(typeof(CMD_V6.enum_ScanChInfo_v6), "ALL", 4);
-                sCMDArray_1[i, 0] = ((int)(CMD_Type.GET_Rx_CMD)).ToString();
+                sCMDArray_1[i, 0] = ((int)(CMD_Type.InterruptIn)).ToString();
                 sCMDArray_1[i++, 1] = m_MethodClass.ReturnDataFormat(2 /* Get_Rx */, _getCMD, iReadLength) + strBackData;
                 ////////////////////////////////////
                 iResult = m_MethodClass.SrciptAction(i, sCMDArray_1);
@@ -850,13 +850,13 @@ namespace FuncMethodCmd.CommandFlow
                 return iResult;
             }
 
-                sCMDArray_1[i, 0] = ((int)CMD_Type.SET_CMD).ToString();
+                sCMDArray_1[i, 0] = ((int)CMD_Type.Send).ToString();
 
                 // We use iReadLength to get the correct scanchinfo length
-                sCMDArray_1[i++, 1] = LocalVariable.Var_Multi.SendCMD_Format(REPORT_ID.ENGINEER_IC_MODE, 0xA3, 0x02, iReadLength, 0x67, mode);
+                sCMDArray_1[i++, 1] = LocalVariable.Var_Multi.SendCMD_Format(REPORT_ID._0X03, 0xA3, 0x02, iReadLength, 0x67, mode);
 
                 strBackData = m_MethodClass.BackData_Format(typeof(CMD_V6.enum_ScanChInfo_v6), "ALL", 4);
-                sCMDArray_1[i, 0] = ((int)(CMD_Type.GET_Rx_CMD)).ToString();
+                sCMDArray_1[i, 0] = ((int)(CMD_Type.InterruptIn)).ToString();
                 sCMDArray_1[i++, 1] = m_MethodClass.ReturnDataFormat(2 /* Get_Rx */, _getCMD, iReadLength) + strBackData;
                 ////////////////////////////////////
                 iResult = m_MethodClass.SrciptAction(i, sCMDArray_1);
@@ -880,12 +880,12 @@ namespace FuncMethodCmd.CommandFlow
             int _cnts = 0x01;
             var _getCMD = Command.TP_CMD_0XF.Set_AllPoint_F3;
             ////////////////////////////////////
-            sCMDArray_1[i, 0] = ((int)(CommonExt.CMD_Type.SET_CMD)).ToString();
-            sCMDArray_1[i++, 1] = LocalVariable.Var_Multi.SendCMD_Format(REPORT_ID.ENGINEER_IC_MODE, 0xA3, _cnts, _Dlength, _getCMD);
+            sCMDArray_1[i, 0] = ((int)(CommonExt.CMD_Type.Send)).ToString();
+            sCMDArray_1[i++, 1] = LocalVariable.Var_Multi.SendCMD_Format(REPORT_ID._0X03, 0xA3, _cnts, _Dlength, _getCMD);
             ////////////////////////////////////
             string strBackData = m_MethodClass.BackData_Format(typeof(Command.enum_STATUS), ((Int32)(Command.enum_STATUS.TouchMode)).ToString(), 4, _Dlength);
-            sCMDArray_1[i, 0] = ((int)(CommonExt.CMD_Type.GET_Rx_CMD)).ToString();
-            sCMDArray_1[i++, 1] = m_MethodClass.ReturnDataFormat((int)(CommonExt.CMD_Type.GET_Rx_CMD), _getCMD, _Dlength) + strBackData;
+            sCMDArray_1[i, 0] = ((int)(CommonExt.CMD_Type.InterruptIn)).ToString();
+            sCMDArray_1[i++, 1] = m_MethodClass.ReturnDataFormat((int)(CommonExt.CMD_Type.InterruptIn), _getCMD, _Dlength) + strBackData;
             ////////////////////////////////////
             bool IsSuccess = m_MethodClass.SrciptAction(i, sCMDArray_1);
             MyTool.ClearBuff(ref i, ref sCMDArray_1, string.Empty);
@@ -914,8 +914,8 @@ namespace FuncMethodCmd.CommandFlow
             string strCMD = Parameter.ToString();
             string[] strAP_list = strCMD.Split(':');
             ////////////////////////////////////
-            sCMDArray_1[i, 0] = CMD_Type.NONE_CMD.ToString();
-            sCMDArray_1[i++, 1] = LocalVariable.Var_Multi.SendCMD_Format(REPORT_ID.ENGINEER_IC_MODE, 0xA3, 0x09, 0x00, Command.TP_CMD_0XC.Set_Write_En_CC, 0x5A, 0xA5,
+            sCMDArray_1[i, 0] = CMD_Type.Send.ToString();
+            sCMDArray_1[i++, 1] = LocalVariable.Var_Multi.SendCMD_Format(REPORT_ID._0X03, 0xA3, 0x09, 0x00, Command.TP_CMD_0XC.Set_Write_En_CC, 0x5A, 0xA5,
                                                                     Convert.ToInt32(strAP_list[0].Substring(0, 2), 16), Convert.ToInt32(strAP_list[0].Substring(2, 2), 16), Convert.ToInt32(strAP_list[0].Substring(4, 2), 16),
                                                                     Convert.ToInt32(strAP_list[1].Substring(0, 2), 16), Convert.ToInt32(strAP_list[1].Substring(2, 2), 16), Convert.ToInt32(strAP_list[1].Substring(4, 2), 16));
             ////////////////////////////////////
@@ -929,10 +929,10 @@ namespace FuncMethodCmd.CommandFlow
             string[,] sCMDArray_1 = new string[40, 2];
 
             // Any mode other than Normal_Mode sends the 0xC2 command.
-            int CMD = Mode == FW_MODE.Normal_Mode ? 0xC1 : 0xC2;
+            int CMD = Mode == FW_MODE.AP_MODE ? 0xC1 : 0xC2;
             ///////////////////
-            sCMDArray_1[i, 0] = CMD_Type.NONE_CMD.ToString();
-            sCMDArray_1[i++, 1] = LocalVariable.Var_Multi.SendCMD_Format(REPORT_ID.ENGINEER_IC_MODE, 0xA3, 0x01, 0x00, CMD);
+            sCMDArray_1[i, 0] = CMD_Type.Send.ToString();
+            sCMDArray_1[i++, 1] = LocalVariable.Var_Multi.SendCMD_Format(REPORT_ID._0X03, 0xA3, 0x01, 0x00, CMD);
 
             return m_MethodClass.SrciptAction(i, sCMDArray_1);
         }
@@ -969,8 +969,8 @@ namespace FuncMethodCmd.CommandFlow
             string[,] sCMDArray_1 = new string[20, 2];
 
             SetWaitAckFlag(Tout_ms);      //////
-            sCMDArray_1[i, 0] = CommonExt.CMD_Type.NONE_CMD.ToString();
-            sCMDArray_1[i++, 1] = LocalVariable.Var_Multi.SendCMD_Format(REPORT_ID.ENGINEER_IC_MODE, Head_0XA.TP_CMD, wrLen, 0x00) + strOneCMD;
+            sCMDArray_1[i, 0] = CommonExt.CMD_Type.Send.ToString();
+            sCMDArray_1[i++, 1] = LocalVariable.Var_Multi.SendCMD_Format(REPORT_ID._0X03, Head_0XA.IC_0xA3, wrLen, 0x00) + strOneCMD;
 
             sCMDArray_1[i, 0] = CommonExt.CMD_Type.WAIT_ACK.ToString();
             sCMDArray_1[i++, 1] = (Tout_ms / 1000).ToString("D");
@@ -1008,7 +1008,7 @@ namespace FuncMethodCmd.CommandFlow
         /// </summary>
         public override bool SetTouchMode(CommonExt.TouchMode TouchMode  , Command._SWITCH EngMode_En)
         {
-            if (TouchMode == CommonExt.TouchMode.DemoMode && CommonExt.StaticVar.bIsChangeToNormalMode == false)
+            if (TouchMode == CommonExt.TouchMode.NormalMode && CommonExt.StaticVar.bIsChangeToNormalMode == false)
                 return true;
 
             if (LocalVariable.Var_Multi.ProtocolType != enPROTOCOL.APROTOCOL_B_00_003)
@@ -1023,10 +1023,10 @@ namespace FuncMethodCmd.CommandFlow
             // are sent low byte first.
             var iData = ((int)EngMode_En << 8) | (int)TouchMode;
             ///////////////////
-            sCMDArray_1[i, 0] = CMD_Type.NONE_CMD.ToString();
+            sCMDArray_1[i, 0] = CMD_Type.Send.ToString();
             sCMDArray_1[i++, 1] = LocalVariable.Var_Multi.SendCMD_Format(
-                                                                        REPORT_ID.ENGINEER_IC_MODE  ,
-                                                                        Head_0XA.TP_CMD             ,
+                                                                        REPORT_ID._0X03  ,
+                                                                        Head_0XA.IC_0xA3             ,
                                                                         0x03                        ,
                                                                         0x00                        ,
                                                                         Command.TP_CMD_0XF.Set_Mode_Control_F0  ,
@@ -1083,7 +1083,7 @@ namespace FuncMethodCmd.CommandFlow
             }
             else
             {
-                LocalVariable.FW_Upgrade_DevStatus.Master_Mode = FW_MODE.Normal_Mode;
+                LocalVariable.FW_Upgrade_DevStatus.Master_Mode = FW_MODE.AP_MODE;
             }
 
             // Device status is set to FWMode whatever the check result was.
@@ -1094,7 +1094,7 @@ namespace FuncMethodCmd.CommandFlow
 
         public override bool HID_OVER_I2C_EndProgram(ref string strmessage)
         {
-            bool bResult = Switch_FW_Mode(FW_MODE.Normal_Mode, ref strmessage);
+            bool bResult = Switch_FW_Mode(FW_MODE.AP_MODE, ref strmessage);
 
             if (bResult == false)
             {
@@ -1124,7 +1124,7 @@ namespace FuncMethodCmd.CommandFlow
 
             MyTool.Delay_ms(1000);
             ///////////////////////////////
-            bResult = CheckDevMode(FW_MODE.Normal_Mode);
+            bResult = CheckDevMode(FW_MODE.AP_MODE);
 
             if (!bResult)
             {
@@ -1132,7 +1132,7 @@ namespace FuncMethodCmd.CommandFlow
             }
             else
             {
-                LocalVariable.FW_Upgrade_DevStatus.Master_Mode = FW_MODE.Normal_Mode;
+                LocalVariable.FW_Upgrade_DevStatus.Master_Mode = FW_MODE.AP_MODE;
             }
             LocalVariable.Var_Multi.MultiDev_SendMSG(StaticVar.MainFormHandle,
                                             enWM_MSG.MultiDevice_MSG,
@@ -1278,7 +1278,7 @@ namespace FuncMethodCmd.CommandFlow
 
                 m_MethodClass.Set_AllNodeInitial(
                                                     new int[] { 0x20 },
-                                                    CommonExt.CMD_Type.SET_CMD
+                                                    CommonExt.CMD_Type.Send
                                                 );
 
                 int _loopcnt = _TimeOut / 10;
@@ -1412,7 +1412,7 @@ namespace FuncMethodCmd.CommandFlow
 
                 m_MethodClass.Set_AllNodeInitial(
                                                     new int[] { (int)Command.TP_CMD_0XB.Set_CDC_init_38 },
-                                                    CommonExt.CMD_Type.SET_CMD
+                                                    CommonExt.CMD_Type.Send
                                                 );
 
                 int iLoopCnt = 100;
@@ -1510,7 +1510,7 @@ namespace FuncMethodCmd.CommandFlow
             {
                 dataIndex = 0;
 
-                if (((Enum)LocalVariable.NoiseFrqVar.SelectDataType).HasFlag(NoiseFrqVariable.enDataType.Max))
+                if (((Enum)LocalVariable.NoiseFrqVar.SelectDataType).HasFlag(NoiseFrqVariable.enDataType.Maximum))
                 {
                     var _data = Datas.m_listMax[iCnt];
                     _data.iValue = LocalVariable.TuningVar.iTuningDataOriginal[((shift) + (iCnt)) * 2] + (LocalVariable.TuningVar.iTuningDataOriginal[((shift) + (iCnt)) * 2 + 1] << 8);
@@ -1526,7 +1526,7 @@ namespace FuncMethodCmd.CommandFlow
                     Datas.m_listAvg[iCnt] = _data;
 
                 }
-                if (((Enum)LocalVariable.NoiseFrqVar.SelectDataType).HasFlag(NoiseFrqVariable.enDataType.FrameCnt))
+                if (((Enum)LocalVariable.NoiseFrqVar.SelectDataType).HasFlag(NoiseFrqVariable.enDataType.FrequencyCnts))
                 {
                     var _data = Datas.m_listFrCnt[iCnt];
                     _data.iValue = (LocalVariable.TuningVar.iTuningDataOriginal[((shift) + (dataIndex++) * iOneFrameCnt + (iCnt)) * 2]) + (LocalVariable.TuningVar.iTuningDataOriginal[((shift) + (dataIndex - 1) * iOneFrameCnt + (iCnt)) * 2 + 1] << 8);
@@ -1541,7 +1541,7 @@ namespace FuncMethodCmd.CommandFlow
         {
             // Demo mode is entered with the engineer switch off, and the CDC buffer is cleared
             // before a noise scan.
-            this.SetTouchMode(CommonExt.TouchMode.DemoMode, Command._SWITCH.Dis);
+            this.SetTouchMode(CommonExt.TouchMode.NormalMode, Command._SWITCH.Dis);
             this.CDC_Buff_Reset();
         }
 
@@ -1569,7 +1569,7 @@ namespace FuncMethodCmd.CommandFlow
             LocalVariable.Var_Multi.DevPanelInfo.MCU = ILIxxxx_To_ILIxxxxS(LocalVariable.Var_Multi.DevPanelInfo.MCU);
 
             InfoMsg += string.Format("[Kernel Version]\n{0}\n", _KernelVersion);
-            if (NowDeviceFW_Mode != FW_MODE.Normal_Mode)
+            if (NowDeviceFW_Mode != FW_MODE.AP_MODE)
                 InfoMsg += string.Format("Now Device FW_Mode : {0}\n", NowDeviceFW_Mode);
 
             Update_ModuleName(NowDeviceFW_Mode, LocalVariable.Var_Multi.bUseKernelInfo, _data, ref InfoMsg);
@@ -1633,7 +1633,7 @@ namespace FuncMethodCmd.CommandFlow
 
             LocalVariable.Var_Multi.DevPanelInfo.iMaxTouchPoint = LocalVariable.Var_Multi.GetVal(CMD_V6.enum_PANEL_INFO.MaxFingerPoint);
 
-            LocalVariable.Var_Multi.DevPanelInfo.SupportPenType = Pen_CDC_Format.enPenType.NONE_Pen;
+            LocalVariable.Var_Multi.DevPanelInfo.SupportPenType = Pen_CDC_Format.enPenType.None;
 
             if (LocalVariable.Var_Multi.Protocol_VerNum >= Ver.AP_607)
             {
@@ -1759,7 +1759,7 @@ namespace FuncMethodCmd.CommandFlow
                         LocalVariable.VarCDCTool_Multi.SelfKey_Delta[item] = new int[_iSize];
                     }
 
-                    if (LocalVariable.Var_Multi.DevPanelInfo.SupportPenType != Pen_CDC_Format.enPenType.NONE_Pen)
+                    if (LocalVariable.Var_Multi.DevPanelInfo.SupportPenType != Pen_CDC_Format.enPenType.None)
                     {
                         foreach(enPenCDC item in EnumTool.EnumToList<enPenCDC>(true))
                         {
@@ -1772,11 +1772,11 @@ namespace FuncMethodCmd.CommandFlow
                         foreach (Pen_CDC_Format.enPenType item in EnumTool.EnumToList<Pen_CDC_Format.enPenType>())
                         {
                             Pen_CDC_Format.enPenType _check = LocalVariable.Var_Multi.DevPanelInfo.SupportPenType & item;
-                            if (_check != Pen_CDC_Format.enPenType.NONE_Pen)
+                            if (_check != Pen_CDC_Format.enPenType.None)
                             {
                                 switch (_check)
                                 {
-                                    case Pen_CDC_Format.enPenType.USI_Pen:
+                                    case Pen_CDC_Format.enPenType.USI:
                                         LocalVariable.VarCDCTool_Multi.USI_PenData.Clear();
                                         foreach (Pen_CDC_Format.TEST_MODE_PEN_USI item_USI in EnumTool.EnumToList<Pen_CDC_Format.TEST_MODE_PEN_USI>())
                                         {
@@ -1802,7 +1802,7 @@ namespace FuncMethodCmd.CommandFlow
                                             }
                                         }
                                         break;
-                                    case Pen_CDC_Format.enPenType.MPP_Pen:
+                                    case Pen_CDC_Format.enPenType.MPP:
                                         LocalVariable.VarCDCTool_Multi.MPP_PenData.Clear();
                                         foreach (Pen_CDC_Format.TEST_MODE_PEN_MPP item_MPP in EnumTool.EnumToList<Pen_CDC_Format.TEST_MODE_PEN_MPP>())
                                         {
@@ -1824,7 +1824,7 @@ namespace FuncMethodCmd.CommandFlow
                                             }
                                         }
                                         break;
-                                    case Pen_CDC_Format.enPenType.WGP_Pen:
+                                    case Pen_CDC_Format.enPenType.WGP:
                                         LocalVariable.VarCDCTool_Multi.WGP_PenData.Clear();
                                         foreach (Pen_CDC_Format.TEST_MODE_PEN_WGP item_WGP in EnumTool.EnumToList<Pen_CDC_Format.TEST_MODE_PEN_WGP>())
                                         {

@@ -31,7 +31,7 @@ namespace FuncMethodCmd.CommandFlow
             string outMessage = "";
 
             SetWaitAckFlag(_iMaxDelayTime);
-            if (m_MethodClass.Set_FW_TuningMode_Cmd(_mode, CMD_Type.CMD_Send))
+            if (m_MethodClass.Set_FW_TuningMode_Cmd(_mode, CMD_Type.Send))
             {
                 // If no ACK arrives within 5 s, busy is polled. The number after it is passed as a
                 // retry count, and the message reports _iPollBusyNextTime * 10 ms.
@@ -59,7 +59,7 @@ namespace FuncMethodCmd.CommandFlow
             }
 
             // Change Normal Mode.
-            bResult &= SetTouchMode(TouchMode.DemoMode, Command._SWITCH.Dis);
+            bResult &= SetTouchMode(TouchMode.NormalMode, Command._SWITCH.Dis);
 
             return bResult;
         }
@@ -102,7 +102,7 @@ namespace FuncMethodCmd.CommandFlow
                     {
                         // The CDC station skips demo mode, but it still waits 1 s before entering
                         // MPTool mode.
-                        SetTouchMode(TouchMode.DemoMode, Command._SWITCH.Dis);
+                        SetTouchMode(TouchMode.NormalMode, Command._SWITCH.Dis);
                     }
                     MyTool.Delay_ms(1000);
                 }
@@ -126,7 +126,7 @@ namespace FuncMethodCmd.CommandFlow
             {
                 LocalVariable.Var_Multi.MultiDev_SendMSG((IntPtr)StaticVar.FirmwareUpgradeFormHandle, enWM_MSG.FormEvt, (IntPtr)enFWEvtName.FW_UpgradeStatus, (IntPtr)StaticVar._FW_Status.Boot);
             }
-            FW_MODE swMode = FW_MODE.NORMAL_MODE;
+            FW_MODE swMode = FW_MODE.AP_MODE;
             bool bResult = Switch_FW_Mode(swMode, ref strmessage, 0);
             bResult &= ManualEnumUSB(ref strmessage);
             // Touch reports are turned off after re-enumeration and before the mode check. Its
@@ -188,7 +188,7 @@ namespace FuncMethodCmd.CommandFlow
             strErrCode = "";
             bool bResult = true;
 
-            int[] iSetAllNodeInitParameter = (CDC_Type == enCDC_DecodeType.CDC_M_key) ? LocalVariable.VarCDCTool_Multi.iSetAllNodeInitParameter_M_key : LocalVariable.VarCDCTool_Multi.iSetAllNodeInitParameter_S_key;
+            int[] iSetAllNodeInitParameter = (CDC_Type == enCDC_DecodeType.MUTUAL_KEY) ? LocalVariable.VarCDCTool_Multi.iSetAllNodeInitParameter_M_key : LocalVariable.VarCDCTool_Multi.iSetAllNodeInitParameter_S_key;
 
             // bForceStopCDC is checked between every bus step so that a user stop takes effect
             // without waiting for the whole sequence.
@@ -196,7 +196,7 @@ namespace FuncMethodCmd.CommandFlow
                 return false;
 
             // ! Step 1 : Send Init all node command.
-            m_MethodClass.Set_AllNodeInitial(iSetAllNodeInitParameter, CMD_Type.CMD_Send);
+            m_MethodClass.Set_AllNodeInitial(iSetAllNodeInitParameter, CMD_Type.Send);
             if (LocalVariable.Var_Multi.bForceStopCDC)
                 return false;
 
@@ -259,7 +259,7 @@ namespace FuncMethodCmd.CommandFlow
             else
             {
                 // Mutual key data is 2 bytes per key. Self key data adds one extra word.
-                trunkLen = (_CDC_Type == enCDC_DecodeType.CDC_M_key) ? LocalVariable.Var_Multi.DevPanelInfo.iKeyAmounts * 2 : (LocalVariable.Var_Multi.DevPanelInfo.iKeyAmounts + 1) * 2;
+                trunkLen = (_CDC_Type == enCDC_DecodeType.MUTUAL_KEY) ? LocalVariable.Var_Multi.DevPanelInfo.iKeyAmounts * 2 : (LocalVariable.Var_Multi.DevPanelInfo.iKeyAmounts + 1) * 2;
             }
             HID_CDC_Read_Feature(
                 Command.CMD_ReportID_Key,
@@ -273,7 +273,7 @@ namespace FuncMethodCmd.CommandFlow
             // this wait.
             LocalVariable.Var_Multi.SetVal(Command.enum_STATUS.HID_ACK.ToString(), 0);
             LocalVariable.Var_Multi.HID_Receive_ACK = false;
-            m_MethodClass.Set_AllNodeInitial(LocalVariable.VarCDCTool_Multi.iSetAllNodeInitParameter_mutual, CMD_Type.CMD_Send);
+            m_MethodClass.Set_AllNodeInitial(LocalVariable.VarCDCTool_Multi.iSetAllNodeInitParameter_mutual, CMD_Type.Send);
             if (LocalVariable.Var_Multi.bForceStopCDC)
                 return false;
 
@@ -314,7 +314,7 @@ namespace FuncMethodCmd.CommandFlow
             LocalVariable.Var_Multi.g_IntFlag = false;
             LocalVariable.Var_Multi.HID_Receive_ACK = false;
 
-            m_MethodClass.Set_AllNodeInitial(LocalVariable.VarCDCTool_Multi.iSetAllNodeInitParameter_Self, CMD_Type.CMD_Send);
+            m_MethodClass.Set_AllNodeInitial(LocalVariable.VarCDCTool_Multi.iSetAllNodeInitParameter_Self, CMD_Type.Send);
             // ! Step 2 : Wait Device ACK.
             int _iCMDTimeOut = 10000;
             bool bResult = WaitAck_CDC_(_iCMDTimeOut, ref strErrCode);
@@ -345,7 +345,7 @@ namespace FuncMethodCmd.CommandFlow
             LocalVariable.Var_Multi.g_IntFlag = false;
             LocalVariable.Var_Multi.HID_Receive_ACK = false;
 
-            m_MethodClass.Set_AllNodeInitial(new int[] { LocalVariable.VarCDCTool_Multi.iSetAllNodeInitParameter_Pen }, CMD_Type.CMD_Send);
+            m_MethodClass.Set_AllNodeInitial(new int[] { LocalVariable.VarCDCTool_Multi.iSetAllNodeInitParameter_Pen }, CMD_Type.Send);
             if (LocalVariable.Var_Multi.bForceStopCDC)
                 return false;
             // ! Step 2 : Wait Device ACK.
@@ -416,7 +416,7 @@ namespace FuncMethodCmd.CommandFlow
                 int next_datasize = ((_iTranSzCnt - ((_idx + 1) * _iDeviderblock)) >= 0) ? _iDeviderblock : _iTranSzCnt % _iDeviderblock;
                 HID_CDC_Read_Feature(
                     Command.CMD_ReportID_CDC,
-                    enCDC_DecodeType.CDC_Pen_ALL,
+                    enCDC_DecodeType.PEN,
                     next_datasize,
                     _iX,
                     _iY
@@ -439,7 +439,7 @@ namespace FuncMethodCmd.CommandFlow
             foreach (KeyValuePair<string, int> pair in dictShort_Channels)
             {
                 LocalVariable.Var_Multi.HID_Receive_ACK = false;
-                m_MethodClass.Set_AllNodeInitial(new int[] { pair.Value }, CMD_Type.CMD_Send);
+                m_MethodClass.Set_AllNodeInitial(new int[] { pair.Value }, CMD_Type.Send);
                 // Step 2 : Wait Device ACK.
                 int _iCMDTimeOut = 10000;
                 if (!WaitAck_CDC_(_iCMDTimeOut, ref strErrCode))
@@ -534,7 +534,7 @@ namespace FuncMethodCmd.CommandFlow
                 _iNextPackSz = _ix_count * LocalVariable.Var_Multi.DevPanelInfo.iAA_X * 2;
 
                 HID_CDC_Read_Feature(Command.CMD_ReportID_CDC,
-                                   enCDC_DecodeType.CDC_M_mutual,
+                                   enCDC_DecodeType.MUTUAL,
                                    _iNextPackSz);
                 // The counter only stops the loop once it reaches zero or below, so the total size
                 // has to be reachable by whole-row packets.
@@ -551,11 +551,11 @@ namespace FuncMethodCmd.CommandFlow
             int _iDataSize = 0;
             // Each enabled axis adds 2 bytes per channel. If neither axis is enabled, one read of
             // size zero is still done.
-            if ((_cdc_data_style & enCDCSMStyle.EnableY) == enCDCSMStyle.EnableY)
+            if ((_cdc_data_style & enCDCSMStyle.Self_Y) == enCDCSMStyle.Self_Y)
                 _iDataSize += LocalVariable.Var_Multi.DevPanelInfo.iAA_Y * 2;
             // Y is tested on the selected CDC's style, but X is tested on the tool-level
             // CDC_Data_Style.
-            if ((LocalVariable.VarCDCTool_Multi.CDC_Data_Style & enCDCSMStyle.EnableX) == enCDCSMStyle.EnableX)
+            if ((LocalVariable.VarCDCTool_Multi.CDC_Data_Style & enCDCSMStyle.Self_X) == enCDCSMStyle.Self_X)
                 _iDataSize += LocalVariable.Var_Multi.DevPanelInfo.iAA_X * 2;
 
 
@@ -584,7 +584,7 @@ namespace FuncMethodCmd.CommandFlow
                 int _iNextPackSz = ((_iSzCounter > inMaxDataSize) ? inMaxDataSize : _iSzCounter);
 
                 HID_CDC_Read_Feature(Command.CMD_ReportID_CDC,
-                                   enCDC_DecodeType.CDC_Self,
+                                   enCDC_DecodeType.SELF_XY,
                                    _iNextPackSz);
                 _iSzCounter -= _iNextPackSz;
 
@@ -595,7 +595,7 @@ namespace FuncMethodCmd.CommandFlow
         {
             bool bResult = true;
 
-            bResult = SetTouchMode(TouchMode.DemoMode, Command._SWITCH.En);
+            bResult = SetTouchMode(TouchMode.NormalMode, Command._SWITCH.En);
             return bResult;
         }
 
@@ -607,7 +607,7 @@ namespace FuncMethodCmd.CommandFlow
             int _szCurPkgIdx = 0;
             Command.TP_CMD_0XC _icmd_H = Command.TP_CMD_0XC.BlockCRC_CF;
             string[,] strCMD = new string[20, 2];
-            strCMD[_szCurPkgIdx, 0] = ((CMD_Type)CMD_Type.CMD_Write).ToString();
+            strCMD[_szCurPkgIdx, 0] = ((CMD_Type)CMD_Type.Send).ToString();
             // First the block CRC is triggered for iBlock. Its result is collected by a second
             // command once the device reports it is done.
             strCMD[_szCurPkgIdx, 1] = LocalVariable.Var_Multi.SendCMD_Format(Command.CMD_ReportID,
@@ -634,7 +634,7 @@ namespace FuncMethodCmd.CommandFlow
             _idata_L = 0x2;
             _ibase_add = 0x2;
             int _idata_H = 1;
-            strCMD[_szCurPkgIdx, 0] = ((CMD_Type)CMD_Type.CMD_Send).ToString();
+            strCMD[_szCurPkgIdx, 0] = ((CMD_Type)CMD_Type.Send).ToString();
             strCMD[_szCurPkgIdx, 1] = LocalVariable.Var_Multi.SendCMD_Format(Command.CMD_ReportID,
                                     CMDEvent.CMD_Head, _idata_L, _ibase_add, _icmd_H, _idata_H);
             _szCurPkgIdx++;
@@ -647,7 +647,7 @@ namespace FuncMethodCmd.CommandFlow
             // per byte.
             outFormat = outFormat.Remove(outFormat.Length - 1, 1);
 
-            strCMD[_szCurPkgIdx, 0] = ((CMD_Type)CMD_Type.CMD_Read_Data).ToString();
+            strCMD[_szCurPkgIdx, 0] = ((CMD_Type)CMD_Type.InterruptIn).ToString();
             strCMD[_szCurPkgIdx, 1] = m_MethodClass.ReturnDataFormat((byte)0x2, _icmd_H, _ibase_add) + outFormat;
             _szCurPkgIdx++;
 
@@ -681,7 +681,7 @@ namespace FuncMethodCmd.CommandFlow
             int _ibase_add = 0x0;
             int _icmd_H = 40;
             int _icmd_L = 0;
-            strCMD[_szCurPkgIdx, 0] = ((CMD_Type)CMD_Type.CMD_Write).ToString();
+            strCMD[_szCurPkgIdx, 0] = ((CMD_Type)CMD_Type.Send).ToString();
             strCMD[_szCurPkgIdx, 1] = LocalVariable.Var_Multi.SendCMD_Format(Command.CMD_ReportID,
                                     0xA3, _idata_L, _ibase_add, _icmd_H, _icmd_L);
             _szCurPkgIdx++;
@@ -727,7 +727,7 @@ namespace FuncMethodCmd.CommandFlow
 
         public override void TP_BackToNormal(bool bBridgePowerOff)
         {
-            SetTouchMode(TouchMode.DemoMode, Command._SWITCH.Dis);
+            SetTouchMode(TouchMode.NormalMode, Command._SWITCH.Dis);
         }
 
         public override bool UART_Test(DataDirect _DataDir, out int ReturnData)
@@ -739,7 +739,7 @@ namespace FuncMethodCmd.CommandFlow
             {
                 SetWaitAckFlag();
                 _data_l = 0;
-                strCMD[_szCurPkgIdx, 0] = ((CMD_Type)CMD_Type.CMD_Write).ToString();
+                strCMD[_szCurPkgIdx, 0] = ((CMD_Type)CMD_Type.Send).ToString();
                 strCMD[_szCurPkgIdx, 1] = LocalVariable.Var_Multi.SendCMD_Format(Command.CMD_ReportID,
                                             0xA3, 0x2, _data_l, 0x2A, (int)_DataDir);
                 _szCurPkgIdx++;
@@ -761,14 +761,14 @@ namespace FuncMethodCmd.CommandFlow
             else
             {
                 _data_l = 1;
-                strCMD[_szCurPkgIdx, 0] = ((CMD_Type)CMD_Type.CMD_Send).ToString();
+                strCMD[_szCurPkgIdx, 0] = ((CMD_Type)CMD_Type.Send).ToString();
                 strCMD[_szCurPkgIdx, 1] = LocalVariable.Var_Multi.SendCMD_Format(Command.CMD_ReportID,
                                             0xA3, 0x2, _data_l, 0x2A, (int)_DataDir);
                 _szCurPkgIdx++;
 
-                string _size = ((PacketSz)PacketSz.BUFFER_SIZE).ToString();
+                string _size = ((PacketSz)PacketSz.PacketSz_4096_).ToString();
                 string outFormat = m_MethodClass.BackData_Format(typeof(PacketSz), _size, 0x4, _data_l);
-                strCMD[_szCurPkgIdx, 0] = ((CMD_Type)CMD_Type.CMD_Read_Data).ToString();
+                strCMD[_szCurPkgIdx, 0] = ((CMD_Type)CMD_Type.InterruptIn).ToString();
                 strCMD[_szCurPkgIdx, 1] = m_MethodClass.ReturnDataFormat((byte)0x2, 0x2A, _data_l) + outFormat;
                 _szCurPkgIdx++;
                 m_MethodClass.SrciptAction(_szCurPkgIdx, strCMD);
@@ -793,7 +793,7 @@ namespace FuncMethodCmd.CommandFlow
             // Feature size is equal to 1031.
             // IC is only 1024
             var _2nd_feature = StaticVar.lsMain_USBDevInfo[m_iSelectedDev].Dev_Item_Tag.First(x => 1024 + sizeof(byte) + 3 + 3 <= x.Value.HID_Buff_Size);
-            strCMD[_szCurPkgIdx, 0] = ((CMD_Type)CMD_Type.CMD_Read_Feature).ToString();
+            strCMD[_szCurPkgIdx, 0] = ((CMD_Type)CMD_Type.ReadFeature).ToString();
             strCMD[_szCurPkgIdx, 1] = m_MethodClass.ReturnDataFormat((byte)0x00, _2nd_feature.Key, iCMD)
                 + string.Format("Interface,{0}:FW_PrePacketSize,{1}:REVIDX,{2}:DataSize,{3}:DataShift,{4}",
                                 DEV_INTERFACE_TYPE.I2C, PacketSz.BL_Read_ROM, 0x0, (int)PacketSz.BL_Read_ROM, 4);
@@ -813,12 +813,12 @@ namespace FuncMethodCmd.CommandFlow
             // Sub-command 02 00 is decoded as tuning data. Every other sub-command uses the
             // boot-loader HID decode.
             if (sub_cmd[1] == 0x2 && sub_cmd[2] == 0x0)
-                LocalVariable.VarThread_Multi.Data_Decode_Type.DECODE_TYPE = enDECODE_TYPE.Decode_Tuning_Data;
+                LocalVariable.VarThread_Multi.Data_Decode_Type.DECODE_TYPE = enDECODE_TYPE.VOLTAGE;
             else
                 LocalVariable.VarThread_Multi.Data_Decode_Type.DECODE_TYPE = enDECODE_TYPE.DecodeFromBootLoader_HID;
 
             int _icmd = 0x65;
-            strCMD[_szCurPkgIdx, 0] = ((CMD_Type)CMD_Type.CMD_Write).ToString();
+            strCMD[_szCurPkgIdx, 0] = ((CMD_Type)CMD_Type.Send).ToString();
             strCMD[_szCurPkgIdx, 1] = LocalVariable.Var_Multi.SendCMD_Format(Command.CMD_ReportID,
                                         0xA3, _ibase_add, 0, _icmd, sub_cmd[0], sub_cmd[1], sub_cmd[2]);
             _szCurPkgIdx++;
@@ -826,7 +826,7 @@ namespace FuncMethodCmd.CommandFlow
             // The report is chosen to fit the firmware packet size plus the same 7 bytes of ID and
             // header.
             var _2nd_feature = StaticVar.lsMain_USBDevInfo[m_iSelectedDev].Dev_Item_Tag.First(x => (int)LocalVariable.iFW_PrePacketSize + sizeof(byte) + 3 + 3 <= x.Value.HID_Buff_Size);
-            strCMD[_szCurPkgIdx, 0] = ((CMD_Type)CMD_Type.CMD_Read_Feature).ToString();
+            strCMD[_szCurPkgIdx, 0] = ((CMD_Type)CMD_Type.ReadFeature).ToString();
             strCMD[_szCurPkgIdx, 1] = m_MethodClass.ReturnDataFormat((byte)0x00, _2nd_feature.Key, _icmd)
                 + string.Format("Interface,{0}:FW_PrePacketSize,{1}:REVIDX,{2}:DataSize,{3}:DataShift,{4}",
                                 "HID", LocalVariable.iFW_PrePacketSize, BufIdx, iDataSize, iDataShift);
@@ -880,13 +880,13 @@ namespace FuncMethodCmd.CommandFlow
 
             int _icmd = 0x65, _szCurPkgIdx = 0;
             string[,] strCMD = new string[20, 2];
-            strCMD[_szCurPkgIdx, 0] = ((CMD_Type)CMD_Type.CMD_Send).ToString();
+            strCMD[_szCurPkgIdx, 0] = ((CMD_Type)CMD_Type.Send).ToString();
             strCMD[_szCurPkgIdx, 1] = string.Format("0x{0:X2},0xA3,0x{1:X2},0x{2:X2},0x00,0x00,0x{3:X2},0x{4:X2},0x{5:X2},0x{6:X2},0x{7}"
                                                 , (byte)_2nd_feature.Key, (rawdata_size + 4) & 0xff, ((rawdata_size + 4) & 0xff00) >> 8,
                                                  _icmd, 0, sub_cmd[0], sub_cmd[1], BitConverter.ToString(Buf.ToArray()).Replace("-", ",0x")
                                 );
             _szCurPkgIdx++;
-            strCMD[_szCurPkgIdx, 0] = ((CMD_Type)CMD_Type.CMD_Read_Data).ToString();
+            strCMD[_szCurPkgIdx, 0] = ((CMD_Type)CMD_Type.InterruptIn).ToString();
             strCMD[_szCurPkgIdx, 1] = m_MethodClass.ReturnDataFormat((byte)0x2, _icmd, 0x1, Command.enum_STATUS.HID_ACK);
             _szCurPkgIdx++;
             SetWaitAckFlag();
@@ -936,7 +936,7 @@ namespace FuncMethodCmd.CommandFlow
                 int itmpSize = iSendPackSize;
                 var _2nd_feature = StaticVar.lsMain_USBDevInfo[m_iSelectedDev].Dev_Item_Tag.First(x => itmpSize < x.Value.HID_Buff_Size);
 
-                strCMD[_szCurPkgIdx, 0] = ((CMD_Type)CMD_Type.CMD_Send).ToString();
+                strCMD[_szCurPkgIdx, 0] = ((CMD_Type)CMD_Type.Send).ToString();
                 strCMD[_szCurPkgIdx, 1] = string.Format("0x{0:X2},0xA3,0x{1:X2},0x{2:X2},0x00,0x00,0x{3:X2},0x{4}"
                     , (byte)_2nd_feature.Key, (iSendPackSize + 1) & 0xff, ((iSendPackSize + 1) & 0xff00) >> 8, (int)Command.TP_CMD_0XC.Write_ROM_Data_C3,
                     BitConverter.ToString(SendBuf.ToArray()).Replace("-", ",0x"));
@@ -945,14 +945,14 @@ namespace FuncMethodCmd.CommandFlow
             }
             else
             {
-                strCMD[_szCurPkgIdx, 0] = ((CMD_Type)CMD_Type.CMD_Send).ToString();
+                strCMD[_szCurPkgIdx, 0] = ((CMD_Type)CMD_Type.Send).ToString();
                 strCMD[_szCurPkgIdx, 1] = string.Format("0x03,0xA3,0x{0:X2},0x00,0x{1:X2},0x{2}"
                     , (iSendPackSize + 1), (int)Command.TP_CMD_0XC.Write_ROM_Data_C3,
                     BitConverter.ToString(SendBuf.ToArray()).Replace("-", ",0x"));
                 _szCurPkgIdx++;
             }
 
-            strCMD[_szCurPkgIdx, 0] = ((CMD_Type)CMD_Type.CMD_Read_Data).ToString();
+            strCMD[_szCurPkgIdx, 0] = ((CMD_Type)CMD_Type.InterruptIn).ToString();
             strCMD[_szCurPkgIdx, 1] = m_MethodClass.ReturnDataFormat((byte)0x2, Command.TP_CMD_0XC.Write_ROM_Data_C3, 0x1, Command.enum_STATUS.HID_ACK);
             _szCurPkgIdx++;
 
@@ -976,18 +976,18 @@ namespace FuncMethodCmd.CommandFlow
 
             string strCMD = LocalVariable.Var_Multi.SendCMD_Format(Command.CMD_ReportID,
                                     CMDEvent.CMD_Head, _tag_1st, _ibase_add, _icmd_H);
-            lsCDCScript.Add(new KeyValuePair<CMD_Type, object>(CMD_Type.CMD_Write, strCMD));
+            lsCDCScript.Add(new KeyValuePair<CMD_Type, object>(CMD_Type.Send, strCMD));
 
             // Setting data length and shift
             _ibase_add = LocalVariable.Var_Multi.DevPanelInfo.iKeyAmounts * 5 + 5;
 
             //Prepare Return format      
-            string _Opcode = ((PacketSz)PacketSz.BUFFER_SIZE).ToString();
+            string _Opcode = ((PacketSz)PacketSz.PacketSz_4096_).ToString();
 
             string outDataFormat = m_MethodClass.BackData_Format(typeof(PacketSz), _Opcode, 0x6, _ibase_add);
             strCMD = string.Format(@"{0};{1}", LocalVariable.Var_Multi.SendCMD_Format(Command.CMD_ReportID_Key, _icmd_H), outDataFormat);
 
-            lsCDCScript.Add(new KeyValuePair<CMD_Type, object>(CMD_Type.CMD_Read_Feature, strCMD));
+            lsCDCScript.Add(new KeyValuePair<CMD_Type, object>(CMD_Type.ReadFeature, strCMD));
 
             bool bResult = m_MethodClass.SrciptAction(ref lsCDCScript);
 
@@ -1022,32 +1022,32 @@ namespace FuncMethodCmd.CommandFlow
 
             //Prepare Receive Decode format >>>
             //Set Now Receive CDC Type
-            strCMD[Send_Counter, 0] = ((CMD_Type)CMD_Type.CMD_Read_Feature).ToString();
+            strCMD[Send_Counter, 0] = ((CMD_Type)CMD_Type.ReadFeature).ToString();
             switch (_cdc_type)
             {
-                case enCDC_DecodeType.CDC_Pen_ALL:
-                    LocalVariable.VarThread_Multi.Data_Decode_Type.DECODE_TYPE = enDECODE_TYPE.DecodePen;
+                case enCDC_DecodeType.PEN:
+                    LocalVariable.VarThread_Multi.Data_Decode_Type.DECODE_TYPE = enDECODE_TYPE.CDC_pen;
                     strCMD[Send_Counter, 1] = m_MethodClass.ReturnDataFormat(
                         (byte)0x00, _report_id, _icmd_h)
                         + string.Format(CommonExt.DecodeFormat.CDC_PenRawData.Format,
                         _ftsize + 5, _ftsize + 6, (int)param[3], (int)param[4]);
                     break;
-                case enCDC_DecodeType.CDC_M_mutual:
-                case enCDC_DecodeType.CDC_Self:
-                    if (_cdc_type == enCDC_DecodeType.CDC_M_mutual)
+                case enCDC_DecodeType.MUTUAL:
+                case enCDC_DecodeType.SELF_XY:
+                    if (_cdc_type == enCDC_DecodeType.MUTUAL)
                     {
-                        LocalVariable.VarThread_Multi.Data_Decode_Type.DECODE_TYPE = enDECODE_TYPE.Decode_Mutual;
+                        LocalVariable.VarThread_Multi.Data_Decode_Type.DECODE_TYPE = enDECODE_TYPE.CDC_mutual;
                     }
-                    else if (_cdc_type == enCDC_DecodeType.CDC_Self)
+                    else if (_cdc_type == enCDC_DecodeType.SELF_XY)
                     {
-                        LocalVariable.VarThread_Multi.Data_Decode_Type.DECODE_TYPE = enDECODE_TYPE.Decode_Self;
+                        LocalVariable.VarThread_Multi.Data_Decode_Type.DECODE_TYPE = enDECODE_TYPE.CDC_self;
                     }
                     strCMD[Send_Counter, 1] = m_MethodClass.ReturnDataFormat(
                         (byte)0x00, _report_id, _icmd_h) + string.Format(CommonExt.DecodeFormat.CDC_RawData.Format, _ftsize + 5, _ftsize + 6);
                     break;
-                case enCDC_DecodeType.CDC_M_key:
-                case enCDC_DecodeType.CDC_S_key:
-                    LocalVariable.VarThread_Multi.Data_Decode_Type.DECODE_TYPE = enDECODE_TYPE.Decode_key;
+                case enCDC_DecodeType.MUTUAL_KEY:
+                case enCDC_DecodeType.SELF_XY_KEY:
+                    LocalVariable.VarThread_Multi.Data_Decode_Type.DECODE_TYPE = enDECODE_TYPE.CDC_key;
                     strCMD[Send_Counter, 1] = m_MethodClass.ReturnDataFormat(
                         (byte)0x00, _report_id, _icmd_h) + string.Format(CommonExt.DecodeFormat.CDC_KeyRawData.Format, _ftsize + 5, _cdc_type, LocalVariable.VarCDCTool_Multi.V6_NowSelect_CDC.Mutual_CDC_Name);
 
@@ -1113,13 +1113,13 @@ namespace FuncMethodCmd.CommandFlow
                 int next_datasize = (rawdata_size > _per_packet_sz) ? _per_packet_sz : rawdata_size;
 
                 //request short data block
-                strCMD[Send_Counter, 0] = ((CMD_Type)CMD_Type.CMD_Read_Feature).ToString();
+                strCMD[Send_Counter, 0] = ((CMD_Type)CMD_Type.ReadFeature).ToString();
 
                 strCMD[Send_Counter, 1] = m_MethodClass.ReturnDataFormat(
                     (byte)0x00, _report_id, _iCnt)
                     + string.Format(CommonExt.DecodeFormat.CDC_ShortRawData.Format, next_datasize, _Short_Type);
                 Send_Counter++;
-                LocalVariable.VarThread_Multi.Data_Decode_Type.DECODE_TYPE = enDECODE_TYPE.Decode_Short;
+                LocalVariable.VarThread_Multi.Data_Decode_Type.DECODE_TYPE = enDECODE_TYPE.CDC_SHORT;
                 m_MethodClass.SrciptAction(Send_Counter, strCMD);
 
                 // Reset protocol Stuff
@@ -1135,7 +1135,7 @@ namespace FuncMethodCmd.CommandFlow
             strErrCode = "";
 
             LocalVariable.Var_Multi.HID_Receive_ACK = false;
-            m_MethodClass.Set_AllNodeInitial(new int[] { 0x1f }, CMD_Type.CMD_Send);
+            m_MethodClass.Set_AllNodeInitial(new int[] { 0x1f }, CMD_Type.Send);
             // Curve init waits up to 60 s for the ACK before falling back to the busy poll.
             bool bResult = WaitAck(60000, ref strErrCode);
             if (!bResult)
@@ -1190,8 +1190,8 @@ namespace FuncMethodCmd.CommandFlow
                 // 56 steps, and 1008 bytes are used.
                 int _iZCount = _iNextPackSz / (sizeof(Int16) * 9);
                 //Set Receive Formate
-                LocalVariable.VarThread_Multi.Data_Decode_Type.DECODE_TYPE = enDECODE_TYPE.Decode_Curv;
-                strCMD[Send_Counter, 0] = ((CMD_Type)CMD_Type.CMD_Read_Feature).ToString();
+                LocalVariable.VarThread_Multi.Data_Decode_Type.DECODE_TYPE = enDECODE_TYPE.CHARGE_CURVE;
+                strCMD[Send_Counter, 0] = ((CMD_Type)CMD_Type.ReadFeature).ToString();
                 strCMD[Send_Counter, 1] = m_MethodClass.ReturnDataFormat(
                                             (byte)0x00, _report_id, _iCnt) +
                                             string.Format("DATA_START,{0}:DATA_RANGE,{1}:STEP_COUNTS,{2}", 6, _iNextPackSz, _iZCount);

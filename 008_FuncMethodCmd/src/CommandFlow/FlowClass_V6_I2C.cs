@@ -26,11 +26,11 @@ namespace FuncMethodCmd.CommandFlow
             enInt_InDataType enInt_InDataType = this.LocalVariable.Var_Multi.m_Int_InDataType;
             Start_ListenInterrupt_API(enInt_InDataType.mutual);
             bool flag = true;
-            if (!SetTouchMode(TouchMode.Debug, Command._SWITCH.Dis))
+            if (!SetTouchMode(TouchMode.DebugMode, Command._SWITCH.Dis))
             {
                 return !flag;
             }
-            if (m_MethodClass.Set_FW_TuningMode_Cmd(_mode, CMD_Type.W))
+            if (m_MethodClass.Set_FW_TuningMode_Cmd(_mode, CMD_Type.Send))
             {
                 int iTimeout_ms = 3000;
                 if (!Wait_INT_Even(ref iTimeout_ms, false))
@@ -55,7 +55,7 @@ namespace FuncMethodCmd.CommandFlow
             {
                 flag = false;
             }
-            flag &= SetTouchMode(TouchMode.Demo, Command._SWITCH.Dis);
+            flag &= SetTouchMode(TouchMode.NormalMode, Command._SWITCH.Dis);
             Start_ListenInterrupt_API(enInt_InDataType);
             return flag;
         }
@@ -66,7 +66,7 @@ namespace FuncMethodCmd.CommandFlow
             m_MethodClass.vfSetI2CAddConfig0(Command.Bridge_CMD.Key_I2C_Config_00, Command.I2C_TRIGER_CONFIG.LowLevel_Trigger);
             if (LocalVariable.BriSettings_Var.byI2CClock_CM >= 4) m_MethodClass.Switch_AckMode(false);
             MyTool.Delay_ms(100);
-            FW_MODE SelectMode = FW_MODE.FW_Boot_Mode;
+            FW_MODE SelectMode = FW_MODE.BL_MODE;
             bool b = Switch_FW_Mode(SelectMode, ref strmessage, 0);
             if (!b)
             {
@@ -74,7 +74,7 @@ namespace FuncMethodCmd.CommandFlow
                     StaticVar.LogWrite(ConsoleLogType.Error, "Switching to {0} was failure", SelectMode.ToString());
                 else
                 {
-                    LocalVariable.Var_Multi.MultiDev_SendMSG(StaticVar.MainFormHandle, enWM_MSG.WM_Update_MainForm, (IntPtr)(int)Form_Update_Process.Switch_Mode, (IntPtr)(int)FW_MODE.FW_Boot_Mode);
+                    LocalVariable.Var_Multi.MultiDev_SendMSG(StaticVar.MainFormHandle, enWM_MSG.WM_Update_MainForm, (IntPtr)(int)Form_Update_Process.Switch_Mode, (IntPtr)(int)FW_MODE.BL_MODE);
                     LocalVariable.Var_Multi.MultiDev_SendMSG(StaticVar.FirmwareUpgradeFormHandle, enWM_MSG.WM_Update_FirmwareUpgradeForm, (IntPtr)(int)FirmwareUpgradeForm.RestScreenValue.Range_Pass, (IntPtr)(int)FirmwareUpgradeForm.RestScreenValue.EnabledButton);
                 }
             }
@@ -90,7 +90,7 @@ namespace FuncMethodCmd.CommandFlow
             {
                 if (LocalVariable.VarSenTest_Multi.NowStation != SensorTestStation.Second)
                 {
-                    SetTouchMode(TouchMode.Demo, Command._SWITCH.Dis);
+                    SetTouchMode(TouchMode.NormalMode, Command._SWITCH.Dis);
                 }
                 MyTool.Delay_ms(1000);
             }
@@ -119,7 +119,7 @@ namespace FuncMethodCmd.CommandFlow
                     StaticVar.LogWrite(ConsoleLogType.Error, "Switching to {0} was failure\r\n", SelectMode.ToString());
                 else
                 {
-                    LocalVariable.Var_Multi.MultiDev_SendMSG(StaticVar.MainFormHandle, enWM_MSG.WM_Update_MainForm, (IntPtr)(int)Form_Update_Process.Switch_Mode, (IntPtr)(int)FW_MODE.FW_Boot_Mode);
+                    LocalVariable.Var_Multi.MultiDev_SendMSG(StaticVar.MainFormHandle, enWM_MSG.WM_Update_MainForm, (IntPtr)(int)Form_Update_Process.Switch_Mode, (IntPtr)(int)FW_MODE.BL_MODE);
                     LocalVariable.Var_Multi.MultiDev_SendMSG(StaticVar.FirmwareUpgradeFormHandle, enWM_MSG.WM_Update_FirmwareUpgradeForm, (IntPtr)(int)FirmwareUpgradeForm.RestScreenValue.Range_Pass, (IntPtr)(int)FirmwareUpgradeForm.RestScreenValue.EnabledButton);
                 }
                 return false;
@@ -193,8 +193,8 @@ namespace FuncMethodCmd.CommandFlow
                 Start_ListenInterrupt_API(enInt_InDataType.mutual);
                 int iTimeout_ms = this.iINT_Timeout;
                 int iTimeout_ms_2 = 100;
-                strData[inCMDLen, 0] = CMD_Type.W.ToString();
-                strData[inCMDLen, 1] = LocalVariable.Var_Multi.SendCMD_Format(REPORT_ID.INQUIRY_COMMAND, 0xA3, KeycdcCMD, 0x00, ub);
+                strData[inCMDLen, 0] = CMD_Type.Send.ToString();
+                strData[inCMDLen, 1] = LocalVariable.Var_Multi.SendCMD_Format(REPORT_ID._0X03, 0xA3, KeycdcCMD, 0x00, ub);
                 inCMDLen++;
                 m_MethodClass.SrciptAction(inCMDLen, strData);
                 MyTool.ClearBuff(ref inCMDLen, ref strData, "");
@@ -205,13 +205,13 @@ namespace FuncMethodCmd.CommandFlow
                         return;
                     }
                 }
-                strData[inCMDLen, 0] = CMD_Type.R.ToString();
-                strData[inCMDLen, 1] = LocalVariable.Var_Multi.SendCMD_Format(REPORT_ID.INQUIRY_COMMAND, 0xA4, 0x00, 0x00, iPack_DataLenRound & 0xFF, (iPack_DataLenRound & 0xFF00) >> 8, ub);
+                strData[inCMDLen, 0] = CMD_Type.Read.ToString();
+                strData[inCMDLen, 1] = LocalVariable.Var_Multi.SendCMD_Format(REPORT_ID._0X03, 0xA4, 0x00, 0x00, iPack_DataLenRound & 0xFF, (iPack_DataLenRound & 0xFF00) >> 8, ub);
                 inCMDLen++;
-                strData[inCMDLen, 0] = CMD_Type.I.ToString();
+                strData[inCMDLen, 0] = CMD_Type.InterruptIn.ToString();
                 strData[inCMDLen, 1] = m_MethodClass.ReturnDataFormat(0x00, 0x05, ub) + string.Format(DecodeFormat.CDC_KeyRawData.Format, iPack_DataLenRound - 1, _CDC_Type, LocalVariable.VarCDCTool_Multi.V6_NowSelect_CDC.Mutual_CDC_Name);
                 inCMDLen++;
-                LocalVariable.VarThread_Multi.Data_Decode_Type.DECODE_TYPE = enDECODE_TYPE.CDC_Data;
+                LocalVariable.VarThread_Multi.Data_Decode_Type.DECODE_TYPE = enDECODE_TYPE.CDC_mutual;
                 m_MethodClass.SrciptAction(inCMDLen, strData);
                 MyTool.ClearBuff(ref inCMDLen, ref strData, "");
                 LocalVariable.VarThread_Multi.Data_Decode_Type.DECODE_TYPE = enDECODE_TYPE.NON;
@@ -226,12 +226,12 @@ namespace FuncMethodCmd.CommandFlow
             strErrCode = "";
             Start_ListenInterrupt_API(enInt_InDataType.mutual);
 
-            int[] cmd = (CDC_Type == enCDC_DecodeType.MKey) ? LocalVariable.VarCDCTool_Multi.iSetAllNodeInitParameter_M_key :
+            int[] cmd = (CDC_Type == enCDC_DecodeType.MUTUAL_KEY) ? LocalVariable.VarCDCTool_Multi.iSetAllNodeInitParameter_M_key :
                LocalVariable.VarCDCTool_Multi.iSetAllNodeInitParameter_S_key;
 
             if (LocalVariable.Var_Multi.bForceStopCDC)
                 return false;
-            m_MethodClass.Set_AllNodeInitial(cmd, CMD_Type.W_AndI);
+            m_MethodClass.Set_AllNodeInitial(cmd, CMD_Type.Send);
 
             if (LocalVariable.Var_Multi.bForceStopCDC)
                 return false;
@@ -274,7 +274,7 @@ namespace FuncMethodCmd.CommandFlow
         protected override bool Get_MutualData_API(ref string strErrCode, bool IsNeedShowUI)
         {
             Start_ListenInterrupt_API(enInt_InDataType.mutual);
-            m_MethodClass.Set_AllNodeInitial(LocalVariable.VarCDCTool_Multi.iSetAllNodeInitParameter_mutual, CMD_Type.W_AndI);
+            m_MethodClass.Set_AllNodeInitial(LocalVariable.VarCDCTool_Multi.iSetAllNodeInitParameter_mutual, CMD_Type.Send);
             if (LocalVariable.Var_Multi.bForceStopCDC)
                 return false;
             int iOverTime_ms = this.CDCDelayTime;
@@ -312,7 +312,7 @@ namespace FuncMethodCmd.CommandFlow
             m_MethodClass.Set_AllNodeInitial(new int[]
             {
                 LocalVariable.VarCDCTool_Multi.V6_NowSelect_CDC.SelfCDC_CMD
-            }, CMD_Type.W_AndI);
+            }, CMD_Type.Send);
             if (LocalVariable.Var_Multi.bForceStopCDC)
                 return false;
             int iOverTime_ms = this.iINT_Timeout;
@@ -346,7 +346,7 @@ namespace FuncMethodCmd.CommandFlow
             m_MethodClass.Set_AllNodeInitial(new int[]
             {
                 LocalVariable.VarCDCTool_Multi.iSetAllNodeInitParameter_Pen
-            }, CMD_Type.W_AndI);
+            }, CMD_Type.Send);
             if (LocalVariable.Var_Multi.bForceStopCDC)
                 return false;
             int iOverTime_ms = this.iINT_Timeout;
@@ -413,13 +413,13 @@ namespace FuncMethodCmd.CommandFlow
                     return false;
                 int packet_length = iOneFrameNodes - (iPreData_ArrayLen * (i + 1)) >= 0 ? iPreData_ArrayLen : iOneFrameNodes % iPreData_ArrayLen;
 
-                strData[inCMDLen, 0] = CMD_Type.R.ToString();
+                strData[inCMDLen, 0] = CMD_Type.Read.ToString();
                 strData[inCMDLen, 1] = LocalVariable.Var_Multi.SendCMD_Format(
-                    REPORT_ID.INQUIRY_COMMAND, (int)Head_0XA.PACKET_CMD, PACKET_CMD_Sub.ModeB_Byte0, PACKET_CMD_Sub.ModeB_Byte1, iMaxDataSize & 0xFF, (iMaxDataSize & 0xFF00) >> 8, ub);
+                    REPORT_ID._0X03, (int)Head_0XA.BridgeLong_0xA4, PACKET_CMD_Sub.ModeB_Byte0, PACKET_CMD_Sub.ModeB_Byte1, iMaxDataSize & 0xFF, (iMaxDataSize & 0xFF00) >> 8, ub);
 
                 inCMDLen++;
 
-                strData[inCMDLen, 0] = CMD_Type.I.ToString();
+                strData[inCMDLen, 0] = CMD_Type.InterruptIn.ToString();
                 strData[inCMDLen, 1] = m_MethodClass.ReturnDataFormat(0, key.Key, ub) +
                     string.Format(DecodeFormat.CDC_PenRawData.Format, packet_length + 6, packet_length + 7, datarange_start, datarange_length);
 
@@ -451,7 +451,7 @@ namespace FuncMethodCmd.CommandFlow
                 m_MethodClass.Set_AllNodeInitial(new int[]
                 {
                     item.Value
-                }, CMD_Type.W_AndI);
+                }, CMD_Type.Send);
                 if (LocalVariable.Var_Multi.bForceStopCDC)
                 {
                     return false;
@@ -556,11 +556,11 @@ namespace FuncMethodCmd.CommandFlow
                 int packet_length = b > inMaxDataSize ? inMaxDataSize : b;
                 int paxet_length_x = packet_length / (LocalVariable.Var_Multi.DevPanelInfo.iAA_X * 2);
                 packet_length = paxet_length_x == 0 ? packet_length : (paxet_length_x * LocalVariable.Var_Multi.DevPanelInfo.iAA_X * 2);
-                strData[inCMDLen, 0] = CMD_Type.R.ToString();
+                strData[inCMDLen, 0] = CMD_Type.Read.ToString();
                 strData[inCMDLen, 1] = LocalVariable.Var_Multi.SendCMD_Format(
-                    REPORT_ID.INQUIRY_COMMAND, (int)Head_0XA.PACKET_CMD, PACKET_CMD_Sub.ModeB_Byte0, PACKET_CMD_Sub.ModeB_Byte1, packet_length + 7 & 0xFF, (packet_length + 7 & 0xFF00) >> 8, (int)Command.TP_CMD_0XF.Get_CDC_Raw_Data_F2);
+                    REPORT_ID._0X03, (int)Head_0XA.BridgeLong_0xA4, PACKET_CMD_Sub.ModeB_Byte0, PACKET_CMD_Sub.ModeB_Byte1, packet_length + 7 & 0xFF, (packet_length + 7 & 0xFF00) >> 8, (int)Command.TP_CMD_0XF.Get_CDC_Raw_Data_F2);
                 inCMDLen++;
-                strData[inCMDLen, 0] = CMD_Type.I.ToString();
+                strData[inCMDLen, 0] = CMD_Type.InterruptIn.ToString();
                 strData[inCMDLen, 1] = m_MethodClass.ReturnDataFormat(0, key.Key, Command.TP_CMD_0XF.Get_CDC_Raw_Data_F2) +
                     string.Format(DecodeFormat.CDC_RawData.Format, packet_length + 6, packet_length + 7);
                 inCMDLen++;
@@ -610,8 +610,8 @@ namespace FuncMethodCmd.CommandFlow
                 {
                     num2 = num;
                 }
-                array[inCMDLen, 0] = CMD_Type.W.ToString();
-                array[inCMDLen, 1] = LocalVariable.Var_Multi.SendCMD_Format(REPORT_ID.INQUIRY_COMMAND, (Head_0XA)0xA3, iOnceFixedRxLen, 0x00, Command.TP_CMD_0XF.Get_CDC_Raw_Data_F2);
+                array[inCMDLen, 0] = CMD_Type.Send.ToString();
+                array[inCMDLen, 1] = LocalVariable.Var_Multi.SendCMD_Format(REPORT_ID._0X03, (Head_0XA)0xA3, iOnceFixedRxLen, 0x00, Command.TP_CMD_0XF.Get_CDC_Raw_Data_F2);
                 inCMDLen++;
                 m_MethodClass.SrciptAction(inCMDLen, array);
                 MyTool.ClearBuff(ref inCMDLen, ref array, "");
@@ -624,13 +624,13 @@ namespace FuncMethodCmd.CommandFlow
                         return;
                     }
                 }
-                array[inCMDLen, 0] = CMD_Type.R.ToString();
-                array[inCMDLen, 1] = LocalVariable.Var_Multi.SendCMD_Format(REPORT_ID.INQUIRY_COMMAND, Head_0XA.PACKET_CMD, PACKET_CMD_Sub.ModeB_Byte0, PACKET_CMD_Sub.ModeB_Byte1, num2 + 7 & 0xFF, (num2 + 7 & 0xFF00) >> 8, Command.TP_CMD_0XF.Get_CDC_Raw_Data_F2);
+                array[inCMDLen, 0] = CMD_Type.Read.ToString();
+                array[inCMDLen, 1] = LocalVariable.Var_Multi.SendCMD_Format(REPORT_ID._0X03, Head_0XA.BridgeLong_0xA4, PACKET_CMD_Sub.ModeB_Byte0, PACKET_CMD_Sub.ModeB_Byte1, num2 + 7 & 0xFF, (num2 + 7 & 0xFF00) >> 8, Command.TP_CMD_0XF.Get_CDC_Raw_Data_F2);
                 inCMDLen++;
-                array[inCMDLen, 0] = CMD_Type.I.ToString();
+                array[inCMDLen, 0] = CMD_Type.InterruptIn.ToString();
                 array[inCMDLen, 1] = m_MethodClass.ReturnDataFormat(0, (REPORT_ID)5, Command.TP_CMD_0XF.Get_CDC_Raw_Data_F2) + string.Format(DecodeFormat.CDC_RawData.Format, num2 + 6, num2 + 7);
                 inCMDLen++;
-                LocalVariable.VarThread_Multi.Data_Decode_Type.DECODE_TYPE = enDECODE_TYPE.CDC_Data_SelfViewer;
+                LocalVariable.VarThread_Multi.Data_Decode_Type.DECODE_TYPE = enDECODE_TYPE.CDC_self;
                 m_MethodClass.SrciptAction(inCMDLen, array);
                 MyTool.ClearBuff(ref inCMDLen, ref array, "");
                 LocalVariable.VarThread_Multi.Data_Decode_Type.DECODE_TYPE = enDECODE_TYPE.NON;
@@ -643,7 +643,7 @@ namespace FuncMethodCmd.CommandFlow
         public override bool PaintTool_InitInterface()
         {
             BridgeModeReset();
-            SetTouchMode(TouchMode.Demo, Command._SWITCH.En);
+            SetTouchMode(TouchMode.NormalMode, Command._SWITCH.En);
             return true;
         }
 
@@ -660,8 +660,8 @@ namespace FuncMethodCmd.CommandFlow
             string[,] strData = new string[20, 2];
             int i = 0;
 
-            strData[i, 0] = CMD_Type.W.ToString();
-            strData[i, 1] = LocalVariable.Var_Multi.SendCMD_Format(REPORT_ID.INQUIRY_COMMAND, (Head_0XA)0xA3, BLOCK_NUM, STARS_NEXT, selectMode, TOTAL_BLOCK_NUM, iBlock);
+            strData[i, 0] = CMD_Type.Send.ToString();
+            strData[i, 1] = LocalVariable.Var_Multi.SendCMD_Format(REPORT_ID._0X03, (Head_0XA)0xA3, BLOCK_NUM, STARS_NEXT, selectMode, TOTAL_BLOCK_NUM, iBlock);
             i++;
 
             m_MethodClass.SrciptAction(i, strData);    //send and wait
@@ -696,14 +696,14 @@ namespace FuncMethodCmd.CommandFlow
             STARS_NEXT = 2;
             int DATAREADY = 1;
 
-            strData[i, 0] = CMD_Type.R.ToString();
-            strData[i, 1] = LocalVariable.Var_Multi.SendCMD_Format(REPORT_ID.INQUIRY_COMMAND, (Head_0XA)0xA3, BLOCK_NUM, STARS_NEXT, selectMode, DATAREADY);
+            strData[i, 0] = CMD_Type.Read.ToString();
+            strData[i, 1] = LocalVariable.Var_Multi.SendCMD_Format(REPORT_ID._0X03, (Head_0XA)0xA3, BLOCK_NUM, STARS_NEXT, selectMode, DATAREADY);
             i++;
 
             string decode_type = string.Format("{0},{1}:{2},{3};", Command.enum_STATUS.GetCRC16_H0, 4, Command.enum_STATUS.GetCRC16_L0, 5);
             decode_type = decode_type.Remove(decode_type.Length - 1, 1);
 
-            strData[i, 0] = CMD_Type.I.ToString();
+            strData[i, 0] = CMD_Type.InterruptIn.ToString();
             strData[i, 1] = m_MethodClass.ReturnDataFormat(2, selectMode, STARS_NEXT) + decode_type;
             i++;
 
@@ -731,8 +731,8 @@ namespace FuncMethodCmd.CommandFlow
             int PENTEST_PIN_STATE = 0;
             Command.TP_CMD_0XC selectMode = Command.TP_CMD_0XC.SetPanelType_0X28;
 
-            strData[i, 0] = CMD_Type.W.ToString();
-            strData[i, 1] = LocalVariable.Var_Multi.SendCMD_Format(REPORT_ID.INQUIRY_COMMAND, 0xA3, BLOCK_NUM, STARS_NEXT, (int)selectMode, PENTEST_PIN_STATE);
+            strData[i, 0] = CMD_Type.Send.ToString();
+            strData[i, 1] = LocalVariable.Var_Multi.SendCMD_Format(REPORT_ID._0X03, 0xA3, BLOCK_NUM, STARS_NEXT, (int)selectMode, PENTEST_PIN_STATE);
             i++;
 
             m_MethodClass.SrciptAction(i, strData);    //send and wait
@@ -767,7 +767,7 @@ namespace FuncMethodCmd.CommandFlow
                 m_MethodClass.Set_Delay_ms(100);
                 if (!Set_FW_Mode(SelectMode))
                     b = false;
-                if (SelectMode == FW_MODE.FW_Boot_Mode)
+                if (SelectMode == FW_MODE.BL_MODE)
                 {
                     m_MethodClass.SetEngineerMode(Command._SWITCH.Dis);
                     m_MethodClass.vfSetI2CAddConfig0ForBLMode(Command.Bridge_CMD.Key_I2C_Config_00, Command.I2C_TRIGER_CONFIG.LowLevel_Trigger);
@@ -799,7 +799,7 @@ namespace FuncMethodCmd.CommandFlow
 
         public override void TP_BackToNormal(bool bBridgePowerOff)
         {
-            SetTouchMode(TouchMode.Demo, Command._SWITCH.Dis);
+            SetTouchMode(TouchMode.NormalMode, Command._SWITCH.Dis);
             if (bBridgePowerOff)
             {
                 m_MethodClass.SetBridgePwr_Dis();
@@ -817,8 +817,8 @@ namespace FuncMethodCmd.CommandFlow
                 SetBridge_INT_Status_API(GPIO_PIN_TYPE.FALLING_EDGE);
                 Start_ListenInterrupt_API(enInt_InDataType.mutual);
                 STARS_NEXT = 0;
-                strData[index, 0] = CMD_Type.W.ToString();
-                strData[index, 1] = LocalVariable.Var_Multi.SendCMD_Format(REPORT_ID.INQUIRY_COMMAND, 0xA3, 2, STARS_NEXT, SETUART, (int)_DataDir);
+                strData[index, 0] = CMD_Type.Send.ToString();
+                strData[index, 1] = LocalVariable.Var_Multi.SendCMD_Format(REPORT_ID._0X03, 0xA3, 2, STARS_NEXT, SETUART, (int)_DataDir);
                 index++;
 
                 m_MethodClass.SrciptAction(index, strData);    //send and wait
@@ -837,13 +837,13 @@ namespace FuncMethodCmd.CommandFlow
             else
             {
                 STARS_NEXT = 1;
-                strData[index, 0] = CMD_Type.R.ToString();
-                strData[index, 1] = LocalVariable.Var_Multi.SendCMD_Format(REPORT_ID.INQUIRY_COMMAND, 0xA3, 2, STARS_NEXT, SETUART, (int)_DataDir);
+                strData[index, 0] = CMD_Type.Read.ToString();
+                strData[index, 1] = LocalVariable.Var_Multi.SendCMD_Format(REPORT_ID._0X03, 0xA3, 2, STARS_NEXT, SETUART, (int)_DataDir);
                 index++;
 
                 string Response = ((PacketSz)4096).ToString();
                 string dataStart = m_MethodClass.BackData_Format(typeof(PacketSz), Response, 4, STARS_NEXT);
-                strData[index, 0] = CMD_Type.I.ToString();
+                strData[index, 0] = CMD_Type.InterruptIn.ToString();
                 strData[index, 1] = m_MethodClass.ReturnDataFormat(2, SETUART, STARS_NEXT) + dataStart;
                 index++;
 
@@ -868,11 +868,11 @@ namespace FuncMethodCmd.CommandFlow
             string[,] _data = new string[20, 2];
             KeyValuePair<REPORT_ID, DEV_FEATURE_DESCRIPT> key = StaticVar.lsMain_USBDevInfo[this.m_iSelectedDev].Dev_Item_Tag.First((KeyValuePair<REPORT_ID, DEV_FEATURE_DESCRIPT> x) => 1031 <= x.Value.I2C_Buff_Size);
             int iFW_Rom_Size = 0x0400;//1KB
-            _data[_MTPIdx, 0] = CMD_Type.R.ToString();
-            _data[_MTPIdx, 1] = LocalVariable.Var_Multi.SendCMD_Format(REPORT_ID.INQUIRY_COMMAND, (int)Head_0XA.PACKET_CMD, PACKET_CMD_Sub.ModeB_Byte0, PACKET_CMD_Sub.ModeB_Byte1, iFW_Rom_Size & 0xFF, (iFW_Rom_Size & 0xFF00) >> 8, iCMD);
+            _data[_MTPIdx, 0] = CMD_Type.Read.ToString();
+            _data[_MTPIdx, 1] = LocalVariable.Var_Multi.SendCMD_Format(REPORT_ID._0X03, (int)Head_0XA.BridgeLong_0xA4, PACKET_CMD_Sub.ModeB_Byte0, PACKET_CMD_Sub.ModeB_Byte1, iFW_Rom_Size & 0xFF, (iFW_Rom_Size & 0xFF00) >> 8, iCMD);
             _MTPIdx++;
 
-            _data[_MTPIdx, 0] = CMD_Type.I.ToString();
+            _data[_MTPIdx, 0] = CMD_Type.InterruptIn.ToString();
             _data[_MTPIdx, 1] = m_MethodClass.ReturnDataFormat(0, key.Key, iCMD) + string.Format("Interface,{0}:FW_PrePacketSize,{1}:REVIDX,{2}:DataSize,{3}:DataShift,{4}",
                             (DEV_INTERFACE_TYPE)4, (PacketSz)1024, 0, iFW_Rom_Size, 0x1);
             _MTPIdx++;
@@ -894,15 +894,15 @@ namespace FuncMethodCmd.CommandFlow
 
             int selectmode = 0x65;
             int iDataEnd = iDataSize + iDataShift;
-            _Packet[BLOCK_NUM, 0] = CMD_Type.R.ToString();
+            _Packet[BLOCK_NUM, 0] = CMD_Type.Read.ToString();
             _Packet[BLOCK_NUM, 1] = LocalVariable.Var_Multi.SendCMD_Format(
-                    REPORT_ID.INQUIRY_COMMAND, (int)Head_0XA.PACKET_CMD, REPORTID & 0xFF, (REPORTID & 0xFF00) >> 8, iDataEnd & 0xFF, (iDataEnd & 0xFF00) >> 8,
+                    REPORT_ID._0X03, (int)Head_0XA.BridgeLong_0xA4, REPORTID & 0xFF, (REPORTID & 0xFF00) >> 8, iDataEnd & 0xFF, (iDataEnd & 0xFF00) >> 8,
                     selectmode, sub_cmd[0], sub_cmd[1], sub_cmd[2]);
             BLOCK_NUM++;
 
             KeyValuePair<REPORT_ID, DEV_FEATURE_DESCRIPT> key = StaticVar.lsMain_USBDevInfo[this.m_iSelectedDev].Dev_Item_Tag.First((KeyValuePair<REPORT_ID, DEV_FEATURE_DESCRIPT> x) =>
                 (int)LocalVariable.iFW_PrePacketSize + 7 <= x.Value.I2C_Buff_Size);
-            _Packet[BLOCK_NUM, 0] = CMD_Type.I.ToString();
+            _Packet[BLOCK_NUM, 0] = CMD_Type.InterruptIn.ToString();
             _Packet[BLOCK_NUM, 1] =
                 m_MethodClass.ReturnDataFormat(0, key.Key, selectmode) +
                 string.Format("Interface,{0}:FW_PrePacketSize,{1}:REVIDX,{2}:DataSize,{3}:DataShift,{4}",
@@ -955,12 +955,12 @@ namespace FuncMethodCmd.CommandFlow
 
             if (rawdata_size > 56)
             {
-                _Packet[BLOCK_NUM, 0] = CMD_Type.W.ToString();
+                _Packet[BLOCK_NUM, 0] = CMD_Type.Send.ToString();
                 _Packet[BLOCK_NUM, 1] = $"0x{(byte)key.Key:X2},0xA4,0x{rawdata_size + 4 & 0xFF:X2},0x{(rawdata_size + 4 & 0xFF00) >> 8:X2},0x00,0x00,0x{selectmode:X2},0x{0:X2},0x{sub_cmd[0]:X2},0x{sub_cmd[1]:X2}," + string.Join(",", tmpData.Select(x => $"0x{x:X2}").ToArray());
             }
             else
             {
-                _Packet[BLOCK_NUM, 0] = CMD_Type.W.ToString();
+                _Packet[BLOCK_NUM, 0] = CMD_Type.Send.ToString();
                 _Packet[BLOCK_NUM, 1] = $"0x{0x03:X2},0xA3,0x{rawdata_size + 4:X2},0x00,0x{selectmode:X2},0x{0:X2},0x{sub_cmd[0]:X2},0x{sub_cmd[1]:X2}," + string.Join(",", tmpData.Select(x => $"0x{x:X2}").ToArray());
             }
             BLOCK_NUM++;
@@ -1000,12 +1000,12 @@ namespace FuncMethodCmd.CommandFlow
                 KeyValuePair<REPORT_ID, DEV_FEATURE_DESCRIPT> key = StaticVar.lsMain_USBDevInfo[this.m_iSelectedDev].Dev_Item_Tag.First((KeyValuePair<REPORT_ID, DEV_FEATURE_DESCRIPT> x) =>
                     itmpSize < x.Value.I2C_Buff_Size);
 
-                _data[_MTPIdx, 0] = CMD_Type.W.ToString();
+                _data[_MTPIdx, 0] = CMD_Type.Send.ToString();
                 _data[_MTPIdx, 1] = $"0x{(byte)key.Key:X2},0xA4,0x{iSendPackSize + 1 & 0xFF:X2},0x{(iSendPackSize + 1 & 0xFF00) >> 8:X2},0x00,0x00,0x{0xC3:X2},0x" + BitConverter.ToString(tmpData.ToArray()).Replace("-", ",0x");
             }
             else
             {
-                _data[_MTPIdx, 0] = CMD_Type.W.ToString();
+                _data[_MTPIdx, 0] = CMD_Type.Send.ToString();
                 _data[_MTPIdx, 1] = $"0x{3:X2},0xA3,0x{iSendPackSize + 1:X2},0x00,0x{0xC3:X2},0x" + BitConverter.ToString(tmpData.ToArray()).Replace("-", ",0x");
             }
             _MTPIdx++;
@@ -1043,10 +1043,10 @@ namespace FuncMethodCmd.CommandFlow
                     for (int i = 0; i < PCKLen; i++)
                         tmpData.Add(0x00);
                 }
-                _Packet[BLOCK_NUM, 0] = CMD_Type.R.ToString();
+                _Packet[BLOCK_NUM, 0] = CMD_Type.Read.ToString();
                 _Packet[BLOCK_NUM, 1] = $"0x{(byte)key.Key:X2},0xA3,0x{rawdata_size + 4 & 0xFF:X2},0x{(rawdata_size + 4 & 0xFF00) >> 8:X2},0x00,0x00,0x{selectmode:X2},0x{0:X2},0x{sub_cmd[0]:X2},0x{sub_cmd[1]:X2},0x" + BitConverter.ToString(tmpData.ToArray()).Replace("-", ",0x");//initial for fixed data length
                 BLOCK_NUM++;
-                _Packet[BLOCK_NUM, 0] = CMD_Type.I.ToString();
+                _Packet[BLOCK_NUM, 0] = CMD_Type.InterruptIn.ToString();
                 _Packet[BLOCK_NUM, 1] = m_MethodClass.ReturnDataFormat(2, selectmode, 0x01, Command.enum_STATUS.HID_ACK);
                 BLOCK_NUM++;
 
@@ -1071,12 +1071,12 @@ namespace FuncMethodCmd.CommandFlow
                     rawdata_size < x.Value.I2C_Buff_Size);
                 if (rawdata_size > 63)
                 {
-                    _Packet[BLOCK_NUM, 0] = CMD_Type.W.ToString();
+                    _Packet[BLOCK_NUM, 0] = CMD_Type.Send.ToString();
                     _Packet[BLOCK_NUM, 1] = $"0x{(byte)key.Key:X2},0xA4,0x{rawdata_size + 4 & 0xFF:X2},0x{(rawdata_size + 4 & 0xFF00) >> 8:X2},0x00,0x00,0x{selectmode:X2},0x{0:X2},0x{sub_cmd[0]:X2},0x{sub_cmd[1]:X2}," + string.Join(",", tmpData.Select(x => $"0x{x:X2}").ToArray());//initial for fixed data length
                 }
                 else
                 {
-                    _Packet[BLOCK_NUM, 0] = CMD_Type.W.ToString();
+                    _Packet[BLOCK_NUM, 0] = CMD_Type.Send.ToString();
                     _Packet[BLOCK_NUM, 1] = $"0x{0x03:X2},0xA3,0x{rawdata_size + 4:X2},0x00,0x{selectmode:X2},0x{0:X2},0x{sub_cmd[0]:X2},0x{sub_cmd[1]:X2}," + string.Join(",", tmpData.Select(x => $"0x{x:X2}").ToArray());
                 }
                 BLOCK_NUM++;
@@ -1145,17 +1145,17 @@ namespace FuncMethodCmd.CommandFlow
                     return;
                 }
 
-                strData[index, 0] = CMD_Type.R.ToString();
+                strData[index, 0] = CMD_Type.Read.ToString();
                 strData[index, 1] = LocalVariable.Var_Multi.SendCMD_Format(
-                    REPORT_ID.INQUIRY_COMMAND, Head_0XA.PACKET_CMD, PACKET_CMD_Sub.ModeB_Byte0, PACKET_CMD_Sub.ModeB_Byte1, iPreData_ArrayLen & 0xFF, (iPreData_ArrayLen & 0xFF00) >> 8, cmd_F2);
+                    REPORT_ID._0X03, Head_0XA.BridgeLong_0xA4, PACKET_CMD_Sub.ModeB_Byte0, PACKET_CMD_Sub.ModeB_Byte1, iPreData_ArrayLen & 0xFF, (iPreData_ArrayLen & 0xFF00) >> 8, cmd_F2);
 
                 index++;
 
-                strData[index, 0] = CMD_Type.I.ToString();
+                strData[index, 0] = CMD_Type.InterruptIn.ToString();
                 strData[index, 1] = m_MethodClass.ReturnDataFormat(0, REPORTID, cmd_F2) + string.Format(DecodeFormat.CDC_ShortRawData.Format, iPreData_ArrayLen - 1, iAA_Type);
                 index++;
 
-                LocalVariable.VarThread_Multi.Data_Decode_Type.DECODE_TYPE = enDECODE_TYPE.Short_Data;
+                LocalVariable.VarThread_Multi.Data_Decode_Type.DECODE_TYPE = enDECODE_TYPE.CDC_SHORT;
                 m_MethodClass.SrciptAction(index, strData);
                 MyTool.ClearBuff(ref index, ref strData, "");
                 LocalVariable.VarThread_Multi.Data_Decode_Type.DECODE_TYPE = enDECODE_TYPE.NON;
@@ -1173,7 +1173,7 @@ namespace FuncMethodCmd.CommandFlow
             Start_ListenInterrupt_API(enInt_InDataType.mutual);
             m_MethodClass.Set_AllNodeInitial(new int[]{
                 0x1F
-            }, CMD_Type.R);
+            }, CMD_Type.Read);
             int iTimeout_ms = 60000;
             if (Wait_INT_Even(ref iTimeout_ms, false) == false)   //60 sec
             {
@@ -1211,10 +1211,10 @@ namespace FuncMethodCmd.CommandFlow
                 Start_ListenInterrupt_API(enInt_InDataType.mutual);
                 int iTimeout_ms = 5000;
                 int iTimeout_ms_2 = 100;
-                LocalVariable.VarThread_Multi.Data_Decode_Type.DECODE_TYPE = enDECODE_TYPE.V6_ChargeCurve_Parsing;
+                LocalVariable.VarThread_Multi.Data_Decode_Type.DECODE_TYPE = enDECODE_TYPE.CHARGE_CURVE;
 
-                strData[index, 0] = CMD_Type.W_AndI.ToString();
-                strData[index, 1] = LocalVariable.Var_Multi.SendCMD_Format(REPORT_ID.INQUIRY_COMMAND, (Head_0XA)0xA3, iODN, 0x00, cmd);
+                strData[index, 0] = CMD_Type.Send.ToString();
+                strData[index, 1] = LocalVariable.Var_Multi.SendCMD_Format(REPORT_ID._0X03, (Head_0XA)0xA3, iODN, 0x00, cmd);
                 index++;
                 m_MethodClass.SrciptAction(index, strData);
                 MyTool.ClearBuff(ref index, ref strData, "");
@@ -1226,14 +1226,14 @@ namespace FuncMethodCmd.CommandFlow
                     strErrCode += $"PollingBusy {iTimeout_ms_2 * 10}ms Timeout.";
                     return false;
                 }
-                LocalVariable.VarThread_Multi.Data_Decode_Type.DECODE_TYPE = enDECODE_TYPE.V6_ChargeCurve_Parsing;
+                LocalVariable.VarThread_Multi.Data_Decode_Type.DECODE_TYPE = enDECODE_TYPE.CHARGE_CURVE;
 
-                strData[index, 0] = CMD_Type.R.ToString();
+                strData[index, 0] = CMD_Type.Read.ToString();
                 strData[index, 1] = LocalVariable.Var_Multi.SendCMD_Format(
-                    REPORT_ID.INQUIRY_COMMAND, Head_0XA.PACKET_CMD, PACKET_CMD_Sub.ModeB_Byte0, PACKET_CMD_Sub.ModeB_Byte1, packet_length & 0xFF, (packet_length & 0xFF00) >> 8, cmd);
+                    REPORT_ID._0X03, Head_0XA.BridgeLong_0xA4, PACKET_CMD_Sub.ModeB_Byte0, PACKET_CMD_Sub.ModeB_Byte1, packet_length & 0xFF, (packet_length & 0xFF00) >> 8, cmd);
                 index++;
 
-                strData[index, 0] = CMD_Type.I.ToString();
+                strData[index, 0] = CMD_Type.InterruptIn.ToString();
                 strData[index, 1] = m_MethodClass.ReturnDataFormat(0, key.Key, cmd) + string.Format("DATA_START,{0}:DATA_RANGE,{1}:STEP_COUNTS,{2}", 6, packet_length, tt);
                 index++;
                 int original_count = LocalVariable.ChargeCurveVar.FW_MaxSteps_OriData.Count;

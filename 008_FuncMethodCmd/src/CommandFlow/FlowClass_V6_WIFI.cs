@@ -127,16 +127,16 @@ namespace FuncMethodCmd.CommandFlow
             int Start_of_address = 1, length = LocalVariable.Var_Multi.DevPanelInfo.iKeyAmounts * 5 + 5, 
                 sub_cmd_0xA3 = (int)Command.TP_CMD_0XA.KeyInfo_Read;
             List<KeyValuePair<CommonExt.CMD_Type, object>> script_list = new List<KeyValuePair<CommonExt.CMD_Type, object>>();
-            string SendCmd = LocalVariable.Var_Multi.SendCMD_Format(CommonExt.REPORT_ID.TP_2S_READ_PACKET, CommonExt.Head_0XA.Cmd_A4,
+            string SendCmd = LocalVariable.Var_Multi.SendCMD_Format(CommonExt.REPORT_ID._0X03, CommonExt.Head_0XA.BridgeLong_0xA4,
                 Start_of_address & 0xFF, (Start_of_address & 0xFF00) >> 8, length & 0xFF, (length & 0xFF00) >> 8,
                 sub_cmd_0xA3);
 
-            script_list.Add(new KeyValuePair<CommonExt.CMD_Type, object>(CommonExt.CMD_Type.script_I2C_write, SendCmd));
-            string strRPT = CommonExt.PacketSz.Pkt_4096.ToString();
+            script_list.Add(new KeyValuePair<CommonExt.CMD_Type, object>(CommonExt.CMD_Type.Send, SendCmd));
+            string strRPT = CommonExt.PacketSz.PacketSz_4096_.ToString();
             List<string> getResFmt = m_MethodClass.BackData_Format(typeof(CommonExt.PacketSz), strRPT, 1, (int)(length))
                 .Split(':').ToList();
             CommonExt.QUERY_RES_FORMAT query = new CommonExt.QUERY_RES_FORMAT((byte)sub_cmd_0xA3,
-                ArrayTool.IntToByteArray((ushort)(length), true), CommonExt.AnalysisType.GetData, getResFmt);
+                ArrayTool.IntToByteArray((ushort)(length), true), CommonExt.AnalysisType.Get_ToBuffer, getResFmt);
             script_list.Add(new KeyValuePair<CommonExt.CMD_Type, object>(CommonExt.CMD_Type.script_WaitQuery, query));
             bool st = m_MethodClass.SrciptAction(ref script_list);
 
@@ -154,17 +154,17 @@ namespace FuncMethodCmd.CommandFlow
             // is used only to size the expected reply.
             int Start_of_address = 0x1, length = 0x0, sub_cmd_0xA3 = (int)Command.TP_CMD_0XA.KeyInfo_Read;
             List<KeyValuePair<CommonExt.CMD_Type, object>> script_list = new List<KeyValuePair<CommonExt.CMD_Type, object>>();
-            string SendCmd = LocalVariable.Var_Multi.SendCMD_Format(CommonExt.REPORT_ID.TP_2S_READ_PACKET
-                , CommonExt.Head_0XA.Cmd_A3, Start_of_address, length, sub_cmd_0xA3);
-            script_list.Add(new KeyValuePair<CommonExt.CMD_Type, object>(CommonExt.CMD_Type.script_HID_send, SendCmd));
+            string SendCmd = LocalVariable.Var_Multi.SendCMD_Format(CommonExt.REPORT_ID._0X03
+                , CommonExt.Head_0XA.IC_0xA3, Start_of_address, length, sub_cmd_0xA3);
+            script_list.Add(new KeyValuePair<CommonExt.CMD_Type, object>(CommonExt.CMD_Type.Send, SendCmd));
 
             length = LocalVariable.Var_Multi.DevPanelInfo.iKeyAmounts * 5 + 5;
-            string strRPT = CommonExt.PacketSz.Pkt_4096.ToString();
+            string strRPT = CommonExt.PacketSz.PacketSz_4096_.ToString();
             // The HID reply is parsed from offset 6, while the I2C reply is parsed from offset 1.
             string getResFmt = m_MethodClass.BackData_Format(typeof(CommonExt.PacketSz), strRPT, 6, (int)(length));
 
             SendCmd = string.Format("{0};{1}",
-                LocalVariable.Var_Multi.SendCMD_Format(CommonExt.REPORT_ID.I2C_ReadData, sub_cmd_0xA3), getResFmt);
+                LocalVariable.Var_Multi.SendCMD_Format(CommonExt.REPORT_ID._0X03, sub_cmd_0xA3), getResFmt);
             script_list.Add(new KeyValuePair<CommonExt.CMD_Type, object>(CommonExt.CMD_Type.script_HID_waitAPK_GetData, SendCmd));
             bool st = m_MethodClass.SrciptAction(ref script_list);
 
@@ -194,7 +194,7 @@ namespace FuncMethodCmd.CommandFlow
                 }
             }
 
-            return SetTouchMode(CommonExt.TouchMode.Debug_Mode, Command._SWITCH.Dis);
+            return SetTouchMode(CommonExt.TouchMode.DebugMode, Command._SWITCH.Dis);
         }
 
         protected override bool Get_ShortData_API(ref string strErrCode)
@@ -243,7 +243,7 @@ namespace FuncMethodCmd.CommandFlow
             {
                 BG_CDC = Convert.ToUInt16(LocalVariable.VarCDCTool_Multi.BG_SelectedParam);
             }
-            return FlowClass_Wifi_COM.cdc_helper(ref LocalVariable, enDECODE_TYPE.timing_V6_mutualogical_CDC_DATA, m_MethodClass.getDCS(), null,
+            return FlowClass_Wifi_COM.cdc_helper(ref LocalVariable, enDECODE_TYPE.CDC_mutual, m_MethodClass.getDCS(), null,
                 getRawByte, LocalVariable.iFW_PrePacketSize,
                 findX, findY, bNeedToSpecialParing: true,
                 REVIDX: subCmd,
@@ -271,7 +271,7 @@ namespace FuncMethodCmd.CommandFlow
             {
                 BG_CDC = Convert.ToUInt16(LocalVariable.VarCDCTool_Multi.BG_SelectedParam);
             }
-            return FlowClass_Wifi_COM.cdc_helper(ref LocalVariable, enDECODE_TYPE.timing_V6_Short_CDC_DATA, m_MethodClass.getDCS(), null,
+            return FlowClass_Wifi_COM.cdc_helper(ref LocalVariable, enDECODE_TYPE.CDC_SHORT, m_MethodClass.getDCS(), null,
                 getRawByte, LocalVariable.iFW_PrePacketSize,
                 findX, findY, bNeedToSpecialParing: true,
                 REVIDX: subCmd,
@@ -305,7 +305,7 @@ namespace FuncMethodCmd.CommandFlow
             {
                 BG_CDC = Convert.ToUInt16(LocalVariable.VarCDCTool_Multi.BG_SelectedParam);
             }
-            if (!FlowClass_Wifi_COM.cdc_helper(ref LocalVariable, enDECODE_TYPE.timing_KEY_mutualogical_CDC_DATA, m_MethodClass.getDCS(), 
+            if (!FlowClass_Wifi_COM.cdc_helper(ref LocalVariable, enDECODE_TYPE.CDC_key, m_MethodClass.getDCS(), 
                     CDC_Type.ToString(), getRawByte, LocalVariable.iFW_PrePacketSize,
                     findX, findY, bNeedToSpecialParing: true,
                     REVIDX: subCmd,
@@ -331,7 +331,7 @@ namespace FuncMethodCmd.CommandFlow
 
             getRawByte = (patternX + patternY) * 2;
             if (LocalVariable.Var_Multi.bForceStopCDC) return false;
-            return FlowClass_Wifi_COM.cdc_helper(ref LocalVariable, enDECODE_TYPE.timing_pen_CDC_Data, m_MethodClass.getDCS(),
+            return FlowClass_Wifi_COM.cdc_helper(ref LocalVariable, enDECODE_TYPE.CDC_pen, m_MethodClass.getDCS(),
                     $"{patternX};{patternY};", getRawByte, LocalVariable.iFW_PrePacketSize,
                     findX, findY, bNeedToSpecialParing: true,
                     REVIDX: subCmd);
@@ -414,9 +414,9 @@ namespace FuncMethodCmd.CommandFlow
             // bytes with a shift of 1 request 1001 bytes, sent low byte first.
             packetSz = iDataSize + iDataShift;
 
-            ArySetCommand[idx, 0] = CommonExt.CMD_Type.script_I2C_write.ToString();
+            ArySetCommand[idx, 0] = CommonExt.CMD_Type.Send.ToString();
             ArySetCommand[idx, 1] = LocalVariable.Var_Multi.SendCMD_Format(
-                CommonExt.REPORT_ID.TP_2S_READ_PACKET,
+                CommonExt.REPORT_ID._0X03,
                 (int)Command.enum_TP_CMD.TP_CMD_READ_TP_PACKET_IMMEDIATELY,
                 page & 0xFF, (page & 0xFF00) >> 8,
                 packetSz & 0xFF, (packetSz & 0xFF00) >> 8,
@@ -431,7 +431,7 @@ namespace FuncMethodCmd.CommandFlow
                   Enumerable.First(StaticVar.lsMain_USBDevInfo[m_iSelectedDev].Dev_Item_Tag,
                   x => (int)LocalVariable.iFW_PrePacketSize + 7 <=
                   x.Value.I2C_Buff_Size);
-            ArySetCommand[idx, 0] = CommonExt.CMD_Type.script_WaitNum.ToString();
+            ArySetCommand[idx, 0] = CommonExt.CMD_Type.Sleep.ToString();
             ArySetCommand[idx, 1] = m_MethodClass.ReturnDataFormat(0, i2c_dev_report.Key, iLenght)
                         + string.Format("Interface,{0}:FW_PrePacketSize,{1}:REVIDX,{2}:DataSize,{3}:DataShift,{4}",
                           "I2C", (int)LocalVariable.iFW_PrePacketSize, BufIdx, iDataSize, iDataShift);
@@ -458,9 +458,9 @@ namespace FuncMethodCmd.CommandFlow
 
             int iLenght = ((int)Command.TP_CMD_0XA.mp_flash_get_tuning_data);
 
-            ArySetCommand[idx, 0] = CommonExt.CMD_Type.script_HID_send.ToString();
+            ArySetCommand[idx, 0] = CommonExt.CMD_Type.Send.ToString();
             ArySetCommand[idx, 1] = LocalVariable.Var_Multi.SendCMD_Format(
-                CommonExt.REPORT_ID.TP_2S_READ_PACKET,
+                CommonExt.REPORT_ID._0X03,
                 (int)Command.enum_TP_CMD.TP_CMD_EXTEND,
                 page, 0 /*length*/,
                     iLenght, sub_cmd[0], sub_cmd[1], sub_cmd[2]);
@@ -506,7 +506,7 @@ namespace FuncMethodCmd.CommandFlow
             int iCmd = (int)Command.enum_TP_CMD.TP_CMD_WRITE_TO_TUNING_PAGE; //101
             int idx = 0;
             string[,] ArySetCommand = new string[20, 2];
-            ArySetCommand[idx, 0] = CommonExt.CMD_Type.script_I2C_write.ToString();
+            ArySetCommand[idx, 0] = CommonExt.CMD_Type.Send.ToString();
 
             // The length field is the payload size plus 4, low byte first, so 200 bytes are sent
             // as 0xCC,0x00. The padded bytes are appended after the sub command bytes but are not
@@ -516,7 +516,7 @@ namespace FuncMethodCmd.CommandFlow
                     ,BitConverter.ToString(WriteData.ToArray()).Replace("-", ",0x"));
             idx++;
 
-            ArySetCommand[idx, 0] = CommonExt.CMD_Type.script_WaitNum.ToString();
+            ArySetCommand[idx, 0] = CommonExt.CMD_Type.Sleep.ToString();
             ArySetCommand[idx, 1] = m_MethodClass.ReturnDataFormat(2, iCmd, 1, Command.enum_STATUS.HID_ACK);
             idx++;
 
@@ -548,9 +548,9 @@ namespace FuncMethodCmd.CommandFlow
             int length = 0x0, Start_of_address = 0x3, idx = 0, subOption = 0x00;
             Command.TP_CMD_0XC iCMD = Command.TP_CMD_0XC.BlockCRC_CF;
             string[,] ArySetCommand = new string[20, 2];
-            ArySetCommand[idx, 0] = CommonExt.CMD_Type.script_HID_send.ToString();
-            ArySetCommand[idx, 1] = LocalVariable.Var_Multi.SendCMD_Format(CommonExt.REPORT_ID.TP_2S_READ_PACKET
-                , CommonExt.Head_0XA.Cmd_A3, Start_of_address, length, iCMD, subOption, iBlock);
+            ArySetCommand[idx, 0] = CommonExt.CMD_Type.Send.ToString();
+            ArySetCommand[idx, 1] = LocalVariable.Var_Multi.SendCMD_Format(CommonExt.REPORT_ID._0X03
+                , CommonExt.Head_0XA.IC_0xA3, Start_of_address, length, iCMD, subOption, iBlock);
             idx++;
 
             int timeout_ms = 5000;
@@ -570,9 +570,9 @@ namespace FuncMethodCmd.CommandFlow
 
             Start_of_address = 0x2; length = 0x2;
             int readOption = 0x1;
-            ArySetCommand[idx, 0] = CommonExt.CMD_Type.script_I2C_write.ToString();
-            ArySetCommand[idx, 1] = LocalVariable.Var_Multi.SendCMD_Format(CommonExt.REPORT_ID.TP_2S_READ_PACKET
-                , CommonExt.Head_0XA.Cmd_A3, Start_of_address, length, iCMD, readOption);
+            ArySetCommand[idx, 0] = CommonExt.CMD_Type.Send.ToString();
+            ArySetCommand[idx, 1] = LocalVariable.Var_Multi.SendCMD_Format(CommonExt.REPORT_ID._0X03
+                , CommonExt.Head_0XA.IC_0xA3, Start_of_address, length, iCMD, readOption);
             idx++;
 
             // The high CRC byte is taken from reply offset 4 and the low byte from offset 5. The
@@ -581,7 +581,7 @@ namespace FuncMethodCmd.CommandFlow
                 Command.enum_STATUS.GetCRC16_H0, 4, Command.enum_STATUS.GetCRC16_L0, 5);
             getResFmt = getResFmt.Remove(getResFmt.Length - 1, 1);
 
-            ArySetCommand[idx, 0] = CommonExt.CMD_Type.script_WaitNum.ToString();
+            ArySetCommand[idx, 0] = CommonExt.CMD_Type.Sleep.ToString();
             ArySetCommand[idx, 1] = m_MethodClass.ReturnDataFormat(2, iCMD, length) + getResFmt;
             idx++;
 
@@ -628,7 +628,7 @@ namespace FuncMethodCmd.CommandFlow
             // Interrupt listening starts before the charge-curve command is written, so an
             // interrupt from a fast device is not missed.
             Start_ListenInterrupt_API(CommonExt.enInt_InDataType.ChargeMode, iTimeout);
-            m_MethodClass.Set_AllNodeInitial(new int[] { 0x1F }, CommonExt.CMD_Type.script_V6_CheckWriteC);
+            m_MethodClass.Set_AllNodeInitial(new int[] { 0x1F }, CommonExt.CMD_Type.Send);
             if (!Wait_INT_Even(ref iTimeout, false))
             {
                 int retryCount = 100;
@@ -649,7 +649,7 @@ namespace FuncMethodCmd.CommandFlow
             strErrCode = "";
             int iTimeout = 60000;
             SetWaitAckFlag(iTimeout);
-            m_MethodClass.Set_AllNodeInitial(new int[] { 0x1F }, CommonExt.CMD_Type.script_I2C_write);
+            m_MethodClass.Set_AllNodeInitial(new int[] { 0x1F }, CommonExt.CMD_Type.Send);
             if (!WaitAck(iTimeout, ref strErrCode))
             {
                 int retryCount = 100;
@@ -708,9 +708,9 @@ namespace FuncMethodCmd.CommandFlow
                 //=== command busy ===
                 int retryCnts = 100;
 
-                ArySetCommand[idx, 0] = CMD_Type.script_V6_CheckWriteC.ToString();
-                ArySetCommand[idx, 1] = LocalVariable.Var_Multi.SendCMD_Format(CommonExt.REPORT_ID.TP_2S_READ_PACKET
-                , CommonExt.Head_0XA.Cmd_A3, iPage, 0, pageSz);
+                ArySetCommand[idx, 0] = CMD_Type.Send.ToString();
+                ArySetCommand[idx, 1] = LocalVariable.Var_Multi.SendCMD_Format(CommonExt.REPORT_ID._0X03
+                , CommonExt.Head_0XA.IC_0xA3, iPage, 0, pageSz);
                 idx++;
                 m_MethodClass.SrciptAction(idx, ArySetCommand);
                 MyTool.ClearBuff(ref idx, ref ArySetCommand);
@@ -723,13 +723,13 @@ namespace FuncMethodCmd.CommandFlow
                     return false;
                 }
 
-                ArySetCommand[idx, 0] = CommonExt.CMD_Type.script_I2C_write.ToString();
-                ArySetCommand[idx, 1] = LocalVariable.Var_Multi.SendCMD_Format(CommonExt.REPORT_ID.TP_2S_READ_PACKET,
-                    CommonExt.Head_0XA.Cmd_A4, 0x0, 0x0, remnantValue & 0xFF,
+                ArySetCommand[idx, 0] = CommonExt.CMD_Type.Send.ToString();
+                ArySetCommand[idx, 1] = LocalVariable.Var_Multi.SendCMD_Format(CommonExt.REPORT_ID._0X03,
+                    CommonExt.Head_0XA.BridgeLong_0xA4, 0x0, 0x0, remnantValue & 0xFF,
                     (remnantValue & 0xFF00) >> 8, pageSz);
                 idx++;
 
-                ArySetCommand[idx, 0] = CommonExt.CMD_Type.script_WaitNum.ToString();
+                ArySetCommand[idx, 0] = CommonExt.CMD_Type.Sleep.ToString();
                 ArySetCommand[idx, 1] = m_MethodClass.ReturnDataFormat(0, hid_dev_report.Key, pageSz)
                     + string.Format("DATA_START,{0}:DATA_RANGE,{1}:STEP_COUNTS,{2}", 6, remnantValue, totalStep);
                 idx++;
@@ -739,7 +739,7 @@ namespace FuncMethodCmd.CommandFlow
                 int oriCnt = LocalVariable.ChargeCurveVar.FW_MaxSteps_OriData.Count;
                 // The decode type must be switched before the script runs, so the listener parses
                 // the reply as charge-mode data.
-                LocalVariable.VarThread_Multi.Data_Decode_Type.DECODE_TYPE = enDECODE_TYPE.capture_rawdata_of_charge_mode_of_V6;
+                LocalVariable.VarThread_Multi.Data_Decode_Type.DECODE_TYPE = enDECODE_TYPE.CHARGE_CURVE;
 
                 m_MethodClass.SrciptAction(idx, ArySetCommand);
 
@@ -782,7 +782,7 @@ namespace FuncMethodCmd.CommandFlow
 
         private bool Get_CurvRawData_HID(int iOneFrameNodes, ref string strErrCode)
         {
-            CommonExt.REPORT_ID currentRptKind = CommonExt.REPORT_ID.DataRepotID;
+            CommonExt.REPORT_ID currentRptKind = CommonExt.REPORT_ID._0X03;
             var hid_dev_report_amounts =
                    StaticVar.lsMain_USBDevInfo[m_iSelectedDev].Dev_Item_Tag[currentRptKind].HID_Buff_Size;
             // The chunk limit is the data report buffer less 7 bytes of header, so a 1031-byte
@@ -815,7 +815,7 @@ namespace FuncMethodCmd.CommandFlow
                 // whole 18-byte steps, so 180 bytes make 10 steps.
                 int remnantValue = packetSz > iMaxDataSize_1024 ? iMaxDataSize_1024 : packetSz;
                 var totalStep = remnantValue / 18;
-                LocalVariable.VarThread_Multi.Data_Decode_Type.DECODE_TYPE = enDECODE_TYPE.capture_rawdata_of_charge_mode_of_V6;
+                LocalVariable.VarThread_Multi.Data_Decode_Type.DECODE_TYPE = enDECODE_TYPE.CHARGE_CURVE;
                 ArySetCommand[idx, 0] = CommonExt.CMD_Type.script_HID_waitAPK_GetData.ToString();
                 ArySetCommand[idx, 1] = m_MethodClass.ReturnDataFormat(0, currentRptKind, pageSz)
                     + string.Format("DATA_START,{0}:DATA_RANGE,{1}:STEP_COUNTS,{2}", 6, remnantValue, totalStep);
@@ -851,14 +851,14 @@ namespace FuncMethodCmd.CommandFlow
                x => 1031 <=
                x.Value.I2C_Buff_Size);
             int DataRange = 1024;
-            ArySetCommand[idx, 0] = CommonExt.CMD_Type.script_I2C_write.ToString();
-            ArySetCommand[idx, 1] = LocalVariable.Var_Multi.SendCMD_Format(CommonExt.REPORT_ID.TP_2S_READ_PACKET,
+            ArySetCommand[idx, 0] = CommonExt.CMD_Type.Send.ToString();
+            ArySetCommand[idx, 1] = LocalVariable.Var_Multi.SendCMD_Format(CommonExt.REPORT_ID._0X03,
                 (int)Command.enum_TP_CMD.TP_CMD_READ_TP_PACKET_IMMEDIATELY, 0x0, 0x0, DataRange & 0xFF, (DataRange & 0xFF00) >> 8, iCMD);
             idx++;
-            ArySetCommand[idx, 0] = CommonExt.CMD_Type.script_WaitNum.ToString();
+            ArySetCommand[idx, 0] = CommonExt.CMD_Type.Sleep.ToString();
             ArySetCommand[idx, 1] = m_MethodClass.ReturnDataFormat(0, hid_dev_report.Key, iCMD)
                 + string.Format("Interface,{0}:FW_PrePacketSize,{1}:REVIDX,{2}:DataSize,{3}:DataShift,{4}",
-                CommonExt.DEV_INTERFACE_TYPE.I2C, CommonExt.PacketSz.Pkt_1024, 0x0, DataRange, 0x1);
+                CommonExt.DEV_INTERFACE_TYPE.I2C, CommonExt.PacketSz.PacketSz_1024_, 0x0, DataRange, 0x1);
             idx++;
             // Pen-style sensor decoding is used for the ROM read, and the waiting state is
             // restored afterwards.
@@ -880,7 +880,7 @@ namespace FuncMethodCmd.CommandFlow
             ArySetCommand[idx, 0] = CommonExt.CMD_Type.script_HID_waitAPK_GetData.ToString();
             ArySetCommand[idx, 1] = m_MethodClass.ReturnDataFormat(0, hid_dev_report.Key, iCMD)
                 + string.Format("Interface,{0}:FW_PrePacketSize,{1}:REVIDX,{2}:DataSize,{3}:DataShift,{4}",
-                CommonExt.DEV_INTERFACE_TYPE.HID, CommonExt.PacketSz.Pkt_1024, 0x0, DataRange, 0x4);
+                CommonExt.DEV_INTERFACE_TYPE.HID, CommonExt.PacketSz.PacketSz_1024_, 0x0, DataRange, 0x4);
             idx++;
             LocalVariable.VarThread_Multi.Data_Decode_Type.DECODE_TYPE = enDECODE_TYPE.reading_SENSORTest_Pen;
             bool bRe = m_MethodClass.SrciptAction(idx, ArySetCommand);

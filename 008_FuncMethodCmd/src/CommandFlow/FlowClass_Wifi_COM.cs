@@ -329,7 +329,7 @@ namespace FuncMethodCmd.CommandFlow
 
         public static bool paint_init_helper(FlowClass flow)
         {
-            return flow.SetTouchMode(TouchMode.FW_DEMO_MODE, Command._SWITCH.En);
+            return flow.SetTouchMode(TouchMode.NormalMode, Command._SWITCH.En);
         }
 
         public static bool paint_start_helper(NotStaticVar LocalVariable, FlowClass flow)

@@ -38,16 +38,16 @@ namespace FuncMethodCmd.CommandFlow
                     i = (size + 2 > 32) ? 32 : size + 2;
 
                     //0xA3 0x01
-                    cmdFormat[id, 0] = CMD_Type.SendCMD.ToString(); //send cmd
+                    cmdFormat[id, 0] = CMD_Type.Read.ToString(); //send cmd
                     // The first chunk is sent with index 0x01 and later chunks with 0x00. This
                     // lets the controller tell the start of a scan from a continuation, so the
                     // order must stay as it is.
                     cmdFormat[id, 1] = LocalVariable.Var_Multi.SendCMD_Format(
-                        REPORT_ID.REPORT_ID_3, Head_0XA.Head_0XA3,
+                        REPORT_ID._0X03, Head_0XA.IC_0xA3,
                         0x01, i, Type);
                     id++;
 
-                    cmdFormat[id, 0] = CMD_Type.ReadACKandData.ToString(); //check ACK
+                    cmdFormat[id, 0] = CMD_Type.InterruptIn.ToString(); //check ACK
                     cmdFormat[id, 1] = m_MethodClass.ReturnDataFormat(2,
                         Type, i, "ADDR_Y", "ADDR_X", "STARTBYTE");
                     id++;
@@ -60,13 +60,13 @@ namespace FuncMethodCmd.CommandFlow
                         i = (size + 2 > 32) ? 32 : size + 2;
 
                         //0xA3 0x00
-                        cmdFormat[id, 0] = CMD_Type.SendCMD.ToString(); //send cmd
+                        cmdFormat[id, 0] = CMD_Type.Read.ToString(); //send cmd
                         cmdFormat[id, 1] = LocalVariable.Var_Multi.SendCMD_Format(
-                            REPORT_ID.REPORT_ID_3, Head_0XA.Head_0XA3,
+                            REPORT_ID._0X03, Head_0XA.IC_0xA3,
                             0x00, i, Type);
                         id++;
 
-                        cmdFormat[id, 0] = CMD_Type.ReadACKandData.ToString(); //check ACK
+                        cmdFormat[id, 0] = CMD_Type.InterruptIn.ToString(); //check ACK
                         cmdFormat[id, 1] = m_MethodClass.ReturnDataFormat(2,
                             Type, i, "ADDR_Y", "ADDR_X", "STARTBYTE");
                         id++;
@@ -84,7 +84,7 @@ namespace FuncMethodCmd.CommandFlow
                     // ClearBuff resets id and the table so the next script does not replay these
                     // rows.
                     MyTool.ClearBuff(ref id, ref cmdFormat);
-                    LocalVariable.VarThread_Multi.Data_Decode_Type.DECODE_TYPE = enDECODE_TYPE.DATA_NoiseFreqRawDataOut;
+                    LocalVariable.VarThread_Multi.Data_Decode_Type.DECODE_TYPE = enDECODE_TYPE.FREQUENCY_OFFSET;
                     break;
                 case DEV_INTERFACE_TYPE.DEV_I2CHID:
 
@@ -93,7 +93,7 @@ namespace FuncMethodCmd.CommandFlow
 
                     lstSendCmdFlow.Add(new KeyValuePair<CMD_Type, object>(CMD_Type.WT_ListenDataIn_STR,
                         LocalVariable.Var_Multi.SendCMD_Format(
-                        REPORT_ID.REPORT_ID_3, Head_0XA.Head_0XA3,
+                        REPORT_ID._0X03, Head_0XA.IC_0xA3,
                         0x01, i, 0xE4)));                        //Step 0 Send CMD (USB)
 
                     lstSendCmdFlow.Add(new KeyValuePair<CMD_Type, object>(CMD_Type.WaitINT_Even_STR,
@@ -107,7 +107,7 @@ namespace FuncMethodCmd.CommandFlow
                     // The listener is stopped whatever the script result was.
                     m_MethodClass.Stop_ListenInterrupt();
                     break;
-                case DEV_INTERFACE_TYPE.DEV_BRIDGE:
+                case DEV_INTERFACE_TYPE.USB_BRIDGE:
                     Get_NoiseFreqData(i);
                     break;
             }
@@ -161,13 +161,13 @@ namespace FuncMethodCmd.CommandFlow
                     // command is not taken as this one's.
                     SetWaitAckFlag(timeout);
 
-                    cmdFormat[id, 0] = CMD_Type.SendCMD.ToString();
+                    cmdFormat[id, 0] = CMD_Type.Read.ToString();
                     cmdFormat[id, 1] = (LocalVariable.Var_Multi.SendCMD_Format(
-                        REPORT_ID.REPORT_ID_3, Head_0XA.Head_0XA3,
+                        REPORT_ID._0X03, Head_0XA.IC_0xA3,
                         InitPacketFirstIndex, 0x00, ReadTest));
                     id++;
 
-                    cmdFormat[id, 0] = CMD_Type.ReadACKandData.ToString();
+                    cmdFormat[id, 0] = CMD_Type.InterruptIn.ToString();
                     cmdFormat[id, 1] = m_MethodClass.ReturnDataFormat(2, ReadTest, 1, Command.enum_STATUS.HID_ACK); //get ack
                     id++;
                     m_MethodClass.SrciptAction(id, cmdFormat);
@@ -203,9 +203,9 @@ namespace FuncMethodCmd.CommandFlow
                     Start_ListenInterrupt_API(enInt_InDataType.Auto, delayTime);
 
                     int delayTime1 = 100;
-                    cmdFormat[id, 0] = CMD_Type.SendCMD_NoACK.ToString();
+                    cmdFormat[id, 0] = CMD_Type.Send.ToString();
                     cmdFormat[id, 1] = LocalVariable.Var_Multi.SendCMD_Format(
-                        REPORT_ID.REPORT_ID_3, 0xA3,
+                        REPORT_ID._0X03, 0xA3,
                         InitPacketFirstIndex, 0x00, 0xF2);
                     id++;
 
@@ -221,16 +221,16 @@ namespace FuncMethodCmd.CommandFlow
                         return false;
                     }
 
-                    cmdFormat[id, 0] = CMD_Type.SendCMD.ToString();
+                    cmdFormat[id, 0] = CMD_Type.Read.ToString();
                     // The 0xA4 read length is MaxPacketSize + 6, split into a low and a high byte.
                     // For example, 256 gives 262, which becomes 0x06 and then 0x01.
                     cmdFormat[id, 1] = LocalVariable.Var_Multi.SendCMD_Format(
-                        REPORT_ID.REPORT_ID_3, 0xA4, 0, 0x00,
+                        REPORT_ID._0X03, 0xA4, 0, 0x00,
                         ((MaxPacketSize + 6) & 0xFF), ((MaxPacketSize + 6) & 0xFF00) >> 8,
                         0xF2);
                     id++;
 
-                    cmdFormat[id, 0] = CMD_Type.ReadACKandData.ToString();
+                    cmdFormat[id, 0] = CMD_Type.InterruptIn.ToString();
                     cmdFormat[id, 1] = m_MethodClass.ReturnDataFormat(0,
                       I2CHIDbuffTag.Key, ReadTest) +
                       String.Format("DataStart,{0}:RevIdx,{1}:DATASIZE,{2}:FW_PrePacketSize,{3}",
@@ -242,7 +242,7 @@ namespace FuncMethodCmd.CommandFlow
                 m_MethodClass.SrciptAction(id, cmdFormat);//big data
 
                 MyTool.ClearBuff(ref id, ref cmdFormat);
-                LocalVariable.VarThread_Multi.Data_Decode_Type.DECODE_TYPE = enDECODE_TYPE.DATA_NoiseFreqRawDataOut;
+                LocalVariable.VarThread_Multi.Data_Decode_Type.DECODE_TYPE = enDECODE_TYPE.FREQUENCY_OFFSET;
 
 
                 int tempLeftOver = 0;
@@ -339,13 +339,13 @@ namespace FuncMethodCmd.CommandFlow
                     int timeout = 10000;
                     SetWaitAckFlag(timeout);
 
-                    cmdFormat[id, 0] = CMD_Type.SendCMD.ToString();
+                    cmdFormat[id, 0] = CMD_Type.Read.ToString();
                     cmdFormat[id, 1] = (LocalVariable.Var_Multi.SendCMD_Format(
-                        REPORT_ID.REPORT_ID_3, Head_0XA.Head_0XA3,
+                        REPORT_ID._0X03, Head_0XA.IC_0xA3,
                         InitPacketFirstIndex, 0x00, ReadTest));
                     id++;
 
-                    cmdFormat[id, 0] = CMD_Type.ReadACKandData.ToString();
+                    cmdFormat[id, 0] = CMD_Type.InterruptIn.ToString();
                     cmdFormat[id, 1] = m_MethodClass.ReturnDataFormat(2, ReadTest, 1, Command.enum_STATUS.HID_ACK); //get ack
                     id++;
                     m_MethodClass.SrciptAction(id, cmdFormat);
@@ -374,9 +374,9 @@ namespace FuncMethodCmd.CommandFlow
                     Start_ListenInterrupt_API(enInt_InDataType.Auto, delayTime);
 
                     int delayTime1 = 100;
-                    cmdFormat[id, 0] = CMD_Type.SendCMD_NoACK.ToString();
+                    cmdFormat[id, 0] = CMD_Type.Send.ToString();
                     cmdFormat[id, 1] = LocalVariable.Var_Multi.SendCMD_Format(
-                        REPORT_ID.REPORT_ID_3, 0xA3,
+                        REPORT_ID._0X03, 0xA3,
                         InitPacketFirstIndex, 0x00, 0xF2);
                     id++;
 
@@ -390,17 +390,17 @@ namespace FuncMethodCmd.CommandFlow
                         return false;
                     }
 
-                    cmdFormat[id, 0] = CMD_Type.SendCMD.ToString();
+                    cmdFormat[id, 0] = CMD_Type.Read.ToString();
                     // On this path the read length is the I2C buffer size of the selected tag, not
                     // MaxPacketSize + 6.
                     cmdFormat[id, 1] = LocalVariable.Var_Multi.SendCMD_Format(
-                        REPORT_ID.REPORT_ID_3, 0xA4,
+                        REPORT_ID._0X03, 0xA4,
                         0x00, 0x00, iI2CPacketSize & 0xFF,
                         ((iI2CPacketSize & 0xFF00) >> 8),
                         0xF2);
                     id++;
 
-                    cmdFormat[id, 0] = CMD_Type.ReadACKandData.ToString();
+                    cmdFormat[id, 0] = CMD_Type.InterruptIn.ToString();
                     cmdFormat[id, 1] = m_MethodClass.ReturnDataFormat(0,
                       I2CHIDbuffTag.Key, ReadTest) +
                       String.Format("DataStart,{0}:RevIdx,{1}:DATASIZE,{2}:FW_PrePacketSize,{3}",
@@ -413,7 +413,7 @@ namespace FuncMethodCmd.CommandFlow
                 m_MethodClass.SrciptAction(id, cmdFormat);//big data
 
                 MyTool.ClearBuff(ref id, ref cmdFormat);
-                LocalVariable.VarThread_Multi.Data_Decode_Type.DECODE_TYPE = enDECODE_TYPE.DATA_NoiseFreqRawDataOut;
+                LocalVariable.VarThread_Multi.Data_Decode_Type.DECODE_TYPE = enDECODE_TYPE.FREQUENCY_OFFSET;
 
 
                 int tempLeftOver = 0;
@@ -520,7 +520,7 @@ namespace FuncMethodCmd.CommandFlow
         unsafe public virtual bool Wait_INT_Even(ref int RetryCounts,bool show_message)
         {
             // A start message is posted for every device except a bridge or a Wi-Fi link.
-            if (StaticVar.lsMain_USBDevInfo[m_iSelectedDev].stuDeviceType != DEV_INTERFACE_TYPE.DEV_BRIDGE && !Wifi_Var.useWifi)
+            if (StaticVar.lsMain_USBDevInfo[m_iSelectedDev].stuDeviceType != DEV_INTERFACE_TYPE.USB_BRIDGE && !Wifi_Var.useWifi)
             {
                 string dd = String.Format("{0} GetCurrentMethod : {1}\r\n",
                 Convert.ToString(MyTool.GetParentInfo()),

@@ -698,11 +698,11 @@ namespace FuncMethodCmd.Tools
                 iDataShift = 6;
             else if (m_LocalVal.Var_Multi.Protocol_VerNum == Ver.BL_180)
             {
-                m_LocalVal.iFW_PrePacketSize = PacketSz.Delta1Kbyte;
+                m_LocalVal.iFW_PrePacketSize = PacketSz.PacketSz_1024_;
             }
             else
             {
-                m_LocalVal.iFW_PrePacketSize = PacketSz.Delta2Kbyte;
+                m_LocalVal.iFW_PrePacketSize = PacketSz.PacketSz_2048_;
                 iDataShift = 2;
             }
 
@@ -999,7 +999,7 @@ namespace FuncMethodCmd.Tools
                 iDataShift = 6;
             else
             {
-                m_LocalVal.iFW_PrePacketSize = PacketSz.Delta2Kbyte;
+                m_LocalVal.iFW_PrePacketSize = PacketSz.PacketSz_2048_;
                 iDataShift = 2;
             }
 
@@ -1256,11 +1256,11 @@ namespace FuncMethodCmd.Tools
                 iDataShift = 6;
             else if (m_LocalVal.Var_Multi.Protocol_VerNum == Ver.BL_180)
             {
-                m_LocalVal.iFW_PrePacketSize = PacketSz.Delta1Kbyte;
+                m_LocalVal.iFW_PrePacketSize = PacketSz.PacketSz_1024_;
             }
             else
             {
-                m_LocalVal.iFW_PrePacketSize = PacketSz.Delta2Kbyte;
+                m_LocalVal.iFW_PrePacketSize = PacketSz.PacketSz_2048_;
                 iDataShift = 2;
             }
 

@@ -91,16 +91,16 @@ namespace FuncMethodCmd.Tools
 
             val = lsArray.Find(x => x.strKey == "PathRule").strValue;
             // Any PathRule text other than the Absolute description falls back to Relative.
-            if (val == enReportPathRule.Absolute.Desc())
+            if (val == enReportPathRule.Absolute_Path.Desc())
             {
-                m_setting.path_rule = enReportPathRule.Absolute;
+                m_setting.path_rule = enReportPathRule.Absolute_Path;
             }
             else
             {
-                m_setting.path_rule = enReportPathRule.Relative;
+                m_setting.path_rule = enReportPathRule.Relative_Path;
             }
 
-            if (m_setting.path_rule == enReportPathRule.Absolute)
+            if (m_setting.path_rule == enReportPathRule.Absolute_Path)
             {
                 m_setting.log_path      = lsArray.Find(x => x.strKey == "CollectionPath").strValue;
             }
@@ -672,7 +672,7 @@ namespace FuncMethodCmd.Tools
             // An empty directory leaves strReportPath unchanged.
             if (dirName != "")
             {
-                if (Cur_Path_Rule == enReportPathRule.Relative)
+                if (Cur_Path_Rule == enReportPathRule.Relative_Path)
                 {                    
                     strReportPath   = MyTool.GetRelativePath(ITS_Directory.Tool_CurrentDirectory, dirName);
                 }
@@ -726,7 +726,7 @@ namespace FuncMethodCmd.Tools
             myini.IniWriteValue("Auto_Gen.", "CollectionPath", writevalue);
             // This overwrites the CollectionPath written just above with a path relative to the
             // tool directory.
-            if (m_setting.path_rule == enReportPathRule.Relative)
+            if (m_setting.path_rule == enReportPathRule.Relative_Path)
             {
                 if (string.IsNullOrEmpty(writevalue) == false)
                 {

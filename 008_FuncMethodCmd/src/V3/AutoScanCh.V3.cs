@@ -231,7 +231,7 @@ namespace FuncMethodCmd.V3
 			// 0~45 and Rx 0~79.
 			switch (v3_MCU)
 			{
-			case V3_MCU.MCU_8978:
+			case V3_MCU.ILI2312:
 				array3 = new byte[]
 				{
 					0,
@@ -241,7 +241,7 @@ namespace FuncMethodCmd.V3
 				};
 				Array.Copy(array3, 0, DefaultValue, 18, array3.Length);
 				break;
-			case V3_MCU.MCU_8981:
+			case V3_MCU.ILI2315:
 				array3 = new byte[]
 				{
 					0,
@@ -253,7 +253,7 @@ namespace FuncMethodCmd.V3
 				break;
 			// For MCUs with two ranges, array is the Rx-scan range and array2 is the Tx-scan
 			// range. The block below then overwrites bytes 18..21 with one of them based on is_rx.
-			case V3_MCU.MCU_9488:
+			case V3_MCU.ILI2510:
 				array = new byte[]
 				{
 					0,
@@ -269,7 +269,7 @@ namespace FuncMethodCmd.V3
 					44
 				};
 				break;
-			case V3_MCU.MCU_9489:
+			case V3_MCU.ILI2511:
 				array = new byte[]
 				{
 					0,
@@ -286,7 +286,7 @@ namespace FuncMethodCmd.V3
 				};
 				Array.Copy(array, 0, DefaultValue, 18, array.Length);
 				break;
-			case V3_MCU.MCU_10002:
+			case V3_MCU.ILI2712:
 				array = new byte[]
 				{
 					0,

@@ -34,7 +34,7 @@ namespace FuncMethodCmd.V3
 			{
 				// The CDC_ACM interface uses the 32-byte firmware packet size, and every other
 				// interface uses 60.
-				return (StaticVar.lsMain_USBDevInfo[this.m_iDev].stuDeviceType != DEV_INTERFACE_TYPE.CDC_ACM) ? CommonExt.PacketSz.FWPacketsz60Size : CommonExt.PacketSz.FWPacketsz32Size;
+				return (StaticVar.lsMain_USBDevInfo[this.m_iDev].stuDeviceType != DEV_INTERFACE_TYPE.CDC_ACM) ? CommonExt.PacketSz.PacketSz_60_ : CommonExt.PacketSz.PacketSz_32_;
 			}
 		}
 
@@ -102,13 +102,13 @@ namespace FuncMethodCmd.V3
 				value = (Enum.IsDefined(typeof(V3_CDC_MODE_Define.CDC_Type_Self), value) ? value : V3_CDC_MODE_Define.CDC_Type_Self.Cap_MUTUAL_AUTO.ToString());
 				V3_CDC_MODE_Define.CDC_Type_Self cdc_Type_Self = (V3_CDC_MODE_Define.CDC_Type_Self)Enum.Parse(typeof(V3_CDC_MODE_Define.CDC_Type_Self), value);
 				bool flag = cdc_Type_Self != V3_CDC_MODE_Define.CDC_Type_Self.Cap_MUTUAL_AUTO;
-				enCDCSMStyle encdcsmstyle = flag ? (enCDCSMStyle.IsMutual | enCDCSMStyle.IS_M_S_OPEN | enCDCSMStyle.IS_RESULT_JITTER) : enCDCSMStyle.IsMutual;
+				enCDCSMStyle encdcsmstyle = flag ? (enCDCSMStyle.Mutual | enCDCSMStyle.IS_M_S_OPEN | enCDCSMStyle.IS_RESULT_JITTER) : enCDCSMStyle.Mutual;
 				string value2 = string.Format("{0}_KEY", cdc_Type_Mutual.ToString());
 				value2 = (Enum.IsDefined(typeof(V3_CDC_MODE_Define.CDC_Type_Key), value2) ? value2 : V3_CDC_MODE_Define.CDC_Type_Key.Cap_NO_KEY.ToString());
 				V3_CDC_MODE_Define.CDC_Type_Key cdc_Type_Key = (V3_CDC_MODE_Define.CDC_Type_Key)Enum.Parse(typeof(V3_CDC_MODE_Define.CDC_Type_Key), value2);
 				bool flag2 = cdc_Type_Key != V3_CDC_MODE_Define.CDC_Type_Key.Cap_NO_KEY;
 				// The IsKey bit is added only when a "<name>_KEY" mode exists.
-				encdcsmstyle |= (flag2 ? (encdcsmstyle | enCDCSMStyle.IsKey) : encdcsmstyle);
+				encdcsmstyle |= (flag2 ? (encdcsmstyle | enCDCSMStyle.Key) : encdcsmstyle);
 				array[num] = new V3_CDC_MODE_Define.CDC_Contain(new object[]
 				{
 					num,
@@ -118,10 +118,10 @@ namespace FuncMethodCmd.V3
 					cdc_Type_Self,
 					cdc_Type_Key,
 					encdcsmstyle,
-					V3_CDC_MODE_Define._DATA_Resolution.Cap_DATA_2Byte,
-					V3_CDC_MODE_Define._CDC_Signed.Cap_UNSIGNED,
-					V3_CDC_MODE_Define._DATA_Resolution.Cap_DATA_2Byte,
-					V3_CDC_MODE_Define._CDC_Signed.Cap_UNSIGNED
+					V3_CDC_MODE_Define._DATA_Resolution._16_BITS,
+					V3_CDC_MODE_Define._CDC_Signed._UNSIGNED,
+					V3_CDC_MODE_Define._DATA_Resolution._16_BITS,
+					V3_CDC_MODE_Define._CDC_Signed._UNSIGNED
 				});
 				num++;
 			}
@@ -275,10 +275,10 @@ namespace FuncMethodCmd.V3
 			{
 				num = ReturnData[0];
 				num &= (int)Enum.Parse(typeof(V3_CDC_MODE_Define.DataLengthIndex), text);
-				inCDC_Type.DATA_Resolution_Mutual = ((num == 0) ? V3_CDC_MODE_Define._DATA_Resolution.Cap_1Byte : V3_CDC_MODE_Define._DATA_Resolution.Cap_DATA_2Byte);
+				inCDC_Type.DATA_Resolution_Mutual = ((num == 0) ? V3_CDC_MODE_Define._DATA_Resolution._8_BITS : V3_CDC_MODE_Define._DATA_Resolution._16_BITS);
 				num = ReturnData[0];
 				num &= (int)Enum.Parse(typeof(V3_CDC_MODE_Define.DataLengthIndex), text2);
-				inCDC_Type.DATA_Resolution_Self = ((num == 0) ? V3_CDC_MODE_Define._DATA_Resolution.Cap_1Byte : V3_CDC_MODE_Define._DATA_Resolution.Cap_DATA_2Byte);
+				inCDC_Type.DATA_Resolution_Self = ((num == 0) ? V3_CDC_MODE_Define._DATA_Resolution._8_BITS : V3_CDC_MODE_Define._DATA_Resolution._16_BITS);
 			}
 			else
 			{
@@ -287,10 +287,10 @@ namespace FuncMethodCmd.V3
 				{
 					num = ReturnData[2];
 					num &= (int)Enum.Parse(typeof(V3_CDC_MODE_Define.DAC_DataLengthIndex), text);
-					inCDC_Type.DATA_Resolution_Mutual = ((num == 0) ? V3_CDC_MODE_Define._DATA_Resolution.Cap_1Byte : V3_CDC_MODE_Define._DATA_Resolution.Cap_DATA_2Byte);
+					inCDC_Type.DATA_Resolution_Mutual = ((num == 0) ? V3_CDC_MODE_Define._DATA_Resolution._8_BITS : V3_CDC_MODE_Define._DATA_Resolution._16_BITS);
 					num = ReturnData[2];
 					num &= (int)Enum.Parse(typeof(V3_CDC_MODE_Define.DAC_DataLengthIndex), text2);
-					inCDC_Type.DATA_Resolution_Self = ((num == 0) ? V3_CDC_MODE_Define._DATA_Resolution.Cap_1Byte : V3_CDC_MODE_Define._DATA_Resolution.Cap_DATA_2Byte);
+					inCDC_Type.DATA_Resolution_Self = ((num == 0) ? V3_CDC_MODE_Define._DATA_Resolution._8_BITS : V3_CDC_MODE_Define._DATA_Resolution._16_BITS);
 				}
 			}
 		}
@@ -309,10 +309,10 @@ namespace FuncMethodCmd.V3
 			{
 				num = ReturnData[1];
 				num &= (int)Enum.Parse(typeof(V3_CDC_MODE_Define.Data_SIGN), text);
-				inCDC_Type.CDC_Signed_Mutual = ((num == 0) ? V3_CDC_MODE_Define._CDC_Signed.Cap_UNSIGNED : V3_CDC_MODE_Define._CDC_Signed.Cap_SIGNED);
+				inCDC_Type.CDC_Signed_Mutual = ((num == 0) ? V3_CDC_MODE_Define._CDC_Signed._UNSIGNED : V3_CDC_MODE_Define._CDC_Signed._SIGNED);
 				num = ReturnData[1];
 				num &= (int)Enum.Parse(typeof(V3_CDC_MODE_Define.Data_SIGN), text2);
-				inCDC_Type.CDC_Signed_Self = ((num == 0) ? V3_CDC_MODE_Define._CDC_Signed.Cap_UNSIGNED : V3_CDC_MODE_Define._CDC_Signed.Cap_SIGNED);
+				inCDC_Type.CDC_Signed_Self = ((num == 0) ? V3_CDC_MODE_Define._CDC_Signed._UNSIGNED : V3_CDC_MODE_Define._CDC_Signed._SIGNED);
 			}
 			else
 			{
@@ -321,10 +321,10 @@ namespace FuncMethodCmd.V3
 				{
 					num = ReturnData[2];
 					num &= (int)Enum.Parse(typeof(V3_CDC_MODE_Define.DAC_Data_SIGN), text);
-					inCDC_Type.CDC_Signed_Mutual = ((num == 0) ? V3_CDC_MODE_Define._CDC_Signed.Cap_UNSIGNED : V3_CDC_MODE_Define._CDC_Signed.Cap_SIGNED);
+					inCDC_Type.CDC_Signed_Mutual = ((num == 0) ? V3_CDC_MODE_Define._CDC_Signed._UNSIGNED : V3_CDC_MODE_Define._CDC_Signed._SIGNED);
 					num = ReturnData[2];
 					num &= (int)Enum.Parse(typeof(V3_CDC_MODE_Define.DAC_Data_SIGN), text2);
-					inCDC_Type.CDC_Signed_Self = ((num == 0) ? V3_CDC_MODE_Define._CDC_Signed.Cap_UNSIGNED : V3_CDC_MODE_Define._CDC_Signed.Cap_SIGNED);
+					inCDC_Type.CDC_Signed_Self = ((num == 0) ? V3_CDC_MODE_Define._CDC_Signed._UNSIGNED : V3_CDC_MODE_Define._CDC_Signed._SIGNED);
 				}
 			}
 		}

@@ -32,7 +32,7 @@ namespace FuncMethodCmd.V3
 			bool flag = this.m_FlowClass.Update_ProtocolVersion(ref strInforMessage);
 			flag &= this.m_FlowClass.Updata_FirmwareVersion(ref strInforMessage, ref strErrMessage);
 			flag &= this.m_FlowClass.Updata_KernelVersion(NowDeviceFW_Mode, ref strInforMessage, ref strErrMessage);
-			bool flag2 = NowDeviceFW_Mode == FW_MODE.FW_MODE_NORMAL;
+			bool flag2 = NowDeviceFW_Mode == FW_MODE.AP_MODE;
 			if (flag2)
 			{
 				flag &= this.m_FlowClass.Update_CoreVersion(ref strInforMessage, ref strErrMessage);

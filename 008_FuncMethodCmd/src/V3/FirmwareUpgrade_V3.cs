@@ -26,7 +26,7 @@ namespace FuncMethodCmd.V3
             int[] FWVerifyCode = new int[iCounts];
             bool bResult = false;
 
-            if (HexCodeType == HEX.AP)
+            if (HexCodeType == HEX.APCode)
             {
                 int APVerifyCode = LocalVariable.VarUpgrade_Multi.CodeBlock[(int)HexCodeType].Block_Checksum;
                 bResult = CompareVerifyCode(iCounts, APVerifyCode, HexCodeType, out FWVerifyCode);
@@ -50,7 +50,7 @@ namespace FuncMethodCmd.V3
                     }
                 }
             }
-            else if (HexCodeType == HEX.Tuning)
+            else if (HexCodeType == HEX.DataCode)
             {
                 int TuningVerifyCode = LocalVariable.VarUpgrade_Multi.CodeBlock[(int)HexCodeType].Block_Checksum;
                 bResult = CompareVerifyCode(iCounts, TuningVerifyCode, HexCodeType, out FWVerifyCode);
@@ -90,7 +90,7 @@ namespace FuncMethodCmd.V3
             // Hex1_AP_Tuning enters both this branch and the Tuning branch. bResult is AND-ed, so
             // one mismatch fails the whole check, and the Tuning part reports against the running
             // result rather than its own.
-            if (HexCodeType == HEX.AP || HexCodeType == HEX.Hex1_AP_Tuning)
+            if (HexCodeType == HEX.APCode || HexCodeType == HEX.Hex1_AP_Tuning)
             {
                 int i = 0;
                 // CodeBlock index 0 is taken as the AP block and index 1 as the Tuning block.
@@ -119,7 +119,7 @@ namespace FuncMethodCmd.V3
                 strmessage += "\r\n";
             }
 
-            if (HexCodeType == HEX.Tuning || HexCodeType == HEX.Hex1_AP_Tuning)
+            if (HexCodeType == HEX.DataCode || HexCodeType == HEX.Hex1_AP_Tuning)
             {
                 int i = 1;
                 int TuningVerifyCode = LocalVariable.VarUpgrade_Multi.CodeBlock[i].Block_Checksum;
@@ -162,11 +162,11 @@ namespace FuncMethodCmd.V3
         {
             string FWVerifyCode_String = "";
 
-            if (m_FlowClass.CheckDevMode(FW_MODE.MODE_APP))
+            if (m_FlowClass.CheckDevMode(FW_MODE.AP_MODE))
             {
-                if (_Hex == HEX.AP)
+                if (_Hex == HEX.APCode)
                     m_FlowClass.Get_Checksum_C7_API(500, out FWVerifyCode_String);
-                else if (_Hex == HEX.Tuning)
+                else if (_Hex == HEX.DataCode)
                     m_FlowClass.Get_Checksum_CA_API(out FWVerifyCode_String);
             }
             else
@@ -189,13 +189,13 @@ namespace FuncMethodCmd.V3
         private bool CompareVerifyCode_NewV3(int iIC_Counts, long HexVerifyCode, HEX _Hex, out int[] FWVerifyCode)
         {
             string FWVerifyCode_String = "";
-            if (m_FlowClass.CheckDevMode(FW_MODE.MODE_APP))
+            if (m_FlowClass.CheckDevMode(FW_MODE.AP_MODE))
             {
                 // For Hex1_AP_Tuning this first branch always matches, so the CA checksum query is
                 // never reached with that type.
-                if (_Hex == HEX.AP || _Hex == HEX.Hex1_AP_Tuning)
+                if (_Hex == HEX.APCode || _Hex == HEX.Hex1_AP_Tuning)
                     m_FlowClass.Get_AP_CRC_C7_API(iIC_Counts, out FWVerifyCode_String);
-                else if (_Hex == HEX.Tuning || _Hex == HEX.Hex1_AP_Tuning)
+                else if (_Hex == HEX.DataCode || _Hex == HEX.Hex1_AP_Tuning)
                     m_FlowClass.Get_Checksum_CA_API(out FWVerifyCode_String);
 
             }
@@ -249,7 +249,7 @@ namespace FuncMethodCmd.V3
                     LocalVariable.Var_Multi.MultiDev_SendMSG(StaticVar.FirmwareUpgradeFormHandle, enWM_MSG.UpdateProgressBar, (IntPtr)(int)UpgradeProgressBarStatus.Finish, (IntPtr)(int)eProgStep.Erase);
                     // Bootloader entry is needed only from application mode. A device already in
                     // bootloader mode goes straight to erasing and writing.
-                    if (m_FlowClass.CheckDevMode(FW_MODE.MODE_APP))
+                    if (m_FlowClass.CheckDevMode(FW_MODE.AP_MODE))
                     {
                         ProcessTextMsg(bIsConsoleMode, "Switch BL Mode\r\n");
                         if (StaticVar.lsMain_USBDevInfo[m_iDev].bIsHID_Over_I2C)
@@ -290,15 +290,15 @@ namespace FuncMethodCmd.V3
                 if (bNeedUpgradeTuning && LocalVariable.VarUpgrade_Multi.bIncludeTuningCode)
                 {
                     ProcessTextMsg(bIsConsoleMode, "================> Start to Upgrade (Tuning)\r\n");
-                    SetReadyProgram_NewV3((int)HEX.Tuning);
-                    TransferResult = StartProgramCode_NewV3(HEX.Tuning, bIsConsoleMode, ref strmessage);
+                    SetReadyProgram_NewV3((int)HEX.DataCode);
+                    TransferResult = StartProgramCode_NewV3(HEX.DataCode, bIsConsoleMode, ref strmessage);
                     if (!TransferResult)
                         goto ENDProgram;
 
                     LocalVariable.Var_Multi.MultiDev_SendMSG(StaticVar.FirmwareUpgradeFormHandle, enWM_MSG.UpdateProgressBar, (IntPtr)(int)UpgradeProgressBarStatus.Finish, (IntPtr)(int)eProgStep.Verify);
                     ProcessTextMsg(bIsConsoleMode, "Verify checksum\r\n");
 
-                    TransferResult = IsVerifyCodeSame(StaticVar.NowExecute_Dev, HEX.Tuning, ref strmessage);
+                    TransferResult = IsVerifyCodeSame(StaticVar.NowExecute_Dev, HEX.DataCode, ref strmessage);
                     if (!TransferResult)
                         goto ENDProgram;
 
@@ -309,13 +309,13 @@ namespace FuncMethodCmd.V3
                 if (bNeedUpgradeAP)
                 {
                     ProcessTextMsg(bIsConsoleMode, "================> Start to Upgrade (AP)\r\n");
-                    SetReadyProgram_NewV3((int)HEX.AP);
-                    TransferResult = StartProgramCode_NewV3(HEX.AP, bIsConsoleMode, ref strmessage);
+                    SetReadyProgram_NewV3((int)HEX.APCode);
+                    TransferResult = StartProgramCode_NewV3(HEX.APCode, bIsConsoleMode, ref strmessage);
                     if (TransferResult)
                     {
                         LocalVariable.Var_Multi.MultiDev_SendMSG(StaticVar.FirmwareUpgradeFormHandle, enWM_MSG.UpdateProgressBar, (IntPtr)(int)UpgradeProgressBarStatus.Finish, (IntPtr)(int)eProgStep.Verify);
                         ProcessTextMsg(bIsConsoleMode, "Verify AP CRC\r\n");
-                        TransferResult = IsVerifyCodeSame(StaticVar.NowExecute_Dev, HEX.AP, ref strmessage);
+                        TransferResult = IsVerifyCodeSame(StaticVar.NowExecute_Dev, HEX.APCode, ref strmessage);
                         ProcessTextMsg(bIsConsoleMode, "================> End Upgrade (AP)\r\n\r\n");
                     }
                 }
@@ -325,7 +325,7 @@ namespace FuncMethodCmd.V3
         // Cleanup always runs. A device still in application mode goes back to Open and its read
         // monitor restarts. A device in bootloader mode is sent back to application mode.
         ENDProgram:
-            if (LocalVariable.FW_Upgrade_DevStatus.Master_Mode == FW_MODE.MODE_APP)
+            if (LocalVariable.FW_Upgrade_DevStatus.Master_Mode == FW_MODE.AP_MODE)
             {
                 if (StaticVar.lsMain_USBDevInfo[m_iDev].NowDevStatus == DevStatus.Upgrading)
                 {
@@ -333,7 +333,7 @@ namespace FuncMethodCmd.V3
                     m_FlowClass.g_OpenReadMonitor();
                 }
             }
-            else if (m_FlowClass.CheckDevMode(FW_MODE.MODE_BL))
+            else if (m_FlowClass.CheckDevMode(FW_MODE.BL_MODE))
             {
                 ProcessTextMsg(bIsConsoleMode, "Switch to AP Mode\r\n");
                 if (StaticVar.lsMain_USBDevInfo[m_iDev].bIsHID_Over_I2C)
@@ -416,7 +416,7 @@ namespace FuncMethodCmd.V3
                         return m_FlowClass.RemoteUpgrade(bForceUpgrade, bFW_CheckOnly, bIsConsoleMode, ref strmessage);
 
                     LocalVariable.Var_Multi.MultiDev_SendMSG(StaticVar.FirmwareUpgradeFormHandle, enWM_MSG.UpdateProgressBar, (IntPtr)(int)UpgradeProgressBarStatus.Finish, (IntPtr)(int)eProgStep.Erase);
-                    if (m_FlowClass.CheckDevMode(FW_MODE.MODE_APP))
+                    if (m_FlowClass.CheckDevMode(FW_MODE.AP_MODE))
                     {
                         ProcessTextMsg(bIsConsoleMode, "Switch to BL Mode\r\n");
                         if (StaticVar.lsMain_USBDevInfo[m_iDev].bIsHID_Over_I2C)
@@ -441,15 +441,15 @@ namespace FuncMethodCmd.V3
                         ProcessTextMsg(bIsConsoleMode, "================> Start Upgrade (Tuning)\r\n");
                         // bIsBridgeHID is always false here, so the direct, unacknowledged command
                         // path is taken.
-                        TransferResult = SetReadyProgram_OldV3((int)HEX.Tuning, iMaxPacketSize, bIsBridgeHID, ref strmessage);
+                        TransferResult = SetReadyProgram_OldV3((int)HEX.DataCode, iMaxPacketSize, bIsBridgeHID, ref strmessage);
                         if (!TransferResult)
                         {
-                            tmp_string = $"[{((HEX)HEX.Tuning).ToString()}] SetReadyProgram Fail!\n";
+                            tmp_string = $"[{((HEX)HEX.DataCode).ToString()}] SetReadyProgram Fail!\n";
                             strmessage += tmp_string;
                             ProcessTextMsg(bIsConsoleMode, tmp_string);
                             goto ENDProgram;
                         }
-                        TransferResult = StartProgramCode_OldV3(HEX.Tuning, bIsConsoleMode, ref strmessage);
+                        TransferResult = StartProgramCode_OldV3(HEX.DataCode, bIsConsoleMode, ref strmessage);
 
                         if (!TransferResult)
                             goto ENDProgram;
@@ -464,15 +464,15 @@ namespace FuncMethodCmd.V3
                 {
                     ProcessTextMsg(bIsConsoleMode, "================> Start Upgrade (AP)\r\n");
                     LocalVariable.Var_Multi.MultiDev_SendMSG(StaticVar.FirmwareUpgradeFormHandle, enWM_MSG.UpdateProgressBar, (IntPtr)(int)UpgradeProgressBarStatus.Finish, (IntPtr)(int)eProgStep.Verify);
-                    TransferResult = SetReadyProgram_OldV3((int)HEX.AP, iMaxPacketSize, bIsBridgeHID, ref strmessage);
+                    TransferResult = SetReadyProgram_OldV3((int)HEX.APCode, iMaxPacketSize, bIsBridgeHID, ref strmessage);
                     if (!TransferResult)
                     {
-                        tmp_string = $"[{((HEX)HEX.AP).ToString()}] SetReadyProgram Fail!\n";
+                        tmp_string = $"[{((HEX)HEX.APCode).ToString()}] SetReadyProgram Fail!\n";
                         strmessage += tmp_string;
                         ProcessTextMsg(bIsConsoleMode, tmp_string);
                         goto ENDProgram;
                     }
-                    TransferResult = StartProgramCode_OldV3(HEX.AP, bIsConsoleMode, ref strmessage);
+                    TransferResult = StartProgramCode_OldV3(HEX.APCode, bIsConsoleMode, ref strmessage);
                     if (!TransferResult)
                         goto ENDProgram;
 
@@ -480,7 +480,7 @@ namespace FuncMethodCmd.V3
                 }
 
 
-                if (m_FlowClass.CheckDevMode(FW_MODE.MODE_BL))
+                if (m_FlowClass.CheckDevMode(FW_MODE.BL_MODE))
                 {
                     ProcessTextMsg(bIsConsoleMode, "Switch to AP Mode\r\n");
                     if (StaticVar.lsMain_USBDevInfo[m_iDev].bIsHID_Over_I2C)
@@ -762,7 +762,7 @@ namespace FuncMethodCmd.V3
             bNeedUpgradeTuning = false;
             tmp_string = "";
 
-            if (m_FlowClass.CheckDevMode(FW_MODE.MODE_APP))
+            if (m_FlowClass.CheckDevMode(FW_MODE.AP_MODE))
             {
                 if (bForceUpgrade)
                 {
@@ -772,13 +772,13 @@ namespace FuncMethodCmd.V3
                 }
                 else
                 {
-                    bNeedUpgradeAP = !IsVerifyCodeSame(StaticVar.NowExecute_Dev, HEX.AP, ref tmp_string);
+                    bNeedUpgradeAP = !IsVerifyCodeSame(StaticVar.NowExecute_Dev, HEX.APCode, ref tmp_string);
                     bNeedUpgradeTuning = false;
                     // A check-only run compares the AP block alone; the Tuning block is compared
                     // only before a real upgrade.
                     if (!bFW_CheckOnly)
                     {
-                        bNeedUpgradeTuning = !IsVerifyCodeSame(StaticVar.NowExecute_Dev,HEX.Tuning, ref tmp_string);
+                        bNeedUpgradeTuning = !IsVerifyCodeSame(StaticVar.NowExecute_Dev,HEX.DataCode, ref tmp_string);
                     }
                 }
             }
@@ -843,7 +843,7 @@ namespace FuncMethodCmd.V3
         {
             UInt32 Address_1 = LocalVariable.VarUpgrade_Multi.CodeBlock[iCodeType].HexRealData_EndAddress + 1;
             string strCMD = "";
-            if (iCodeType == (int)HEX.Tuning) //Tuning
+            if (iCodeType == (int)HEX.DataCode) //Tuning
             {
                 int verifyCode = LocalVariable.VarUpgrade_Multi.CodeBlock[iCodeType].Block_Checksum;
                 // The Tuning block is announced with its checksum; the AP block below uses its

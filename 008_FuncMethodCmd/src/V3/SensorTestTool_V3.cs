@@ -547,15 +547,15 @@ namespace FuncMethodCmd.V3
             }
             NowTestitem.IsReportNull = Enumerable.Repeat(true, NowTestitem.iResultCnts).ToList();
 
-            AddTestItemAttributes(ref NowTestitem.SPEC, INI_Name_FW_Verify.FW_Force_Upgrade_Enable, false, "", enSPECShowType.CheckBox, enSPECFormat.Bool, enSPECVisible.normal, 0, 0);
-            AddTestItemAttributes(ref NowTestitem.SPEC, INI_Name_FW_Verify.Upgrade_FW_Page_Disable, false, "", enSPECShowType.CheckBox, enSPECFormat.Bool, enSPECVisible.visible, 0, 0);
-            AddTestItemAttributes(ref NowTestitem.SPEC, INI_Name_FW_Verify.Bridge_HW_Reset, false, "", enSPECShowType.CheckBox, enSPECFormat.Bool, enSPECVisible.unvisible, 0, 0);
+            AddTestItemAttributes(ref NowTestitem.SPEC, INI_Name_FW_Verify.FW_Force_Upgrade_Enable, false, "", enSPECShowType.Checkbox, enSPECFormat._Bool, enSPECVisible.normal, 0, 0);
+            AddTestItemAttributes(ref NowTestitem.SPEC, INI_Name_FW_Verify.Upgrade_FW_Page_Disable, false, "", enSPECShowType.Checkbox, enSPECFormat._Bool, enSPECVisible.visible, 0, 0);
+            AddTestItemAttributes(ref NowTestitem.SPEC, INI_Name_FW_Verify.Bridge_HW_Reset, false, "", enSPECShowType.Checkbox, enSPECFormat._Bool, enSPECVisible.unvisible, 0, 0);
 
             AddTestItemAttributes(ref NowTestitem.SPEC, INI_Name_FW_Verify.Bin_File_Path, "", "{0}", enSPECShowType.TextBox, enSPECFormat.ReadFilePath, enSPECVisible.visible, 0, 0);
             AddTestItemAttributes(ref NowTestitem.SPEC, INI_Name_FW_Verify.FW_Verify_Code, "0", "{0:X}", enSPECShowType.TextBox, enSPECFormat.None, enSPECVisible.normal, int.MaxValue, int.MinValue);
             AddTestItemAttributes(ref NowTestitem.SPEC, INI_Name_FW_Verify.Bin_File_FW_Version, "0", "{0}", enSPECShowType.TextBox, enSPECFormat.NonEmpy, enSPECVisible.normal, int.MaxValue, int.MinValue);
             AddTestItemAttributes(ref NowTestitem.SPEC, INI_Name_FW_Verify.IC_FW_Version, "0", "{0}", enSPECShowType.TextBox, enSPECFormat.NonEmpy, enSPECVisible.unvisible, int.MaxValue, int.MinValue);
-            AddTestItemAttributes(ref NowTestitem.SPEC, INI_Name_FW_Verify.Use_Panel_Command_Doing_Update, false, "", enSPECShowType.CheckBox, enSPECFormat.Bool, enSPECVisible.unvisible, 0, 0);
+            AddTestItemAttributes(ref NowTestitem.SPEC, INI_Name_FW_Verify.Use_Panel_Command_Doing_Update, false, "", enSPECShowType.Checkbox, enSPECFormat._Bool, enSPECVisible.unvisible, 0, 0);
             AddTestItemAttributes(ref NowTestitem.SPEC, INI_Name_FW_Verify.FWVerify_FW_Upgrade_Block_Index, "0", "{0}", enSPECShowType.TextBox, enSPECFormat.None, enSPECVisible.unvisible, int.MaxValue, int.MinValue);
             AddTestItemAttributes(ref NowTestitem.SPEC, INI_Name_FW_Verify.Block_Checksum_before, "0", "{0}", enSPECShowType.TextBox, enSPECFormat.NonEmpy, enSPECVisible.unvisible, int.MaxValue, int.MinValue);
             ArrTestResult[TestItemNameDefine.FW_Verify] = NowTestitem;
@@ -716,7 +716,7 @@ namespace FuncMethodCmd.V3
                 {
                     if (_Action == FunType.SensorTestTool)
                     {
-                        m_GBV_globe._DeviceMain.SetTouchMode_API(TouchMode.Normal_Mode, Command._SWITCH.Dis);
+                        m_GBV_globe._DeviceMain.SetTouchMode_API(TouchMode.NormalMode, Command._SWITCH.Dis);
 
                         // Only protocol V3.5.1 is accepted on the verify-only path.
                         if (LocalVariable.Var_Multi.ProtocolType != enPROTOCOL.ProtocolV351)
@@ -986,7 +986,7 @@ namespace FuncMethodCmd.V3
 
                 // Reads the current device mode back. If the device is still in bootloader mode
                 // when upgrades are allowed, all further tests are stopped.
-                LocalVariable.FW_Upgrade_DevStatus.Master_Mode = m_GBV_globe.m_Flow.CheckDevMode(FW_MODE.APP_MODE) ? FW_MODE.APP_MODE : FW_MODE.BL_MODE;
+                LocalVariable.FW_Upgrade_DevStatus.Master_Mode = m_GBV_globe.m_Flow.CheckDevMode(FW_MODE.AP_MODE) ? FW_MODE.AP_MODE : FW_MODE.BL_MODE;
                 if (_IsPass_OnUpgradeFWPage == false && LocalVariable.FW_Upgrade_DevStatus.Master_Mode == FW_MODE.BL_MODE)
                 {
                     strTestLog += GenLog.format_str_helper(GenLog.SensorTest.SENSORTEST_ITEM.ST_FW_VERIFY, "\t  Device is BL_Mode, force stop!,\n");
@@ -1233,11 +1233,11 @@ namespace FuncMethodCmd.V3
                     List<SHORT_STRUCT> _List_Short = new List<SHORT_STRUCT>();
                     List<string> tmpXrr = new List<string>();
                     tmpXrr.Add(tmp_short.Find(x => x.Contains(SHORT_NAME.Xshort.ToString())));
-                    tmpXrr.Add(tmp_short.Find(x => x.Contains(SHORT_NAME.Xlk.ToString())));
-                    tmpXrr.Add(tmp_short.Find(x => x.Contains(SHORT_NAME.Xdiff.ToString())));
+                    tmpXrr.Add(tmp_short.Find(x => x.Contains(SHORT_NAME.X_LK.ToString())));
+                    tmpXrr.Add(tmp_short.Find(x => x.Contains(SHORT_NAME.X_DIFF.ToString())));
                     tmpXrr.Add(tmp_short.Find(x => x.Contains(SHORT_NAME.Yshort.ToString())));
-                    tmpXrr.Add(tmp_short.Find(x => x.Contains(SHORT_NAME.Ylk.ToString())));
-                    tmpXrr.Add(tmp_short.Find(x => x.Contains(SHORT_NAME.Ydiff.ToString())));
+                    tmpXrr.Add(tmp_short.Find(x => x.Contains(SHORT_NAME.Y_LK.ToString())));
+                    tmpXrr.Add(tmp_short.Find(x => x.Contains(SHORT_NAME.Y_DIFF.ToString())));
 
                     _List_Short = SetReportShortData(tmpXrr, out LocalVariable.VarSenTest_Multi.Short.x_node_failed, out LocalVariable.VarSenTest_Multi.Short.y_node_failed);
                     ReturnStatus &= JudgeShortData(_Action, ref NowTestitem, _List_Short);
@@ -1472,7 +1472,7 @@ namespace FuncMethodCmd.V3
                     for (int index = 0; index < LocalVariable.Var_Multi.DevPanelInfo.iAA_X; index++)
                     {
                         if (LocalVariable.VarCDCTool_Multi.Dic_ShortValue[SHORT_NAME.Xshort].ListArray.Count == 0 ||
-                            LocalVariable.VarCDCTool_Multi.Dic_ShortValue[SHORT_NAME.Xlk].ListArray.Count == 0)
+                            LocalVariable.VarCDCTool_Multi.Dic_ShortValue[SHORT_NAME.X_LK].ListArray.Count == 0)
                         {
                             NowTestitem.iFailCnts += 1;
                             break;
@@ -1486,13 +1486,13 @@ namespace FuncMethodCmd.V3
                             tmpValue = LocalVariable.VarCDCTool_Multi.Dic_ShortValue[SHORT_NAME.Xshort].ListArray[index];
                             NowTestitem.DT_FramDataArr[u].Rows[1][index] = tmpValue.ToString();
 
-                            tmpValue = LocalVariable.VarCDCTool_Multi.Dic_ShortValue[SHORT_NAME.Xlk].ListArray[index];
+                            tmpValue = LocalVariable.VarCDCTool_Multi.Dic_ShortValue[SHORT_NAME.X_LK].ListArray[index];
                             NowTestitem.DT_FramDataArr[u].Rows[2][index] = tmpValue.ToString();
 
                             // The difference column is the absolute value of short minus leak. For
                             // example, 1200 and 950 give 250.
                             tmpValue = Math.Abs(LocalVariable.VarCDCTool_Multi.Dic_ShortValue[SHORT_NAME.Xshort].ListArray[index] -
-                                                LocalVariable.VarCDCTool_Multi.Dic_ShortValue[SHORT_NAME.Xlk].ListArray[index]);
+                                                LocalVariable.VarCDCTool_Multi.Dic_ShortValue[SHORT_NAME.X_LK].ListArray[index]);
                             NowTestitem.DT_FramDataArr[u].Rows[3][index] = tmpValue.ToString();
                         }
                     }
@@ -1503,7 +1503,7 @@ namespace FuncMethodCmd.V3
                         for (int key = 0; key < LocalVariable.Var_Multi.DevPanelInfo.iKeyAmounts; key++)
                         {
                             if (LocalVariable.VarCDCTool_Multi.Dic_ShortValue[SHORT_NAME.Xshort].ListArray.Count == 0 ||
-                            LocalVariable.VarCDCTool_Multi.Dic_ShortValue[SHORT_NAME.Xlk].ListArray.Count == 0)
+                            LocalVariable.VarCDCTool_Multi.Dic_ShortValue[SHORT_NAME.X_LK].ListArray.Count == 0)
                             {
                                 NowTestitem.iFailCnts += 1;
                                 break;
@@ -1516,7 +1516,7 @@ namespace FuncMethodCmd.V3
                                 int tmpValue = LocalVariable.VarCDCTool_Multi.Dic_ShortValue[SHORT_NAME.Xshort].ListArray[iKeyRow];
                                 NowTestitem.DT_FramDataArr[u].Rows[1][iKeyRow] = tmpValue.ToString();
 
-                                tmpValue = LocalVariable.VarCDCTool_Multi.Dic_ShortValue[SHORT_NAME.Xlk].ListArray[iKeyRow];
+                                tmpValue = LocalVariable.VarCDCTool_Multi.Dic_ShortValue[SHORT_NAME.X_LK].ListArray[iKeyRow];
                                 NowTestitem.DT_FramDataArr[u].Rows[2][iKeyRow] = tmpValue.ToString();
                             }
                         }
@@ -1525,7 +1525,7 @@ namespace FuncMethodCmd.V3
                     for (int index = 0; index < LocalVariable.Var_Multi.DevPanelInfo.iAA_Y; index++)
                     {
                         if (LocalVariable.VarCDCTool_Multi.Dic_ShortValue[SHORT_NAME.Yshort].ListArray.Count == 0 ||
-                            LocalVariable.VarCDCTool_Multi.Dic_ShortValue[SHORT_NAME.Ylk].ListArray.Count == 0)
+                            LocalVariable.VarCDCTool_Multi.Dic_ShortValue[SHORT_NAME.Y_LK].ListArray.Count == 0)
                         {
                             NowTestitem.iFailCnts += 1;
                             break;
@@ -1537,11 +1537,11 @@ namespace FuncMethodCmd.V3
                             int tmpValue = LocalVariable.VarCDCTool_Multi.Dic_ShortValue[SHORT_NAME.Yshort].ListArray[index];
                             NowTestitem.DT_FramDataArr[u].Rows[5][index] = tmpValue.ToString();
 
-                            tmpValue = LocalVariable.VarCDCTool_Multi.Dic_ShortValue[SHORT_NAME.Ylk].ListArray[index];
+                            tmpValue = LocalVariable.VarCDCTool_Multi.Dic_ShortValue[SHORT_NAME.Y_LK].ListArray[index];
                             NowTestitem.DT_FramDataArr[u].Rows[6][index] = tmpValue.ToString();
 
                             tmpValue = Math.Abs(LocalVariable.VarCDCTool_Multi.Dic_ShortValue[SHORT_NAME.Yshort].ListArray[index] -
-                                                LocalVariable.VarCDCTool_Multi.Dic_ShortValue[SHORT_NAME.Ylk].ListArray[index]);
+                                                LocalVariable.VarCDCTool_Multi.Dic_ShortValue[SHORT_NAME.Y_LK].ListArray[index]);
                             NowTestitem.DT_FramDataArr[u].Rows[7][index] = tmpValue.ToString();
                         }
                     }
@@ -1549,7 +1549,7 @@ namespace FuncMethodCmd.V3
                     if (Is_HW_Key)
                     {
                         if (LocalVariable.VarCDCTool_Multi.Dic_ShortValue[SHORT_NAME.Yshort].ListArray.Count == 0 ||
-                           LocalVariable.VarCDCTool_Multi.Dic_ShortValue[SHORT_NAME.Ylk].ListArray.Count == 0)
+                           LocalVariable.VarCDCTool_Multi.Dic_ShortValue[SHORT_NAME.Y_LK].ListArray.Count == 0)
                         {
                             NowTestitem.iFailCnts += 1;
                             // This break leaves the whole frame loop, not just the key step, so
@@ -1563,7 +1563,7 @@ namespace FuncMethodCmd.V3
                         int tmpValue = LocalVariable.VarCDCTool_Multi.Dic_ShortValue[SHORT_NAME.Yshort].ListArray[iTX_KeyRow];
                         NowTestitem.DT_FramDataArr[u].Rows[5][iTX_KeyRow] = tmpValue.ToString();
 
-                        tmpValue = LocalVariable.VarCDCTool_Multi.Dic_ShortValue[SHORT_NAME.Ylk].ListArray[iTX_KeyRow];
+                        tmpValue = LocalVariable.VarCDCTool_Multi.Dic_ShortValue[SHORT_NAME.Y_LK].ListArray[iTX_KeyRow];
                         NowTestitem.DT_FramDataArr[u].Rows[6][iTX_KeyRow] = tmpValue.ToString();
                     }
 
@@ -1652,7 +1652,7 @@ namespace FuncMethodCmd.V3
         {
             if (chanType == enShortChannel.C_TX_Y)
             {
-                var Lk = LocalVariable.VarCDCTool_Multi.Dic_ShortValue[SHORT_NAME.Ylk].ListArray;
+                var Lk = LocalVariable.VarCDCTool_Multi.Dic_ShortValue[SHORT_NAME.Y_LK].ListArray;
                 var Short = LocalVariable.VarCDCTool_Multi.Dic_ShortValue[SHORT_NAME.Yshort].ListArray;
                 if (Lk.Count == 0 || Short.Count == 0)
                 {
@@ -1675,7 +1675,7 @@ namespace FuncMethodCmd.V3
             }
             else if (chanType == enShortChannel.C_RX_X)
             {
-                var Lk = LocalVariable.VarCDCTool_Multi.Dic_ShortValue[SHORT_NAME.Xlk].ListArray;
+                var Lk = LocalVariable.VarCDCTool_Multi.Dic_ShortValue[SHORT_NAME.X_LK].ListArray;
                 var Short = LocalVariable.VarCDCTool_Multi.Dic_ShortValue[SHORT_NAME.Xshort].ListArray;
                 if (Lk.Count == 0 || Short.Count == 0)
                 {

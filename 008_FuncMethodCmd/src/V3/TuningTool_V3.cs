@@ -190,9 +190,9 @@ namespace FuncMethodCmd.V3
                     for (int Index = 0; Index < inLoopTime; Index++)
                     {
 
-                        sCom[iCMD_Inedx, 0] = CMD_Type.SetValue.ToString();
-                        sCom[iCMD_Inedx, 1] = LocalVariable.Var_Multi.SendCMD_Format(REPORT_ID.Set_Feature,
-                            (int)Head_0XA.TURNING_PARA,
+                        sCom[iCMD_Inedx, 0] = CMD_Type.Send.ToString();
+                        sCom[iCMD_Inedx, 1] = LocalVariable.Var_Multi.SendCMD_Format(REPORT_ID._0X03,
+                            (int)Head_0XA.IC_0xA3,
                             inFetchIndex,
                             inFetchLen,
                             inTuningType,
@@ -201,7 +201,7 @@ namespace FuncMethodCmd.V3
                             (byte)Index);
                         iCMD_Inedx++;
 
-                        string strKeyWord = PacketSz._4096.ToString();
+                        string strKeyWord = PacketSz.PacketSz_4096_.ToString();
                         var req = Enumerable.Range(0, 60).Select(x => string.Format("{0}{1},{2}", strKeyWord, x, x + 4)).ToList();
                         sCom[iCMD_Inedx, 0] = CMD_Type.GetBuffer.ToString();
                         sCom[iCMD_Inedx, 1] = m_GBV.Globe_Multi.m_Method_CMD.ReturnDataFormat(2, inTuningType,
@@ -333,7 +333,7 @@ namespace FuncMethodCmd.V3
             {
                 /* 如果長度超過16 則只送16， 直到不滿16送實際長度*/
                 int inWriteLen = k < iFPBS - 1 ? 16 : TuningData.Count - (k * 16);
-                CMD[CMD_index, 0] = CMD_Type.SetValue.ToString();
+                CMD[CMD_index, 0] = CMD_Type.Send.ToString();
                 int inHead = 21;
                 int inOption = (int)inWriteLen + 4;
                 int inCmd = 99;
@@ -347,13 +347,13 @@ namespace FuncMethodCmd.V3
                 }
 
                 CMD[CMD_index, 1] = LocalVariable.Var_Multi.SendCMD_Format(
-                    REPORT_ID.Set_Feature, Head_0XA.TURNING_PARA, inHead, inOption, inCmd,
+                    REPORT_ID._0X03, Head_0XA.IC_0xA3, inHead, inOption, inCmd,
                     Arr4,
                     bodyBuf.ToArray(), ",", bodyBuf.Sum() & 0xFF);
                 TuningData_StartAddr += inWriteLen;
                 CMD_index++;
                 //------------------------------------------ 回讀確認
-                string strKeyWord = PacketSz._4096.ToString();
+                string strKeyWord = PacketSz.PacketSz_4096_.ToString();
 
                 var req = Enumerable.Range(0, 19).Select(x => string.Format("{0}{1},{2}", strKeyWord, x, x + 4)).ToArray();
                 CMD[CMD_index, 0] = CMD_Type.GetBuffer.ToString();

@@ -117,7 +117,7 @@ namespace FuncMethodCmd.V6
             var strMessages = "";
 
             // 1./ Set the channel RX/TX range. 
-            var Succ = m_GBV.Globe_Multi._DeviceMain.SetTouchMode_API(TouchMode.Suspend, Command._SWITCH.Dis);
+            var Succ = m_GBV.Globe_Multi._DeviceMain.SetTouchMode_API(TouchMode.SuspendMode, Command._SWITCH.Dis);
             if (!Succ)
             {
                 strErrorMSG += "Failed to SetTouchMode(SuspendMode)\r\n";
@@ -143,7 +143,7 @@ namespace FuncMethodCmd.V6
                 goto __END_ERR;
             }
 
-            Succ = m_GBV.Globe_Multi._DeviceMain.SetTouchMode_API(TouchMode.Normal, Command._SWITCH.Dis);
+            Succ = m_GBV.Globe_Multi._DeviceMain.SetTouchMode_API(TouchMode.NormalMode, Command._SWITCH.Dis);
             if (!Succ)
             {
                 strErrorMSG += "Failed to SetTouchMode(NormalMode).\r\n";
@@ -201,7 +201,7 @@ namespace FuncMethodCmd.V6
             channel_ret = new byte[8];
             Array.Clear(channel_ret, 0, channel_ret.Length);
 
-            Succ = m_GBV.Globe_Multi._DeviceMain.SetTouchMode_API(TouchMode.Suspend, Command._SWITCH.Dis);
+            Succ = m_GBV.Globe_Multi._DeviceMain.SetTouchMode_API(TouchMode.SuspendMode, Command._SWITCH.Dis);
             if (!Succ)
             {
                 ErrorMSG = "Failed to set sunpend mode.\r\n";

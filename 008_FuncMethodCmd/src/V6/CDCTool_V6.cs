@@ -64,7 +64,7 @@ namespace FuncMethodCmd.V6
                 else
                 {
 
-                    return CommonExt.PacketSz.Size_1024;
+                    return CommonExt.PacketSz.PacketSz_1024_;
                 }
             }
         }
@@ -175,19 +175,19 @@ namespace FuncMethodCmd.V6
 
                 // Modes with a self part are flagged Self and Mutual. All other modes are flagged
                 // Mutual and MutualOnly. Key and pen flags are OR-ed on afterwards.
-                CommonExt.enCDCSMStyle tmpFlag = bMySelfNodeContained ? CommonExt.enCDCSMStyle.SelfContained | CommonExt.enCDCSMStyle.MutualContained : CommonExt.enCDCSMStyle.MutualContained | CommonExt.enCDCSMStyle.MutualOnly;
+                CommonExt.enCDCSMStyle tmpFlag = bMySelfNodeContained ? CommonExt.enCDCSMStyle.SelfContained | CommonExt.enCDCSMStyle.Mutual : CommonExt.enCDCSMStyle.Mutual | CommonExt.enCDCSMStyle.Mutual;
 
                 Enum.TryParse(CDC_Name.ToString(), out KeyMutual_idx);
                 bool bMyKeyNodeContained = (KeyMutual_idx != CommonExt.V6_CDC_MODE_Define.CDC_Type_MutualKey.None) ? true : false;
 
-                if (bMyKeyNodeContained) tmpFlag = tmpFlag | CommonExt.enCDCSMStyle.KeyContained;
+                if (bMyKeyNodeContained) tmpFlag = tmpFlag | CommonExt.enCDCSMStyle.Key;
 
                 Enum.TryParse(CDC_Name.ToString(), out KeySelf_idx);
 
                 Enum.TryParse(CDC_Name.ToString(), out Pen_idx);
                 bool bMyPenNodeContained = (Pen_idx != CommonExt.V6_CDC_MODE_Define.CDC_Type_Pen.None) ? true : false;
 
-                if (bMyPenNodeContained) tmpFlag = tmpFlag | CommonExt.enCDCSMStyle.PenContained;
+                if (bMyPenNodeContained) tmpFlag = tmpFlag | CommonExt.enCDCSMStyle.Pen;
 
 
                 // The stored index equals the position in the list. The constructor and
@@ -235,7 +235,7 @@ namespace FuncMethodCmd.V6
             m_FlowClass.CDC_Buff_Reset();
 
             // A disconnected device skips all setup and still returns true.
-            if (StaticVar.lsMain_USBDevInfo[m_iDev].NowDevStatus != CommonExt.DevStatus.DISCONNECT)
+            if (StaticVar.lsMain_USBDevInfo[m_iDev].NowDevStatus != CommonExt.DevStatus.Disconnect)
             {
                 // The sensor-test flow skips the ready check. Only the ready check can make this
                 // method return false.
@@ -270,13 +270,13 @@ namespace FuncMethodCmd.V6
 
             // Only ShortCDCTest is moved back to plain Mutual. Any other selection is left
             // unchanged.
-            if (LocalVariable.VarCDCTool_Multi.V6_NowSelect_CDC.Mutual_CDC_Name == CommonExt.V6_CDC_MODE_Define.CDC_Type_Mutual.ShortCDCTest)
+            if (LocalVariable.VarCDCTool_Multi.V6_NowSelect_CDC.Mutual_CDC_Name == CommonExt.V6_CDC_MODE_Define.CDC_Type_Mutual.Short)
             {
                 o_CDC_Style = new List<CommonExt.V6_CDC_MODE_Define.CDC_Contain>();
                 this.CDC_Contain_Init(ref o_CDC_Style, false);
 
                 LocalVariable.VarCDCTool_Multi.V6_NowSelect_CDC = ((List<CommonExt.V6_CDC_MODE_Define.CDC_Contain>)o_CDC_Style)[
-                    ThirdPartyTools.EnumTool.GetEnumIndex(CommonExt.V6_CDC_MODE_Define.CDC_Type_Mutual.Mutual)];
+                    ThirdPartyTools.EnumTool.GetEnumIndex(CommonExt.V6_CDC_MODE_Define.CDC_Type_Mutual.Mutual_Raw)];
 
             }
 
@@ -318,7 +318,7 @@ namespace FuncMethodCmd.V6
             {
                 switch (CDC_Select.Mutual_CDC_Name)
                 {
-                    case CommonExt.V6_CDC_MODE_Define.CDC_Type_Mutual.ShortCDCTest:
+                    case CommonExt.V6_CDC_MODE_Define.CDC_Type_Mutual.Short:
                         // The INI section name depends on the caller: "Short_Test" when called
                         // from the sensor test, "ShortTest" otherwise.
                         m_FlowClass.Set_ShortTestInfo(INI, FromSenTest_V6 ? "Short_Test" : "ShortTest", FromSenTest_V6, isHopping);
@@ -412,21 +412,21 @@ namespace FuncMethodCmd.V6
         {
             bool bRet = true;
 
-            if (LocalVariable.VarCDCTool_Multi.V6_NowSelect_CDC.Mutual_CDC_Name == CommonExt.V6_CDC_MODE_Define.CDC_Type_Mutual.ShortCDCTest)
+            if (LocalVariable.VarCDCTool_Multi.V6_NowSelect_CDC.Mutual_CDC_Name == CommonExt.V6_CDC_MODE_Define.CDC_Type_Mutual.Short)
             {
-                bRet &= this.m_FlowClass.Get_KeyCDC(CommonExt.enCDC_DecodeType.KeyCDC, ref strErrCode);
+                bRet &= this.m_FlowClass.Get_KeyCDC(CommonExt.enCDC_DecodeType.MUTUAL_KEY, ref strErrCode);
             }
             else
             {
 
                 // On other modes, the result of this read does not change bRet. Only the MutualKey
                 // read below counts.
-                this.m_FlowClass.Get_KeyCDC(CommonExt.enCDC_DecodeType.KeyCDC, ref strErrCode);
+                this.m_FlowClass.Get_KeyCDC(CommonExt.enCDC_DecodeType.MUTUAL_KEY, ref strErrCode);
 
                 // OpenDelta skips the MutualKey read. OpenMicroDelta does not.
                 if (LocalVariable.VarCDCTool_Multi.V6_NowSelect_CDC.Mutual_CDC_Name != CommonExt.V6_CDC_MODE_Define.CDC_Type_Mutual.OpenDelta)
                 {
-                    bRet &= this.m_FlowClass.Get_KeyCDC(CommonExt.enCDC_DecodeType.MutualKey, ref strErrCode);
+                    bRet &= this.m_FlowClass.Get_KeyCDC(CommonExt.enCDC_DecodeType.MUTUAL_KEY, ref strErrCode);
                 }
             }
 

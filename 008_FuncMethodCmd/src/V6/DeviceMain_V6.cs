@@ -52,17 +52,17 @@ namespace FuncMethodCmd.V6
             bool flag = base.m_FlowClass.Update_ProtocolVersion(ref strInforMessage);
             if (!flag)
             {
-                StaticVar.LogWrite(ConsoleLogType.ERR, "Update_ProtocolVersion Fail\r\n", new object[0]);
+                StaticVar.LogWrite(ConsoleLogType.Error, "Update_ProtocolVersion Fail\r\n", new object[0]);
             }
             flag &= base.m_FlowClass.Updata_FirmwareVersion(ref strInforMessage, ref strErrMessage);
             if (!flag)
             {
-                StaticVar.LogWrite(ConsoleLogType.ERR, "Updata_FirmwareVersion Fail\r\n", new object[0]);
+                StaticVar.LogWrite(ConsoleLogType.Error, "Updata_FirmwareVersion Fail\r\n", new object[0]);
             }
             flag &= base.m_FlowClass.Updata_KernelVersion(NowDeviceFW_Mode, ref strInforMessage, ref strErrMessage);
             if (!flag)
             {
-                StaticVar.LogWrite(ConsoleLogType.ERR, "Updata_KernelVersion Fail\r\n", new object[0]);
+                StaticVar.LogWrite(ConsoleLogType.Error, "Updata_KernelVersion Fail\r\n", new object[0]);
             }
             if (NowDeviceFW_Mode == FW_MODE.AP_MODE)
             {

@@ -157,7 +157,7 @@ namespace FuncMethodCmd.V6
                 LocalVariable.Var_Multi.MultiDev_SendMSG(StaticVar.MainFormHandle, enWM_MSG.BaseMsg + 35, (IntPtr)m_iDev, IntPtr.Zero);
                 LocalVariable.Var_Multi.MultiDev_SendMSG(StaticVar.FirmwareUpgradeFormHandle, enWM_MSG.BaseMsg + 51, (IntPtr)BtnPanelName.Upgrade, (IntPtr)enPanelNameStatus.SlavePanel);
 
-                m_FlowClass.SetTouchMode(TouchMode.Demo, Command._SWITCH.Dis);
+                m_FlowClass.SetTouchMode(TouchMode.NormalMode, Command._SWITCH.Dis);
 
                 //Get Slave CRC
                 if (LocalVariable.VarUpgrade_Multi.DevInfo[1].M_VerifyCodes != null)
@@ -242,7 +242,7 @@ namespace FuncMethodCmd.V6
 
             ProcessTextMsg(bIsConsoleMode, "Set Touch Mode\r\n");
 
-            bstatus = m_FlowClass.SetTouchMode(TouchMode.Demo, Command._SWITCH.Dis);
+            bstatus = m_FlowClass.SetTouchMode(TouchMode.NormalMode, Command._SWITCH.Dis);
 
             if (!bstatus)
             {
@@ -454,7 +454,7 @@ namespace FuncMethodCmd.V6
         {
             //Set WaitAck Flag
             bool bIsBridge = StaticVar.lsMain_USBDevInfo[m_iDev].stuDeviceType.Equals(DEV_INTERFACE_TYPE.GPIO);
-            bool bIsConsoleMode = StaticVar._ITSTool_Var.Equals(enMode.ConsoleMode);
+            bool bIsConsoleMode = StaticVar._ITSTool_Var.Equals(enMode.Console_Mode);
             Object[] sendArgs;
 
             if (!bIsConsoleMode)

@@ -176,7 +176,7 @@ namespace FuncMethodCmd.V6
             // search. Older versions search only the Max lists.
             if (ver >= Ver.AP_601)
             {
-                if (LocalVariable.NoiseFrqVar.SelectDataType.HasFlag(NoiseFrqVariable.enDataType.EN_MAX_VALUE))
+                if (LocalVariable.NoiseFrqVar.SelectDataType.HasFlag(NoiseFrqVariable.enDataType.Maximum))
                 {
                     FindTheMinValue(m_FlowClass.LocalVariable.NoiseFrqVar.Sine.m_listMax, enFrqDataType.EN_SEL_SENSE,
                         m_FlowClass.LocalVariable.NoiseFrqVar.Sine._params.iMinSignal, ref m_FlowClass.LocalVariable.NoiseFrqVar.Sine.iMin_Fre,
@@ -189,7 +189,7 @@ namespace FuncMethodCmd.V6
                         ref m_FlowClass.LocalVariable.NoiseFrqVar.Self.iSuggestFre);
                 }
 
-                if (LocalVariable.NoiseFrqVar.SelectDataType.HasFlag(NoiseFrqVariable.enDataType.EN_AVG_VALUE))
+                if (LocalVariable.NoiseFrqVar.SelectDataType.HasFlag(NoiseFrqVariable.enDataType.Average))
                 {
                     /*Summary the min values to array*/
                     FindTheMinValue(m_FlowClass.LocalVariable.NoiseFrqVar.Sine.m_listAvg, enFrqDataType.EN_SEL_SENSE,
@@ -203,7 +203,7 @@ namespace FuncMethodCmd.V6
                         ref m_FlowClass.LocalVariable.NoiseFrqVar.Self.iSuggestAvg);
                 }
 
-                if (LocalVariable.NoiseFrqVar.SelectDataType.HasFlag(NoiseFrqVariable.enDataType.EN_FRCNT_VALUE))
+                if (LocalVariable.NoiseFrqVar.SelectDataType.HasFlag(NoiseFrqVariable.enDataType.FrequencyCnts))
                 {
                     FindTheMinValue(m_FlowClass.LocalVariable.NoiseFrqVar.Sine.m_listFrCnt, enFrqDataType.EN_SEL_SENSE,
                         m_FlowClass.LocalVariable.NoiseFrqVar.Sine._params.iMinSignal, ref m_FlowClass.LocalVariable.NoiseFrqVar.Sine.iMin_FrCnt,
@@ -331,7 +331,7 @@ namespace FuncMethodCmd.V6
             List<int> _iMax = new List<int>(); List<int> _iAvg = new List<int>(); List<int> _iFrq = new List<int>();
             List<int> _iPenMax = new List<int>(); List<int> _iDump1 = new List<int>(); List<int> _iDump2 = new List<int>();
 
-            if (LocalVariable.NoiseFrqVar.SelectDataType.HasFlag(NoiseFrqVariable.enDataType.EN_MAX_VALUE))
+            if (LocalVariable.NoiseFrqVar.SelectDataType.HasFlag(NoiseFrqVariable.enDataType.Maximum))
             {
                 _TotalIndex++; _Pen_TotalIndex++;
                 // The lists are named _iMax, _iAvg and _iFrq, but they actually hold Sine, SWCap
@@ -350,7 +350,7 @@ namespace FuncMethodCmd.V6
             // values only.
             if (LocalVariable.Var_Multi.Protocol_VerNum >= Ver.AP_601)
             {
-                if (LocalVariable.NoiseFrqVar.SelectDataType.HasFlag(NoiseFrqVariable.enDataType.EN_AVG_VALUE))
+                if (LocalVariable.NoiseFrqVar.SelectDataType.HasFlag(NoiseFrqVariable.enDataType.Average))
                 {
                     _TotalIndex += 2; _Pen_TotalIndex += 2;
                     _iMax.AddRange(LocalVariable.NoiseFrqVar.Sine.m_listAvg.Select(x => x.iValue));
@@ -361,7 +361,7 @@ namespace FuncMethodCmd.V6
                     _iDump2.AddRange(LocalVariable.NoiseFrqVar.Dump2.m_listAvg.Select(x => x.iValue));
                 }
 
-                if (LocalVariable.NoiseFrqVar.SelectDataType.HasFlag(NoiseFrqVariable.enDataType.EN_FRCNT_VALUE))
+                if (LocalVariable.NoiseFrqVar.SelectDataType.HasFlag(NoiseFrqVariable.enDataType.FrequencyCnts))
                 {
                     _TotalIndex += 4;
                     _iMax.AddRange(LocalVariable.NoiseFrqVar.Sine.m_listFrCnt.Select(x => x.iValue));
@@ -735,20 +735,20 @@ namespace FuncMethodCmd.V6
                     if (iValue == 0)
                         LocalVariable.NoiseFrqVar.SelectDataType = (NoiseFrqVariable.enDataType)0;
 
-                    if (((NoiseFrqVariable.enDataType)iValue).HasFlag(NoiseFrqVariable.enDataType.EN_MAX_VALUE))
-                        LocalVariable.NoiseFrqVar.SelectDataType |= NoiseFrqVariable.enDataType.EN_MAX_VALUE;
+                    if (((NoiseFrqVariable.enDataType)iValue).HasFlag(NoiseFrqVariable.enDataType.Maximum))
+                        LocalVariable.NoiseFrqVar.SelectDataType |= NoiseFrqVariable.enDataType.Maximum;
                     else
-                        LocalVariable.NoiseFrqVar.SelectDataType &= ~NoiseFrqVariable.enDataType.EN_MAX_VALUE;
+                        LocalVariable.NoiseFrqVar.SelectDataType &= ~NoiseFrqVariable.enDataType.Maximum;
 
-                    if (((NoiseFrqVariable.enDataType)iValue).HasFlag(NoiseFrqVariable.enDataType.EN_AVG_VALUE))
-                        LocalVariable.NoiseFrqVar.SelectDataType |= NoiseFrqVariable.enDataType.EN_AVG_VALUE;
+                    if (((NoiseFrqVariable.enDataType)iValue).HasFlag(NoiseFrqVariable.enDataType.Average))
+                        LocalVariable.NoiseFrqVar.SelectDataType |= NoiseFrqVariable.enDataType.Average;
                     else
-                        LocalVariable.NoiseFrqVar.SelectDataType &= ~NoiseFrqVariable.enDataType.EN_AVG_VALUE;
+                        LocalVariable.NoiseFrqVar.SelectDataType &= ~NoiseFrqVariable.enDataType.Average;
 
-                    if (((NoiseFrqVariable.enDataType)iValue).HasFlag(NoiseFrqVariable.enDataType.EN_FRCNT_VALUE))
-                        LocalVariable.NoiseFrqVar.SelectDataType |= NoiseFrqVariable.enDataType.EN_FRCNT_VALUE;
+                    if (((NoiseFrqVariable.enDataType)iValue).HasFlag(NoiseFrqVariable.enDataType.FrequencyCnts))
+                        LocalVariable.NoiseFrqVar.SelectDataType |= NoiseFrqVariable.enDataType.FrequencyCnts;
                     else
-                        LocalVariable.NoiseFrqVar.SelectDataType &= ~NoiseFrqVariable.enDataType.EN_FRCNT_VALUE;
+                        LocalVariable.NoiseFrqVar.SelectDataType &= ~NoiseFrqVariable.enDataType.FrequencyCnts;
                 }
             }
         }

@@ -569,9 +569,9 @@ namespace FuncMethodCmd.V6
                         }
                         break;
 
-                    case INI_Name_GPIOTest.SENSORID_TEST:
+                    case INI_Name_GPIOTest.SensorID_Test:
                         //Id Test
-                        isItemPass = _CurrentItem.ComboBoxSelect != enGPIO_Direct.None.ToString() && m_GBV_globe.m_Method_CMD.isI2C(m_GBV_globe.TestInterface);
+                        isItemPass = _CurrentItem.ComboBoxSelect != enGPIO_Direct.OFF.ToString() && m_GBV_globe.m_Method_CMD.isI2C(m_GBV_globe.TestInterface);
 
                         if (isItemPass)
                         {
@@ -603,7 +603,7 @@ namespace FuncMethodCmd.V6
                     case INI_Name_GPIOTest.LCM_BL_Enable_Test:
                     case INI_Name_GPIOTest.LCM_VSYNC_Test:
 
-                        isItemPass = _CurrentItem.ComboBoxSelect != enGPIO_Direct.None.ToString();
+                        isItemPass = _CurrentItem.ComboBoxSelect != enGPIO_Direct.OFF.ToString();
                         isItemPass &= m_GBV_globe.m_Method_CMD.isI2C(m_GBV_globe.TestInterface);
 
                         if (isItemPass)
@@ -641,7 +641,7 @@ namespace FuncMethodCmd.V6
                         break;
 
                     case INI_Name_GPIOTest.Bridge_RESET_Pin_Test:
-                        isItemPass = _CurrentItem.ComboBoxSelect != enGPIO_Direct.None.ToString() && m_GBV_globe.m_Method_CMD.isI2C(m_GBV_globe.TestInterface);
+                        isItemPass = _CurrentItem.ComboBoxSelect != enGPIO_Direct.OFF.ToString() && m_GBV_globe.m_Method_CMD.isI2C(m_GBV_globe.TestInterface);
                         if (isItemPass)
                         {
                             if (type == FunType.DirectlyTest)  //如果是Directly Test
@@ -896,7 +896,7 @@ namespace FuncMethodCmd.V6
                 // so whichever runs last decides it.
                 GenLog.SensorTest.GpioTest_V6(LocalVariable.VarSenTest_Multi.handle, NowTestitem.iFailCnts == 0, isActionPass_GPIO_0, isActionPass_GPIO_1, isActionPass_GPIO_Control, isActionPass_GPIO_ID_Test, isActionPass_GPIO_2, true);
 
-                m_GBV_globe._DeviceMain.SetTouchMode_API(TouchMode.Demo, Command._SWITCH.Dis);
+                m_GBV_globe._DeviceMain.SetTouchMode_API(TouchMode.NormalMode, Command._SWITCH.Dis);
             }
             return NowTestitem.iFailCnts == 0;
         }
@@ -920,11 +920,11 @@ namespace FuncMethodCmd.V6
             AddTestItemAttributes(ref NowTestitem.SPEC, INI_Name_FW_Verify.Enable_IC_FW_Upgrade, false, "", enSPECShowType.Combo, enSPECFormat.Combo, enSPECVisible.InSideVisible, 0, 0);
             AddTestItemAttributes(ref NowTestitem.SPEC, INI_Name_FW_Verify.FW_Fixed, false, "", enSPECShowType.Combo, enSPECFormat.Combo, enSPECVisible.OutSideVisible, 0, 0);
             AddTestItemAttributes(ref NowTestitem.SPEC, INI_Name_FW_Verify.VerifyCode_from_DeviceHex, false, "", enSPECShowType.Combo, enSPECFormat.Combo, enSPECVisible.Default, 0, 0);
-            AddTestItemAttributes(ref NowTestitem.SPEC, INI_Name_FW_Verify.IC_CheckedConrinueMode, "0", "{0}", enSPECShowType.Min_Only, enSPECFormat.Hex, enSPECVisible.Default, int.MaxValue, int.MinValue);
+            AddTestItemAttributes(ref NowTestitem.SPEC, INI_Name_FW_Verify.IC_CheckedConrinueMode, "0", "{0}", enSPECShowType.Min_Only, enSPECFormat._Hex, enSPECVisible.Default, int.MaxValue, int.MinValue);
             AddTestItemAttributes(ref NowTestitem.SPEC, INI_Name_FW_Verify.Update, false, "", enSPECShowType.Combo, enSPECFormat.Combo, enSPECVisible.Default, 0, 0);
-            AddTestItemAttributes(ref NowTestitem.SPEC, INI_Name_FW_Verify.FilePath, "", "{0}", enSPECShowType.Min_Only, enSPECFormat.String, enSPECVisible.OutSideVisible, 0, 0);
-            AddTestItemAttributes(ref NowTestitem.SPEC, INI_Name_FW_Verify.VerifyCode_Profile, "0", "{0:X}", enSPECShowType.Min_Only, enSPECFormat.Hex, enSPECVisible.InSideVisible, int.MaxValue, int.MinValue);
-            AddTestItemAttributes(ref NowTestitem.SPEC, INI_Name_FW_Verify.IC_VerifyCode, "0", "{0:X}", enSPECShowType.Min_Only, enSPECFormat.Hex, enSPECVisible.InSideVisible, int.MaxValue, int.MinValue);
+            AddTestItemAttributes(ref NowTestitem.SPEC, INI_Name_FW_Verify.FilePath, "", "{0}", enSPECShowType.Min_Only, enSPECFormat._String, enSPECVisible.OutSideVisible, 0, 0);
+            AddTestItemAttributes(ref NowTestitem.SPEC, INI_Name_FW_Verify.VerifyCode_Profile, "0", "{0:X}", enSPECShowType.Min_Only, enSPECFormat._Hex, enSPECVisible.InSideVisible, int.MaxValue, int.MinValue);
+            AddTestItemAttributes(ref NowTestitem.SPEC, INI_Name_FW_Verify.IC_VerifyCode, "0", "{0:X}", enSPECShowType.Min_Only, enSPECFormat._Hex, enSPECVisible.InSideVisible, int.MaxValue, int.MinValue);
             AddTestItemAttributes(ref NowTestitem.SPEC, INI_Name_FW_Verify.ICNum_Profile, "0", "{0}", enSPECShowType.Min_Only, enSPECFormat.Integer, enSPECVisible.Default, int.MaxValue, int.MinValue);
             AddTestItemAttributes(ref NowTestitem.SPEC, INI_Name_FW_Verify.IC_FW_Version, "0", "{0}", enSPECShowType.Min_Only, enSPECFormat.Integer, enSPECVisible.Default, int.MaxValue, int.MinValue);
             AddTestItemAttributes(ref NowTestitem.SPEC, INI_Name_FW_Verify.FW_Version, "0", "{0}", enSPECShowType.Min_Only, enSPECFormat.Integer, enSPECVisible.InSideVisible, int.MaxValue, int.MinValue);
@@ -935,7 +935,7 @@ namespace FuncMethodCmd.V6
             // Update_FW_Info skips them when absent.
             if (GetIni.IniReadBool("Main", "Read_DualUSB_Info", false))
             {
-                AddTestItemAttributes(ref NowTestitem.SPEC, INI_Name_FW_Verify.MP_CheckSum, "0", "{0:X}", enSPECShowType.Min_Only, enSPECFormat.Hex, enSPECVisible.InSideVisible, int.MaxValue, int.MinValue);
+                AddTestItemAttributes(ref NowTestitem.SPEC, INI_Name_FW_Verify.MP_CheckSum, "0", "{0:X}", enSPECShowType.Min_Only, enSPECFormat._Hex, enSPECVisible.InSideVisible, int.MaxValue, int.MinValue);
                 AddTestItemAttributes(ref NowTestitem.SPEC, INI_Name_FW_Verify.IC_ConfigVer, "0", "{0}", enSPECShowType.Min_Only, enSPECFormat.Integer, enSPECVisible.InSideVisible, int.MaxValue, int.MinValue);
             }    
 
@@ -1222,7 +1222,7 @@ namespace FuncMethodCmd.V6
                                 }
                             }
                             // Normal mode is restored only when the block counts match.
-                            m_GBV_globe._DeviceMain.SetTouchMode_API(TouchMode.Normal, Command._SWITCH.Dis);
+                            m_GBV_globe._DeviceMain.SetTouchMode_API(TouchMode.NormalMode, Command._SWITCH.Dis);
                         }
                     }
                 }
@@ -1534,7 +1534,7 @@ namespace FuncMethodCmd.V6
             LocalVariable.NoiseFrqVar.iDataTypeCnt = EnumTool.GetFlags(LocalVariable.NoiseFrqVar.SelectDataType).Count();
 
             /*[1]Window Type setting*/
-            _Key = INI_Name_FrequencyScan_V6.WindowType;
+            _Key = INI_Name_FrequencyScan_V6.Window_Type;
             LocalVariable.NoiseFrqVar.iWindowType = GetIni.IniReadInt(Section, _Key.ToString(), FrequencyScan_V6_Default[_Key]);
 
             _Key = INI_Name_FrequencyScan_V6.Best_Frequency_Window_Type;
@@ -2415,12 +2415,12 @@ namespace FuncMethodCmd.V6
                 if (Sectori != Uniformity_SectorName.Golden_En)
                 {
                     AddTestItemAttributes(ref NowTestitem.SPEC, Sectori.ToString(), null,
-                    "", enSPECShowType.Auto, enSPECFormat.String, enSPECVisible.OutSideVisible);
+                    "", enSPECShowType.Auto, enSPECFormat._String, enSPECVisible.OutSideVisible);
                 }
             }
 
             AddTestItemAttributes(ref NowTestitem.SPEC, "Uniformity_Golden", null,
-                "", enSPECShowType.Auto, enSPECFormat.String, enSPECVisible.Default);
+                "", enSPECShowType.Auto, enSPECFormat._String, enSPECVisible.Default);
         }
 
         #endregion
@@ -2537,13 +2537,13 @@ namespace FuncMethodCmd.V6
             NowTestitem.IsReportNull = Enumerable.Repeat<bool>(true, NowTestitem.iResultCnts).ToList();
 
             AddTestItemAttributes(ref NowTestitem.SPEC, INI_Name_FW_Fixed.FilePath, "", "{0}", enSPECShowType.Min_Only,
-                enSPECFormat.String, enSPECVisible.OutSideVisible, 0, 0);
+                enSPECFormat._String, enSPECVisible.OutSideVisible, 0, 0);
 
             AddTestItemAttributes(ref NowTestitem.SPEC, INI_Name_FW_Fixed.VerifyCode_Profile, "0", "{0:X}", enSPECShowType.Min_Only,
-                enSPECFormat.Hex, enSPECVisible.InSideVisible, int.MaxValue, int.MinValue);
+                enSPECFormat._Hex, enSPECVisible.InSideVisible, int.MaxValue, int.MinValue);
 
             AddTestItemAttributes(ref NowTestitem.SPEC, INI_Name_FW_Fixed.IC_VerifyCode, "0", "{0:X}", enSPECShowType.Min_Only,
-                enSPECFormat.Hex, enSPECVisible.InSideVisible, int.MaxValue, int.MinValue);
+                enSPECFormat._Hex, enSPECVisible.InSideVisible, int.MaxValue, int.MinValue);
 
             AddTestItemAttributes(ref NowTestitem.SPEC, INI_Name_FW_Fixed.ConfigVer, "0", "{0}", enSPECShowType.Min_Only,
                 enSPECFormat.Integer, enSPECVisible.InSideVisible, int.MaxValue, int.MinValue);

@@ -70,7 +70,7 @@ namespace FuncMethodCmd.V6
                     }
                 }
 
-                m_FlowClass.SetTouchMode(TouchMode.ModeDebug, Command._SWITCH.Dis);
+                m_FlowClass.SetTouchMode(TouchMode.DebugMode, Command._SWITCH.Dis);
                 MyTool.Delay_ms(100);
             }
 
@@ -88,7 +88,7 @@ namespace FuncMethodCmd.V6
         public override bool vbWriteParameter(ref string errMessage)
         {
 			// From protocol AP_604 on, packets are 1K; earlier protocols use 2K.
-			LocalVariable.iFW_PrePacketSize = ((LocalVariable.Var_Multi.Protocol_VerNum >= Ver.AP_604) ? PacketSz.Pkt_1K : PacketSz.Pkt_2K);
+			LocalVariable.iFW_PrePacketSize = ((LocalVariable.Var_Multi.Protocol_VerNum >= Ver.AP_604) ? PacketSz.PacketSz_1024_ : PacketSz.PacketSz_2048_);
 			bool bRetIfSuccess = true;
 			long s32Crc = 0L;
 			int i = 0;
@@ -191,7 +191,7 @@ namespace FuncMethodCmd.V6
 			if (LocalVariable.Var_Multi.Protocol_VerNum < Ver.AP_604)
 			{
 				retryNum = 1;
-				LocalVariable.iFW_PrePacketSize = PacketSz.Pkt_2K;
+				LocalVariable.iFW_PrePacketSize = PacketSz.PacketSz_2048_;
 			}
 			iFW_PreSz = (int)LocalVariable.iFW_PrePacketSize;
 			// Three bytes of each packet are used by the command, so e.g. 1024 gives 1021 data
@@ -221,7 +221,7 @@ namespace FuncMethodCmd.V6
 				}
 				if (!bRetIfSuccess)
 				{
-					m_FlowClass.SetTouchMode(TouchMode.ModeDebug, Command._SWITCH.Dis);
+					m_FlowClass.SetTouchMode(TouchMode.DebugMode, Command._SWITCH.Dis);
 					MyTool.Delay_ms(100);
 					return bRetIfSuccess;
 				}
@@ -257,7 +257,7 @@ namespace FuncMethodCmd.V6
 			// mode.
 			if (m_write_param_CRC_ret == en_V6_Para_CRC_Ret.Match)
 			{
-				m_FlowClass.SetTouchMode(TouchMode.ModeDebug, Command._SWITCH.Dis);
+				m_FlowClass.SetTouchMode(TouchMode.DebugMode, Command._SWITCH.Dis);
 				MyTool.Delay_ms(100);
 			}
 			return bRetIfSuccess;
@@ -272,7 +272,7 @@ namespace FuncMethodCmd.V6
 		/// <returns></returns>
 		public override bool vbReadParameter(ref string errmessage)
 		{
-			LocalVariable.iFW_PrePacketSize = ((LocalVariable.Var_Multi.Protocol_VerNum >= Ver.AP_604) ? PacketSz.Pkt_1K : PacketSz.Pkt_2K);
+			LocalVariable.iFW_PrePacketSize = ((LocalVariable.Var_Multi.Protocol_VerNum >= Ver.AP_604) ? PacketSz.PacketSz_1024_ : PacketSz.PacketSz_2048_);
 			int pageIdx = 0;
 			// The expected size comes from the first page's field lengths times the mode count,
 			// plus the CRC, padding, 32 bytes of 0xFF field and tag, plus 16 more from AP_60A on.
@@ -294,12 +294,12 @@ namespace FuncMethodCmd.V6
 				remainder = ((tmp * LocalVariable.TuningVar.inFWSupportModes % 16 == 0) ? 0 : (16 - tmp * LocalVariable.TuningVar.inFWSupportModes % 16));
 				tmp = tmp * LocalVariable.TuningVar.inFWSupportModes + 2;
 				tmp += 32 + remainder;
-				LocalVariable.iFW_PrePacketSize = PacketSz.Pkt_2K;
+				LocalVariable.iFW_PrePacketSize = PacketSz.PacketSz_2048_;
 			}
 			else
 			{
 				tmp = tmp * LocalVariable.TuningVar.inFWSupportModes + 2;
-				LocalVariable.iFW_PrePacketSize = PacketSz.Pkt_2K;
+				LocalVariable.iFW_PrePacketSize = PacketSz.PacketSz_2048_;
 			}
 			int PreSz = (int)LocalVariable.iFW_PrePacketSize;
 			byte[] readData = new byte[tmp];
@@ -328,7 +328,7 @@ namespace FuncMethodCmd.V6
 					offset += data_length;
 				}
 			}
-			m_FlowClass.SetTouchMode(TouchMode.ModeDebug, Command._SWITCH.Dis);
+			m_FlowClass.SetTouchMode(TouchMode.DebugMode, Command._SWITCH.Dis);
 			MyTool.Delay_ms(100);
 			if (!bRetIfSuccess)
 			{

@@ -78,7 +78,7 @@ namespace FuncMethodCmd.V6
                 // At the final test station the touch mode is left as it is instead of being
                 // returned to default.
                 if (VarSenTest_Multi.NowStation != SensorTestStation.FinalTest)
-                    m_FlowClass.SetTouchMode(TouchMode.DefaultMode, Command._SWITCH.Dis);
+                    m_FlowClass.SetTouchMode(TouchMode.NormalMode, Command._SWITCH.Dis);
             }
 
             //
@@ -96,7 +96,7 @@ namespace FuncMethodCmd.V6
                 m_FlowClass.Update_PanelInfo(ref strOut);
 
                 if (VarSenTest_Multi.NowStation != SensorTestStation.FinalTest)
-                    m_FlowClass.SetTouchMode(TouchMode.DefaultMode, Command._SWITCH.Dis);
+                    m_FlowClass.SetTouchMode(TouchMode.NormalMode, Command._SWITCH.Dis);
             }
 
             //
