@@ -139,7 +139,7 @@ namespace LogAnalysis_Tool
                                 this.Enabled = false;
                                 this.CdcFm.Init(reset: false); // reset item attribute 
                                 this.CdcFm.Data_Refresh();
-                                LibFunc.Win32API.SendMessage(LogAnalysisTool_Lib.Func.GBV.CDCFormHandle, LogAnalysisTool_Lib.Func.WM_MSG.WM_Cdc_Get__MessageEvent, (IntPtr)0, (IntPtr)0);
+                                LibFunc.Win32API.SendMessage(LogAnalysisTool_Lib.Func.GBV.CDCFormHandle, LogAnalysisTool_Lib.Func.WM_MSG.WM_LAYOUT_RADIOBUTTON, (IntPtr)0, (IntPtr)0);
                                 fmTemp.Hide();
                                 this.Enabled = true;
                                 // This returns without calling base.WndProc, as does the branch
