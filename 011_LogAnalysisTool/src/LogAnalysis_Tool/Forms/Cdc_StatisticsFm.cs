@@ -77,6 +77,10 @@ namespace LogAnalysis_Tool.Forms
             inPanel.Controls.Add(this);
             text_DataPath.Text = logPath;
             this.Show();
+            // Leaving top level gives the form and its panels new window handles, so the stored
+            // handles are taken again.
+            GBV.CDCFormHandle = this.Handle;
+            GBV.CDC_Wait_Handle = this.panel_Wait.Handle;
         }
 
         private void OnShow_PleaseWait(ref Message msg)
