@@ -8,6 +8,10 @@ enum { STUB_H_FILE = 1, STUB_H_DEVICE = 2, STUB_H_EVENT = 3 };
 
 #define STUB_INVALID_HANDLE ((intptr_t)-1)
 
+/* Object of a STUB_H_DEVICE handle: the open touch-controller connection. */
+struct TdConn;
+typedef struct { struct TdConn *conn; int overlapped; } StubDev;
+
 /* New handle for an fd or an object; close_fn (may be NULL) runs on CloseHandle. */
 intptr_t stub_handle_new_obj(int kind, int fd, void *obj, void (*close_fn)(void *));
 static inline intptr_t stub_handle_new(int kind, int fd, void *obj) { return stub_handle_new_obj(kind, fd, obj, 0); }

@@ -1,0 +1,966 @@
+/* Stand-in for the touch controller itself: one USB HID touch-panel controller that answers the
+ * commands the device tools send, from its own state. The Windows HID stand-ins (kernel32,
+ * hid, setupapi, cfgmgr32) hand it every output and feature report.
+ *
+ * Settings: INI file named by the ITS_DEVICE_INI environment variable, default touchdev.ini
+ * beside this library; without that file no device is attached. Memory: the flash (what
+ * firmware was written to it) and the AP/BL mode persist in ITS_DEVICE_STATE, default the
+ * settings path + ".state", so separate processes see the same device.
+ *
+ * Framing (report 0x03, 64 bytes): request [03, A3, wlen, rlen, cmd, data...]; a long request
+ * (reports 0x07..0x0A) is [id, A3, wlen lo, wlen hi, rlen lo, rlen hi, cmd, data...]. A query
+ * (rlen > 0) is answered by input report [03, A3, cmd, rlen, data...]; commands that take time
+ * (CDC, CRC, flash, parameters) are acknowledged by [03, A3, cmd, 00, AC]. CDC frames are read
+ * back through feature reports 0x07..0x0A: [id, A3, x lo, x hi, y lo, y hi, int16 LE..., sum]. */
+#define _GNU_SOURCE
+#include <stdio.h>
+#include <stdlib.h>
+#include <string.h>
+#include <strings.h>
+#include <ctype.h>
+#include <errno.h>
+#include <time.h>
+#include <pthread.h>
+#include <dlfcn.h>
+#include <unistd.h>
+#include "touchdev.h"
+
+#define EXPORT __attribute__((visibility("default")))
+
+#define IN_LEN 64
+#define OUT_LEN 64
+#define FEATURE_MAX 4103
+#define ACK 0xAC
+#define MODE_AP 0x5A
+#define MODE_BL 0x55
+#define HID_GUID_STR "{4d1e55b2-f16f-11cf-88cb-001111000030}"
+
+/* ---------------------------------------------------------------- settings */
+
+typedef struct { char *sec, *key, *val; } CfgItem;
+static CfgItem *cfg;
+static size_t ncfg;
+
+static char *trim(char *s)
+{
+    while (isspace((unsigned char)*s)) s++;
+    char *e = s + strlen(s);
+    while (e > s && isspace((unsigned char)e[-1])) *--e = 0;
+    return s;
+}
+
+static int cfg_load(const char *path)
+{
+    FILE *f = fopen(path, "r");
+    if (!f) return 0;
+    char line[1024], sec[256] = "";
+    while (fgets(line, sizeof(line), f)) {
+        char *l = trim(line);
+        if (*l == ';' || *l == '#' || !*l) continue;
+        if (*l == '[') {
+            char *e = strchr(l, ']');
+            if (e) *e = 0;
+            snprintf(sec, sizeof(sec), "%s", trim(l + 1));
+            continue;
+        }
+        char *eq = strchr(l, '=');
+        if (!eq) continue;
+        *eq = 0;
+        char *v = trim(eq + 1), *c = strchr(v, ';');
+        if (c) { *c = 0; v = trim(v); }
+        cfg = realloc(cfg, (ncfg + 1) * sizeof(CfgItem));
+        cfg[ncfg++] = (CfgItem){ strdup(sec), strdup(trim(l)), strdup(v) };
+    }
+    fclose(f);
+    return 1;
+}
+
+static const char *cfg_str(const char *sec, const char *key, const char *def)
+{
+    for (size_t i = ncfg; i-- > 0;)
+        if (!strcasecmp(cfg[i].sec, sec) && !strcasecmp(cfg[i].key, key)) return cfg[i].val;
+    return def;
+}
+
+static long cfg_int(const char *sec, const char *key, long def)
+{
+    const char *v = cfg_str(sec, key, NULL);
+    return v && *v ? strtol(v, NULL, 0) : def;
+}
+
+/* Byte list "0x07,0x00 ..." or "7.0.9": each item in hex when written 0x.., else decimal. */
+static int cfg_bytes(const char *sec, const char *key, const char *def, uint8_t *out, int max)
+{
+    const char *v = cfg_str(sec, key, def);
+    int n = 0;
+    while (v && *v && n < max) {
+        while (*v && (isspace((unsigned char)*v) || *v == ',' || *v == '.')) v++;
+        if (!*v) break;
+        char *end;
+        long x = strtol(v, &end, 0);
+        if (end == v) break;
+        out[n++] = (uint8_t)x;
+        v = end;
+    }
+    return n;
+}
+
+/* ---------------------------------------------------------------- device state */
+
+struct TdConn {
+    TdConn *next;
+    uint8_t (*q)[IN_LEN];
+    unsigned cap, head, count;
+    int closed;
+};
+
+enum { CDC_NONE, CDC_MUTUAL, CDC_SELF, CDC_KEY, CDC_END };
+
+static struct {
+    pthread_mutex_t mu;
+    pthread_cond_t cv;
+    int init, present;
+    char ini_path[4096], state_path[4200];
+    char path[512], node_id[4][256], product[128], manufacturer[128], serial[64];
+    uint16_t vid, pid, ver;
+    int v6;
+    /* memory */
+    uint8_t *flash;
+    uint32_t flash_size, mapping_addr, ap_start, ap_end;
+    int mode, dirty;
+    uint32_t wr_start, wr_end, wr_ptr, pkt_len;
+    uint16_t crc;
+    uint8_t sha[32];
+    /* modes */
+    int touch_mode, eng_mode, tuning_mode;
+    /* panel */
+    int xch, ych, xres, yres, fingers, keys, ics;
+    /* replies */
+    uint8_t last_reply[IN_LEN];
+    uint8_t long_reply[FEATURE_MAX];
+    size_t long_len;
+    /* cdc */
+    int cdc_type;
+    unsigned frame_no;
+    int16_t *stream;
+    size_t stream_len, cursor, part_end[4];
+    uint8_t chunk[FEATURE_MAX];
+    size_t chunk_len;
+    TdConn *conns;
+} D = { PTHREAD_MUTEX_INITIALIZER, PTHREAD_COND_INITIALIZER };
+
+static void lib_dir(char *out, size_t n)
+{
+    Dl_info info;
+    if (dladdr((void *)lib_dir, &info) && info.dli_fname) {
+        snprintf(out, n, "%s", info.dli_fname);
+        char *e = strrchr(out, '/');
+        if (e) { *e = 0; return; }
+    }
+    snprintf(out, n, ".");
+}
+
+static void state_save(void)
+{
+    if (!D.present || !D.dirty) return;
+    char tmp[4300];
+    snprintf(tmp, sizeof(tmp), "%s.tmp%d", D.state_path, (int)getpid());
+    FILE *f = fopen(tmp, "wb");
+    if (!f) return;
+    uint32_t hdr[4] = { 0x54534454 /* TDST */, 1, (uint32_t)D.mode, D.flash_size };
+    fwrite(hdr, sizeof(hdr), 1, f);
+    fwrite(D.flash, 1, D.flash_size, f);
+    if (fclose(f) == 0 && rename(tmp, D.state_path) == 0) D.dirty = 0;
+    else unlink(tmp);
+}
+
+static void state_load(void)
+{
+    memset(D.flash, 0xFF, D.flash_size);
+    D.mode = MODE_AP;
+    FILE *f = fopen(D.state_path, "rb");
+    if (!f) return;
+    uint32_t hdr[4];
+    if (fread(hdr, sizeof(hdr), 1, f) == 1 && hdr[0] == 0x54534454 && hdr[1] == 1) {
+        D.mode = (int)hdr[2];
+        uint32_t n = hdr[3] < D.flash_size ? hdr[3] : D.flash_size;
+        if (fread(D.flash, 1, n, f) != n) memset(D.flash, 0xFF, D.flash_size);
+    }
+    fclose(f);
+}
+
+static void at_exit(void)
+{
+    pthread_mutex_lock(&D.mu);
+    state_save();
+    pthread_mutex_unlock(&D.mu);
+}
+
+/* Called with D.mu held. */
+static void dev_init(void)
+{
+    if (D.init) return;
+    D.init = 1;
+    const char *ini = getenv("ITS_DEVICE_INI");
+    if (ini && *ini) snprintf(D.ini_path, sizeof(D.ini_path), "%s", ini);
+    else {
+        char dir[4000];
+        lib_dir(dir, sizeof(dir));
+        snprintf(D.ini_path, sizeof(D.ini_path), "%s/touchdev.ini", dir);
+    }
+    if (!cfg_load(D.ini_path)) return;
+    D.present = 1;
+    const char *st = getenv("ITS_DEVICE_STATE");
+    if (st && *st) snprintf(D.state_path, sizeof(D.state_path), "%s", st);
+    else snprintf(D.state_path, sizeof(D.state_path), "%s.state", D.ini_path);
+
+    D.vid = (uint16_t)cfg_int("Device", "VID", 0x222A);
+    D.pid = (uint16_t)cfg_int("Device", "PID", 0x5021);
+    D.ver = (uint16_t)cfg_int("Device", "VersionNumber", 0x0100);
+    D.v6 = strcasecmp(cfg_str("Device", "Protocol", "V6"), "V3") != 0;
+    snprintf(D.product, sizeof(D.product), "%s", cfg_str("Device", "Product", "Touch Controller"));
+    snprintf(D.manufacturer, sizeof(D.manufacturer), "%s", cfg_str("Device", "Manufacturer", "Touch Panel"));
+    snprintf(D.serial, sizeof(D.serial), "%s", cfg_str("Device", "SerialNumber", "0000000001"));
+    snprintf(D.node_id[TD_NODE_HUB], sizeof(D.node_id[0]), "USB\\ROOT_HUB30\\4&1A2B3C4D&0&0");
+    snprintf(D.node_id[TD_NODE_USB], sizeof(D.node_id[0]), "USB\\VID_%04X&PID_%04X\\%s", D.vid, D.pid, D.serial);
+    snprintf(D.node_id[TD_NODE_HID], sizeof(D.node_id[0]), "HID\\VID_%04X&PID_%04X\\7&2C3D4E5F&0&0000", D.vid, D.pid);
+    snprintf(D.path, sizeof(D.path), "\\\\?\\hid#vid_%04x&pid_%04x#7&2c3d4e5f&0&0000#%s", D.vid, D.pid, HID_GUID_STR);
+
+    D.xch = (int)cfg_int("Panel", "XChannels", 40);
+    D.ych = (int)cfg_int("Panel", "YChannels", 24);
+    D.xres = (int)cfg_int("Panel", "XResolution", 16383);
+    D.yres = (int)cfg_int("Panel", "YResolution", 16383);
+    D.fingers = (int)cfg_int("Panel", "MaxFingers", 10);
+    D.keys = (int)cfg_int("Panel", "Keys", 0);
+    D.ics = (int)cfg_int("Panel", "ICCount", 0);
+
+    D.flash_size = (uint32_t)cfg_int("Memory", "FlashSize", 0x40000);
+    D.mapping_addr = (uint32_t)cfg_int("Memory", "MappingAddress", 0x4020);
+    D.ap_start = (uint32_t)cfg_int("Memory", "APStart", 0x0000);
+    D.ap_end = (uint32_t)cfg_int("Memory", "APEnd", 0x1FFFF);
+    D.flash = malloc(D.flash_size);
+    state_load();
+    D.touch_mode = 0;
+    atexit(at_exit);
+}
+
+static int ready(void)
+{
+    pthread_mutex_lock(&D.mu);
+    dev_init();
+    int p = D.present;
+    pthread_mutex_unlock(&D.mu);
+    return p;
+}
+
+/* ---------------------------------------------------------------- checks */
+
+static uint16_t crc16(const uint8_t *p, size_t n)
+{
+    uint32_t crc = 0;
+    for (size_t i = 0; i < n; i++) {
+        crc ^= p[i];
+        for (int b = 0; b < 8; b++) crc = (crc & 1) ? (crc >> 1) ^ 0x8408 : crc >> 1;
+    }
+    return (uint16_t)crc;
+}
+
+/* CRC16 of a flash block start..end whose last two bytes hold its own CRC. */
+static uint16_t block_crc(uint32_t start, uint32_t end)
+{
+    if (start >= D.flash_size) return 0;
+    if (end >= D.flash_size) end = D.flash_size - 1;
+    if (end < start + 2) return 0;
+    return crc16(D.flash + start, end - start - 1);
+}
+
+static const uint32_t K256[64] = {
+    0x428a2f98, 0x71374491, 0xb5c0fbcf, 0xe9b5dba5, 0x3956c25b, 0x59f111f1, 0x923f82a4, 0xab1c5ed5,
+    0xd807aa98, 0x12835b01, 0x243185be, 0x550c7dc3, 0x72be5d74, 0x80deb1fe, 0x9bdc06a7, 0xc19bf174,
+    0xe49b69c1, 0xefbe4786, 0x0fc19dc6, 0x240ca1cc, 0x2de92c6f, 0x4a7484aa, 0x5cb0a9dc, 0x76f988da,
+    0x983e5152, 0xa831c66d, 0xb00327c8, 0xbf597fc7, 0xc6e00bf3, 0xd5a79147, 0x06ca6351, 0x14292967,
+    0x27b70a85, 0x2e1b2138, 0x4d2c6dfc, 0x53380d13, 0x650a7354, 0x766a0abb, 0x81c2c92e, 0x92722c85,
+    0xa2bfe8a1, 0xa81a664b, 0xc24b8b70, 0xc76c51a3, 0xd192e819, 0xd6990624, 0xf40e3585, 0x106aa070,
+    0x19a4c116, 0x1e376c08, 0x2748774c, 0x34b0bcb5, 0x391c0cb3, 0x4ed8aa4a, 0x5b9cca4f, 0x682e6ff3,
+    0x748f82ee, 0x78a5636f, 0x84c87814, 0x8cc70208, 0x90befffa, 0xa4506ceb, 0xbef9a3f7, 0xc67178f2,
+};
+
+#define ROR(x, n) (((x) >> (n)) | ((x) << (32 - (n))))
+
+static void sha256(const uint8_t *msg, size_t len, uint8_t out[32])
+{
+    uint32_t h[8] = { 0x6a09e667, 0xbb67ae85, 0x3c6ef372, 0xa54ff53a, 0x510e527f, 0x9b05688c, 0x1f83d9ab, 0x5be0cd19 };
+    size_t total = ((len + 9 + 63) / 64) * 64;
+    uint8_t *m = calloc(total, 1);
+    memcpy(m, msg, len);
+    m[len] = 0x80;
+    uint64_t bits = (uint64_t)len * 8;
+    for (int i = 0; i < 8; i++) m[total - 1 - i] = (uint8_t)(bits >> (8 * i));
+    for (size_t off = 0; off < total; off += 64) {
+        uint32_t w[64];
+        for (int i = 0; i < 16; i++)
+            w[i] = (uint32_t)m[off + 4 * i] << 24 | (uint32_t)m[off + 4 * i + 1] << 16 | (uint32_t)m[off + 4 * i + 2] << 8 | m[off + 4 * i + 3];
+        for (int i = 16; i < 64; i++) {
+            uint32_t s0 = ROR(w[i - 15], 7) ^ ROR(w[i - 15], 18) ^ (w[i - 15] >> 3);
+            uint32_t s1 = ROR(w[i - 2], 17) ^ ROR(w[i - 2], 19) ^ (w[i - 2] >> 10);
+            w[i] = w[i - 16] + s0 + w[i - 7] + s1;
+        }
+        uint32_t a = h[0], b = h[1], c = h[2], d = h[3], e = h[4], f = h[5], g = h[6], hh = h[7];
+        for (int i = 0; i < 64; i++) {
+            uint32_t t1 = hh + (ROR(e, 6) ^ ROR(e, 11) ^ ROR(e, 25)) + ((e & f) ^ (~e & g)) + K256[i] + w[i];
+            uint32_t t2 = (ROR(a, 2) ^ ROR(a, 13) ^ ROR(a, 22)) + ((a & b) ^ (a & c) ^ (b & c));
+            hh = g; g = f; f = e; e = d + t1; d = c; c = b; b = a; a = t1 + t2;
+        }
+        h[0] += a; h[1] += b; h[2] += c; h[3] += d; h[4] += e; h[5] += f; h[6] += g; h[7] += hh;
+    }
+    free(m);
+    for (int i = 0; i < 8; i++) {
+        out[4 * i] = h[i] >> 24; out[4 * i + 1] = h[i] >> 16; out[4 * i + 2] = h[i] >> 8; out[4 * i + 3] = h[i];
+    }
+}
+
+/* ---------------------------------------------------------------- input reports */
+
+static void queue_push(TdConn *c, const uint8_t *r)
+{
+    if (c->count == c->cap) {                  /* full: the oldest report is dropped */
+        c->head = (c->head + 1) % c->cap;
+        c->count--;
+    }
+    memcpy(c->q[(c->head + c->count) % c->cap], r, IN_LEN);
+    c->count++;
+}
+
+/* With D.mu held: one input report to every open handle. */
+static void emit(const uint8_t *r)
+{
+    for (TdConn *c = D.conns; c; c = c->next) queue_push(c, r);
+    pthread_cond_broadcast(&D.cv);
+}
+
+static void reply(int cmd, const uint8_t *data, int n)
+{
+    uint8_t r[IN_LEN] = { 0x03, 0xA3, (uint8_t)cmd, (uint8_t)n };
+    if (n > IN_LEN - 4) n = IN_LEN - 4;
+    if (n > 0) memcpy(r + 4, data, n);
+    memcpy(D.last_reply, r, IN_LEN);
+    emit(r);
+}
+
+static void ack(int cmd)
+{
+    uint8_t r[IN_LEN] = { 0x03, 0xA3, (uint8_t)cmd, 0x00, ACK };
+    memcpy(D.last_reply, r, IN_LEN);
+    emit(r);
+}
+
+/* ---------------------------------------------------------------- memory mapping */
+
+/* The firmware's information block (at MappingAddress, as the hex file's 0xAC record places
+ * it) when the flash holds one. */
+static const uint8_t *mapping(void)
+{
+    if (D.mapping_addr + 128 > D.flash_size) return NULL;
+    const uint8_t *m = D.flash + D.mapping_addr;
+    if (m[3] == 0xFF && m[4] == 0xFF && m[5] == 0xFF) return NULL;
+    return m;
+}
+
+static int protocol_version(uint8_t v[3])
+{
+    const uint8_t *m = mapping();
+    if (D.mode == MODE_BL) return cfg_bytes("Device", "BLProtocolVersion", "1.8.3", v, 3);
+    if (m) { v[0] = m[5]; v[1] = m[4]; v[2] = m[3]; return 3; }
+    return cfg_bytes("Device", "ProtocolVersion", D.v6 ? "6.0.9" : "3.0.12", v, 3);
+}
+
+static void mcu_code(uint8_t v[2])
+{
+    const uint8_t *m = mapping();
+    if (m) { v[0] = m[6]; v[1] = m[7]; return; }
+    long mcu = strtol(cfg_str("Device", "MCU", "2901"), NULL, 16);
+    v[0] = mcu & 0xFF;
+    v[1] = (mcu >> 8) & 0xFF;
+}
+
+static void firmware_version(uint8_t v[8])
+{
+    const uint8_t *m = mapping();
+    memset(v, 0, 8);
+    if (m && D.mode == MODE_AP) { v[0] = m[19]; v[1] = m[18]; v[2] = m[17]; v[3] = m[16]; }
+    else cfg_bytes("Device", "FirmwareVersion", "0x07,0x00,0x00,0x01", v, 4);
+    cfg_bytes("Device", "CustomerVersion", "0x00,0x00,0x00,0x00", v + 4, 4);
+}
+
+/* ---------------------------------------------------------------- CDC frames */
+
+static uint32_t rng(uint32_t *s)
+{
+    *s = *s * 1103515245u + 12345u;
+    return (*s >> 16) & 0x7FFF;
+}
+
+/* Builds a new frame of the current CDC type: mutual X*Y nodes (x fastest), then self X and Y
+ * channels, or the keys. Values follow the panel: a base level with a gradient over the panel
+ * and a little noise that changes from frame to frame. */
+static void cdc_capture(void)
+{
+    int type = D.cdc_type, X = D.xch, Y = D.ych, K = D.keys > 0 ? D.keys : 0;
+    long base, spread = cfg_int("CDC", "Spread", 120), noise = cfg_int("CDC", "Noise", 8);
+    size_t mut = 0, self = 0, key = 0;
+    switch (type) {
+    case 0x02: base = cfg_int("CDC", "DeltaBase", 0); mut = (size_t)X * Y; self = X + Y; spread = 0; break;
+    case 0x03: base = cfg_int("CDC", "KeyBase", 2800); key = K > 0 ? K : 1; break;
+    case 0x04: base = cfg_int("CDC", "OpenBase", 2200); mut = (size_t)X * Y; break;
+    case 0x05: base = cfg_int("CDC", "ShortBase", 3900); self = X + Y; spread = 0; break;
+    default: base = cfg_int("CDC", "RawBase", 3000); mut = (size_t)X * Y; self = X + Y; break;
+    }
+    free(D.stream);
+    D.stream_len = mut + self + key;
+    D.stream = calloc(D.stream_len ? D.stream_len : 1, sizeof(int16_t));
+    uint32_t seed = 0x1234567u + ++D.frame_no * 7919u;
+    size_t k = 0;
+    for (int y = 0; y < Y && mut; y++)
+        for (int x = 0; x < X; x++)
+            D.stream[k++] = (int16_t)(base + spread * (x + y) / (X + Y) + (long)(rng(&seed) % (2 * noise + 1)) - noise);
+    for (size_t i = 0; i < self; i++)
+        D.stream[k++] = (int16_t)(base + spread * (long)i / (long)(self ? self : 1) + (long)(rng(&seed) % (2 * noise + 1)) - noise);
+    for (size_t i = 0; i < key; i++)
+        D.stream[k++] = (int16_t)(base + (long)(rng(&seed) % (2 * noise + 1)) - noise);
+    D.part_end[CDC_MUTUAL] = mut;
+    D.part_end[CDC_SELF] = mut + self;
+    D.part_end[CDC_KEY] = mut + self + key;
+    D.cursor = 0;
+    D.chunk_len = 0;
+}
+
+/* F1: a new frame, unless this is the same type asked again right after the mutual part of the
+ * frame was read, when the self part of that frame follows. */
+static void cdc_init(int type)
+{
+    int cont = D.stream && D.cdc_type == type && D.cursor > 0 && D.cursor == D.part_end[CDC_MUTUAL] && D.cursor < D.stream_len;
+    D.cdc_type = type;
+    if (!cont) cdc_capture();
+}
+
+/* Feature report rid of len bytes with the next chunk of the frame. Mutual chunks hold whole
+ * rows of X nodes; the header gives the start node (x, y), for self data the channel index. */
+static size_t cdc_chunk(uint8_t *out, size_t len, int rid)
+{
+    memset(out, 0, len);
+    out[0] = (uint8_t)rid;
+    out[1] = 0xA3;
+    if (!D.stream || D.cursor >= D.stream_len || len < 8) return len;
+    size_t room = (len - 7) / 2, start = D.cursor, n;
+    int X = D.xch > 0 ? D.xch : 1;
+    if (start < D.part_end[CDC_MUTUAL]) {
+        n = D.part_end[CDC_MUTUAL] - start;
+        if (n > room) n = (room / X) * X;
+        if (n == 0) n = room;
+        out[2] = (start % X) & 0xFF; out[3] = ((start % X) >> 8) & 0xFF;
+        out[4] = (start / X) & 0xFF; out[5] = ((start / X) >> 8) & 0xFF;
+    } else {
+        size_t part = start < D.part_end[CDC_SELF] ? D.part_end[CDC_SELF] : D.part_end[CDC_KEY];
+        size_t base = start < D.part_end[CDC_SELF] ? D.part_end[CDC_MUTUAL] : D.part_end[CDC_SELF];
+        n = part - start;
+        if (n > room) n = room;
+        size_t idx = start - base;
+        out[2] = idx & 0xFF; out[3] = (idx >> 8) & 0xFF;
+    }
+    uint8_t sum = 0;
+    for (size_t i = 0; i < n; i++) {
+        uint16_t v = (uint16_t)D.stream[start + i];
+        out[6 + 2 * i] = v & 0xFF;
+        out[7 + 2 * i] = v >> 8;
+        sum += out[6 + 2 * i] + out[7 + 2 * i];
+    }
+    out[6 + 2 * n] = sum;
+    D.cursor += n;
+    return len;
+}
+
+/* ---------------------------------------------------------------- commands */
+
+static int in_flash(uint32_t a) { return a < D.flash_size; }
+
+static uint32_t addr3(const uint8_t *p) { return p[0] | (uint32_t)p[1] << 8 | (uint32_t)p[2] << 16; }
+
+static void flash_write(const uint8_t *data, size_t n)
+{
+    for (size_t i = 0; i < n; i++, D.wr_ptr++)
+        if (in_flash(D.wr_ptr) && D.wr_ptr <= D.wr_end) D.flash[D.wr_ptr] = data[i];
+    D.dirty = 1;
+}
+
+/* Reply data of a query command (rlen bytes asked). */
+static void query(int cmd, const uint8_t *p, int plen, uint8_t *d, int rlen)
+{
+    memset(d, 0, rlen);
+    uint8_t v[64];
+    switch (cmd) {
+    case 0x20: {                                           /* panel information */
+        if (D.v6) {
+            uint8_t pi[16] = { D.xres & 0xFF, D.xres >> 8, D.yres & 0xFF, D.yres >> 8,
+                               D.xch & 0xFF, D.xch >> 8, D.ych & 0xFF, D.ych >> 8,
+                               (uint8_t)D.fingers, (uint8_t)D.keys, (uint8_t)D.ics,
+                               (uint8_t)cfg_int("Panel", "ModeSwitchSupport", 0),
+                               (uint8_t)cfg_int("Panel", "ReportFormat", 0),
+                               (uint8_t)cfg_int("Panel", "DieNum", 1),
+                               (uint8_t)cfg_int("Panel", "BlockNumber", 4),
+                               (uint8_t)cfg_int("Panel", "PenMode", 0) };
+            memcpy(d, pi, rlen < 16 ? rlen : 16);
+        } else {
+            uint8_t pi[15] = { D.xres & 0xFF, D.xres >> 8, D.yres & 0xFF, D.yres >> 8,
+                               (uint8_t)D.xch, (uint8_t)D.ych, (uint8_t)D.fingers, (uint8_t)D.keys,
+                               0, 0, 0, (uint8_t)(D.ych - 1), 0, (uint8_t)(D.xch - 1),
+                               (uint8_t)cfg_int("Panel", "ModeSwitchSupport", 0) };
+            memcpy(d, pi, rlen < 15 ? rlen : 15);
+        }
+        break;
+    }
+    case 0x22:                                             /* key information */
+        cfg_bytes("Panel", "KeyInfo", "", d, rlen);
+        break;
+    case 0x25:                                             /* CDC data bytes per node */
+        d[0] = 2;
+        break;
+    case 0x27:                                             /* sensor ID */
+        d[0] = 0x5A;
+        if (rlen > 1) d[1] = 0xA5;
+        if (rlen > 2) d[2] = (uint8_t)cfg_int("Device", "SensorID", 0x01);
+        break;
+    case 0x28:                                             /* sensor pin map */
+        d[0] = 0x5A;
+        if (rlen > 1) d[1] = 0xA5;
+        if (rlen > 2) d[2] = (uint8_t)cfg_int("Device", "SensorID", 0x01);
+        break;
+    case 0x2A:
+        d[0] = 2;                                          /* UART loop-back answers 2 */
+        break;
+    case 0x2B:
+        d[0] = (uint8_t)cfg_int("Device", "PinLevel", 1);
+        break;
+    case 0x40:                                             /* firmware and customer version */
+    case 0x45:
+        firmware_version(v);
+        memcpy(d, v, rlen < 8 ? rlen : 8);
+        break;
+    case 0x42:                                             /* protocol version */
+        protocol_version(v);
+        memcpy(d, v, rlen < 3 ? rlen : 3);
+        break;
+    case 0x43:                                             /* core version */
+        cfg_bytes("Device", "CoreVersion", "0x29,0x01,0x00,0x00,0x00,0x00,0x00,0x00", d, rlen);
+        break;
+    case 0x44:                                             /* tuning version */
+        cfg_bytes("Device", "TuningVersion", "0x01,0x00,0x00,0x00", d, rlen);
+        break;
+    case 0x46: {                                           /* customer ID and firmware ID */
+        long cust = cfg_int("Device", "CustomerID", 0x0000), fwid = cfg_int("Device", "FirmwareID", 0x0000);
+        uint8_t c[4] = { cust & 0xFF, (cust >> 8) & 0xFF, fwid & 0xFF, (fwid >> 8) & 0xFF };
+        memcpy(d, c, rlen < 4 ? rlen : 4);
+        break;
+    }
+    case 0x48: {                                           /* HID information: VID, PID */
+        uint8_t h[6] = { D.vid & 0xFF, D.vid >> 8, D.pid & 0xFF, D.pid >> 8, D.ver & 0xFF, D.ver >> 8 };
+        memcpy(d, h, rlen < 6 ? rlen : 6);
+        break;
+    }
+    case 0x61: {                                           /* MCU kernel version */
+        uint8_t k[6];
+        mcu_code(k);
+        if (D.mode == MODE_BL) {                           /* data flash start, size exponent */
+            uint32_t df = (uint32_t)cfg_int("Memory", "DataFlashStart", 0x02C000);
+            k[2] = df & 0xFF; k[3] = (df >> 8) & 0xFF; k[4] = (df >> 16) & 0xFF;
+            k[5] = (uint8_t)cfg_int("Memory", "FlashSizeExp", 12);
+        } else { k[2] = k[3] = k[4] = k[5] = 0; }
+        memcpy(d, k, rlen < 6 ? rlen : 6);
+        break;
+    }
+    case 0x62: {                                           /* kernel info: MCU name, module name */
+        uint8_t mc[2];
+        mcu_code(mc);
+        char name[8];
+        snprintf(name, sizeof(name), "%02X%02X", mc[1], mc[0]);
+        uint8_t k[42] = { 0 };
+        memcpy(k, name, 4);
+        const char *ver = cfg_str("Device", "MCUVersion", "");
+        if (*ver) k[4] = (uint8_t)ver[0];
+        uint32_t mm = D.mode == MODE_BL ? 0x004020 : D.mapping_addr;
+        k[7] = mm & 0xFF; k[8] = (mm >> 8) & 0xFF; k[9] = (mm >> 16) & 0xFF;
+        const char *mod = cfg_str("Device", "ModuleName", "TouchPanel");
+        strncpy((char *)k + 10, mod, 18);
+        memcpy(d, k, rlen < 42 ? rlen : 42);
+        break;
+    }
+    case 0x65:                                             /* tuning CRC and parameters */
+        d[0] = 0; if (rlen > 1) d[1] = 0;
+        break;
+    case 0x68:                                             /* firmware modes: current, count */
+        d[0] = (uint8_t)D.tuning_mode;
+        if (rlen > 1) d[1] = 3;
+        if (rlen > 2) d[2] = (uint8_t)D.tuning_mode;
+        break;
+    case 0x6E:
+        d[0] = 0; if (rlen > 1) d[1] = 1;
+        break;
+    case 0xC0:                                             /* mode (then per slave IC), busy */
+        d[0] = (uint8_t)D.mode;
+        for (int i = 1; i <= D.ics && 2 * i < rlen; i++) d[2 * i] = (uint8_t)D.mode;
+        if (rlen > 11) d[11] = (uint8_t)cfg_int("Device", "BusyFree", 0x50);
+        break;
+    case 0xC7: {                                           /* verify code: AP CRC per IC */
+        uint16_t crc = block_crc(D.ap_start, D.ap_end);
+        for (int i = 0; i + 1 < rlen; i += 2) { d[i] = crc & 0xFF; d[i + 1] = crc >> 8; }
+        if (rlen == 4) { d[0] = crc & 0xFF; d[1] = crc >> 8; d[2] = 0; d[3] = 0; }
+        break;
+    }
+    case 0xCA: {                                           /* data checksum */
+        uint32_t sum = 0;
+        for (uint32_t a = D.ap_start; a <= D.ap_end && a < D.flash_size; a++) sum += D.flash[a];
+        for (int i = 0; i < 4 && i < rlen; i++) d[i] = (sum >> (8 * i)) & 0xFF;
+        break;
+    }
+    case 0xCD:                                             /* result of the range check */
+        if (rlen >= 32) memcpy(d, D.sha, 32);
+        else { d[0] = D.crc & 0xFF; if (rlen > 1) d[1] = D.crc >> 8; }
+        break;
+    case 0xCF:                                             /* block CRC, high byte first */
+        d[0] = D.crc >> 8; if (rlen > 1) d[1] = D.crc & 0xFF;
+        break;
+    case 0xF0:
+        d[0] = (uint8_t)D.touch_mode;
+        break;
+    case 0xF1:
+        d[0] = ACK;
+        break;
+    default:
+        break;
+    }
+    (void)p; (void)plen;
+}
+
+/* Set command (no reply data asked). Returns 1 when the device acknowledges it. */
+static int command(int cmd, const uint8_t *p, int plen)
+{
+    switch (cmd) {
+    case 0x60:                                             /* software reset */
+        D.touch_mode = 0;
+        state_save();
+        return 0;
+    case 0x68:                                             /* 55 AA mode: switch firmware mode */
+        if (plen >= 3 && p[0] == 0x55 && p[1] == 0xAA) { D.tuning_mode = p[2]; return 1; }
+        return 0;
+    case 0xC1:                                             /* to AP mode */
+        D.mode = MODE_AP;
+        D.dirty = 1;
+        state_save();
+        return 0;
+    case 0xC2:                                             /* to boot-loader mode */
+        D.mode = MODE_BL;
+        D.dirty = 1;
+        state_save();
+        return 0;
+    case 0xC4:
+    case 0xCC:                                             /* write enable: 5A A5 start end */
+        if (plen >= 8 && p[0] == 0x5A && p[1] == 0xA5) {
+            D.wr_start = D.wr_ptr = addr3(p + 2);
+            D.wr_end = addr3(p + 5);
+        } else if (plen >= 2 && p[0] == 0x5A && p[1] == 0xA5) {
+            D.wr_start = D.wr_ptr = 0;
+            D.wr_end = D.flash_size - 1;
+        }
+        return 0;
+    case 0xC9:                                             /* single write length */
+        if (plen >= 2) D.pkt_len = p[0] | p[1] << 8;
+        return 0;
+    case 0xC3:
+    case 0xB0:                                             /* write data at the write pointer */
+        flash_write(p, plen);
+        return 1;
+    case 0xCE: {                                           /* erase: start, sector count */
+        if (plen >= 5) {
+            uint32_t a = addr3(p);
+            uint32_t n = (p[3] | p[4] << 8) * 4096u;
+            for (uint32_t i = 0; i < n && in_flash(a + i); i++) D.flash[a + i] = 0xFF;
+        } else {
+            memset(D.flash, 0xFF, D.flash_size);
+        }
+        D.dirty = 1;
+        return 1;
+    }
+    case 0xCD: {                                           /* range CRC16, or SHA-256 (sub 2) */
+        int sha = plen >= 7 && p[0] == 2;
+        const uint8_t *a = sha ? p + 1 : p;
+        if (plen >= 6) {
+            uint32_t s = addr3(a), e = addr3(a + 3);
+            if (sha) {
+                if (e >= D.flash_size) e = D.flash_size - 1;
+                sha256(D.flash + s, e >= s ? e - s + 1 : 0, D.sha);
+            } else D.crc = block_crc(s, e);
+        }
+        state_save();
+        return 1;
+    }
+    case 0xCF: {                                           /* CRC of block n of the memory map */
+        int blk = plen >= 1 ? p[0] : 0;
+        uint32_t size = (uint32_t)cfg_int("Memory", "BlockSize", 0x10000);
+        D.crc = block_crc(blk * size, blk * size + size - 1);
+        return 1;
+    }
+    case 0xF0:                                             /* mode control: mode, engineer */
+        if (plen >= 1) D.touch_mode = p[0];
+        if (plen >= 2) D.eng_mode = p[1];
+        return 0;
+    case 0xF1:                                             /* CDC initial: type */
+        cdc_init(plen >= 1 ? p[0] : 0x01);
+        return 1;
+    case 0xF2:                                             /* next CDC data ready */
+        if (!D.stream || D.cursor >= D.stream_len) cdc_capture();
+        return 1;
+    case 0xF3:
+    case 0x63: case 0x64: case 0x65: case 0x67: case 0x69: case 0x6A: case 0x6B:
+    case 0x6C: case 0x6D: case 0x6E: case 0x6F:
+    case 0x28: case 0x29: case 0x2A: case 0x2B:
+        return 1;
+    default:
+        return 0;
+    }
+}
+
+/* With D.mu held. */
+static void handle_output(const uint8_t *buf, size_t len)
+{
+    if (len < 2) return;
+    int rid = buf[0];
+    if (buf[1] != 0xA3) return;                        /* bridge commands: none on this device */
+    const uint8_t *p;
+    int wlen, rlen;
+    if (rid == 0x03) {
+        if (len < 5) return;
+        wlen = buf[2]; rlen = buf[3]; p = buf + 4;
+        if (wlen > (int)len - 4) wlen = (int)len - 4;
+    } else {
+        if (len < 7) return;
+        wlen = buf[2] | buf[3] << 8; rlen = buf[4] | buf[5] << 8; p = buf + 6;
+        if (wlen > (int)len - 6) wlen = (int)len - 6;
+    }
+    if (wlen < 1) return;
+    int cmd = p[0];
+    if (rlen > 0) {
+        uint8_t *d = calloc(rlen > 64 ? rlen : 64, 1);
+        query(cmd, p + 1, wlen - 1, d, rlen);
+        if (rlen + 4 <= IN_LEN) reply(cmd, d, rlen);
+        else {                                         /* long answer: fetched as a feature */
+            memset(D.long_reply, 0, sizeof(D.long_reply));
+            D.long_reply[1] = 0xA3;
+            D.long_reply[2] = (uint8_t)cmd;
+            D.long_reply[3] = rlen & 0xFF;
+            D.long_reply[4] = (rlen >> 8) & 0xFF;
+            size_t n = (size_t)rlen < sizeof(D.long_reply) - 6 ? (size_t)rlen : sizeof(D.long_reply) - 6;
+            memcpy(D.long_reply + 6, d, n);
+            D.long_len = n + 6;
+            uint8_t r[IN_LEN] = { 0x03, 0xA4, (uint8_t)cmd, rlen & 0xFF, (rlen >> 8) & 0xFF };
+            emit(r);
+        }
+        free(d);
+        if (cmd == 0xF1 || cmd == 0xC3) command(cmd, p + 1, wlen - 1);
+        return;
+    }
+    if (command(cmd, p + 1, wlen - 1)) ack(cmd);
+}
+
+/* ---------------------------------------------------------------- exports */
+
+EXPORT int td_present(void) { return ready(); }
+
+EXPORT void td_attributes(uint16_t *vid, uint16_t *pid, uint16_t *version)
+{
+    ready();
+    if (vid) *vid = D.vid;
+    if (pid) *pid = D.pid;
+    if (version) *version = D.ver;
+}
+
+EXPORT const char *td_interface_path(void) { return ready() ? D.path : NULL; }
+EXPORT const char *td_product(void) { ready(); return D.product; }
+EXPORT const char *td_manufacturer(void) { ready(); return D.manufacturer; }
+EXPORT const char *td_serial(void) { ready(); return D.serial; }
+
+EXPORT const char *td_node_id(int node)
+{
+    if (!ready() || node < TD_NODE_HUB || node > TD_NODE_HID) return NULL;
+    return D.node_id[node];
+}
+
+EXPORT int td_node_parent(int node) { return ready() && node > TD_NODE_HUB && node <= TD_NODE_HID ? node - 1 : 0; }
+EXPORT int td_node_child(int node) { return ready() && node >= TD_NODE_HUB && node < TD_NODE_HID ? node + 1 : 0; }
+
+EXPORT int td_node_by_id(const char *id)
+{
+    if (!ready() || !id) return 0;
+    for (int n = TD_NODE_HUB; n <= TD_NODE_HID; n++)
+        if (!strcasecmp(id, D.node_id[n])) return n;
+    return 0;
+}
+
+EXPORT void td_caps(uint16_t *input_len, uint16_t *output_len, uint16_t *feature_len)
+{
+    if (input_len) *input_len = IN_LEN;
+    if (output_len) *output_len = OUT_LEN;
+    if (feature_len) *feature_len = FEATURE_MAX;
+}
+
+EXPORT TdConn *td_open(const char *path)
+{
+    if (!path || !ready() || strcasecmp(path, D.path) != 0) return NULL;
+    TdConn *c = calloc(1, sizeof(TdConn));
+    c->cap = 32;
+    c->q = calloc(c->cap, IN_LEN);
+    pthread_mutex_lock(&D.mu);
+    c->next = D.conns;
+    D.conns = c;
+    pthread_mutex_unlock(&D.mu);
+    return c;
+}
+
+/* The connection stays allocated (a reader thread may still hold it); it is only unlinked. */
+EXPORT void td_close(TdConn *c)
+{
+    if (!c) return;
+    pthread_mutex_lock(&D.mu);
+    for (TdConn **pp = &D.conns; *pp; pp = &(*pp)->next)
+        if (*pp == c) { *pp = c->next; break; }
+    c->closed = 1;
+    c->count = 0;
+    if (!D.conns) state_save();
+    pthread_cond_broadcast(&D.cv);
+    pthread_mutex_unlock(&D.mu);
+}
+
+EXPORT int td_write(TdConn *c, const uint8_t *buf, size_t len)
+{
+    if (!c || !buf || len == 0) return -1;
+    pthread_mutex_lock(&D.mu);
+    int ok = !c->closed;
+    if (ok) handle_output(buf, len);
+    pthread_mutex_unlock(&D.mu);
+    return ok ? (int)len : -1;
+}
+
+EXPORT int td_read(TdConn *c, uint8_t *buf, size_t len, int timeout_ms, volatile int *cancel)
+{
+    if (!c) return -1;
+    struct timespec until;
+    clock_gettime(CLOCK_REALTIME, &until);
+    if (timeout_ms > 0) {
+        until.tv_sec += timeout_ms / 1000;
+        until.tv_nsec += (long)(timeout_ms % 1000) * 1000000L;
+        if (until.tv_nsec >= 1000000000L) { until.tv_sec++; until.tv_nsec -= 1000000000L; }
+    }
+    pthread_mutex_lock(&D.mu);
+    int r = 0;
+    for (;;) {
+        if (c->closed || (cancel && *cancel)) { r = -1; break; }
+        if (c->count > 0) {
+            size_t n = len < IN_LEN ? len : IN_LEN;
+            memcpy(buf, c->q[c->head], n);
+            c->head = (c->head + 1) % c->cap;
+            c->count--;
+            r = (int)n;
+            break;
+        }
+        if (timeout_ms == 0) break;
+        if (timeout_ms < 0) pthread_cond_wait(&D.cv, &D.mu);
+        else if (pthread_cond_timedwait(&D.cv, &D.mu, &until) == ETIMEDOUT) break;
+    }
+    pthread_mutex_unlock(&D.mu);
+    return r;
+}
+
+EXPORT void td_unread(TdConn *c, const uint8_t *buf, size_t len)
+{
+    if (!c) return;
+    pthread_mutex_lock(&D.mu);
+    if (!c->closed) {
+        if (c->count == c->cap) c->count--;
+        c->head = (c->head + c->cap - 1) % c->cap;
+        memset(c->q[c->head], 0, IN_LEN);
+        memcpy(c->q[c->head], buf, len < IN_LEN ? len : IN_LEN);
+        c->count++;
+    }
+    pthread_mutex_unlock(&D.mu);
+}
+
+EXPORT void td_wake(TdConn *c)
+{
+    (void)c;
+    pthread_mutex_lock(&D.mu);
+    pthread_cond_broadcast(&D.cv);
+    pthread_mutex_unlock(&D.mu);
+}
+
+EXPORT int td_get_feature(TdConn *c, uint8_t *buf, size_t len)
+{
+    if (!c || !buf || len < 1) return 0;
+    pthread_mutex_lock(&D.mu);
+    int ok = !c->closed;
+    int rid = buf[0];
+    if (ok) {
+        if (rid == 0x02 || rid == 0x03) {
+            memset(buf, 0, len);
+            memcpy(buf, D.last_reply, len < IN_LEN ? len : IN_LEN);
+            buf[0] = (uint8_t)rid;
+        } else if (rid >= 0x07 && rid <= 0x0A) {
+            if (D.long_len) {
+                memset(buf, 0, len);
+                memcpy(buf, D.long_reply, len < D.long_len ? len : D.long_len);
+                buf[0] = (uint8_t)rid;
+                D.long_len = 0;
+            } else cdc_chunk(buf, len, rid);
+        } else ok = 0;
+    }
+    pthread_mutex_unlock(&D.mu);
+    return ok;
+}
+
+EXPORT int td_set_feature(TdConn *c, const uint8_t *buf, size_t len)
+{
+    return td_write(c, buf, len) > 0;
+}
+
+EXPORT int td_get_input_report(TdConn *c, uint8_t *buf, size_t len)
+{
+    if (!c || !buf || len < 1) return 0;
+    pthread_mutex_lock(&D.mu);
+    int ok = !c->closed && buf[0] == 0x03;
+    if (ok) memcpy(buf, D.last_reply, len < IN_LEN ? len : IN_LEN);
+    pthread_mutex_unlock(&D.mu);
+    return ok;
+}
+
+EXPORT int td_set_num_input_buffers(TdConn *c, unsigned n)
+{
+    if (!c || n < 2 || n > 512) return 0;
+    pthread_mutex_lock(&D.mu);
+    uint8_t (*q)[IN_LEN] = calloc(n, IN_LEN);
+    unsigned keep = c->count < n ? c->count : n;
+    for (unsigned i = 0; i < keep; i++) memcpy(q[i], c->q[(c->head + c->count - keep + i) % c->cap], IN_LEN);
+    free(c->q);
+    c->q = q;
+    c->cap = n;
+    c->head = 0;
+    c->count = keep;
+    pthread_mutex_unlock(&D.mu);
+    return 1;
+}
+
+EXPORT unsigned td_get_num_input_buffers(TdConn *c) { return c ? c->cap : 0; }
+
+EXPORT void td_flush(TdConn *c)
+{
+    if (!c) return;
+    pthread_mutex_lock(&D.mu);
+    c->count = 0;
+    pthread_mutex_unlock(&D.mu);
+}
