@@ -23,6 +23,7 @@
 #include <pthread.h>
 #include <dlfcn.h>
 #include <unistd.h>
+#include <math.h>
 #include "touchdev.h"
 
 #define EXPORT __attribute__((visibility("default")))
@@ -149,6 +150,8 @@ static struct {
     TdConn *conns;
 } D = { PTHREAD_MUTEX_INITIALIZER, PTHREAD_COND_INITIALIZER };
 
+static void emit(const uint8_t *r);
+
 static void lib_dir(char *out, size_t n)
 {
     Dl_info info;
@@ -196,6 +199,8 @@ static void at_exit(void)
     pthread_mutex_unlock(&D.mu);
 }
 
+static void *touch_thread(void *arg);
+
 /* Called with D.mu held. */
 static void dev_init(void)
 {
@@ -240,8 +245,53 @@ static void dev_init(void)
     D.ap_end = (uint32_t)cfg_int("Memory", "APEnd", 0x1FFFF);
     D.flash = malloc(D.flash_size);
     state_load();
-    D.touch_mode = 0;
+    D.touch_mode = (int)cfg_int("Touch", "StartMode", 0xFF);
     atexit(at_exit);
+    if (cfg_int("Touch", "Fingers", 0) > 0) {
+        pthread_t t;
+        pthread_attr_t at;
+        pthread_attr_init(&at);
+        pthread_attr_setdetachstate(&at, PTHREAD_CREATE_DETACHED);
+        pthread_create(&t, &at, touch_thread, NULL);
+        pthread_attr_destroy(&at);
+    }
+}
+
+/* Touch frames: while the controller is in its reporting mode ([Touch] ReportMode, the mode
+ * byte of command F0) and [Touch] Fingers > 0, it sends a touch report 0x48 every 1/Rate s:
+ * groups of 5 bytes [id | tip 0x40, x lo, x hi, y lo, y hi] for each finger, the contact count
+ * at byte 61 and a checksum at 63 that makes the 64 bytes sum to zero. The fingers travel on a
+ * circle around the panel centre, so the coordinates follow the panel resolution. */
+static void *touch_thread(void *arg)
+{
+    (void)arg;
+    long rate = cfg_int("Touch", "Rate", 60), fingers = cfg_int("Touch", "Fingers", 0);
+    if (rate < 1) rate = 1;
+    if (fingers > 10) fingers = 10;
+    unsigned long tick = 0;
+    for (;;) {
+        usleep(1000000 / rate);
+        pthread_mutex_lock(&D.mu);
+        if (D.conns && D.mode == MODE_AP && D.touch_mode == cfg_int("Touch", "ReportMode", 0)) {
+            uint8_t r[IN_LEN] = { 0x48 };
+            for (int f = 0; f < fingers; f++) {
+                double a = (tick % 360) * 3.14159265358979 / 180.0 + f * 2 * 3.14159265358979 / fingers;
+                int x = D.xres / 2 + (int)(D.xres / 4 * cos(a));
+                int y = D.yres / 2 + (int)(D.yres / 4 * sin(a));
+                uint8_t *g = r + 1 + 5 * f;
+                g[0] = (uint8_t)(f | 0x40);
+                g[1] = x & 0xFF; g[2] = (x >> 8) & 0xFF; g[3] = y & 0xFF; g[4] = (y >> 8) & 0xFF;
+            }
+            r[61] = (uint8_t)fingers;
+            unsigned sum = 0;
+            for (int i = 0; i < 63; i++) sum += r[i];
+            r[63] = (uint8_t)(256 - (sum & 0xFF));
+            emit(r);
+            tick += 3;
+        }
+        pthread_mutex_unlock(&D.mu);
+    }
+    return NULL;
 }
 
 static int ready(void)
@@ -645,7 +695,7 @@ static int command(int cmd, const uint8_t *p, int plen)
 {
     switch (cmd) {
     case 0x60:                                             /* software reset */
-        D.touch_mode = 0;
+        D.touch_mode = (int)cfg_int("Touch", "StartMode", 0xFF);
         state_save();
         return 0;
     case 0x68:                                             /* 55 AA mode: switch firmware mode */
