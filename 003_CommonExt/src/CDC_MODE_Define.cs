@@ -120,6 +120,8 @@ namespace CommonExt
             UNIFORMITY_BK,
             [System.ComponentModel.Description("UNIFORMITY_WAKEUP")]
             UNIFORMITY_WAKEUP,
+            [System.ComponentModel.Description("HW Key AA")]
+            TF_HW_AA,
         }
 
         public enum CDC_Type_Self
@@ -251,6 +253,9 @@ namespace CommonExt
             public _CDC_Signed CDC_Signed_Mutual;
             public _DATA_Resolution DATA_Resolution_Self;
             public _CDC_Signed CDC_Signed_Self;
+            public int Mutual_CDC_Command;
+            public int Self_CDC_Command;
+            public int MutualKey_CDC_Command;
 
             public CDC_Contain(object[] Items)
             {
@@ -265,6 +270,9 @@ namespace CommonExt
                 CDC_Signed_Mutual = (_CDC_Signed)Items[8];
                 DATA_Resolution_Self = (_DATA_Resolution)Items[9];
                 CDC_Signed_Self = (_CDC_Signed)Items[10];
+                Mutual_CDC_Command = (int)Mutual_CDC_Name;
+                Self_CDC_Command = (int)Self_CDC_Name;
+                MutualKey_CDC_Command = (int)Key_CDC_Name;
             }
         }
     }
@@ -416,6 +424,18 @@ namespace CommonExt
             MC_FSEL,
             [Description("Range,1~100;Default,10")]
             Frame,
+            [Description("Range,0~65535;Default,0")]
+            pOST_I,
+            [Description("Range,0~255;Default,0")]
+            Y_Amount_L,
+            [Description("Range,0~255;Default,0")]
+            Y_Amount_H,
+            [Description("Range,0~255;Default,0")]
+            Y_GAP,
+            [Description("Range,0~255;Default,0")]
+            Y_Pixel,
+            [Description("Range,0~65535;Default,0")]
+            WInFo_Checksum,
         }
 
         /// <summary>
@@ -464,6 +484,9 @@ namespace CommonExt
             public enCDCSMStyle CDC_Data_Style;
             public int MutualCDC_CMD;
             public int SelfCDC_CMD;
+            public int MutualKey_CDC_CMD;
+            public int SelfKey_CDC_CMD;
+            public int Pen_CDC_CMD;
 
             public CDC_Contain(object[] Items)
             {
@@ -478,6 +501,9 @@ namespace CommonExt
                 CDC_Data_Style = (enCDCSMStyle)Items[8];
                 MutualCDC_CMD = (int)Mutual_CDC_Name;
                 SelfCDC_CMD = (int)Self_CDC_Name;
+                MutualKey_CDC_CMD = (int)MutualKey_CDC_Name;
+                SelfKey_CDC_CMD = (int)SelfKey_CDC_Name;
+                Pen_CDC_CMD = (int)Pen_CDC_Name;
             }
         }
     }

@@ -82,48 +82,12 @@ namespace CommonExt
         ST_Current,
         [System.ComponentModel.Description("ITEM_NAME:ST_Draw:NULL")]
         ST_Draw,
-        [System.ComponentModel.Description("ITEM_NAME:OpenTest:NULL")]
-        OpenTest,
-        [System.ComponentModel.Description("ITEM_NAME:Version_info:NULL")]
-        Version_info,
-        [System.ComponentModel.Description("ITEM_NAME:IC_VerifyTest:NULL")]
-        IC_VerifyTest,
-        [System.ComponentModel.Description("ITEM_NAME:GPIOTest:NULL")]
-        GPIOTest,
-        [System.ComponentModel.Description("ITEM_NAME:ChargeCurve:NULL")]
-        ChargeCurve,
-        [System.ComponentModel.Description("ITEM_NAME:FrequencyScan:NULL")]
-        FrequencyScan,
-        [System.ComponentModel.Description("ITEM_NAME:ShortTest:NULL")]
-        ShortTest,
-        [System.ComponentModel.Description("ITEM_NAME:vbUniformityTest:NULL")]
-        vbUniformityTest,
-        [System.ComponentModel.Description("ITEM_NAME:LineTest:NULL")]
-        LineTest,
-        [System.ComponentModel.Description("ITEM_NAME:MicroOpenTest:NULL")]
-        MicroOpenTest,
-        [System.ComponentModel.Description("ITEM_NAME:P2PTest:NULL")]
-        P2PTest,
-        [System.ComponentModel.Description("ITEM_NAME:PowerTest:NULL")]
-        PowerTest,
-        [System.ComponentModel.Description("ITEM_NAME:CurrentTest:NULL")]
-        CurrentTest,
-        [System.ComponentModel.Description("ITEM_NAME:SRAMTest:NULL")]
-        SRAMTest,
-        [System.ComponentModel.Description("ITEM_NAME:FWFixed:NULL")]
-        FWFixed,
-        [System.ComponentModel.Description("ITEM_NAME:IC_Verify:NULL")]
-        IC_Verify,
         [System.ComponentModel.Description("ITEM_NAME:Item_GPIO_Test:NULL")]
         Item_GPIO_Test,
         [System.ComponentModel.Description("ITEM_NAME:Item_DownloadFW:NULL")]
         Item_DownloadFW,
         [System.ComponentModel.Description("ITEM_NAME:Item_Short_Test:NULL")]
         Item_Short_Test,
-        [System.ComponentModel.Description("ITEM_NAME:Open_Test:NULL")]
-        Open_Test,
-        [System.ComponentModel.Description("ITEM_NAME:MicroOpen_Test:NULL")]
-        MicroOpen_Test,
         [System.ComponentModel.Description("ITEM_NAME:TestItem_RAWDATA_TEST:NULL")]
         TestItem_RAWDATA_TEST,
         [System.ComponentModel.Description("ITEM_NAME:TestItem_MICRO_OPEN:NULL")]
@@ -132,10 +96,6 @@ namespace CommonExt
         TestItem_UNIFORMITY_TEST,
         [System.ComponentModel.Description("ITEM_NAME:SensorTest_LineTest:NULL")]
         SensorTest_LineTest,
-        [System.ComponentModel.Description("ITEM_NAME:FirmwareFixed:NULL")]
-        FirmwareFixed,
-        [System.ComponentModel.Description("ITEM_NAME:FW_Verify:NULL")]
-        FW_Verify,
         [System.ComponentModel.Description("ITEM_NAME:Short:NULL")]
         Short,
         [System.ComponentModel.Description("ITEM_NAME:IC:NULL")]
@@ -210,20 +170,14 @@ namespace CommonExt
         vbGPIOTest,
         [System.ComponentModel.Description("ITEM_NAME:Outside_Cmd:NULL")]
         Outside_Cmd,
-        [System.ComponentModel.Description("ITEM_NAME:FWVerify:NULL")]
-        FWVerify,
         [System.ComponentModel.Description("ITEM_NAME:PaintTest:NULL")]
         PaintTest,
         [System.ComponentModel.Description("ITEM_NAME:RTX_Curve_Vertify:NULL")]
         RTX_Curve_Vertify,
-        [System.ComponentModel.Description("ITEM_NAME:ChargeCurveTest:NULL")]
-        ChargeCurveTest,
         [System.ComponentModel.Description("ITEM_NAME:Coordinate_Roughness:NULL")]
         Coordinate_Roughness,
         [System.ComponentModel.Description("ITEM_NAME:FrequencyScan_SetDump1:NULL")]
         FrequencyScan_SetDump1,
-        [System.ComponentModel.Description("ITEM_NAME:GPIO_Test:NULL")]
-        GPIO_Test,
     }
 
     public struct Save_Info

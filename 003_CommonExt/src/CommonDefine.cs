@@ -824,8 +824,6 @@ namespace CommonExt
         Detect_Sensor_Ready,
         [System.ComponentModel.Description("TP_frNVDD_toOS")]
         TP_frNVDD_toOS,
-        [System.ComponentModel.Description("FPC_Mode")]
-        FPC_Mode,
         [System.ComponentModel.Description("PTL")]
         PTL,
         [System.ComponentModel.Description("TAP_Mode2")]

@@ -324,6 +324,7 @@ namespace CommonExt
         {
             public IntPtr dev = IntPtr.Zero;
             public IntPtr update = IntPtr.Zero;
+            public IntPtr cdc = IntPtr.Zero;
         }
     }
 

@@ -63,6 +63,10 @@ namespace CommonExt
 
 
         public Dictionary<enSelf, int[]> SelfData = new Dictionary<enSelf, int[]>();
+        /// <summary>
+        /// Which self axis holds the X (and which the Y) channel data.
+        /// </summary>
+        public Dictionary<enSelf, enSelf> SelfData_XorY = new Dictionary<enSelf, enSelf>() { { enSelf.X, enSelf.X }, { enSelf.Y, enSelf.Y } };
         public Dictionary<enSelf, int[]> SelfData_Max = new Dictionary<enSelf, int[]>();
         public Dictionary<enSelf, int[]> SelfData_Min = new Dictionary<enSelf, int[]>();
 

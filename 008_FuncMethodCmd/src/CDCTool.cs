@@ -72,20 +72,20 @@ namespace FuncMethodCmd
             // m_iDev must be a valid index into lsMain_USBDevInfo. Otherwise this line throws
             // before any file is created.
             string str = StaticVar.lsMain_USBDevInfo[this.m_iDev].stuDeviceType.Desc();
-            LogInfo.Append(CDC.CDC_INFO_TAG.CDC_INFO_LOG_HEADER.format_str_helper("Contoso Test Studio Utility : CDC V.{0}", (object)this.m_ProductVersion));
-            LogInfo.Append(CDC.CDC_INFO_TAG.CDC_INFO_IC_TYPE.format_str_helper("{0}", (object)this.LocalVariable.Var_Multi.DevPanelInfo.MCU));
-            LogInfo.Append(CDC.CDC_INFO_TAG.CDC_INFO_PTL_TYPE.format_str_helper("{0}_{1}", (object)this.LocalVariable.Var_Multi.ProtocolType, (object)str));
+            LogInfo.Append(format_str_helper(CDC.CDC_INFO_TAG.CDC_INFO_LOG_HEADER, "Contoso Test Studio Utility : CDC V.{0}", (object)this.m_ProductVersion));
+            LogInfo.Append(format_str_helper(CDC.CDC_INFO_TAG.CDC_INFO_IC_TYPE, "{0}", (object)this.LocalVariable.Var_Multi.DevPanelInfo.MCU));
+            LogInfo.Append(format_str_helper(CDC.CDC_INFO_TAG.CDC_INFO_PTL_TYPE, "{0}_{1}", (object)this.LocalVariable.Var_Multi.ProtocolType, (object)str));
             // For protocol v6.0, the data format is written as fixed 16-bit and the over-8-bits
             // flag as always true. Other protocols take both from the selected resolution.
             if (this.LocalVariable.Var_Multi.ProtocolType == enPROTOCOL.V6)
             {
-                LogInfo.Append(CDC.CDC_INFO_TAG.CDC_INFO_SENSING_METHOD.format_str_helper((object)this.LocalVariable.VarCDCTool_Multi.V6_NowSelect_CDC.Mutual_CDC_Name));
+                LogInfo.Append(format_str_helper(CDC.CDC_INFO_TAG.CDC_INFO_SENSING_METHOD, (object)this.LocalVariable.VarCDCTool_Multi.V6_NowSelect_CDC.Mutual_CDC_Name));
                 // When no pen sub-mode is set, the CDC type is the mutual mode name. Otherwise the
                 // stored sub-mode is cast to the enum of the parsed pen type. A pen type outside
                 // MPP, USI and WGP adds no CDC type line.
                 if (this.LocalVariable.VarCDCTool_Multi.PenMode_SubName == null)
                 {
-                    LogInfo.Append(CDC.CDC_INFO_TAG.CDC_INFO_CDC_TYPE.format_str_helper((object)this.LocalVariable.VarCDCTool_Multi.V6_NowSelect_CDC.Mutual_CDC_Name));
+                    LogInfo.Append(format_str_helper(CDC.CDC_INFO_TAG.CDC_INFO_CDC_TYPE, (object)this.LocalVariable.VarCDCTool_Multi.V6_NowSelect_CDC.Mutual_CDC_Name));
                 }
                 else
                 {
@@ -94,34 +94,34 @@ namespace FuncMethodCmd
                     switch (selectType)
                     {
                         case Pen_CDC_Format.enPenType.MPP:
-                            LogInfo.Append(CDC.CDC_INFO_TAG.CDC_INFO_CDC_TYPE.format_str_helper("{0}", (object)(Pen_CDC_Format.TEST_MODE_PEN_MPP)this.LocalVariable.VarCDCTool_Multi.PenMode_SubName));
+                            LogInfo.Append(format_str_helper(CDC.CDC_INFO_TAG.CDC_INFO_CDC_TYPE, "{0}", (object)(Pen_CDC_Format.TEST_MODE_PEN_MPP)this.LocalVariable.VarCDCTool_Multi.PenMode_SubName));
                             break;
                         case Pen_CDC_Format.enPenType.USI:
-                            LogInfo.Append(CDC.CDC_INFO_TAG.CDC_INFO_CDC_TYPE.format_str_helper("{0}", (object)(Pen_CDC_Format.TEST_MODE_PEN_USI)this.LocalVariable.VarCDCTool_Multi.PenMode_SubName));
+                            LogInfo.Append(format_str_helper(CDC.CDC_INFO_TAG.CDC_INFO_CDC_TYPE, "{0}", (object)(Pen_CDC_Format.TEST_MODE_PEN_USI)this.LocalVariable.VarCDCTool_Multi.PenMode_SubName));
                             break;
                         case Pen_CDC_Format.enPenType.WGP:
-                            LogInfo.Append(CDC.CDC_INFO_TAG.CDC_INFO_CDC_TYPE.format_str_helper("{0}", (object)(Pen_CDC_Format.TEST_MODE_PEN_WGP)this.LocalVariable.VarCDCTool_Multi.PenMode_SubName));
+                            LogInfo.Append(format_str_helper(CDC.CDC_INFO_TAG.CDC_INFO_CDC_TYPE, "{0}", (object)(Pen_CDC_Format.TEST_MODE_PEN_WGP)this.LocalVariable.VarCDCTool_Multi.PenMode_SubName));
                             break;
                     }
                 }
-                LogInfo.Append(CDC.CDC_INFO_TAG.CDC_INFO_DATA_FORMAT.format_str_helper("_16_Bits"));
-                LogInfo.Append(CDC.CDC_INFO_TAG.CDC_INFO_OVER_8BITS.format_str_helper(bool.TrueString));
+                LogInfo.Append(format_str_helper(CDC.CDC_INFO_TAG.CDC_INFO_DATA_FORMAT, "_16_Bits"));
+                LogInfo.Append(format_str_helper(CDC.CDC_INFO_TAG.CDC_INFO_OVER_8BITS, bool.TrueString));
             }
             else
             {
-                LogInfo.Append(CDC.CDC_INFO_TAG.CDC_INFO_SENSING_METHOD.format_str_helper("{0}", (object)this.LocalVariable.VarCDCTool_Multi.V3_NowSelect_CDC.Mutual_CDC_Name));
-                LogInfo.Append(CDC.CDC_INFO_TAG.CDC_INFO_CDC_TYPE.format_str_helper("{0}", (object)this.LocalVariable.VarCDCTool_Multi.V3_NowSelect_CDC.Mutual_CDC_Name));
-                LogInfo.Append(CDC.CDC_INFO_TAG.CDC_INFO_DATA_FORMAT.format_str_helper("{0}", (object)this.LocalVariable.VarCDCTool_Multi.V3_NowSelect_CDC.DATA_Resolution_Mutual));
-                LogInfo.Append(CDC.CDC_INFO_TAG.CDC_INFO_OVER_8BITS.format_str_helper("{0}", (object)(this.LocalVariable.VarCDCTool_Multi.V3_NowSelect_CDC.DATA_Resolution_Mutual == V3_CDC_MODE_Define._DATA_Resolution._16_BITS)));
+                LogInfo.Append(format_str_helper(CDC.CDC_INFO_TAG.CDC_INFO_SENSING_METHOD, "{0}", (object)this.LocalVariable.VarCDCTool_Multi.V3_NowSelect_CDC.Mutual_CDC_Name));
+                LogInfo.Append(format_str_helper(CDC.CDC_INFO_TAG.CDC_INFO_CDC_TYPE, "{0}", (object)this.LocalVariable.VarCDCTool_Multi.V3_NowSelect_CDC.Mutual_CDC_Name));
+                LogInfo.Append(format_str_helper(CDC.CDC_INFO_TAG.CDC_INFO_DATA_FORMAT, "{0}", (object)this.LocalVariable.VarCDCTool_Multi.V3_NowSelect_CDC.DATA_Resolution_Mutual));
+                LogInfo.Append(format_str_helper(CDC.CDC_INFO_TAG.CDC_INFO_OVER_8BITS, "{0}", (object)(this.LocalVariable.VarCDCTool_Multi.V3_NowSelect_CDC.DATA_Resolution_Mutual == V3_CDC_MODE_Define._DATA_Resolution._16_BITS)));
             }
-            LogInfo.Append(CDC.CDC_INFO_TAG.CDC_INFO_MCU_TYPE.format_str_helper("{0}", (object)this.LocalVariable.Var_Multi.DevPanelInfo.MCU));
-            LogInfo.Append(CDC.CDC_INFO_TAG.CDC_INFO_KEY_CNTS.format_str_helper((object)this.LocalVariable.Var_Multi.DevPanelInfo.iKeyAmounts));
-            LogInfo.Append(CDC.CDC_INFO_TAG.CDC_INFO_SUPPORT_KEY.format_str_helper((object)this.LocalVariable.VarCDCTool_Multi.IsHW_Key(this.LocalVariable.Var_Multi.DevPanelInfo.g_KeyInfo.Key_Mode)));
-            LogInfo.Append(CDC.CDC_INFO_TAG.CDC_INFO_KEY_MODE.format_str_helper((object)this.LocalVariable.Var_Multi.DevPanelInfo.g_KeyInfo.Key_Mode));
+            LogInfo.Append(format_str_helper(CDC.CDC_INFO_TAG.CDC_INFO_MCU_TYPE, "{0}", (object)this.LocalVariable.Var_Multi.DevPanelInfo.MCU));
+            LogInfo.Append(format_str_helper(CDC.CDC_INFO_TAG.CDC_INFO_KEY_CNTS, (object)this.LocalVariable.Var_Multi.DevPanelInfo.iKeyAmounts));
+            LogInfo.Append(format_str_helper(CDC.CDC_INFO_TAG.CDC_INFO_SUPPORT_KEY, (object)this.LocalVariable.VarCDCTool_Multi.IsHW_Key(this.LocalVariable.Var_Multi.DevPanelInfo.g_KeyInfo.Key_Mode)));
+            LogInfo.Append(format_str_helper(CDC.CDC_INFO_TAG.CDC_INFO_KEY_MODE, (object)this.LocalVariable.Var_Multi.DevPanelInfo.g_KeyInfo.Key_Mode));
             // The pen type is logged only when the pen bit of CDC_Data_Style is set and the panel
             // reports a pen type.
             if (((int)this.LocalVariable.VarCDCTool_Multi.CDC_Data_Style & (int)V3_CDC_MODE_Define._CDC_Data_Style_Mask._Pen) == (int)V3_CDC_MODE_Define._CDC_Data_Style_Mask._Pen && this.LocalVariable.Var_Multi.DevPanelInfo.SupportPenType != Pen_CDC_Format.enPenType.None)
-                LogInfo.Append(CDC.CDC_INFO_TAG.CDC_INFO_PEN_TYPE.format_str_helper((object)this.LocalVariable.Var_Multi.DevPanelInfo.SupportPenType));
+                LogInfo.Append(format_str_helper(CDC.CDC_INFO_TAG.CDC_INFO_PEN_TYPE, (object)this.LocalVariable.Var_Multi.DevPanelInfo.SupportPenType));
             // The handle is stored in shared state. Every later WriteRawData call writes through
             // it, so this header must be written before any frame is recorded.
             this.LocalVariable.VarCDCTool_Multi.handle = CDC.CreateCdcHandle(this.LocalVariable.Var_Multi.DevPanelInfo.iAA_X, this.LocalVariable.Var_Multi.DevPanelInfo.iAA_Y, this.LocalVariable.Var_Multi.DevPanelInfo.iKeyAmounts, path);

@@ -378,7 +378,7 @@ namespace FuncMethodCmd
 
             if (LocalVariable.Var_Multi.DevPanelInfo.iKeyAmounts > 0)
             {
-                var key_loc = String.Join(",", LocalVariable.Var_Multi.DevPanelInfo.g_KeyInfo.Key_Template.Select(x => String.Format("(Start:({0} {1}) W:{2} H:{3})", x.Start_Point.X, x.Start_Point.Y, x.Btn_W, x.Btn_H)));
+                var key_loc = String.Join(",", LocalVariable.Var_Multi.DevPanelInfo.g_KeyInfo.Key_Template.Select(x => String.Format("(Start:({0} {1}) W:{2} H:{3})", x.Start_Point.X, x.Start_Point.Y, x.iWidth, x.iHeight)));
                 log_string += GenLog.format_str_helper(GenLog.Painting.PAINT_INFO_TAG.PAINT_INFO_KEY_SIZE,
                                                 key_loc);
             }

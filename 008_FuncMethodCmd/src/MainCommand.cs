@@ -91,7 +91,58 @@ namespace FuncMethodCmd
             Set_FlashErase_CE = 0xCE,
             BlockCRC_CF = 0xCF,
             Write_ROM_Data_B0 = 0xB0,
+            SetPanelType_0X28 = 0x28,
         }
+        /// <summary>
+        /// Key information and flash/tuning reads of the V6 Wi-Fi and HID flows.
+        /// </summary>
+        public enum TP_CMD_0XA
+        {
+            Host_Read_DataAddress_FLASH = 0x00,
+            Get_Key_Info_22 = 0x22,
+            KeyInfo_Read = 0x22,
+            mp_flash_get_tuning_data = 0x65,
+        }
+        public enum TP_CMD_0XB
+        {
+            Set_CDC_init_38 = 0x38,
+        }
+        public enum TP_REG_0X2
+        {
+            ReadReadRegister = 0x2A,
+        }
+        /// <summary>
+        /// Packet heads of the TP commands: extended (0xA3), immediate packet read (0xA4) and
+        /// tuning-page write (0x65 = 101).
+        /// </summary>
+        public enum enum_TP_CMD
+        {
+            TP_CMD_EXTEND = 0xA3,
+            TP_CMD_READ_TP_PACKET_IMMEDIATELY = 0xA4,
+            TP_CMD_WRITE_TO_TUNING_PAGE = 0x65,
+        }
+        public enum enum_KEY_MODE
+        {
+            Normal = 0,
+            Advance = 1,
+        }
+        /// <summary>
+        /// SystemBusy byte of the status reply; BUSY_I2C_NACK is set by the tool when the bridge
+        /// reports an I2C NACK.
+        /// </summary>
+        public enum enum_BUSY_STATE
+        {
+            BUSY_Free = 0x50,
+            BUSY_CDC = 0x51,
+            BUSY_I2C_NACK = -1,
+        }
+        /// <summary>
+        /// Report IDs of commands (output report 3), key CDC (263-byte) and CDC (1031-byte) feature reads.
+        /// </summary>
+        public const CommonExt.REPORT_ID CMD_ReportID = CommonExt.REPORT_ID._0X03;
+        public const CommonExt.REPORT_ID CMD_ReportID_Key = CommonExt.REPORT_ID._0X07;
+        public const CommonExt.REPORT_ID CMD_ReportID_CDC = CommonExt.REPORT_ID._0X08;
+
         public enum TP_CMD_0XE
         {
             Get_AllDriven_X_Data_E0 = 0xE0,

@@ -283,7 +283,7 @@ namespace FuncMethodCmd
             // for panels without keys.
             if (m_Paint_LocalVar.Var_Multi.DevPanelInfo.iKeyAmounts > 0)
             {
-                string sKey = string.Join(",", m_Paint_LocalVar.Var_Multi.DevPanelInfo.g_KeyInfo.Key_Template.Select(x => string.Format("(Start:({0} {1}) W:{2} H:{3})", x.Start_Point.X, x.Start_Point.Y, x.Btn_W, x.Btn_H)));
+                string sKey = string.Join(",", m_Paint_LocalVar.Var_Multi.DevPanelInfo.g_KeyInfo.Key_Template.Select(x => string.Format("(Start:({0} {1}) W:{2} H:{3})", x.Start_Point.X, x.Start_Point.Y, x.iWidth, x.iHeight)));
                 formatted += GenLog.format_str_helper(GenLog.Painting.PAINT_INFO_TAG.PAINT_INFO_KEY_SIZE, "{0}", sKey);
             }
             formatted += GenLog.format_str_helper(GenLog.Painting.PAINT_INFO_TAG.PAINT_INFO_PEN_TYPE, m_FlowClass.LocalVariable.Var_Multi.DevPanelInfo.SupportPenType);
@@ -348,7 +348,7 @@ namespace FuncMethodCmd
             formatted += GenLog.format_str_helper(GenLog.Painting.PAINT_INFO_TAG.PAINT_INFO_KEY_MODE, m_Paint_LocalVar.Var_Multi.DevPanelInfo.g_KeyInfo.Key_Mode);
             if (m_Paint_LocalVar.Var_Multi.DevPanelInfo.iKeyAmounts > 0)
             {
-                string sKey = string.Join(",", m_Paint_LocalVar.Var_Multi.DevPanelInfo.g_KeyInfo.Key_Template.Select(x => string.Format("(Start:({0} {1}) W:{2} H:{3})", x.Start_Point.X, x.Start_Point.Y, x.Btn_W, x.Btn_H)));
+                string sKey = string.Join(",", m_Paint_LocalVar.Var_Multi.DevPanelInfo.g_KeyInfo.Key_Template.Select(x => string.Format("(Start:({0} {1}) W:{2} H:{3})", x.Start_Point.X, x.Start_Point.Y, x.iWidth, x.iHeight)));
                 formatted += GenLog.format_str_helper(GenLog.Painting.PAINT_INFO_TAG.PAINT_INFO_KEY_SIZE, "{0}", sKey);
             }
             formatted += GenLog.format_str_helper(GenLog.Painting.PAINT_INFO_TAG.PAINT_INFO_PEN_TYPE, m_FlowClass.LocalVariable.Var_Multi.DevPanelInfo.SupportPenType);

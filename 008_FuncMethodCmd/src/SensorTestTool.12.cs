@@ -36,7 +36,7 @@ namespace FuncMethodCmd
                                                                     enWM_MSG.WM_MSG_MULTIDEV_MSGBOX,
                                                                     "Tip", LocalVariable.VarSenTest_Multi.lsFPC_Warning[1]);
 
-            var TestResult = ArrTestResult[TestItemNameDefine.OpenTest];
+            var TestResult = ArrTestResult[TestItemNameDefine.enOpenTest];
             // -1 marks the test as started but not finished; it is set to 0 just before the
             // channel loop.
             TestResult.iFailCnts = -1;
@@ -144,8 +144,8 @@ namespace FuncMethodCmd
             GenLog.SensorTest.AddTestLogStr(genlog, LogMsg, LogMsg.Length);
             GenLog.SensorTest.FPC_OpenTest(genlog, Result);
             #endregion
-            vfTestDataGridShowResult(FunType.SenTest_Normal, TestItemNameDefine.OpenTest, TestResult.iFailCnts, true, "");
-            ArrTestResult[TestItemNameDefine.OpenTest] = TestResult;
+            vfTestDataGridShowResult(FunType.SenTest_Normal, TestItemNameDefine.enOpenTest, TestResult.iFailCnts, true, "");
+            ArrTestResult[TestItemNameDefine.enOpenTest] = TestResult;
             if (StaticVar.lsMain_USBDevInfo[m_iSelectedDev].stuDeviceType == DEV_INTERFACE_TYPE.Bridge_USB)
             {
                 // Puts the bridge INT pin back to HiZ after it was driven ON for the test.

@@ -22,27 +22,27 @@ namespace FuncMethodCmd
         private void RegeistTestFunc()
         {
             this.delTestFlow = new Dictionary<TestItemNameDefine, delScriptFunc>();
-            this.delTestFlow.Add(TestItemNameDefine.Version_info, new delScriptFunc(this.FW_Verify_API));
-            this.delTestFlow.Add(TestItemNameDefine.IC_VerifyTest, new delScriptFunc(this.IC_VerifyTest_API));
-            this.delTestFlow.Add(TestItemNameDefine.GPIOTest, new delScriptFunc(this.GPIOTest_API));
-            this.delTestFlow.Add(TestItemNameDefine.ChargeCurve, new delScriptFunc(this.ChargeCurve_API));
-            this.delTestFlow.Add(TestItemNameDefine.FrequencyScan, new delScriptFunc(this.FrequencyScan_API));
-            this.delTestFlow.Add(TestItemNameDefine.ShortTest, new delScriptFunc(this.ShortTest_API));
-            this.delTestFlow.Add(TestItemNameDefine.OpenTest, new delScriptFunc(this.OpenTest_API));
-            this.delTestFlow.Add(TestItemNameDefine.vbUniformityTest, new delScriptFunc(this.vbUniformityTest_API));
+            this.delTestFlow.Add(TestItemNameDefine.enUpgrade, new delScriptFunc(this.FW_Verify_API));
+            this.delTestFlow.Add(TestItemNameDefine.enPanel_Info, new delScriptFunc(this.IC_VerifyTest_API));
+            this.delTestFlow.Add(TestItemNameDefine.enGpio_Test, new delScriptFunc(this.GPIOTest_API));
+            this.delTestFlow.Add(TestItemNameDefine.enChargeCurveTest, new delScriptFunc(this.ChargeCurve_API));
+            this.delTestFlow.Add(TestItemNameDefine.enFrequencyScan, new delScriptFunc(this.FrequencyScan_API));
+            this.delTestFlow.Add(TestItemNameDefine.enShortTest, new delScriptFunc(this.ShortTest_API));
+            this.delTestFlow.Add(TestItemNameDefine.enOpenTest, new delScriptFunc(this.OpenTest_API));
+            this.delTestFlow.Add(TestItemNameDefine.enUniformityTest, new delScriptFunc(this.vbUniformityTest_API));
             // P2PTest is registered only when the protocol version is above AP_602.
             // Protocol_VerNum must therefore be set by bReadProtocol before this runs; on a failed
             // read it stays 0.0, so P2PTest is left out.
             if (this.LocalVariable.Var_Multi.Protocol_VerNum > Ver.AP_602)
             {
-                this.delTestFlow.Add(TestItemNameDefine.P2PTest, new delScriptFunc(this.P2PTest_API));
+                this.delTestFlow.Add(TestItemNameDefine.enP2PTest, new delScriptFunc(this.P2PTest_API));
             }
-            this.delTestFlow.Add(TestItemNameDefine.LineTest, new delScriptFunc(this.LineTest_API));
-            this.delTestFlow.Add(TestItemNameDefine.MicroOpenTest, new delScriptFunc(this.MicroOpenTest_API));
-            this.delTestFlow.Add(TestItemNameDefine.PowerTest, new delScriptFunc(this.PowerTest_API));
-            this.delTestFlow.Add(TestItemNameDefine.CurrentTest, new delScriptFunc(this.CurrentTest_API));
-            this.delTestFlow.Add(TestItemNameDefine.SRAMTest, new delScriptFunc(this.SRAMTest_API));
-            this.delTestFlow.Add(TestItemNameDefine.FWFixed, new delScriptFunc(this.FWFixed_API));
+            this.delTestFlow.Add(TestItemNameDefine.enPaintingTest, new delScriptFunc(this.LineTest_API));
+            this.delTestFlow.Add(TestItemNameDefine.enMicroOpenTest, new delScriptFunc(this.MicroOpenTest_API));
+            this.delTestFlow.Add(TestItemNameDefine.enPowerTest, new delScriptFunc(this.PowerTest_API));
+            this.delTestFlow.Add(TestItemNameDefine.enCurrentTest, new delScriptFunc(this.CurrentTest_API));
+            this.delTestFlow.Add(TestItemNameDefine.enSRAMTest, new delScriptFunc(this.SRAMTest_API));
+            this.delTestFlow.Add(TestItemNameDefine.enFWFixed, new delScriptFunc(this.FWFixed_API));
         }
 
         /// <summary>
@@ -339,7 +339,7 @@ namespace FuncMethodCmd
                 switch (tmpTestItemNameDefine)
                 {
                     // LineTest only gathers drawing patterns and adds no raw-data save rules.
-                    case TestItemNameDefine.LineTest:
+                    case TestItemNameDefine.enPaintingTest:
                         _enPaintTestPattern.Add(enPaintTestPattern.P2Pxy);
                         _enPaintTestPattern.Add(enPaintTestPattern.P2Pxy_V);
                         _enPaintTestPattern.Add(enPaintTestPattern.P2PReport_Line);
@@ -350,21 +350,21 @@ namespace FuncMethodCmd
                         _enPaintTestPattern.Add(enPaintTestPattern.P2P_Detail_xy_V);
                         _enPaintTestPattern.Add(enPaintTestPattern.P2P_Detail_R_Line);
                         break;
-                    case TestItemNameDefine.ShortTest:
+                    case TestItemNameDefine.enShortTest:
                         _RawDataSaveCondition.Add(RawDataJudgeCondition.RawDataSave_Time);
                         RawDataSaveFormat.Add(Report_RawDataFormat.ShortTest);
                         break;
-                    case TestItemNameDefine.OpenTest:
+                    case TestItemNameDefine.enOpenTest:
                         _RawDataSaveCondition.Add(RawDataJudgeCondition.RawDataSave_Manually);
                         RawDataSaveFormat.Add(Report_RawDataFormat.Normal);
                         break;
-                    case TestItemNameDefine.MicroOpenTest:
+                    case TestItemNameDefine.enMicroOpenTest:
                         _RawDataSaveCondition.Add(RawDataJudgeCondition.RawDataSave_FreqScan);
                         _RawDataSaveCondition.Add(RawDataJudgeCondition.RawDataSave_EachFreq);
                         RawDataSaveFormat.Add(Report_RawDataFormat.FreqScan_Avg);
                         RawDataSaveFormat.Add(Report_RawDataFormat.FreqScan_EachFreq);
                         break;
-                    case TestItemNameDefine.vbUniformityTest:
+                    case TestItemNameDefine.enUniformityTest:
                         _RawDataSaveCondition.Add(RawDataJudgeCondition.RawDataSave_vbUniformityTest_BK);
                         _RawDataSaveCondition.Add(RawDataJudgeCondition.RawDataSave_vbUniformityTest_Fn);
                         RawDataSaveFormat.Add(Report_RawDataFormat.Normal);
@@ -373,7 +373,7 @@ namespace FuncMethodCmd
                         break;
                     // This case has an effect only when P2PTest was registered, which depends on
                     // the protocol version.
-                    case TestItemNameDefine.P2PTest:
+                    case TestItemNameDefine.enP2PTest:
                         _RawDataSaveCondition.Add(RawDataJudgeCondition.RawDataSave_Time);
                         RawDataSaveFormat.Add(Report_RawDataFormat.Normal);
                         break;
@@ -384,7 +384,7 @@ namespace FuncMethodCmd
 
                 if ( delTestFlow.ContainsKey(tmpTestItemNameDefine))
                 {                    
-                    if (tmpTestItemNameDefine == TestItemNameDefine.LineTest)
+                    if (tmpTestItemNameDefine == TestItemNameDefine.enPaintingTest)
                     {                        
                         // For LineTest the save-condition argument is null and the paint pattern
                         // list goes in the format position.
@@ -456,7 +456,7 @@ namespace FuncMethodCmd
 
                 // The drawing options live in a section named by LineTest's display name, so they
                 // follow whatever Judgement returns for that item.
-                string TestName = Judgement.ReturnTestName(TestItemNameDefine.LineTest);
+                string TestName = Judgement.ReturnTestName(TestItemNameDefine.enPaintingTest);
                 StaticVar.bFull_Screen = _Profile_File.IniReadBool(TestName, "Full_Screen", false);
                 StaticVar.bStartTimerOnTouch = _Profile_File.IniReadBool(TestName, "Paint_StartTimerOnTouch", false);
                 StaticVar.bAutoRotationAngle = _Profile_File.IniReadBool(TestName, "AutoRotationAngle", false);

@@ -151,8 +151,8 @@ namespace FuncMethodCmd
         /// <returns></returns>
         public bool IC_VerifyTest_Init()
         {
-            MultiSenTest_VAR.TestStatus item = ArrTestResult[TestItemNameDefine.IC_Verify];
-            item.Spec_UI_PageName = Judgement.ReturnTestName(TestItemNameDefine.IC_Verify);
+            MultiSenTest_VAR.TestStatus item = ArrTestResult[TestItemNameDefine.enPanel_Info];
+            item.Spec_UI_PageName = Judgement.ReturnTestName(TestItemNameDefine.enPanel_Info);
 
             // One result page. The report name, row header and DataTable arrays are all sized by
             // iResultCnts and indexed together.
@@ -183,7 +183,7 @@ namespace FuncMethodCmd
             AddTestItemAttributes(ref item.SPEC, "YChannel", "0" , "{0}"
                 , enSPECShowType.SingleShowAndCheck, enSPECFormat.Number, enSPECVisible.Visible);
 
-            ArrTestResult[TestItemNameDefine.IC_Verify] = item;
+            ArrTestResult[TestItemNameDefine.enPanel_Info] = item;
             return true;
         }
 
@@ -219,10 +219,10 @@ namespace FuncMethodCmd
             LocalVariable.Var_Multi.MultiDev_SendMSG(StaticVar.MainFormHandle, enWM_MSG.WM_Multi_DeviceControl, (IntPtr)iCnts, (IntPtr)m_iSelectedDev);
 
             iCnts = 1;
-            string Item = string.Format("{0}:{1}", TestItemNameDefine.IC_Verify, m_iSelectedDev);
+            string Item = string.Format("{0}:{1}", TestItemNameDefine.enPanel_Info, m_iSelectedDev);
             LocalVariable.Var_Multi.MultiDev_SendMSG(StaticVar.MainFormHandle, enWM_MSG.WM_MultiDev_Progressbar, (IntPtr)iCnts, Item);
 
-            MultiSenTest_VAR.TestStatus _result = ArrTestResult[TestItemNameDefine.IC_Verify];
+            MultiSenTest_VAR.TestStatus _result = ArrTestResult[TestItemNameDefine.enPanel_Info];
             if (_ItemFunType == FunType.START)
             {
                 m_GBV_globe.m_Flow.g_OpenReadMonitor();
@@ -259,9 +259,9 @@ namespace FuncMethodCmd
                     LocalVariable.VarSenTest_Multi._GridView_Cell.strTotleReult_ErrCode += ErrorMessage.ErrMsg.SensorTest.DeviceNotFound.Desc() + "\r\n";
                 }
             }
-            else if (_Report.ContainsKey(TestItemNameDefine.IC_Verify))
+            else if (_Report.ContainsKey(TestItemNameDefine.enPanel_Info))
             {
-                var vfResult = _Report[TestItemNameDefine.IC_Verify];
+                var vfResult = _Report[TestItemNameDefine.enPanel_Info];
                 // On a retest, a saved report that contains either device error message fails
                 // again without reading any values.
                 bNeedTestFail = (vfResult.Find(x => x.Contains(ErrorMessage.ErrMsg.SensorTest.DeviceNotFound.Desc()))) != null;
@@ -281,8 +281,8 @@ namespace FuncMethodCmd
             {
                 LocalVariable.VarSenTest_Multi.iTotalFailCounts++;
                 _result.iFailCnts++;
-                vfTestDataGridShowResult(_ItemFunType, TestItemNameDefine.IC_Verify, new object[3] { _result.iFailCnts, true, _strMsg });
-                ArrTestResult[TestItemNameDefine.IC_Verify] = _result;
+                vfTestDataGridShowResult(_ItemFunType, TestItemNameDefine.enPanel_Info, new object[3] { _result.iFailCnts, true, _strMsg });
+                ArrTestResult[TestItemNameDefine.enPanel_Info] = _result;
 
                 if (_ItemFunType == FunType.START)
                 {
@@ -360,21 +360,21 @@ namespace FuncMethodCmd
             {
                 // In a saved report the second line that mentions the item holds its value, in the
                 // second comma-separated field.
-                sReadMcu = _Report[TestItemNameDefine.IC_Verify].FindAll(
+                sReadMcu = _Report[TestItemNameDefine.enPanel_Info].FindAll(
                     x => x.Contains(Testitem_IC_Verify.Mcu_Type.ToString()))[1];
                 sReadMcu = sReadMcu.Split(',')[1];
 
-                sReadInterface = _Report[TestItemNameDefine.IC_Verify].FindAll(
+                sReadInterface = _Report[TestItemNameDefine.enPanel_Info].FindAll(
                     x => x.Contains(Testitem_IC_Verify.Interface_Type.ToString()))[1];
                 sReadInterface = sReadInterface.Split(',')[1];
 
-                sReadIcPID = _Report[TestItemNameDefine.IC_Verify].FindAll(
+                sReadIcPID = _Report[TestItemNameDefine.enPanel_Info].FindAll(
                     x => x.Contains(Testitem_IC_Verify.Hid_PID.ToString()))[1];
                 sReadIcPID = sReadIcPID.Split(',')[1];
                 if (!sReadIcPID.Equals("No Judge"))
                     sReadIcPID = sReadIcPID.Remove(0, 2);
 
-                sReadCh = _Report[TestItemNameDefine.IC_Verify].Find(
+                sReadCh = _Report[TestItemNameDefine.enPanel_Info].Find(
                     x => x.Contains("Channel") && x.Contains("X") && x.Contains("Y"));
                 if (sReadCh != null)
                     sReadCh = sReadCh.Split(',')[1].Replace("*", "");
@@ -485,7 +485,7 @@ namespace FuncMethodCmd
             {
                 // A full retest trusts a first report line containing "OK" and marks every field
                 // as passing without comparing values.
-                if(_Report[TestItemNameDefine.IC_Verify][0].Contains("OK"))
+                if(_Report[TestItemNameDefine.enPanel_Info][0].Contains("OK"))
                 {
                     b_sReadMcu = true;
                     b_sReadInterface = true;
@@ -585,8 +585,8 @@ namespace FuncMethodCmd
 
             LocalVariable.Var_Multi.MultiDev_SendMSG(StaticVar.MainFormHandle, enWM_MSG.WM_MultiDev_Progressbar, (IntPtr)iCnts++, Item);
 
-            vfTestDataGridShowResult(_ItemFunType, TestItemNameDefine.IC_Verify, new object[3] { _result.iFailCnts, true, _strMsg });
-            ArrTestResult[TestItemNameDefine.IC_Verify] = _result;
+            vfTestDataGridShowResult(_ItemFunType, TestItemNameDefine.enPanel_Info, new object[3] { _result.iFailCnts, true, _strMsg });
+            ArrTestResult[TestItemNameDefine.enPanel_Info] = _result;
             if (_ItemFunType == FunType.START)
             {
                 m_GBV_globe._DeviceMain.SetTouchMode_API(TouchMode.DebugMode, Command._SWITCH.Dis);
@@ -597,8 +597,8 @@ namespace FuncMethodCmd
             {
                 LocalVariable.VarSenTest_Multi.iTotalFailCounts++;
                 _result.iFailCnts++;
-                vfTestDataGridShowResult(_ItemFunType, TestItemNameDefine.IC_Verify, new object[3] { _result.iFailCnts, true, _strMsg });
-                ArrTestResult[TestItemNameDefine.IC_Verify] = _result;
+                vfTestDataGridShowResult(_ItemFunType, TestItemNameDefine.enPanel_Info, new object[3] { _result.iFailCnts, true, _strMsg });
+                ArrTestResult[TestItemNameDefine.enPanel_Info] = _result;
                 LocalVariable.VarSenTest_Multi.bTestFailStop = true;
                 return false;
             }

@@ -16,19 +16,19 @@ namespace FuncMethodCmd
             // Open settings depend on the station. FPC mode adds channel limits only, and its
             // report pages are built later, at test time. Module mode builds one report page per
             // requested raw data format.
-            MultiSenTest_VAR.TestStatus NowTestitem = this.ArrTestResult[TestItemNameDefine.Open_Test];
-            if (LocalVariable.VarSenTest_Multi.NowStation == SensorTestStation.FPC_Mode)
+            MultiSenTest_VAR.TestStatus NowTestitem = this.ArrTestResult[TestItemNameDefine.enOpenTest];
+            if (LocalVariable.VarSenTest_Multi.NowStation == SensorTestStation.FPC)
             {
                 this.AddTestItemAttributes(ref NowTestitem.SPEC, INI_Name_OpenTest.Report_Col, 1, "{0}", enSPECShowType.Show_UerDefine, enSPECFormat.Integer, enSPECVisible.Sub_Function_Keep_Hide, 10, 1);
                 this.AddTestItemAttributes(ref NowTestitem.SPEC, INI_Name_OpenTest.FPC_Threshold, 1, "{0}", enSPECShowType.Show_UerDefine, enSPECFormat.Integer, enSPECVisible.Sub_Function_Show, int.MaxValue, int.MinValue);
                 this.AddTestItemAttributes(ref NowTestitem.SPEC, INI_Name_OpenTest.FPC_Fail_Limit, 1, "{0}", enSPECShowType.Show_UerDefine, enSPECFormat.Integer, enSPECVisible.Sub_Function_Show, int.MaxValue, int.MinValue);
                 this.AddTestItemAttributes(ref NowTestitem.SPEC, INI_Name_OpenTest.FPC_LowLimit, 1, "{0}", enSPECShowType.Show_UerDefine, enSPECFormat.Integer, enSPECVisible.Sub_Function_Show, int.MaxValue, int.MinValue);
                 this.AddTestItemAttributes(ref NowTestitem.SPEC, INI_Name_OpenTest.FPC_Open_Limit, 1, "{0}", enSPECShowType.Show_UerDefine, enSPECFormat.Integer, enSPECVisible.Sub_Function_Show, int.MaxValue, int.MinValue);
-                NowTestitem.Spec_UI_PageName = Judgement.ReturnTestName(TestItemNameDefine.Open_Test);
+                NowTestitem.Spec_UI_PageName = Judgement.ReturnTestName(TestItemNameDefine.enOpenTest);
             }
             else
             {
-                NowTestitem.Spec_UI_PageName = Judgement.ReturnTestName(TestItemNameDefine.Open_Test);
+                NowTestitem.Spec_UI_PageName = Judgement.ReturnTestName(TestItemNameDefine.enOpenTest);
                 List<string> lsAdd = new List<string>();
                 foreach (Report_RawDataFormat CurFormat in Parameters)
                 {
@@ -52,7 +52,7 @@ namespace FuncMethodCmd
                 this.AddTestItemAttributes(ref NowTestitem.SPEC, INI_Name_OpenTest.ST_Open_ShortCntLimit, 0, "{0}", enSPECShowType.Show_UerDefine, enSPECFormat.Integer, enSPECVisible.Sub_Function_Show_Edit, int.MaxValue, int.MinValue);
             }
             // Stores the edited item back so the changes are kept in ArrTestResult.
-            this.ArrTestResult[TestItemNameDefine.Open_Test] = NowTestitem;  //回存
+            this.ArrTestResult[TestItemNameDefine.enOpenTest] = NowTestitem;  //回存
             return true;
         }
         public bool vbOpenTest_Test(params Object[] Parameters)
@@ -64,18 +64,18 @@ namespace FuncMethodCmd
 
             #region FPC 提示
             // The FPC tip is shown only on a real test, not on retest or log replay.
-            if (_Act == FunType.Real_Test && LocalVariable.VarSenTest_Multi.NowStation == SensorTestStation.FPC_Mode)
+            if (_Act == FunType.Real_Test && LocalVariable.VarSenTest_Multi.NowStation == SensorTestStation.FPC)
             {
                 string strTips = LocalVariable.VarSenTest_Multi.lsFPC_Warning[1];
                 LocalVariable.Var_Multi.MultiDev_SendMSG(StaticVar.MainFormHandle, enWM_MSG.WM_SHOW_MASSAGE_BOX, "Tip", strTips);
             }
             #endregion
 
-            LocalVariable.Var_Multi.MultiDev_SendMSG(StaticVar.MainFormHandle, enWM_MSG.WM_ChangeTotalProcessBar, (IntPtr)TestItemNameDefine.Open_Test, (IntPtr)(this.m_iSelectedDev));
-            string handleAddr = $@"{TestItemNameDefine.Open_Test}:{this.m_iSelectedDev}";
+            LocalVariable.Var_Multi.MultiDev_SendMSG(StaticVar.MainFormHandle, enWM_MSG.WM_ChangeTotalProcessBar, (IntPtr)TestItemNameDefine.enOpenTest, (IntPtr)(this.m_iSelectedDev));
+            string handleAddr = $@"{TestItemNameDefine.enOpenTest}:{this.m_iSelectedDev}";
             LocalVariable.Var_Multi.MultiDev_SendMSG(StaticVar.MainFormHandle, enWM_MSG.WM_UpdateTestProcessBar, (IntPtr)EventParam.Start_Test, handleAddr);
 
-            MultiSenTest_VAR.TestStatus NowTestitem = this.ArrTestResult[TestItemNameDefine.Open_Test];
+            MultiSenTest_VAR.TestStatus NowTestitem = this.ArrTestResult[TestItemNameDefine.enOpenTest];
             // -1 marks the item as not yet judged. MODULE mode resets it to 0 before counting. A
             // value left at -1 is logged as FAIL below.
             NowTestitem.iFailCnts = -1;
@@ -96,16 +96,16 @@ namespace FuncMethodCmd
             bool bResult = false;
             switch (LocalVariable.VarSenTest_Multi.NowStation)
             {
-                case SensorTestStation.FPC_Mode:
+                case SensorTestStation.FPC:
                     bResult = this.FPC_Mode_OpenTest(ref NowTestitem, Limit);                    
                     break;
                 default:
                     bResult = this.MODULE_Mode_OpenTest(_Act, ref NowTestitem, Limit, Parameters);
                     break;
             }
-            LocalVariable.Var_Multi.MultiDev_SendMSG(StaticVar.MainFormHandle, enWM_MSG.WM_UpdateTestProcessBar, (IntPtr)TestItemNameDefine.Open_Test, handleAddr);
-            vfTestDataGridShowResult(_Act, TestItemNameDefine.Open_Test, NowTestitem.iFailCnts, true, strResultMsg);
-            this.ArrTestResult[TestItemNameDefine.Open_Test] = NowTestitem;  //回存
+            LocalVariable.Var_Multi.MultiDev_SendMSG(StaticVar.MainFormHandle, enWM_MSG.WM_UpdateTestProcessBar, (IntPtr)TestItemNameDefine.enOpenTest, handleAddr);
+            vfTestDataGridShowResult(_Act, TestItemNameDefine.enOpenTest, NowTestitem.iFailCnts, true, strResultMsg);
+            this.ArrTestResult[TestItemNameDefine.enOpenTest] = NowTestitem;  //回存
             if (_Act == FunType.Real_Test)
             {
                 // Only an exact fail count of 0 logs PASS. The -1 sentinel and any positive count
@@ -129,7 +129,7 @@ namespace FuncMethodCmd
             // frame is read and allocated.
             iSetFrame = iSetFrame < 1 ? 1 : iSetFrame;
 
-            string handleAddr = $@"{TestItemNameDefine.Open_Test}:{this.SelectedDev}";
+            string handleAddr = $@"{TestItemNameDefine.enOpenTest}:{this.SelectedDev}";
             LocalVariable.Var_Multi.MultiDev_SendMSG(StaticVar.MainFormHandle, enWM_MSG.WM_UpdateTestProcessBar, (IntPtr)TestItem.Open_Test, handleAddr);
 
             #endregion
@@ -178,7 +178,7 @@ namespace FuncMethodCmd
             if (_Act == FunType.ReplayLog || _Act == FunType.ReTest)
             {
                 double[][,] _dumpRawData = new double[1][,];
-                _dumpRawData[0] = (double[,])this.ProcessingRawData_Calculate_ReplayLog(null, TestItemNameDefine.Open_Test);
+                _dumpRawData[0] = (double[,])this.ProcessingRawData_Calculate_ReplayLog(null, TestItemNameDefine.enOpenTest);
                 if (!RawDataCollections.ContainsKey(_Cdc_t))
                 {
                     RawDataCollections.Add(_Cdc_t, _dumpRawData);
@@ -235,7 +235,7 @@ namespace FuncMethodCmd
         protected bool FPC_Mode_OpenTest(ref MultiSenTest_VAR.TestStatus NowTestitem, Dictionary<INI_Name_OpenTest, int> Limit)
         {
             double Dump_time = m_GBV_globe._CDCTool_.ReadResDumpTime();
-            string handleAddr = $@"{TestItemNameDefine.Open_Test}:{this.m_iSelectedDev}";
+            string handleAddr = $@"{TestItemNameDefine.enOpenTest}:{this.m_iSelectedDev}";
 
             #region 1.Init
             LocalVariable.Var_Multi.MultiDev_SendMSG(StaticVar.MainFormHandle, enWM_MSG.WM_UpdateTestProcessBar, (IntPtr)TestItem.Open_Test, handleAddr);
@@ -484,7 +484,7 @@ namespace FuncMethodCmd
         public void FPC_OpenTest_ReportFormatInit(enShortChannel _Ch_Type, int iReportCnts, int _Ch_Type_Cnt, ref MultiSenTest_VAR.TestStatus NowTestitem)
         {
             // Row headers are taken from the shared header list and filtered by axis below.
-            List<string> lsRowHeader = GetShortRowHeader(TestItemNameDefine.Open_Test);
+            List<string> lsRowHeader = GetShortRowHeader(TestItemNameDefine.enOpenTest);
 
             // 依照底下的資訊會寫成
             /*
@@ -587,15 +587,15 @@ namespace FuncMethodCmd
         private bool MicroOpenTest_Init(List<Report_RawDataFormat> Parameters)
         {
             // FPC mode has no micro-open item, so setup reports success without changing anything.
-            if (LocalVariable.VarSenTest_Multi.NowStation == SensorTestStation.FPC_Mode)
+            if (LocalVariable.VarSenTest_Multi.NowStation == SensorTestStation.FPC)
             {
                 return true;
             }
             else
             {
-                MultiSenTest_VAR.TestStatus NowTestitem = this.ArrTestResult[TestItemNameDefine.MicroOpen_Test];
+                MultiSenTest_VAR.TestStatus NowTestitem = this.ArrTestResult[TestItemNameDefine.enMicroOpenTest];
                 this.AddMicroOpenTestItem(ref NowTestitem);
-                NowTestitem.Spec_UI_PageName = Judgement.ReturnTestName(TestItemNameDefine.MicroOpen_Test);
+                NowTestitem.Spec_UI_PageName = Judgement.ReturnTestName(TestItemNameDefine.enMicroOpenTest);
 
                 var _EnumList = EnumTool.EnumToList<MicroOpen_TestItems>();
                 // One report page per MicroOpen_TestItems member, named after that member, so page
@@ -610,7 +610,7 @@ namespace FuncMethodCmd
                 for (int i = 0; i < NowTestitem.iResultCnts; NowTestitem.DT_ReportArr[i++] = new DataTable()) ;
 
                 NowTestitem.IsReportNull = Enumerable.Repeat(true, NowTestitem.iResultCnts).ToList();
-                this.ArrTestResult[TestItemNameDefine.MicroOpen_Test] = NowTestitem;  //回存
+                this.ArrTestResult[TestItemNameDefine.enMicroOpenTest] = NowTestitem;  //回存
             }
 
             return true;

@@ -233,9 +233,9 @@ namespace FuncMethodCmd
 
         internal bool PowerTest_Init()
         {
-            MultiSenTest_VAR.TestStatus devStatus = ArrTestResult[TestItemNameDefine.PowerTest];
+            MultiSenTest_VAR.TestStatus devStatus = ArrTestResult[TestItemNameDefine.enPowerTest];
 
-            devStatus.Spec_UI_PageName = Judgement.ReturnTestName(TestItemNameDefine.PowerTest);
+            devStatus.Spec_UI_PageName = Judgement.ReturnTestName(TestItemNameDefine.enPowerTest);
             devStatus.iResultCnts = 1;
             devStatus.ReportPageName = new string[devStatus.iResultCnts];
             devStatus.ReportPageName[0] = devStatus.Spec_UI_PageName;
@@ -251,7 +251,7 @@ namespace FuncMethodCmd
             AddTestItemAttributes(ref devStatus.SPEC, INI_Name_PowerTest.Total, 2, "{0:X}",
                                                        enSPECShowType.None, enSPECFormat.Int_HEX,
                                                        enSPECVisible.Hide, 0, 0);
-            ArrTestResult[TestItemNameDefine.PowerTest] = devStatus;
+            ArrTestResult[TestItemNameDefine.enPowerTest] = devStatus;
 
             return true;
         }
@@ -264,16 +264,16 @@ namespace FuncMethodCmd
             string pagename = (Parameters.Length > 3 ? (string)Parameters[3] : "");
             //***************************UI Process***************************
             LocalVariable.Var_Multi.MultiDev_SendMSG(StaticVar.MainFormHandle, enWM_MSG.csWM_UI_SET_MainFormReadFlagColor, (IntPtr)(1), (IntPtr)m_iSelectedDev);
-            string sendMsg = string.Format("{0}:{1}", TestItemNameDefine.PowerTest, m_iSelectedDev);
+            string sendMsg = string.Format("{0}:{1}", TestItemNameDefine.enPowerTest, m_iSelectedDev);
             LocalVariable.Var_Multi.MultiDev_SendMSG(StaticVar.MainFormHandle, enWM_MSG.csWM_UI_LST_TabButton, (IntPtr)(0), sendMsg);
 
             //***************************FT_Proc__ALLTest & FT_Proc__UnitTest******
-            if (!_Report.ContainsKey(TestItemNameDefine.PowerTest)) return false;
-            List<string> _reportContant = _Report[TestItemNameDefine.PowerTest];
+            if (!_Report.ContainsKey(TestItemNameDefine.enPowerTest)) return false;
+            List<string> _reportContant = _Report[TestItemNameDefine.enPowerTest];
 
             // devStatus is a working copy. It is written back into ArrTestResult at the end, so
             // changes made before an early return are lost.
-            MultiSenTest_VAR.TestStatus devStatus = ArrTestResult[TestItemNameDefine.PowerTest];// < Change Array Pointer by DateBase >
+            MultiSenTest_VAR.TestStatus devStatus = ArrTestResult[TestItemNameDefine.enPowerTest];// < Change Array Pointer by DateBase >
             var enumList = EnumTool.EnumToList<MPResult_PowerTest>();
             // One table row is made per MPResult_PowerTest value, in enum order, and the row
             // headers follow that same order.
@@ -283,7 +283,7 @@ namespace FuncMethodCmd
             string colname = "Test Result";
             devStatus.DT_ReportArr[0].Columns.Add(colname, typeof(string));
 
-            string Keyword = string.Format("[{0}]", Judgement.ReturnTestName(TestItemNameDefine.PowerTest));
+            string Keyword = string.Format("[{0}]", Judgement.ReturnTestName(TestItemNameDefine.enPowerTest));
             // Value lines are searched from the "(Test Result)" line on. If that line is missing,
             // ichk is -1 and Skip treats it as 0, so the whole report is searched.
             int ichk = _reportContant.FindIndex(x => x.Contains("(Test Result)"));
@@ -334,9 +334,9 @@ namespace FuncMethodCmd
 
             if (act != FunType.FT_Ret__Judge)
                 GenLog.SensorTest.PowerTest(LocalVariable.VarSenTest_Multi.handle, 0, 0, 0, false);
-            vfTestDataGridShowResult(act, TestItemNameDefine.PowerTest, new object[] { devStatus.iFailCnts, true, pagename });
+            vfTestDataGridShowResult(act, TestItemNameDefine.enPowerTest, new object[] { devStatus.iFailCnts, true, pagename });
             LocalVariable.Var_Multi.MultiDev_SendMSG(StaticVar.MainFormHandle, enWM_MSG.csWM_UI_LST_TabButton, (IntPtr)(1), sendMsg);
-            ArrTestResult[TestItemNameDefine.PowerTest] = devStatus;
+            ArrTestResult[TestItemNameDefine.enPowerTest] = devStatus;
             return true;
         }
 
@@ -370,9 +370,9 @@ namespace FuncMethodCmd
 
         internal bool SRAMTest_Init()
         {
-            MultiSenTest_VAR.TestStatus devStatus = ArrTestResult[TestItemNameDefine.SRAMTest];
+            MultiSenTest_VAR.TestStatus devStatus = ArrTestResult[TestItemNameDefine.enSRAMTest];
 
-            devStatus.Spec_UI_PageName = Judgement.ReturnTestName(TestItemNameDefine.SRAMTest);
+            devStatus.Spec_UI_PageName = Judgement.ReturnTestName(TestItemNameDefine.enSRAMTest);
             devStatus.iResultCnts = 1;
             devStatus.ReportPageName = new string[devStatus.iResultCnts];
             devStatus.ReportPageName[0] = devStatus.Spec_UI_PageName;
@@ -385,7 +385,7 @@ namespace FuncMethodCmd
             AddTestItemAttributes(ref devStatus.SPEC, INI_Name_SRAMBist.step, "0x00000007", "",
                                                        enSPECShowType.None, enSPECFormat.TEXT_Tab,
                                                        enSPECVisible.Visible, 0, 0);
-            ArrTestResult[TestItemNameDefine.SRAMTest] = devStatus;
+            ArrTestResult[TestItemNameDefine.enSRAMTest] = devStatus;
 
             return true;
         }
@@ -401,14 +401,14 @@ namespace FuncMethodCmd
             bool bPass = false;
             bool bSupport = false;
 
-            MultiSenTest_VAR.TestStatus devStatus = ArrTestResult[TestItemNameDefine.SRAMTest];
+            MultiSenTest_VAR.TestStatus devStatus = ArrTestResult[TestItemNameDefine.enSRAMTest];
             devStatus.iFailCnts = 0;//initial
 
             string MainResult = string.Empty;
             int row = 1;
 
-            if (_Report.ContainsKey(TestItemNameDefine.SRAMTest))
-                _reportContant = _Report[TestItemNameDefine.SRAMTest];
+            if (_Report.ContainsKey(TestItemNameDefine.enSRAMTest))
+                _reportContant = _Report[TestItemNameDefine.enSRAMTest];
 
             // An empty or missing report counts as a failure.
             if (_reportContant.Count == 0)
@@ -464,11 +464,11 @@ namespace FuncMethodCmd
                 devStatus.IsReportNull[0] = false;
             }
             //***************************FT_Proc__ALLTest & FT_Proc__UnitTest******
-            string sendMsg = string.Format("{0}:{1}", TestItemNameDefine.SRAMTest, SelectedDev);
+            string sendMsg = string.Format("{0}:{1}", TestItemNameDefine.enSRAMTest, SelectedDev);
             LocalVariable.Var_Multi.MultiDev_SendMSG(StaticVar.MainFormHandle, enWM_MSG.csWM_UI_LST_TabButton, (IntPtr)(100), sendMsg);
 
-            vfTestDataGridShowResult(FunType.FT_Proc__ALLTest, TestItemNameDefine.SRAMTest, new object[] { devStatus.iFailCnts, true, "" });
-            ArrTestResult[TestItemNameDefine.SRAMTest] = devStatus;
+            vfTestDataGridShowResult(FunType.FT_Proc__ALLTest, TestItemNameDefine.enSRAMTest, new object[] { devStatus.iFailCnts, true, "" });
+            ArrTestResult[TestItemNameDefine.enSRAMTest] = devStatus;
             return true;
         }
 
@@ -502,9 +502,9 @@ namespace FuncMethodCmd
 
         public virtual bool CurrentTest_Init()
         {
-            MultiSenTest_VAR.TestStatus devStatus = ArrTestResult[TestItemNameDefine.CurrentTest];
+            MultiSenTest_VAR.TestStatus devStatus = ArrTestResult[TestItemNameDefine.enCurrentTest];
 
-            devStatus.Spec_UI_PageName = Judgement.ReturnTestName(TestItemNameDefine.CurrentTest);
+            devStatus.Spec_UI_PageName = Judgement.ReturnTestName(TestItemNameDefine.enCurrentTest);
             devStatus.iResultCnts = 1;
             devStatus.ReportPageName = new string[devStatus.iResultCnts];
             devStatus.ReportPageName[0] = "Current_Test";
@@ -526,7 +526,7 @@ namespace FuncMethodCmd
             AddTestItemAttributes(ref devStatus.SPEC, INI_Name_CurrentTest.Sense_Idle_uA, 290, "{0}",
                                                        enSPECShowType.None, enSPECFormat.Int_HEX,
                                                        enSPECVisible.Visible, 99999, 1);
-            ArrTestResult[TestItemNameDefine.CurrentTest] = devStatus;
+            ArrTestResult[TestItemNameDefine.enCurrentTest] = devStatus;
 
             return true;
         }
@@ -537,14 +537,14 @@ namespace FuncMethodCmd
             bool bPass = false;
             bool bSupport = false;
 
-            MultiSenTest_VAR.TestStatus devStatus = ArrTestResult[TestItemNameDefine.CurrentTest];
+            MultiSenTest_VAR.TestStatus devStatus = ArrTestResult[TestItemNameDefine.enCurrentTest];
             devStatus.iFailCnts = 0;//initial
 
             string[] MainResult = new string[5];
             int row = 1;
 
-            if (_Report.ContainsKey(TestItemNameDefine.CurrentTest))
-                _reportContant = _Report[TestItemNameDefine.CurrentTest];
+            if (_Report.ContainsKey(TestItemNameDefine.enCurrentTest))
+                _reportContant = _Report[TestItemNameDefine.enCurrentTest];
 
             if (_reportContant.Count == 0)
             {
@@ -597,11 +597,11 @@ namespace FuncMethodCmd
                 devStatus.IsReportNull[0] = false;
             }
             //***************************FT_Proc__ALLTest & FT_Proc__UnitTest******
-            string sendMsg = string.Format("{0}:{1}", TestItemNameDefine.CurrentTest, SelectedDev);
+            string sendMsg = string.Format("{0}:{1}", TestItemNameDefine.enCurrentTest, SelectedDev);
             LocalVariable.Var_Multi.MultiDev_SendMSG(StaticVar.MainFormHandle, enWM_MSG.csWM_UI_LST_TabButton, (IntPtr)(100), sendMsg);
 
-            vfTestDataGridShowResult(FunType.FT_Proc__ALLTest, TestItemNameDefine.CurrentTest, new object[] { devStatus.iFailCnts, true, "" });
-            ArrTestResult[TestItemNameDefine.CurrentTest] = devStatus;
+            vfTestDataGridShowResult(FunType.FT_Proc__ALLTest, TestItemNameDefine.enCurrentTest, new object[] { devStatus.iFailCnts, true, "" });
+            ArrTestResult[TestItemNameDefine.enCurrentTest] = devStatus;
 
             return true;
         }
@@ -634,9 +634,9 @@ namespace FuncMethodCmd
 
         public virtual bool FWFixed_Init()
         {
-            MultiSenTest_VAR.TestStatus devStatus = ArrTestResult[TestItemNameDefine.FirmwareFixed];
+            MultiSenTest_VAR.TestStatus devStatus = ArrTestResult[TestItemNameDefine.enFWFixed];
 
-            devStatus.Spec_UI_PageName = Judgement.ReturnTestName(TestItemNameDefine.FirmwareFixed);
+            devStatus.Spec_UI_PageName = Judgement.ReturnTestName(TestItemNameDefine.enFWFixed);
             devStatus.iResultCnts = 1;
             devStatus.ReportPageName = new string[devStatus.iResultCnts];
             devStatus.RowHeaderName = new string[devStatus.iResultCnts][];
@@ -646,7 +646,7 @@ namespace FuncMethodCmd
             AddTestItemAttributes(ref devStatus.SPEC, "Path", "",
                                                        "{0:S}", enSPECShowType.None, enSPECFormat.TEXT_Tab,
                                                        enSPECVisible.Visible, 0, 0);
-            ArrTestResult[TestItemNameDefine.FirmwareFixed] = devStatus;
+            ArrTestResult[TestItemNameDefine.enFWFixed] = devStatus;
 
             return true;
         }
@@ -656,14 +656,14 @@ namespace FuncMethodCmd
             FunType FuncType = (FunType)Parameters[0];
             string pagename = (Parameters.Length > 3 ? (string)Parameters[3] : "");
 
-            MultiSenTest_VAR.TestStatus devStatus = ArrTestResult[TestItemNameDefine.FirmwareFixed];
-            string sendMsg = string.Format("{0}:{1}", TestItemNameDefine.FirmwareFixed, m_iSelectedDev);
+            MultiSenTest_VAR.TestStatus devStatus = ArrTestResult[TestItemNameDefine.enFWFixed];
+            string sendMsg = string.Format("{0}:{1}", TestItemNameDefine.enFWFixed, m_iSelectedDev);
             LocalVariable.Var_Multi.MultiDev_SendMSG(StaticVar.MainFormHandle, enWM_MSG.csWM_UI_LST_TabButton, (IntPtr)(0), sendMsg);
 
             // The report line is found by the part after ':' in the item's description. Any "NG"
             // in it counts as one failure. If no line matches, strReport is null and Contains
             // throws.
-            string strReport = _Report[TestItemNameDefine.FirmwareFixed].Find(x => x.Contains(TestItemNameDefine.FirmwareFixed.DescArr(':')[1]));
+            string strReport = _Report[TestItemNameDefine.enFWFixed].Find(x => x.Contains(TestItemNameDefine.enFWFixed.DescArr(':')[1]));
             if (!strReport.Contains("NG"))
                 devStatus.iFailCnts = 0;
             else
@@ -672,8 +672,8 @@ namespace FuncMethodCmd
             if (FuncType != FunType.FT_Ret__Judge)
                 GenLog.SensorTest.FwFixed(LocalVariable.VarSenTest_Multi.handle, false, false);
 
-            vfTestDataGridShowResult(FuncType, TestItemNameDefine.FirmwareFixed, new object[] { devStatus.iFailCnts, false, "" });
-            ArrTestResult[TestItemNameDefine.FirmwareFixed] = devStatus;
+            vfTestDataGridShowResult(FuncType, TestItemNameDefine.enFWFixed, new object[] { devStatus.iFailCnts, false, "" });
+            ArrTestResult[TestItemNameDefine.enFWFixed] = devStatus;
             // This always returns false, whatever the result.
             return false;
         }
@@ -684,7 +684,7 @@ namespace FuncMethodCmd
         #region "FW_Verify"
         private void show_fw_verify_result(ref CommonFlow.SensorTest.fw_verify_result result, IntPtr data)
         {
-            MultiSenTest_VAR.TestStatus devStatus = ArrTestResult[TestItemNameDefine.FW_Verify];
+            MultiSenTest_VAR.TestStatus devStatus = ArrTestResult[TestItemNameDefine.enUpgrade];
             devStatus.ReportPageName = new string[1];
             devStatus.RowHeaderName = new string[1][];
             devStatus.DT_ReportArr = new DataTable[1];
@@ -698,8 +698,8 @@ namespace FuncMethodCmd
             // is_pass alone decides the single failure count shown in the table and in the log.
             devStatus.iFailCnts = result.is_pass ? 0 : 1;
 
-            vfTestDataGridShowResult(FunType.FT_Proc__ALLTest, TestItemNameDefine.FW_Verify, new object[] { devStatus.iFailCnts, false, "" });
-            ArrTestResult[TestItemNameDefine.FW_Verify] = devStatus;
+            vfTestDataGridShowResult(FunType.FT_Proc__ALLTest, TestItemNameDefine.enUpgrade, new object[] { devStatus.iFailCnts, false, "" });
+            ArrTestResult[TestItemNameDefine.enUpgrade] = devStatus;
             StaticVar.LogWriteLine(ConsoleLogType.LOG, "************Sensor Test - FW Verify************");
             if (result.is_pass)
                 StaticVar.LogWriteLine(ConsoleLogType.LOG, "Result: PASS");

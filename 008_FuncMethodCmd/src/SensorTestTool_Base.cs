@@ -55,14 +55,14 @@ namespace FuncMethodCmd
 
         private bool P2PTest_Init()
         {
-            MultiSenTest_VAR.TestStatus NowTestitem = ArrTestResult[TestItemNameDefine.P2PTest];
-            NowTestitem.Spec_UI_PageName = Judgement.ReturnTestName(TestItemNameDefine.P2PTest);
+            MultiSenTest_VAR.TestStatus NowTestitem = ArrTestResult[TestItemNameDefine.enP2PTest];
+            NowTestitem.Spec_UI_PageName = Judgement.ReturnTestName(TestItemNameDefine.enP2PTest);
             NowTestitem.iResultCnts = 1;
-            NowTestitem.ReportPageName = new string[] { TestItemNameDefine.P2PTest.ToString() };
+            NowTestitem.ReportPageName = new string[] { TestItemNameDefine.enP2PTest.ToString() };
             NowTestitem.RowHeaderName = new string[NowTestitem.iResultCnts][];
             NowTestitem.DT_ReportArr = new System.Data.DataTable[] { new System.Data.DataTable() };
             NowTestitem.IsReportNull = Enumerable.Repeat(true, NowTestitem.iResultCnts).ToList();
-            ArrTestResult[TestItemNameDefine.P2PTest] = NowTestitem;
+            ArrTestResult[TestItemNameDefine.enP2PTest] = NowTestitem;
             return true;
         }
 

@@ -39,6 +39,19 @@ namespace ThirdPartyTools
             Array.Clear(buff, 0, buff.Length);
         }
 
+        /// <summary>
+        /// 清除命令緩衝: 索引歸零, 內容填入 DefaultValue (空字串或 null 時清為 null)
+        /// </summary>
+        public void ClearBuff(ref int idx, ref string[,] buff, string DefaultValue)
+        {
+            ClearBuff(ref idx, ref buff);
+            if (string.IsNullOrEmpty(DefaultValue))
+                return;
+            for (int i = 0; i < buff.GetLength(0); i++)
+                for (int j = 0; j < buff.GetLength(1); j++)
+                    buff[i, j] = DefaultValue;
+        }
+
         public int GetIntegerSomeBit(int value, int bit)
         {
             return (value >> bit) & 0x1;

@@ -557,25 +557,25 @@ namespace FuncMethodCmd.CommandFlow
             if (_len <= 64)
             {
                 len = 64;
-                rid = (byte)DEV_INTERFACE_Data_Type.HID_7inch;
+                rid = (byte)REPORT_ID._0X03;
                 return;
             }
             if (_len <= 256)
             {
                 len = 263;
-                rid = (byte)DEV_INTERFACE_Data_Type.HID_13_5inch;
+                rid = (byte)REPORT_ID._0X07;
                 return;
             }
             if (_len <= 1025)
             {
                 len = 1031;
-                rid = (byte)DEV_INTERFACE_Data_Type.HID_43_31inch;
+                rid = (byte)REPORT_ID._0X08;
                 return;
             }
             if (_len <= 2049)
             {
                 len = 2055;
-                rid = (byte)DEV_INTERFACE_Data_Type.HID_27inch;
+                rid = (byte)REPORT_ID._0X09;
             }
         }
 

@@ -92,7 +92,7 @@ namespace FuncMethodCmd.CommandFlow
             int xch, ych;
             // The open-test settings are loaded from the INI file only in V6 Open or Open_Delta
             // mode, and only while setting.open.prepared is false.
-            if (is_v6_open() && !setting.open.prepared)
+            if (is_v6_open() && !CDC.setting.open.prepared)
             {
                 INI_Tool ini = new INI_Tool(CDCTool_INI);
                 int i32Default;
@@ -124,22 +124,22 @@ namespace FuncMethodCmd.CommandFlow
                         case V6_CDC_MODE_Define.OpenDeltaInfoPara.Freq:
                             // Convert.ToUInt16 and Convert.ToByte throw OverflowException if a
                             // value, including the default, does not fit the target field.
-                            setting.open.freq = Convert.ToUInt16(i32Val);
+                            CDC.setting.open.freq = Convert.ToUInt16(i32Val);
                             break;
                         case V6_CDC_MODE_Define.OpenDeltaInfoPara.Gain:
-                            setting.open.gain = Convert.ToByte(i32Val);
+                            CDC.setting.open.gain = Convert.ToByte(i32Val);
                             break;
                         case V6_CDC_MODE_Define.OpenDeltaInfoPara.Gain_RFB:
-                            setting.open.gain_rfb = Convert.ToByte(i32Val);
+                            CDC.setting.open.gain_rfb = Convert.ToByte(i32Val);
                             break;
                         case V6_CDC_MODE_Define.OpenDeltaInfoPara.AFE_Res:
-                            setting.open.afe_res_sel = Convert.ToByte(i32Val);
+                            CDC.setting.open.afe_res_sel = Convert.ToByte(i32Val);
                             break;
                         case V6_CDC_MODE_Define.OpenDeltaInfoPara.MC_FSEL:
-                            setting.open.mc_fsel = Convert.ToByte(i32Val);
+                            CDC.setting.open.mc_fsel = Convert.ToByte(i32Val);
                             break;
                         case V6_CDC_MODE_Define.OpenDeltaInfoPara.Frame:
-                            setting.open.frame = Convert.ToUInt16(i32Val);
+                            CDC.setting.open.frame = Convert.ToUInt16(i32Val);
                             break;
                         default:
                             break;
@@ -152,28 +152,28 @@ namespace FuncMethodCmd.CommandFlow
             switch (LocalVariable.Var_Multi.ProtocolType)
             {
                 case enPROTOCOL.V3:
-                    setting.cmd = (byte)LocalVariable.VarCDCTool_Multi.iSetAllNodeInitParameter_mutual[(int)enRecordInitParameters.enCMD];
+                    CDC.setting.cmd = (byte)LocalVariable.VarCDCTool_Multi.iSetAllNodeInitParameter_mutual[(int)enRecordInitParameters.enCMD];
                     // With more than three init parameters, the config value is 16 bits: enConfig
                     // is the high byte and element 3 is the low byte. For example, 0x12 and 0x34
                     // give 0x1234. Otherwise enConfig alone is used.
                     if (LocalVariable.VarCDCTool_Multi.iSetAllNodeInitParameter_mutual.Length > 3)
-                        setting.config = (ushort)((LocalVariable.VarCDCTool_Multi.iSetAllNodeInitParameter_mutual[(int)enRecordInitParameters.enConfig] << 8) + LocalVariable.VarCDCTool_Multi.iSetAllNodeInitParameter_mutual[3]);
+                        CDC.setting.config = (ushort)((LocalVariable.VarCDCTool_Multi.iSetAllNodeInitParameter_mutual[(int)enRecordInitParameters.enConfig] << 8) + LocalVariable.VarCDCTool_Multi.iSetAllNodeInitParameter_mutual[3]);
                     else
-                        setting.config = Convert.ToUInt16(LocalVariable.VarCDCTool_Multi.iSetAllNodeInitParameter_mutual[(int)enRecordInitParameters.enConfig]);
+                        CDC.setting.config = Convert.ToUInt16(LocalVariable.VarCDCTool_Multi.iSetAllNodeInitParameter_mutual[(int)enRecordInitParameters.enConfig]);
                     break;
                 case enPROTOCOL.V6:
-                    setting.cmd = (byte)LocalVariable.VarCDCTool_Multi.iSetAllNodeInitParameter_mutual[0];
+                    CDC.setting.cmd = (byte)LocalVariable.VarCDCTool_Multi.iSetAllNodeInitParameter_mutual[0];
                     // When BG_SelectedParam is null, setting.config is left as it was, so the
                     // value from the previous read is sent again.
                     if (LocalVariable.VarCDCTool_Multi.BG_SelectedParam != null)
-                        setting.config = Convert.ToUInt16((int)LocalVariable.VarCDCTool_Multi.BG_SelectedParam);
+                        CDC.setting.config = Convert.ToUInt16((int)LocalVariable.VarCDCTool_Multi.BG_SelectedParam);
                     break;
                 default:
                     return false;
             }
 
             int err;
-            if ((err = get_grid(LocalVariable.tpdev.cdc, ref setting)) < 0)
+            if ((err = get_grid(LocalVariable.tpdev.cdc, ref CDC.setting)) < 0)
                 return false;
 
 
@@ -196,22 +196,22 @@ namespace FuncMethodCmd.CommandFlow
             switch (LocalVariable.Var_Multi.ProtocolType)
             {
                 case enPROTOCOL.V3:
-                    setting.cmd = (byte)LocalVariable.VarCDCTool_Multi.iSetAllNodeInitParameter_Self[(int)enRecordInitParameters.enCMD];
+                    CDC.setting.cmd = (byte)LocalVariable.VarCDCTool_Multi.iSetAllNodeInitParameter_Self[(int)enRecordInitParameters.enCMD];
                     // For 3XXX the self config is cast to byte, so only the low 8 bits of the
                     // parameter are sent.
-                    setting.config = (byte)LocalVariable.VarCDCTool_Multi.iSetAllNodeInitParameter_Self[(int)enRecordInitParameters.enConfig];
+                    CDC.setting.config = (byte)LocalVariable.VarCDCTool_Multi.iSetAllNodeInitParameter_Self[(int)enRecordInitParameters.enConfig];
                     break;
                 case enPROTOCOL.V6:
-                    setting.cmd = (byte)LocalVariable.VarCDCTool_Multi.iSetAllNodeInitParameter_Self[0];
+                    CDC.setting.cmd = (byte)LocalVariable.VarCDCTool_Multi.iSetAllNodeInitParameter_Self[0];
                     if (LocalVariable.VarCDCTool_Multi.BG_SelectedParam != null)
-                        setting.config = Convert.ToUInt16((int)LocalVariable.VarCDCTool_Multi.BG_SelectedParam);
+                        CDC.setting.config = Convert.ToUInt16((int)LocalVariable.VarCDCTool_Multi.BG_SelectedParam);
                     break;
                 default:
                     return false;
             }
 
             int err;
-            if ((err = get_grid(LocalVariable.tpdev.cdc, ref setting)) < 0)
+            if ((err = get_grid(LocalVariable.tpdev.cdc, ref CDC.setting)) < 0)
                 return false;
             else
             {
@@ -236,7 +236,7 @@ namespace FuncMethodCmd.CommandFlow
             // Short-test parameters are read from the INI file only while setting._short.prepared
             // is false. The 29xx branch and the other branch differ only in the enum used for the
             // key names and defaults.
-            if (!setting._short.prepared)
+            if (!CDC.setting._short.prepared)
             {
                 // The normalised hex text that HexStringToInt writes into stdHEX is not used.
                 string stdHEX = "";
@@ -245,46 +245,46 @@ namespace FuncMethodCmd.CommandFlow
                 if (is_29xx(LocalVariable.tpdev.dev))
                 {
                     V6_CDC_MODE_Define.ShortTestPara_29XX em = V6_CDC_MODE_Define.ShortTestPara_29XX.vtt;
-                    setting._short.dump_1 = Convert.ToByte(MyTool.HexStringToInt(ini.IniReadValue(INI_SECTION.ShortTest.ToString(), em.ToString(), em.Desc()), HEX_TYPE.HEX_8Bit, out stdHEX));
+                    CDC.setting._short.dump_1 = Convert.ToByte(MyTool.HexStringToInt(ini.IniReadValue(INI_SECTION.ShortTest.ToString(), em.ToString(), em.Desc()), HEX_TYPE.HEX_8Bit, out stdHEX));
                     em = V6_CDC_MODE_Define.ShortTestPara_29XX.vrst;
-                    setting._short.dump_2 = Convert.ToByte(MyTool.HexStringToInt(ini.IniReadValue(INI_SECTION.ShortTest.ToString(), em.ToString(), em.Desc()), HEX_TYPE.HEX_8Bit, out stdHEX));
+                    CDC.setting._short.dump_2 = Convert.ToByte(MyTool.HexStringToInt(ini.IniReadValue(INI_SECTION.ShortTest.ToString(), em.ToString(), em.Desc()), HEX_TYPE.HEX_8Bit, out stdHEX));
                     em = V6_CDC_MODE_Define.ShortTestPara_29XX.v_ref_L;
-                    setting._short.v_ref_L = Convert.ToByte(LocalVariable.VarCDCTool_Multi.ConvertVrefL(ini.IniReadValue(INI_SECTION.ShortTest.ToString(), em.ToString(), em.Desc()).StringToDouble()));
+                    CDC.setting._short.v_ref_L = Convert.ToByte(LocalVariable.VarCDCTool_Multi.ConvertVrefL(ini.IniReadValue(INI_SECTION.ShortTest.ToString(), em.ToString(), em.Desc()).StringToDouble()));
                     em = V6_CDC_MODE_Define.ShortTestPara_29XX.post_idle_delay_ms;
-                    setting._short.post_idle = Convert.ToByte(MyTool.HexStringToInt(ini.IniReadValue(INI_SECTION.ShortTest.ToString(), em.ToString(), em.Desc()), HEX_TYPE.HEX_8Bit, out stdHEX));
+                    CDC.setting._short.post_idle = Convert.ToByte(MyTool.HexStringToInt(ini.IniReadValue(INI_SECTION.ShortTest.ToString(), em.ToString(), em.Desc()), HEX_TYPE.HEX_8Bit, out stdHEX));
                     em = V6_CDC_MODE_Define.ShortTestPara_29XX.post_idle_delay_us;
                     // post_idle holds the millisecond byte in its low 8 bits and the microsecond
                     // byte in its high 8 bits. For example, ms 0x05 and us 0x0A give 0x0A05. The
                     // ms line must run first because it assigns the field and this line adds to
                     // it.
-                    setting._short.post_idle += (ushort)(Convert.ToUInt16(Convert.ToByte(MyTool.HexStringToInt(ini.IniReadValue(INI_SECTION.ShortTest.ToString(), em.ToString(), em.Desc()), HEX_TYPE.HEX_8Bit, out stdHEX)) << 8));
+                    CDC.setting._short.post_idle += (ushort)(Convert.ToUInt16(Convert.ToByte(MyTool.HexStringToInt(ini.IniReadValue(INI_SECTION.ShortTest.ToString(), em.ToString(), em.Desc()), HEX_TYPE.HEX_8Bit, out stdHEX)) << 8));
                 }
                 else
                 {
                     V6_CDC_MODE_Define.ShortTestPara em = V6_CDC_MODE_Define.ShortTestPara.vtt;
-                    setting._short.dump_1 = Convert.ToByte(MyTool.HexStringToInt(ini.IniReadValue(INI_SECTION.ShortTest.ToString(), em.ToString(), em.Desc()), HEX_TYPE.HEX_8Bit, out stdHEX));
+                    CDC.setting._short.dump_1 = Convert.ToByte(MyTool.HexStringToInt(ini.IniReadValue(INI_SECTION.ShortTest.ToString(), em.ToString(), em.Desc()), HEX_TYPE.HEX_8Bit, out stdHEX));
                     em = V6_CDC_MODE_Define.ShortTestPara.vrst;
-                    setting._short.dump_2 = Convert.ToByte(MyTool.HexStringToInt(ini.IniReadValue(INI_SECTION.ShortTest.ToString(), em.ToString(), em.Desc()), HEX_TYPE.HEX_8Bit, out stdHEX));
+                    CDC.setting._short.dump_2 = Convert.ToByte(MyTool.HexStringToInt(ini.IniReadValue(INI_SECTION.ShortTest.ToString(), em.ToString(), em.Desc()), HEX_TYPE.HEX_8Bit, out stdHEX));
                     em = V6_CDC_MODE_Define.ShortTestPara.v_ref_L;
-                    setting._short.v_ref_L = Convert.ToByte(LocalVariable.VarCDCTool_Multi.ConvertVrefL(ini.IniReadValue(INI_SECTION.ShortTest.ToString(), em.ToString(), em.Desc()).StringToDouble()));
+                    CDC.setting._short.v_ref_L = Convert.ToByte(LocalVariable.VarCDCTool_Multi.ConvertVrefL(ini.IniReadValue(INI_SECTION.ShortTest.ToString(), em.ToString(), em.Desc()).StringToDouble()));
                     em = V6_CDC_MODE_Define.ShortTestPara.post_idle_delay_ms;
-                    setting._short.post_idle = Convert.ToByte(MyTool.HexStringToInt(ini.IniReadValue(INI_SECTION.ShortTest.ToString(), em.ToString(), em.Desc()), HEX_TYPE.HEX_8Bit, out stdHEX));
+                    CDC.setting._short.post_idle = Convert.ToByte(MyTool.HexStringToInt(ini.IniReadValue(INI_SECTION.ShortTest.ToString(), em.ToString(), em.Desc()), HEX_TYPE.HEX_8Bit, out stdHEX));
                     em = V6_CDC_MODE_Define.ShortTestPara.post_idle_delay_us;
-                    setting._short.post_idle += (ushort)(Convert.ToUInt16(Convert.ToByte(MyTool.HexStringToInt(ini.IniReadValue(INI_SECTION.ShortTest.ToString(), em.ToString(), em.Desc()), HEX_TYPE.HEX_8Bit, out stdHEX)) << 8));
+                    CDC.setting._short.post_idle += (ushort)(Convert.ToUInt16(Convert.ToByte(MyTool.HexStringToInt(ini.IniReadValue(INI_SECTION.ShortTest.ToString(), em.ToString(), em.Desc()), HEX_TYPE.HEX_8Bit, out stdHEX)) << 8));
                 }
             }
 
             // MutualCDC_CMD packs two commands: the high byte reads X and the low byte reads Y.
             // For example, 0x1A2B sends 0x1A and then 0x2B.
-            setting.cmd = (byte)((LocalVariable.VarCDCTool_Multi.V6_NowSelect_CDC.MutualCDC_CMD >> 8) & 0xff);  // read X
+            CDC.setting.cmd = (byte)((LocalVariable.VarCDCTool_Multi.V6_NowSelect_CDC.MutualCDC_CMD >> 8) & 0xff);  // read X
 
             int err;
-            if ((err = get_grid(LocalVariable.tpdev.cdc, ref setting)) < 0)
+            if ((err = get_grid(LocalVariable.tpdev.cdc, ref CDC.setting)) < 0)
                 return false;
 
-            setting.cmd = (byte)(LocalVariable.VarCDCTool_Multi.V6_NowSelect_CDC.MutualCDC_CMD & 0xff);         // read Y
+            CDC.setting.cmd = (byte)(LocalVariable.VarCDCTool_Multi.V6_NowSelect_CDC.MutualCDC_CMD & 0xff);         // read Y
 
-            if ((err = get_grid(LocalVariable.tpdev.cdc, ref setting)) < 0)
+            if ((err = get_grid(LocalVariable.tpdev.cdc, ref CDC.setting)) < 0)
                 return false;
 
 
@@ -316,11 +316,11 @@ namespace FuncMethodCmd.CommandFlow
         /// </summary>
         public bool short_main_v3(ref string err_msg)
         {
-            setting.cmd = 0x09;
-            setting.config = 0xE0;
+            CDC.setting.cmd = 0x09;
+            CDC.setting.config = 0xE0;
 
             int err;
-            if ((err = get_grid(LocalVariable.tpdev.cdc, ref setting)) < 0)
+            if ((err = get_grid(LocalVariable.tpdev.cdc, ref CDC.setting)) < 0)
                 return false;
 
 
@@ -337,9 +337,9 @@ namespace FuncMethodCmd.CommandFlow
             }
 
 
-            setting.cmd = 0x0A;
-            setting.config = 0xE0;
-            if ((err = get_grid(LocalVariable.tpdev.cdc, ref setting)) < 0)
+            CDC.setting.cmd = 0x0A;
+            CDC.setting.config = 0xE0;
+            if ((err = get_grid(LocalVariable.tpdev.cdc, ref CDC.setting)) < 0)
                 return false;
 
 
@@ -354,9 +354,9 @@ namespace FuncMethodCmd.CommandFlow
             }
 
 
-            setting.cmd = 0x09;
-            setting.config = 0xE1;
-            if ((err = get_grid(LocalVariable.tpdev.cdc, ref setting)) < 0)
+            CDC.setting.cmd = 0x09;
+            CDC.setting.config = 0xE1;
+            if ((err = get_grid(LocalVariable.tpdev.cdc, ref CDC.setting)) < 0)
                 return false;
 
 
@@ -370,9 +370,9 @@ namespace FuncMethodCmd.CommandFlow
             }
 
 
-            setting.cmd = 0x0A;
-            setting.config = 0xE1;
-            if ((err = get_grid(LocalVariable.tpdev.cdc, ref setting)) < 0)
+            CDC.setting.cmd = 0x0A;
+            CDC.setting.config = 0xE1;
+            if ((err = get_grid(LocalVariable.tpdev.cdc, ref CDC.setting)) < 0)
                 return false;
 
 
@@ -415,12 +415,12 @@ namespace FuncMethodCmd.CommandFlow
         public bool key_main_v6(ref string err_msg)
         {
             if (LocalVariable.VarCDCTool_Multi.BG_SelectedParam != null)
-                setting.config = Convert.ToUInt16((int)LocalVariable.VarCDCTool_Multi.BG_SelectedParam);
+                CDC.setting.config = Convert.ToUInt16((int)LocalVariable.VarCDCTool_Multi.BG_SelectedParam);
 
-            setting.cmd = (byte)LocalVariable.VarCDCTool_Multi.iSetAllNodeInitParameter_M_key[0];
+            CDC.setting.cmd = (byte)LocalVariable.VarCDCTool_Multi.iSetAllNodeInitParameter_M_key[0];
 
             int err;
-            if ((err = get_grid(LocalVariable.tpdev.cdc, ref setting)) < 0)
+            if ((err = get_grid(LocalVariable.tpdev.cdc, ref CDC.setting)) < 0)
                 return false;
 
             if (LocalVariable.VarCDCTool_Multi.V6_NowSelect_CDC.Mutual_CDC_Name == V6_CDC_MODE_Define.CDC_Type_Mutual.Short)
@@ -444,9 +444,9 @@ namespace FuncMethodCmd.CommandFlow
             // Short, a second read with the S_key command follows.
             if (LocalVariable.VarCDCTool_Multi.V6_NowSelect_CDC.Mutual_CDC_Name != V6_CDC_MODE_Define.CDC_Type_Mutual.Open)
             {
-                setting.cmd = (byte)LocalVariable.VarCDCTool_Multi.iSetAllNodeInitParameter_S_key[0];
+                CDC.setting.cmd = (byte)LocalVariable.VarCDCTool_Multi.iSetAllNodeInitParameter_S_key[0];
 
-                if ((err = get_grid(LocalVariable.tpdev.cdc, ref setting)) < 0)
+                if ((err = get_grid(LocalVariable.tpdev.cdc, ref CDC.setting)) < 0)
                     return false;
 
 
@@ -465,11 +465,11 @@ namespace FuncMethodCmd.CommandFlow
         {
             // Like sc_main, the config is cast to byte here, so only the low 8 bits of the
             // parameter are sent.
-            setting.cmd = (byte)LocalVariable.VarCDCTool_Multi.iSetAllNodeInitParameter_M_key[(int)enRecordInitParameters.enCMD];
-            setting.config = (byte)LocalVariable.VarCDCTool_Multi.iSetAllNodeInitParameter_M_key[(int)enRecordInitParameters.enConfig];
+            CDC.setting.cmd = (byte)LocalVariable.VarCDCTool_Multi.iSetAllNodeInitParameter_M_key[(int)enRecordInitParameters.enCMD];
+            CDC.setting.config = (byte)LocalVariable.VarCDCTool_Multi.iSetAllNodeInitParameter_M_key[(int)enRecordInitParameters.enConfig];
 
             int err;
-            if ((err = get_grid(LocalVariable.tpdev.cdc, ref setting)) < 0)
+            if ((err = get_grid(LocalVariable.tpdev.cdc, ref CDC.setting)) < 0)
                 return false;
 
 
@@ -498,10 +498,10 @@ namespace FuncMethodCmd.CommandFlow
         /// </summary>
         public bool pen_main(ref string err_msg)
         {
-            setting.cmd = (byte)LocalVariable.VarCDCTool_Multi.iSetAllNodeInitParameter_Pen;
+            CDC.setting.cmd = (byte)LocalVariable.VarCDCTool_Multi.iSetAllNodeInitParameter_Pen;
 
             int err;
-            if ((err = get_grid(LocalVariable.tpdev.cdc, ref setting)) < 0)
+            if ((err = get_grid(LocalVariable.tpdev.cdc, ref CDC.setting)) < 0)
                 return false;
 
 
@@ -579,25 +579,25 @@ namespace FuncMethodCmd.CommandFlow
         {
             // prepared is cleared on every call, so the pen parameters set below are the ones used
             // for this scan.
-            setting.freq.prepared = false;
-            setting.freq.pen.mode = Convert.ToByte(LocalVariable.NoiseFrqVar.Pen._params.iPenProtocol);
-            setting.freq.pen.start = Convert.ToUInt32(LocalVariable.NoiseFrqVar.Pen._params.iStart);
-            setting.freq.pen.end = Convert.ToUInt32(LocalVariable.NoiseFrqVar.Pen._params.iEnd);
-            setting.freq.frame_cnt = Convert.ToUInt32(LocalVariable.NoiseFrqVar.iFrameNum);
+            CDC.setting.freq.prepared = false;
+            CDC.setting.freq.pen.mode = Convert.ToByte(LocalVariable.NoiseFrqVar.Pen._params.iPenProtocol);
+            CDC.setting.freq.pen.start = Convert.ToUInt32(LocalVariable.NoiseFrqVar.Pen._params.iStart);
+            CDC.setting.freq.pen.end = Convert.ToUInt32(LocalVariable.NoiseFrqVar.Pen._params.iEnd);
+            CDC.setting.freq.frame_cnt = Convert.ToUInt32(LocalVariable.NoiseFrqVar.iFrameNum);
 
-            setting.cmd = 0x38;
+            CDC.setting.cmd = 0x38;
 
             int err;
             // This calls cdc_get_grid directly, not get_grid, so setting.error is not reset here
             // and a -203 is not added to the packet error count.
-            if ((err = cdc_get_grid(LocalVariable.tpdev.cdc, ref setting)) < 0)
+            if ((err = cdc_get_grid(LocalVariable.tpdev.cdc, ref CDC.setting)) < 0)
                 return err;
 
-            parse_freq_data(ref LocalVariable.NoiseFrqVar.Pen, ref setting.freq.pen);
+            parse_freq_data(ref LocalVariable.NoiseFrqVar.Pen, ref CDC.setting.freq.pen);
 
             // cdc_free runs only after parse_freq_data has copied the data out. On an early error
             // return it is not reached.
-            cdc_free(ref setting);
+            cdc_free(ref CDC.setting);
 
             return 0;
         }

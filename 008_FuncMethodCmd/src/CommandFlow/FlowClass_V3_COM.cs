@@ -464,7 +464,7 @@ namespace FuncMethodCmd.CommandFlow
                                                                     CommonExt.Head_0XA.IC_0xA3,
                                                                     3,
                                                                     0,
-                                                                    (int)Command.TP_CMD_0X2.Set_EnterAP_C4,
+                                                                    (int)Command.TP_CMD_0XC.Set_Write_En_C4,
                                                                     0x5A,
                                                                     0xA5
                                                                                                                     );
@@ -478,7 +478,7 @@ namespace FuncMethodCmd.CommandFlow
                                                                     CommonExt.Head_0XA.IC_0xA3,
                                                                     10,
                                                                     0,
-                                                                    (int)Command.TP_CMD_0X2.Set_EnterAP_C4,
+                                                                    (int)Command.TP_CMD_0XC.Set_Write_En_C4,
                                                                     0x5A,
                                                                     0xA5,
                                                                     (int)Convert.ToInt32(strValue[0].Substring(0, 2), 16),

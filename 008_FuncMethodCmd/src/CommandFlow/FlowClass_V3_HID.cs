@@ -170,7 +170,7 @@ namespace FuncMethodCmd.CommandFlow
                 // GetRawData中有用到其他CDC指令, 因此判斷是否有異常中斷情況要放在Run Script之前(這會影響到後續CDC資料是否會解析到Input RawData Buffer中)
                 if (!LocalVariable.Var_Multi.bForceStopCDC)
                 {
-                    if (MutualCDCType == CDC_Type_Mutual.TF_HW_AA)
+                    if (MutualCDCType == V3_CDC_MODE_Define.CDC_Type_Mutual.TF_HW_AA)
                         LocalVariable.VarThread_Multi.Data_Decode_Type.DECODE_TYPE = enDECODE_TYPE.KEYMODE_AA_HEX;
                     else
                         LocalVariable.VarThread_Multi.Data_Decode_Type.DECODE_TYPE = enDECODE_TYPE.CDC_mutual;
@@ -283,7 +283,7 @@ namespace FuncMethodCmd.CommandFlow
             int i = 0;
             bool is_key_no_show_ui = false;
             // 按鍵模式下且不需show ui時需加上按鍵數量
-            if (LocalVariable.VarCDCTool_Multi.V3_NowSelect_CDC.Mutual_CDC_Name == CDC_Type_Mutual.TF_HW_AA && !IsNeedShowUI)
+            if (LocalVariable.VarCDCTool_Multi.V3_NowSelect_CDC.Mutual_CDC_Name == V3_CDC_MODE_Define.CDC_Type_Mutual.TF_HW_AA && !IsNeedShowUI)
                 is_key_no_show_ui = (LocalVariable.Var_Multi.DevPanelInfo.iKeyAmounts > 0 &&
                                      LocalVariable.VarCDCTool_Multi.IsHW_Key(LocalVariable.Var_Multi.DevPanelInfo.g_KeyInfo.Key_Mode)) ? true : false;
 
@@ -297,7 +297,7 @@ namespace FuncMethodCmd.CommandFlow
             #region Calculate packet
             // WORD resolution doubles the byte count before the division rounds up. For example,
             // 100 points at 62 bytes per cut is 200/62, which is 4 cuts.
-            if (LocalVariable.VarCDCTool_Multi.V3_NowSelect_CDC.DATA_Resolution_Mutual == _DATA_Resolution.WORD)
+            if (LocalVariable.VarCDCTool_Multi.V3_NowSelect_CDC.DATA_Resolution_Mutual == V3_CDC_MODE_Define._DATA_Resolution._16_BITS)
             {
                 Dataquotient = (double)(Datanumber * 2) / MaxPacketSize;
                 Datasurplus = (Datanumber * 2) % MaxPacketSize;
@@ -364,7 +364,7 @@ namespace FuncMethodCmd.CommandFlow
             int iSetInfoCmdByte_Self = (int)Head_0XA.Read_Key;
 
             #region Calculate packet
-            if (LocalVariable.VarCDCTool_Multi.V3_NowSelect_CDC.DATA_Resolution_Self == _DATA_Resolution.WORD)
+            if (LocalVariable.VarCDCTool_Multi.V3_NowSelect_CDC.DATA_Resolution_Self == V3_CDC_MODE_Define._DATA_Resolution._16_BITS)
             {
                 double Dataquotient = (double)(iData * 2) / MaxPacketSize;
                 int Datasurplus = (iData * 2) % MaxPacketSize;
@@ -472,22 +472,22 @@ namespace FuncMethodCmd.CommandFlow
                 int itmpSize = iSendPackSize;
                 var ReportTag = StaticVar.lsMain_USBDevInfo[m_iSelectedDev].Dev_Item_Tag
                                          .Where(x => (itmpSize < x.Value.HID_Buff_Size)).First();
-                strScriptData[iCMD_Row, 0] = MCUDefine.CMD_Type.CMD.ToString();
+                strScriptData[iCMD_Row, 0] = CMD_Type.Send.ToString();
                 strScriptData[iCMD_Row, 1] = string.Format("0x{0:X2},0xA3,0x{1:X2},0x{2:X2},0x00,0x00,0x{3:X2},0x{4}",
                                                                                          (byte)ReportTag.Key,
                                                                                          (iSendPackSize + 1) & 0xFF,
                                                                                          ((iSendPackSize + 1) & 0xFF00) >> 8,
-                                                                                         iCommand_StartAddress_I2C,
+                                                                                         (int)Command.TP_CMD_0XC.Write_ROM_Data_C3,
                                                                                          BitConverter.ToString(writingData.ToArray()).Replace("-", ",0x"));
             }
             else
             {
                 // Payloads of 63 bytes or less go out as a TEST_CMD on report 0x03 with a one-byte
                 // length of payload plus one, so 63 bytes gives 0x40.
-                strScriptData[iCMD_Row, 0] = MCUDefine.CMD_Type.TEST_CMD.ToString();
+                strScriptData[iCMD_Row, 0] = CMD_Type.Send.ToString();
                 strScriptData[iCMD_Row, 1] = string.Format("0x03,0xA3,0x{0:X2},0x00,0x{1:X2},0x{2}",
                                                                                               (iSendPackSize + 1),
-                                                                                              iCommand_StartAddress_I2C,
+                                                                                              (int)Command.TP_CMD_0XC.Write_ROM_Data_C3,
                                                                                               BitConverter.ToString(writingData.ToArray()).Replace("-", ",0x"));
             }
             iCMD_Row++;

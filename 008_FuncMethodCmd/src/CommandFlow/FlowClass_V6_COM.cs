@@ -792,7 +792,7 @@ namespace FuncMethodCmd.CommandFlow
             ////////////////////////////////////
             sCMDArray_1[i, 0] = CMD_Type.Send.ToString();
             sCMDArray_1[i++, 1] = LocalVariable.Var_Multi.SendCMD_Format(REPORT_ID._0X03, 0xA3, iDlen, iDLength,
-                                                                  (int)Command.TP_CMD_0X2.Get_SensorTestMap_FW_Sensor_Pin_28,
+                                                                  (int)Command.TP_CMD_0X2.Sensor_ID_test_28,
                                                                   _cnts);
 
             string strBackData = "";

@@ -17,7 +17,7 @@ namespace FuncMethodCmd.CommandFlow
             this.m_MethodClass = _MethodClass;
             LocalVariable = _MethodClass.LocalVariable;
             this.m_HID_API = _HidAPI;
-            this.iINT_Timeout = IniReadInt("System", "INT_Timeout", 5000);
+            this.iINT_Timeout = CDC_Tool_INI.IniReadInt("System", "INT_Timeout", 5000);
         }
 
         public override bool Set_FW_TuningMode(byte _mode)
@@ -580,11 +580,11 @@ namespace FuncMethodCmd.CommandFlow
             int inCMDLen = 0;
             int iOnceFixedRxLen = 1;
             int value2 = 0;
-            if ((LocalVariable.VarCDCTool_Multi.CDC_Data_Style & CDC_Data_Style.Tx) == CDC_Data_Style.Tx)
+            if ((LocalVariable.VarCDCTool_Multi.CDC_Data_Style & enCDCSMStyle.Self_Y) == enCDCSMStyle.Self_Y)
             {
                 value2 += LocalVariable.Var_Multi.DevPanelInfo.iAA_Y * 2;
             }
-            if ((LocalVariable.VarCDCTool_Multi.CDC_Data_Style & CDC_Data_Style.Rx) == CDC_Data_Style.Rx)
+            if ((LocalVariable.VarCDCTool_Multi.CDC_Data_Style & enCDCSMStyle.Self_X) == enCDCSMStyle.Self_X)
             {
                 value2 += LocalVariable.Var_Multi.DevPanelInfo.iAA_X * 2;
             }

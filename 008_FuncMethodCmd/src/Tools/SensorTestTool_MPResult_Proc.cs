@@ -224,18 +224,18 @@ namespace FuncMethodCmd.Tools
                     }
                     switch (_data.Key)
                     {
-                        case TestItemNameDefine.ShortTest:
+                        case TestItemNameDefine.enShortTest:
                             // Byte 29 holds Short in bits 0-1, Open in bits 2-3 and Uniformity in
                             // bits 6-7.
                             _Short |= (_IT_status << 0);
                             break;
-                        case TestItemNameDefine.OpenTest:
+                        case TestItemNameDefine.enOpenTest:
                             _Short |= (_IT_status << 2);
                             break;
                         case TestItemNameDefine.UniformityT:
                             _Short |= (_IT_status << 6);
                             break;
-                        case TestItemNameDefine.MicroOpenTest:
+                        case TestItemNameDefine.enMicroOpenTest:
                             // Byte 30 holds MicroOpen in bits 6-7. The overall result goes in bits
                             // 4-5 just below.
                             _AllNode |= (_IT_status << 6);

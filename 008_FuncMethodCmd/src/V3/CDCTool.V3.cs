@@ -195,7 +195,7 @@ namespace FuncMethodCmd.V3
 			{
 				// Modes that carry self data show both the mutual and self resolutions in the
 				// chart title.
-				bool flag3 = (v3_CDC_Contain.iCDC_Data_Style & enCDCSMStyle.IS_RESULT_JITTER) == enCDCSMStyle.IS_RESULT_JITTER || (v3_CDC_Contain.iCDC_Data_Style & enCDCSMStyle.IS_M_S_OPEN) == enCDCSMStyle.IS_M_S_OPEN;
+				bool flag3 = (v3_CDC_Contain.CDC_Data_Style & enCDCSMStyle.IS_RESULT_JITTER) == enCDCSMStyle.IS_RESULT_JITTER || (v3_CDC_Contain.CDC_Data_Style & enCDCSMStyle.IS_M_S_OPEN) == enCDCSMStyle.IS_M_S_OPEN;
 				if (flag3)
 				{
 					this.LocalVariable._CDCTool_VAR.strTChartTitle = string.Format("{0} M{1} S{2}", v3_CDC_Contain.strCDCFormatText, v3_CDC_Contain.DATA_Resolution_Mutual, v3_CDC_Contain.DATA_Resolution_Self);
@@ -205,7 +205,7 @@ namespace FuncMethodCmd.V3
 					this.LocalVariable._CDCTool_VAR.strTChartTitle = string.Format("{0} M{1}", v3_CDC_Contain.strCDCFormatText, v3_CDC_Contain.DATA_Resolution_Mutual);
 				}
 			}
-			this.LocalVariable.VarCDCTool_Multi.CDC_Data_Style = v3_CDC_Contain.iCDC_Data_Style;
+			this.LocalVariable.VarCDCTool_Multi.CDC_Data_Style = v3_CDC_Contain.CDC_Data_Style;
 			bool flag4 = v3_CDC_Contain.Mutual_CDC_Name == V3_CDC_MODE_Define.CDC_Type_Mutual.Cap_MUTUAL_RAW;
 			// The raw mode sends only the low 3 command bytes and sets no self or key parameters.
 			if (flag4)

@@ -141,7 +141,7 @@ namespace FuncMethodCmd.V3
 
         public override void Update_FW_Info()
         {
-            List<_SPEC_> lstSPEC = ArrTestResult[TestItemNameDefine.FW_Verify].SPEC;
+            List<_SPEC_> lstSPEC = ArrTestResult[TestItemNameDefine.enUpgrade].SPEC;
             // Each firmware-version byte becomes two hex digits joined by dots, for example
             // {1,2,10} gives "01.02.0A".
             string FW_VerString = string.Join(".", LocalVariable.Var_Multi.DevPanelInfo.FirmwareVer.Select(x => x.ToString("X2")).ToArray());
@@ -200,7 +200,7 @@ namespace FuncMethodCmd.V3
             if (isFWUpgrade)
             {
                 //-----Final spec
-                List<_SPEC_> lstSPEC = ArrTestResult[TestItemNameDefine.FW_Verify].SPEC;
+                List<_SPEC_> lstSPEC = ArrTestResult[TestItemNameDefine.enUpgrade].SPEC;
                 foreach (INI_Name_FW_Verify item in EnumTool.EnumToList<INI_Name_FW_Verify>())
                 {
                     int index = lstSPEC.FindIndex(x => string.Equals(x.Name, item.ToString()));
@@ -535,8 +535,8 @@ namespace FuncMethodCmd.V3
         /// </summary>
         public override bool DownloadFW_Init()
         {
-            TestStatus NowTestitem = ArrTestResult[TestItemNameDefine.FW_Verify];
-            NowTestitem.Spec_UI_PageName = Judgement.ReturnTestName(TestItemNameDefine.FW_Verify);
+            TestStatus NowTestitem = ArrTestResult[TestItemNameDefine.enUpgrade];
+            NowTestitem.Spec_UI_PageName = Judgement.ReturnTestName(TestItemNameDefine.enUpgrade);
             NowTestitem.iResultCnts = 1;                   //Initialize report counts
             NowTestitem.ReportPageName = new string[NowTestitem.iResultCnts];
             NowTestitem.RowHeaderName = new string[NowTestitem.iResultCnts][];
@@ -558,7 +558,7 @@ namespace FuncMethodCmd.V3
             AddTestItemAttributes(ref NowTestitem.SPEC, INI_Name_FW_Verify.Use_Panel_Command_Doing_Update, false, "", enSPECShowType.Checkbox, enSPECFormat._Bool, enSPECVisible.unvisible, 0, 0);
             AddTestItemAttributes(ref NowTestitem.SPEC, INI_Name_FW_Verify.FWVerify_FW_Upgrade_Block_Index, "0", "{0}", enSPECShowType.TextBox, enSPECFormat.None, enSPECVisible.unvisible, int.MaxValue, int.MinValue);
             AddTestItemAttributes(ref NowTestitem.SPEC, INI_Name_FW_Verify.Block_Checksum_before, "0", "{0}", enSPECShowType.TextBox, enSPECFormat.NonEmpy, enSPECVisible.unvisible, int.MaxValue, int.MinValue);
-            ArrTestResult[TestItemNameDefine.FW_Verify] = NowTestitem;
+            ArrTestResult[TestItemNameDefine.enUpgrade] = NowTestitem;
             return true;
         }
 
@@ -571,7 +571,7 @@ namespace FuncMethodCmd.V3
         public override bool DownloadFW_Test(params object[] Parameters)
         {
             bool Final_Pass = true, bIDSuccess = true;
-            TestStatus NowTestitem = ArrTestResult[TestItemNameDefine.FW_Verify];
+            TestStatus NowTestitem = ArrTestResult[TestItemNameDefine.enUpgrade];
             FunType _Action = (FunType)Parameters[0];
             string strTestResult = (Parameters.Length > 3) ? (string)Parameters[3] : "";
             int index = 0;
@@ -615,10 +615,10 @@ namespace FuncMethodCmd.V3
             {
                 m_GBV_globe.m_Flow.Get_FirmwareVersion_API(out _Ctx);
             }
-            else if (_Report.ContainsKey(TestItemNameDefine.FW_Verify))
+            else if (_Report.ContainsKey(TestItemNameDefine.enUpgrade))
             {
                 bool AfterUpgradeFlag = false;
-                foreach (string val in _Report[TestItemNameDefine.FW_Verify])
+                foreach (string val in _Report[TestItemNameDefine.enUpgrade])
                 {
                     if (val.Contains(INI_Name_FW_Verify.IC_FW_Version_After.ToString()))
                     {
@@ -632,11 +632,11 @@ namespace FuncMethodCmd.V3
                 {
                     // Prefers the after-upgrade version line when present. Each dot-separated
                     // field is parsed as a hex byte.
-                    FirmwareVer = _Report[TestItemNameDefine.FW_Verify].Find(x => x.Contains(INI_Name_FW_Verify.IC_FW_Version_After.ToString())).Split(',')[1];
+                    FirmwareVer = _Report[TestItemNameDefine.enUpgrade].Find(x => x.Contains(INI_Name_FW_Verify.IC_FW_Version_After.ToString())).Split(',')[1];
                 }
                 else
                 {
-                    FirmwareVer = _Report[TestItemNameDefine.FW_Verify].Find(x => x.Contains(INI_Name_FW_Verify.IC_FW_Version.ToString())).Split(',')[1];
+                    FirmwareVer = _Report[TestItemNameDefine.enUpgrade].Find(x => x.Contains(INI_Name_FW_Verify.IC_FW_Version.ToString())).Split(',')[1];
                 }
 
                 if (!string.IsNullOrEmpty(FirmwareVer))
@@ -770,7 +770,7 @@ namespace FuncMethodCmd.V3
                             LocalVariable.VarUpgrade_Multi.DevInfo[0].M_VerifyCodes = new List<uint>(m_OREG_15);
                             LocalVariable.VarUpgrade_Multi.DevInfo[1].M_VerifyCodes = new List<uint>(m_OREG_15);
                         }
-                        else if (_Report.ContainsKey(TestItemNameDefine.FW_Verify))
+                        else if (_Report.ContainsKey(TestItemNameDefine.enUpgrade))
                         {
                             int _indexVerifyCode = 0;
                             string[] RawReport = new string[0];
@@ -780,25 +780,25 @@ namespace FuncMethodCmd.V3
                             foreach (string item in enumArray)
                             {
                                 List<uint> m_OREG_14 = new List<uint>();
-                                int itemIndex = _Report[TestItemNameDefine.FW_Verify].FindIndex(x => x.Contains(item));
+                                int itemIndex = _Report[TestItemNameDefine.enUpgrade].FindIndex(x => x.Contains(item));
                                 if (itemIndex != -1)
                                 {
-                                    _indexVerifyCode = _Report[TestItemNameDefine.FW_Verify].FindIndex(itemIndex, x => x.Contains("IC CRC"));
+                                    _indexVerifyCode = _Report[TestItemNameDefine.enUpgrade].FindIndex(itemIndex, x => x.Contains("IC CRC"));
 
                                     if (_indexVerifyCode == -1)
                                     {
-                                        _indexVerifyCode = _Report[TestItemNameDefine.FW_Verify].FindIndex(itemIndex, x => x.Contains("IC Verify Code"));
+                                        _indexVerifyCode = _Report[TestItemNameDefine.enUpgrade].FindIndex(itemIndex, x => x.Contains("IC Verify Code"));
                                     }
 
                                     if (_indexVerifyCode != -1)
                                     {
-                                        if (_Report[TestItemNameDefine.FW_Verify][_indexVerifyCode].Contains(":"))
+                                        if (_Report[TestItemNameDefine.enUpgrade][_indexVerifyCode].Contains(":"))
                                         {
-                                            RawReport = _Report[TestItemNameDefine.FW_Verify][_indexVerifyCode].Split(':')[1].Split(',');
+                                            RawReport = _Report[TestItemNameDefine.enUpgrade][_indexVerifyCode].Split(':')[1].Split(',');
                                         }
                                         else
                                         {
-                                            RawReport = _Report[TestItemNameDefine.FW_Verify][_indexVerifyCode].Split(',');
+                                            RawReport = _Report[TestItemNameDefine.enUpgrade][_indexVerifyCode].Split(',');
                                         }
 
                                         foreach (var val in RawReport)
@@ -863,7 +863,7 @@ namespace FuncMethodCmd.V3
                         {
                             // Despite its name, bNGExist is false when an "NG" line is present.
                             bool bNGExist = true;
-                            foreach (var val in _Report[TestItemNameDefine.FW_Verify])
+                            foreach (var val in _Report[TestItemNameDefine.enUpgrade])
                             {
                                 if (val.Contains("NG"))
                                 {
@@ -904,7 +904,7 @@ namespace FuncMethodCmd.V3
                             string Msg = "";
                             if (m_GBV_globe._FWUpgrade_.IsVerifyCodeSame(DevObject.OnTouch, HEX.BIN, ref Msg))
                             {
-                                vfTestDataGridShowResult(_Action, TestItemNameDefine.FW_Verify, NowTestitem.iFailCnts, false, strTestResult);
+                                vfTestDataGridShowResult(_Action, TestItemNameDefine.enUpgrade, NowTestitem.iFailCnts, false, strTestResult);
                                 bSameCode = true;
                             }
                         }
@@ -933,7 +933,7 @@ namespace FuncMethodCmd.V3
                 else if (_Action == FunType.SensorTestLocalTool)
                 {
                     bool bNGExist = true;
-                    foreach (var val in _Report[TestItemNameDefine.FW_Verify])
+                    foreach (var val in _Report[TestItemNameDefine.enUpgrade])
                     {
                         if (val.Contains("NG"))
                         {
@@ -1012,9 +1012,9 @@ namespace FuncMethodCmd.V3
             }
 
             LocalVariable.TuningVar.bReadParams_done = false;
-            vfTestDataGridShowResult(_Action, TestItemNameDefine.FW_Verify, NowTestitem.iFailCnts, false, strTestResult);
-            ArrTestResult[TestItemNameDefine.FW_Verify] = NowTestitem;
-            string ShowStatusLabel = $"{TestItemNameDefine.FW_Verify}:{ SelectedDev}";
+            vfTestDataGridShowResult(_Action, TestItemNameDefine.enUpgrade, NowTestitem.iFailCnts, false, strTestResult);
+            ArrTestResult[TestItemNameDefine.enUpgrade] = NowTestitem;
+            string ShowStatusLabel = $"{TestItemNameDefine.enUpgrade}:{ SelectedDev}";
             LocalVariable.Var_Multi.MultiDev_SendMSG(StaticVar.MainFormHandle, enWM_MSG.WmUpDateProgressBar, (IntPtr)100, ShowStatusLabel);
             return Final_Pass;
         }

@@ -122,7 +122,7 @@ namespace FuncMethodCmd.V6
                             PaintTestPattern_Table.Add(p);
                         }
                         break;
-                    case TestItemNameDefine.ShortTest:
+                    case TestItemNameDefine.enShortTest:
                         lsAction.Add(RawDataJudgeCondition.OpenTest_SetFreq_TX_InUse);
                         lsReportAction.Add(Report_RawDataFormat.Report_RawData_AA);
                         break;
@@ -139,7 +139,7 @@ namespace FuncMethodCmd.V6
                         lsAction.Add(RawDataJudgeCondition.Uniformity_Check_DC);
                         lsReportAction.Add(Report_RawDataFormat.Report_P2P);
                         break;
-                    case TestItemNameDefine.P2PTest:
+                    case TestItemNameDefine.enP2PTest:
                         lsAction.Add(RawDataJudgeCondition.OpenTest_SetFreq_TX_InUse);
                         lsReportAction.Add(Report_RawDataFormat.Report_P2P);
                         break;
@@ -233,7 +233,7 @@ namespace FuncMethodCmd.V6
         /// </summary>
         public override void Update_FW_Info()
         {
-            List<MultiSenTest_VAR._SPEC_> SPEC_FW_Verify = this.ArrTestResult[TestItemNameDefine.FWVerify].SPEC;
+            List<MultiSenTest_VAR._SPEC_> SPEC_FW_Verify = this.ArrTestResult[TestItemNameDefine.enUpgrade].SPEC;
             // Each version byte is printed as two hex digits joined by dots. For example, {1,
             // 0x0A, 2} becomes "01.0A.02".
             string ICFWVer = string.Join(".", LocalVariable.Var_Multi.DevPanelInfo.FirmwareVer.Select(x => x.ToString("X2")).ToArray());
@@ -350,27 +350,27 @@ namespace FuncMethodCmd.V6
                     // FindIndex returns -1 for a missing item. Every handled enum member must
                     // therefore already exist in the spec table, which DownloadFW_Init guarantees
                     // for FWVerify.
-                    int iSPEC_Item_index = ArrTestResult[TestItemNameDefine.FWVerify].SPEC.FindIndex(x => x.Name == i.ToString());
+                    int iSPEC_Item_index = ArrTestResult[TestItemNameDefine.enUpgrade].SPEC.FindIndex(x => x.Name == i.ToString());
                     switch (i)
                     {
                         case INI_Name_FW_Verify.FW_Version:
                         case INI_Name_FW_Verify.ConfigVer:
-                            ArrTestResult[TestItemNameDefine.FWVerify].SPEC[iSPEC_Item_index].dtValue.Rows[0][0] = string.Format("{0}", string.Join(".", LocalVariable.VarUpgrade_Multi.HEX_Panel_Info.FwVer.Select(x => x.ToString("X2")).ToArray()));
+                            ArrTestResult[TestItemNameDefine.enUpgrade].SPEC[iSPEC_Item_index].dtValue.Rows[0][0] = string.Format("{0}", string.Join(".", LocalVariable.VarUpgrade_Multi.HEX_Panel_Info.FwVer.Select(x => x.ToString("X2")).ToArray()));
                             break;
                         case INI_Name_FW_Verify.FilePath:
                             // The path is stored relative to the tool directory so profiles stay
                             // portable. The absolute path is kept separately for the upgrade step.
-                            ArrTestResult[TestItemNameDefine.FWVerify].SPEC[iSPEC_Item_index].dtValue.Rows[0][0] = MyTool.GetRelativePath(ITS_Directory.Tool_CurrentDirectory, HexPath);
+                            ArrTestResult[TestItemNameDefine.enUpgrade].SPEC[iSPEC_Item_index].dtValue.Rows[0][0] = MyTool.GetRelativePath(ITS_Directory.Tool_CurrentDirectory, HexPath);
                             LocalVariable.VarUpgrade_Multi.strFilePath = HexPath;
                             break;
                         case INI_Name_FW_Verify.VerifyCode_Profile:
-                            ArrTestResult[TestItemNameDefine.FWVerify].SPEC[iSPEC_Item_index].dtValue.Rows[0][0] = string.Format("{0}", string.Join(",", DevVerifyCode));
+                            ArrTestResult[TestItemNameDefine.enUpgrade].SPEC[iSPEC_Item_index].dtValue.Rows[0][0] = string.Format("{0}", string.Join(",", DevVerifyCode));
                             break;
                         case INI_Name_FW_Verify.ICNum_Profile:
                             // The block count is the number of file verify codes.
                             // IC_CheckedConrinueMode below uses the same count, so the two stay
                             // consistent.
-                            ArrTestResult[TestItemNameDefine.FWVerify].SPEC[iSPEC_Item_index].dtValue.Rows[0][0] = DevVerifyCode.Count();
+                            ArrTestResult[TestItemNameDefine.enUpgrade].SPEC[iSPEC_Item_index].dtValue.Rows[0][0] = DevVerifyCode.Count();
                             break;
                         case INI_Name_FW_Verify.IC_CheckedConrinueMode:
                             string tmp = string.Empty;
@@ -381,13 +381,13 @@ namespace FuncMethodCmd.V6
                                 else
                                     tmp += "0,";
                             }
-                            ArrTestResult[TestItemNameDefine.FWVerify].SPEC[iSPEC_Item_index].dtValue.Rows[0][0] = tmp;
+                            ArrTestResult[TestItemNameDefine.enUpgrade].SPEC[iSPEC_Item_index].dtValue.Rows[0][0] = tmp;
                             break;
                         case INI_Name_FW_Verify.IC_VerifyCode:
                             // Uses the device branch of CalculateVerifyCode. That branch yields a
                             // value only on multi-IC panels, otherwise an empty string is written.
                             string[] strICVerify = CalculateVerifyCode(DevObject.MainThread, strMCU, true);
-                            ArrTestResult[TestItemNameDefine.FWVerify].SPEC[iSPEC_Item_index].dtValue.Rows[0][0] = string.Format("{0}", string.Join(",", strICVerify));
+                            ArrTestResult[TestItemNameDefine.enUpgrade].SPEC[iSPEC_Item_index].dtValue.Rows[0][0] = string.Format("{0}", string.Join(",", strICVerify));
                             break;
                         case INI_Name_FW_Verify.IC_FW_Version:
                         case INI_Name_FW_Verify.Update:
@@ -402,22 +402,22 @@ namespace FuncMethodCmd.V6
                 DevVerifyCode = CalculateVerifyCode(DevObject.File, strMCU, false);
                 foreach (INI_Name_FW_Fixed i in EnumTool.EnumToList<INI_Name_FW_Fixed>())
                 {
-                    int iSPEC_Item_index = ArrTestResult[TestItemNameDefine.FWFixed].SPEC.FindIndex(x => x.Name == i.ToString());
+                    int iSPEC_Item_index = ArrTestResult[TestItemNameDefine.enFWFixed].SPEC.FindIndex(x => x.Name == i.ToString());
                     switch (i)
                     {
                         case INI_Name_FW_Fixed.ConfigVer:
-                            ArrTestResult[TestItemNameDefine.FWFixed].SPEC[iSPEC_Item_index].dtValue.Rows[0][0] = string.Format("{0}", string.Join(".", LocalVariable.VarUpgrade_Multi.HEX_Panel_Info_For_FWFixed.FwVer.Select(x => x.ToString("X2")).ToArray()));
+                            ArrTestResult[TestItemNameDefine.enFWFixed].SPEC[iSPEC_Item_index].dtValue.Rows[0][0] = string.Format("{0}", string.Join(".", LocalVariable.VarUpgrade_Multi.HEX_Panel_Info_For_FWFixed.FwVer.Select(x => x.ToString("X2")).ToArray()));
                             break;
                         case INI_Name_FW_Fixed.FilePath:
-                            ArrTestResult[TestItemNameDefine.FWFixed].SPEC[iSPEC_Item_index].dtValue.Rows[0][0] = MyTool.GetRelativePath(ITS_Directory.Tool_CurrentDirectory, HexPath);
+                            ArrTestResult[TestItemNameDefine.enFWFixed].SPEC[iSPEC_Item_index].dtValue.Rows[0][0] = MyTool.GetRelativePath(ITS_Directory.Tool_CurrentDirectory, HexPath);
                             LocalVariable.VarUpgrade_Multi.strFilePath = HexPath;
                             break;
                         case INI_Name_FW_Fixed.VerifyCode_Profile:
-                            ArrTestResult[TestItemNameDefine.FWFixed].SPEC[iSPEC_Item_index].dtValue.Rows[0][0] = string.Format("{0}", string.Join(",", DevVerifyCode));
+                            ArrTestResult[TestItemNameDefine.enFWFixed].SPEC[iSPEC_Item_index].dtValue.Rows[0][0] = string.Format("{0}", string.Join(",", DevVerifyCode));
                             break;
                         case INI_Name_FW_Fixed.IC_VerifyCode:
                             string[] strICVerify = CalculateVerifyCode(DevObject.MainThread, strMCU, true);
-                            ArrTestResult[TestItemNameDefine.FWFixed].SPEC[iSPEC_Item_index].dtValue.Rows[0][0] = string.Format("{0}", string.Join(",", strICVerify));
+                            ArrTestResult[TestItemNameDefine.enFWFixed].SPEC[iSPEC_Item_index].dtValue.Rows[0][0] = string.Format("{0}", string.Join(",", strICVerify));
                             break;
                         default:
                             break;
@@ -443,7 +443,7 @@ namespace FuncMethodCmd.V6
             // parameters are passed.
             FunType type = (FunType)Parameters[0];
             string GroupTag = (Parameters.Length > 3) ? (string)Parameters[3] : "";
-            MultiSenTest_VAR.TestStatus NowTestitem = ArrTestResult[TestItemNameDefine.GPIO_Test];
+            MultiSenTest_VAR.TestStatus NowTestitem = ArrTestResult[TestItemNameDefine.enGpio_Test];
             NowTestitem.iFailCnts = 0;
             // The report table is rebuilt on every run, so results never accumulate across runs.
             NowTestitem.DT_ReportArr[0] = new System.Data.DataTable();
@@ -459,7 +459,7 @@ namespace FuncMethodCmd.V6
             int iActionCnt = ReportItemList.Count();
             LocalVariable.Var_Multi.MultiDev_SendMSG(StaticVar.MainFormHandle, enWM_MSG.WM_SET_STEP_COUNT, new IntPtr(iActionCnt), new IntPtr(this.SelectedDev));
 
-            string strTag = string.Format("{0}:{1}", TestItemNameDefine.GPIO_Test, SelectedDev);
+            string strTag = string.Format("{0}:{1}", TestItemNameDefine.enGpio_Test, SelectedDev);
             string strGPIO_Info = "";
             string strGPIO_Info_ForLog = "";
 
@@ -550,16 +550,16 @@ namespace FuncMethodCmd.V6
                                 // In replay, the item line is searched only after the "(Test
                                 // Result)" header. The expected format is "Name,Result,(Error)",
                                 // and a missing line or column throws.
-                                int iIndex_gpio_test = _Report[TestItemNameDefine.GPIO_Test].FindIndex(x => x.Contains("(Test Result)"));
-                                int iIndex_gpio_test_ID_Test = _Report[TestItemNameDefine.GPIO_Test].FindIndex(iIndex_gpio_test, x => x.Contains(TestItem.ToString()));
-                                string strCheckResult = _Report[TestItemNameDefine.GPIO_Test][iIndex_gpio_test_ID_Test].Split(',')[1].Trim();
+                                int iIndex_gpio_test = _Report[TestItemNameDefine.enGpio_Test].FindIndex(x => x.Contains("(Test Result)"));
+                                int iIndex_gpio_test_ID_Test = _Report[TestItemNameDefine.enGpio_Test].FindIndex(iIndex_gpio_test, x => x.Contains(TestItem.ToString()));
+                                string strCheckResult = _Report[TestItemNameDefine.enGpio_Test][iIndex_gpio_test_ID_Test].Split(',')[1].Trim();
 
                                 if (strCheckResult.Contains("Not Test"))
                                     isItemPass = false;
                                 if (strCheckResult.Contains("NG"))
                                     isSendEachGpioCmd_Pass = false;
 
-                                strError = _Report[TestItemNameDefine.GPIO_Test][iIndex_gpio_test_ID_Test].Split(',')[2].Trim().Replace("(", "").Replace(")", "");
+                                strError = _Report[TestItemNameDefine.enGpio_Test][iIndex_gpio_test_ID_Test].Split(',')[2].Trim().Replace("(", "").Replace(")", "");
                             }
 
 
@@ -582,15 +582,15 @@ namespace FuncMethodCmd.V6
                             }
                             else
                             {
-                                int iIndex_gpio_test = _Report[TestItemNameDefine.GPIO_Test].FindIndex(x => x.Contains("(Test Result)"));
-                                int iIndex_gpio_test_ID_Test = _Report[TestItemNameDefine.GPIO_Test].FindIndex(iIndex_gpio_test, x => x.Contains(TestItem.ToString()));
-                                string strCheckResult = _Report[TestItemNameDefine.GPIO_Test][iIndex_gpio_test_ID_Test].Split(',')[1].Trim();
+                                int iIndex_gpio_test = _Report[TestItemNameDefine.enGpio_Test].FindIndex(x => x.Contains("(Test Result)"));
+                                int iIndex_gpio_test_ID_Test = _Report[TestItemNameDefine.enGpio_Test].FindIndex(iIndex_gpio_test, x => x.Contains(TestItem.ToString()));
+                                string strCheckResult = _Report[TestItemNameDefine.enGpio_Test][iIndex_gpio_test_ID_Test].Split(',')[1].Trim();
                                 if (strCheckResult.Contains("Not Test"))
                                     isItemPass = false;
                                 if (strCheckResult.Contains("NG"))
                                     isSendEachGpioCmd_Pass = false;
 
-                                strError = _Report[TestItemNameDefine.GPIO_Test][iIndex_gpio_test_ID_Test].Split(',')[2].Trim().Replace("(", "").Replace(")", "");
+                                strError = _Report[TestItemNameDefine.enGpio_Test][iIndex_gpio_test_ID_Test].Split(',')[2].Trim().Replace("(", "").Replace(")", "");
                             }
 
                             isActionPass_GPIO_ID_Test = isSendEachGpioCmd_Pass;
@@ -621,9 +621,9 @@ namespace FuncMethodCmd.V6
                             }
                             else
                             {
-                                int iIndex_gpio_test = _Report[TestItemNameDefine.GPIO_Test].FindIndex(x => x.Contains("(Test Result)"));
-                                int iIndex_LCM_Test = _Report[TestItemNameDefine.GPIO_Test].FindIndex(iIndex_gpio_test, x => x.Contains(TestItem.ToString()));
-                                string strCheckResult = _Report[TestItemNameDefine.GPIO_Test][iIndex_LCM_Test].Split(',')[1].Trim();
+                                int iIndex_gpio_test = _Report[TestItemNameDefine.enGpio_Test].FindIndex(x => x.Contains("(Test Result)"));
+                                int iIndex_LCM_Test = _Report[TestItemNameDefine.enGpio_Test].FindIndex(iIndex_gpio_test, x => x.Contains(TestItem.ToString()));
+                                string strCheckResult = _Report[TestItemNameDefine.enGpio_Test][iIndex_LCM_Test].Split(',')[1].Trim();
 
                                 if (strCheckResult.Contains("Not Test"))
                                     isItemPass = false;
@@ -632,7 +632,7 @@ namespace FuncMethodCmd.V6
 
                                 strGPIO_Info = strCheckResult;
                                 strError += strCheckResult;
-                                strError = _Report[TestItemNameDefine.GPIO_Test][iIndex_LCM_Test].Split(',')[2].Trim().Replace("(", "").Replace(")", "");
+                                strError = _Report[TestItemNameDefine.enGpio_Test][iIndex_LCM_Test].Split(',')[2].Trim().Replace("(", "").Replace(")", "");
                             }
                             strGPIO_Info = isSendEachGpioCmd_Pass ? "OK" : "NG";
                             isActionPass_GPIO_Control = isSendEachGpioCmd_Pass;
@@ -706,16 +706,16 @@ namespace FuncMethodCmd.V6
                             }
                             else
                             {
-                                int iIndex_gpio_test = _Report[TestItemNameDefine.GPIO_Test].FindIndex(x => x.Contains("(Test Result)"));
-                                int iIndex_LCM_Test = _Report[TestItemNameDefine.GPIO_Test].FindIndex(iIndex_gpio_test, x => x.Contains(TestItem.ToString()));
-                                string strCheckResult = _Report[TestItemNameDefine.GPIO_Test][iIndex_LCM_Test].Split(',')[1].Trim();
+                                int iIndex_gpio_test = _Report[TestItemNameDefine.enGpio_Test].FindIndex(x => x.Contains("(Test Result)"));
+                                int iIndex_LCM_Test = _Report[TestItemNameDefine.enGpio_Test].FindIndex(iIndex_gpio_test, x => x.Contains(TestItem.ToString()));
+                                string strCheckResult = _Report[TestItemNameDefine.enGpio_Test][iIndex_LCM_Test].Split(',')[1].Trim();
 
                                 if (strCheckResult.Contains("Not Test"))
                                     isItemPass = false;
                                 if (strCheckResult.Contains("NG"))
                                     isSendEachGpioCmd_Pass = false;
 
-                                strError = _Report[TestItemNameDefine.GPIO_Test][iIndex_LCM_Test].Split(',')[2].Trim().Replace("(", "").Replace(")", "");
+                                strError = _Report[TestItemNameDefine.enGpio_Test][iIndex_LCM_Test].Split(',')[2].Trim().Replace("(", "").Replace(")", "");
                             }
                             isActionPass_GPIO_2 = isSendEachGpioCmd_Pass;
                             strGPIO_Info = isSendEachGpioCmd_Pass ? "OK" : "NG";
@@ -745,14 +745,14 @@ namespace FuncMethodCmd.V6
                             }
                             else
                             {
-                                int iIndex_gpio_test = _Report[TestItemNameDefine.GPIO_Test].FindIndex(x => x.Contains("(Test Result)"));
-                                int iIndex_gpio_test_UART = _Report[TestItemNameDefine.GPIO_Test].FindIndex(iIndex_gpio_test, x => x.Contains(TestItem.ToString()));
-                                string strCheckResult = _Report[TestItemNameDefine.GPIO_Test][iIndex_gpio_test_UART].Split(',')[1].Trim();
+                                int iIndex_gpio_test = _Report[TestItemNameDefine.enGpio_Test].FindIndex(x => x.Contains("(Test Result)"));
+                                int iIndex_gpio_test_UART = _Report[TestItemNameDefine.enGpio_Test].FindIndex(iIndex_gpio_test, x => x.Contains(TestItem.ToString()));
+                                string strCheckResult = _Report[TestItemNameDefine.enGpio_Test][iIndex_gpio_test_UART].Split(',')[1].Trim();
 
                                 if (strCheckResult.Contains("NG"))
                                     isSendEachGpioCmd_Pass = false;
 
-                                strError = _Report[TestItemNameDefine.GPIO_Test][iIndex_gpio_test_UART].Split(',')[2].Trim().Replace("(", "").Replace(")", "");
+                                strError = _Report[TestItemNameDefine.enGpio_Test][iIndex_gpio_test_UART].Split(',')[2].Trim().Replace("(", "").Replace(")", "");
                             }
                             isActionPass_GPIO_1 = isSendEachGpioCmd_Pass;
                             strGPIO_Info = isSendEachGpioCmd_Pass ? "OK" : "NG";
@@ -797,14 +797,14 @@ namespace FuncMethodCmd.V6
                             }
                             else
                             {
-                                int iIndex_gpio_test = _Report[TestItemNameDefine.GPIO_Test].FindIndex(x => x.Contains("(Test Result)"));
-                                int iIndex_gpio_test_ID_Test = _Report[TestItemNameDefine.GPIO_Test].FindIndex(iIndex_gpio_test, x => x.Contains(TestItem.ToString()));
-                                string strCheckResult = _Report[TestItemNameDefine.GPIO_Test][iIndex_gpio_test_ID_Test].Split(',')[1].Trim();
+                                int iIndex_gpio_test = _Report[TestItemNameDefine.enGpio_Test].FindIndex(x => x.Contains("(Test Result)"));
+                                int iIndex_gpio_test_ID_Test = _Report[TestItemNameDefine.enGpio_Test].FindIndex(iIndex_gpio_test, x => x.Contains(TestItem.ToString()));
+                                string strCheckResult = _Report[TestItemNameDefine.enGpio_Test][iIndex_gpio_test_ID_Test].Split(',')[1].Trim();
 
                                 if (strCheckResult.Contains("NG"))
                                     isSendEachGpioCmd_Pass = false;
 
-                                strError = _Report[TestItemNameDefine.GPIO_Test][iIndex_gpio_test_ID_Test].Split(',')[2].Trim().Replace("(", "").Replace(")", "");
+                                strError = _Report[TestItemNameDefine.enGpio_Test][iIndex_gpio_test_ID_Test].Split(',')[2].Trim().Replace("(", "").Replace(")", "");
                             }
 
                             isActionPass_GPIO_1 = isSendEachGpioCmd_Pass;
@@ -871,9 +871,9 @@ namespace FuncMethodCmd.V6
 
 
             //[9]產生測試報告(個別測試項) & 顯示在產測工具
-            vfTestDataGridShowResult(type, TestItemNameDefine.GPIO_Test, NowTestitem.iFailCnts, true, GroupTag);
+            vfTestDataGridShowResult(type, TestItemNameDefine.enGpio_Test, NowTestitem.iFailCnts, true, GroupTag);
 
-            ArrTestResult[TestItemNameDefine.GPIO_Test] = NowTestitem;
+            ArrTestResult[TestItemNameDefine.enGpio_Test] = NowTestitem;
 
             if (NowTestitem.iFailCnts == 0)
             {
@@ -904,9 +904,9 @@ namespace FuncMethodCmd.V6
         // FW_Verify
         public override bool DownloadFW_Init()
         {
-            MultiSenTest_VAR.TestStatus NowTestitem = this.ArrTestResult[TestItemNameDefine.FWVerify];
+            MultiSenTest_VAR.TestStatus NowTestitem = this.ArrTestResult[TestItemNameDefine.enUpgrade];
 
-            NowTestitem.Spec_UI_PageName = Judgement.ReturnTestName(TestItemNameDefine.FWVerify);
+            NowTestitem.Spec_UI_PageName = Judgement.ReturnTestName(TestItemNameDefine.enUpgrade);
             NowTestitem.iResultCnts = 1;
             NowTestitem.ReportPageName = new string[NowTestitem.iResultCnts];
             NowTestitem.RowHeaderName = new string[NowTestitem.iResultCnts][];
@@ -939,7 +939,7 @@ namespace FuncMethodCmd.V6
                 AddTestItemAttributes(ref NowTestitem.SPEC, INI_Name_FW_Verify.IC_ConfigVer, "0", "{0}", enSPECShowType.Min_Only, enSPECFormat.Integer, enSPECVisible.InSideVisible, int.MaxValue, int.MinValue);
             }    
 
-            ArrTestResult[TestItemNameDefine.FWVerify] = NowTestitem;
+            ArrTestResult[TestItemNameDefine.enUpgrade] = NowTestitem;
             return true;
         }
         /// <summary>
@@ -964,7 +964,7 @@ namespace FuncMethodCmd.V6
         private bool Check_Report(ref int iFailCnts)
         {
             bool bRet = true;
-            foreach (string s in _Report[TestItemNameDefine.FWVerify])
+            foreach (string s in _Report[TestItemNameDefine.enUpgrade])
             {
                 if (s.Contains("NG"))
                 {
@@ -992,16 +992,16 @@ namespace FuncMethodCmd.V6
             string GroupTag = (Parameters.Length > 3) ? (string)Parameters[3] : "";
 
             // The Update spec flag is reused as the bridge hardware-reset switch for the upgrade.
-            LocalVariable.VarSenTest_Multi.bBridge_HW_Reset = LoadINI_Value(TestItemNameDefine.FWVerify, INI_Name_FW_Verify.Update).bTestEn;
+            LocalVariable.VarSenTest_Multi.bBridge_HW_Reset = LoadINI_Value(TestItemNameDefine.enUpgrade, INI_Name_FW_Verify.Update).bTestEn;
 
             // Profile verify codes are comma-separated hex text. Empty pieces from trailing commas
             // are dropped so the count matches the device block count.
-            List<string> owns = LoadINI_Value(TestItemNameDefine.FWVerify, INI_Name_FW_Verify.VerifyCode_Profile).dtValue.Rows[0][0].ToString()
+            List<string> owns = LoadINI_Value(TestItemNameDefine.enUpgrade, INI_Name_FW_Verify.VerifyCode_Profile).dtValue.Rows[0][0].ToString()
                 .Split(',').ToList();
 
             owns.RemoveAll(delegate (string s) { return string.IsNullOrEmpty(s); });
 
-            bool IsFWFixed = LoadINI_Value(TestItemNameDefine.FWVerify, INI_Name_FW_Verify.FW_Fixed).bTestEn;
+            bool IsFWFixed = LoadINI_Value(TestItemNameDefine.enUpgrade, INI_Name_FW_Verify.FW_Fixed).bTestEn;
 
             // An upgrade run always takes the fixed-firmware path, whatever the profile says.
             if (type == FunType.Upgrade)
@@ -1014,17 +1014,17 @@ namespace FuncMethodCmd.V6
             {
                 m_GBV_globe._DeviceMain.SetTouchMode_API(TouchMode.TestModeSensor, Command._SWITCH.Dis);
             }
-            MultiSenTest_VAR.TestStatus NowTestitem = ArrTestResult[TestItemNameDefine.FWVerify];
+            MultiSenTest_VAR.TestStatus NowTestitem = ArrTestResult[TestItemNameDefine.enUpgrade];
             NowTestitem.IsReportNull[0] = false;
 
             //[0] Get FW Version
             byte[] strVersion = new byte[8];
             if (type == FunType.DirectlyTest)
                 m_GBV_globe.m_Flow.Get_FirmwareVersion_API(out strVersion);
-            else if (_Report.ContainsKey(TestItemNameDefine.FWVerify))
+            else if (_Report.ContainsKey(TestItemNameDefine.enUpgrade))
             {
                 bool bSearch = false;
-                foreach (string strTmp in _Report[TestItemNameDefine.FWVerify])
+                foreach (string strTmp in _Report[TestItemNameDefine.enUpgrade])
                 {
                     if (strTmp.Contains(INI_Name_FW_Verify.M2V_FirmwareVer.ToString()))
                     {
@@ -1036,12 +1036,12 @@ namespace FuncMethodCmd.V6
                 string sTmp = string.Empty;
                 if (bSearch)
                 {
-                    sTmp = _Report[TestItemNameDefine.FWVerify].Find(
+                    sTmp = _Report[TestItemNameDefine.enUpgrade].Find(
                         x => x.Contains(INI_Name_FW_Verify.M2V_FirmwareVer.ToString())).Split(',')[1];
                 }
                 else
                 {
-                    sTmp = _Report[TestItemNameDefine.FWVerify].Find(
+                    sTmp = _Report[TestItemNameDefine.enUpgrade].Find(
                         x => x.Contains(INI_Name_FW_Verify.ConfigVer.ToString())).Split(',')[1];
                 }
 
@@ -1145,7 +1145,7 @@ namespace FuncMethodCmd.V6
                         LocalVariable.VarUpgrade_Multi.DevInfo[0].M_VerifyCodes = new List<uint>(lsVerifyCode);
                         LocalVariable.VarUpgrade_Multi.DevInfo[1].M_VerifyCodes = new List<uint>(lsVerifyCode);
                     }
-                    else if (_Report.ContainsKey(TestItemNameDefine.FWVerify))
+                    else if (_Report.ContainsKey(TestItemNameDefine.enUpgrade))
                     {
                         int iCodeIndex = 0;
                         string[] vCodes = new string[0];
@@ -1159,27 +1159,27 @@ namespace FuncMethodCmd.V6
                         foreach (string strTitle in vTitles)
                         {
                             List<uint> lsCodes = new List<uint>();
-                            iTitleIndex = _Report[TestItemNameDefine.FWVerify].FindIndex(x => x.Contains(strTitle));
+                            iTitleIndex = _Report[TestItemNameDefine.enUpgrade].FindIndex(x => x.Contains(strTitle));
                             if (iTitleIndex == -1)
                                 continue;
 
-                            iCodeIndex = _Report[TestItemNameDefine.FWVerify].FindIndex(iTitleIndex, x => x.Contains("IC CRC"));
+                            iCodeIndex = _Report[TestItemNameDefine.enUpgrade].FindIndex(iTitleIndex, x => x.Contains("IC CRC"));
                             if (iCodeIndex == -1)
                             {
-                                iCodeIndex = _Report[TestItemNameDefine.FWVerify].FindIndex(iTitleIndex, x => x.Contains("IC Verify Code"));
+                                iCodeIndex = _Report[TestItemNameDefine.enUpgrade].FindIndex(iTitleIndex, x => x.Contains("IC Verify Code"));
                             }
                             if (iCodeIndex == -1)
                                 continue;
 
-                            if (_Report[TestItemNameDefine.FWVerify][iCodeIndex].Contains(":"))
+                            if (_Report[TestItemNameDefine.enUpgrade][iCodeIndex].Contains(":"))
                             {
                                 // The codes follow the colon when present. Otherwise the whole
                                 // line is split and the label piece is filtered out below.
-                                vCodes = _Report[TestItemNameDefine.FWVerify][iCodeIndex].Split(':')[1].Split(',');
+                                vCodes = _Report[TestItemNameDefine.enUpgrade][iCodeIndex].Split(':')[1].Split(',');
                             }
                             else
                             {
-                                vCodes = _Report[TestItemNameDefine.FWVerify][iCodeIndex].Split(',');
+                                vCodes = _Report[TestItemNameDefine.enUpgrade][iCodeIndex].Split(',');
                             }
 
                             foreach (string strCode in vCodes)
@@ -1232,7 +1232,7 @@ namespace FuncMethodCmd.V6
             {
                 string strMessage = "";
 
-                string s = LoadINI_Value(TestItemNameDefine.FWVerify, INI_Name_FW_Verify.FilePath).dtValue.Rows[0][0].ToString();
+                string s = LoadINI_Value(TestItemNameDefine.enUpgrade, INI_Name_FW_Verify.FilePath).dtValue.Rows[0][0].ToString();
                 // Relative profile paths are resolved against the tool directory, matching how
                 // UpdateHexInfo stored them.
                 if (!Path.IsPathRooted(s))
@@ -1247,7 +1247,7 @@ namespace FuncMethodCmd.V6
                 else
                 {
                     strMessage = "";
-                    bool isWriteProtect = LoadINI_Value(TestItemNameDefine.FWVerify, INI_Name_FW_Verify.Enable_IC_FW_Upgrade).bTestEn;
+                    bool isWriteProtect = LoadINI_Value(TestItemNameDefine.enUpgrade, INI_Name_FW_Verify.Enable_IC_FW_Upgrade).bTestEn;
                     int iRet = m_GBV_globe._FWUpgrade_.UpgradeAction_API(ref strMessage, isWriteProtect, IsFWFixed);
                     // An upgrade counts as failed on a negative return, or when either message
                     // carries "Upgrade Fail". The failure is logged, not added to iFailCnts, and
@@ -1359,11 +1359,11 @@ namespace FuncMethodCmd.V6
                 #endregion      
             }
 
-            vfTestDataGridShowResult(type, TestItemNameDefine.FWVerify, NowTestitem.iFailCnts, false, GroupTag);
+            vfTestDataGridShowResult(type, TestItemNameDefine.enUpgrade, NowTestitem.iFailCnts, false, GroupTag);
 
-            ArrTestResult[TestItemNameDefine.FWVerify] = NowTestitem;
+            ArrTestResult[TestItemNameDefine.enUpgrade] = NowTestitem;
 
-            string strTag = string.Format("{0}:{1}", TestItemNameDefine.FWVerify, SelectedDev);
+            string strTag = string.Format("{0}:{1}", TestItemNameDefine.enUpgrade, SelectedDev);
             LocalVariable.Var_Multi.MultiDev_SendMSG(StaticVar.MainFormHandle, enWM_MSG.WM_UPDATE_STEP_COUNT, new IntPtr(100), strTag);
             
             return bStatus;
@@ -1440,14 +1440,14 @@ namespace FuncMethodCmd.V6
             LocalVariable.ChargeCurveVar.DefaultParam[LocalVariable.ChargeCurveVar.NowSelectedScanMode] = _Param;
 
 
-            MultiSenTest_VAR.TestStatus NowTestitem = ArrTestResult[TestItemNameDefine.ChargeCurveTest];
+            MultiSenTest_VAR.TestStatus NowTestitem = ArrTestResult[TestItemNameDefine.enChargeCurveTest];
             NowTestitem.bEnable = GetIni.IniReadBool(Section, "Enable", false);
-            NowTestitem.Spec_UI_PageName = Judgement.ReturnTestName(TestItemNameDefine.ChargeCurveTest);
+            NowTestitem.Spec_UI_PageName = Judgement.ReturnTestName(TestItemNameDefine.enChargeCurveTest);
             NowTestitem.iFailCnts = 0;
             NowTestitem.iResultCnts = 1;
             AddTestItemAttributes(ref NowTestitem.SPEC, "ChargeCurve_Test", false, "", enSPECShowType.Combo,
                 enSPECFormat.Combo, enSPECVisible.Default, 0, 0);
-            ArrTestResult[TestItemNameDefine.ChargeCurveTest] = NowTestitem;
+            ArrTestResult[TestItemNameDefine.enChargeCurveTest] = NowTestitem;
             return true;
         }
 
@@ -1644,11 +1644,11 @@ namespace FuncMethodCmd.V6
             }
             LocalVariable.Var_Multi.MultiDev_SendMSG(StaticVar.MainFormHandle, enWM_MSG.WM_SET_STEP_COUNT, new IntPtr(6), new IntPtr(this.SelectedDev));
 
-            string strTag = string.Format("{0}:{1}", TestItemNameDefine.ShortTest, SelectedDev);
+            string strTag = string.Format("{0}:{1}", TestItemNameDefine.enShortTest, SelectedDev);
             LocalVariable.Var_Multi.MultiDev_SendMSG(StaticVar.MainFormHandle, enWM_MSG.WM_UPDATE_STEP_COUNT, new IntPtr(0), strTag);
             double DumpTime = m_GBV_globe._CDCTool_.ReadResDumpTime();
 
-            MultiSenTest_VAR.TestStatus NowTestitem = ArrTestResult[TestItemNameDefine.ShortTest];
+            MultiSenTest_VAR.TestStatus NowTestitem = ArrTestResult[TestItemNameDefine.enShortTest];
             NowTestitem.iFailCnts = 0;
             LocalVariable.Var_Multi.MultiDev_SendMSG(StaticVar.MainFormHandle, enWM_MSG.WM_UPDATE_STEP_COUNT, new IntPtr(1), strTag);
 
@@ -1675,7 +1675,7 @@ namespace FuncMethodCmd.V6
 
 
             LocalVariable.Var_Multi.MultiDev_SendMSG(StaticVar.MainFormHandle, enWM_MSG.WM_UPDATE_STEP_COUNT, new IntPtr(2), strTag);
-            ShortTest_ReportInit(type, iFrameCnt, GetShortRowHeader(TestItemNameDefine.ShortTest), ref NowTestitem);
+            ShortTest_ReportInit(type, iFrameCnt, GetShortRowHeader(TestItemNameDefine.enShortTest), ref NowTestitem);
             LocalVariable.Var_Multi.MultiDev_SendMSG(StaticVar.MainFormHandle, enWM_MSG.WM_UPDATE_STEP_COUNT, new IntPtr(3), strTag);
 
             List<List<SHORT_STRUCT>> TmpArrAllDataBuffer = new List<List<SHORT_STRUCT>>();
@@ -1842,9 +1842,9 @@ namespace FuncMethodCmd.V6
             else//replay
             {
                 List<string> ReportData = new List<string>();
-                if (_Report.ContainsKey(TestItemNameDefine.ShortTest))
+                if (_Report.ContainsKey(TestItemNameDefine.enShortTest))
                 {
-                    ReportData = _Report[TestItemNameDefine.ShortTest];
+                    ReportData = _Report[TestItemNameDefine.enShortTest];
                 }
                 if (ReportData.Count != 0)
                 {
@@ -1860,7 +1860,7 @@ namespace FuncMethodCmd.V6
                 else
                 {
                     List<SHORT_STRUCT> TmpDataReportObj = new List<SHORT_STRUCT>();
-                    List<string> ReportData_ResultData = _Report[TestItemNameDefine.ShortTest];
+                    List<string> ReportData_ResultData = _Report[TestItemNameDefine.enShortTest];
 
                     List<string> ReportData_xy_ResultData = new List<string>();
                     ReportData_xy_ResultData.Add(
@@ -1885,7 +1885,7 @@ namespace FuncMethodCmd.V6
 
             if (type == FunType.ReplayLog)
             {
-                List<string> ReportData_Result = _Report[TestItemNameDefine.ShortTest];
+                List<string> ReportData_Result = _Report[TestItemNameDefine.enShortTest];
 
                 // In replay the final verdict is "no NG line anywhere". This adds at most one
                 // failure on top of any per-node failures.
@@ -1897,9 +1897,9 @@ namespace FuncMethodCmd.V6
                 }
 
                 LocalVariable.Var_Multi.MultiDev_SendMSG(StaticVar.MainFormHandle, enWM_MSG.WM_UPDATE_STEP_COUNT, new IntPtr(6), strTag);
-                vfTestDataGridShowResult(type, TestItemNameDefine.ShortTest, NowTestitem.iFailCnts, true, GroupTag);
+                vfTestDataGridShowResult(type, TestItemNameDefine.enShortTest, NowTestitem.iFailCnts, true, GroupTag);
 
-                ArrTestResult[TestItemNameDefine.ShortTest] = NowTestitem;
+                ArrTestResult[TestItemNameDefine.enShortTest] = NowTestitem;
 
                 if (type == FunType.DirectlyTest)
                 {
@@ -1918,9 +1918,9 @@ namespace FuncMethodCmd.V6
             }
 
             LocalVariable.Var_Multi.MultiDev_SendMSG(StaticVar.MainFormHandle, enWM_MSG.WM_UPDATE_STEP_COUNT, new IntPtr(6), strTag);
-            vfTestDataGridShowResult(type, TestItemNameDefine.ShortTest, NowTestitem.iFailCnts, true, GroupTag);
+            vfTestDataGridShowResult(type, TestItemNameDefine.enShortTest, NowTestitem.iFailCnts, true, GroupTag);
 
-            ArrTestResult[TestItemNameDefine.ShortTest] = NowTestitem;
+            ArrTestResult[TestItemNameDefine.enShortTest] = NowTestitem;
 
             if (type == FunType.DirectlyTest)
             {
@@ -2440,11 +2440,11 @@ namespace FuncMethodCmd.V6
             string GroupTag = (Parameters.Length > 3) ? (string)Parameters[3] : "";
             bool bStatus = true;
 
-            string strTag = string.Format("{0}:{1}", TestItemNameDefine.P2PTest, SelectedDev);
+            string strTag = string.Format("{0}:{1}", TestItemNameDefine.enP2PTest, SelectedDev);
             LocalVariable.Var_Multi.MultiDev_SendMSG(StaticVar.MainFormHandle, enWM_MSG.WM_UPDATE_STEP_COUNT, new
                 IntPtr(1), strTag);
 
-            MultiSenTest_VAR.TestStatus NowTestitem = ArrTestResult[TestItemNameDefine.P2PTest];
+            MultiSenTest_VAR.TestStatus NowTestitem = ArrTestResult[TestItemNameDefine.enP2PTest];
             NowTestitem.iFailCnts = 0;
 
             int iFrameCnt = 1;
@@ -2485,7 +2485,7 @@ namespace FuncMethodCmd.V6
             /*計算平均結果*/
             if (type == FunType.ReplayLog || type == FunType.Upgrade)
             {
-                ProcessingRawData_Calculate_ReplayLog(null, TestItemNameDefine.P2PTest);
+                ProcessingRawData_Calculate_ReplayLog(null, TestItemNameDefine.enP2PTest);
             }
             else
             {
@@ -2508,9 +2508,9 @@ namespace FuncMethodCmd.V6
                 IntPtr(100), strTag);
 
             // The grid is always shown as a direct test, whatever the run type.
-            vfTestDataGridShowResult(FunType.DirectlyTest, TestItemNameDefine.P2PTest, NowTestitem.iFailCnts, true);
+            vfTestDataGridShowResult(FunType.DirectlyTest, TestItemNameDefine.enP2PTest, NowTestitem.iFailCnts, true);
 
-            ArrTestResult[TestItemNameDefine.P2PTest] = NowTestitem;
+            ArrTestResult[TestItemNameDefine.enP2PTest] = NowTestitem;
             NowTestitem.IsReportNull[0] = false;
 
             return bStatus && (NowTestitem.iFailCnts == 0);
@@ -2523,9 +2523,9 @@ namespace FuncMethodCmd.V6
 
         public override bool FWFixed_Init()
         {
-            MultiSenTest_VAR.TestStatus NowTestitem = this.ArrTestResult[TestItemNameDefine.FWFixed];
+            MultiSenTest_VAR.TestStatus NowTestitem = this.ArrTestResult[TestItemNameDefine.enFWFixed];
 
-            NowTestitem.Spec_UI_PageName = Judgement.ReturnTestName(TestItemNameDefine.FWFixed);
+            NowTestitem.Spec_UI_PageName = Judgement.ReturnTestName(TestItemNameDefine.enFWFixed);
             NowTestitem.iResultCnts = 1;
             NowTestitem.ReportPageName = new string[NowTestitem.iResultCnts];
             NowTestitem.RowHeaderName = new string[NowTestitem.iResultCnts][];
@@ -2548,7 +2548,7 @@ namespace FuncMethodCmd.V6
             AddTestItemAttributes(ref NowTestitem.SPEC, INI_Name_FW_Fixed.ConfigVer, "0", "{0}", enSPECShowType.Min_Only,
                 enSPECFormat.Integer, enSPECVisible.InSideVisible, int.MaxValue, int.MinValue);
 
-            ArrTestResult[TestItemNameDefine.FWFixed] = NowTestitem;
+            ArrTestResult[TestItemNameDefine.enFWFixed] = NowTestitem;
             return true;
         }
 

@@ -85,7 +85,7 @@ namespace FuncMethodCmd.Tools.ProcessorTools
         {
             // Three bytes from mapping offset 3 are reversed, so the byte at offset 5 becomes the
             // major version.
-            List<int> ArrProtocolVer = (from x in LocalVariable.VarUpgrade_Multi.CodeBlock[(int)FW_Content.AP]
+            List<int> ArrProtocolVer = (from x in LocalVariable.VarUpgrade_Multi.CodeBlock[(int)HEX.APCode]
                                         .MappingData.GetRange(
                                         (int)_PROTOCOL_VERSION_ADDRESS_._BYTE_1_,
                                         3)
@@ -99,11 +99,11 @@ namespace FuncMethodCmd.Tools.ProcessorTools
                 DecodeHexInfo.McuName = LocalVariable.VarUpgrade_Multi.HEX_Panel_Info.Hex_MCU;
                 DecodeHexInfo.MappingAddr = LocalVariable.VarUpgrade_Multi.HEX_Panel_Info.iHexInfo_StartAddr;
                 DecodeHexInfo.bIncludeTuningCode = LocalVariable.VarUpgrade_Multi.bIncludeTuningCode;
-                DecodeHexInfo.APDataBuffer = new Dictionary<uint, byte[]>(LocalVariable.VarUpgrade_Multi.CodeBlock[(int)FW_Content.AP].HEX_DataArr);
+                DecodeHexInfo.APDataBuffer = new Dictionary<uint, byte[]>(LocalVariable.VarUpgrade_Multi.CodeBlock[(int)HEX.APCode].HEX_DataArr);
                 if (DecodeHexInfo.bIncludeTuningCode)
                 {
                     DecodeHexInfo.TuningDataBuffer = new Dictionary<uint, byte>();
-                    foreach (var _kvp in LocalVariable.VarUpgrade_Multi.CodeBlock[(int)FW_Content.TUNING].HEX_DataArr)
+                    foreach (var _kvp in LocalVariable.VarUpgrade_Multi.CodeBlock[(int)HEX.DataCode].HEX_DataArr)
                     {
                         uint _addr = _kvp.Key;
                         foreach (var _data in _kvp.Value)
@@ -123,7 +123,7 @@ namespace FuncMethodCmd.Tools.ProcessorTools
                 }
 
 
-                DecodeHexInfo.ArrCodeVersion = (from x in LocalVariable.VarUpgrade_Multi.CodeBlock[(int)FW_Content.AP].MappingData.GetRange(AddrOffset, 4)
+                DecodeHexInfo.ArrCodeVersion = (from x in LocalVariable.VarUpgrade_Multi.CodeBlock[(int)HEX.APCode].MappingData.GetRange(AddrOffset, 4)
                                                     select (int)x).Reverse().ToArray();
                 // Example: bytes 01 02 0A 0B read reversed give "B.A.2.1".
                 LocalVariable.TuningVar.strTuningVersionHex = string.Join(".", (from x in DecodeHexInfo.ArrCodeVersion select x.ToString("X")).ToArray());
@@ -132,11 +132,11 @@ namespace FuncMethodCmd.Tools.ProcessorTools
 
             DecodeHexInfo.McuName = LocalVariable.VarUpgrade_Multi.HEX_Panel_Info.Hex_MCU;
             DecodeHexInfo.MappingAddr = LocalVariable.VarUpgrade_Multi.HEX_Panel_Info.iHexInfo_StartAddr;
-            DecodeHexInfo.ArrTuningVersion = (from x in LocalVariable.VarUpgrade_Multi.CodeBlock[(int)FW_Content.AP].MappingData.GetRange((int)_TUNING_VERSION_ADDRESS_V6_._BYTE_1_, 4)
+            DecodeHexInfo.ArrTuningVersion = (from x in LocalVariable.VarUpgrade_Multi.CodeBlock[(int)HEX.APCode].MappingData.GetRange((int)_TUNING_VERSION_ADDRESS_V6_._BYTE_1_, 4)
                                               select (int)x).Reverse().ToArray();
             LocalVariable.TuningVar.strTuningVersionHex = string.Join(".", (from x in DecodeHexInfo.ArrTuningVersion select x.ToString("X")).ToArray());
             // Offset 81 of the mapping data holds the enabled mode count.
-            DecodeHexInfo.EnableModeCnt = LocalVariable.VarUpgrade_Multi.CodeBlock[(int)FW_Content.AP].MappingData[81];
+            DecodeHexInfo.EnableModeCnt = LocalVariable.VarUpgrade_Multi.CodeBlock[(int)HEX.APCode].MappingData[81];
         }
 
     }
