@@ -1,0 +1,138 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using LogAnalysis_Tool;
+using LogAnalysisTool_Lib.Func;
+using Xunit;
+
+namespace LogAnalysis.Tests
+{
+    /// <summary>
+    /// The command-line profile generation, the log parser's rejections, the by-node and by-block
+    /// limits, and the Information tab. Each run works in a fresh folder laid out as the tool's
+    /// own: config\AnalyzerSetting.ini and Profile\Test.ini are single file names there.
+    /// </summary>
+    [Collection("WinForms")]
+    public class LogToolTests
+    {
+        static readonly string DataDir = Path.Combine(Path.GetDirectoryName(typeof(LogToolTests).Assembly.Location), "Data");
+
+        static string NewRunFolder()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "la_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path.Combine(dir, "Logs"));
+            File.Copy(Path.Combine(DataDir, "AnalyzerSetting.ini"), Path.Combine(dir, "config\\AnalyzerSetting.ini"));
+            File.Copy(Path.Combine(DataDir, "Log", "Test.ini"), Path.Combine(dir, "Profile\\Test.ini"));
+            foreach (string f in Directory.GetFiles(Path.Combine(DataDir, "Log", "Logs")))
+                File.Copy(f, Path.Combine(dir, "Logs", Path.GetFileName(f)));
+            Environment.CurrentDirectory = dir;
+            GBV.m_upper_path = "";
+            return dir;
+        }
+
+        /// <summary>
+        /// Starts the program as its users do, "mono LogAnalysis_Tool.exe profile logs new avgBy",
+        /// from the run folder.
+        /// </summary>
+        static string[] RunCommandLine(string avgBy)
+        {
+            string dir = NewRunFolder();
+            string exe = typeof(MainForm).Assembly.Location;
+            ProcessStartInfo psi = new ProcessStartInfo("mono", string.Format("\"{0}\" \"Profile\\Test.ini\" \"{1}\" \"Output\\New.ini\" {2}", exe, Path.Combine(dir, "Logs"), avgBy));
+            psi.WorkingDirectory = dir;
+            psi.UseShellExecute = false;
+            psi.RedirectStandardOutput = true;
+            using (Process p = Process.Start(psi))
+            {
+                p.StandardOutput.ReadToEnd();
+                Assert.True(p.WaitForExit(120000));
+                Assert.Equal(0, p.ExitCode);
+            }
+            Assert.Contains("Save a new profile", File.ReadAllText(Path.Combine(dir, "AutoGen_Log.txt")));
+            return File.ReadAllLines(Path.Combine(dir, "Output\\New.ini"));
+        }
+
+        static string[] Section(string[] lines, string name)
+        {
+            return lines.SkipWhile(l => l != "[" + name + "]").Skip(1).TakeWhile(l => l.Trim() != "" && !l.StartsWith("[")).ToArray();
+        }
+
+        [Fact]
+        public void CommandLine_ByNode_WritesNodeLimitsFromTheLogAverages()
+        {
+            string[] profile = RunCommandLine("ByNode");
+            string[] raw = Section(profile, "Uniformity_RawData");
+            Assert.Equal(5, raw.Length);
+            // Node (0,0) averages 1000, 1100, 1200 (the ,,,, log is left out): edge limits +-20 %.
+            Assert.StartsWith("0,1320,880,1;", raw[0]);
+            // Node (1,1) averages 1130: centre limits +-15 %.
+            Assert.Equal("0,1300,961,1", raw[1].Split(';')[1]);
+            Assert.StartsWith("0,1100,-1,1;", Section(profile, "Uniformity_Golden")[0]);
+        }
+
+        [Fact]
+        public void CommandLine_ByBlock_GivesEveryNodeOfABlockTheBlockAverageLimits()
+        {
+            string[] raw = Section(RunCommandLine("ByBlock"), "Uniformity_RawData");
+            // The centre block (x 2..5, y 2..4) averages 1165.17: every node gets 1340 / 990.
+            for (int y = 1; y <= 3; y++)
+                for (int x = 1; x <= 4; x++)
+                    Assert.Equal("0,1340,990,1", raw[y].Split(';')[x]);
+        }
+
+        [Fact]
+        public void Parser_RejectsFourCommasAndMissingChannelSize()
+        {
+            NewRunFolder();
+            BlockProcFunc bk = new BlockProcFunc();
+            NodeFunc node = new NodeFunc();
+            OutliersFunc ol = new OutliersFunc();
+            TemplateProfile_Proc tp = new TemplateProfile_Proc();
+            StatisticsFunc st = new StatisticsFunc(ref bk, ref node, ref ol, ref tp);
+            string good = File.ReadAllText(Path.Combine(DataDir, "Log", "Logs", "Log_1.csv"));
+            string[] bad = new string[]
+            {
+                File.ReadAllText(Path.Combine(DataDir, "Log", "Logs", "Log_broken.csv")),
+                good.Replace("IC Channel,X:6 Y:5", "Channels,6x5"),
+            };
+            foreach (string text in bad)
+            {
+                string name = Guid.NewGuid().ToString("N") + ".csv";
+                st.m_AllLogs.Add(name, new LogContent { content = text.Split(new[] { "\r\n" }, StringSplitOptions.None).ToList() });
+                Assert.False(st.Parse_Data(name, name));
+                Assert.False(st.m_AllLogs[name].isValidFile);
+            }
+        }
+
+        [Fact]
+        public void InformationTab_MainWindowMountsThreeTabs_AndUpgradeWritesTheTemplateVersion()
+        {
+            string dir = NewRunFolder();
+            GBV.m_AssignProfile = false;
+            GBV.m_run_ui = true;
+            File.Copy(typeof(MainForm).Assembly.Location, Path.Combine(dir, "LogAnalysis_Tool.exe"));
+            using (MainForm main = new MainForm())
+            {
+                main.Show();
+                Application.DoEvents();
+                Assert.Equal(new[] { "Information", "Log Statistics", "CDC Statistics" }, main.tabCtrl.TabPages.Cast<TabPage>().Select(t => t.Text));
+                Assert.NotNull(main.AnalysisFm);
+                // Upgrade stays inert without the default profile name the statistics page sets.
+                Assert.NotEqual("", GBV.m_def_ini);
+
+                ProfileProcFunc pf = main.ToolInfoFm.m_profunc;
+                Assert.True(pf.UpdatePF_Flow("Profile\\Test.ini", ref main.AnalysisFm.m_st.m_template_pro_proc));
+                pf.SavePF("Upgraded.ini", false);
+                Threshold thr = new Threshold();
+                Assert.True(GBV.GetProfileDetail("Upgraded.ini", ref thr));
+                Assert.Equal(main.AnalysisFm.m_st.m_template_pro_proc.m_TemplateData["System"]["ProfileVersion"], thr.ProfileVer);
+                Assert.Equal(6, thr.iChannelX);
+                Assert.Equal(30, thr.frame_spec[Enum_KeyName.Uniformity_RawDataMax].Count);
+                main.Close();
+            }
+        }
+    }
+}
