@@ -251,6 +251,18 @@ namespace LogAnalysisTool_Lib.Func
             return Math.Round(val, N, MidpointRounding.AwayFromZero);
         }
 
+        /// <summary>
+        /// The log name of a file list line ("TP[n],   name" or "TP[n],   value,    name"): its
+        /// last comma field, trimmed. A line with no comma gives "".
+        /// </summary>
+        public static string GetFileName(string item)
+        {
+            string[] split = item.Split(',');
+            if (split.Length < 2)
+                return "";
+            return split[split.Length - 1].Trim();
+        }
+
         public static string Get_Block_TH_Val(string profile, string key, int idx, string default_val)
         {
             string val = "";

@@ -111,6 +111,10 @@ namespace LogAnalysisTool_Lib.Func
         public int Ych;
         public int Tol;
         public int ValidDataCnt;
+        /// <summary>
+        /// Ceiling over which a value fails at once; 0 leaves it off.
+        /// </summary>
+        public double Ceiling;
     }
 
     public class key_info

@@ -409,7 +409,8 @@ namespace LogAnalysisTool_Lib.Func
         WM_BLOCK_MODIFY = 0x0400 + 10,
         WM_ZERO_VALID_FILE_CNT = 0x0400 + 11,
         WM_BY_GOLDEN_ENABLE = 0x0400 + 12,
-        INITPLAYBAR = 0x0400 + 13
+        INITPLAYBAR = 0x0400 + 13,
+        WM_USER = 0x0400
     }
 
     /// <summary>

@@ -40,7 +40,7 @@ namespace LogAnalysisTool_Lib.Func
 
             // A bare file name is placed in the current working directory, so the INI tool is
             // always given a path that contains a directory.
-            if (!filename.Contains(@"\"))
+            if (!filename.Contains(@"\") && !Path.IsPathRooted(filename))
                 filename = System.Environment.CurrentDirectory + @"\" + filename;
 
             // The old file is deleted first because File.Delete removes a Hidden attribute set by

@@ -80,11 +80,11 @@ namespace LogAnalysisTool_Lib.Func
         {
             Dictionary<Enum_KeyName, Dictionary<int, NodeDesc>> Res_byNode;
 
-            if (GBV.m_avgtype == AvgType.Block)
+            if (GBV.m_avgtype == AvgType.ByBlock)
                 Res_byNode = m_st.m_Res_byBlock;
-            else if (GBV.m_avgtype == AvgType.Node)
+            else if (GBV.m_avgtype == AvgType.ByNode)
                 Res_byNode = m_st.m_Res_byNode;
-            else if (GBV.m_avgtype == AvgType.Profile)
+            else if (GBV.m_avgtype == AvgType.ByProfile)
                 Res_byNode = m_st.m_Res_byProfile;
             else
                 Res_byNode = m_st.m_Res_byLog;
@@ -93,32 +93,32 @@ namespace LogAnalysisTool_Lib.Func
             // keys otherwise. Write_Short_Result picks the same family by the same flag.
             foreach (Enum_KeyName type in Enum.GetValues(typeof(Enum_KeyName)))
             {
-                if (type == Enum_KeyName.Short_Raw_Tx || type == Enum_KeyName.Short_Raw_Rx)
+                if (type == Enum_KeyName.Short_XSLK || type == Enum_KeyName.Short_YSLK)
                 {
                     if (!GBV.m_is_v3)
                         Short_Proc(type);
                 }
-                else if (type == Enum_KeyName.Short_Raw_Tx_Ver3 || type == Enum_KeyName.Short_Raw_Rx_Ver3)
+                else if (type == Enum_KeyName.Short_XDiff || type == Enum_KeyName.Short_YDiff)
                 {
                     if (GBV.m_is_v3)
                         Short_Proc(type);
                 }
-                else if (type == Enum_KeyName.Open_Raw)
+                else if (type == Enum_KeyName.Open_Normal)
                 {
                     Open_Proc();
                 }
-                else if (type == Enum_KeyName.Raw_RXDiff || type == Enum_KeyName.Raw_TXDiff)
+                else if (type == Enum_KeyName.Uniformity_RxDiff || type == Enum_KeyName.Uniformity_TxDiff)
                 {
                     if (Res_byNode[type].Count != 0)
                         Uniformity_Proc(type);
                 }
-                else if (type == Enum_KeyName.Raw_Data)
+                else if (type == Enum_KeyName.Uniformity_RawDataMax)
                 {
                     // In Log averaging, Raw_Data takes its statistics from the second average type
                     // (Node or Profile), not from the per-log results.
-                    if (GBV.m_avgtype == AvgType.Log)
+                    if (GBV.m_avgtype == AvgType.ByLog)
                     {
-                        if (GBV.m_avgtype_second == AvgType.Node)
+                        if (GBV.m_avgtype_second == AvgType.ByNode)
                             Res_byNode = m_st.m_Res_byNode;
                         else
                             Res_byNode = m_st.m_Res_byProfile;
@@ -289,14 +289,14 @@ namespace LogAnalysisTool_Lib.Func
         private void Open_Proc()
         {
             Dictionary<Enum_KeyName, Dictionary<int, NodeDesc>> Res_byNode = m_st.m_Res_byNode;
-            if (GBV.m_avgtype == AvgType.Log || GBV.m_avgtype == AvgType.Block)
+            if (GBV.m_avgtype == AvgType.ByLog || GBV.m_avgtype == AvgType.ByBlock)
             {
-                if (GBV.m_avgtype_second == AvgType.Node)
+                if (GBV.m_avgtype_second == AvgType.ByNode)
                     Res_byNode = m_st.m_Res_byNode;
                 else
                     Res_byNode = m_st.m_Res_byProfile;
             }
-            else if (GBV.m_avgtype == AvgType.Node)
+            else if (GBV.m_avgtype == AvgType.ByNode)
                 Res_byNode = m_st.m_Res_byNode;
             else
                 Res_byNode = m_st.m_Res_byProfile;
@@ -304,18 +304,18 @@ namespace LogAnalysisTool_Lib.Func
 
             // A later Add of the same key would throw, so this return must come before the
             // dictionaries are touched.
-            if (Res_byNode[Enum_KeyName.Open_Raw].Count == 0)
+            if (Res_byNode[Enum_KeyName.Open_Normal].Count == 0)
                 return;
 
-            m_result[0].Add(Enum_KeyName.Open_Raw, new List<distribute>());
-            m_result[1].Add(Enum_KeyName.Open_Raw, new List<distribute>());
+            m_result[0].Add(Enum_KeyName.Open_Normal, new List<distribute>());
+            m_result[1].Add(Enum_KeyName.Open_Normal, new List<distribute>());
             List<double>[] list_data = new List<double>[2];
             list_data[0] = new List<double>();
             list_data[1] = new List<double>();
             m_before_open_avg = 0;
             foreach (KeyValuePair<string, LogContent> fton in m_st.m_AllLogs)
             {
-                if (fton.Value.RawData_Set[Enum_KeyName.Open_Raw].Count != 0 && fton.Value.Pass_BeforeOutlier)
+                if (fton.Value.RawData_Set[Enum_KeyName.Open_Normal].Count != 0 && fton.Value.Pass_BeforeOutlier)
                 {
                     // The open data is read over the channel count in the thresholds, not over the
                     // size of the data. Each log's Open_Raw grid must be at least iChannelY by
@@ -328,10 +328,10 @@ namespace LogAnalysisTool_Lib.Func
                         List<double> list = new List<double>();
                         for (int j = 0; j < Y; j++)
                         {
-                            list_data[0].Add(fton.Value.RawData_Set[Enum_KeyName.Open_Raw][i][j]);
-                            m_before_open_avg += fton.Value.RawData_Set[Enum_KeyName.Open_Raw][i][j];
+                            list_data[0].Add(fton.Value.RawData_Set[Enum_KeyName.Open_Normal][i][j]);
+                            m_before_open_avg += fton.Value.RawData_Set[Enum_KeyName.Open_Normal][i][j];
                             if (fton.Value.isValidFile)
-                                list_data[1].Add(fton.Value.RawData_Set[Enum_KeyName.Open_Raw][i][j]);
+                                list_data[1].Add(fton.Value.RawData_Set[Enum_KeyName.Open_Normal][i][j]);
                         }
                     }
 
@@ -370,17 +370,17 @@ namespace LogAnalysisTool_Lib.Func
                         d.end = data.end;
 
                         data.end = min;
-                        m_result[j][Enum_KeyName.Open_Raw].Add(data);
+                        m_result[j][Enum_KeyName.Open_Normal].Add(data);
 
                         d.start = min + 1;
-                        m_result[j][Enum_KeyName.Open_Raw].Add(d);
+                        m_result[j][Enum_KeyName.Open_Normal].Add(d);
                     }
                     else
-                        m_result[j][Enum_KeyName.Open_Raw].Add(data);
+                        m_result[j][Enum_KeyName.Open_Normal].Add(data);
                 }
             }
 
-            int H_cnt = m_result[0][Enum_KeyName.Open_Raw].Count;
+            int H_cnt = m_result[0][Enum_KeyName.Open_Normal].Count;
             for (int i = 0; i < H_cnt; i++)
             {
                 for (int j = 0; j < 2; j++)
@@ -391,28 +391,28 @@ namespace LogAnalysisTool_Lib.Func
                         double res = 0;
                         if (j == 0)
                         {
-                            if (GBV.m_avgtype == AvgType.Profile || GBV.m_avgtype_second == AvgType.Profile)
-                                res = GBV.MathRound2(value / Res_byNode[Enum_KeyName.Open_Raw][0].davg * 100);
+                            if (GBV.m_avgtype == AvgType.ByProfile || GBV.m_avgtype_second == AvgType.ByProfile)
+                                res = GBV.MathRound2(value / Res_byNode[Enum_KeyName.Open_Normal][0].davg * 100);
                             else
                                 res = GBV.MathRound2(value / m_before_open_avg * 100);
                         }   
                         else
-                            res = GBV.MathRound2(value / Res_byNode[Enum_KeyName.Open_Raw][0].davg * 100);
+                            res = GBV.MathRound2(value / Res_byNode[Enum_KeyName.Open_Normal][0].davg * 100);
 
                         // The percentage is rounded up before binning so it lands on an integer
                         // edge. For example, 452 against an average of 500 gives 90.4, which
                         // becomes 91 and falls in 91~100.
                         res = Math.Ceiling(res);
-                        if (res >= m_result[j][Enum_KeyName.Open_Raw][i].start && res <= m_result[j][Enum_KeyName.Open_Raw][i].end)
-                            m_result[j][Enum_KeyName.Open_Raw][i].mount++;
+                        if (res >= m_result[j][Enum_KeyName.Open_Normal][i].start && res <= m_result[j][Enum_KeyName.Open_Normal][i].end)
+                            m_result[j][Enum_KeyName.Open_Normal][i].mount++;
                     }
-                    if (m_result[j][Enum_KeyName.Open_Raw][i].mount == 0)
-                        m_result[j][Enum_KeyName.Open_Raw][i].proportion = 0;
+                    if (m_result[j][Enum_KeyName.Open_Normal][i].mount == 0)
+                        m_result[j][Enum_KeyName.Open_Normal][i].proportion = 0;
                     else
                     {
-                        m_result[j][Enum_KeyName.Open_Raw][i].proportion = GBV.MathRound2((double)m_result[j][Enum_KeyName.Open_Raw][i].mount / list_data[j].Count * 100);
-                        if (m_result[j][Enum_KeyName.Open_Raw][i].proportion == 0 && m_result[j][Enum_KeyName.Open_Raw][i].mount != 0)
-                            m_result[j][Enum_KeyName.Open_Raw][i].proportion = 0.001;
+                        m_result[j][Enum_KeyName.Open_Normal][i].proportion = GBV.MathRound2((double)m_result[j][Enum_KeyName.Open_Normal][i].mount / list_data[j].Count * 100);
+                        if (m_result[j][Enum_KeyName.Open_Normal][i].proportion == 0 && m_result[j][Enum_KeyName.Open_Normal][i].mount != 0)
+                            m_result[j][Enum_KeyName.Open_Normal][i].proportion = 0.001;
                     }
                 }
             }
@@ -426,27 +426,27 @@ namespace LogAnalysisTool_Lib.Func
         {
             Dictionary<int, NodeDesc> nd = m_st.m_Res_byNode[type];
 
-            if (type == Enum_KeyName.Raw_Data)
+            if (type == Enum_KeyName.Uniformity_RawDataMax)
             {
-                if (GBV.m_avgtype == AvgType.Log || GBV.m_avgtype == AvgType.Block)
+                if (GBV.m_avgtype == AvgType.ByLog || GBV.m_avgtype == AvgType.ByBlock)
                 {
-                    if (GBV.m_avgtype_second == AvgType.Node)
+                    if (GBV.m_avgtype_second == AvgType.ByNode)
                         nd = m_st.m_Res_byNode[type];
                     else
                         nd = m_st.m_Res_byProfile[type];
                 }
-                else if (GBV.m_avgtype == AvgType.Node)
+                else if (GBV.m_avgtype == AvgType.ByNode)
                     nd = m_st.m_Res_byNode[type];
                 else
                     nd = m_st.m_Res_byProfile[type];
             }
             else
             {
-                if (GBV.m_avgtype_second == AvgType.Node)
+                if (GBV.m_avgtype_second == AvgType.ByNode)
                     nd = m_st.m_Res_byNode[type];
-                else if (GBV.m_avgtype_second == AvgType.Block)
+                else if (GBV.m_avgtype_second == AvgType.ByBlock)
                     nd = m_st.m_Res_byBlock[type];
-                else if (GBV.m_avgtype_second == AvgType.Node)
+                else if (GBV.m_avgtype_second == AvgType.ByNode)
                     nd = m_st.m_Res_byNode[type];
                 else
                     nd = m_st.m_Res_byProfile[type];
@@ -464,29 +464,29 @@ namespace LogAnalysisTool_Lib.Func
             m_uniformity_result[1].Add(type, new List<distribute>[Cnt]);
 
             Dictionary<int, NodeDesc> node_beforeOutlier, node_afterOutlier;
-            if (GBV.m_avgtype == AvgType.Node)
+            if (GBV.m_avgtype == AvgType.ByNode)
             {
                 node_beforeOutlier = m_st.m_Res_byNode_beforeOutlier[type];
                 node_afterOutlier = m_st.m_Res_byNode[type];
             }
-            else if (GBV.m_avgtype == AvgType.Block)
+            else if (GBV.m_avgtype == AvgType.ByBlock)
             {
                 node_beforeOutlier = m_st.m_Res_byBlock_beforeOutlier[type];
                 node_afterOutlier = m_st.m_Res_byBlock[type];
             }
-            else if (GBV.m_avgtype == AvgType.Profile)
+            else if (GBV.m_avgtype == AvgType.ByProfile)
             {
                 node_beforeOutlier = m_st.m_Res_byProfile_beforeOutlier[type];
                 node_afterOutlier = m_st.m_Res_byProfile[type];
             }
-            else if (type == Enum_KeyName.Raw_RXDiff || type == Enum_KeyName.Raw_TXDiff)
+            else if (type == Enum_KeyName.Uniformity_RxDiff || type == Enum_KeyName.Uniformity_TxDiff)
             {
                 node_beforeOutlier = m_st.m_Res_byLog_beforeOutlier[type];
                 node_afterOutlier = m_st.m_Res_byLog[type];
             }
-            else if (type == Enum_KeyName.Raw_Data)
+            else if (type == Enum_KeyName.Uniformity_RawDataMax)
             {
-                if (GBV.m_avgtype_second == AvgType.Node)
+                if (GBV.m_avgtype_second == AvgType.ByNode)
                 {
                     node_beforeOutlier = m_st.m_Res_byNode_beforeOutlier[type];
                     node_afterOutlier = m_st.m_Res_byNode[type];
@@ -507,9 +507,9 @@ namespace LogAnalysisTool_Lib.Func
             {
                 Gen_dis_dic(type, blk._idx, ref m_uniformity_result[0]);
                 Gen_dis_dic(type, blk._idx, ref m_uniformity_result[1]);
-                if (type == Enum_KeyName.Raw_RXDiff || type == Enum_KeyName.Raw_TXDiff)
+                if (type == Enum_KeyName.Uniformity_RxDiff || type == Enum_KeyName.Uniformity_TxDiff)
                 {
-                    if (GBV.m_avgtype == AvgType.Log)
+                    if (GBV.m_avgtype == AvgType.ByLog)
                     {
                         Gen_dis_result(type, blk._idx, ref m_uniformity_result[0], m_st.m_Res_NodeInfo_beforeOutlier[type], node_beforeOutlier);
                         Gen_dis_result(type, blk._idx, ref m_uniformity_result[1], m_st.m_Res_NodeInfo[type], node_afterOutlier);
@@ -554,7 +554,7 @@ namespace LogAnalysisTool_Lib.Func
             }
 
 
-            if (type == Enum_KeyName.Raw_Data)
+            if (type == Enum_KeyName.Uniformity_RawDataMax)
             {
                 for (int i = 1; i <= 6; i++)
                 {
@@ -600,7 +600,7 @@ namespace LogAnalysisTool_Lib.Func
                 foreach (LogList lst in n_t_o.Value._list)
                 {
                     double tmp = 0;
-                    if (type == Enum_KeyName.Raw_Data)
+                    if (type == Enum_KeyName.Uniformity_RawDataMax)
                     {
                         // Example: a value of 460 against a node average of 500 gives -8%. This
                         // throws if the key is missing from avg, and gives a non-finite value when
@@ -816,7 +816,7 @@ namespace LogAnalysisTool_Lib.Func
             XSSFFont cFont = (XSSFFont)wb.CreateFont();
             cFont.FontName = ExcelFontStyle.Arial.ToString();
             cFont.FontHeightInPoints = 10;
-            cFont.Color = NPOI.HSSF.Util.HSSFColor.Black.Indexed;
+            cFont.Color = NPOI.HSSF.Util.HSSFColor.Black.Index;
             cFont.IsBold = true;
 
             // label樣式
@@ -844,7 +844,7 @@ namespace LogAnalysisTool_Lib.Func
             cFont = (XSSFFont)wb.CreateFont();
             cFont.FontName = ExcelFontStyle.Arial.ToString();
             cFont.FontHeightInPoints = 10;
-            cFont.Color = NPOI.HSSF.Util.HSSFColor.Black.Indexed;
+            cFont.Color = NPOI.HSSF.Util.HSSFColor.Black.Index;
             cFont.IsBold = true;
 
             // label樣式
@@ -873,7 +873,7 @@ namespace LogAnalysisTool_Lib.Func
             cFont = (XSSFFont)wb.CreateFont();
             cFont.FontName = ExcelFontStyle.Arial.ToString();
             cFont.FontHeightInPoints = 10;
-            cFont.Color = NPOI.HSSF.Util.HSSFColor.Black.Indexed;
+            cFont.Color = NPOI.HSSF.Util.HSSFColor.Black.Index;
             cFont.IsBold = true;
 
             // label樣式
@@ -899,7 +899,7 @@ namespace LogAnalysisTool_Lib.Func
             cFont = (XSSFFont)wb.CreateFont();
             cFont.FontName = ExcelFontStyle.Arial.ToString();
             cFont.FontHeightInPoints = 10;
-            cFont.Color = NPOI.HSSF.Util.HSSFColor.Black.Indexed;
+            cFont.Color = NPOI.HSSF.Util.HSSFColor.Black.Index;
             cFont.IsBold = true;
 
             // label樣式
@@ -925,7 +925,7 @@ namespace LogAnalysisTool_Lib.Func
             cFont = (XSSFFont)wb.CreateFont();
             cFont.FontName = ExcelFontStyle.Arial.ToString();
             cFont.FontHeightInPoints = 10;
-            cFont.Color = NPOI.HSSF.Util.HSSFColor.Black.Indexed;
+            cFont.Color = NPOI.HSSF.Util.HSSFColor.Black.Index;
             cFont.IsBold = true;
 
             // label樣式
@@ -951,7 +951,7 @@ namespace LogAnalysisTool_Lib.Func
             cFont = (XSSFFont)wb.CreateFont();
             cFont.FontName = ExcelFontStyle.Arial.ToString();
             cFont.FontHeightInPoints = 10;
-            cFont.Color = NPOI.HSSF.Util.HSSFColor.Black.Indexed;
+            cFont.Color = NPOI.HSSF.Util.HSSFColor.Black.Index;
             cFont.IsBold = true;
 
             // label樣式
@@ -980,7 +980,7 @@ namespace LogAnalysisTool_Lib.Func
             cFont = (XSSFFont)wb.CreateFont();
             cFont.FontName = ExcelFontStyle.Arial.ToString();
             cFont.FontHeightInPoints = 10;
-            cFont.Color = NPOI.HSSF.Util.HSSFColor.Black.Indexed;
+            cFont.Color = NPOI.HSSF.Util.HSSFColor.Black.Index;
             cFont.IsBold = true;
 
             // label樣式
@@ -1008,7 +1008,7 @@ namespace LogAnalysisTool_Lib.Func
             cFont = (XSSFFont)wb.CreateFont();
             cFont.FontName = ExcelFontStyle.Arial.ToString();
             cFont.FontHeightInPoints = 10;
-            cFont.Color = NPOI.HSSF.Util.HSSFColor.Black.Indexed;
+            cFont.Color = NPOI.HSSF.Util.HSSFColor.Black.Index;
             cFont.IsBold = true;
 
             // label樣式
@@ -1037,7 +1037,7 @@ namespace LogAnalysisTool_Lib.Func
             XSSFFont fontB = (XSSFFont)wb.CreateFont();
             fontB.FontName = ExcelFontStyle.Arial.ToString();
             fontB.FontHeightInPoints = 12;
-            fontB.Color = NPOI.HSSF.Util.HSSFColor.Black.Indexed;
+            fontB.Color = NPOI.HSSF.Util.HSSFColor.Black.Index;
 
             mReport_Value_Style = (XSSFCellStyle)wb.CreateCellStyle();
             mReport_Value_Style.Alignment = NPOI.SS.UserModel.HorizontalAlignment.Left;
@@ -1051,7 +1051,7 @@ namespace LogAnalysisTool_Lib.Func
             XSSFFont fontC = (XSSFFont)wb.CreateFont();
             fontC.FontName = ExcelFontStyle.Arial.ToString();
             fontC.FontHeightInPoints = 12;
-            fontC.Color = NPOI.HSSF.Util.HSSFColor.Black.Indexed;
+            fontC.Color = NPOI.HSSF.Util.HSSFColor.Black.Index;
             mReport_Value_Style_Center = (XSSFCellStyle)wb.CreateCellStyle();
             mReport_Value_Style_Center.Alignment = NPOI.SS.UserModel.HorizontalAlignment.Center;
             mReport_Value_Style_Center.VerticalAlignment = NPOI.SS.UserModel.VerticalAlignment.Center;
@@ -1064,7 +1064,7 @@ namespace LogAnalysisTool_Lib.Func
             XSSFFont fontD = (XSSFFont)wb.CreateFont();
             fontD.FontName = ExcelFontStyle.Arial.ToString();
             fontD.FontHeightInPoints = 12;
-            fontD.Color = NPOI.HSSF.Util.HSSFColor.Red.Indexed;
+            fontD.Color = NPOI.HSSF.Util.HSSFColor.Red.Index;
             mReport_Value_Style_Red = (XSSFCellStyle)wb.CreateCellStyle();
             mReport_Value_Style_Red.Alignment = NPOI.SS.UserModel.HorizontalAlignment.Center;
             mReport_Value_Style_Red.VerticalAlignment = NPOI.SS.UserModel.VerticalAlignment.Center;
@@ -1077,7 +1077,7 @@ namespace LogAnalysisTool_Lib.Func
             XSSFFont fontE = (XSSFFont)wb.CreateFont();
             fontE.FontName = ExcelFontStyle.Arial.ToString();
             fontE.FontHeightInPoints = 12;
-            fontE.Color = NPOI.HSSF.Util.HSSFColor.Green.Indexed;
+            fontE.Color = NPOI.HSSF.Util.HSSFColor.Green.Index;
             mReport_Value_Style_Green = (XSSFCellStyle)wb.CreateCellStyle();
             mReport_Value_Style_Green.Alignment = NPOI.SS.UserModel.HorizontalAlignment.Center;
             mReport_Value_Style_Green.VerticalAlignment = NPOI.SS.UserModel.VerticalAlignment.Center;
@@ -1176,7 +1176,7 @@ namespace LogAnalysisTool_Lib.Func
             m_ReportHeader.Add("Import Log Version", new _Value() { Value0 = log_version, Value1 = "" });
             m_ReportHeader.Add("Import Log Quantity", new _Value() { Value0 = m_st.m_AllLogs.Count.ToString(), Value1 = "" });
             m_ReportHeader.Add("Number of Deleted Logs", new _Value() { Value0 = (m_st.m_AllLogs.Count - m_valid_cnt).ToString(), Value1 = "" });
-            m_ReportHeader.Add("Log Data Average Type", new _Value() { Value0 = string.Format("{0} {1}", GBV.m_avgtype.ToString(), GBV.m_avgtype == AvgType.Log || GBV.m_avgtype == AvgType.Block ? GBV.m_avgtype_second.ToString() : ""), Value1 = "" });
+            m_ReportHeader.Add("Log Data Average Type", new _Value() { Value0 = string.Format("{0} {1}", GBV.m_avgtype.ToString(), GBV.m_avgtype == AvgType.ByLog || GBV.m_avgtype == AvgType.ByBlock ? GBV.m_avgtype_second.ToString() : ""), Value1 = "" });
             m_ReportHeader.Add("Recursive", new _Value() { Value0 = GBV.chk_recursive.ToString(), Value1 = "" });
             m_ReportHeader.Add("Output Profile Name", new _Value() { Value0 = Path.GetFileName(m_st.m_strSORHexFilePath), Value1 = "" });
             m_ReportHeader.Add("Output Profile Version", new _Value() { Value0 = sor_v, Value1 = "" });
@@ -1318,14 +1318,14 @@ namespace LogAnalysisTool_Lib.Func
         /// </summary>
         private void Write_Short_Result(int start_row, ISheet sh_Report)
         {
-            if (GBV.m_avgtype == AvgType.Log || GBV.m_avgtype == AvgType.Block)
+            if (GBV.m_avgtype == AvgType.ByLog || GBV.m_avgtype == AvgType.ByBlock)
                 SetTableTitel(sh_Report, mReport_Header_Style_Bold, start_row, 1, 6, string.Format("Short Parameters({0})", GBV.m_avgtype_second));
             else
                 SetTableTitel(sh_Report, mReport_Header_Style_Bold, start_row, 1, 6, string.Format("Short Parameters({0})", GBV.m_avgtype));
 
             // The title is always written, so the page keeps its layout even when there is no
             // short data.
-            if (m_st.m_Res_byNode[Enum_KeyName.Short_Raw_Tx].Count == 0)
+            if (m_st.m_Res_byNode[Enum_KeyName.Short_XSLK].Count == 0)
                 return;
 
             int idx = start_row + 1;
@@ -1423,10 +1423,10 @@ namespace LogAnalysisTool_Lib.Func
 
             idx = idx + 2;
 
-            Enum_KeyName type = Enum_KeyName.Short_Raw_Tx;
+            Enum_KeyName type = Enum_KeyName.Short_XSLK;
 
             if (GBV.m_is_v3)
-                type = Enum_KeyName.Short_Raw_Tx_Ver3;
+                type = Enum_KeyName.Short_XDiff;
 
             // Tx and Rx share one row per bin. Index i is used on both the Tx and Rx lists, which
             // assumes Short_Proc produced the same number of bins for both.
@@ -1458,10 +1458,10 @@ namespace LogAnalysisTool_Lib.Func
 
                 // From here on, type holds the Rx key. Columns 5 and 6 therefore both show the Rx
                 // "with Outlier" values.
-                type = Enum_KeyName.Short_Raw_Rx;
+                type = Enum_KeyName.Short_YSLK;
 
                 if (GBV.m_is_v3)
-                    type = Enum_KeyName.Short_Raw_Rx_Ver3;
+                    type = Enum_KeyName.Short_YDiff;
 
                 sh_Report.GetRow(idx).CreateCell(4).SetCellValue(m_result[0][type][i].proportion + "%");
                 if (m_result[0][type][i].proportion != 0)
@@ -1525,12 +1525,12 @@ namespace LogAnalysisTool_Lib.Func
                 }
             }
 
-            if (GBV.m_avgtype == AvgType.Log || GBV.m_avgtype == AvgType.Block)
+            if (GBV.m_avgtype == AvgType.ByLog || GBV.m_avgtype == AvgType.ByBlock)
                 SetTableTitel(sh_Report, mReport_Header_Style_Bold, start_row, 8, 14, string.Format("Open Parameters({0})", GBV.m_avgtype_second));
             else
                 SetTableTitel(sh_Report, mReport_Header_Style_Bold, start_row, 8, 14, string.Format("Open Parameters({0})", GBV.m_avgtype));
 
-            if (m_st.m_Res_byNode[Enum_KeyName.Open_Raw].Count == 0)
+            if (m_st.m_Res_byNode[Enum_KeyName.Open_Normal].Count == 0)
                 return;
 
             int idx = start_row + 1;
@@ -1603,8 +1603,8 @@ namespace LogAnalysisTool_Lib.Func
 
             range_left = new CellRangeAddress(idx, idx, 11, 12);
             sh_Report.AddMergedRegion(range_left);
-            if (GBV.m_avgtype == AvgType.Profile || GBV.m_avgtype_second == AvgType.Profile)
-                sh_Report.GetRow(idx).CreateCell(11).SetCellValue(m_st.m_Res_byProfile[Enum_KeyName.Open_Raw][0].davg);
+            if (GBV.m_avgtype == AvgType.ByProfile || GBV.m_avgtype_second == AvgType.ByProfile)
+                sh_Report.GetRow(idx).CreateCell(11).SetCellValue(m_st.m_Res_byProfile[Enum_KeyName.Open_Normal][0].davg);
             else
                 sh_Report.GetRow(idx).CreateCell(11).SetCellValue(m_before_open_avg);
             sh_Report.GetRow(idx).GetCell(11).CellStyle = mReport_Value_Style_Center;
@@ -1614,15 +1614,15 @@ namespace LogAnalysisTool_Lib.Func
             range_left = new CellRangeAddress(idx, idx, 13, 14);
             sh_Report.AddMergedRegion(range_left);
 
-            if (GBV.m_avgtype == AvgType.Block || GBV.m_avgtype == AvgType.Log)
+            if (GBV.m_avgtype == AvgType.ByBlock || GBV.m_avgtype == AvgType.ByLog)
             {
-                if (GBV.m_avgtype_second == AvgType.Node)
-                    sh_Report.GetRow(idx).CreateCell(13).SetCellValue(m_st.m_Res_byNode[Enum_KeyName.Open_Raw][0].davg);
+                if (GBV.m_avgtype_second == AvgType.ByNode)
+                    sh_Report.GetRow(idx).CreateCell(13).SetCellValue(m_st.m_Res_byNode[Enum_KeyName.Open_Normal][0].davg);
                 else
-                    sh_Report.GetRow(idx).CreateCell(13).SetCellValue(m_st.m_Res_byProfile[Enum_KeyName.Open_Raw][0].davg);
+                    sh_Report.GetRow(idx).CreateCell(13).SetCellValue(m_st.m_Res_byProfile[Enum_KeyName.Open_Normal][0].davg);
             }
-            else if (GBV.m_avgtype == AvgType.Node)
-                sh_Report.GetRow(idx).CreateCell(13).SetCellValue(m_st.m_Res_byNode[Enum_KeyName.Open_Raw][0].davg);
+            else if (GBV.m_avgtype == AvgType.ByNode)
+                sh_Report.GetRow(idx).CreateCell(13).SetCellValue(m_st.m_Res_byNode[Enum_KeyName.Open_Normal][0].davg);
             else
                 sh_Report.GetRow(idx).CreateCell(13).SetCellValue(GBV.m_PF_Thr.OpenAvg);
 
@@ -1701,7 +1701,7 @@ namespace LogAnalysisTool_Lib.Func
             // The "without Outlier" threshold is the percentage of the all-sample open average.
             // For example, 35% of an average of 500 gives 175. Profile types take the threshold
             // from the profile instead.
-            if (GBV.m_avgtype == AvgType.Profile || GBV.m_avgtype_second == AvgType.Profile)
+            if (GBV.m_avgtype == AvgType.ByProfile || GBV.m_avgtype_second == AvgType.ByProfile)
                 open_thr = GBV.m_PF_Thr.OpenMinThr;
             else
                 open_thr = (short.Parse(GBV.m_UsedThr.strOpenMinThr.Replace("%", "")) / 100.0) * m_before_open_avg;
@@ -1714,22 +1714,22 @@ namespace LogAnalysisTool_Lib.Func
             range_left = new CellRangeAddress(idx, idx, 13, 14);
             sh_Report.AddMergedRegion(range_left);
 
-            if (GBV.m_avgtype == AvgType.Block || GBV.m_avgtype == AvgType.Log)
+            if (GBV.m_avgtype == AvgType.ByBlock || GBV.m_avgtype == AvgType.ByLog)
             {
-                if (GBV.m_avgtype_second == AvgType.Node)
+                if (GBV.m_avgtype_second == AvgType.ByNode)
                 {
-                    open_thr = (short.Parse(GBV.m_UsedThr.strOpenMinThr.Replace("%", "")) / 100.0) * m_st.m_Res_byNode[Enum_KeyName.Open_Raw][0].davg;
+                    open_thr = (short.Parse(GBV.m_UsedThr.strOpenMinThr.Replace("%", "")) / 100.0) * m_st.m_Res_byNode[Enum_KeyName.Open_Normal][0].davg;
                     sh_Report.GetRow(idx).CreateCell(13).SetCellValue(GBV.MathRound0(open_thr));
                 }
                 else
                 {
-                    open_thr = (short.Parse(GBV.m_UsedThr.strOpenMinThr.Replace("%", "")) / 100.0) * m_st.m_Res_byProfile[Enum_KeyName.Open_Raw][0].davg;
+                    open_thr = (short.Parse(GBV.m_UsedThr.strOpenMinThr.Replace("%", "")) / 100.0) * m_st.m_Res_byProfile[Enum_KeyName.Open_Normal][0].davg;
                     sh_Report.GetRow(idx).CreateCell(13).SetCellValue(GBV.MathRound0(open_thr));
                 }
             }
-            else if (GBV.m_avgtype == AvgType.Node)
+            else if (GBV.m_avgtype == AvgType.ByNode)
             {
-                open_thr = (short.Parse(GBV.m_UsedThr.strOpenMinThr.Replace("%", "")) / 100.0) * m_st.m_Res_byNode[Enum_KeyName.Open_Raw][0].davg;
+                open_thr = (short.Parse(GBV.m_UsedThr.strOpenMinThr.Replace("%", "")) / 100.0) * m_st.m_Res_byNode[Enum_KeyName.Open_Normal][0].davg;
                 sh_Report.GetRow(idx).CreateCell(13).SetCellValue(GBV.MathRound0(open_thr));
             }
             else
@@ -1772,7 +1772,7 @@ namespace LogAnalysisTool_Lib.Func
             sh_Report.GetRow(idx).CreateCell(14).CellStyle = mReport_Header_Style_with_Outlier;
             idx = idx + 1;
 
-            for (int i = 0; i < m_result[0][Enum_KeyName.Open_Raw].Count; i++)
+            for (int i = 0; i < m_result[0][Enum_KeyName.Open_Normal].Count; i++)
             {
                 if (sh_Report.GetRow(idx) == null)
                     sh_Report.CreateRow(idx);
@@ -1780,12 +1780,12 @@ namespace LogAnalysisTool_Lib.Func
                 range_left = new CellRangeAddress(idx, idx, 8, 10);
                 // The first bin prints as "<=0%". A bin starting at 101 prints as ">=101%"; every
                 // other bin prints as "start%~end%".
-                if (m_result[0][Enum_KeyName.Open_Raw][i].start == -1000000)
+                if (m_result[0][Enum_KeyName.Open_Normal][i].start == -1000000)
                     sh_Report.GetRow(idx).CreateCell(8).SetCellValue("<=0%");
-                else if (m_result[0][Enum_KeyName.Open_Raw][i].start == 101)
+                else if (m_result[0][Enum_KeyName.Open_Normal][i].start == 101)
                     sh_Report.GetRow(idx).CreateCell(8).SetCellValue(">=101%");
                 else
-                    sh_Report.GetRow(idx).CreateCell(8).SetCellValue(string.Format("{0}%~{1}%", m_result[0][Enum_KeyName.Open_Raw][i].start, m_result[0][Enum_KeyName.Open_Raw][i].end));
+                    sh_Report.GetRow(idx).CreateCell(8).SetCellValue(string.Format("{0}%~{1}%", m_result[0][Enum_KeyName.Open_Normal][i].start, m_result[0][Enum_KeyName.Open_Normal][i].end));
                 sh_Report.GetRow(idx).GetCell(8).CellStyle = mReport_Header_Style;
                 sh_Report.GetRow(idx).CreateCell(9).CellStyle = mReport_Header_Style;
                 sh_Report.GetRow(idx).CreateCell(10).CellStyle = mReport_Header_Style;
@@ -1793,12 +1793,12 @@ namespace LogAnalysisTool_Lib.Func
 
                 range_left = new CellRangeAddress(idx, idx, 11, 12);
                 sh_Report.AddMergedRegion(range_left);
-                sh_Report.GetRow(idx).CreateCell(11).SetCellValue(m_result[0][Enum_KeyName.Open_Raw][i].proportion + "%");
-                if (m_result[0][Enum_KeyName.Open_Raw][i].proportion != 0)
+                sh_Report.GetRow(idx).CreateCell(11).SetCellValue(m_result[0][Enum_KeyName.Open_Normal][i].proportion + "%");
+                if (m_result[0][Enum_KeyName.Open_Normal][i].proportion != 0)
                 {
                     // Bins whose start is above the block open threshold are shown green, and
                     // those at or below it red, but only when they hold samples.
-                    if (m_result[0][Enum_KeyName.Open_Raw][i].start > short.Parse(GBV.m_blk_thr_def.open.Replace("%", "")))
+                    if (m_result[0][Enum_KeyName.Open_Normal][i].start > short.Parse(GBV.m_blk_thr_def.open.Replace("%", "")))
                     {
                         sh_Report.GetRow(idx).GetCell(11).CellStyle = mReport_Value_Style_Green;
                         sh_Report.GetRow(idx).CreateCell(12).CellStyle = mReport_Value_Style_Green;
@@ -1817,10 +1817,10 @@ namespace LogAnalysisTool_Lib.Func
 
                 range_left = new CellRangeAddress(idx, idx, 13, 14);
                 sh_Report.AddMergedRegion(range_left);
-                sh_Report.GetRow(idx).CreateCell(13).SetCellValue(m_result[1][Enum_KeyName.Open_Raw][i].proportion + "%");
-                if (m_result[1][Enum_KeyName.Open_Raw][i].proportion != 0)
+                sh_Report.GetRow(idx).CreateCell(13).SetCellValue(m_result[1][Enum_KeyName.Open_Normal][i].proportion + "%");
+                if (m_result[1][Enum_KeyName.Open_Normal][i].proportion != 0)
                 {
-                    if (m_result[1][Enum_KeyName.Open_Raw][i].start > short.Parse(GBV.m_blk_thr_def.open.Replace("%", "")))
+                    if (m_result[1][Enum_KeyName.Open_Normal][i].start > short.Parse(GBV.m_blk_thr_def.open.Replace("%", "")))
                     {
                         sh_Report.GetRow(idx).GetCell(13).CellStyle = mReport_Value_Style_Green;
                         sh_Report.GetRow(idx).CreateCell(14).CellStyle = mReport_Value_Style_Green;
@@ -1867,14 +1867,14 @@ namespace LogAnalysisTool_Lib.Func
 
             sh_Report.CreateRow(idx);
             CellRangeAddress range_top = new CellRangeAddress(idx, idx, 1, 2);
-            if (type == Enum_KeyName.Raw_Data)
+            if (type == Enum_KeyName.Uniformity_RawDataMax)
                 sh_Report.GetRow(idx).CreateCell(1).SetCellValue("Spec. Max");
             else
                 sh_Report.GetRow(idx).CreateCell(1).SetCellValue("Spec.");
             sh_Report.GetRow(idx).GetCell(1).CellStyle = mReport_Header_Style_Center;
             sh_Report.GetRow(idx).CreateCell(2).CellStyle = mReport_Header_Style_Center;
             sh_Report.AddMergedRegion(range_top);
-            if (type == Enum_KeyName.Raw_Data)
+            if (type == Enum_KeyName.Uniformity_RawDataMax)
             {
                 sh_Report.CreateRow(idx + 1);
                 range_top = new CellRangeAddress(idx + 1, idx + 1, 1, 2);
@@ -1889,7 +1889,7 @@ namespace LogAnalysisTool_Lib.Func
                 sh_Report.GetRow(idx).CreateCell(i + 3).SetCellValue(BlockInfo[type].Partition[i].thr.max_th);
                 sh_Report.GetRow(idx).GetCell(i + 3).CellStyle = mReport_Value_Style_Center;
 
-                if (type == Enum_KeyName.Raw_Data)
+                if (type == Enum_KeyName.Uniformity_RawDataMax)
                 {
                     sh_Report.GetRow(idx + 1).CreateCell(i + 3).SetCellValue(BlockInfo[type].Partition[i].thr.min_th);
                     sh_Report.GetRow(idx + 1).GetCell(i + 3).CellStyle = mReport_Value_Style_Center;
@@ -1897,7 +1897,7 @@ namespace LogAnalysisTool_Lib.Func
             }
             #endregion
 
-            if (type == Enum_KeyName.Raw_Data)
+            if (type == Enum_KeyName.Uniformity_RawDataMax)
                 idx += 2;
             else
                 idx += 1;
@@ -1914,7 +1914,7 @@ namespace LogAnalysisTool_Lib.Func
 
             sh_Report.CreateRow(idx + 1);
             range_top = new CellRangeAddress(idx + 1, idx + 1, 1, 2);
-            if (type == Enum_KeyName.Raw_Data)
+            if (type == Enum_KeyName.Uniformity_RawDataMax)
                 sh_Report.GetRow(idx + 1).CreateCell(1).SetCellValue("Bias Max");
             else
                 sh_Report.GetRow(idx + 1).CreateCell(1).SetCellValue("Bias");
@@ -1922,7 +1922,7 @@ namespace LogAnalysisTool_Lib.Func
             sh_Report.GetRow(idx + 1).CreateCell(2).CellStyle = mReport_Header_Style_Center;
             sh_Report.AddMergedRegion(range_top);
 
-            if (type == Enum_KeyName.Raw_Data)
+            if (type == Enum_KeyName.Uniformity_RawDataMax)
             {
                 sh_Report.CreateRow(idx + 2);
                 range_top = new CellRangeAddress(idx + 2, idx + 2, 1, 2);
@@ -1937,9 +1937,9 @@ namespace LogAnalysisTool_Lib.Func
                 sh_Report.GetRow(idx).CreateCell(i + 3).SetCellValue(string.Format("A{0}", i));
                 sh_Report.GetRow(idx).GetCell(i + 3).CellStyle = mReport_Header_Style_Center;
                 double Bias_max = 0;
-                if (type == Enum_KeyName.Raw_Data)
+                if (type == Enum_KeyName.Uniformity_RawDataMax)
                 {
-                    if (GBV.m_avgtype == AvgType.Log)
+                    if (GBV.m_avgtype == AvgType.ByLog)
                         Bias_max = BlockInfo[type].Partition[i].thr.limit_max_th[(int)GBV.m_avgtype_second];
                     else
                         Bias_max = BlockInfo[type].Partition[i].thr.limit_max_th[(int)GBV.m_avgtype];
@@ -1963,11 +1963,11 @@ namespace LogAnalysisTool_Lib.Func
                     sh_Report.GetRow(idx + 1).GetCell(i + 3).CellStyle = mReport_Value_Style_Center;
                 }
 
-                if (type == Enum_KeyName.Raw_Data)
+                if (type == Enum_KeyName.Uniformity_RawDataMax)
                 {
                     double Bias_min = 0;
                     
-                        if (GBV.m_avgtype == AvgType.Log)
+                        if (GBV.m_avgtype == AvgType.ByLog)
                             Bias_min = BlockInfo[type].Partition[i].thr.limit_min_th[(int)GBV.m_avgtype_second];
                         else
                             Bias_min = BlockInfo[type].Partition[i].thr.limit_min_th[(int)GBV.m_avgtype];
@@ -1995,7 +1995,7 @@ namespace LogAnalysisTool_Lib.Func
                 }
             }
 
-            if (type == Enum_KeyName.Raw_Data)
+            if (type == Enum_KeyName.Uniformity_RawDataMax)
                 idx += 3;
             else
                 idx += 2;
@@ -2085,7 +2085,7 @@ namespace LogAnalysisTool_Lib.Func
         {
             // Golden comparison only applies when a profile was assigned and the averaging is not
             // itself by profile.
-            if (!GBV.m_AssignProfile || GBV.m_avgtype == AvgType.Profile)
+            if (!GBV.m_AssignProfile || GBV.m_avgtype == AvgType.ByProfile)
                 return;
 
             GoldenComparisonFm gold = new GoldenComparisonFm(m_st, m_blk, false);
@@ -2241,19 +2241,19 @@ namespace LogAnalysisTool_Lib.Func
             sh_Report.GetRow(row_idx).GetCell(10).CellStyle = mReport_Header_Style;
             sh_Report.GetRow(row_idx).CreateCell(11).CellStyle = mReport_Header_Style;
             range_top = new CellRangeAddress(row_idx, row_idx, 12, 13);
-            if (GBV.m_OutlierSetting[Enum_KeyName.Raw_Data].Enable)
+            if (GBV.m_OutlierSetting[Enum_KeyName.Uniformity_RawDataMax].Enable)
                 sh_Report.GetRow(row_idx).CreateCell(12).SetCellValue("Enable");
             else
                 sh_Report.GetRow(row_idx).CreateCell(12).SetCellValue("Disable");
             sh_Report.GetRow(row_idx).GetCell(12).CellStyle = mReport_Value_Style_Center;
             sh_Report.GetRow(row_idx).CreateCell(13).CellStyle = mReport_Value_Style_Center;
             sh_Report.AddMergedRegion(range_top);
-            if (GBV.m_OutlierSetting[Enum_KeyName.Raw_TXDiff].Enable)
+            if (GBV.m_OutlierSetting[Enum_KeyName.Uniformity_TxDiff].Enable)
                 sh_Report.GetRow(row_idx).CreateCell(14).SetCellValue("Enable");
             else
                 sh_Report.GetRow(row_idx).CreateCell(14).SetCellValue("Disable");
             sh_Report.GetRow(row_idx).GetCell(14).CellStyle = mReport_Value_Style_Center;
-            if (GBV.m_OutlierSetting[Enum_KeyName.Raw_RXDiff].Enable)
+            if (GBV.m_OutlierSetting[Enum_KeyName.Uniformity_RxDiff].Enable)
                 sh_Report.GetRow(row_idx).CreateCell(15).SetCellValue("Enable");
             else
                 sh_Report.GetRow(row_idx).CreateCell(15).SetCellValue("Disable");
@@ -2276,15 +2276,15 @@ namespace LogAnalysisTool_Lib.Func
                 sh_Report.AddMergedRegion(range_top);
 
                 range_top = new CellRangeAddress(rrr, rrr, 12, 13);
-                sh_Report.GetRow(rrr).CreateCell(12).SetCellValue(GBV.m_OutlierSetting[Enum_KeyName.Raw_Data].Fence_Limit[(int)fd] + "%");
+                sh_Report.GetRow(rrr).CreateCell(12).SetCellValue(GBV.m_OutlierSetting[Enum_KeyName.Uniformity_RawDataMax].Fence_Limit[(int)fd] + "%");
                 sh_Report.GetRow(rrr).GetCell(12).CellStyle = mReport_Value_Style_Center;
                 sh_Report.GetRow(rrr).CreateCell(13).CellStyle = mReport_Value_Style_Center;
                 sh_Report.AddMergedRegion(range_top);
 
-                sh_Report.GetRow(rrr).CreateCell(14).SetCellValue(GBV.m_OutlierSetting[Enum_KeyName.Raw_TXDiff].Fence_Limit[(int)fd] + "%");
+                sh_Report.GetRow(rrr).CreateCell(14).SetCellValue(GBV.m_OutlierSetting[Enum_KeyName.Uniformity_TxDiff].Fence_Limit[(int)fd] + "%");
                 sh_Report.GetRow(rrr).GetCell(14).CellStyle = mReport_Value_Style_Center;
 
-                sh_Report.GetRow(rrr).CreateCell(15).SetCellValue(GBV.m_OutlierSetting[Enum_KeyName.Raw_RXDiff].Fence_Limit[(int)fd] + "%");
+                sh_Report.GetRow(rrr).CreateCell(15).SetCellValue(GBV.m_OutlierSetting[Enum_KeyName.Uniformity_RxDiff].Fence_Limit[(int)fd] + "%");
                 sh_Report.GetRow(rrr).GetCell(15).CellStyle = mReport_Value_Style_Center;
             }
 
@@ -2326,11 +2326,11 @@ namespace LogAnalysisTool_Lib.Func
             int dpass_before = 0;
 
             if (m_st.m_bPassFilter_short)
-                dpass_short = m_st.m_DataFmtVaild_Cnt - GBV.m_TestItemInfo[Enum_KeyName.Short_Raw_Tx].ValidDataCnt;
+                dpass_short = m_st.m_DataFmtVaild_Cnt - GBV.m_TestItemInfo[Enum_KeyName.Short_XSLK].ValidDataCnt;
             if (m_st.m_bPassFilter_open)
-                dpasss_open = m_st.m_DataFmtVaild_Cnt - GBV.m_TestItemInfo[Enum_KeyName.Open_Raw].ValidDataCnt;
-            if (GBV.m_OutlierSetting[Enum_KeyName.Raw_Data].Enable)
-                dpass_before = Pass_BeforeOutlier_cnt - GBV.m_TestItemInfo[Enum_KeyName.Raw_Data].ValidDataCnt;
+                dpasss_open = m_st.m_DataFmtVaild_Cnt - GBV.m_TestItemInfo[Enum_KeyName.Open_Normal].ValidDataCnt;
+            if (GBV.m_OutlierSetting[Enum_KeyName.Uniformity_RawDataMax].Enable)
+                dpass_before = Pass_BeforeOutlier_cnt - GBV.m_TestItemInfo[Enum_KeyName.Uniformity_RawDataMax].ValidDataCnt;
 
             // Logs with bad format, then logs failing the other conditions: total minus
             // format-valid, and format-valid minus finally valid.
@@ -2347,10 +2347,10 @@ namespace LogAnalysisTool_Lib.Func
 
             // Log averaging stores its bias limits under the second type's index.
             int avgType = (int)GBV.m_avgtype;
-            if (avgType == (int)AvgType.Log)
+            if (avgType == (int)AvgType.ByLog)
                 avgType = (int)GBV.m_avgtype_second;
 
-            foreach (Block_Detail blk in m_st.m_Bkfunc.m_BlockInfo[Enum_KeyName.Raw_Data].Partition)
+            foreach (Block_Detail blk in m_st.m_Bkfunc.m_BlockInfo[Enum_KeyName.Uniformity_RawDataMax].Partition)
             {
                 if (blk.thr.limit_max_th[avgType] > Outlier_Max_bias)
                     Outlier_Max_bias = blk.thr.limit_max_th[avgType];
@@ -2369,12 +2369,12 @@ namespace LogAnalysisTool_Lib.Func
             string Addup_ = "";
             int locate_b = 0;
             int count_b = 0;
-            if (GBV.m_AssignProfile && GBV.m_avgtype != AvgType.Profile && GBV.m_avgtype_second != AvgType.Profile)
+            if (GBV.m_AssignProfile && GBV.m_avgtype != AvgType.ByProfile && GBV.m_avgtype_second != AvgType.ByProfile)
             {
                 GoldenComparisonFm gold = new GoldenComparisonFm(m_st, m_blk, false);
-                gold.Set_RadioIdx(Enum_KeyName.Raw_Data);
+                gold.Set_RadioIdx(Enum_KeyName.Uniformity_RawDataMax);
 
-                if (GBV.m_avgtype == AvgType.Log)
+                if (GBV.m_avgtype == AvgType.ByLog)
                     gold.Set_AvgType(GBV.m_avgtype_second);
 
                 List<double> bias = gold.GetBias();
@@ -2388,7 +2388,7 @@ namespace LogAnalysisTool_Lib.Func
                     Addup_ = string.Format("     - Average bias is {0}% and details is described in P4\r\n", gold.m_avg_bias);
                 else
                     Addup_ = string.Format("     - Average bias is {0}% and details is described in P5\r\n", gold.m_avg_bias);
-                count_b = gold.Get_Abg_Bias().ToString().Length;
+                count_b = gold.m_avg_bias.ToString().Length;
             }
 
             int locate = m_st.m_AllLogs.Count.ToString().Length;
@@ -2484,7 +2484,7 @@ namespace LogAnalysisTool_Lib.Func
                 sh_Report.CreateRow(row_idx);
             sh_Report.GetRow(row_idx++).GetCell(1).SetCellValue(richString);
 
-            if (GBV.m_AssignProfile && GBV.m_avgtype != AvgType.Profile && GBV.m_avgtype_second != AvgType.Profile)
+            if (GBV.m_AssignProfile && GBV.m_avgtype != AvgType.ByProfile && GBV.m_avgtype_second != AvgType.ByProfile)
             {
                 locate = locate_b;
                 // create a rich text object
@@ -2525,29 +2525,29 @@ namespace LogAnalysisTool_Lib.Func
         {
             int idx = page_idx * 34;
 
-            if (GBV.m_avgtype == AvgType.Log)
+            if (GBV.m_avgtype == AvgType.ByLog)
             {
                 Write_Uniformity_Result(simple, idx, sh_Report, wb, 0, string.Format("Uniformity Rawdata Specification - without Outlier Function({0})", GBV.m_avgtype_second),
-                    Enum_KeyName.Raw_Data, m_st.m_Bkfunc.m_BlockInfo_BeforOutlier, ref idx);
+                    Enum_KeyName.Uniformity_RawDataMax, m_st.m_Bkfunc.m_BlockInfo_BeforOutlier, ref idx);
             }
             else
             {
                 Write_Uniformity_Result(simple, idx, sh_Report, wb, 0, string.Format("Uniformity Rawdata Specification - without Outlier Function({0})", GBV.m_avgtype),
-                Enum_KeyName.Raw_Data, m_st.m_Bkfunc.m_BlockInfo_BeforOutlier, ref idx);
+                Enum_KeyName.Uniformity_RawDataMax, m_st.m_Bkfunc.m_BlockInfo_BeforOutlier, ref idx);
             }
         }
         private void Page4(int page_idx, ISheet sh_Report, IWorkbook wb, bool simple)
         {
             int idx = page_idx * 34;
             AvgType _avgtype = GBV.m_avgtype;
-            if (GBV.m_avgtype == AvgType.Log)
+            if (GBV.m_avgtype == AvgType.ByLog)
                 _avgtype = GBV.m_avgtype_second;
             Write_Uniformity_Result(simple, idx, sh_Report, wb, 1, string.Format("Uniformity Rawdata Specification - with Outlier Function({0})", _avgtype),
-                Enum_KeyName.Raw_Data, m_st.m_Bkfunc.m_BlockInfo, ref idx);
+                Enum_KeyName.Uniformity_RawDataMax, m_st.m_Bkfunc.m_BlockInfo, ref idx);
 
-            if (_avgtype != AvgType.Profile)
+            if (_avgtype != AvgType.ByProfile)
                 Write_Uniformity_Bias_Result(idx, sh_Report, wb, "Compare with Golden Data",
-                                        Enum_KeyName.Raw_Data, _avgtype);
+                                        Enum_KeyName.Uniformity_RawDataMax, _avgtype);
         }
         private void Page5(int page_idx, ISheet sh_Report, IWorkbook wb, bool simple)
         {
@@ -2556,7 +2556,7 @@ namespace LogAnalysisTool_Lib.Func
 
             int idx = page_idx * 34;
             Write_Uniformity_Result(simple, idx, sh_Report, wb, 0, string.Format("TxDiff Specification - without Outlier Function({0})", GBV.m_avgtype),
-                Enum_KeyName.Raw_TXDiff, m_st.m_Bkfunc.m_BlockInfo_BeforOutlier, ref idx);
+                Enum_KeyName.Uniformity_TxDiff, m_st.m_Bkfunc.m_BlockInfo_BeforOutlier, ref idx);
         }
         private void Page6(int page_idx, ISheet sh_Report, IWorkbook wb, bool simple)
         {
@@ -2565,14 +2565,14 @@ namespace LogAnalysisTool_Lib.Func
 
             int idx = page_idx * 34;
             Write_Uniformity_Result(simple, idx, sh_Report, wb, 1, string.Format("TxDiff Specification - with Outlier Function({0})", GBV.m_avgtype),
-                Enum_KeyName.Raw_TXDiff, m_st.m_Bkfunc.m_BlockInfo, ref idx);
+                Enum_KeyName.Uniformity_TxDiff, m_st.m_Bkfunc.m_BlockInfo, ref idx);
 
             // idx still equal to the page start means no uniformity table was written for this
             // type. The golden comparison is then skipped, so it is not written without a table
             // above it.
-            if (idx != (page_idx * 34) && GBV.m_avgtype != AvgType.Profile)
+            if (idx != (page_idx * 34) && GBV.m_avgtype != AvgType.ByProfile)
                 Write_Uniformity_Bias_Result(idx, sh_Report, wb, "Compare with Golden Data",
-                                Enum_KeyName.Raw_TXDiff, GBV.m_avgtype);
+                                Enum_KeyName.Uniformity_TxDiff, GBV.m_avgtype);
         }
         private void Page7(int page_idx, ISheet sh_Report, IWorkbook wb, bool simple)
         {
@@ -2581,7 +2581,7 @@ namespace LogAnalysisTool_Lib.Func
 
             int idx = page_idx * 34;
             Write_Uniformity_Result(simple, idx, sh_Report, wb, 0, string.Format("RxDiff Specification - without Outlier Function({0})", GBV.m_avgtype),
-                Enum_KeyName.Raw_RXDiff, m_st.m_Bkfunc.m_BlockInfo_BeforOutlier, ref idx);
+                Enum_KeyName.Uniformity_RxDiff, m_st.m_Bkfunc.m_BlockInfo_BeforOutlier, ref idx);
         }
         private void Page8(int page_idx, ISheet sh_Report, IWorkbook wb, bool simple)
         {
@@ -2590,11 +2590,11 @@ namespace LogAnalysisTool_Lib.Func
 
             int idx = page_idx * 34;
             Write_Uniformity_Result(simple, idx, sh_Report, wb, 1, string.Format("RxDiff Specification - with Outlier Function({0})", GBV.m_avgtype),
-                Enum_KeyName.Raw_RXDiff, m_st.m_Bkfunc.m_BlockInfo, ref idx);
+                Enum_KeyName.Uniformity_RxDiff, m_st.m_Bkfunc.m_BlockInfo, ref idx);
 
-            if (idx != (page_idx * 34) && GBV.m_avgtype != AvgType.Profile)
+            if (idx != (page_idx * 34) && GBV.m_avgtype != AvgType.ByProfile)
                 Write_Uniformity_Bias_Result(idx, sh_Report, wb, "Compare with Golden Data",
-                Enum_KeyName.Raw_RXDiff, GBV.m_avgtype);
+                Enum_KeyName.Uniformity_RxDiff, GBV.m_avgtype);
         }
 
         /// <summary>
@@ -2715,7 +2715,7 @@ namespace LogAnalysisTool_Lib.Func
             {
                 if (m_st.m_FailedFiles.ContainsKey(type))
                 {
-                    if (type == Enum_KeyName.Raw_Data)
+                    if (type == Enum_KeyName.Uniformity_RawDataMax)
                         SetTableTitel(sh_Report, mReport_Header_Style_Bold, idx++, 0, 15, "List of Failed Files - Uniformity_RawData");
                     else
                         SetTableTitel(sh_Report, mReport_Header_Style_Bold, idx++, 0, 15, "List of Failed Files - " + type.ToString());

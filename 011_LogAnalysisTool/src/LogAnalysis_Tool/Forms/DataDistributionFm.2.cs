@@ -14,9 +14,9 @@ namespace LogAnalysis_Tool.Forms
         void Uni_RawData_SetPoing(Dictionary<int, OneNodeInfo> Ret_NodeInfo, Dictionary<int, NodeDesc> NodeDesc,
             System.Windows.Forms.DataVisualization.Charting.Series[] SeriesArray)
         {
-            int Xch = GBV.m_TestItemInfo[Enum_KeyName.RY_DR_TYPE].Xch;
-            int Ych = GBV.m_TestItemInfo[Enum_KeyName.RY_DR_TYPE].Ych;
-            m_maxlimit = GBV.m_TestItemInfo[Enum_KeyName.RY_DR_TYPE].Ceiling;
+            int Xch = GBV.m_TestItemInfo[Enum_KeyName.Uniformity_RawDataMax].Xch;
+            int Ych = GBV.m_TestItemInfo[Enum_KeyName.Uniformity_RawDataMax].Ych;
+            m_maxlimit = GBV.m_TestItemInfo[Enum_KeyName.Uniformity_RawDataMax].Ceiling;
             // Ceiling is read as a percentage over the average. For example, a Ceiling of 50 gives
             // a factor of 1.5 when m_maxlimit holds a fractional value. A factor of 1 turns the
             // ceiling test off.
@@ -31,7 +31,7 @@ namespace LogAnalysis_Tool.Forms
             // fail-point maps.
             foreach (var item in m_st.m_AllLogs)
             {
-                if (item.Value.isValidFile && item.Value.RawData_Set[Enum_KeyName.RY_DR_TYPE].Count != 0)
+                if (item.Value.isValidFile && item.Value.RawData_Set[Enum_KeyName.Uniformity_RawDataMax].Count != 0)
                 {
                     int maxc = 0, minc = 0;
                     bool overCeiling = false;
@@ -44,7 +44,7 @@ namespace LogAnalysis_Tool.Forms
                             // A file with any node above its average times m_maxlimit is marked
                             // with 99999 in both counts and its scan stops at once. The check is
                             // skipped when m_maxlimit is exactly 1.
-                            if (item.Value.RawData_Set[Enum_KeyName.RY_DR_TYPE][y][x] > GBV.MathRound0((NodeDesc[y * Xch + x].davg * m_maxlimit)) &&
+                            if (item.Value.RawData_Set[Enum_KeyName.Uniformity_RawDataMax][y][x] > GBV.MathRound0((NodeDesc[y * Xch + x].davg * m_maxlimit)) &&
                                 m_maxlimit != 1)
                             {
                                 maxc = 99999;
@@ -54,16 +54,16 @@ namespace LogAnalysis_Tool.Forms
                             }
                             // Only values outside dmax/dmin are counted. A value equal to the
                             // average is counted on neither side.
-                            if (item.Value.RawData_Set[Enum_KeyName.RY_DR_TYPE][y][x] > NodeDesc[y * Xch + x].davg)
+                            if (item.Value.RawData_Set[Enum_KeyName.Uniformity_RawDataMax][y][x] > NodeDesc[y * Xch + x].davg)
                             {
-                                if (item.Value.RawData_Set[Enum_KeyName.RY_DR_TYPE][y][x] > NodeDesc[y * Xch + x].dmax)
+                                if (item.Value.RawData_Set[Enum_KeyName.Uniformity_RawDataMax][y][x] > NodeDesc[y * Xch + x].dmax)
                                 {
                                     maxc++;
                                 }
                             }
-                            else if (item.Value.RawData_Set[Enum_KeyName.RY_DR_TYPE][y][x] < NodeDesc[y * Xch + x].davg)
+                            else if (item.Value.RawData_Set[Enum_KeyName.Uniformity_RawDataMax][y][x] < NodeDesc[y * Xch + x].davg)
                             {
-                                if (item.Value.RawData_Set[Enum_KeyName.RY_DR_TYPE][y][x] < NodeDesc[y * Xch + x].dmin)
+                                if (item.Value.RawData_Set[Enum_KeyName.Uniformity_RawDataMax][y][x] < NodeDesc[y * Xch + x].dmin)
                                 {
                                     minc++;
                                 }
@@ -100,7 +100,7 @@ namespace LogAnalysis_Tool.Forms
                     // This looks up the file that holds the top value in m_max_fail_pnts. That
                     // file must have been counted above, so it must be valid and have non-empty
                     // raw data.
-                    SetPntColor(Enum_KeyName.RY_DR_TYPE, _NodeInfo.Value, CopyList, CopyList[0].dVal, m_max_fail_pnts[CopyList[0].full_fn], ref NodePointMax);
+                    SetPntColor(Enum_KeyName.Uniformity_RawDataMax, _NodeInfo.Value, CopyList, CopyList[0].dVal, m_max_fail_pnts[CopyList[0].full_fn], ref NodePointMax);
                     if (m_show_percentage)
                     {
                         double value = 0;
@@ -136,7 +136,7 @@ namespace LogAnalysis_Tool.Forms
                     NodePointMin.AxisLabel = _NodeInfo.Key.ToString();
                     // The min count is looked up by the file that holds the lowest value, which
                     // can be a different file from the one used for the max.
-                    SetPntColor(Enum_KeyName.RY_DR_TYPE, _NodeInfo.Value, CopyList, CopyList[cnt].dVal, m_min_fail_pnts[CopyList[cnt].full_fn], ref NodePointMin);
+                    SetPntColor(Enum_KeyName.Uniformity_RawDataMax, _NodeInfo.Value, CopyList, CopyList[cnt].dVal, m_min_fail_pnts[CopyList[cnt].full_fn], ref NodePointMin);
 
                     if (m_show_percentage)
                     {
@@ -264,18 +264,18 @@ namespace LogAnalysis_Tool.Forms
                 int over_max_cnt = 0;
                 switch (idx)
                 {
-                    case Enum_KeyName.RY_DR_TYPE:
+                    case Enum_KeyName.Uniformity_RawDataMax:
                         Uni_RawData_SetPoing(Ret_NodeInfo, NodeDesc, Series);
                         break;
-                    case Enum_KeyName.WIN1_ICP_DELTA80GM:
-                    case Enum_KeyName.WIN2_ICP_DELTA20GM:
-                    case Enum_KeyName.RX_MOD_TYPE_DELTA:
+                    case Enum_KeyName.Uniformity_Win1:
+                    case Enum_KeyName.Uniformity_Win2:
+                    case Enum_KeyName.MicroOpen_RXDelta:
                         Win1_Win2_RxDelta_SetPoing(Ret_NodeInfo, NodeDesc, idx, Series);
                         break;
-                    case Enum_KeyName.NOISE:
+                    case Enum_KeyName.Uniformity_RxDiff:
                         RxDiff_Proc(Ret_NodeInfo, NodeDesc, ref Series);
                         break;
-                    case Enum_KeyName.HWIDTH:
+                    case Enum_KeyName.Uniformity_TxDiff:
                         TxDiff_Proc(Ret_NodeInfo, NodeDesc, ref Series);
                         break;
                     default:
@@ -300,7 +300,7 @@ namespace LogAnalysis_Tool.Forms
                 // below therefore includes them in the Y range.
                 Draw_ThrLine(NodeDesc, idx);
                 Draw_Limit_ThrLine(NodeDesc, idx);
-                if (m_RadioIdx == Enum_KeyName.RY_DR_TYPE)
+                if (m_RadioIdx == Enum_KeyName.Uniformity_RawDataMax)
                 {
                     if (m_Form.rd_byprofile.Checked)
                     {
@@ -372,15 +372,15 @@ namespace LogAnalysis_Tool.Forms
             // Drop-rate data gets both a max and a min limit line. The listed delta, noise and
             // width types get only a max line. Every other type gets no limit lines.
             int size;
-            if (type == Enum_KeyName.RY_DR_TYPE)
+            if (type == Enum_KeyName.Uniformity_RawDataMax)
             {
                 size = 2;
             }
-            else if (type == Enum_KeyName.NOISE ||
-                type == Enum_KeyName.HWIDTH ||
-                type == Enum_KeyName.WIN1_ICP_DELTA80GM ||
-                type == Enum_KeyName.WIN2_ICP_DELTA20GM ||
-                type == Enum_KeyName.RX_MOD_TYPE_DELTA)
+            else if (type == Enum_KeyName.Uniformity_RxDiff ||
+                type == Enum_KeyName.Uniformity_TxDiff ||
+                type == Enum_KeyName.Uniformity_Win1 ||
+                type == Enum_KeyName.Uniformity_Win2 ||
+                type == Enum_KeyName.MicroOpen_RXDelta)
             {
                 size = 1;
             }
@@ -408,7 +408,7 @@ namespace LogAnalysis_Tool.Forms
             #region limit line
             // NOISE limits are plotted at a running counter in x-outer order, while the node key
             // is y*Xch+x. So a point's x position matches its key only when Ych or Xch is 1.
-            if (type == Enum_KeyName.NOISE)
+            if (type == Enum_KeyName.Uniformity_RxDiff)
             {
                 int Xch = GBV.m_TestItemInfo[type].Xch;
                 int Ych = GBV.m_TestItemInfo[type].Ych;
@@ -441,7 +441,7 @@ namespace LogAnalysis_Tool.Forms
                             (double)(i),
                             NodeDesc[i].dmax_limit
                         );
-                    if (type == Enum_KeyName.RY_DR_TYPE)
+                    if (type == Enum_KeyName.Uniformity_RawDataMax)
                     {
                         // In percentage mode, the limit lines use the same deviation formula as
                         // the data points, so both share one scale.
@@ -469,7 +469,7 @@ namespace LogAnalysis_Tool.Forms
                                 (double)(i),
                                 (int)(NodeDesc[i].dmin_limit)
                             );
-                        if (type == Enum_KeyName.RY_DR_TYPE)
+                        if (type == Enum_KeyName.Uniformity_RawDataMax)
                         {
                             if (m_show_percentage)
                             {

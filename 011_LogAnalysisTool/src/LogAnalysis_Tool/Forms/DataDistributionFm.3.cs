@@ -22,7 +22,7 @@ namespace LogAnalysis_Tool.Forms
         {
             int num = 0;
             double ceiling = GBV.m_TestItemInfo[idx].Ceiling;
-            if (idx == Enum_KeyName.Uniformity)
+            if (idx == Enum_KeyName.Uniformity_RawDataMax)
             {
                 num = 4;
                 // Uniformity's ceiling is stored as a percentage and turned into a multiplier of
@@ -32,21 +32,21 @@ namespace LogAnalysis_Tool.Forms
             }
             else
             {
-                if (idx == Enum_KeyName.LPF)
+                if (idx == Enum_KeyName.Open_Normal)
                 {
                     num = 2;
                 }
                 else
                 {
-                    if (idx == Enum_KeyName.RoperDiff || idx == Enum_KeyName.RoperRatio)
+                    if (idx == Enum_KeyName.Uniformity_TxDiff || idx == Enum_KeyName.Uniformity_RxDiff)
                     {
                         num = 3;
                     }
-                    else if (idx != Enum_KeyName.AntColony && idx != Enum_KeyName.ForceCh && idx != Enum_KeyName.Smooth && idx != Enum_KeyName.XTalk)
+                    else if (idx != Enum_KeyName.Short_XSLK && idx != Enum_KeyName.Short_XLK && idx != Enum_KeyName.Short_YSLK && idx != Enum_KeyName.Short_YLK)
                     {
                         // Gap and SenceCh get a single line only for the listed IC types; for any
                         // other IC type num stays 0 and nothing is drawn.
-                        if (idx == Enum_KeyName.Gap || idx == Enum_KeyName.SenceCh)
+                        if (idx == Enum_KeyName.Short_XDiff || idx == Enum_KeyName.Short_YDiff)
                         {
                             if (GBV.m_UsedThr.ICType == "ILI2312" || GBV.m_UsedThr.ICType == "ILI2315" || GBV.m_UsedThr.ICType == "ILI2510" || GBV.m_UsedThr.ICType == "ILI2511" || GBV.m_UsedThr.ICType == "ILI2712")
                             {
@@ -90,10 +90,10 @@ namespace LogAnalysis_Tool.Forms
             // 4, 2, 5 and are plotted at X = 0..5. Every key in that range must exist in dic_data
             // or the indexer throws. This branch fills array[0..2], so it relies on RoperDiff
             // having set num to 3.
-            if (idx == Enum_KeyName.RoperDiff)
+            if (idx == Enum_KeyName.Uniformity_TxDiff)
             {
-                int xch = GBV.m_TestItemInfo[Enum_KeyName.RoperDiff].Xch;
-                int ych = GBV.m_TestItemInfo[Enum_KeyName.RoperDiff].Ych;
+                int xch = GBV.m_TestItemInfo[Enum_KeyName.Uniformity_TxDiff].Xch;
+                int ych = GBV.m_TestItemInfo[Enum_KeyName.Uniformity_TxDiff].Ych;
                 int num2 = 0;
                 for (int j = 0; j < xch; j++)
                 {
@@ -127,14 +127,14 @@ namespace LogAnalysis_Tool.Forms
                         // In percentage mode the average is the reference, so its line is
                         // flattened to 0 and the other lines are shown as percent deviation from
                         // it.
-                        if (idx == Enum_KeyName.Uniformity && m_show_percentage)
+                        if (idx == Enum_KeyName.Uniformity_RawDataMax && m_show_percentage)
                         {
                             dataPoint2.SetValueY(0);
                         }
                         dataPoint2.AxisLabel = item.Key.ToString();
                         array[0].Points.Add(dataPoint2);
                         dataPoint2 = new DataPoint(item.Key, item.Value.dmax);
-                        if (idx == Enum_KeyName.Uniformity && m_show_percentage)
+                        if (idx == Enum_KeyName.Uniformity_RawDataMax && m_show_percentage)
                         {
                             double num4 = 0.0;
                             // Percent deviation, rounded by MathRound2: avg 200 and max 230 give
@@ -146,7 +146,7 @@ namespace LogAnalysis_Tool.Forms
                         dataPoint2.AxisLabel = item.Key.ToString();
                         array[1].Points.Add(dataPoint2);
                         dataPoint2 = new DataPoint(item.Key, item.Value.dmin);
-                        if (idx == Enum_KeyName.Uniformity && m_show_percentage)
+                        if (idx == Enum_KeyName.Uniformity_RawDataMax && m_show_percentage)
                         {
                             double num5 = 0.0;
                             num5 = ((item.Value.davg != 0.0) ? GBV.MathRound2((item.Value.dmin - item.Value.davg) / item.Value.davg * 100.0) : (item.Value.dmin * 100.0));
@@ -159,7 +159,7 @@ namespace LogAnalysis_Tool.Forms
                         // - 1) * 100, e.g. 20 for a multiplier of 1.2.
                         double num6 = item.Value.davg * ceiling;
                         dataPoint2 = new DataPoint(item.Key, num6);
-                        if (idx == Enum_KeyName.Uniformity && m_show_percentage)
+                        if (idx == Enum_KeyName.Uniformity_RawDataMax && m_show_percentage)
                         {
                             double num7 = 0.0;
                             num7 = ((item.Value.davg != 0.0) ? GBV.MathRound2((num6 - item.Value.davg) / item.Value.davg * 100.0) : (num6 * 100.0));
@@ -267,7 +267,7 @@ namespace LogAnalysis_Tool.Forms
                 }
                 else if (num == 1)
                 {
-                    if (idx == Enum_KeyName.RoperDiff || idx == Enum_KeyName.RoperRatio)
+                    if (idx == Enum_KeyName.Uniformity_TxDiff || idx == Enum_KeyName.Uniformity_RxDiff)
                     {
                         text = "Max";
                         array[k].Color = Color.Blue;
@@ -309,7 +309,7 @@ namespace LogAnalysis_Tool.Forms
                 // For non-Roper items this is then overwritten by the Avg check box just below.
                 if (GBV.m_UsedThr.ICType == "ILI2312" || GBV.m_UsedThr.ICType == "ILI2315" || GBV.m_UsedThr.ICType == "ILI2510" || GBV.m_UsedThr.ICType == "ILI2511" || GBV.m_UsedThr.ICType == "ILI2712")
                 {
-                    if (idx == Enum_KeyName.ForceCh || idx == Enum_KeyName.AntColony || idx == Enum_KeyName.Smooth || idx == Enum_KeyName.XTalk)
+                    if (idx == Enum_KeyName.Short_XLK || idx == Enum_KeyName.Short_XSLK || idx == Enum_KeyName.Short_YSLK || idx == Enum_KeyName.Short_YLK)
                     {
                         chart_NodePoint.Series["Threshold"].Enabled = false;
                     }
@@ -320,7 +320,7 @@ namespace LogAnalysis_Tool.Forms
                 }
                 // With one series, a non-Roper item's line is named "Threshold" and follows the
                 // Avg check box. The Roper case is named "Max" and follows the Max check box.
-                if (idx != Enum_KeyName.RoperDiff && idx != Enum_KeyName.RoperRatio)
+                if (idx != Enum_KeyName.Uniformity_TxDiff && idx != Enum_KeyName.Uniformity_RxDiff)
                 {
                     chart_NodePoint.Series["Threshold"].Enabled = chk_avgLine.Checked;
                 }
@@ -356,7 +356,7 @@ namespace LogAnalysis_Tool.Forms
             }
             if (m_Form.rd_bynode.Checked)
             {
-                if (m_RadioIdx == Enum_KeyName.RoperRatio || m_RadioIdx == Enum_KeyName.RoperDiff)
+                if (m_RadioIdx == Enum_KeyName.Uniformity_RxDiff || m_RadioIdx == Enum_KeyName.Uniformity_TxDiff)
                 {
                     // Roper items take their node info from m_Res_NodeInfo_Diff; index 0 is used
                     // by node, 1 by block and 2 in the profile and frame-spec branches.
@@ -369,11 +369,11 @@ namespace LogAnalysis_Tool.Forms
             }
             else if (m_Form.rd_byblock.Checked)
             {
-                if (m_RadioIdx == Enum_KeyName.RoperRatio || m_RadioIdx == Enum_KeyName.RoperDiff)
+                if (m_RadioIdx == Enum_KeyName.Uniformity_RxDiff || m_RadioIdx == Enum_KeyName.Uniformity_TxDiff)
                 {
                     ShowPointChart(m_st.m_Res_NodeInfo_Diff[1][m_RadioIdx], m_st.m_Res_byBlock[m_RadioIdx], m_RadioIdx, b_showLabel);
                 }
-                else if (m_RadioIdx == Enum_KeyName.Uniformity || m_RadioIdx == Enum_KeyName.Jitter || m_RadioIdx == Enum_KeyName.Reserve || m_RadioIdx == Enum_KeyName.Linearity)
+                else if (m_RadioIdx == Enum_KeyName.Uniformity_RawDataMax || m_RadioIdx == Enum_KeyName.Uniformity_Win1 || m_RadioIdx == Enum_KeyName.Uniformity_Win2 || m_RadioIdx == Enum_KeyName.MicroOpen_RXDelta)
                 {
                     ShowPointChart(m_st.m_Res_NodeInfo[m_RadioIdx], m_st.m_Res_byBlock[m_RadioIdx], m_RadioIdx, b_showLabel);
                 }
@@ -388,7 +388,7 @@ namespace LogAnalysis_Tool.Forms
             }
             else if (m_Form.rd_bylog.Checked)
             {
-                if (m_RadioIdx == Enum_KeyName.RoperRatio || m_RadioIdx == Enum_KeyName.RoperDiff)
+                if (m_RadioIdx == Enum_KeyName.Uniformity_RxDiff || m_RadioIdx == Enum_KeyName.Uniformity_TxDiff)
                 {
                     ShowPointChart(m_st.m_Res_NodeInfo[m_RadioIdx], m_st.m_Res_byLog[m_RadioIdx], m_RadioIdx, b_showLabel);
                 }
@@ -403,7 +403,7 @@ namespace LogAnalysis_Tool.Forms
             }
             else if (GBV.m_bModify_BlockLayout_En)
             {
-                if (m_RadioIdx == Enum_KeyName.RoperRatio || m_RadioIdx == Enum_KeyName.RoperDiff)
+                if (m_RadioIdx == Enum_KeyName.Uniformity_RxDiff || m_RadioIdx == Enum_KeyName.Uniformity_TxDiff)
                 {
                     ShowPointChart(m_st.m_Res_NodeInfo_Diff[2][m_RadioIdx], m_st.m_Res_byProfile[m_RadioIdx], m_RadioIdx, b_showLabel);
                 }
@@ -412,7 +412,7 @@ namespace LogAnalysis_Tool.Forms
                     ShowPointChart(m_st.m_Res_NodeInfo[m_RadioIdx], m_st.m_Res_byProfile[m_RadioIdx], m_RadioIdx, b_showLabel);
                 }
             }
-            else if (m_RadioIdx == Enum_KeyName.RoperRatio || m_RadioIdx == Enum_KeyName.RoperDiff)
+            else if (m_RadioIdx == Enum_KeyName.Uniformity_RxDiff || m_RadioIdx == Enum_KeyName.Uniformity_TxDiff)
             {
                 // For Roper items the frame_spec entry is read without a ContainsKey check, so it
                 // must exist.
@@ -632,13 +632,13 @@ namespace LogAnalysis_Tool.Forms
             toolTip.RemoveAll();
             switch (m_RadioIdx)
             {
-                case Enum_KeyName.AntColony:
-                case Enum_KeyName.ForceCh:
-                case Enum_KeyName.SenceCh:
-                case Enum_KeyName.Smooth:
-                case Enum_KeyName.XTalk:
-                case Enum_KeyName.Gap:
-                case Enum_KeyName.LPF:
+                case Enum_KeyName.Short_XSLK:
+                case Enum_KeyName.Short_XLK:
+                case Enum_KeyName.Short_YDiff:
+                case Enum_KeyName.Short_YSLK:
+                case Enum_KeyName.Short_YLK:
+                case Enum_KeyName.Short_XDiff:
+                case Enum_KeyName.Open_Normal:
                     break;
             }
         }

@@ -8,7 +8,6 @@ using System.IO;
 using System.Windows.Forms.DataVisualization.Charting;
 using LogAnalysisTool_Lib.Func;
 using LogAnalysisTool_Lib.Forms;
-using LogData.Excel;
 
 
 namespace LogAnalysis_Tool.Forms
@@ -319,10 +318,10 @@ namespace LogAnalysis_Tool.Forms
                 return;
             }
 
-            if (m_RadioIdx == Enum_KeyName.uniformity_avgall
-                || m_RadioIdx == Enum_KeyName.time_to_pass
-                || m_RadioIdx == Enum_KeyName.FWversion
-                || m_RadioIdx == Enum_KeyName.WL_WACC_fail)
+            if (m_RadioIdx == Enum_KeyName.Uniformity_RawDataMax
+                || m_RadioIdx == Enum_KeyName.Uniformity_Win1
+                || m_RadioIdx == Enum_KeyName.Uniformity_Win2
+                || m_RadioIdx == Enum_KeyName.MicroOpen_RXDelta)
             {
                 int _value;
                 // For these items the limit must be 0..32767. A digit string too long for int
@@ -358,7 +357,7 @@ namespace LogAnalysis_Tool.Forms
         /// </summary>
         private void outputtxtToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            if (m_show_percentage == true && m_RadioIdx == Enum_KeyName.uniformity_avgall)
+            if (m_show_percentage == true && m_RadioIdx == Enum_KeyName.Uniformity_RawDataMax)
             {
                 SaveFileDialog saveFileDialog = new SaveFileDialog();
                 saveFileDialog.Filter = "CSV File|*.csv";
@@ -373,24 +372,24 @@ namespace LogAnalysis_Tool.Forms
                     {
                         
                         sw.WriteLine("Max(%),");
-                        for (int i = 0; i < GBV.m_TestItemInfo[Enum_KeyName.uniformity_avgall].Ych; i++)
+                        for (int i = 0; i < GBV.m_TestItemInfo[Enum_KeyName.Uniformity_RawDataMax].Ych; i++)
                         {
                             string _tmpStrDataInfo="";
-                            for (int j = 0; j < GBV.m_TestItemInfo[Enum_KeyName.uniformity_avgall].Xch; j++)
+                            for (int j = 0; j < GBV.m_TestItemInfo[Enum_KeyName.Uniformity_RawDataMax].Xch; j++)
                             {
-                                int _tmpI = j + i * GBV.m_TestItemInfo[Enum_KeyName.uniformity_avgall].Xch;
+                                int _tmpI = j + i * GBV.m_TestItemInfo[Enum_KeyName.Uniformity_RawDataMax].Xch;
 
                                 _tmpStrDataInfo += m_percentage_txt[_tmpI].ToString().Split(',')[0] +",";
                             }
                             sw.WriteLine(_tmpStrDataInfo);
                         }
                         sw.WriteLine("Min(%),");
-                        for (int i = 0; i < GBV.m_TestItemInfo[Enum_KeyName.uniformity_avgall].Ych; i++)
+                        for (int i = 0; i < GBV.m_TestItemInfo[Enum_KeyName.Uniformity_RawDataMax].Ych; i++)
                         {
                             string _tmpStrDataInfo = "";
-                            for (int j = 0; j < GBV.m_TestItemInfo[Enum_KeyName.uniformity_avgall].Xch; j++)
+                            for (int j = 0; j < GBV.m_TestItemInfo[Enum_KeyName.Uniformity_RawDataMax].Xch; j++)
                             {
-                                int _tmpI = j + i * GBV.m_TestItemInfo[Enum_KeyName.uniformity_avgall].Xch;
+                                int _tmpI = j + i * GBV.m_TestItemInfo[Enum_KeyName.Uniformity_RawDataMax].Xch;
 
                                 _tmpStrDataInfo += m_percentage_txt[_tmpI].ToString().Split(',')[1] + ",";
                             }

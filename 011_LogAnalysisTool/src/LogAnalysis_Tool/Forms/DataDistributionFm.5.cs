@@ -1,4 +1,3 @@
-using SpotfireDataAnalysisTool;
 using LogAnalysisTool_Lib.Func;
 using System.Windows.Forms;
 

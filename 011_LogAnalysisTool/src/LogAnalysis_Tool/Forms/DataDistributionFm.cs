@@ -50,7 +50,7 @@ namespace LogAnalysis_Tool.Forms
             }
             switch (idx)
             {
-                case Enum_KeyName.Xtalk:
+                case Enum_KeyName.Uniformity_RawDataMax:
                     if (nodeVal > node.davg)
                     {
                         if (nodeVal > node.dmax)
@@ -92,8 +92,8 @@ namespace LogAnalysis_Tool.Forms
                         }
                     }
                     break;
-                case Enum_KeyName.Tx_diff:
-                case Enum_KeyName.Rx_diff:
+                case Enum_KeyName.Uniformity_TxDiff:
+                case Enum_KeyName.Uniformity_RxDiff:
                     if (nodeVal > node.dmax)
                     {
                         newDP.Color = Color.Red;
@@ -103,9 +103,9 @@ namespace LogAnalysis_Tool.Forms
                         newDP.Color = Color.Green;
                     }
                     break;
-                case Enum_KeyName.Tx_Delta:
-                case Enum_KeyName.Rx_Delta:
-                case Enum_KeyName.HPF:
+                case Enum_KeyName.Uniformity_Win1:
+                case Enum_KeyName.MicroOpen_RXDelta:
+                case Enum_KeyName.Uniformity_Win2:
                     if (nodeVal > node.dmax)
                     {
                         if (over_cnts > GBV.m_TestItemInfo[idx].Tol)
@@ -124,7 +124,7 @@ namespace LogAnalysis_Tool.Forms
                     break;
                 // For CMMP_dep and CMML_max a value at or below dmax is the failure. This is the
                 // reverse of most items.
-                case Enum_KeyName.CMMP_dep:
+                case Enum_KeyName.Open_Normal:
                     if (nodeVal > node.dmax)
                     {
                         newDP.Color = Color.Green;
@@ -134,7 +134,7 @@ namespace LogAnalysis_Tool.Forms
                         newDP.Color = Color.Red;
                     }
                     break;
-                case Enum_KeyName.CMML_max:
+                case Enum_KeyName.Open_Avg:
                     if (nodeVal > node.dmax)
                     {
                         newDP.Color = Color.Green;
@@ -144,12 +144,12 @@ namespace LogAnalysis_Tool.Forms
                         newDP.Color = Color.Red;
                     }
                     break;
-                case Enum_KeyName.CMMR_dif:
-                case Enum_KeyName.Avg:
+                case Enum_KeyName.Uniformity_Golden:
+                case Enum_KeyName.Uniformity_RawDataMin:
                     newDP.Color = Color.Olive;
                     break;
-                case Enum_KeyName.Short_Open:
-                case Enum_KeyName.ShortOpen:
+                case Enum_KeyName.Short_XDiff:
+                case Enum_KeyName.Short_YDiff:
                     // The IC type is read from the first loaded log only, on the assumption that
                     // every loaded log comes from the same IC. An empty log set throws here.
                     var filepath = m_st.m_AllLogs.Keys.ElementAt(0);
@@ -219,7 +219,7 @@ namespace LogAnalysis_Tool.Forms
         /// </summary>
         private void GetFailFiles_UniRawData_using(string file, int max_fail_pnts, int min_fail_pnts)
         {
-            if (max_fail_pnts > (GBV.m_TestItemInfo[Enum_KeyName.Xtalk].Tol & 0x0000FFFF))
+            if (max_fail_pnts > (GBV.m_TestItemInfo[Enum_KeyName.Uniformity_RawDataMax].Tol & 0x0000FFFF))
             {
                 string msg_item = string.Format("TP[{0}],   {1}", m_st.m_AllLogs[file].tp_idx, m_st.m_AllLogs[file].fn);
                 if (!list_FailBox.Items.Contains(msg_item) && m_st.m_AllLogs[file].data_fmt_ok)
@@ -227,7 +227,7 @@ namespace LogAnalysis_Tool.Forms
                     list_FailBox.Items.Add(msg_item);
                 }
             }
-            if (min_fail_pnts > ((GBV.m_TestItemInfo[Enum_KeyName.Xtalk].Tol & 0xFFFF0000) >> 16))
+            if (min_fail_pnts > ((GBV.m_TestItemInfo[Enum_KeyName.Uniformity_RawDataMax].Tol & 0xFFFF0000) >> 16))
             {
                 string msg_item = string.Format("TP[{0}],   {1}", m_st.m_AllLogs[file].tp_idx, m_st.m_AllLogs[file].fn);
                 if (!list_FailBox.Items.Contains(msg_item) && m_st.m_AllLogs[file].data_fmt_ok)
@@ -245,12 +245,12 @@ namespace LogAnalysis_Tool.Forms
         private void GetFailFiles(List<LogList> _list, NodeDesc node)
         {
             // These items have no pass/fail rule; they are drawn in Olive in SetPntColor.
-            if(m_RadioIdx == Enum_KeyName.CMMR_dif || m_RadioIdx == Enum_KeyName.Avg)
+            if(m_RadioIdx == Enum_KeyName.Uniformity_Golden || m_RadioIdx == Enum_KeyName.Uniformity_RawDataMin)
             {
                 return;
             }
 
-            if (m_RadioIdx == Enum_KeyName.Short_Open || m_RadioIdx == Enum_KeyName.ShortOpen)
+            if (m_RadioIdx == Enum_KeyName.Short_XDiff || m_RadioIdx == Enum_KeyName.Short_YDiff)
             {
                 var filepath = m_st.m_AllLogs.Keys.ElementAt(0);
                 var lContent = m_st.m_AllLogs[filepath];
@@ -265,7 +265,7 @@ namespace LogAnalysis_Tool.Forms
             foreach (var _l in _list)
             {
                 msg_item = "";
-                if (m_RadioIdx == Enum_KeyName.CMMP_dep)
+                if (m_RadioIdx == Enum_KeyName.Open_Normal)
                 {
                     if (_l.dVal < node.dmax)
                     {
@@ -276,7 +276,7 @@ namespace LogAnalysis_Tool.Forms
                         }
                     }
                 }
-                else if (m_RadioIdx == Enum_KeyName.Xtalk)
+                else if (m_RadioIdx == Enum_KeyName.Uniformity_RawDataMax)
                 {
                     if (_l.dVal > node.dmax || _l.dVal < node.dmin)
                     {
@@ -312,10 +312,10 @@ namespace LogAnalysis_Tool.Forms
                                         Dictionary<int, NodeDesc> _NodeDesc,
                                         ref Series[] SeriesArray)
         {
-            Double _xch = GBV.m_TestItemInfo[Enum_KeyName.Rx_diff].Xch;
-            Double _ych = GBV.m_TestItemInfo[Enum_KeyName.Rx_diff].Ych;
-            Double _Xth = GBV.m_TestItemInfo[Enum_KeyName.Rx_diff].Tol;
-            Double _max_Ceiling = GBV.m_TestItemInfo[Enum_KeyName.Rx_diff].Ceiling;
+            Double _xch = GBV.m_TestItemInfo[Enum_KeyName.Uniformity_RxDiff].Xch;
+            Double _ych = GBV.m_TestItemInfo[Enum_KeyName.Uniformity_RxDiff].Ych;
+            Double _Xth = GBV.m_TestItemInfo[Enum_KeyName.Uniformity_RxDiff].Tol;
+            Double _max_Ceiling = GBV.m_TestItemInfo[Enum_KeyName.Uniformity_RxDiff].Ceiling;
             m_max_fail_pnts.Clear();
             m_min_fail_pnts.Clear();
             int x = 0;
@@ -537,10 +537,10 @@ namespace LogAnalysis_Tool.Forms
                                         Dictionary<int, NodeDesc> _NodeDesc,
                                         ref Series[] SeriesArray)
         {
-            Double _xch = GBV.m_TestItemInfo[Enum_KeyName.Tx_diff].Xch;
-            Double _ych = GBV.m_TestItemInfo[Enum_KeyName.Tx_diff].Ych;
-            Double _Xth = GBV.m_TestItemInfo[Enum_KeyName.Tx_diff].Tol;
-            Double _max_Ceiling = GBV.m_TestItemInfo[Enum_KeyName.Tx_diff].Ceiling;
+            Double _xch = GBV.m_TestItemInfo[Enum_KeyName.Uniformity_TxDiff].Xch;
+            Double _ych = GBV.m_TestItemInfo[Enum_KeyName.Uniformity_TxDiff].Ych;
+            Double _Xth = GBV.m_TestItemInfo[Enum_KeyName.Uniformity_TxDiff].Tol;
+            Double _max_Ceiling = GBV.m_TestItemInfo[Enum_KeyName.Uniformity_TxDiff].Ceiling;
             m_max_fail_pnts.Clear();
             m_min_fail_pnts.Clear();
             for (int ycnt = 0; ycnt < _ych; ycnt++)

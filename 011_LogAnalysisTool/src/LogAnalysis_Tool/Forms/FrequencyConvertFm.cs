@@ -61,9 +61,9 @@ namespace LogAnalysis_Tool.Forms
 
 
 
-            if (m_scanmode == Enum_NoiseScanMode.P4)
+            if (m_scanmode == Enum_NoiseScanMode.Mutual_SW_Cap)
             {
-                if (m_freqCvt.m_ictype != FrequencyConvertFunc.series.C_30)
+                if (m_freqCvt.m_ictype != FrequencyConvertFunc.series._29xx)
                 {
                 // For example, charge 0x10, dump 0x10 and postidle 0x20 give 4*32 + 32 + 17 = 177,
                 // doubled to 354, and 30000 / 354 ≈ 84.7 kHz.
@@ -74,10 +74,10 @@ namespace LogAnalysis_Tool.Forms
                     tb_formula.Text = "1 Period  Freq : 32000 / ((4 * (charge + dump) + postidle + 21) * 2) kHz\r\n";
                 }
             }
-            else if (m_scanmode == Enum_NoiseScanMode.DeepSleep)
+            else if (m_scanmode == Enum_NoiseScanMode.Self_SW_Cap)
             {
 
-                if (m_freqCvt.m_ictype != FrequencyConvertFunc.series.C_30)
+                if (m_freqCvt.m_ictype != FrequencyConvertFunc.series._29xx)
                 {
                     tb_formula.Text = "1 Period Freq : 30000 / ((4 * (charge + dump) + postidle + 27) * 2) kHz\r\n";
                 }
@@ -86,10 +86,10 @@ namespace LogAnalysis_Tool.Forms
                     tb_formula.Text = "1 Period Freq : 30000 / ((4 * (charge + dump) + postidle + 30) * 2) kHz\r\n";
                 }
             }
-            else if (m_scanmode == Enum_NoiseScanMode.Short)
+            else if (m_scanmode == Enum_NoiseScanMode.Short_Dump)
             {
 
-                if (m_freqCvt.m_ictype != FrequencyConvertFunc.series.C_30)
+                if (m_freqCvt.m_ictype != FrequencyConvertFunc.series._29xx)
                 {
                     // Short mode gives the frequency of one sample, so unlike the period formulas
                     // the sum is not doubled.
@@ -124,7 +124,7 @@ namespace LogAnalysis_Tool.Forms
 
                 // The column layout fixes the cell indices that the write-back reads. Single-pair
                 // modes use cells 1-2, and the others use cells 1-4.
-                if (m_scanmode == Enum_NoiseScanMode.None || m_scanmode == Enum_NoiseScanMode.P4 || m_scanmode == Enum_NoiseScanMode.DeepSleep || m_scanmode == Enum_NoiseScanMode.Peak)
+                if (m_scanmode == Enum_NoiseScanMode.Sine || m_scanmode == Enum_NoiseScanMode.Mutual_SW_Cap || m_scanmode == Enum_NoiseScanMode.Self_SW_Cap || m_scanmode == Enum_NoiseScanMode.Pen)
                 {
                     dt.Columns.Add("Charge", typeof(string));
                     dt.Columns.Add("Dump", typeof(string));
@@ -143,11 +143,11 @@ namespace LogAnalysis_Tool.Forms
                 DataRow dr = dt.NewRow();
 
                 // Every series other than Lego and 213x, C_30 included, is labelled "29xx".
-                if (m_freqCvt.m_ictype == FrequencyConvertFunc.series.Lego)
+                if (m_freqCvt.m_ictype == FrequencyConvertFunc.series._Lego)
                 {
                     dr[0] = "Lego";
                 }
-                else if (m_freqCvt.m_ictype == FrequencyConvertFunc.series.C_213x)
+                else if (m_freqCvt.m_ictype == FrequencyConvertFunc.series._213x)
                 {
                     dr[0] = "213x";
                 }
@@ -156,20 +156,20 @@ namespace LogAnalysis_Tool.Forms
                     dr[0] = "29xx";
                 }
 
-                if (m_scanmode == Enum_NoiseScanMode.None || m_scanmode == Enum_NoiseScanMode.P4)
+                if (m_scanmode == Enum_NoiseScanMode.Sine || m_scanmode == Enum_NoiseScanMode.Mutual_SW_Cap)
                 {
                     // X2 pads to at least two hex digits, so 5 is shown as "0x05". The write-back
                     // reads the "0x" prefix as hex, so the shown value reads back unchanged.
                     dr[1] = "0x" + m_freqCvt.m_FreqParas[(int)m_freqCvt.m_ictype].mc_charge.ToString("X2");
                     dr[2] = "0x" + m_freqCvt.m_FreqParas[(int)m_freqCvt.m_ictype].mc_dump.ToString("X2");
                 }
-                else if (m_scanmode == Enum_NoiseScanMode.DeepSleep)
+                else if (m_scanmode == Enum_NoiseScanMode.Self_SW_Cap)
                 {
                     dr[1] = "0x" + m_freqCvt.m_FreqParas[(int)m_freqCvt.m_ictype].sc_charge.ToString("X2");
                     dr[2] = "0x" + m_freqCvt.m_FreqParas[(int)m_freqCvt.m_ictype].sc_dump.ToString("X2");
 
                 }
-                else if (m_scanmode == Enum_NoiseScanMode.Short || m_scanmode == Enum_NoiseScanMode.Open || m_scanmode == Enum_NoiseScanMode.Vth)
+                else if (m_scanmode == Enum_NoiseScanMode.Short_Dump || m_scanmode == Enum_NoiseScanMode.Short_Dump1 || m_scanmode == Enum_NoiseScanMode.Short_Dump2)
 
                 {
                     dr[1] = "0x" + m_freqCvt.m_ShortParas[(int)m_freqCvt.m_ictype].charge1.ToString("X2");
@@ -274,7 +274,7 @@ namespace LogAnalysis_Tool.Forms
 
             // DeepSleep maps to the sc_* fields and P4 to the mc_* fields, the same mapping
             // FrqData uses for display.
-            if (m_scanmode == Enum_NoiseScanMode.DeepSleep)
+            if (m_scanmode == Enum_NoiseScanMode.Self_SW_Cap)
             {
                 DataGridViewTextBoxCell dgvtxtbx = (DataGridViewTextBoxCell)(dgv_frq.Rows[0].Cells[1]);
                 String str_tmp = dgvtxtbx.Value.ToString();
@@ -308,7 +308,7 @@ namespace LogAnalysis_Tool.Forms
                 }
 
             }
-            else if (m_scanmode == Enum_NoiseScanMode.P4)
+            else if (m_scanmode == Enum_NoiseScanMode.Mutual_SW_Cap)
             {
                 DataGridViewTextBoxCell dgvtxtbx = (DataGridViewTextBoxCell)(dgv_frq.Rows[0].Cells[1]);
                 String str_tmp = dgvtxtbx.Value.ToString();
@@ -342,7 +342,7 @@ namespace LogAnalysis_Tool.Forms
                 }
 
             }
-            else if (m_scanmode == Enum_NoiseScanMode.Short)
+            else if (m_scanmode == Enum_NoiseScanMode.Short_Dump)
             {
                 short_Update();
             }

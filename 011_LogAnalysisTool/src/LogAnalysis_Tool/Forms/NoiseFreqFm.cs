@@ -54,7 +54,7 @@ namespace LogAnalysis_Tool.Forms
             {
                 // Hailstone and Hailstone_Dump2 are reached only through HailStone_Dump1, which
                 // charts both dumps together. TX is never offered.
-                if (i == Enum_NoiseScanMode.Hailstone || i == Enum_NoiseScanMode.Hailstone_Dump2 || i == Enum_NoiseScanMode.TX)
+                if (i == Enum_NoiseScanMode.Short_Dump1 || i == Enum_NoiseScanMode.Short_Dump2 || i == Enum_NoiseScanMode.Pen)
                 {
                     continue;
                 }
@@ -108,9 +108,9 @@ namespace LogAnalysis_Tool.Forms
                     {                       
                         // HailStone_Dump1 data is stored under the Hailstone key.
                         tempMode = this.m_scanmode;
-                        if (tempMode == Enum_NoiseScanMode.HailStone_Dump1)
+                        if (tempMode == Enum_NoiseScanMode.Short_Dump)
                         {
-                            tempMode = Enum_NoiseScanMode.Hailstone;
+                            tempMode = Enum_NoiseScanMode.Short_Dump1;
                         }
                         if (item.Value.NoiseFreq.Count == 0 || item.Value.NoiseFreq[tempMode].data.ContainsKey(m_RadioIdx) == false || item.Value.NoiseFreq[tempMode].data.Count == 0)
                         {
@@ -142,10 +142,10 @@ namespace LogAnalysis_Tool.Forms
                         {
                             continue;
                         }
-                        if (m_scanmode == Enum_NoiseScanMode.HailStone_Dump1)
+                        if (m_scanmode == Enum_NoiseScanMode.Short_Dump)
                         {
                             //Dump1和dump2同一個dictionary裡
-                            tempMode = new Enum_NoiseScanMode[] { Enum_NoiseScanMode.Hailstone, Enum_NoiseScanMode.Hailstone_Dump2 };
+                            tempMode = new Enum_NoiseScanMode[] { Enum_NoiseScanMode.Short_Dump1, Enum_NoiseScanMode.Short_Dump2 };
                         }
 
                         foreach (var tempMode_index in tempMode)
@@ -181,7 +181,7 @@ namespace LogAnalysis_Tool.Forms
                                 }
 
                                 //統計最大值 只記上限 Dump2
-                                if (tempMode_index == Enum_NoiseScanMode.Hailstone_Dump2)
+                                if (tempMode_index == Enum_NoiseScanMode.Short_Dump2)
                                 {
                                     if (maxVal_Dump2 < dataList[tempMode_index][itemData.Key])
                                     {
@@ -209,7 +209,7 @@ namespace LogAnalysis_Tool.Forms
                                 // Sine and TX data are keyed by frequency and plotted as is. Other
                                 // modes are keyed by PostIdle, so in Frequency view their x value
                                 // is looked up in m_FreqRet.
-                                if (tempMode_Index == Enum_NoiseScanMode.Sine || tempMode_Index == Enum_NoiseScanMode.TX)
+                                if (tempMode_Index == Enum_NoiseScanMode.Sine || tempMode_Index == Enum_NoiseScanMode.Pen)
                                 {
                                     if (m_now_xaxis != -1 && m_now_xaxis == item.Key)
                                     {
@@ -224,7 +224,7 @@ namespace LogAnalysis_Tool.Forms
                                 {
                                     if (radio_Postidle.Checked)
                                     {
-                                        if (tempMode_Index == Enum_NoiseScanMode.Hailstone_Dump2)
+                                        if (tempMode_Index == Enum_NoiseScanMode.Short_Dump2)
                                         {
                                             if (m_now_postidle_Dump2 != -1 && m_now_postidle_Dump2 == item.Key)
                                             {
@@ -249,7 +249,7 @@ namespace LogAnalysis_Tool.Forms
                                     }
                                     else
                                     {
-                                        if (tempMode_Index == Enum_NoiseScanMode.Hailstone_Dump2)
+                                        if (tempMode_Index == Enum_NoiseScanMode.Short_Dump2)
                                         {
                                             //判斷顏色是否要與所選頻率相同， 藉由頻率換算Postidle
                                             int now_postidle = m_freqCvt.m_FreqRet[tempMode_Index].data[m_RadioIdx].Where(x => x.Key == m_now_postidle_Dump2).FirstOrDefault().Value;
@@ -292,7 +292,7 @@ namespace LogAnalysis_Tool.Forms
                     //左邊
                     tChart_NoiseFre_Main.Axes.Left.SetMinMax(0, maxVal + 5);
                     //Dump2
-                    if(m_scanmode == Enum_NoiseScanMode.HailStone_Dump1)
+                    if(m_scanmode == Enum_NoiseScanMode.Short_Dump)
                     {
                         tChart_Dump2.Series[0].Marks.Visible = chkBox_ShowMaxVal.Checked;
                         tChart_Dump2.Axes.Left.SetMinMax(0, maxVal_Dump2 + 5);
@@ -300,7 +300,7 @@ namespace LogAnalysis_Tool.Forms
                    
 
                     //x軸換成postidle
-                    if (m_scanmode == Enum_NoiseScanMode.Sine || m_scanmode == Enum_NoiseScanMode.TX)
+                    if (m_scanmode == Enum_NoiseScanMode.Sine || m_scanmode == Enum_NoiseScanMode.Pen)
                     {
                         tChart_NoiseFre_Main.Axes.Bottom.Title.Text = "Frequency(Hz)";
                     }
@@ -308,7 +308,7 @@ namespace LogAnalysis_Tool.Forms
                     {
                         if (radio_Postidle.Checked)
                         {
-                            if(m_scanmode == Enum_NoiseScanMode.HailStone_Dump1)
+                            if(m_scanmode == Enum_NoiseScanMode.Short_Dump)
                             {
                                 tChart_NoiseFre_Main.Axes.Bottom.Title.Text = "Dump1 PostIdle";
                                 tChart_Dump2.Axes.Bottom.Title.Text = "Dump2 PostIdle";
@@ -320,7 +320,7 @@ namespace LogAnalysis_Tool.Forms
                         }
                         else
                         {
-                            if(m_scanmode == Enum_NoiseScanMode.HailStone_Dump1)
+                            if(m_scanmode == Enum_NoiseScanMode.Short_Dump)
                             {
                                 tChart_NoiseFre_Main.Axes.Bottom.Title.Text = "Dump1 Frequency(Hz)";
                                 tChart_Dump2.Axes.Bottom.Title.Text = "Dump2 Frequency(Hz)";
@@ -354,7 +354,7 @@ namespace LogAnalysis_Tool.Forms
             m_scanmode = EnumTool_LAT.ParseEnum<Enum_NoiseScanMode>(chooseMode.Replace(" ", "_"));
 
             //顯示Mipi Dump2-----------------------------------------------------------------------------
-            if(m_scanmode == Enum_NoiseScanMode.HailStone_Dump1)
+            if(m_scanmode == Enum_NoiseScanMode.Short_Dump)
             {
                 this.splitContainer_ChartMap.Panel2Collapsed = false;
             }
@@ -388,7 +388,7 @@ namespace LogAnalysis_Tool.Forms
             ShowBarData();
             nb_list.Items.Clear();
 
-            if (m_scanmode == Enum_NoiseScanMode.HailStone_Dump1)
+            if (m_scanmode == Enum_NoiseScanMode.Short_Dump)
             {
                 nb_list1.Items.Clear();
             }
@@ -415,14 +415,14 @@ namespace LogAnalysis_Tool.Forms
             {
                 if (s.Title == SeriesBar.Title)
                 {
-                    if (m_scanmode == Enum_NoiseScanMode.HailStone_Dump1)
+                    if (m_scanmode == Enum_NoiseScanMode.Short_Dump)
                     {
                         // This is a reverse lookup: the first PostIdle whose frequency equals the
                         // clicked x. If no PostIdle matches, FirstOrDefault gives Key 0. Scan
                         // modes not listed here leave m_now_postidle unchanged.
-                        m_now_postidle = m_freqCvt.m_FreqRet[Enum_NoiseScanMode.Hailstone].data[m_RadioIdx].Where(x => x.Value == m_now_xaxis).FirstOrDefault().Key;
+                        m_now_postidle = m_freqCvt.m_FreqRet[Enum_NoiseScanMode.Short_Dump1].data[m_RadioIdx].Where(x => x.Value == m_now_xaxis).FirstOrDefault().Key;
                     }
-                    else if (m_scanmode == Enum_NoiseScanMode.Off_Pen || m_scanmode == Enum_NoiseScanMode.Off_Sine)
+                    else if (m_scanmode == Enum_NoiseScanMode.Self_SW_Cap || m_scanmode == Enum_NoiseScanMode.Mutual_SW_Cap)
                     {
                         m_now_postidle = m_freqCvt.m_FreqRet[m_scanmode].data[m_RadioIdx].Where(x => x.Value == m_now_xaxis).FirstOrDefault().Key;
                     }
@@ -430,7 +430,7 @@ namespace LogAnalysis_Tool.Forms
 
                 else if (s.Title == bar_Dump2.Title)
                 {
-                    m_now_postidle_Dump2 = m_freqCvt.m_FreqRet[Enum_NoiseScanMode.Hailstone_Dump2].data[m_RadioIdx].Where(x => x.Value == m_now_xaxis_Dump2).FirstOrDefault().Key;
+                    m_now_postidle_Dump2 = m_freqCvt.m_FreqRet[Enum_NoiseScanMode.Short_Dump2].data[m_RadioIdx].Where(x => x.Value == m_now_xaxis_Dump2).FirstOrDefault().Key;
                 }
             }
             else
@@ -474,8 +474,8 @@ namespace LogAnalysis_Tool.Forms
                 case Enum_NoiseScanMode.Sine:
                     obj.Items.Add(string.Format("Frequency: {0}Hz", m_now_xaxis));
                     break;
-                case Enum_NoiseScanMode.Off_Pen:
-                case Enum_NoiseScanMode.Off_Sine:
+                case Enum_NoiseScanMode.Self_SW_Cap:
+                case Enum_NoiseScanMode.Mutual_SW_Cap:
                     if (radio_Postidle.Checked)
                     {
                         obj.Items.Add(string.Format("PostIdle: {0}T", m_now_postidle));
@@ -522,11 +522,11 @@ namespace LogAnalysis_Tool.Forms
                 //選取Dump2的資料(listBox)
                 if (obj.Name == nb_list1.Name)
                 {
-                    temp_mode = Enum_NoiseScanMode.Hailstone_Dump2;
+                    temp_mode = Enum_NoiseScanMode.Short_Dump2;
                 }
-                else if(obj.Name == nb_list.Name && m_scanmode == Enum_NoiseScanMode.HailStone_Dump1)
+                else if(obj.Name == nb_list.Name && m_scanmode == Enum_NoiseScanMode.Short_Dump)
                 {
-                    temp_mode = Enum_NoiseScanMode.Hailstone;
+                    temp_mode = Enum_NoiseScanMode.Short_Dump1;
                 }
                 if (item.Value.NoiseFreq.ContainsKey(temp_mode) && item.Value.isValidFile && item.Value.NoiseFreq[temp_mode].data.Count() != 0 && item.Value.NoiseFreq[temp_mode].data.ContainsKey(m_RadioIdx))
                 {
@@ -656,7 +656,7 @@ namespace LogAnalysis_Tool.Forms
             ShowBarData();
 
             ListFiletoBox(nb_list);
-            if (m_scanmode == Enum_NoiseScanMode.HailStone_Dump1)
+            if (m_scanmode == Enum_NoiseScanMode.Short_Dump)
             {
                 ListFiletoBox(nb_list1);
             }
@@ -732,15 +732,15 @@ namespace LogAnalysis_Tool.Forms
                 // Any other sender is rb_FCnt, which maps to ScanCount.
                 if (obj == rb_Max)
                 {
-                    m_RadioIdx = Enum_NoiseData.Max;
+                    m_RadioIdx = Enum_NoiseData._Max_;
                 }
                 else if (obj == rb_Avg)
                 {
-                    m_RadioIdx = Enum_NoiseData.Avg;
+                    m_RadioIdx = Enum_NoiseData._Avg_;
                 }
                 else
                 {
-                    m_RadioIdx = Enum_NoiseData.ScanCount;
+                    m_RadioIdx = Enum_NoiseData._FCnt_;
                 }
 
                 ShowBarData();
@@ -798,7 +798,7 @@ namespace LogAnalysis_Tool.Forms
 
                  // Sine and TX have no PostIdle-to-frequency table, so the x selection stays as it
                  // is.
-                 if (this.m_scanmode == Enum_NoiseScanMode.Sine || m_scanmode == Enum_NoiseScanMode.TX)
+                 if (this.m_scanmode == Enum_NoiseScanMode.Sine || m_scanmode == Enum_NoiseScanMode.Pen)
                 {
                     return;
                 }
@@ -806,9 +806,9 @@ namespace LogAnalysis_Tool.Forms
                 //目前HailStone_Dump1 使用的掃頻方式是一樣的
                 //HailStone_Dump1 會把兩個dump(Hailstone dump1/dump2)放在一起算
                 Enum_NoiseScanMode[] tempMode_index = new Enum_NoiseScanMode[] { this.m_scanmode };
-                if (m_scanmode == Enum_NoiseScanMode.HailStone_Dump1)
+                if (m_scanmode == Enum_NoiseScanMode.Short_Dump)
                 {
-                    tempMode_index = new Enum_NoiseScanMode[] { Enum_NoiseScanMode.Hailstone, Enum_NoiseScanMode.Hailstone_Dump2};
+                    tempMode_index = new Enum_NoiseScanMode[] { Enum_NoiseScanMode.Short_Dump1, Enum_NoiseScanMode.Short_Dump2};
                 }
 
                 foreach (var index in tempMode_index)
@@ -816,7 +816,7 @@ namespace LogAnalysis_Tool.Forms
                     // An empty table leaves the x selection unchanged.
                     if (m_freqCvt.m_FreqRet[index].data[m_RadioIdx].Count != 0)
                     {
-                        if (index == Enum_NoiseScanMode.Hailstone_Dump2)
+                        if (index == Enum_NoiseScanMode.Short_Dump2)
                         {
                             // This converts the selected PostIdle to its frequency. It gives 0 if
                             // the PostIdle is not in the table.
@@ -833,7 +833,7 @@ namespace LogAnalysis_Tool.Forms
             }
           
             ListFiletoBox(nb_list);
-            if (m_scanmode == Enum_NoiseScanMode.HailStone_Dump1)
+            if (m_scanmode == Enum_NoiseScanMode.Short_Dump)
             {
                 ListFiletoBox(nb_list1);
             }
@@ -851,7 +851,7 @@ namespace LogAnalysis_Tool.Forms
             {
                 // The Dump2 pane is expanded only in HailStone_Dump1 mode; the rule is reapplied
                 // each time the panel becomes visible.
-                if(m_scanmode == Enum_NoiseScanMode.HailStone_Dump1)
+                if(m_scanmode == Enum_NoiseScanMode.Short_Dump)
                 {
                     this.splitContainer_ChartMap.Panel2Collapsed = false;                    
                 }

@@ -101,10 +101,10 @@ namespace LogAnalysis_Tool.Forms
 			chk_lower.ForeColor = Color.OrangeRed;
 			chk_upper.ForeColor = Color.Magenta;
 
-			this.tb_upper_ratio.Text = GBV.m_OutlierSetting[Enum_KeyName.Inline_Defect].Fence_Limit[0].ToString();
-			this.tb_lower_ratio.Text = GBV.m_OutlierSetting[Enum_KeyName.Inline_Defect].Fence_Limit[1].ToString();
-			this.tb_upper_edge_ratio.Text = GBV.m_OutlierSetting[Enum_KeyName.Inline_Defect].Fence_Limit[2].ToString();
-			this.tb_lower_edge_ratio.Text = GBV.m_OutlierSetting[Enum_KeyName.Inline_Defect].Fence_Limit[3].ToString();
+			this.tb_upper_ratio.Text = GBV.m_OutlierSetting[Enum_KeyName.Uniformity_RawDataMax].Fence_Limit[0].ToString();
+			this.tb_lower_ratio.Text = GBV.m_OutlierSetting[Enum_KeyName.Uniformity_RawDataMax].Fence_Limit[1].ToString();
+			this.tb_upper_edge_ratio.Text = GBV.m_OutlierSetting[Enum_KeyName.Uniformity_RawDataMax].Fence_Limit[2].ToString();
+			this.tb_lower_edge_ratio.Text = GBV.m_OutlierSetting[Enum_KeyName.Uniformity_RawDataMax].Fence_Limit[3].ToString();
 
 			// Integer division runs first. Example: width 1006 gives 1006 / 15 = 67, then 67 * 4 =
 			// 268.
@@ -118,9 +118,9 @@ namespace LogAnalysis_Tool.Forms
 			for (int i = 0; i < 2; i++)
 			{
 				m_Bias[i] = new Dictionary<Enum_KeyName, List<double>>();
-				m_Bias[i].Add(Enum_KeyName.Inline_Defect, new List<double>());
-				m_Bias[i].Add(Enum_KeyName.CP, new List<double>());
-				m_Bias[i].Add(Enum_KeyName.WAT, new List<double>());
+				m_Bias[i].Add(Enum_KeyName.Uniformity_RawDataMax, new List<double>());
+				m_Bias[i].Add(Enum_KeyName.Uniformity_TxDiff, new List<double>());
+				m_Bias[i].Add(Enum_KeyName.Uniformity_RxDiff, new List<double>());
 			}
 
 			m_y_scale[0] = 100;
@@ -557,7 +557,7 @@ namespace LogAnalysis_Tool.Forms
 			// one is subtracted below. The count is kept only when the Inline_Defect setting is
 			// enabled, whatever data type is selected.
 			list_FailBox.Items.Insert(0, "Number of files: " + (list_FailBox.Items.Count).ToString());
-			if (GBV.m_OutlierSetting[Enum_KeyName.Inline_Defect].Enable == true)
+			if (GBV.m_OutlierSetting[Enum_KeyName.Uniformity_RawDataMax].Enable == true)
 				m_st.m_OLfunc.m_FailFileCnt[m_RadioIdx] = list_FailBox.Items.Count - 1;
 			else
 				m_st.m_OLfunc.m_FailFileCnt[m_RadioIdx] = 0;
@@ -610,7 +610,7 @@ namespace LogAnalysis_Tool.Forms
 					m_st.m_OLfunc.m_FilterAvg_Ret[0][m_RadioIdx][each_node.Key] = 0;
 				else
 				{
-					if (m_RadioIdx == Enum_KeyName.Inline_Defect)
+					if (m_RadioIdx == Enum_KeyName.Uniformity_RawDataMax)
 						m_st.m_OLfunc.m_FilterAvg_Ret[0][m_RadioIdx][each_node.Key] = GBV.MathRound0(m_st.m_OLfunc.m_FilterAvg_Ret[0][m_RadioIdx][each_node.Key] / filter_x);
 					else
 						m_st.m_OLfunc.m_FilterAvg_Ret[0][m_RadioIdx][each_node.Key] = GBV.MathRound2(m_st.m_OLfunc.m_FilterAvg_Ret[0][m_RadioIdx][each_node.Key] / filter_x);
@@ -620,7 +620,7 @@ namespace LogAnalysis_Tool.Forms
 					m_st.m_OLfunc.m_Avg_Ret[0][m_RadioIdx][each_node.Key] = 0;
 				else
 				{
-					if (m_RadioIdx == Enum_KeyName.Inline_Defect)
+					if (m_RadioIdx == Enum_KeyName.Uniformity_RawDataMax)
 						m_st.m_OLfunc.m_Avg_Ret[0][m_RadioIdx][each_node.Key] = GBV.MathRound0(m_st.m_OLfunc.m_Avg_Ret[0][m_RadioIdx][each_node.Key] / max_x);
 					else
 						m_st.m_OLfunc.m_Avg_Ret[0][m_RadioIdx][each_node.Key] = GBV.MathRound2(m_st.m_OLfunc.m_Avg_Ret[0][m_RadioIdx][each_node.Key] / max_x);

@@ -105,7 +105,7 @@ namespace LogAnalysis_Tool.Forms
                 rd_max.Text = "Max";
                 switch (m_RadioIdx)
                 {
-                    case Enum_KeyName.VolCur: // 電流
+                    case Enum_KeyName.Open_Normal: // 電流
                         rd_max.Text = "Min";
 
                         rd_avg.Visible = true;
@@ -144,7 +144,7 @@ namespace LogAnalysis_Tool.Forms
                         }
 
                         break;
-                    case Enum_KeyName.WenTemp: // 溫度
+                    case Enum_KeyName.Uniformity_RawDataMax: // 溫度
                         rd_avg.Visible = true;
                         rd_max.Visible = true;
                         rd_min.Visible = true;
@@ -173,8 +173,8 @@ namespace LogAnalysis_Tool.Forms
                         }
 
                         break;
-                    case Enum_KeyName.PR_VU_total:
-                    case Enum_KeyName.PR_VP_total:
+                    case Enum_KeyName.Uniformity_TxDiff:
+                    case Enum_KeyName.Uniformity_RxDiff:
                         rd_avg.Visible = false;
                         rd_max.Visible = true;
                         rd_min.Visible = false;
@@ -227,7 +227,7 @@ namespace LogAnalysis_Tool.Forms
                         }
                         break;
                         
-                    case Enum_KeyName.APCCTQ_Check:
+                    case Enum_KeyName.MicroOpen_TXAvgDelta:
                         rd_avg.Visible = true;
                         rd_max.Visible = true; rd_min.Visible = false; rd_limitMax.Visible = false; rd_limitMin.Visible = false;
                         
@@ -271,7 +271,7 @@ namespace LogAnalysis_Tool.Forms
         {
             // The delegate is called for every category except the two totals. It must be assigned
             // before any other category is chosen.
-            if (m_RadioIdx != Enum_KeyName.PR_VU_total && m_RadioIdx != Enum_KeyName.PR_VP_total)
+            if (m_RadioIdx != Enum_KeyName.Uniformity_TxDiff && m_RadioIdx != Enum_KeyName.Uniformity_RxDiff)
             {
                 m_del_Ctrl_AvgType_Radio_Obj(m_RadioIdx);
             }
@@ -324,38 +324,38 @@ namespace LogAnalysis_Tool.Forms
             // checked.
             if (rd_avg.Checked)
             {
-                m_teechart.SetDataFmt(enDF.Avg);
+                m_teechart.SetDataFmt(enDF._Avg);
             }
             else if (rd_max.Checked)
             {
-                m_teechart.SetDataFmt(enDF.Max);
+                m_teechart.SetDataFmt(enDF._Max);
             }
             else if (rd_min.Checked)
             {
-                m_teechart.SetDataFmt(enDF.Min);
+                m_teechart.SetDataFmt(enDF._Min);
             }
             else if (rd_rawdata.Checked)
             {
-                m_teechart.SetDataFmt(enDF.Raw);
+                m_teechart.SetDataFmt(enDF._RawD);
             }
             else if (rd_limitMax.Checked)
             {
-                m_teechart.SetDataFmt(enDF.LmaxBias);
+                m_teechart.SetDataFmt(enDF._LimitMax);
             }
             else
             {
-                m_teechart.SetDataFmt(enDF.LminBias);
+                m_teechart.SetDataFmt(enDF._LimitMin);
             }
             // Grouping falls through to by-log when none of node, block or profile is checked.
             // m_st must be a NodeFunc at runtime, or the cast throws.
             if (m_Form.rd_bynode.Checked)
-                m_teechart.SetCurData(false, ((NodeFunc)m_st).m_Res_byNode[m_RadioIdx]);
+                m_teechart.SetCurData(false, m_st.m_Res_byNode[m_RadioIdx]);
             else if (m_Form.rd_byblock.Checked)
-                m_teechart.SetCurData(false, ((NodeFunc)m_st).m_Res_byBlock[m_RadioIdx]);
+                m_teechart.SetCurData(false, m_st.m_Res_byBlock[m_RadioIdx]);
             else if (m_Form.rd_byprofile.Checked)
-                m_teechart.SetCurData(false, ((NodeFunc)m_st).m_Res_byProfile[m_RadioIdx]);
+                m_teechart.SetCurData(false, m_st.m_Res_byProfile[m_RadioIdx]);
             else
-                m_teechart.SetCurData(false, ((NodeFunc)m_st).m_Res_byLog[m_RadioIdx]);
+                m_teechart.SetCurData(false, m_st.m_Res_byLog[m_RadioIdx]);
 
             m_teechart.tChart2D.Header.Lines = new[] { node_name };
             m_teechart.ShowChart((object)m_RadioIdx, true);

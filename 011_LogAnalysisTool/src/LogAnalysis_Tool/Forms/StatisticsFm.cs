@@ -3,12 +3,25 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
 using LogAnalysisTool_Lib.Func;
+using LogAnalysisTool_Lib.Forms;
 
 namespace LogAnalysis_Tool.Forms
 {
+    /// <summary>
+    /// Steps of the Log Statistics progress bar, sent as wParam of WM_USER + 5.
+    /// </summary>
+    public enum Enum_StatisticsFormProcessBarNum
+    {
+        Idle = 0,
+        LoadLogs = 1,
+        Analysis = 2,
+        ChartUpdate = 3
+    }
+
     /// <summary>
     /// Log Statistics page: picks a log folder, runs the analysis of its test logs against the
     /// profile (or the logs' own limits) and shows the outcome. The sub-screens share its result
@@ -46,6 +59,26 @@ namespace LogAnalysis_Tool.Forms
         public TabControl action_tab;
         public TabPage tab_ShowLog;
         public TextBox textBox_Content;
+        private Button btn_SaveProfile;
+        private Button btn_Report;
+        private Button btn_P2PMax;
+        private ProgressBar progressBar;
+        private TabPage tab_Distribution;
+        private TabPage tab_ShowData;
+        private TabPage tab_Outliers;
+        private TabPage tab_ChargeCurve;
+        private TabPage tab_NoiseFreq;
+        private TabPage tab_Golden;
+        private TabPage tab_BlockSetting;
+
+        private DataDistributionFm m_DistributionFm;
+        private ShowDataValFm m_ShowDataValFm;
+        private OutliersFm m_OutliersFm;
+        private ChargeCurveFm m_ChargeCurveFm;
+        private NoiseFreqFm m_NoiseFreqFm;
+        private GoldenComparisonFm m_GoldenFm = null;
+        private BlockSettingFm m_BlockSettingFm;
+        private GetMarginFilesFunc m_Marginfunc;
 
         public StatisticsFm(MainForm main)
         {
@@ -70,6 +103,206 @@ namespace LogAnalysis_Tool.Forms
             GBV.StatisticsFormHandle = this.Handle;
             m_st.GetDefaultProfileName();
             this.Show();
+
+            m_DistributionFm = new DataDistributionFm(this, m_st);
+            m_DistributionFm.MountToForm(Get_TabPanel(tab_Distribution));
+            m_ShowDataValFm = new ShowDataValFm(this, m_st);
+            m_ShowDataValFm.m_del_Ctrl_AvgType_Radio_Obj = Ctrl_AvgType_Radio;
+            m_ShowDataValFm.MountToForm(Get_TabPanel(tab_ShowData));
+            m_OutliersFm = new OutliersFm(this, m_st, m_bkfunc);
+            m_OutliersFm.MountToForm(Get_TabPanel(tab_Outliers));
+            m_ChargeCurveFm = new ChargeCurveFm(this, m_st);
+            m_ChargeCurveFm.MountToForm(Get_TabPanel(tab_ChargeCurve));
+            m_NoiseFreqFm = new NoiseFreqFm(this, m_st);
+            m_NoiseFreqFm.MountToForm(Get_TabPanel(tab_NoiseFreq));
+            m_BlockSettingFm = new BlockSettingFm();
+            m_BlockSettingFm.Get_StatisticsFunc_Ptr(m_st);
+            m_BlockSettingFm.MountToForm(Get_TabPanel(tab_BlockSetting));
+            m_Marginfunc = new GetMarginFilesFunc(m_st);
+        }
+
+        private Panel Get_TabPanel(TabPage page)
+        {
+            Panel panel = new Panel();
+            panel.Dock = DockStyle.Fill;
+            page.Controls.Add(panel);
+            return panel;
+        }
+
+        /// <summary>
+        /// Called by the 2-D value map on each data type change: by-profile needs a referred
+        /// profile and by-log results exist only for the Tx/Rx diff items.
+        /// </summary>
+        public void Ctrl_AvgType_Radio(Enum_KeyName type)
+        {
+            rd_byprofile.Enabled = GBV.m_AssignProfile;
+            rd_bylog.Enabled = (type == Enum_KeyName.Uniformity_TxDiff || type == Enum_KeyName.Uniformity_RxDiff);
+            if ((rd_byprofile.Checked && !rd_byprofile.Enabled) || (rd_bylog.Checked && !rd_bylog.Enabled))
+                rd_bynode.Checked = true;
+        }
+
+        /// <summary>
+        /// GBV.m_avgtype follows the average choice, for the report, the golden comparison and the
+        /// saved profile.
+        /// </summary>
+        private void Set_AvgType()
+        {
+            if (rd_byblock.Checked)
+                GBV.m_avgtype = AvgType.ByBlock;
+            else if (rd_byprofile.Checked)
+                GBV.m_avgtype = AvgType.ByProfile;
+            else if (rd_bylog.Checked)
+                GBV.m_avgtype = AvgType.ByLog;
+            else
+                GBV.m_avgtype = AvgType.ByNode;
+        }
+
+        /// <summary>
+        /// One button per data type that holds results. Buttons are named prefix + Enum_KeyName
+        /// member, which is how each screen reads its type back; the first is checked.
+        /// </summary>
+        private void Layout_RadioButton(FlowLayoutPanel flp, string prefix, EventHandler handler, IEnumerable<Enum_KeyName> items)
+        {
+            flp.Controls.Clear();
+            RadioButton first = null;
+            foreach (Enum_KeyName item in items)
+            {
+                if (!m_st.m_Res_byNode.ContainsKey(item) || m_st.m_Res_byNode[item].Count == 0)
+                    continue;
+                RadioButton rd = new RadioButton();
+                rd.AutoSize = true;
+                rd.Name = prefix + item.ToString();
+                rd.Text = item.ToString();
+                rd.CheckedChanged += handler;
+                flp.Controls.Add(rd);
+                if (first == null)
+                    first = rd;
+            }
+            if (first != null)
+                first.Checked = true;
+        }
+
+        private void Update_SubForms()
+        {
+            Set_AvgType();
+            List<Enum_KeyName> items = EnumTool_LAT.EnumToList<Enum_KeyName>().ToList();
+            Layout_RadioButton(m_DistributionFm.FLP_Node, "FLP_Node_", m_DistributionFm.Radio_CheckedChanged, items);
+            Layout_RadioButton(m_ShowDataValFm.FLP_ShowData, "FLP_ShowData_", m_ShowDataValFm.Radio_CheckedChanged, items);
+            Layout_RadioButton(m_OutliersFm.FLP_Outliers, "FLP_Outliers_", m_OutliersFm.NodeRadio_CheckedChanged, m_st.m_OLfunc.m_Ret_Outliers.Keys);
+
+            if (m_st.m_chargecurve_db == null)
+                m_st.m_chargecurve_db = new List<ChargeCurveInfo>();
+            if (m_st.Classfiy_ChargeCurve())
+                m_ChargeCurveFm.Init_UI();
+
+            m_NoiseFreqFm.m_freqCvt._GetFreq();
+            m_NoiseFreqFm.ShowBarData();
+
+            m_BlockSettingFm.Set_RadioIdx(m_BlockSettingFm.m_RadioIdx);
+
+            if (m_GoldenFm != null)
+            {
+                m_GoldenFm.Dispose();
+                m_GoldenFm = null;
+            }
+            tab_Golden.Controls.Clear();
+            if (GBV.m_AssignProfile && m_st.m_Res_byProfile[Enum_KeyName.Uniformity_RawDataMax].Count != 0)
+            {
+                m_GoldenFm = new GoldenComparisonFm(m_st, m_bkfunc, true);
+                m_GoldenFm.FormBorderStyle = FormBorderStyle.None;
+                m_GoldenFm.TopLevel = false;
+                m_GoldenFm.Dock = DockStyle.Fill;
+                tab_Golden.Controls.Add(m_GoldenFm);
+                m_GoldenFm.Show();
+            }
+
+            if (GBV.m_Margin.Enable)
+                Show_MarginFiles();
+        }
+
+        /// <summary>
+        /// Lists the logs of worst margin at the [Calc_Margin_Files] points, by node and by block.
+        /// </summary>
+        private void Show_MarginFiles()
+        {
+            int w = GBV.m_TestItemInfo[Enum_KeyName.Uniformity_RawDataMax].Xch;
+            int h = GBV.m_TestItemInfo[Enum_KeyName.Uniformity_RawDataMax].Ych;
+            if (GBV.m_Margin.Pnts.Count == 0)
+                m_Marginfunc.Reset_9Pnts(w, h);
+            else if (!m_Marginfunc.CheckPnts(w, h))
+                ShowLog("Margin points beyond the panel were moved to its edge.");
+            if (!m_Marginfunc.GetmarginLog())
+                return;
+            string[] group = { "up", "down" };
+            for (int i = 0; i < 2; i++)
+            {
+                ShowLog(string.Format("Margin files by node ({0} limit): {1}", group[i], string.Join(", ", GBV.m_Margin.logs_bynode[i])));
+                ShowLog(string.Format("Margin files by block ({0} limit): {1}", group[i], string.Join(", ", GBV.m_Margin.logs_byblock[i])));
+            }
+        }
+
+        private void btn_SaveProfile_Click(object sender, EventArgs e)
+        {
+            if (!m_st.m_bAnalysisOK)
+            {
+                MessageBoxEx.Show("Please run the analysis first", "Save Profile", MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
+                return;
+            }
+            SaveFileDialog dlg = new SaveFileDialog();
+            dlg.Filter = "Profile|*.ini";
+            dlg.FileName = "AutoGen_" + Path.GetFileName(GBV.m_PF_Thr.file);
+            if (dlg.ShowDialog() != DialogResult.OK)
+                return;
+            SaveProfile(dlg.FileName);
+        }
+
+        /// <summary>
+        /// Writes the new profile: the referred profile with the limits of the chosen average.
+        /// </summary>
+        public bool SaveProfile(string filename)
+        {
+            if (!m_st.LoadProfile(GBV.m_PF_Thr.file, ref m_st.m_ProfileBuf))
+            {
+                ShowLog("Failed to load a profile: " + GBV.m_PF_Thr.file);
+                return false;
+            }
+            Set_AvgType();
+            bool ret = m_st.ModifyProfile(filename, m_st.m_ProfileBuf, false);
+            ShowLog(ret ? "Save a new profile: " + filename : "Failed to save a new profile");
+            return ret;
+        }
+
+        private void btn_Report_Click(object sender, EventArgs e)
+        {
+            if (!m_st.m_bAnalysisOK)
+            {
+                MessageBoxEx.Show("Please run the analysis first", "Report", MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
+                return;
+            }
+            SaveFileDialog dlg = new SaveFileDialog();
+            dlg.Filter = "Excel|*.xlsx";
+            dlg.FileName = "Report.xlsx";
+            if (dlg.ShowDialog() != DialogResult.OK)
+                return;
+            WriteReport(dlg.FileName);
+        }
+
+        public void WriteReport(string filename)
+        {
+            Set_AvgType();
+            ReportProcFunc report = new ReportProcFunc(m_st, m_bkfunc);
+            report.Get_PieCharts_Resource();
+            report.WriteToExcel(filename);
+            ShowLog("Report: " + filename);
+        }
+
+        /// <summary>
+        /// Writes P2P_Max&lt;time&gt;.csv, the largest P2P value of each log, in the working folder.
+        /// </summary>
+        private void btn_P2PMax_Click(object sender, EventArgs e)
+        {
+            m_st.Get_P2P_Max();
+            ShowLog("P2P_Max csv written in " + Environment.CurrentDirectory);
         }
 
         private void btn_AddPath_Click(object sender, EventArgs e)
@@ -123,6 +356,7 @@ namespace LogAnalysis_Tool.Forms
             GBV.m_running = true;
             btn_Run.Enabled = false;
             textBox_Content.Clear();
+            progressBar.Value = (int)Enum_StatisticsFormProcessBarNum.LoadLogs;
             ShowLog("Loading logs of " + text_DataPath.Text);
             m_st.LoadAllFiles(text_DataPath.Text, chk_recursive.Checked);
         }
@@ -131,6 +365,7 @@ namespace LogAnalysis_Tool.Forms
         {
             GBV.m_running = false;
             btn_Run.Enabled = true;
+            progressBar.Value = (int)Enum_StatisticsFormProcessBarNum.Analysis;
             m_st.Result_Init();
             m_st.Refresh_FileValid_byOpenShort();
             if (!m_st.Classfiy_Log())
@@ -150,6 +385,11 @@ namespace LogAnalysis_Tool.Forms
             ShowLog(string.Format("Logs: {0}, valid: {1}", m_st.m_AllLogs.Count, valid));
             ShowLog(m_st.m_bAnalysisOK ? "Analysis done" : "None of files can be analyzed.");
             UpdataFileCount(Enum_KeyName.Uniformity_RawDataMax);
+            if (!m_st.m_bAnalysisOK)
+                return;
+            m_st.Get_Data_Befor_Outlier();
+            Update_SubForms();
+            progressBar.Value = (int)Enum_StatisticsFormProcessBarNum.ChartUpdate;
         }
 
         private void ShowLog(string text)
@@ -248,6 +488,17 @@ namespace LogAnalysis_Tool.Forms
                 Analysis_AfterLoading();
                 return;
             }
+            if (m.Msg == (int)WM_MSG.WM_USER + 5)
+            {
+                progressBar.Value = Math.Max(progressBar.Minimum, Math.Min(progressBar.Maximum, (int)m.WParam));
+                return;
+            }
+            if (m.Msg == (int)WM_MSG.WM_SHOW_FILE_NAME)
+            {
+                Win32API.My_lParam lParam = (Win32API.My_lParam)m.GetLParam(typeof(Win32API.My_lParam));
+                ShowLog(Win32API.Unicode_To_Str(lParam.s));
+                return;
+            }
             base.WndProc(ref m);
         }
 
@@ -279,6 +530,17 @@ namespace LogAnalysis_Tool.Forms
             this.action_tab = new TabControl();
             this.tab_ShowLog = new TabPage();
             this.textBox_Content = new TextBox();
+            this.btn_SaveProfile = new Button();
+            this.btn_Report = new Button();
+            this.btn_P2PMax = new Button();
+            this.progressBar = new ProgressBar();
+            this.tab_Distribution = new TabPage();
+            this.tab_ShowData = new TabPage();
+            this.tab_Outliers = new TabPage();
+            this.tab_ChargeCurve = new TabPage();
+            this.tab_NoiseFreq = new TabPage();
+            this.tab_Golden = new TabPage();
+            this.tab_BlockSetting = new TabPage();
             this.panel_top.SuspendLayout();
             this.action_tab.SuspendLayout();
             this.tab_ShowLog.SuspendLayout();
@@ -313,6 +575,37 @@ namespace LogAnalysis_Tool.Forms
             this.btn_Run.Size = new Size(90, 26);
             this.btn_Run.Text = "Run";
             this.btn_Run.Click += new EventHandler(this.btn_Run_Click);
+            // 
+            // btn_SaveProfile
+            // 
+            this.btn_SaveProfile.Location = new Point(748, 6);
+            this.btn_SaveProfile.Name = "btn_SaveProfile";
+            this.btn_SaveProfile.Size = new Size(100, 26);
+            this.btn_SaveProfile.Text = "Save Profile";
+            this.btn_SaveProfile.Click += new EventHandler(this.btn_SaveProfile_Click);
+            // 
+            // btn_Report
+            // 
+            this.btn_Report.Location = new Point(854, 6);
+            this.btn_Report.Name = "btn_Report";
+            this.btn_Report.Size = new Size(90, 26);
+            this.btn_Report.Text = "Report";
+            this.btn_Report.Click += new EventHandler(this.btn_Report_Click);
+            // 
+            // btn_P2PMax
+            // 
+            this.btn_P2PMax.Location = new Point(950, 6);
+            this.btn_P2PMax.Name = "btn_P2PMax";
+            this.btn_P2PMax.Size = new Size(90, 26);
+            this.btn_P2PMax.Text = "P2P Max";
+            this.btn_P2PMax.Click += new EventHandler(this.btn_P2PMax_Click);
+            // 
+            // progressBar
+            // 
+            this.progressBar.Location = new Point(1046, 8);
+            this.progressBar.Maximum = (int)Enum_StatisticsFormProcessBarNum.ChartUpdate;
+            this.progressBar.Name = "progressBar";
+            this.progressBar.Size = new Size(160, 22);
             // 
             // chk_referProfile
             // 
@@ -364,7 +657,7 @@ namespace LogAnalysis_Tool.Forms
             // 
             // panel_top
             // 
-            this.panel_top.Controls.AddRange(new Control[] { this.lb_path, this.text_DataPath, this.btn_AddPath, this.btn_Run, this.chk_referProfile, this.chk_recursive, this.chk_descenting, this.panel_avg, this.lb_FileCount });
+            this.panel_top.Controls.AddRange(new Control[] { this.lb_path, this.text_DataPath, this.btn_AddPath, this.btn_Run, this.chk_referProfile, this.chk_recursive, this.chk_descenting, this.panel_avg, this.lb_FileCount, this.btn_SaveProfile, this.btn_Report, this.btn_P2PMax, this.progressBar });
             this.panel_top.Dock = DockStyle.Top;
             this.panel_top.Height = 68;
             this.panel_top.Name = "panel_top";
@@ -385,7 +678,15 @@ namespace LogAnalysis_Tool.Forms
             // 
             // action_tab
             // 
+            this.tab_Distribution.Text = "Data Distribution";
+            this.tab_ShowData.Text = "2D Data";
+            this.tab_Outliers.Text = "Outliers";
+            this.tab_ChargeCurve.Text = "Charge Curve";
+            this.tab_NoiseFreq.Text = "Noise Frequency";
+            this.tab_Golden.Text = "Golden Comparison";
+            this.tab_BlockSetting.Text = "Block Setting";
             this.action_tab.Controls.Add(this.tab_ShowLog);
+            this.action_tab.Controls.AddRange(new Control[] { this.tab_Distribution, this.tab_ShowData, this.tab_Outliers, this.tab_ChargeCurve, this.tab_NoiseFreq, this.tab_Golden, this.tab_BlockSetting });
             this.action_tab.Dock = DockStyle.Fill;
             this.action_tab.Name = "action_tab";
             // 
