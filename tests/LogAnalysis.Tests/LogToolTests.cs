@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -107,30 +108,78 @@ namespace LogAnalysis.Tests
             }
         }
 
+        static T Get<T>(object obj, string name)
+        {
+            return (T)obj.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(obj);
+        }
+
+        static IEnumerable<Control> All(Control c)
+        {
+            foreach (Control child in c.Controls)
+            {
+                yield return child;
+                foreach (Control grand in All(child))
+                    yield return grand;
+            }
+        }
+
+        /// <summary>
+        /// Clicks a button of the form as a user does, while a timer answers the file dialog it
+        /// opens with the given path and confirms the message boxes that follow.
+        /// </summary>
+        static void ClickAnswering(Form form, string handler, string path)
+        {
+            Timer timer = new Timer();
+            timer.Interval = 50;
+            timer.Tick += delegate
+            {
+                foreach (Form open in Application.OpenForms.Cast<Form>().ToList())
+                {
+                    if (open.GetType().Name == "MessageBoxForm")
+                    {
+                        ((Button[])open.GetType().GetField("buttons", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(open))[0].PerformClick();
+                    }
+                    else if (open.GetType().Name == "DialogForm" && path != null)
+                    {
+                        ComboBox name = All(open).OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown && c.GetType() == typeof(ComboBox));
+                        name.Text = path;
+                        path = null;
+                        All(open).OfType<Button>().First(b => b.Text == "Open" || b.Text == "Save").PerformClick();
+                    }
+                }
+            };
+            timer.Start();
+            form.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { null, EventArgs.Empty });
+            timer.Stop();
+        }
+
         [Fact]
-        public void InformationTab_MainWindowMountsThreeTabs_AndUpgradeWritesTheTemplateVersion()
+        public void InformationTab_LoadShowsTheProfile_AndUpgradeWritesIt()
         {
             string dir = NewRunFolder();
             GBV.m_AssignProfile = false;
             GBV.m_run_ui = true;
+            File.Copy(Path.Combine(DataDir, "Log", "Test.ini"), Path.Combine(dir, "Module.ini"));
             File.Copy(typeof(MainForm).Assembly.Location, Path.Combine(dir, "LogAnalysis_Tool.exe"));
             using (MainForm main = new MainForm())
             {
                 main.Show();
                 Application.DoEvents();
                 Assert.Equal(new[] { "Information", "Log Statistics", "CDC Statistics" }, main.tabCtrl.TabPages.Cast<TabPage>().Select(t => t.Text));
-                Assert.NotNull(main.AnalysisFm);
-                // Upgrade stays inert without the default profile name the statistics page sets.
-                Assert.NotEqual("", GBV.m_def_ini);
 
-                ProfileProcFunc pf = main.ToolInfoFm.m_profunc;
-                Assert.True(pf.UpdatePF_Flow("Profile\\Test.ini", ref main.AnalysisFm.m_st.m_template_pro_proc));
-                pf.SavePF("Upgraded.ini", false);
-                Threshold thr = new Threshold();
-                Assert.True(GBV.GetProfileDetail("Upgraded.ini", ref thr));
-                Assert.Equal(main.AnalysisFm.m_st.m_template_pro_proc.m_TemplateData["System"]["ProfileVersion"], thr.ProfileVer);
-                Assert.Equal(6, thr.iChannelX);
-                Assert.Equal(30, thr.frame_spec[Enum_KeyName.Uniformity_RawDataMax].Count);
+                ClickAnswering(main.ToolInfoFm, "LoadProfile_Click", Path.Combine(dir, "Module.ini"));
+                Assert.Equal("V1.0.3.12", Get<Label>(main.ToolInfoFm, "lb_profile_ver").Text);
+                Assert.Equal("IC type:ILI2511, XChannel: 6, YChannel:5", Get<Label>(main.ToolInfoFm, "lb_channel").Text);
+                Assert.Equal(Path.Combine(dir, "Module.ini"), new INI_Tool_LAT("config\\AnalyzerSetting.ini").IniReadValue("Tool_Setting", "Profile Path", ""));
+
+                // Upgrade is inert unless the default profile name, set as the statistics page
+                // mounts, is known.
+                ClickAnswering(main.ToolInfoFm, "btn_upgrade_Click", Path.Combine(dir, "Upgraded.ini"));
+                string[] upgraded = File.ReadAllLines(Path.Combine(dir, "Upgraded.ini"));
+                Assert.Contains("[Report]", upgraded);
+                Assert.Contains("XChannel=6", upgraded);
+                Assert.Equal(File.ReadAllLines(Path.Combine(dir, "Module.ini")).SkipWhile(l => l != "[Uniformity_RawData]").Skip(1).First(), Section(upgraded, "Uniformity_RawData")[0]);
+                Assert.Equal(Path.Combine(dir, "Upgraded.ini"), Get<Label>(main.ToolInfoFm, "tx_Profilefile").Text);
                 main.Close();
             }
         }
