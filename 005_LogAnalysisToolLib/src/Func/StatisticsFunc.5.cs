@@ -757,8 +757,7 @@ namespace LogAnalysisTool_Lib.Func
                 }
 
                 StringBuilder builder = new StringBuilder();
-                // When the size already matches, the builder stays empty, so the section is
-                // written with empty content.
+                // A section whose size already matches the panel is kept as it is.
                 if ((iChX != iFileX) || (iChY != iFileY))
                 {
                     LogSetting.ClearSector(spec_name.ToString());
@@ -795,8 +794,8 @@ namespace LogAnalysisTool_Lib.Func
                             builder.AppendLine("");
                         }
                     }
+                    LogSetting.IniWriteAllSector(spec_name.ToString(), builder);
                 }
-                LogSetting.IniWriteAllSector(spec_name.ToString(), builder);
             }
         }
 
