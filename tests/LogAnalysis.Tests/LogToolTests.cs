@@ -72,6 +72,8 @@ namespace LogAnalysis.Tests
             // Node (1,1) averages 1130: centre limits +-15 %.
             Assert.Equal("0,1300,961,1", raw[1].Split(';')[1]);
             Assert.StartsWith("0,1100,-1,1;", Section(profile, "Uniformity_Golden")[0]);
+            // Spec sections the logs hold no data for keep the profile's rows.
+            Assert.Equal(4, Section(profile, "Uniformity_TxDiff").Length);
         }
 
         [Fact]
