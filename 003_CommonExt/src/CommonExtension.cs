@@ -53,7 +53,7 @@ namespace CommonExt
             }
         }
         public static enToolName NowExecuteTool = enToolName.Main;
-        public static int NowExecute_Dev = 0;
+        public static DevObject NowExecute_Dev = DevObject.Master;
         public static bool IsPlayback_Mode = false;
         public static enCDC_Data CDC_DataType = enCDC_Data.None;
         public static int iNowDeviceCnts = 0;

@@ -697,6 +697,16 @@ namespace FuncMethodCmd
             return true;
         }
 
+        public bool CDCTool_Init(ThirdPartyTools.INI_Tool INI)
+        {
+            return CDCTool_Init(INI, false, null, false);
+        }
+
+        public bool CDCTool_Init()
+        {
+            return CDCTool_Init(CDC_Tool_INI);
+        }
+
         /// <summary>
         /// 這邊包含RPT 跟 LOCAL的Frame 0 才需要判斷有沒有重複, 重複寫兩次並無大礙
         /// </summary>
@@ -809,6 +819,11 @@ namespace FuncMethodCmd
         public virtual void CDC_Contain_Init(ref object inArr, bool bRegMenuEn)
         {
 
+        }
+
+        public void CDC_Contain_Init(ref object inArr)
+        {
+            CDC_Contain_Init(ref inArr, false);
         }
         public virtual void vfSetAllParameter(ThirdPartyTools.INI_Tool INI, bool bStripMenuItemCheck, int? iFrameCnt, bool FromSenTest_V6, bool isHopping = false, bool is_commonflow = false)
         {

@@ -248,11 +248,11 @@ namespace FuncMethodCmd
             switch (type)
             {
                 default:
-                    Sensing_Method = CommonExt.V6_CDC_MODE_Define.DDI_Rx_PT.ToString();
+                    Sensing_Method = "DDI_Rx_PT";
                     break;
                 case CommonExt.MultiCModel_VAR.C_MODEL_CDC_RECORD_TYPE.PEN:
                 case CommonExt.MultiCModel_VAR.C_MODEL_CDC_RECORD_TYPE.PEN_INFO:
-                    Sensing_Method = CommonExt.V6_CDC_MODE_Define.CDC_Type_Mutual.ToString();
+                    Sensing_Method = typeof(CommonExt.V6_CDC_MODE_Define.CDC_Type_Mutual).Name;
                     break;
             }
 
@@ -280,7 +280,7 @@ namespace FuncMethodCmd
 
             // The key tags are added only when the data style has the Support_Key flag, and the
             // key mode only when the key is a hardware key.
-            if ((LocalVariable.VarCDCTool_Multi.CDC_Data_Style & CommonExt.CDC_DATA_STYLE.Support_Key) == CommonExt.CDC_DATA_STYLE.Support_Key)
+            if ((LocalVariable.VarCDCTool_Multi.CDC_Data_Style & CommonExt.enCDCSMStyle.Key) == CommonExt.enCDCSMStyle.Key)
             {
                 Boolean test = LocalVariable.VarCDCTool_Multi.IsHW_Key(LocalVariable.Var_Multi.DevPanelInfo.g_KeyInfo.Key_Mode);
                 info.Append(GenLog.format_str_helper(GenLog.CDC.CDC_INFO_TAG.CDC_INFO_SUPPORT_KEY, test));

@@ -932,9 +932,9 @@ namespace FuncMethodCmd
 
             if (!_ParseLog.SeekReadFileRange_EndTag_1(
                 FileName: FileName,
-                EndTagLineNum: EndTagLineNum,
-                StartTagKeyWord: StartTagKeyWord,
-                EndTagKeyWord: EndTagKeyWord,
+                StartPosition: EndTagLineNum,
+                StartTag: StartTagKeyWord,
+                EndTag: EndTagKeyWord,
                 ref strBuffer))
             {
                 return;
@@ -985,9 +985,9 @@ namespace FuncMethodCmd
             EndTagKeyWord = string.Format("/{0} AvgData", _ChargeData_Type);
             if (!_ParseLog.SeekReadFileRange_EndTag_1(
                 FileName: FileName,
-                EndTagLineNum: EndTagLineNum,
-                StartTagKeyWord: StartTagKeyWord,
-                EndTagKeyWord: EndTagKeyWord,
+                StartPosition: EndTagLineNum,
+                StartTag: StartTagKeyWord,
+                EndTag: EndTagKeyWord,
                 ref strBuffer))
             {
                 return;

@@ -207,7 +207,7 @@ namespace FuncMethodCmd
             /// array are passed in every call. swap_xy is marshalled as a one-byte bool.
             /// </summary>
             [DllImport("CommonFlow.dll", EntryPoint = "WriteRawData", CharSet = CharSet.Unicode, CallingConvention = CallingConvention.Cdecl)]
-            public static extern void WriteRawData(System.IntPtr handle, uint frame_id, [MarshalAs(UnmanagedType.LPStr)] string time_ms, int data_type, int[] data_s32, byte[] data_u8, int X, int Y, [MarshalAs(UnmanagedType.I1)] bool swap_xy);
+            public static extern void WriteRawData(System.IntPtr handle, uint frame_id, [MarshalAs(UnmanagedType.LPStr)] string time_ms, int data_type, int[] data_s32, byte[] data_u8, int X, int Y, [MarshalAs(UnmanagedType.I1)] bool swap_xy = false);
 
             #endregion
 

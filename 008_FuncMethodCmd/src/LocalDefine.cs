@@ -131,7 +131,7 @@ namespace FuncMethodCmd
 
     public enum UpdateErrorTypeEx
     {
-        eUpdateErrorTypeEx_WaitChipReady_Busy = 1,
+        eUpdateErrorTypeEx_WaitChipReady_Busy = 5,
         eUpdateErrorTypeEx_InvokeUpgradePrepare_Fail,
         eUpdateErrorTypeEx_Upgrade_Fail,
         eUpdateErrorTypeEx_CDC_Init_Fail,
@@ -162,6 +162,7 @@ namespace FuncMethodCmd
         public enum RestScreenValue
         {
             Range_Pass,
+            EnabledButton,
         }
     }
 
@@ -214,6 +215,16 @@ namespace FuncMethodCmd
     {
         PEN_KIND_HOVER = 0x01,
         PEN_KIND_Touch = 0x03,
+    }
+
+    /// <summary>
+    /// First byte of the V6 touch (0x48), touch with extended data (0x49) and pen (0x0C) reports.
+    /// </summary>
+    public enum enReportId
+    {
+        REPORT_TOUCH = 0x48,
+        REPORT_TOUCH_DECH = 0x49,
+        REPORT_PEN = 0x0C,
     }
 
     public enum StatusType

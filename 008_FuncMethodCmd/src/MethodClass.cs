@@ -223,14 +223,14 @@ namespace FuncMethodCmd
         /// then each name takes one reply byte from byte 4 on ("NAME,4:NAME,5:"). iType 0 gives
         /// the report ID in oCmd and the command in iLength; otherwise oCmd is the command.
         /// </summary>
-        public string ReturnDataFormat(int iType, object oCmd, int iLength, params object[] names)
+        public string ReturnDataFormat(int iType, object oCmd, object oLength, params object[] names)
         {
             int iReport = 0x03;
             int iCmd = Convert.ToInt32(oCmd);
             if (iType == 0)
             {
                 iReport = Convert.ToInt32(oCmd);
-                iCmd = iLength;
+                iCmd = Convert.ToInt32(oLength);
             }
             string strFormat = string.Format("0x{0:X2},0:0x{1:X2},2;", iReport, iCmd);
             for (int i = 0; i < names.Length; i++)
@@ -605,7 +605,7 @@ namespace FuncMethodCmd
             byte[] returnData;
             Set_Delay_ms(iDelay);
             bool bResult = QueryTP((int)Command.TP_CMD_0XC.Get_Verify_Code_C7, 4, typeof(Command.enum_STATUS), "GetCheckSum_B", out returnData);
-            returnStrData = StatusHex(returnData.Reverse().ToArray());
+            returnStrData = StatusHex(Enumerable.Reverse(returnData).ToArray());
             return bResult;
         }
 
@@ -626,7 +626,7 @@ namespace FuncMethodCmd
         {
             byte[] returnData;
             bool bResult = QueryTP((int)Command.TP_CMD_0XC.Get_Data_ChkSum_CA, 4, typeof(Command.enum_STATUS), "GetCheckSum_B", out returnData);
-            strReturnData = StatusHex(returnData.Reverse().ToArray());
+            strReturnData = StatusHex(Enumerable.Reverse(returnData).ToArray());
             return bResult;
         }
 
@@ -676,9 +676,12 @@ namespace FuncMethodCmd
             return bResult;
         }
 
-        public bool Get_CDC_Resolution(out byte[] ReturnData)
+        public bool Get_CDC_Resolution(out int[] ReturnData)
         {
-            return QueryTP((int)Command.TP_CMD_0X2.Get_CDC_DataBytes_25, 2, null, "CDC_Resolution", out ReturnData);
+            byte[] returnData;
+            bool bResult = QueryTP((int)Command.TP_CMD_0X2.Get_CDC_DataBytes_25, 2, null, "CDC_Resolution", out returnData);
+            ReturnData = returnData.Select(x => (int)x).ToArray();
+            return bResult;
         }
         #endregion
 
@@ -953,6 +956,14 @@ namespace FuncMethodCmd
         {
             int iLength = Convert.ToInt32(Parameter);
             return SendTP(Command.TP_CMD_0XC.Set_Single_Write_Len_C9, iLength & 0xFF, (iLength >> 8) & 0xFF);
+        }
+
+        /// <summary>
+        /// Ends the tuning write of a page (0x63 with the 0-based page ID).
+        /// </summary>
+        public bool Set_EndTurning(byte PageID)
+        {
+            return SendTP(Command.TP_CMD_0X6.Set_TurningParameter_63, PageID);
         }
 
         public bool Set_SlaveID(int[] DataBlock)

@@ -73,7 +73,7 @@ namespace FuncMethodCmd
                 EnFont.Color = new HSSFColor.Black().Indexed;//字體
 
                 XSSFCellStyle CellStyle_Head = (XSSFCellStyle)workbook.CreateCellStyle();
-                CellStyle_Head.Alignment = HorizontalAlignment.Center;//水平置中 
+                CellStyle_Head.Alignment = NPOI.SS.UserModel.HorizontalAlignment.Center;//水平置中 
                 CellStyle_Head.VerticalAlignment = VerticalAlignment.Center;//垂直置中 
                 CellStyle_Head.FillForegroundColor = new HSSFColor.Grey25Percent().Indexed;
                 CellStyle_Head.FillPattern = FillPattern.SolidForeground;
@@ -84,7 +84,7 @@ namespace FuncMethodCmd
                 CellStyle_Head.SetFont(EnFont);
 
                 XSSFCellStyle CellStyle_1 = (XSSFCellStyle)workbook.CreateCellStyle();
-                CellStyle_1.Alignment = HorizontalAlignment.Left;//水平置左 
+                CellStyle_1.Alignment = NPOI.SS.UserModel.HorizontalAlignment.Left;//水平置左 
                 CellStyle_1.VerticalAlignment = VerticalAlignment.Top;//垂直置上  調整文字位置 
                 CellStyle_1.FillForegroundColor = new HSSFColor.Turquoise().Indexed;
                 CellStyle_1.FillPattern = FillPattern.SolidForeground;
@@ -96,7 +96,7 @@ namespace FuncMethodCmd
 
                 XSSFCellStyle CellStyle_2 = (XSSFCellStyle)workbook.CreateCellStyle();
                 CellStyle_2.VerticalAlignment = VerticalAlignment.Center;//垂直置中 
-                CellStyle_2.Alignment = HorizontalAlignment.CenterSelection;//横向居中
+                CellStyle_2.Alignment = NPOI.SS.UserModel.HorizontalAlignment.CenterSelection;//横向居中
                 CellStyle_2.FillForegroundColor = new HSSFColor.Turquoise().Indexed;
                 CellStyle_2.FillPattern = FillPattern.SolidForeground;
                 CellStyle_2.BorderTop = NPOI.SS.UserModel.BorderStyle.Thin;//邊框
@@ -106,7 +106,7 @@ namespace FuncMethodCmd
                 CellStyle_2.SetFont(EnFont);
 
                 XSSFCellStyle CellStyle_3 = (XSSFCellStyle)workbook.CreateCellStyle();
-                CellStyle_3.Alignment = HorizontalAlignment.Left;//水平置左 
+                CellStyle_3.Alignment = NPOI.SS.UserModel.HorizontalAlignment.Left;//水平置左 
                 CellStyle_3.FillForegroundColor = new HSSFColor.Yellow().Indexed;
                 CellStyle_3.FillPattern = FillPattern.SolidForeground;
                 CellStyle_3.BorderTop = NPOI.SS.UserModel.BorderStyle.Thin;//邊框
@@ -116,7 +116,7 @@ namespace FuncMethodCmd
                 CellStyle_3.SetFont(EnFont);
 
                 XSSFCellStyle CellStyle_4 = (XSSFCellStyle)workbook.CreateCellStyle();
-                CellStyle_4.Alignment = HorizontalAlignment.Left;//水平置左 
+                CellStyle_4.Alignment = NPOI.SS.UserModel.HorizontalAlignment.Left;//水平置左 
                 CellStyle_4.BorderTop = NPOI.SS.UserModel.BorderStyle.Thin;//邊框
                 CellStyle_4.BorderLeft = NPOI.SS.UserModel.BorderStyle.Thin;
                 CellStyle_4.BorderRight = NPOI.SS.UserModel.BorderStyle.Thin;
@@ -125,7 +125,7 @@ namespace FuncMethodCmd
 
                 XSSFCellStyle CellStyle_5 = (XSSFCellStyle)workbook.CreateCellStyle();
                 CellStyle_5.VerticalAlignment = VerticalAlignment.Center;//垂直置中 
-                CellStyle_5.Alignment = HorizontalAlignment.CenterSelection;//横向居中
+                CellStyle_5.Alignment = NPOI.SS.UserModel.HorizontalAlignment.CenterSelection;//横向居中
                 CellStyle_5.BorderTop = NPOI.SS.UserModel.BorderStyle.Thin;//邊框
                 CellStyle_5.BorderLeft = NPOI.SS.UserModel.BorderStyle.Thin;
                 CellStyle_5.BorderRight = NPOI.SS.UserModel.BorderStyle.Thin;
@@ -133,7 +133,7 @@ namespace FuncMethodCmd
                 CellStyle_5.SetFont(EnFont);
 
                 XSSFCellStyle CellStyle_7 = (XSSFCellStyle)workbook.CreateCellStyle();
-                CellStyle_7.Alignment = HorizontalAlignment.Left;//水平置左 
+                CellStyle_7.Alignment = NPOI.SS.UserModel.HorizontalAlignment.Left;//水平置左 
                 CellStyle_7.BorderTop = NPOI.SS.UserModel.BorderStyle.Thin;//邊框
                 CellStyle_7.BorderLeft = NPOI.SS.UserModel.BorderStyle.Thin;
                 CellStyle_7.BorderRight = NPOI.SS.UserModel.BorderStyle.Thin;
@@ -141,7 +141,7 @@ namespace FuncMethodCmd
                 CellStyle_7.SetFont(EnFont);
 
                 XSSFCellStyle CellStyle_6 = (XSSFCellStyle)workbook.CreateCellStyle();
-                CellStyle_6.Alignment = HorizontalAlignment.Center;//水平置中 
+                CellStyle_6.Alignment = NPOI.SS.UserModel.HorizontalAlignment.Center;//水平置中 
                 CellStyle_6.FillForegroundColor = new HSSFColor.Rose().Indexed;
                 CellStyle_6.FillPattern = FillPattern.SolidForeground;
                 CellStyle_6.BorderTop = NPOI.SS.UserModel.BorderStyle.Thin;//邊框

@@ -10,7 +10,7 @@ using System.Text.RegularExpressions;
 namespace ThirdPartyTools
 {
     #region Object_String段
-    public class StringTool
+    public static class StringTool
     {
         #region 編碼轉換
 
@@ -48,7 +48,7 @@ namespace ThirdPartyTools
 
         #region String在字串右邊補齊到ding指定的長度
 
-        public static string AppendRight(string strKeyWord, int inlen, char ChString)
+        public static string AppendRight(this string strKeyWord, int inlen, char ChString)
         {
             return strKeyWord.PadRight(inlen, ChString);
         }
@@ -62,7 +62,7 @@ namespace ThirdPartyTools
         #endregion
 
         #region string to double
-        public static double StringToDouble(string toDouble)
+        public static double StringToDouble(this string toDouble)
         {
             // A comma is taken as the decimal point, so "1,5" gives 1.5. Two separators of either
             // kind throw.
@@ -104,7 +104,7 @@ namespace ThirdPartyTools
         /// </summary>
         /// <param name="strHexString"></param>
         /// <returns></returns>
-        public static byte? StringToByte(string strHexString)
+        public static byte? StringToByte(this string strHexString)
         {
             try
             {
@@ -215,7 +215,7 @@ namespace ThirdPartyTools
         #endregion
 
         #region Convert version to hex string
-        public static string VersionToHexString(Version version)
+        public static string VersionToHexString(this Version version)
         {
             List<string> retVersion = new List<string>();
 
@@ -244,7 +244,7 @@ namespace ThirdPartyTools
             return String.Join(".", retVersion);
         }
 
-        public static Version HexStringToVer(string str)
+        public static Version HexStringToVer(this string str)
         {
             str = str.Trim().ToUpper();
             if (str.Contains("0X"))

@@ -512,7 +512,7 @@ namespace FuncMethodCmd.CommandFlow
 
                     // Vref_L is a voltage in the INI and is converted to the register code. All
                     // other parameters are 8-bit hex strings.
-                    if (enu.Equals(ShortTestPara_29XX.Vref_L))
+                    if (enu.Equals(ShortTestPara_29XX.v_ref_L))
                         val = LocalVariable.VarCDCTool_Multi.ConvertVrefL(StringTool.StringToDouble(valstr));
                     else
                     {
@@ -529,14 +529,14 @@ namespace FuncMethodCmd.CommandFlow
                     val = 0;
                     valstr = INI.IniReadValue(KeyName, enu.ToString(), enu.Desc());
 
-                    if (enu.Equals(ShortTestPara.Vref_L))
+                    if (enu.Equals(ShortTestPara.v_ref_L))
                         val = LocalVariable.VarCDCTool_Multi.ConvertVrefL(StringTool.StringToDouble(valstr));
                     else
                     {
                         val = MyTool.HexStringToInt(valstr, HEX_TYPE.HEX_8Bit, out detailstr);
                     }
 
-                    if (enu.Equals(ShortTestPara.pOST_I_L))
+                    if (enu.Equals(ShortTestPara.post_idle_delay_us))
                     {
                         // In a V6 hopping test the post-idle values are taken from the
                         // noise-frequency scan instead of the INI. The _L parameter takes the _H
@@ -550,7 +550,7 @@ namespace FuncMethodCmd.CommandFlow
                         }
 
                     }
-                    else if (enu.Equals(ShortTestPara.pOST_I_H))
+                    else if (enu.Equals(ShortTestPara.post_idle_delay_ms))
                     {
                         if (isSensorTestV6)
                         {

@@ -105,7 +105,7 @@ namespace FuncMethodCmd.CommandFlow
             // FW Mode Info (V6 才支援彈性 live)
             LocalVariable.TuningVar.inFWSupportModes = 3;  // 預設
             // Enabled modes are capped at 3 even when the firmware reports more.
-            LocalVariable.TuningVar.inFWEnabledModes = Math.Min(3, info.tp.support_modes);
+            LocalVariable.TuningVar.inFWEnabledModes = Math.Min(3, (int)info.tp.support_modes);
             LocalVariable.TuningVar.inFWCurrentModeNumber = info.func.mode;
 
             // A v3 controller signals flexible mode support only with the 0x55AA header. Without
@@ -122,7 +122,7 @@ namespace FuncMethodCmd.CommandFlow
                 else
                 {
                     LocalVariable.TuningVar.inFWSupportModes = 3;
-                    LocalVariable.TuningVar.inFWEnabledModes = Math.Min(3, info.tp.support_modes);
+                    LocalVariable.TuningVar.inFWEnabledModes = Math.Min(3, (int)info.tp.support_modes);
                     LocalVariable.TuningVar.inFWCurrentModeNumber = info.func.mode;
                 }
             }
@@ -154,7 +154,7 @@ namespace FuncMethodCmd.CommandFlow
                 List<KEY_TEMPLATE> lsKeyTemp = new List<KEY_TEMPLATE>();
                 // HW Key
                 for (int iKeyCounter = 0; iKeyCounter < info.tp.key_num; iKeyCounter++)
-                    lsKeyTemp.Add(new KEY_TEMPLATE(iKeyCounter + 1, new Point(info.key.info.keys[iKeyCounter].x, info.key.info.keys[iKeyCounter].y), info.key.info.x_len, info.key.info.y_len));
+                    lsKeyTemp.Add(new KEY_TEMPLATE((byte)(iKeyCounter + 1), new Point(info.key.info.keys[iKeyCounter].x, info.key.info.keys[iKeyCounter].y), info.key.info.x_len, info.key.info.y_len));
 
                 LocalVariable.Var_Multi.DevPanelInfo.g_KeyInfo = new Key_Prototype((enKey_Mode)info.key.info.mode, lsKeyTemp);
                 // Screen positions are only sized here, one per key; they are filled elsewhere.
@@ -373,14 +373,14 @@ namespace FuncMethodCmd.CommandFlow
         {
             dev = IntPtr.Zero;
 
-            byte protocol = (byte)CommonFlow.ConnType.ILITEK_TP_SYSFS_USB_PROTOCOL;
+            byte protocol = (byte)CommonFlow.ilitek_hw_interfaces.interface_usb;
 
             // An I2C bridge takes priority over the HID-over-I2C flag. Plain USB is used only when
             // neither one applies.
             if (isI2C(StaticVar.lsMain_USBDevInfo[m_iSelectedDev].stuDeviceType))
-                protocol = (byte)CommonFlow.ConnType.ILITEK_TP_I2C_IIC_USB_PROTOCOL;
+                protocol = (byte)CommonFlow.ilitek_hw_interfaces.interface_i2c;
             else if (StaticVar.lsMain_USBDevInfo[m_iSelectedDev].bIsHID_Over_I2C)
-                protocol = (byte)CommonFlow.ConnType.ILITEK_TP_I2C_HID_USB_PROTOCOL;
+                protocol = (byte)CommonFlow.ilitek_hw_interfaces.interface_hid_over_i2c;
 
             cb.write_then_read = write_then_read;
             cb.read_ctrl_in = read_ctrl_in;

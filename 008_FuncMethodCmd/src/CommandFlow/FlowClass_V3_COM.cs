@@ -40,7 +40,7 @@ namespace FuncMethodCmd.CommandFlow
         /// </summary>
         public override void BridgeModeReset()
         {
-            SetBridge_INT_Status_API();
+            SetBridge_INT_Status_API(CommonExt.GPIO_PIN_TYPE.RECOVER_SETTING);
             m_MethodClass.SetEngineerMode(Command._SWITCH.Dis);
             m_MethodClass.SetTestMode(Command._SWITCH.Dis);
             m_MethodClass.Set_Delay_ms(100);
@@ -217,7 +217,7 @@ namespace FuncMethodCmd.CommandFlow
 
                 // Takes the next iUpperBound enum entries starting at _iStart. GetRange throws if
                 // enum_KeyInfo_v3 has fewer entries than the blocks ask for in total.
-                var SubList = EnumList.GetRange(_iStart, iUpperBound).ToArray();
+                var SubList = EnumList.ToList().GetRange(_iStart, iUpperBound).ToArray();
                 strData = m_MethodClass.BackData_Format(SubList.Select(x => x.ToString()).ToArray(), 4);
 
                 func[iCount, 0] = CommonExt.CMD_Type.InterruptIn.ToString();

@@ -61,7 +61,7 @@ namespace FuncMethodCmd.CommandFlow
                                 break;
                             }
                             else
-                                LocalVariable.Var_Multi.MultiDev_SendMSG(StaticVar.FirmwareUpgradeFormHandle, enWM_MSG.OP_STATUS_MSG, 0, " Switching to BL mode try again\r\n");
+                                LocalVariable.Var_Multi.MultiDev_SendMSG(StaticVar.FirmwareUpgradeFormHandle, enWM_MSG.OP_STATUS_MSG, IntPtr.Zero, " Switching to BL mode try again\r\n");
                         }
                         else
                         {
@@ -69,12 +69,12 @@ namespace FuncMethodCmd.CommandFlow
                                 StaticVar.LogWrite(ConsoleLogType.Error, "ReEnumUSB in BeginProgram() was failure\r\n");
                             else
                             {
-                                LocalVariable.Var_Multi.MultiDev_SendMSG(StaticVar.MainFormHandle, enWM_MSG.OP_DSTATUS, 0, (int)downloadMode);
+                                LocalVariable.Var_Multi.MultiDev_SendMSG(StaticVar.MainFormHandle, enWM_MSG.OP_DSTATUS, IntPtr.Zero, (IntPtr)(int)downloadMode);
                                 LocalVariable.Var_Multi.MultiDev_SendMSG(StaticVar.FirmwareUpgradeFormHandle, enWM_MSG.OP_GRID, (IntPtr)7, (IntPtr)(int)enFW_UpgradeStatus.FW_Error);
-                                LocalVariable.Var_Multi.MultiDev_SendMSG(StaticVar.FirmwareUpgradeFormHandle, enWM_MSG.OP_STATUS_MSG, 0, "Error: ReEnumUSB in BeginProgram() was failure\r\n");
+                                LocalVariable.Var_Multi.MultiDev_SendMSG(StaticVar.FirmwareUpgradeFormHandle, enWM_MSG.OP_STATUS_MSG, IntPtr.Zero, "Error: ReEnumUSB in BeginProgram() was failure\r\n");
 
                                 if (i < 4)
-                                    LocalVariable.Var_Multi.MultiDev_SendMSG(StaticVar.FirmwareUpgradeFormHandle, enWM_MSG.OP_STATUS_MSG, 0, " ReEnumUSB try again\r\n");
+                                    LocalVariable.Var_Multi.MultiDev_SendMSG(StaticVar.FirmwareUpgradeFormHandle, enWM_MSG.OP_STATUS_MSG, IntPtr.Zero, " ReEnumUSB try again\r\n");
                             }
                         }
                     }
@@ -93,7 +93,7 @@ namespace FuncMethodCmd.CommandFlow
                     StaticVar.LogWrite(ConsoleLogType.Error, "Switching to BL mode was failure\r\n");
                 else
                 {
-                    LocalVariable.Var_Multi.MultiDev_SendMSG(StaticVar.MainFormHandle, enWM_MSG.OP_DSTATUS, 0, (int)downloadMode);
+                    LocalVariable.Var_Multi.MultiDev_SendMSG(StaticVar.MainFormHandle, enWM_MSG.OP_DSTATUS, IntPtr.Zero, (IntPtr)(int)downloadMode);
                     LocalVariable.Var_Multi.MultiDev_SendMSG(StaticVar.FirmwareUpgradeFormHandle, enWM_MSG.OP_GRID, (IntPtr)7, (IntPtr)(int)enFW_UpgradeStatus.FW_Error);
                 }
             }
@@ -132,7 +132,7 @@ namespace FuncMethodCmd.CommandFlow
 
         protected override bool Get_MutualData_API(ref string strErrCode, bool IsNeedShowUI)
         {
-            CDC_Type_Mutual MutualCDCType = LocalVariable.VarCDCTool_Multi.V3_NowSelect_CDC.Mutual_CDC_Name;
+            V3_CDC_MODE_Define.CDC_Type_Mutual MutualCDCType = LocalVariable.VarCDCTool_Multi.V3_NowSelect_CDC.Mutual_CDC_Name;
             bool bResult = false;
 
             strErrCode = "";

@@ -10,6 +10,16 @@ namespace FuncMethodCmd.CommandFlow
 {
     public class FlowClass_V3_I2C : FlowClass_V3_COM
     {
+        /// <summary>
+        /// Wait after the soft reset of a mode switch (the reset timing tRSP of the TP).
+        /// </summary>
+        protected int m_wait_after_softreset = 1100;
+        /// <summary>
+        /// WM_FWTOOL parameters of the V3 firmware tool: the step, then its state.
+        /// </summary>
+        private static readonly IntPtr Pro_initialize = (IntPtr)1;
+        private static readonly IntPtr BL_section = (IntPtr)1;
+        private static readonly IntPtr BL_section_Fail = (IntPtr)2;
         #region -Function Method-
 
         public FlowClass_V3_I2C(int inIndex, HID_API _HidAPI, ref MethodClass _MethodClass)
@@ -60,7 +70,7 @@ namespace FuncMethodCmd.CommandFlow
                         break;
                     }
                     else
-                        LocalVariable.Var_Multi.MultiDev_SendMSG(StaticVar.FirmwareUpgradeFormHandle, enWM_MSG.WM_Add_String, 0, " Switching to BL mode try again\r\n");
+                        LocalVariable.Var_Multi.MultiDev_SendMSG(StaticVar.FirmwareUpgradeFormHandle, enWM_MSG.WM_Add_String, IntPtr.Zero, " Switching to BL mode try again\r\n");
                 }
                 MyTool.Delay_ms(10);
                 iCount++;
@@ -70,11 +80,11 @@ namespace FuncMethodCmd.CommandFlow
             {
                 if (StaticVar._ITSTool_Var.Equals(enMode.ITSTOOL_V3))
                 {
-                    LocalVariable.Var_Multi.MultiDev_SendMSG(StaticVar.MainFormHandle, enWM_MSG.WM_Last_Message, IntPtr.Zero, (long)m_FW_Mode);
+                    LocalVariable.Var_Multi.MultiDev_SendMSG(StaticVar.MainFormHandle, enWM_MSG.WM_Last_Message, IntPtr.Zero, (IntPtr)(long)m_FW_Mode);
                     LocalVariable.Var_Multi.MultiDev_SendMSG(StaticVar.FirmwareUpgradeFormHandle, enWM_MSG.WM_FWTOOL, Pro_initialize, BL_section_Fail);
                 }
                 else
-                    StaticVar.LogWrite(1, "Switching to BL mode was a failed\r\n");
+                    StaticVar.LogWrite(ConsoleLogType.Warning, "Switching to BL mode was a failed\r\n");
             }
 
             return isEn;
@@ -93,10 +103,10 @@ namespace FuncMethodCmd.CommandFlow
                 {
                     if (StaticVar._ITSTool_Var.Equals(enMode.ITSTOOL_V3))
                     {
-                        LocalVariable.Var_Multi.MultiDev_SendMSG(StaticVar.MainFormHandle, enWM_MSG.WM_Last_Message, IntPtr.Zero, (long)m_FW_Mode);
+                        LocalVariable.Var_Multi.MultiDev_SendMSG(StaticVar.MainFormHandle, enWM_MSG.WM_Last_Message, IntPtr.Zero, (IntPtr)(long)m_FW_Mode);
                     }
                     else
-                        StaticVar.LogWrite(1, "Switching to {0} was failure\r\n", ((FW_MODE)m_FW_Mode).ToString());
+                        StaticVar.LogWrite(ConsoleLogType.Warning, "Switching to {0} was failure\r\n", ((FW_MODE)m_FW_Mode).ToString());
                     return false;
                 }
             }

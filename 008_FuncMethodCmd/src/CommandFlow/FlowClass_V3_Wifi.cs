@@ -66,7 +66,7 @@ namespace FuncMethodCmd.CommandFlow
             // gives {0x0C, 0x01, 0x02}.
             foreach (V3_CDC_MODE_Define.TEST_MODE_SHORT mode in EnumTool.EnumToList<V3_CDC_MODE_Define.TEST_MODE_SHORT>())
             {
-                string FunctionType = mode.DescArr()[1];
+                string FunctionType = mode.DescArr(',')[1];
                 int[] value = { (((int)mode) & 0xff0000) >> 16, (((int)mode) & 0xff00) >> 8, (((int)mode) & 0xff) };
                 // The key is the second description entry. Two modes with the same entry make Add
                 // throw ArgumentException.

@@ -77,7 +77,7 @@ namespace FuncMethodCmd.CommandFlow
             }
             if (LocalVariable.Var_Multi.DevPanelInfo.g_KeyInfo == null)
             {
-                LocalVariable.Var_Multi.DevPanelInfo.g_KeyInfo = new Key_Prototype(enKey_Mode.NO_Key);
+                LocalVariable.Var_Multi.DevPanelInfo.g_KeyInfo = new Key_Prototype(enKey_Mode.NO_Key, null);
             }
 
             LocalVariable.Var_Multi.ICMemory.Clear();
@@ -1191,7 +1191,7 @@ namespace FuncMethodCmd.CommandFlow
 
         public bool vbStartNoiseFre_Core(ref string strErrorCode, int iFrameNum)
         {
-            int _PrePktSz = LocalVariable.iFW_PrePacketSize;
+            int _PrePktSz = (int)LocalVariable.iFW_PrePacketSize;
             int _TotalCount =
                 LocalVariable.NoiseFrqVar.Sine._params.iTotalCount
                 + LocalVariable.NoiseFrqVar.SWCap._params.iTotalCount
@@ -1362,7 +1362,7 @@ namespace FuncMethodCmd.CommandFlow
         private bool vbStartPenNoiseFre_Core(ref string strErrorCode, int iFrameNum)
         {
 
-            int iPrePktSz = LocalVariable.iFW_PrePacketSize;
+            int iPrePktSz = (int)LocalVariable.iFW_PrePacketSize;
 
             int iTotalCount = LocalVariable.NoiseFrqVar.Pen._params.iTotalCount;
 
@@ -1697,7 +1697,7 @@ namespace FuncMethodCmd.CommandFlow
                             int _TmpX = _Result[(6 + 1) + _cnt * 5] << 8 | _Result[(6 + 0) + _cnt * 5];
                             int _TmpY = _Result[(8 + 1) + _cnt * 5] << 8 | _Result[(8 + 0) + _cnt * 5];
                             Point _Point = new Point(_TmpX , _TmpY);
-                            _Keys.Add(new KEY_TEMPLATE(_cnt + 1, _Point, _UnitSizeX, _UnitSizeY));
+                            _Keys.Add(new KEY_TEMPLATE((byte)(_cnt + 1), _Point, _UnitSizeX, _UnitSizeY));
                         }
                         LocalVariable.Var_Multi.DevPanelInfo.g_KeyInfo = new Key_Prototype(_KeyMode, _Keys);
                         LocalVariable.Var_Multi.DevPanelInfo.g_KeyInfo.Key_ScreenPosition = new KEY_TEMPLATE[LocalVariable.Var_Multi.DevPanelInfo.iKeyAmounts];
@@ -1705,7 +1705,7 @@ namespace FuncMethodCmd.CommandFlow
                 }
                 else
                 {
-                    LocalVariable.Var_Multi.DevPanelInfo.g_KeyInfo = new Key_Prototype(enKey_Mode.NO_Key);
+                    LocalVariable.Var_Multi.DevPanelInfo.g_KeyInfo = new Key_Prototype(enKey_Mode.NO_Key, null);
                 }
                 if (LocalVariable.Var_Multi.DevPanelInfo.iKeyAmounts > 0)
                 {
@@ -1761,7 +1761,7 @@ namespace FuncMethodCmd.CommandFlow
 
                     if (LocalVariable.Var_Multi.DevPanelInfo.SupportPenType != Pen_CDC_Format.enPenType.None)
                     {
-                        foreach(enPenCDC item in EnumTool.EnumToList<enPenCDC>(true))
+                        foreach(enPenCDC item in EnumTool.EnumToList<enPenCDC>().Where(x => x != enPenCDC.none))
                         {
                             LocalVariable.VarCDCTool_Multi.Orig_PenData[item] = new List<short>();
                             LocalVariable.VarCDCTool_Multi.PenData_Max[item] = new List<short>();

@@ -611,7 +611,7 @@ namespace FuncMethodCmd.CommandFlow
             // First the block CRC is triggered for iBlock. Its result is collected by a second
             // command once the device reports it is done.
             strCMD[_szCurPkgIdx, 1] = LocalVariable.Var_Multi.SendCMD_Format(Command.CMD_ReportID,
-                                    CMDEvent.CMD_Head, _idata_L, _ibase_add, _icmd_H, _icmd_len, iBlock);
+                                    Head_0XA.IC_0xA3, _idata_L, _ibase_add, _icmd_H, _icmd_len, iBlock);
             _szCurPkgIdx++;
             SetWaitAckFlag();
             m_MethodClass.SrciptAction(_szCurPkgIdx, strCMD);
@@ -636,7 +636,7 @@ namespace FuncMethodCmd.CommandFlow
             int _idata_H = 1;
             strCMD[_szCurPkgIdx, 0] = ((CMD_Type)CMD_Type.Send).ToString();
             strCMD[_szCurPkgIdx, 1] = LocalVariable.Var_Multi.SendCMD_Format(Command.CMD_ReportID,
-                                    CMDEvent.CMD_Head, _idata_L, _ibase_add, _icmd_H, _idata_H);
+                                    Head_0XA.IC_0xA3, _idata_L, _ibase_add, _icmd_H, _idata_H);
             _szCurPkgIdx++;
 
             // This is expected "return-format."
@@ -975,7 +975,7 @@ namespace FuncMethodCmd.CommandFlow
             List<KeyValuePair<CMD_Type, object>> lsCDCScript = new List<KeyValuePair<CMD_Type, object>>();
 
             string strCMD = LocalVariable.Var_Multi.SendCMD_Format(Command.CMD_ReportID,
-                                    CMDEvent.CMD_Head, _tag_1st, _ibase_add, _icmd_H);
+                                    Head_0XA.IC_0xA3, _tag_1st, _ibase_add, _icmd_H);
             lsCDCScript.Add(new KeyValuePair<CMD_Type, object>(CMD_Type.Send, strCMD));
 
             // Setting data length and shift

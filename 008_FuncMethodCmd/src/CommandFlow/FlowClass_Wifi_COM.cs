@@ -373,5 +373,48 @@ namespace FuncMethodCmd.CommandFlow
             CommonExt.Wifi_Var.paint_BGwork = null;
             return true;
         }
+
+        /// <summary>
+        /// CDC read in the form the V6 Wi-Fi flow calls: bNeedToSpecialParing selects 16-bit
+        /// data, REVIDX is the CDC type byte and BG_CDC its extra config.
+        /// </summary>
+        public static bool cdc_helper(ref NotStaticVar LocalVariable, enDECODE_TYPE decode_type, PacketCore DCS_handle, string key, int totalDataLen, PacketSz PacketSize, int x_ch, int y_ch, bool bNeedToSpecialParing, int REVIDX, ushort? BG_CDC = null)
+        {
+            return cdc_helper(ref LocalVariable, decode_type, DCS_handle, key, totalDataLen, PacketSize, x_ch, y_ch, bNeedToSpecialParing, (byte)REVIDX, BG_CDC);
+        }
+
+        /// <summary>
+        /// Remote upgrade over Wi-Fi: the bridge programs the TP from the firmware file it is sent.
+        /// A header (force flag, check-only flag, file length little-endian) goes out with packet
+        /// type FirmwareUpgrade, then the file in 60-byte packets, each acknowledged.
+        /// </summary>
+        public static bool upgrade_helper(ref NotStaticVar LocalVariable, TestItemNameDefine type, bool bForceUpgrade, bool bFW_CheckOnly, bool bIsConsoleMode, ref string strmessage)
+        {
+            string strPath = FirmwareUpgrade.hexPath;
+            if (string.IsNullOrEmpty(strPath) || !File.Exists(strPath))
+            {
+                strmessage += string.Format("[Error] Hex file was not found! file = {0}\r\n", strPath);
+                return false;
+            }
+            byte[] file = File.ReadAllBytes(strPath);
+            byte[] header = new byte[] { 0, (byte)(bForceUpgrade ? 1 : 0), (byte)(bFW_CheckOnly ? 1 : 0),
+                (byte)(file.Length & 0xFF), (byte)((file.Length >> 8) & 0xFF), (byte)((file.Length >> 16) & 0xFF), (byte)((file.Length >> 24) & 0xFF) };
+            if (CommonExt.Wifi_Var.AsyncSend((byte)CommonExt.FlowCmdType.FirmwareUpgrade, ref header, header.Length) < 0 || CommonExt.Wifi_Var.ReceiveAck() < 0)
+            {
+                strmessage += "[Error] Remote upgrade was refused.\r\n";
+                return false;
+            }
+            const int iPacketSize = 60;
+            for (int iOffset = 0; iOffset < file.Length; iOffset += iPacketSize)
+            {
+                byte[] packet = file.Skip(iOffset).Take(iPacketSize).ToArray();
+                if (CommonExt.Wifi_Var.AsyncSend((byte)CommonExt.FlowCmdType.FirmwareUpgrade, ref packet, packet.Length) < 0 || CommonExt.Wifi_Var.ReceiveAck() < 0)
+                {
+                    strmessage += string.Format("[Error] Remote upgrade failed at byte {0}.\r\n", iOffset);
+                    return false;
+                }
+            }
+            return true;
+        }
     }
 }

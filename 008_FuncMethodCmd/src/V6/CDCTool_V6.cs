@@ -32,7 +32,7 @@ namespace FuncMethodCmd.V6
             m_iDev = inIndex;
             // The cast throws InvalidCastException unless the flow class holds a
             // LocalVariable8_V6.
-            LocalVariable = (LocalVariable8_V6)_FlowClass.LocalVariable;
+            LocalVariable = _FlowClass.LocalVariable;
 
             // The list is passed boxed through a ref object, so CDC_Contain_Init fills this same
             // instance.

@@ -446,6 +446,55 @@ namespace FuncMethodCmd.V6
         }
 
         /// <summary>
+        /// Upgrades the slave IC: each code block whose slave CRC differs from the hex (or every
+        /// block when forced) is programmed to the slave and verified, as the master path does.
+        /// </summary>
+        protected Boolean Slave_LocalUpgrade(ref String strmessage, Boolean bForceUpgrade)
+        {
+            Boolean bstatus = true;
+            List<uint> SlaveCRC = LocalVariable.VarUpgrade_Multi.DevInfo[1].M_VerifyCodes ?? new List<uint>();
+            Int32 iDownLoadCodeCount = LocalVariable.VarUpgrade_Multi.CodeBlock.Count;
+            if (LocalVariable.VarUpgrade_Multi.bDualIC_M2_Exist)
+                iDownLoadCodeCount--;
+
+            for (int iIndex = 0; iIndex < iDownLoadCodeCount && bstatus; iIndex++)
+            {
+                MultiFirmwareTool_VAR.HEX_CONTENT _tmp_CodeBlock = LocalVariable.VarUpgrade_Multi.CodeBlock[iIndex];
+                bool bSame = iIndex < SlaveCRC.Count && SlaveCRC[iIndex] == _tmp_CodeBlock.Block_CRC16;
+                if (_tmp_CodeBlock.BlockSize == 0 || (!bForceUpgrade && bSame))
+                    continue;
+
+                bstatus = SetProgramRange(iIndex, ref strmessage);
+                if (bstatus)
+                    bstatus = WrtieCodeData(DevObject.Slave, iIndex, ref strmessage);
+                if (bstatus)
+                    bstatus = vbVerify_LEGO(DevObject.Slave, _tmp_CodeBlock, iIndex, ref strmessage);
+            }
+            return bstatus;
+        }
+
+        /// <summary>
+        /// Upgrades the GPIO secondary IC with the last code block, which the master path leaves
+        /// out when bDualIC_M2_Exist is set.
+        /// </summary>
+        protected Boolean GPIOIC_LocalUpgrade(ref String strmessage, Boolean bForceUpgrade)
+        {
+            int iIndex = LocalVariable.VarUpgrade_Multi.CodeBlock.Count - 1;
+            if (iIndex < 0)
+                return false;
+            MultiFirmwareTool_VAR.HEX_CONTENT _tmp_CodeBlock = LocalVariable.VarUpgrade_Multi.CodeBlock[iIndex];
+            if (!bForceUpgrade && !_tmp_CodeBlock.bNeedUpgrade)
+                return true;
+
+            Boolean bstatus = SetProgramRange(iIndex, ref strmessage);
+            if (bstatus)
+                bstatus = WrtieCodeData(DevObject.Master, iIndex, ref strmessage);
+            if (bstatus)
+                bstatus = vbVerify_LEGO(DevObject.Master, _tmp_CodeBlock, iIndex, ref strmessage);
+            return bstatus;
+        }
+
+        /// <summary>
         /// Write Code
         /// </summary>
         /// <param name="iCodeBlock"></param>

@@ -244,7 +244,7 @@ namespace FuncMethodCmd.V6
 				{
 					break;
 				}
-				bRetIfSuccess = m_write_param_CRC_ret == en_V6_Para_CRC_Ret.Match;
+				bRetIfSuccess = m_write_param_CRC_ret == en_V6_Para_CRC_Ret.OK;
 				// If the firmware changed the data itself, resending would not help, so retrying
 				// stops after this pass.
 				if (m_write_param_CRC_ret == en_V6_Para_CRC_Ret.Modify_ByFw)
@@ -252,10 +252,10 @@ namespace FuncMethodCmd.V6
 					retryNum = 1;
 				}
 			}
-			while (--retryNum > 0 && m_write_param_CRC_ret != en_V6_Para_CRC_Ret.Match);
+			while (--retryNum > 0 && m_write_param_CRC_ret != en_V6_Para_CRC_Ret.OK);
 			// Debug mode is restored only on a match; otherwise the controller is left in factory
 			// mode.
-			if (m_write_param_CRC_ret == en_V6_Para_CRC_Ret.Match)
+			if (m_write_param_CRC_ret == en_V6_Para_CRC_Ret.OK)
 			{
 				m_FlowClass.SetTouchMode(TouchMode.DebugMode, Command._SWITCH.Dis);
 				MyTool.Delay_ms(100);

@@ -39,15 +39,15 @@ namespace FuncMethodCmd.V6
                 //
                 // Holding Redrawing Main Form Info
                 //               
-                Var_Multi.MultiDev_SendMSG(StaticVar.MainFormHandle, enWM_MSG.WM_DisconnectHID_REDRAW, (IntPtr)m_iDev, IntPtr.Zero);
+                LocalVariable.Var_Multi.MultiDev_SendMSG(StaticVar.MainFormHandle, enWM_MSG.WM_DisconnectHID_REDRAW, (IntPtr)m_iDev, IntPtr.Zero);
                 #region -- ConnectHID_UI_Update --
 
                 m_FlowClass.SetTouchMode(TouchMode.NormalMode, Command._SWITCH.Dis);
 
                 // The CRC list for device index 1 is re-read after the master upgrade so the slave
                 // stage compares against the chip's current contents.
-                VarUpgrade_Multi.DevInfo[1].M_VerifyCodes.Clear();
-                VarUpgrade_Multi.DevInfo[1].M_VerifyCodes = Read_IC_All_CRC16(ref strmessage);
+                LocalVariable.VarUpgrade_Multi.DevInfo[1].M_VerifyCodes.Clear();
+                LocalVariable.VarUpgrade_Multi.DevInfo[1].M_VerifyCodes = Read_IC_All_CRC16(ref strmessage);
 
                 m_FlowClass.Update_PanelInfo(ref strOut);
 
@@ -59,14 +59,14 @@ namespace FuncMethodCmd.V6
                 //
                 // Holding Redrawing Main Form Info
                 //
-                Var_Multi.MultiDev_SendMSG(StaticVar.MainFormHandle, enWM_MSG.WM_DisconnectHID_REDRAW, (IntPtr)m_iDev, StaticVar.MainFormHandle);
+                LocalVariable.Var_Multi.MultiDev_SendMSG(StaticVar.MainFormHandle, enWM_MSG.WM_DisconnectHID_REDRAW, (IntPtr)m_iDev, StaticVar.MainFormHandle);
                 #endregion
             }
 
             //
             // 1.3. GPIO IC Local Upgrade
             //
-            if (bMasterDone == true && VarUpgrade_Multi.bDualIC_M2_Exist)
+            if (bMasterDone == true && LocalVariable.VarUpgrade_Multi.bDualIC_M2_Exist)
             {
                 bMasterDone = GPIOIC_LocalUpgrade(ref strmessage, bForceUpgrade);
             }
@@ -74,10 +74,10 @@ namespace FuncMethodCmd.V6
             if (bMasterDone == true)
             {
                 // Progress is reported to the upgrade form only when every stage succeeded.
-                Var_Multi.MultiDev_SendMSG(StaticVar.FirmwareUpgradeFormHandle, enWM_MSG.WM_MULTIDEV_FWUPGRADE, (IntPtr)7, (IntPtr)4);
+                LocalVariable.Var_Multi.MultiDev_SendMSG(StaticVar.FirmwareUpgradeFormHandle, enWM_MSG.WM_MULTIDEV_FWUPGRADE, (IntPtr)7, (IntPtr)4);
                 // At the final test station the touch mode is left as it is instead of being
                 // returned to default.
-                if (VarSenTest_Multi.NowStation != SensorTestStation.FinalTest)
+                if (LocalVariable.VarSenTest_Multi.NowStation != SensorTestStation.FinalTest)
                     m_FlowClass.SetTouchMode(TouchMode.NormalMode, Command._SWITCH.Dis);
             }
 
@@ -91,11 +91,11 @@ namespace FuncMethodCmd.V6
                 m_FlowClass.SetTouchMode(TouchMode.NormalMode, Command._SWITCH.Dis);
                 string strVersion = "";
                 m_FlowClass.Updata_FirmwareVersion(ref strOut, ref strVersion);
-                VarUpgrade_Multi.DevInfo[1].FW_Ver = Var_Multi.DevPanelInfo.FirmwareVer.ToArray();
+                LocalVariable.VarUpgrade_Multi.DevInfo[1].FW_Ver = LocalVariable.Var_Multi.DevPanelInfo.FirmwareVer.ToArray();
 
                 m_FlowClass.Update_PanelInfo(ref strOut);
 
-                if (VarSenTest_Multi.NowStation != SensorTestStation.FinalTest)
+                if (LocalVariable.VarSenTest_Multi.NowStation != SensorTestStation.FinalTest)
                     m_FlowClass.SetTouchMode(TouchMode.NormalMode, Command._SWITCH.Dis);
             }
 
