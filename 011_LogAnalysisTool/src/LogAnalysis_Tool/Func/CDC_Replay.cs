@@ -20,7 +20,8 @@ namespace LogAnalysis_Tool.Func
     ///       "data type name (CDC_DATA_TYPE without CDC_DATA_),x,y,swap_xy" and then the x*y values
     ///       on the lines that follow.
     /// Values run x per row; a record written with swap_xy holds them y per column and is turned
-    /// back here, e.g. pen Y (x = Y channels, y = terms) is kept term by term.
+    /// back here, e.g. pen Y (x = Y channels, y = terms) is kept term by term. The short-line
+    /// records (SC_LK_X/Y) and delta messages have no place in a replay frame and are skipped.
     /// </summary>
     public class CDC_Replay
     {
@@ -34,6 +35,28 @@ namespace LogAnalysis_Tool.Func
         /// m_idx, so the three lists stay the same length and order.
         /// </summary>
         public NotStaticVar LocalVariable = new NotStaticVar();
+
+        /// <summary>
+        /// The per-file lists of the replay, as in the CommonExt copy the CDC code was written
+        /// with; the built CommonExt's NotStaticVar holds one device's state instead.
+        /// </summary>
+        public class NotStaticVar
+        {
+            public List<MultiCommon_VAR> Var_Multi = new List<MultiCommon_VAR>();
+            public List<MultiCDCTool_VAR> VarCDCTool_Multi = new List<MultiCDCTool_VAR>();
+            public List<PlayBar_Var> _PlayBar_VAR = new List<PlayBar_Var>();
+        }
+
+        /// <summary>
+        /// One record file: its frames and the panel setup read from it.
+        /// </summary>
+        public class PlayBar_Var
+        {
+            public List<_PlayBar_Frame_New> PlayBar_Frame_New = new List<_PlayBar_Frame_New>();
+            public CdcFunc.CdcInfo cdcinfo = new CdcFunc.CdcInfo();
+            public string full_fn;
+            public string fn;
+        }
 
         private class CdcRecord
         {
@@ -226,12 +249,6 @@ namespace LogAnalysis_Tool.Func
                         frame.AA_Self_Y = val;
                         style |= enCDCSMStyle.Self_Y;
                         break;
-                    case CDC.CDC_DATA_TYPE.CDC_DATA_SC_LK_X:
-                        frame.AA_Self_LK_X = val;
-                        break;
-                    case CDC.CDC_DATA_TYPE.CDC_DATA_SC_LK_Y:
-                        frame.AA_Self_LK_Y = val;
-                        break;
                     case CDC.CDC_DATA_TYPE.CDC_DATA_PEN_X:
                         frame.Record_PenData[enPenCDC._X] = val.Select(v => (short)v).ToList();
                         bar.cdcinfo.iPenTermsRow = rec.iY;
@@ -266,15 +283,8 @@ namespace LogAnalysis_Tool.Func
             bar.cdcinfo.Mutual_CDC_Name = info.ContainsKey(CDC.CDC_INFO_TAG.CDC_INFO_SENSING_METHOD) ? info[CDC.CDC_INFO_TAG.CDC_INFO_SENSING_METHOD] : "";
             bar.cdcinfo.CDC_Data_Style = style;
 
-            MultiCDCTool_VAR cdc_var = LocalVariable.VarCDCTool_Multi[log.m_idx];
-            cdc_var.CDC_Data_Style = style;
-            cdc_var.iAA_X = iX;
-            cdc_var.iAA_Y = iY;
-            cdc_var.iKeyAmounts = iKey;
-            Panel_Info panel = LocalVariable.Var_Multi[log.m_idx].DevPanelInfo;
-            panel.iAA_X = iX;
-            panel.iAA_Y = iY;
-            panel.iKeyAmounts = iKey;
+            LocalVariable.VarCDCTool_Multi[log.m_idx].CDC_Data_Style = style;
+            LocalVariable.Var_Multi[log.m_idx].DevPanelInfo.iKeyAmounts = iKey;
 
             log.iChannelX = iX;
             log.iChannelY = iY;
