@@ -9,7 +9,6 @@ using System.Collections;
 namespace NetFwTypeLib{
 
 
-[System.Runtime.InteropServices.TypeIdentifierAttribute("58fbcf7c-e7a9-467c-80b3-fc65e8fcca08", "NetFwTypeLib.NET_FW_ACTION_")]
 public enum NET_FW_ACTION_
 {
 	NET_FW_ACTION_BLOCK = 0,
@@ -19,7 +18,6 @@ public enum NET_FW_ACTION_
 	NET_FW_ACTION_MAX = 2,
 }
 
-[System.Runtime.InteropServices.TypeIdentifierAttribute("58fbcf7c-e7a9-467c-80b3-fc65e8fcca08", "NetFwTypeLib.NET_FW_IP_PROTOCOL_")]
 public enum NET_FW_IP_PROTOCOL_
 {
 	NET_FW_IP_PROTOCOL_TCP = 6,
@@ -29,7 +27,6 @@ public enum NET_FW_IP_PROTOCOL_
 	NET_FW_IP_PROTOCOL_ANY = 256,
 }
 
-[System.Runtime.InteropServices.TypeIdentifierAttribute]
 [System.Runtime.InteropServices.ComImportAttribute()]
 [System.Runtime.InteropServices.GuidAttribute("B5E64FFA-C2C5-444E-A301-FB5E00018050")]
 public interface INetFwAuthorizedApplication
@@ -43,7 +40,6 @@ public interface INetFwAuthorizedApplication
 	bool Enabled {[System.Runtime.InteropServices.DispIdAttribute(6)] get;[System.Runtime.InteropServices.DispIdAttribute(6)][param:System.Runtime.InteropServices.In] set; }
 }
 
-[System.Runtime.InteropServices.TypeIdentifierAttribute]
 [System.Runtime.InteropServices.ComImportAttribute()]
 [System.Runtime.InteropServices.GuidAttribute("644EFD52-CCF9-486C-97A2-39F352570B30")]
 public interface INetFwAuthorizedApplications : System.Collections.IEnumerable
@@ -56,7 +52,6 @@ public interface INetFwAuthorizedApplications : System.Collections.IEnumerable
 	new System.Collections.IEnumerator GetEnumerator();
 }
 
-[System.Runtime.InteropServices.TypeIdentifierAttribute]
 [System.Runtime.InteropServices.ComImportAttribute()]
 [System.Runtime.InteropServices.GuidAttribute("F7898AF5-CAC4-4632-A2EC-DA06E5111AF2")]
 public interface INetFwMgr
@@ -66,7 +61,6 @@ public interface INetFwMgr
 	NET_FW_PROFILE_TYPE_ CurrentProfileType {[System.Runtime.InteropServices.DispIdAttribute(2)] get; }
 }
 
-[System.Runtime.InteropServices.TypeIdentifierAttribute]
 [System.Runtime.InteropServices.ComImportAttribute()]
 [System.Runtime.InteropServices.GuidAttribute("E0483BA0-47FF-4D9C-A6D6-7741D0B195F7")]
 public interface INetFwOpenPort
@@ -82,7 +76,6 @@ public interface INetFwOpenPort
 	bool Enabled {[System.Runtime.InteropServices.DispIdAttribute(7)] get;[System.Runtime.InteropServices.DispIdAttribute(7)][param:System.Runtime.InteropServices.In] set; }
 }
 
-[System.Runtime.InteropServices.TypeIdentifierAttribute]
 [System.Runtime.InteropServices.ComImportAttribute()]
 [System.Runtime.InteropServices.GuidAttribute("C0E9D7FA-E07E-430A-B19A-090CE82D92E2")]
 public interface INetFwOpenPorts : System.Collections.IEnumerable
@@ -98,7 +91,6 @@ public interface INetFwOpenPorts : System.Collections.IEnumerable
 	new System.Collections.IEnumerator GetEnumerator();
 }
 
-[System.Runtime.InteropServices.TypeIdentifierAttribute]
 [System.Runtime.InteropServices.ComImportAttribute()]
 [System.Runtime.InteropServices.GuidAttribute("D46D2478-9AC9-4008-9DC7-5563CE5536CC")]
 public interface INetFwPolicy
@@ -110,7 +102,6 @@ public interface INetFwPolicy
 	INetFwProfile GetProfileByType([System.Runtime.InteropServices.InAttribute()] NET_FW_PROFILE_TYPE_ profileType);
 }
 
-[System.Runtime.InteropServices.TypeIdentifierAttribute]
 [System.Runtime.InteropServices.ComImportAttribute()]
 [System.Runtime.InteropServices.GuidAttribute("98325047-C671-4174-8D81-DEFCD3F03186")]
 public interface INetFwPolicy2
@@ -127,7 +118,6 @@ public interface INetFwPolicy2
 	INetFwRules Rules {[System.Runtime.InteropServices.DispIdAttribute(7)][return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Interface)] get; }
 }
 
-[System.Runtime.InteropServices.TypeIdentifierAttribute]
 [System.Runtime.InteropServices.ComImportAttribute()]
 [System.Runtime.InteropServices.GuidAttribute("174A0DDA-E9F9-449D-993B-21AB667CA456")]
 public interface INetFwProfile
@@ -139,7 +129,6 @@ public interface INetFwProfile
 	INetFwAuthorizedApplications AuthorizedApplications {[System.Runtime.InteropServices.DispIdAttribute(10)][return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Interface)] get; }
 }
 
-[System.Runtime.InteropServices.TypeIdentifierAttribute]
 [System.Runtime.InteropServices.ComImportAttribute()]
 [System.Runtime.InteropServices.GuidAttribute("AF230D27-BABA-4E42-ACED-F524F22CFCE2")]
 public interface INetFwRule
@@ -159,7 +148,6 @@ public interface INetFwRule
 	NET_FW_ACTION_ Action {[System.Runtime.InteropServices.DispIdAttribute(18)] get;[System.Runtime.InteropServices.DispIdAttribute(18)][param:System.Runtime.InteropServices.In] set; }
 }
 
-[System.Runtime.InteropServices.TypeIdentifierAttribute]
 [System.Runtime.InteropServices.ComImportAttribute()]
 [System.Runtime.InteropServices.GuidAttribute("9C4C6277-5027-441E-AFAE-CA1F542DA009")]
 public interface INetFwRules : System.Collections.IEnumerable

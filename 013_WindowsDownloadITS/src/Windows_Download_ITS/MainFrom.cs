@@ -189,9 +189,9 @@ namespace Windows_Download_ITS
                 GlobeVar.WriteLog(string.Format("[Info]     Delete IXBENIXUser_DB.xml"));
             }
 
-            if (File.Exists(AppDomain.CurrentDomain.BaseDirectory + @"\User_DB.xml"))
+            if (File.Exists(AppDomain.CurrentDomain.BaseDirectory + Path.DirectorySeparatorChar + "User_DB.xml"))
             {
-                File.Delete(AppDomain.CurrentDomain.BaseDirectory + @"\User_DB.xml");
+                File.Delete(AppDomain.CurrentDomain.BaseDirectory + Path.DirectorySeparatorChar + "User_DB.xml");
                 GlobeVar.WriteLog(string.Format("[Info]     Delete User_DB.xml"));
             }
             
@@ -290,7 +290,7 @@ namespace Windows_Download_ITS
                         MessageBox.Show("Failed to download the version information", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                         Environment.Exit(0);
                     }
-                    if (!GlobeVar.GetUpdaterInformation(GlobeVar.m_sTargetPath + @"\" + GlobeVar.m_AutoUpdater_xml, true))
+                    if (!GlobeVar.GetUpdaterInformation(GlobeVar.m_sTargetPath + Path.DirectorySeparatorChar + GlobeVar.m_AutoUpdater_xml, true))
                     {
                         fm_CustomMessageBox msgbox = new fm_CustomMessageBox("Failed to get update information of ITS V" + m_its_rev + ".", MessageBox_Status.Warning);
                         msgbox.ShowDialog();
@@ -307,7 +307,7 @@ namespace Windows_Download_ITS
                     }
                     if (DownloadFromWeb(GlobeVar.m_ToolBaseUrl, GlobeVar.m_AutoUpdater_xml, GlobeVar.m_sTargetPath, true, false))
                     {
-                        if (!GlobeVar.GetUpdaterInformation(GlobeVar.m_sTargetPath + @"\" + GlobeVar.m_AutoUpdater_xml, false))
+                        if (!GlobeVar.GetUpdaterInformation(GlobeVar.m_sTargetPath + Path.DirectorySeparatorChar + GlobeVar.m_AutoUpdater_xml, false))
                         {
                             MessageBox.Show("Failed to get update information", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                             Environment.Exit(0);
@@ -329,7 +329,7 @@ namespace Windows_Download_ITS
                         MessageBox.Show("Failed to download the version information", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                         Close();
                     }
-                    if (!GlobeVar.GetUpdaterInformation(GlobeVar.m_sTargetPath + @"\" + GlobeVar.m_AutoUpdater_xml, false))
+                    if (!GlobeVar.GetUpdaterInformation(GlobeVar.m_sTargetPath + Path.DirectorySeparatorChar + GlobeVar.m_AutoUpdater_xml, false))
                     {
                         MessageBox.Show("Failed to get updater information", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                         Environment.Exit(0);
@@ -541,9 +541,10 @@ namespace Windows_Download_ITS
                     myHttpWebRequest.Timeout = m_connection_timeout;
 
                     byte[] data = Encoding.UTF8.GetBytes("test");
-                    myHttpWebRequest.GetRequestStream().Write(data, 0, data.Length);
+                    Stream requestStream = myHttpWebRequest.GetRequestStream();
+                    requestStream.Write(data, 0, data.Length);
                     HttpWebResponse response = (HttpWebResponse)myHttpWebRequest.GetResponse();
-                    myHttpWebRequest.GetRequestStream().Close();
+                    requestStream.Close();
 
                 }
                 catch (System.TimeoutException)
@@ -629,7 +630,7 @@ namespace Windows_Download_ITS
 
                                 if (isUpdatePass)
                                 {
-                                    string strFile = GlobeVar.m_sTargetPath + @"\" + GlobeVar.m_UpdateInfo.sMainFileName.name;
+                                    string strFile = GlobeVar.m_sTargetPath + Path.DirectorySeparatorChar + GlobeVar.m_UpdateInfo.sMainFileName.name;
                                     isUpdatePass = GlobeVar.UnZip(strFile, GlobeVar.m_sTargetPath);
                                     if (isUpdatePass)
                                     {
@@ -693,7 +694,7 @@ namespace Windows_Download_ITS
                 }
                 else
                 {
-                    if (!GlobeVar.GetUpdaterInformation(GlobeVar.m_sTargetPath + @"\" + GlobeVar.m_AutoUpdater_xml, true))
+                    if (!GlobeVar.GetUpdaterInformation(GlobeVar.m_sTargetPath + Path.DirectorySeparatorChar + GlobeVar.m_AutoUpdater_xml, true))
                     {
                         MessageBox.Show("Failed to get update information", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                         Environment.Exit(0);
@@ -701,7 +702,7 @@ namespace Windows_Download_ITS
 
                     for (i = 0; i < GlobeVar.m_UpdateInfo.Download_List.Count(); i++)
                     {
-                        string szTarPath = GlobeVar.m_sTargetPath + @"..\" + GlobeVar.m_UpdateInfo.Download_List[i].chk_files.Replace(@"\", "");
+                        string szTarPath = GlobeVar.m_sTargetPath + ".." + Path.DirectorySeparatorChar + GlobeVar.m_UpdateInfo.Download_List[i].chk_files.Replace(@"\", "");
                         GlobeVar.WriteLog(string.Format("[Info]     Delete {0}\\\r\n", szTarPath));
                         if (System.IO.Directory.Exists(szTarPath))
                         {
@@ -716,14 +717,14 @@ namespace Windows_Download_ITS
                 if (cur_ver >= check_ver)
                 {
                     GlobeVar.WriteLog(string.Format("[Info]     Delete_DLLsinBaseDirectory()"));
-                    string tarX86Path = GlobeVar.m_sTargetPath + @"..\x86";
+                    string tarX86Path = GlobeVar.m_sTargetPath + ".." + Path.DirectorySeparatorChar + "x86";
                     if (System.IO.Directory.Exists(tarX86Path))
                     {
                         System.IO.Directory.Delete(tarX86Path, true);
                     }
 
                     string myext = "*.dll";
-                    string[] files = System.IO.Directory.GetFiles(GlobeVar.m_sTargetPath + @"..\", myext);
+                    string[] files = System.IO.Directory.GetFiles(GlobeVar.m_sTargetPath + ".." + Path.DirectorySeparatorChar, myext);
                     foreach (string file in files)
                     {
                         if (System.IO.File.Exists(file))
@@ -731,24 +732,24 @@ namespace Windows_Download_ITS
                             System.IO.File.Delete(file);
                         }
                     }
-                    if (System.IO.File.Exists(GlobeVar.m_sTargetPath + @"..\LogAnalysis_Tool.exe"))
+                    if (System.IO.File.Exists(GlobeVar.m_sTargetPath + ".." + Path.DirectorySeparatorChar + "LogAnalysis_Tool.exe"))
                     {
-                        System.IO.File.Delete(GlobeVar.m_sTargetPath + @"..\LogAnalysis_Tool.exe");
+                        System.IO.File.Delete(GlobeVar.m_sTargetPath + ".." + Path.DirectorySeparatorChar + "LogAnalysis_Tool.exe");
                     }
 
-                    if (System.IO.File.Exists(GlobeVar.m_sTargetPath + @"..\WelroVik_HexToIXBENIX.exe"))
+                    if (System.IO.File.Exists(GlobeVar.m_sTargetPath + ".." + Path.DirectorySeparatorChar + "WelroVik_HexToIXBENIX.exe"))
                     {
-                        System.IO.File.Delete(GlobeVar.m_sTargetPath + @"..\WelroVik_HexToIXBENIX.exe");
+                        System.IO.File.Delete(GlobeVar.m_sTargetPath + ".." + Path.DirectorySeparatorChar + "WelroVik_HexToIXBENIX.exe");
                     }
 
-                    if (System.IO.File.Exists(GlobeVar.m_sTargetPath + @"..\ConsoleScript_Test.csv"))
+                    if (System.IO.File.Exists(GlobeVar.m_sTargetPath + ".." + Path.DirectorySeparatorChar + "ConsoleScript_Test.csv"))
                     {
-                        System.IO.File.Delete(GlobeVar.m_sTargetPath + @"..\ConsoleScript_Test.csv");
+                        System.IO.File.Delete(GlobeVar.m_sTargetPath + ".." + Path.DirectorySeparatorChar + "ConsoleScript_Test.csv");
                     }
 
-                    if (System.IO.File.Exists(GlobeVar.m_sTargetPath + @"..\welrovik_ic_info.ini"))
+                    if (System.IO.File.Exists(GlobeVar.m_sTargetPath + ".." + Path.DirectorySeparatorChar + "welrovik_ic_info.ini"))
                     {
-                        System.IO.File.Delete(GlobeVar.m_sTargetPath + @"..\welrovik_ic_info.ini");
+                        System.IO.File.Delete(GlobeVar.m_sTargetPath + ".." + Path.DirectorySeparatorChar + "welrovik_ic_info.ini");
                     }
                     
                     return true;
@@ -795,7 +796,7 @@ namespace Windows_Download_ITS
                                     richBox_Log.Refresh();
 
                                     //刪除降壓包
-                                    System.IO.File.Delete(GlobeVar.m_sTargetPath + @"\" + GlobeVar.m_UpdateInfo.sMainFileName.name);
+                                    System.IO.File.Delete(GlobeVar.m_sTargetPath + Path.DirectorySeparatorChar + GlobeVar.m_UpdateInfo.sMainFileName.name);
 
                                     //回復正式版時，需要把超出的目錄刪掉
                                     Delete_Others_Directory();
@@ -803,7 +804,7 @@ namespace Windows_Download_ITS
                                     //開啟ITS_Tool
                                     if (GlobeVar.m_ToolBaseUrl.Contains("Windows_Studio_ITS") && m_its_rev != "0.0.0.0")
                                     {
-                                        m_update_its.CallITS(Path.GetDirectoryName(Application.ExecutablePath) + @"\..\");
+                                        m_update_its.CallITS(Path.GetDirectoryName(Application.ExecutablePath) + Path.DirectorySeparatorChar + ".." + Path.DirectorySeparatorChar);
                                     }
                                 }
 
@@ -821,12 +822,12 @@ namespace Windows_Download_ITS
                                 {
                                     richBox_Log.Text += "Failed to update.\r\n";
                                     //刪除降壓包
-                                    System.IO.File.Delete(GlobeVar.m_sTargetPath + @"\" + GlobeVar.m_UpdateInfo.sMainFileName.name);
+                                    System.IO.File.Delete(GlobeVar.m_sTargetPath + Path.DirectorySeparatorChar + GlobeVar.m_UpdateInfo.sMainFileName.name);
 
                                     //開啟備份還原
                                     richBox_Log.Text += "Restoring files...\r\n";
                                     richBox_Log.Refresh();
-                                    m_update_its.CopyDireToDire(GlobeVar.m_sTargetPath + @"\" + "TempBackUp", GlobeVar.m_sTargetPath);
+                                    m_update_its.CopyDireToDire(GlobeVar.m_sTargetPath + Path.DirectorySeparatorChar + "TempBackUp", GlobeVar.m_sTargetPath);
                                     richBox_Log.Text += "End of restoration...\r\n";
                                     richBox_Log.Refresh();
                                     //刪除備份檔
@@ -934,11 +935,11 @@ namespace Windows_Download_ITS
                     {
                         GlobeVar.m_wc.DownloadProgressChanged += DownloadProgressShow;
                     }
-                    GlobeVar.m_wc.DownloadFileAsync(URI, targetFolder + @"\" + file);
+                    GlobeVar.m_wc.DownloadFileAsync(URI, targetFolder + Path.DirectorySeparatorChar + file);
 
-                    while (GlobeVar.m_wc.IsBusy) ;
+                    while (GlobeVar.m_wc.IsBusy) Application.DoEvents();
 
-                    FileInfo fileinfo = new FileInfo(targetFolder + @"\" + file);
+                    FileInfo fileinfo = new FileInfo(targetFolder + Path.DirectorySeparatorChar + file);
                     if (fileinfo.Length == 0)
                     {
                         GlobeVar.WriteLog(string.Format("[Error]     Failed to download {0}", tmp_url));
@@ -992,7 +993,7 @@ namespace Windows_Download_ITS
                         return false;
                     }
 
-                    StreamReader srLog = new StreamReader(path + @"\" + GlobeVar.m_UpdateInfo.sShowLogName);
+                    StreamReader srLog = new StreamReader(path + Path.DirectorySeparatorChar + GlobeVar.m_UpdateInfo.sShowLogName);
                     string line = srLog.ReadLine();
                     while (line != null)
                     {
@@ -1001,7 +1002,7 @@ namespace Windows_Download_ITS
                     }
 
                     srLog.Close();
-                    System.IO.File.Delete(path + @"\" + GlobeVar.m_UpdateInfo.sShowLogName);
+                    System.IO.File.Delete(path + Path.DirectorySeparatorChar + GlobeVar.m_UpdateInfo.sShowLogName);
                     lb_Name.Text = GlobeVar.m_UpdateInfo.sMainFileName.name;
                 }
                 else
@@ -1119,7 +1120,7 @@ namespace Windows_Download_ITS
                                 {
                                     bool ret = false;
                                     ret = Delete_OldFiles(GlobeVar.m_UpdateInfo.Download_List[i].chk_files);
-                                    if (ret && GlobeVar.UnZip(path + @"\" + GlobeVar.m_UpdateInfo.Download_List[i].name, path))
+                                    if (ret && GlobeVar.UnZip(path + Path.DirectorySeparatorChar + GlobeVar.m_UpdateInfo.Download_List[i].name, path))
                                     {
                                         System.IO.File.Delete(GlobeVar.m_UpdateInfo.Download_List[i].name);
                                         if (m_download_chklistDlg.check_file_exists(GlobeVar.m_UpdateInfo.Download_List[i]))
@@ -1151,7 +1152,7 @@ namespace Windows_Download_ITS
                     }
                     
                     AppendMsg("rtb_dbg", Color.Blue, "Download completed...\r\n", true);
-                    System.IO.File.Delete(path + @"\" + GlobeVar.m_UpdateInfo.sMainFileName);
+                    System.IO.File.Delete(path + Path.DirectorySeparatorChar + GlobeVar.m_UpdateInfo.sMainFileName);
 
                     btn_download.Enabled = true;
                     

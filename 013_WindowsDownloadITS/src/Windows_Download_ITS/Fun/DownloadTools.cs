@@ -135,7 +135,7 @@ namespace Windows_Download_ITS.Fun
                 dlg.ShowDialog();
                 return false;
             }
-            if (GlobeVar.GetUpdaterInformation(GlobeVar.m_sTargetPath + "\\" + GlobeVar.m_AutoUpdater_xml, false) == false)
+            if (GlobeVar.GetUpdaterInformation(GlobeVar.m_sTargetPath + System.IO.Path.DirectorySeparatorChar + GlobeVar.m_AutoUpdater_xml, false) == false)
             {
                 MessageBox.Show("Failed to get updater information", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return false;
@@ -146,7 +146,7 @@ namespace Windows_Download_ITS.Fun
                 MessageBox.Show(string.Format("Failed to download {0} {1}", GlobeVar.m_UpdateInfo.sMainFileName.name, GlobeVar.m_UpdateInfo.sLatestVersion), "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return false;
             }
-            if (GlobeVar.GetUpdaterInformation(GlobeVar.m_sTargetPath + "\\" + GlobeVar.m_AutoUpdater_xml, false) == false)
+            if (GlobeVar.GetUpdaterInformation(GlobeVar.m_sTargetPath + System.IO.Path.DirectorySeparatorChar + GlobeVar.m_AutoUpdater_xml, false) == false)
             {
                 MessageBox.Show("Failed to get updater information", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return false;

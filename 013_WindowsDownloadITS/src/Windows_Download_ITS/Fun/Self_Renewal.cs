@@ -18,7 +18,7 @@ namespace Windows_Download_ITS.Fun
         //命令行参数文件
         string cmd_file = System.AppDomain.CurrentDomain.BaseDirectory + "cmd.txt";
         private DownloadTool_Info m_download_tool_info;
-        public string backup_folder = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + @"\" + "23123_update_tmp";
+        public string backup_folder = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + Path.DirectorySeparatorChar + "23123_update_tmp";
         private string[] m_new_files = { "DotNetZip.dll", "ThirdPartyTool.dll", "WaitWnd.dll", "Windows_Download_ITS.exe" };
 
         //update
@@ -93,12 +93,12 @@ namespace Windows_Download_ITS.Fun
                 WebClient Client = new WebClient();
                 Uri urd = new Uri(URL + file);
                 string urd_log = urd.ToString().Replace(GlobeVar.m_RootUrl, "http://xxx/");
-                Client.DownloadFileAsync(urd, targetFolder + "\\" + file);
+                Client.DownloadFileAsync(urd, targetFolder + Path.DirectorySeparatorChar + file);
                 //for judge isbusy
-                while (Client.IsBusy == true) ;
+                while (Client.IsBusy == true) Application.DoEvents();
 
                 //confirm download is ok
-                FileInfo file_tmp = new FileInfo(targetFolder + "\\" + file);
+                FileInfo file_tmp = new FileInfo(targetFolder + Path.DirectorySeparatorChar + file);
                 if (file_tmp.Length == 0)
                 {
                     GlobeVar.WriteLog("[Error]     Failed to download " + urd_log);
@@ -162,16 +162,16 @@ namespace Windows_Download_ITS.Fun
                 m_waitForm.Show();
                 if (DownloadFromWeb_ext(GlobeVar.m_RootUrl + "00_Windows_Download_ITS/", m_download_tool_info.zip_name, backup_folder))
                 {
-                    File.WriteAllText(backup_folder + "\\path.txt", Application.ExecutablePath);
+                    File.WriteAllText(backup_folder + Path.DirectorySeparatorChar + "path.txt", Application.ExecutablePath);
 
-                    if (GlobeVar.UnZip(backup_folder + "\\" + m_download_tool_info.zip_name, backup_folder))
+                    if (GlobeVar.UnZip(backup_folder + Path.DirectorySeparatorChar + m_download_tool_info.zip_name, backup_folder))
                     {
 
                         Process tools = new Process();
                         ProcessStartInfo processStart = new ProcessStartInfo();
                         processStart.CreateNoWindow = false;
                         processStart.UseShellExecute = false;
-                        processStart.FileName = backup_folder + "\\" + Path.GetFileNameWithoutExtension(m_download_tool_info.zip_name) + "\\Windows_Download_ITS.exe";
+                        processStart.FileName = backup_folder + Path.DirectorySeparatorChar + Path.GetFileNameWithoutExtension(m_download_tool_info.zip_name) + Path.DirectorySeparatorChar + "Windows_Download_ITS.exe";
                         processStart.WindowStyle = ProcessWindowStyle.Hidden;
                         processStart.Arguments = "update";
                         using (Process.Start(processStart))
@@ -252,7 +252,7 @@ namespace Windows_Download_ITS.Fun
                 fsd.ShowDialog();
                 
                
-                string exe_path = System.IO.File.ReadAllText(System.Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + @"\" + "23123_update_tmp\\path.txt");
+                string exe_path = System.IO.File.ReadAllText(System.Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + Path.DirectorySeparatorChar + "23123_update_tmp" + Path.DirectorySeparatorChar + "path.txt");
                 
                 //Delete Windows_Download_ITS.exe
                 if (File.Exists(exe_path))
@@ -282,9 +282,9 @@ namespace Windows_Download_ITS.Fun
                
                 for (int i = 0; i < m_new_files.Count(); i++)
                 {
-                    string backup_exe_path = backup_folder + "\\" + Path.GetFileNameWithoutExtension(m_download_tool_info.zip_name) + "\\" + m_new_files[i];
+                    string backup_exe_path = backup_folder + Path.DirectorySeparatorChar + Path.GetFileNameWithoutExtension(m_download_tool_info.zip_name) + Path.DirectorySeparatorChar + m_new_files[i];
                    
-                    string decrect_exe_path = Path.GetDirectoryName(exe_path) + "\\" + m_new_files[i];
+                    string decrect_exe_path = Path.GetDirectoryName(exe_path) + Path.DirectorySeparatorChar + m_new_files[i];
                    
                     //move file
                     

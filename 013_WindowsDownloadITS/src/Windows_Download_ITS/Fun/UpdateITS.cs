@@ -24,12 +24,12 @@ namespace Windows_Download_ITS.Fun
             DirectoryInfo directoryInfo = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
             string temppath = directoryInfo.Parent.FullName;
 
-            if (!Directory.Exists(temppath + "\\TempBackUp"))
+            if (!Directory.Exists(temppath + Path.DirectorySeparatorChar + "TempBackUp"))
             {
-                GlobeVar.WriteLog(string.Format("[Info]     CreateBackup()- CreateDirectory={0}", temppath + "\\TempBackUp"));
-                Directory.CreateDirectory(temppath + "\\TempBackUp");
+                GlobeVar.WriteLog(string.Format("[Info]     CreateBackup()- CreateDirectory={0}", temppath + Path.DirectorySeparatorChar + "TempBackUp"));
+                Directory.CreateDirectory(temppath + Path.DirectorySeparatorChar + "TempBackUp");
             }
-            CopyDireToDire(temppath, temppath + "\\TempBackUp");
+            CopyDireToDire(temppath, temppath + Path.DirectorySeparatorChar + "TempBackUp");
         }
 
         public void DeleteBackUp()
@@ -40,7 +40,7 @@ namespace Windows_Download_ITS.Fun
                 DirectoryInfo directoryInfo = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
                 string temppath = directoryInfo.Parent.FullName;
 
-                DirectoryInfo TempFolder = new DirectoryInfo(temppath + "\\TempBackUp");
+                DirectoryInfo TempFolder = new DirectoryInfo(temppath + Path.DirectorySeparatorChar + "TempBackUp");
                 IEnumerable<FileInfo> fileList = TempFolder.EnumerateFiles();
                 foreach (FileInfo file in fileList)
                 {
@@ -125,9 +125,9 @@ namespace Windows_Download_ITS.Fun
         {
             try
             {
-                if (Directory.Exists(UnZipFolder + "\\" + folder))
+                if (Directory.Exists(UnZipFolder + Path.DirectorySeparatorChar + folder))
                 {
-                    Directory.Delete(UnZipFolder + "\\" + folder, true);
+                    Directory.Delete(UnZipFolder + Path.DirectorySeparatorChar + folder, true);
                 }
             }
             catch (Exception ex)
@@ -155,7 +155,7 @@ namespace Windows_Download_ITS.Fun
                     foreach (string file in files)
                     {
                         string fileName = System.IO.Path.GetFileName(file);
-                        string local_file = sTargetPath + "\\" + fileName;
+                        string local_file = sTargetPath + Path.DirectorySeparatorChar + fileName;
                         GlobeVar.WriteLog(string.Format("[Info]   src={0} local_file={1}", file, local_file));
                         do
                         {
@@ -173,14 +173,14 @@ namespace Windows_Download_ITS.Fun
                     {
                         GlobeVar.WriteLog(string.Format("[Info]   dirs={0}", dir));
                         DirectoryInfo folder = new DirectoryInfo(dir);
-                        if (Directory.Exists(sTargetPath + "\\" + folder.Name))
+                        if (Directory.Exists(sTargetPath + Path.DirectorySeparatorChar + folder.Name))
                         {
-                            GlobeVar.WriteLog(string.Format("[Info]   Delete dirs={0}", sTargetPath + "\\" + folder.Name));
-                            Directory.Delete(sTargetPath + "\\" + folder.Name, true);
-                            GlobeVar.WriteLog(string.Format("[Info]   Delete dirs={0} done", sTargetPath + "\\" + folder.Name));
+                            GlobeVar.WriteLog(string.Format("[Info]   Delete dirs={0}", sTargetPath + Path.DirectorySeparatorChar + folder.Name));
+                            Directory.Delete(sTargetPath + Path.DirectorySeparatorChar + folder.Name, true);
+                            GlobeVar.WriteLog(string.Format("[Info]   Delete dirs={0} done", sTargetPath + Path.DirectorySeparatorChar + folder.Name));
                         }
-                        Directory.Move(dir, sTargetPath + "\\" + folder.Name);
-                        GlobeVar.WriteLog(string.Format("[Info]   Move dirs={0} des={1}", dir, sTargetPath + "\\" + folder.Name));
+                        Directory.Move(dir, sTargetPath + Path.DirectorySeparatorChar + folder.Name);
+                        GlobeVar.WriteLog(string.Format("[Info]   Move dirs={0} des={1}", dir, sTargetPath + Path.DirectorySeparatorChar + folder.Name));
                     }
                     Directory.Delete(zip_file.Replace(".zip", ""));
                     GlobeVar.WriteLog(string.Format("[Info]   del dirs={0}", zip_file.Replace(".zip", "")));
