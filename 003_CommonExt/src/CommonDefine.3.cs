@@ -183,6 +183,14 @@ namespace CommonExt
         }
     }
 
+    /// <summary>
+    /// IDs the penetration (LSD) test puts in the wParam of WM_PENETRATION_TEST_MESSAGE.
+    /// </summary>
+    public static class MultiSensorTest_VAR
+    {
+        public const int LSD_ID = 1;
+    }
+
     public enum IO_Method
     {
         Interrupt,

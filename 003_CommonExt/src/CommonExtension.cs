@@ -125,7 +125,7 @@ namespace CommonExt
         public static List<string> lsFPC_Warning = new List<string>();
         public static string strInterface = "";
         public static Read_BridgeSetting bridgeSetting;
-        public static string INI_ProtocolVersion = "";
+        public static Version INI_ProtocolVersion = new Version();
         public static bool bIsMP_StressTest = false;
         public static bool bIsVerifyTest = false;
         public static Log_Ctrl myLog;
