@@ -410,6 +410,12 @@ namespace System.Windows.Forms.DataVisualization.Charting
         public DataPoint(double xValue, double yValue) { XValue = xValue; YValues = new double[] { yValue }; }
         public DataPoint(double xValue, double[] yValues) { XValue = xValue; YValues = yValues; }
         public DataPoint(Series series) : this() { }
+        public void SetValueY(params object[] yValue)
+        {
+            YValues = new double[yValue.Length];
+            for (int i = 0; i < yValue.Length; i++)
+                YValues[i] = Convert.ToDouble(yValue[i]);
+        }
 
 
     }
