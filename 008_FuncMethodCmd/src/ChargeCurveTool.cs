@@ -270,7 +270,7 @@ namespace FuncMethodCmd
                 var strArr = param.Split(',').Select(x => x.Trim()).ToArray();
                 if (strArr[0].Contains(KeyWord.ScanDataType.Desc()))
                 {
-                    NowSelectedScanMode = ParseEnum<enFrqDataType>(strArr[1]);
+                    NowSelectedScanMode = EnumTool.ParseEnum<enFrqDataType>(strArr[1]);
                     if (NowSelectedScanMode == enFrqDataType._MC_SINE_)
                     {
                         bSINE = true;

@@ -13,6 +13,14 @@ namespace FuncMethodCmd
         /// Turns a log-header tag and its value into one "tag=value;" field. The tag is written as
         /// its integer value, so PAINT_INFO_FW_VER with "1.2" gives "4=1.2;".
         /// </summary>
+        /// <summary>
+        /// Tag of a plain text line in a detail log.
+        /// </summary>
+        public enum Format_Layer
+        {
+            INFO,
+        }
+
         public static string format_str_helper(object tag, object val)
         {
             // A null tag throws here. The check below compares only the simple type name, so an
@@ -726,7 +734,14 @@ namespace FuncMethodCmd
                 ST_DRAW_TEST,
                 ST_SRAM_TEST,
                 ST_FW_FIXED,
-                SENSORTEST_ITEM_SIZE
+                SENSORTEST_ITEM_SIZE,
+
+                /// <summary>
+                /// Tags of the run's start, end and spent time, after the test items.
+                /// </summary>
+                ST_BEGIN = 100,
+                ST_END,
+                ST_SPAND_TIME,
             }
         }
     }

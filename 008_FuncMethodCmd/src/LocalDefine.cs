@@ -197,11 +197,78 @@ namespace FuncMethodCmd
         End_Test,
     }
 
+    /// <summary>
+    /// Steps of the open test shown on the test progress bar.
+    /// </summary>
+    public enum TestItem
+    {
+        Open_Test,
+        Alloc_Buffer,
+        Calc_OpenTest,
+        Judge_OpenTest,
+    }
+
     public enum enWM_MultiDev
     {
         DevTestStart,
     }
     #endregion
+
+    /// <summary>
+    /// Test item numbers reported by the native sensor test; the items it shares with
+    /// GenLog.SensorTest.SENSORTEST_ITEM keep those numbers.
+    /// </summary>
+    public enum TestItemNameFromDLL
+    {
+        ST_GPIO_TEST = 3,
+        ST_SHORT_TEST = 6,
+        ST_ADC_TEST = 9,
+        ST_P2P_TEST = 12,
+        ST_POWER_TEST = 14,
+        ST_SRAM_TEST = 17,
+        ST_FW_FIXED = 18,
+        ST_GRID_TEST = 20,
+        ST_SIGNATURE_TEST,
+        ST_SENSOR_SPEED_TEST,
+        ST_PEAK_TEST,
+        ST_MAPPING_TEST,
+        ST_FPC_TEST,
+    }
+
+    /// <summary>
+    /// Section and key names of the profile's main settings.
+    /// </summary>
+    public enum SectionName
+    {
+        Report,
+    }
+
+    public enum KeyName
+    {
+        Path,
+        PathRule,
+        ReportFolderRule,
+        ReportFileRule,
+        ReportFileFormat,
+        GenResult_TXT,
+        UID_Display_Count,
+    }
+
+    /// <summary>
+    /// Custom API requests to the main form (WmCustAPI).
+    /// </summary>
+    public enum APINameAndParamType
+    {
+        Api_SetPattern,
+    }
+
+    /// <summary>
+    /// Return code of the native sensor-test callbacks.
+    /// </summary>
+    public enum errorCode
+    {
+        SUCCESS = 0,
+    }
 
     /// <summary>
     /// Byte index of the pen kind in a pen report, and its values.

@@ -361,15 +361,15 @@ namespace FuncMethodCmd
                 // In a saved report the second line that mentions the item holds its value, in the
                 // second comma-separated field.
                 sReadMcu = _Report[TestItemNameDefine.enPanel_Info].FindAll(
-                    x => x.Contains(Testitem_IC_Verify.Mcu_Type.ToString()))[1];
+                    x => x.Contains(Testitem_IC_Verify.IC_Type.ToString()))[1];
                 sReadMcu = sReadMcu.Split(',')[1];
 
                 sReadInterface = _Report[TestItemNameDefine.enPanel_Info].FindAll(
-                    x => x.Contains(Testitem_IC_Verify.Interface_Type.ToString()))[1];
+                    x => x.Contains(Testitem_IC_Verify.Interface.ToString()))[1];
                 sReadInterface = sReadInterface.Split(',')[1];
 
                 sReadIcPID = _Report[TestItemNameDefine.enPanel_Info].FindAll(
-                    x => x.Contains(Testitem_IC_Verify.Hid_PID.ToString()))[1];
+                    x => x.Contains(Testitem_IC_Verify.PID.ToString()))[1];
                 sReadIcPID = sReadIcPID.Split(',')[1];
                 if (!sReadIcPID.Equals("No Judge"))
                     sReadIcPID = sReadIcPID.Remove(0, 2);

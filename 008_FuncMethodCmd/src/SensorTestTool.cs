@@ -22,7 +22,7 @@ namespace FuncMethodCmd
         /// ShowType: a boxed bool for Boolean, text or an int for Lab, and an int for TextBox with
         /// Int format.
         /// </summary>
-        public void AddTestItemAttributes(ref List<MultiSenTest_VAR._SPEC_> ListSpec, object strName, object _DefaultValue, string DataFormat, enSPECShowType ShowType, enSPECFormat Format, enSPECVisible bVisible, int DataMax, int DataMin)
+        public void AddTestItemAttributes(ref List<MultiSenTest_VAR._SPEC_> ListSpec, object strName, object _DefaultValue, string DataFormat, enSPECShowType ShowType, enSPECFormat Format, enSPECVisible bVisible, int DataMax = 0, int DataMin = 0)
         {
             ListSpec.Add(new MultiSenTest_VAR._SPEC_() { });
             MultiSenTest_VAR._SPEC_ ParameterBuffer = ListSpec.Last<MultiSenTest_VAR._SPEC_>();

@@ -127,11 +127,11 @@ namespace FuncMethodCmd
 
                 // Sent after the EDID read, so the main form can pick up the manufacturer and
                 // product codes set there.
-                LocalVariable.Var_Multi.MultiDev_SendMSG(CommonExt.StaticVar.MainFormHandle, HW.PriFormData, (System.IntPtr)m_iSelectedDev, (string)null);
+                LocalVariable.Var_Multi.MultiDev_SendMSG(CommonExt.StaticVar.MainFormHandle, CommonExt.enWM_MSG.PriFormData, (System.IntPtr)m_iSelectedDev, (string)null);
 
                 if (CommonExt.StaticVar.bShowWarningBox)
                 {
-                    LocalVariable.Var_Multi.MultiDev_SendMSG(CommonExt.StaticVar.MainFormHandle, HW.RecoverWarningTool, new IntPtr(8), IntPtr.Zero);
+                    LocalVariable.Var_Multi.MultiDev_SendMSG(CommonExt.StaticVar.MainFormHandle, CommonExt.enWM_MSG.RecoverWarningTool, new IntPtr(8), IntPtr.Zero);
                 }
             }
 
@@ -165,7 +165,7 @@ namespace FuncMethodCmd
             LocalVariable.VarSenTest_Multi.SensorTestMode = CommonExt.enSensorTest.IdleMode;
             if (CommonExt.StaticVar._ITSTool_Var == CommonExt.enMode.MonitorMode)
             {
-                LocalVariable.Var_Multi.MultiDev_SendMSG(CommonExt.StaticVar.MainFormHandle, HW.UPDATE_PHOTO, new IntPtr(0), IntPtr.Zero);
+                LocalVariable.Var_Multi.MultiDev_SendMSG(CommonExt.StaticVar.MainFormHandle, CommonExt.enWM_MSG.UPDATE_PHOTO, new IntPtr(0), IntPtr.Zero);
             }
             LocalVariable.VarSenTest_Multi.bRunningStatus = false;
             // In Monitor mode the log handle is kept. It is also kept when the handle is 0.
@@ -175,21 +175,21 @@ namespace FuncMethodCmd
 
             if (_Act == CommonExt.FunType.Autotest)
             {
-                LocalVariable.Var_Multi.MultiDev_SendMSG(CommonExt.StaticVar.MainFormHandle, HW.UPDATE_TEST_RESULT, (System.IntPtr)m_iSelectedDev, LocalVariable.VarSenTest_Multi._GridView_Cell.strTotleReult_ErrCode);
+                LocalVariable.Var_Multi.MultiDev_SendMSG(CommonExt.StaticVar.MainFormHandle, CommonExt.enWM_MSG.UPDATE_TEST_RESULT, (System.IntPtr)m_iSelectedDev, LocalVariable.VarSenTest_Multi._GridView_Cell.strTotleReult_ErrCode);
                 // These three actions are exclusive. Fail-stop takes priority over fail-close, and
                 // pass-close applies only to a run with zero failures.
                 if (LocalVariable.VarSenTest_Multi.iTotalFailCounts > 0 && CommonExt.StaticVar.bTestAllDone_FailStop)
                 {
-                    LocalVariable.Var_Multi.MultiDev_SendMSG(CommonExt.StaticVar.MainFormHandle, HW.SHOW_WARNINGBOX_MSG, "", "FAIL");
+                    LocalVariable.Var_Multi.MultiDev_SendMSG(CommonExt.StaticVar.MainFormHandle, CommonExt.enWM_MSG.SHOW_WARNINGBOX_MSG, "", "FAIL");
                 }
 
                 else if (LocalVariable.VarSenTest_Multi.iTotalFailCounts > 0 && CommonExt.StaticVar.bTestAllDone_FailClose)
                 {
-                    LocalVariable.Var_Multi.MultiDev_SendMSG(CommonExt.StaticVar.MainFormHandle, HW.RETURN_Connect_ITS, IntPtr.Zero, IntPtr.Zero);
+                    LocalVariable.Var_Multi.MultiDev_SendMSG(CommonExt.StaticVar.MainFormHandle, CommonExt.enWM_MSG.RETURN_Connect_ITS, IntPtr.Zero, IntPtr.Zero);
                 }
                 else if (LocalVariable.VarSenTest_Multi.iTotalFailCounts == 0 && CommonExt.StaticVar.bTestAllDone_PassClose)
                 {
-                    LocalVariable.Var_Multi.MultiDev_SendMSG(CommonExt.StaticVar.MainFormHandle, HW.RETURN_Connect_ITS, IntPtr.Zero, IntPtr.Zero);
+                    LocalVariable.Var_Multi.MultiDev_SendMSG(CommonExt.StaticVar.MainFormHandle, CommonExt.enWM_MSG.RETURN_Connect_ITS, IntPtr.Zero, IntPtr.Zero);
                 }
 
                 CommonExt.StaticVar.bisEnterPressed = false;
@@ -201,7 +201,7 @@ namespace FuncMethodCmd
                 if (File.Exists("ReadCsv.exe"))
                     if (!RunProcess("ReadCsv.exe", LogPath))
                     {
-                        LocalVariable.Var_Multi.MultiDev_SendMSG(CommonExt.StaticVar.MainFormHandle, HW.CLOSEMESSAGEBOXBYTIMER, "Error", "Running ReadCsv.exe has some problems");
+                        LocalVariable.Var_Multi.MultiDev_SendMSG(CommonExt.StaticVar.MainFormHandle, CommonExt.enWM_MSG.CLOSEMESSAGEBOXBYTIMER, "Error", "Running ReadCsv.exe has some problems");
                     }
 
 
@@ -409,7 +409,7 @@ namespace FuncMethodCmd
                         {
                             if (item != CommonExt.TestItemNameDefine.Check_Open && item != CommonExt.TestItemNameDefine.Check_Short && ArrTestResult[item].iTestSequence != -1)
                             {
-                                LocalVariable.Var_Multi.MultiDev_SendMSG(CommonExt.StaticVar.MainFormHandle, HW.UPDATE_TEST_ITEM_STATUS, (System.IntPtr)m_iSelectedDev, String.Format("{0},{1}", ArrTestResult[item].iTestSequence, TestResult.In));
+                                LocalVariable.Var_Multi.MultiDev_SendMSG(CommonExt.StaticVar.MainFormHandle, CommonExt.enWM_MSG.UPDATE_TEST_ITEM_STATUS, (System.IntPtr)m_iSelectedDev, String.Format("{0},{1}", ArrTestResult[item].iTestSequence, TestResult.In));
                             }
                             else if (item == CommonExt.TestItemNameDefine.Check_Open || item == CommonExt.TestItemNameDefine.Check_Short)
                             {
@@ -417,7 +417,7 @@ namespace FuncMethodCmd
                                 // the row of the first item from this key onward that has a test
                                 // sequence. First throws if no such item exists.
                                 KeyValuePair<CommonExt.TestItemNameDefine, TestStatus> key = ArrTestResult.Where((pair) => pair.Key >= item).First(x => x.Value.iTestSequence != -1);
-                                LocalVariable.Var_Multi.MultiDev_SendMSG(CommonExt.StaticVar.MainFormHandle, HW.UPDATE_TEST_ITEM_STATUS, (System.IntPtr)m_iSelectedDev, String.Format("{0},{1}", key.Value.iTestSequence, TestResult.In));
+                                LocalVariable.Var_Multi.MultiDev_SendMSG(CommonExt.StaticVar.MainFormHandle, CommonExt.enWM_MSG.UPDATE_TEST_ITEM_STATUS, (System.IntPtr)m_iSelectedDev, String.Format("{0},{1}", key.Value.iTestSequence, TestResult.In));
                             }
 
                             bRst &= ExecCmd(LocalVariable.VarSenTest_Multi.lsTestItemDefine[iTestIndex].delFun, _Act, LocalVariable.VarSenTest_Multi.lsTestItemDefine[iTestIndex].Paramter_1, LocalVariable.VarSenTest_Multi.lsTestItemDefine[iTestIndex].Paramter_2, _LogFile);

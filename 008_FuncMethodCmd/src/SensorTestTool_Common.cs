@@ -83,7 +83,7 @@ namespace FuncMethodCmd
             {
                 // Refreshes each main setting from INI_Contents so both hold the same values. If
                 // Find matches nothing, the slot gets the type's default value.
-                lsMainSetting[inCount] = CommonExt.StaticVar.INI_Contents[lsMainSetting[inCount].strName].Find(x => x == lsMainSetting[inCount]);
+                lsMainSetting[inCount] = CommonExt.StaticVar.INI_Contents[lsMainSetting[inCount].strName].Find(x => x.strKey == lsMainSetting[inCount].strKey);
                 inCount++;
             }
             // The keys are copied first because ArrTestResult is written inside the loop, and

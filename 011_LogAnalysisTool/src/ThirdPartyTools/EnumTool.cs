@@ -35,7 +35,7 @@ namespace ThirdPartyTools
             return Convert.ToInt32(input, 2);
         }
 
-        public static string GetEnumDescription(Enum value)
+        public static string GetEnumDescription(this Enum value)
         {
             // GetField is given ToString(), so a value with no named member (or a combined flag
             // value) gives null here and the next line throws.
@@ -52,7 +52,7 @@ namespace ThirdPartyTools
         /// <summary>
         /// Bit取得
         /// </summary>
-        public static object GetEnumDescription_Bit(Enum value, object ReturnType)
+        public static object GetEnumDescription_Bit(this Enum value, object ReturnType)
         {
             FieldInfo fi = value.GetType().GetField(value.ToString());
 
@@ -139,7 +139,7 @@ namespace ThirdPartyTools
             return attributes.Length > 0 ? attributes[0].Description : item.ToString();
         }
 
-        public static T ParseEnum<T>(string value)
+        public static T ParseEnum<T>(this string value)
         {
             return (T)Enum.Parse(typeof(T), value, true);
         }
