@@ -109,7 +109,7 @@ namespace LogAnalysis_Tool.Forms
             m_ShowDataValFm = new ShowDataValFm(this, m_st);
             m_ShowDataValFm.m_del_Ctrl_AvgType_Radio_Obj = Ctrl_AvgType_Radio;
             m_ShowDataValFm.MountToForm(Get_TabPanel(tab_ShowData));
-            m_OutliersFm = new OutliersFm(this, m_st, m_bkfunc);
+            m_OutliersFm = new OutliersFm(this, m_st, m_st.m_Bkfunc);
             m_OutliersFm.MountToForm(Get_TabPanel(tab_Outliers));
             m_ChargeCurveFm = new ChargeCurveFm(this, m_st);
             m_ChargeCurveFm.MountToForm(Get_TabPanel(tab_ChargeCurve));
@@ -208,7 +208,7 @@ namespace LogAnalysis_Tool.Forms
             tab_Golden.Controls.Clear();
             if (GBV.m_AssignProfile && m_st.m_Res_byProfile[Enum_KeyName.Uniformity_RawDataMax].Count != 0)
             {
-                m_GoldenFm = new GoldenComparisonFm(m_st, m_bkfunc, true);
+                m_GoldenFm = new GoldenComparisonFm(m_st, m_st.m_Bkfunc, true);
                 m_GoldenFm.FormBorderStyle = FormBorderStyle.None;
                 m_GoldenFm.TopLevel = false;
                 m_GoldenFm.Dock = DockStyle.Fill;
@@ -290,7 +290,7 @@ namespace LogAnalysis_Tool.Forms
         public void WriteReport(string filename)
         {
             Set_AvgType();
-            ReportProcFunc report = new ReportProcFunc(m_st, m_bkfunc);
+            ReportProcFunc report = new ReportProcFunc(m_st, m_st.m_Bkfunc);
             report.Get_PieCharts_Resource();
             report.WriteToExcel(filename);
             ShowLog("Report: " + filename);
@@ -387,7 +387,6 @@ namespace LogAnalysis_Tool.Forms
             UpdataFileCount(Enum_KeyName.Uniformity_RawDataMax);
             if (!m_st.m_bAnalysisOK)
                 return;
-            m_st.Get_Data_Befor_Outlier();
             Update_SubForms();
             progressBar.Value = (int)Enum_StatisticsFormProcessBarNum.ChartUpdate;
         }
