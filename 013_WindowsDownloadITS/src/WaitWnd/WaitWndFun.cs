@@ -27,7 +27,6 @@ namespace WaitWnd
                 m_form.Controls.Add(lb_wait);
             }
             m_form.Show();
-            Application.DoEvents();
         }
 
         public void Close()

@@ -935,9 +935,9 @@ namespace Windows_Download_ITS
                     {
                         GlobeVar.m_wc.DownloadProgressChanged += DownloadProgressShow;
                     }
-                    GlobeVar.m_wc.DownloadFileAsync(URI, targetFolder + Path.DirectorySeparatorChar + file);
+                    GlobeVar.m_wc.DownloadFile(URI, targetFolder + Path.DirectorySeparatorChar + file);
 
-                    while (GlobeVar.m_wc.IsBusy) Application.DoEvents();
+                    while (GlobeVar.m_wc.IsBusy) ;
 
                     FileInfo fileinfo = new FileInfo(targetFolder + Path.DirectorySeparatorChar + file);
                     if (fileinfo.Length == 0)

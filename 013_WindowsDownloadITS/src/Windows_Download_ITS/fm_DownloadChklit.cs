@@ -68,7 +68,7 @@ namespace Windows_Download_ITS
             }
             else if (files.Contains("\\"))
             {
-                return Directory.Exists(files);
+                return Directory.Exists(files.Replace('\\', Path.DirectorySeparatorChar));
             }
             return File.Exists(files);
         }

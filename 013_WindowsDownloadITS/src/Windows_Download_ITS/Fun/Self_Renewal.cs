@@ -34,7 +34,7 @@ namespace Windows_Download_ITS.Fun
                 }
                 else
                 {
-                    if (File.Exists(@"..\Windows_Studio_ITS.exe"))
+                    if (File.Exists(".." + Path.DirectorySeparatorChar + "Windows_Studio_ITS.exe"))
                     {
                         fm_CustomMessageBox fw = new fm_CustomMessageBox("This tool cannot be run alone.", MessageBox_Status.Warning);
                         fw.ShowDialog();
@@ -93,9 +93,9 @@ namespace Windows_Download_ITS.Fun
                 WebClient Client = new WebClient();
                 Uri urd = new Uri(URL + file);
                 string urd_log = urd.ToString().Replace(GlobeVar.m_RootUrl, "http://xxx/");
-                Client.DownloadFileAsync(urd, targetFolder + Path.DirectorySeparatorChar + file);
+                Client.DownloadFile(urd, targetFolder + Path.DirectorySeparatorChar + file);
                 //for judge isbusy
-                while (Client.IsBusy == true) Application.DoEvents();
+                while (Client.IsBusy == true) ;
 
                 //confirm download is ok
                 FileInfo file_tmp = new FileInfo(targetFolder + Path.DirectorySeparatorChar + file);
