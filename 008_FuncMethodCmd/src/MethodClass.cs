@@ -50,34 +50,21 @@ namespace FuncMethodCmd
             CMD_Type _type;
             if (!Enum.TryParse(strName, out _type))
                 return RowKind.Send;
-            switch (_type.ToString())
+            switch (_type)
             {
-                case "QUERY_RES":
-                case "ReadACKandData":
-                case "CMD_TYPE_Script":
-                case "GET_Rx_CMD":
-                case "I":
-                case "Data_StartByte":
-                case "CMD_Read_Data":
-                case "InterruptIn":
-                case "LongPkt":
+                case CMD_Type.InterruptIn:
+                case CMD_Type.LongPkt:
                     return RowKind.Format;
-                case "DELAY":
-                case "CMD_TYPE_DELAY":
-                case "Delay":
-                case "Sleep":
-                case "script_WaitNum":
+                case CMD_Type.Sleep:
                     return RowKind.Delay;
-                case "WaitINT_Even_STR":
-                case "WAIT_INT":
-                case "WAIT_ACK":
-                case "script_WaitQuery":
+                case CMD_Type.WaitINT_Even_STR:
+                case CMD_Type.WAIT_INT:
+                case CMD_Type.WAIT_ACK:
+                case CMD_Type.script_WaitQuery:
                     return RowKind.Wait;
-                case "CMD_Read_Feature":
-                case "Read_Feature":
-                case "ReadFeature":
+                case CMD_Type.ReadFeature:
                     return RowKind.Feature;
-                case "MultiInterruptIn":
+                case CMD_Type.MultiInterruptIn:
                     return RowKind.MultiFormat;
                 default:
                     return RowKind.Send;
@@ -107,7 +94,9 @@ namespace FuncMethodCmd
                         step[iStep++, 1] = strText;
                         break;
                     case RowKind.Wait:
-                        if (!WaitAck(Convert.ToInt32(strText)))
+                        int iTimeout;
+                        int.TryParse(strText, out iTimeout);
+                        if (!WaitAck(iTimeout))
                             return false;
                         continue;
                     case RowKind.Feature:

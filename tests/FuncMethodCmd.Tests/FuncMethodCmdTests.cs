@@ -1,0 +1,139 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Text;
+using CommonExt;
+using FuncMethodCmd;
+using FuncMethodCmd.Tools.ProcessorTools;
+using FuncMethodCmd.V6;
+using Xunit;
+
+namespace FuncMethodCmd.Tests
+{
+    public class FuncMethodCmdTests
+    {
+        private static string Data(string name)
+        {
+            return Path.Combine(Path.GetDirectoryName(typeof(FuncMethodCmdTests).Assembly.Location), "data", name);
+        }
+
+        /// <summary>
+        /// The per-device objects as the studio and console build them.
+        /// </summary>
+        private static GBV NewDevice(out NotStaticVar LocalVariable)
+        {
+            LocalVariable = new NotStaticVar();
+            return new GBV(0, new CyveNex.HID_API(), ref LocalVariable);
+        }
+
+        [Fact]
+        public void IntelHex_ParsedAndWrittenBack_GivesTheSameBlocks()
+        {
+            NotStaticVar var;
+            GBV gbv = NewDevice(out var);
+            var flow = gbv.Globe_Multi.m_Flow;
+            string err = "";
+
+            FirmwareUpgrade upgrade = new FirmwareUpgrade(0, flow);
+            Assert.True(upgrade.DecodeFile_API_forMerage2Hex("", Data("fw_v6.hex"), ref err), err);
+            var blocks = var.VarUpgrade_Multi.CodeBlock.Select(x => new { x.StartAddress, Data = x.OneBlockData, x.Block_CRC16 }).ToList();
+            // The code below the mapping (with the mapping) and the one flash block the mapping names.
+            Assert.Equal(2, blocks.Count);
+            Assert.Equal(0x3000u, blocks[1].StartAddress);
+            Assert.Equal(0xA5, blocks[1].Data[0]);
+
+            Hex_Processor hex = new Hex_Processor(flow);
+            hex.ParserHexInfo();
+            Assert.True(hex.DecodeHexInfo.bIsV6);
+            Assert.Equal(new Version(6, 0, 8), hex.DecodeHexInfo.ProtocolVer);
+            Assert.Equal(new[] { 1, 2, 3, 4 }, hex.DecodeHexInfo.ArrTuningVersion);
+            Assert.Equal(3, hex.DecodeHexInfo.EnableModeCnt);
+
+            string outPath = Path.Combine(Path.GetTempPath(), "fmc_written_" + Guid.NewGuid().ToString("N") + ".hex");
+            try
+            {
+                var tuning = new List<TuningVariable.XML_DATA> { new TuningVariable.XML_DATA { inStartAddr = 0x4000 } };
+                new TuningCompare_V6(flow).Combine_TuningToHex(new StringBuilder(), var.VarUpgrade_Multi.CodeBlock.ToList(), tuning, hex, outPath);
+
+                Assert.True(upgrade.DecodeFile_API_forMerage2Hex("", outPath, ref err), err);
+                var again = var.VarUpgrade_Multi.CodeBlock;
+                Assert.Equal(blocks.Count, again.Count);
+                for (int i = 0; i < blocks.Count; i++)
+                {
+                    Assert.Equal(blocks[i].StartAddress, again[i].StartAddress);
+                    Assert.Equal(blocks[i].Data, again[i].OneBlockData);
+                    Assert.Equal(blocks[i].Block_CRC16, again[i].Block_CRC16);
+                }
+            }
+            finally
+            {
+                File.Delete(outPath);
+            }
+        }
+
+        [Fact]
+        public void IntelHex_WithABadChecksum_IsRefused()
+        {
+            NotStaticVar var;
+            GBV gbv = NewDevice(out var);
+            string path = Path.Combine(Path.GetTempPath(), "fmc_bad_" + Guid.NewGuid().ToString("N") + ".hex");
+            try
+            {
+                // The last data line gets a wrong checksum byte.
+                string[] lines = File.ReadAllLines(Data("fw_v6.hex"));
+                lines[lines.Length - 2] = lines[lines.Length - 2].Substring(0, lines[lines.Length - 2].Length - 2) + "00";
+                File.WriteAllLines(path, lines);
+                string err = "";
+                Assert.False(new FirmwareUpgrade(0, gbv.Globe_Multi.m_Flow).DecodeFile_API_forMerage2Hex("", path, ref err));
+                Assert.Contains("Checksum", err);
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
+
+        [Fact]
+        public void ScriptCsv_KeepsTheCommandLines()
+        {
+            NotStaticVar var;
+            GBV gbv = NewDevice(out var);
+            List<string> script;
+            new ConsoleTool(0, gbv.Globe_Multi.m_Flow).LoadScript(Data("script.csv"), out script);
+            // Comment lines (any '#') and blank lines are dropped; the order stays.
+            Assert.Equal(new[] { "Cmd,0x03,0xA3,0x01,0x03,0x42", "Delay,50", "Cmd,0x03,0xA3,0x01,0x08,0x40" }, script);
+        }
+
+        [Fact]
+        public void OpenTestJudgement_MarksTheFailedNodesOfAFrame()
+        {
+            NotStaticVar var = new NotStaticVar();
+            var.Var_Multi.DevPanelInfo = new Panel_Info();
+            var.Var_Multi.DevPanelInfo.iAA_X = 3;
+            var.Var_Multi.DevPanelInfo.iAA_Y = 2;
+            var.Var_Multi.DevPanelInfo.iKeyAmounts = 0;
+            var.Var_Multi.DevPanelInfo.g_KeyInfo = new Key_Prototype(enKey_Mode.NO_Key, null);
+            var.VarSenTest_Multi.Open.frame_raw = new[] { 100, 101, 102, 103, 12, 105 };
+            var.VarSenTest_Multi.Open.node_failed = new[] { false, false, false, false, true, false };
+
+            MultiSenTest_VAR.TestStatus status = new MultiSenTest_VAR.TestStatus();
+            DataTable table = new DataTable();
+            for (int x = 0; x < 3; x++)
+                table.Columns.Add("X_" + (x + 1), typeof(string));
+            table.Rows.Add("", "", "");
+            table.Rows.Add("", "", "");
+            status.DT_ReportArr = new[] { table };
+            status.IsReportNull = new List<bool> { true };
+
+            new SensorTest_Judgement(0, ref var).Judge_Open_LowLimit_Test(0, ref status);
+
+            // Node (x=1, y=1) is index 1 + 1 * 3 = 4: starred and counted once.
+            Assert.Equal(1, status.iFailCnts);
+            Assert.Equal("*12", table.Rows[1][1]);
+            Assert.Equal("103", table.Rows[1][0]);
+            Assert.False(status.IsReportNull[0]);
+        }
+    }
+}
