@@ -21,7 +21,7 @@ namespace LogAnalysis.Tests
     [Collection("WinForms")]
     public class CdcTabTests
     {
-        static readonly string DataDir = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data");
+        static readonly string DataDir = Path.Combine(Path.GetDirectoryName(typeof(CdcTabTests).Assembly.Location), "Data");
 
         static T Get<T>(object obj, string name)
         {
@@ -65,24 +65,30 @@ namespace LogAnalysis.Tests
         [Fact]
         public void ChooseFolder_WritesCdcLogPathBack()
         {
+            string dir = Path.Combine(Path.GetTempPath(), "la_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            File.Copy(Path.Combine(DataDir, "AnalyzerSetting.ini"), Path.Combine(dir, "config\\AnalyzerSetting.ini"));
+            Environment.CurrentDirectory = dir;
             GBV.m_upper_path = "";
-            File.WriteAllText("config\\AnalyzerSetting.ini", "[Tool_Setting]\r\nCDC_Log_Path=\r\n");
             string folder = Path.Combine(DataDir, "Cdc");
             Cdc_StatisticsFm fm = new Cdc_StatisticsFm(null, true);
-            fm.MountMyForm(new Panel(), folder);
+            fm.MountMyForm(new Panel(), "");
 
-            // The folder dialog opens on the current path; accepting it keeps that folder.
-            Timer accept = new Timer { Interval = 300 };
-            accept.Tick += (s, e) =>
+            // The file dialog picks the folder: the name typed in it is dropped.
+            Timer answer = new Timer { Interval = 50 };
+            answer.Tick += (s, e) =>
             {
-                Form dlg = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal);
-                if (dlg != null && dlg.AcceptButton != null)
-                {
-                    accept.Stop();
-                    dlg.AcceptButton.PerformClick();
-                }
+                Form dlg = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "DialogForm");
+                if (dlg == null)
+                    return;
+                answer.Stop();
+                List<Control> all = new List<Control>();
+                for (int i = -1; i < all.Count; i++)
+                    all.AddRange((i < 0 ? dlg : all[i]).Controls.Cast<Control>());
+                all.OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown && c.GetType() == typeof(ComboBox)).Text = Path.Combine(folder, "Filename will be ignored");
+                all.OfType<Button>().First(b => b.Text == "Open").PerformClick();
             };
-            accept.Start();
+            answer.Start();
             Call(fm, "btn_AddPath_Click", null, EventArgs.Empty);
 
             Assert.Equal(folder, fm.text_DataPath.Text);
@@ -179,7 +185,7 @@ namespace LogAnalysis.Tests
                 "Frame,7,0\r\nMC,3,2,False\r\n1,2,3\r\n4,5,6\r\nPEN_X,3,2,False\r\n10,11,12\r\n13,14,15\r\n" +
                 "PEN_Y,2,3,True\r\n20,21,22\r\n23,24,25\r\n" +
                 "Frame,8,16\r\nMC,3,2,False\r\n7,8,9\r\n10,11,12\r\n");
-            PlayBar_Var bar = rp.LocalVariable._PlayBar_VAR[0];
+            CDC_Replay.PlayBar_Var bar = rp.LocalVariable._PlayBar_VAR[0];
 
             Assert.True(rp.m_AllLogs.Values.Single().isValidFile);
             Assert.Equal(new[] { 7, 8 }, bar.PlayBar_Frame_New.Select(f => f.FrameNo));

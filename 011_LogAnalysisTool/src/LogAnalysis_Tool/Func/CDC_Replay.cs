@@ -76,7 +76,7 @@ namespace LogAnalysis_Tool.Func
         {
             LocalVariable._PlayBar_VAR.Add(new PlayBar_Var());
             LocalVariable.VarCDCTool_Multi.Add(new MultiCDCTool_VAR());
-            LocalVariable.Var_Multi.Add(new MultiCommon_VAR());
+            LocalVariable.Var_Multi.Add(new MultiCommon_VAR { DevPanelInfo = new Panel_Info() });
             return LocalVariable._PlayBar_VAR.Count - 1;
         }
 
