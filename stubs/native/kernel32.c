@@ -143,3 +143,13 @@ EXPORT void *LoadLibraryW(const WCHAR16 *name)
     free(n);
     return h;
 }
+
+/* The console window: the terminal the process writes to. There is no window handle here, so a
+ * fixed pseudo handle stands for it (user32's ShowWindow knows it); 0 when the process has no
+ * terminal, as Windows gives for a process without a console. */
+#define CONSOLE_PSEUDO_HWND ((intptr_t)0x7FFF0C01)
+
+EXPORT intptr_t GetConsoleWindow(void)
+{
+    return (isatty(0) || isatty(1) || isatty(2)) ? CONSOLE_PSEUDO_HWND : 0;
+}

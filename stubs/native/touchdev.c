@@ -141,6 +141,7 @@ static struct {
     uint8_t last_reply[IN_LEN];
     uint8_t long_reply[FEATURE_MAX];
     size_t long_len;
+    int long_cmd;
     /* cdc */
     int cdc_type;
     unsigned frame_no;
@@ -758,14 +759,10 @@ static void handle_output(const uint8_t *buf, size_t len)
         query(cmd, p + 1, wlen - 1, d, rlen);
         if (rlen + 4 <= IN_LEN) reply(cmd, d, rlen);
         else {                                         /* long answer: fetched as a feature */
-            memset(D.long_reply, 0, sizeof(D.long_reply));
-            D.long_reply[1] = 0xA3;
-            D.long_reply[2] = (uint8_t)cmd;
-            D.long_reply[3] = rlen & 0xFF;
-            D.long_reply[4] = (rlen >> 8) & 0xFF;
-            size_t n = (size_t)rlen < sizeof(D.long_reply) - 6 ? (size_t)rlen : sizeof(D.long_reply) - 6;
-            memcpy(D.long_reply + 6, d, n);
-            D.long_len = n + 6;
+            size_t n = (size_t)rlen < sizeof(D.long_reply) ? (size_t)rlen : sizeof(D.long_reply);
+            memcpy(D.long_reply, d, n);
+            D.long_len = n;
+            D.long_cmd = cmd;
             uint8_t r[IN_LEN] = { 0x03, 0xA4, (uint8_t)cmd, rlen & 0xFF, (rlen >> 8) & 0xFF };
             emit(r);
         }
@@ -913,17 +910,23 @@ EXPORT int td_get_feature(TdConn *c, uint8_t *buf, size_t len)
     int ok = !c->closed;
     int rid = buf[0];
     if (ok) {
-        if (rid == 0x02 || rid == 0x03) {
-            memset(buf, 0, len);
+        memset(buf, 0, len);
+        buf[0] = (uint8_t)rid;
+        if ((rid == 0x02 || rid == 0x03 || (rid >= 0x07 && rid <= 0x0A)) && D.long_len) {
+            /* a long answer: [id, A3, cmd, len, data...] for 02/03, [id, A3, cmd, len lo,
+             * len hi, 0, data...] for the long reports */
+            size_t off = rid <= 0x03 ? 4 : 6;
+            buf[1] = 0xA3;
+            if (len > 2) buf[2] = (uint8_t)D.long_cmd;
+            if (len > 3) buf[3] = D.long_len & 0xFF;
+            if (len > 4 && off == 6) buf[4] = (D.long_len >> 8) & 0xFF;
+            if (len > off) memcpy(buf + off, D.long_reply, len - off < D.long_len ? len - off : D.long_len);
+            D.long_len = 0;
+        } else if (rid == 0x02 || rid == 0x03) {
             memcpy(buf, D.last_reply, len < IN_LEN ? len : IN_LEN);
             buf[0] = (uint8_t)rid;
         } else if (rid >= 0x07 && rid <= 0x0A) {
-            if (D.long_len) {
-                memset(buf, 0, len);
-                memcpy(buf, D.long_reply, len < D.long_len ? len : D.long_len);
-                buf[0] = (uint8_t)rid;
-                D.long_len = 0;
-            } else cdc_chunk(buf, len, rid);
+            cdc_chunk(buf, len, rid);
         } else ok = 0;
     }
     pthread_mutex_unlock(&D.mu);

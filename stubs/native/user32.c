@@ -248,3 +248,33 @@ EXPORT int ChangeDisplaySettingsExA(const char *device, void *dm, intptr_t hwnd,
     (void)device; (void)dm; (void)hwnd; (void)flags; (void)param;
     return -1;
 }
+
+/* The console window (kernel32's GetConsoleWindow pseudo handle): its show state is only kept,
+ * since a terminal's window is not the program's to hide. Returns whether it was visible. */
+#define CONSOLE_PSEUDO_HWND ((intptr_t)0x7FFF0C01)
+static int console_shown = 1;
+
+EXPORT int ShowWindow(intptr_t h, int cmd)
+{
+    if (h != CONSOLE_PSEUDO_HWND) { errno = ERROR_INVALID_WINDOW_HANDLE; return 0; }
+    int was = console_shown;
+    console_shown = (cmd != 0 && cmd != 2 && cmd != 6 && cmd != 7 && cmd != 11); /* SW_HIDE, minimize forms */
+    return was;
+}
+
+/* Device arrival and removal messages: the touch-controller stand-in is attached for the whole
+ * run and never comes or goes, so the registration is kept and no message follows it. */
+static int dev_notify_count;
+
+EXPORT intptr_t RegisterDeviceNotificationW(intptr_t h, void *filter, unsigned flags)
+{
+    (void)flags;
+    if (!filter) { errno = 87; return 0; }                 /* ERROR_INVALID_PARAMETER */
+    (void)h;
+    return (intptr_t)0x7FFF0D00 + (++dev_notify_count);
+}
+
+EXPORT intptr_t RegisterDeviceNotificationA(intptr_t h, void *filter, unsigned flags)
+{
+    return RegisterDeviceNotificationW(h, filter, flags);
+}
