@@ -1,7 +1,8 @@
 // Stand-in for the Windows firewall behind the NetFwTypeLib interfaces (HNetCfg.FwPolicy2,
 // HNetCfg.FWRule). Under Mono, Microsoft.VisualBasic.Interaction.CreateObject finds a class by
-// its ProgId in the dlls beside the exe. The rules persist in FirewallRules.txt beside this dll,
-// one rule a line: Name|ApplicationName|Enabled|Action|Profiles.
+// its ProgId in the dlls beside the exe. The rules persist for the user, as the firewall's do for
+// the machine, in <LocalApplicationData>/FirewallStandIn/FirewallRules.txt, one rule a line:
+// Name|ApplicationName|Enabled|Action|Profiles.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -27,7 +28,12 @@ namespace FirewallStandIn
     {
         private static string StoreFile
         {
-            get { return Path.Combine(Path.GetDirectoryName(typeof(FwRules).Assembly.Location), "FirewallRules.txt"); }
+            get
+            {
+                string dir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "FirewallStandIn");
+                Directory.CreateDirectory(dir);
+                return Path.Combine(dir, "FirewallRules.txt");
+            }
         }
 
         private List<INetFwRule> Load()
