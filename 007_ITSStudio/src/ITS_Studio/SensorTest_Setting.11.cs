@@ -7,15 +7,10 @@ using System.Linq;
 using System.Windows.Forms;
 
 using CommonExt;
-using ITS_Studio.SubForm;
-using ITS_Studio.Class;
 using TalvaVan;
 using System.IO.Ports;
 using ThirdPartyTools;
 using LogAnalysisTool_Lib;
-using ILI2132_Multi_FW;
-using static ITS_Studio.GlobeFunc;
-using ITS_Studio.Util;
 using Sunny.UI;
 
 namespace ITS_Studio

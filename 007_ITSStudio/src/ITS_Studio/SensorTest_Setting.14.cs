@@ -1,8 +1,6 @@
 using TalvaVan;
 using ThirdPartyTools;
-using PublicClassCommand;
 using CommonExt;
-using ITS_Studio.Forms;
 using System;
 using System.Linq;
 using System.Windows.Forms;

@@ -1,7 +1,5 @@
-using ITS_Studio.Sensor_Area;
 using System;
 using System.Windows.Forms;
-using static LogAnalysisTool_Lib.LogAnalysisCodeDefine;
 
 namespace ITS_Studio
 {

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using System.Xml.Serialization;
 using LogAnalysisTool_Lib;
 using Sunny.UI;
-using Sunny.UI.Win32;
 
 namespace ITS_Studio
 {

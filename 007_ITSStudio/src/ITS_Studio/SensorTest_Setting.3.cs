@@ -15,10 +15,8 @@ using System.Runtime.InteropServices;
 using ThirdPartyTools;
 using TalvaVan;
 using CommonExt;
-using ITSToolLib;
 using ITS_Studio.Components;
 
-using SunnyUI;
 using Sunny.UI;
 
 #endregion

@@ -8,15 +8,12 @@ using System.Linq;
 using System.Text;
 using ThirdPartyTools;
 using TalvaVan;
-using GlobeVariable;
-using Components;
 using Sunny.UI;
 
 namespace ITS_Studio
 {
     public partial class SensorTest_Setting : Form
     {
-        private delegate FuncStatus delICFuntion();
 
         #region Others
         private void EditPaintTest(object _DefineItem, string KeyName, string ValueName, object sender, DataGridViewCellEventArgs InEvent)

@@ -1,9 +1,7 @@
 namespace ITS_Studio;
 
 using CommonExt;
-using FormationCtrlPack;
 using TalvaVan;
-using Message;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -11,8 +9,6 @@ using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 using ThirdPartyTools;
-using ThirdPartyTools.POGO;
-using TreeViewComboBoxPack;
 
 public partial class SensorTest_Setting : System.Windows.Forms.Form
 {

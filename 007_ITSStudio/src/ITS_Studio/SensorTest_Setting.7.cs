@@ -13,13 +13,10 @@ using System.Text.RegularExpressions;
 using System.IO;
 using Microsoft.Win32;
 
-using HID_Code;
 
-using BaseSocketClient;
 using TalvaVan;
 using CommonExt;
 using FuncMethodCmd;
-using MyChartTool;
 using Sunny.UI;
 using System.Reflection.Emit;
 
@@ -37,10 +34,10 @@ namespace ITS_Studio
         /// </summary>
         private void CDC_To_Profile()
         {
-            INI_Tool MyINIProfile = new INI_Tool(this.UI_GBV.mDev[m_iSelectedDev].LocalVariable.VarSenTest_Multi.strProfileAbsolutePath);
+            INI_Tool MyINIProfile = new INI_Tool(UI_GBV.mDev[m_iSelectedDev].LocalVariable.VarSenTest_Multi.strProfileAbsolutePath);
             INI_Tool MyINICDCLocal = new INI_Tool(ITS_Directory.CDCTool_INI);
             INI_Tool MyINIDefault = new INI_Tool(ITS_Directory.SensorTestDefaultSpec);
-            if (this.UI_GBV.mDev[m_iSelectedDev].LocalVariable.Var_Multi.ProtocolType == enPROTOCOL._V6)
+            if (UI_GBV.mDev[m_iSelectedDev].LocalVariable.Var_Multi.ProtocolType == enPROTOCOL._V6)
             {
                 foreach (var EShortInfo in EnumTool.EnumToList<V6_CDC_MODE_Define.ShortTestPara>())
                 {
@@ -49,15 +46,15 @@ namespace ITS_Studio
                     // CDC keys ("Dump3", "Dump4", "VrefL2") and stored under the standard profile
                     // names; every other key, and every key on other series, is read under its own
                     // name.
-                    if (this.UI_GBV.mDev[m_iSelectedDev].m_GBV.Globe_Multi.m_Flow.JudgeIs29Series() && EShortInfo == V6_CDC_MODE_Define.ShortTestPara.Max_Threshold )
+                    if (UI_GBV.mDev[m_iSelectedDev].m_GBV.Globe_Multi.m_Flow.JudgeIs29Series() && EShortInfo == V6_CDC_MODE_Define.ShortTestPara.Max_Threshold )
                     {
                         Short_Threshold = MyINICDCLocal.IniReadValue("ShortTest", "Dump3", EShortInfo.Desc()); 
                     }
-                    else if (this.UI_GBV.mDev[m_iSelectedDev].m_GBV.Globe_Multi.m_Flow.JudgeIs29Series() && EShortInfo == V6_CDC_MODE_Define.ShortTestPara.FailLimit )
+                    else if (UI_GBV.mDev[m_iSelectedDev].m_GBV.Globe_Multi.m_Flow.JudgeIs29Series() && EShortInfo == V6_CDC_MODE_Define.ShortTestPara.FailLimit )
                     {
                         Short_Threshold = MyINICDCLocal.IniReadValue("ShortTest", "Dump4", EShortInfo.Desc()); 
                     }
-                    else if (this.UI_GBV.mDev[m_iSelectedDev].m_GBV.Globe_Multi.m_Flow.JudgeIs29Series() && EShortInfo == V6_CDC_MODE_Define.ShortTestPara.Timeout )
+                    else if (UI_GBV.mDev[m_iSelectedDev].m_GBV.Globe_Multi.m_Flow.JudgeIs29Series() && EShortInfo == V6_CDC_MODE_Define.ShortTestPara.Timeout )
                     {
                         Short_Threshold = MyINICDCLocal.IniReadValue("ShortTest", "VrefL2", EShortInfo.Desc());
                     }
@@ -84,7 +81,7 @@ namespace ITS_Studio
                 // This block runs after the per-key loop, so Max_Threshold, KeyTX_Threshold,
                 // KeyRX_Threshold and FailLimit written above are overwritten by the series
                 // defaults from the default-spec file.
-                if (this.UI_GBV.mDev[m_iSelectedDev].m_GBV.Globe_Multi.m_Flow.JudgeIs29Series())
+                if (UI_GBV.mDev[m_iSelectedDev].m_GBV.Globe_Multi.m_Flow.JudgeIs29Series())
                 {
                     string Max_Threshold = MyINIDefault.IniReadValue("ShortTest", "2901Series_Threshold", V6_CDC_MODE_Define.ShortTestDefaultSpec.Series2901_Threshold.Desc());
                     string KeyTX_Threshold = MyINIDefault.IniReadValue("ShortTest", "2901Series_KeyTX_Threshold", V6_CDC_MODE_Define.ShortTestDefaultSpec.Series2901_KeyTX_threshold.Desc());
@@ -94,7 +91,7 @@ namespace ITS_Studio
                     // At the Lego station the maximum threshold goes under "FPC_Max_Threshold"
                     // instead of "Max_Threshold"; the key thresholds and fail limit keep the same
                     // names at every station.
-                    if (this.UI_GBV.mDev[m_iSelectedDev].LocalVariable.VarSenTest_Multi.NowStation != SensorTestStation.Lego)
+                    if (UI_GBV.mDev[m_iSelectedDev].LocalVariable.VarSenTest_Multi.NowStation != SensorTestStation.Lego)
                     {
                         MyINIProfile.IniWriteValue("Short_Test", "Max_Threshold", Max_Threshold);
                         MyINIProfile.IniWriteValue("Short_Test", "KeyTX_Threshold", KeyTX_Threshold);
@@ -117,7 +114,7 @@ namespace ITS_Studio
                     string KeyTX_Threshold = MyINIDefault.IniReadValue("ShortTest", "Lego_KeyTX_Threshold", V6_CDC_MODE_Define.ShortTestDefaultSpec.KeyTX_threshold.Desc());
                     string KeyRX_Threshold = MyINIDefault.IniReadValue("ShortTest", "Lego_KeyRX_Threshold", V6_CDC_MODE_Define.ShortTestDefaultSpec.KeyRX_threshold.Desc());
                     string FailLimit = MyINIDefault.IniReadValue("ShortTest", "Lego_FailLimit", V6_CDC_MODE_Define.ShortTestDefaultSpec.FailLimit.Desc());
-                    if (this.UI_GBV.mDev[m_iSelectedDev].LocalVariable.VarSenTest_Multi.NowStation != SensorTestStation.Lego)
+                    if (UI_GBV.mDev[m_iSelectedDev].LocalVariable.VarSenTest_Multi.NowStation != SensorTestStation.Lego)
                     {
                         MyINIProfile.IniWriteValue("Short_Test", "Max_Threshold", Max_Threshold);
                         MyINIProfile.IniWriteValue("Short_Test", "KeyTX_Threshold", KeyTX_Threshold);
@@ -157,7 +154,7 @@ namespace ITS_Studio
                 string Threshold = MyINIDefault.IniReadValue("ShortTest", "V3IC_Threshold", V3_CDC_MODE_Define.ShortTestDefaultSpec.Threshold.Desc());
                 string KeyTXThreshold = MyINIDefault.IniReadValue("ShortTest", "V3IC_KeyTXThreshold", V3_CDC_MODE_Define.ShortTestDefaultSpec.KeyTXThreshold.Desc());
                 string KeyRXThreshold = MyINIDefault.IniReadValue("ShortTest", "V3IC_KeyRXThreshold", V3_CDC_MODE_Define.ShortTestDefaultSpec.KeyRXThreshold.Desc());
-                if (this.UI_GBV.mDev[m_iSelectedDev].LocalVariable.VarSenTest_Multi.NowStation != SensorTestStation.Lego)
+                if (UI_GBV.mDev[m_iSelectedDev].LocalVariable.VarSenTest_Multi.NowStation != SensorTestStation.Lego)
                 {
                     MyINIProfile.IniWriteValue("Short_Test", "Max_Threshold", Threshold);
                     MyINIProfile.IniWriteValue("Short_Test", "KeyTX_Threshold", KeyTXThreshold);
@@ -178,7 +175,7 @@ namespace ITS_Studio
         /// </summary>
         private void WriteDefaultFrequency()
         {
-            NotStaticVar NowVar = this.UI_GBV.mDev[m_iSelectedDev].LocalVariable;
+            NotStaticVar NowVar = UI_GBV.mDev[m_iSelectedDev].LocalVariable;
             INI_Tool MyINIProfile = new INI_Tool(NowVar.VarSenTest_Multi.strProfileAbsolutePath);
             string iniSession = "FrequencyScan_V6";
 
@@ -200,7 +197,7 @@ namespace ITS_Studio
         /// </summary>
         private void WriteDefaultChargeCurve()
         {
-            NotStaticVar NowVar = this.UI_GBV.mDev[m_iSelectedDev].LocalVariable;
+            NotStaticVar NowVar = UI_GBV.mDev[m_iSelectedDev].LocalVariable;
             INI_Tool MyINIProfile = new INI_Tool(NowVar.VarSenTest_Multi.strProfileAbsolutePath);
             string iniSession = "ChargeCurve";
 
@@ -459,13 +456,13 @@ namespace ITS_Studio
             if (e.RowIndex < 0)
                 return;
 
-            enPaintTestPattern iPattern = this.UI_GBV.mDev[m_iSelectedDev].LocalVariable.PaintTool_Var.g_NowTestPattern;
+            enPaintTestPattern iPattern = UI_GBV.mDev[m_iSelectedDev].LocalVariable.PaintTool_Var.g_NowTestPattern;
             DataGridView iSender = sender as DataGridView;
             // The handler detaches itself while it works so that the writes it makes, including
             // the reset to "3" below, do not raise CellValueChanged again and re-enter it.
             iSender.CellValueChanged -= PaintingSPEC_CellValueChanged;
 
-            this.UI_GBV.mDev[m_iSelectedDev].LocalVariable.VarSenTest_Multi.bSettingsChange = true;
+            UI_GBV.mDev[m_iSelectedDev].LocalVariable.VarSenTest_Multi.bSettingsChange = true;
 
             if (iSender[e.ColumnIndex, e.RowIndex].GetType().Equals(typeof(DataGridViewTextBoxCell)))
             {
@@ -600,7 +597,7 @@ namespace ITS_Studio
 
                 // Find returns null when no SPEC name holds "Paint_", and reading Name then throws
                 // before the empty check.
-                string SpecAttribute = this.UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.ArrTestResult[TestItemNameDefine.Painting].SPEC.Find(x => x.Name.Contains("Paint_")).Name;
+                string SpecAttribute = UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.ArrTestResult[TestItemNameDefine.Painting].SPEC.Find(x => x.Name.Contains("Paint_")).Name;
                 if (string.IsNullOrEmpty(SpecAttribute))
                 {
                     m_PaintLineBuf = string.Empty;
@@ -644,7 +641,7 @@ namespace ITS_Studio
             {
                 {
                     string _select = item.SelectedNode.Text;
-                    SpecAttribute = this.UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.ArrTestResult[TestItemNameDefine.Painting].SPEC.Find(x => x.Name.Contains("Paint_")).Name;
+                    SpecAttribute = UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.ArrTestResult[TestItemNameDefine.Painting].SPEC.Find(x => x.Name.Contains("Paint_")).Name;
                     if (string.IsNullOrEmpty(SpecAttribute))
                     {
                         m_PaintLineBuf = string.Empty;

@@ -8,7 +8,6 @@ using System.Collections.Generic;
 
 using Sunny.UI;
 using ThirdPartyTools;
-using UI_ITOOL = Windows_Studio_ITS.CommonDataBase_ITS;
 using TalvaVan;
 using CommonExt;
 

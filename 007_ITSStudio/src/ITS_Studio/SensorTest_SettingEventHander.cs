@@ -1,8 +1,6 @@
 using System;
 using System.IO;
 using System.Windows.Forms;
-using Graph3DX;
-using WindowControlTool;
 using TalvaVan;
 
 using ThirdPartyTools;

@@ -1,5 +1,5 @@
-using ITS_Studio.CommonExt;
 
+using CommonExt;
 using Sunny.UI;
 
 using System;
@@ -11,7 +11,6 @@ using System.Threading;
 using System.Windows.Forms;
 using System.Xml;
 
-using TestExtension_BaseFunctions;
 
 namespace ITS_Studio.AllForms
 {

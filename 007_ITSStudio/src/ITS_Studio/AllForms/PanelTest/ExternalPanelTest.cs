@@ -2,15 +2,9 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 
-using CommonDefine;
-using GDI_32;
-using StreamString;
 using FuncMethodCmd;
 
-using ITS_Studio.Global_Variable;
 
-using ITSToolLib;
-using BaseSocket;
 namespace ITS_Studio.AllForms.PanelTest
 {
     public partial class ExternalPanelTest : Form
