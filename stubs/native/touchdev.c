@@ -413,6 +413,7 @@ static uint32_t rng(uint32_t *s)
 static void cdc_capture(void)
 {
     int type = D.cdc_type, X = D.xch, Y = D.ych, K = D.keys > 0 ? D.keys : 0;
+    if (!D.v6) type = type == 0x03 ? 0x04 : type == 0x04 ? 0x05 : 0x01;   /* V3 types: 3 open, 4 short */
     long base, spread = cfg_int("CDC", "Spread", 120), noise = cfg_int("CDC", "Noise", 8);
     size_t mut = 0, self = 0, key = 0;
     switch (type) {
@@ -484,6 +485,35 @@ static size_t cdc_chunk(uint8_t *out, size_t len, int rid)
     out[6 + 2 * n] = sum;
     D.cursor += n;
     return len;
+}
+
+/* V3: the current part of the frame (mutual, then self, then keys) streamed as input reports
+ * [03, A3, E8, rlen, a, b, int16 LE...] of at most rlen-2 data bytes each; a/b are the row and
+ * column of the first mutual node, or the axis (0 X, 1 Y) and channel of the first self value. */
+static void cdc_stream_v3(int rlen)
+{
+    if (!D.stream || D.cursor >= D.stream_len) cdc_capture();
+    size_t end = D.cursor < D.part_end[CDC_MUTUAL] ? D.part_end[CDC_MUTUAL]
+               : D.cursor < D.part_end[CDC_SELF] ? D.part_end[CDC_SELF] : D.part_end[CDC_KEY];
+    int per = (rlen - 2) / 2, X = D.xch > 0 ? D.xch : 1;
+    if (per > (IN_LEN - 6) / 2) per = (IN_LEN - 6) / 2;
+    if (per < 1) per = 1;
+    while (D.cursor < end) {
+        uint8_t r[IN_LEN] = { 0x03, 0xA3, 0xE8, (uint8_t)rlen };
+        size_t start = D.cursor;
+        if (start < D.part_end[CDC_MUTUAL]) { r[4] = (uint8_t)(start / X); r[5] = (uint8_t)(start % X); }
+        else if (start < D.part_end[CDC_SELF]) {
+            size_t i = start - D.part_end[CDC_MUTUAL];
+            r[4] = i < (size_t)D.xch ? 0 : 1;
+            r[5] = (uint8_t)(i < (size_t)D.xch ? i : i - D.xch);
+        } else r[5] = (uint8_t)(start - D.part_end[CDC_SELF]);
+        for (int k = 0; k < per && D.cursor < end; k++, D.cursor++) {
+            uint16_t v = (uint16_t)D.stream[D.cursor];
+            r[6 + 2 * k] = v & 0xFF;
+            r[7 + 2 * k] = v >> 8;
+        }
+        emit(r);
+    }
 }
 
 /* ---------------------------------------------------------------- commands */
@@ -725,7 +755,9 @@ static int command(int cmd, const uint8_t *p, int plen)
     case 0xF2:                                             /* next CDC data ready */
         if (!D.stream || D.cursor >= D.stream_len) cdc_capture();
         return 1;
-    case 0xF3:
+    case 0xF3:                                             /* V3: CDC initial (all nodes) */
+        if (!D.v6) { cdc_init(plen >= 1 ? p[0] : 0x02); return 0; }
+        return 1;
     case 0x63: case 0x64: case 0x65: case 0x67: case 0x69: case 0x6A: case 0x6B:
     case 0x6C: case 0x6D: case 0x6E: case 0x6F:
     case 0x28: case 0x29: case 0x2A: case 0x2B:
@@ -754,6 +786,7 @@ static void handle_output(const uint8_t *buf, size_t len)
     }
     if (wlen < 1) return;
     int cmd = p[0];
+    if (rlen > 0 && cmd == 0xE8 && !D.v6) { cdc_stream_v3(rlen); return; }
     if (rlen > 0) {
         uint8_t *d = calloc(rlen > 64 ? rlen : 64, 1);
         query(cmd, p + 1, wlen - 1, d, rlen);
