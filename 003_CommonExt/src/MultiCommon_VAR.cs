@@ -93,7 +93,7 @@ namespace CommonExt
         public bool bI2CError = false;
         public bool bIsCheckI2CAddress = false;
         public bool bSPI_ERROR_RETURN_HOME = false;
-        public Panel_Info DevPanelInfo;
+        public Panel_Info DevPanelInfo = new Panel_Info();
 
         public bool bUseKernelInfo
         {

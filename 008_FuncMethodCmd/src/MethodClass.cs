@@ -431,7 +431,8 @@ namespace FuncMethodCmd
         public bool Get_FWSupportModes(out int[] arrSupportMode)
         {
             byte[] returnData;
-            bool bResult = QueryTP((int)Command.TP_CMD_0X6.R_W_FWSupportMode_68, 2, null, "FWSupportModes", out returnData);
+            // Reply: current mode, count of modes, current mode number.
+            bool bResult = QueryTP((int)Command.TP_CMD_0X6.R_W_FWSupportMode_68, 3, null, "FWSupportModes", out returnData);
             arrSupportMode = returnData.Select(x => (int)x).ToArray();
             return bResult;
         }

@@ -135,5 +135,40 @@ namespace FuncMethodCmd.Tests
             Assert.Equal("103", table.Rows[1][0]);
             Assert.False(status.IsReportNull[0]);
         }
+
+        [Fact]
+        public void DeviceInfo_ReadThroughTheV6Flow_FromTheDevice()
+        {
+            // The touch-controller stand-in (touchdev.ini: V6, 40 x 24 channels), found as the
+            // tools find it, with the V6 method set and HID flow as the console assigns them.
+            StaticVar.m_VID_Filter.Clear();
+            StaticVar.m_VID_Filter.Add(0x222A);
+            StaticVar.iNowDeviceCnts = CyveNex.Static_HID.EnumDevice(0);
+            Assert.Equal(1, StaticVar.iNowDeviceCnts);
+            CyveNex.Static_HID.SyncMaiDevInfoBuff(CyveNex.DevSyncStatus.ADD_NEW);
+
+            NotStaticVar var = new NotStaticVar();
+            CyveNex.HID_API hid = new CyveNex.HID_API();
+            GBV.GlobeClass g = new GBV(0, hid, ref var).Globe_Multi;
+            g.m_ScriptCore._DecodeMethod = new CyveNex.DecodeMethod_V6(ref var);
+            g.m_ScriptCore.AssignDECODE_Func();
+            g.m_Method_CMD = new FuncMethod_V6(g.m_ScriptCore, StaticVar.lsMain_USBDevInfo[0].stuDeviceType, ref var);
+            g.m_Flow = new CommandFlow.FlowClass_V6_HID(0, hid, ref g.m_Method_CMD);
+            g._DeviceMain = new FuncMethodCmd.V6.DeviceMain_V6(0, g.m_Flow);
+            g.m_Flow.g_OpenReadMonitor();
+            try
+            {
+                string info = "", err = "";
+                Assert.True(g._DeviceMain.Get_IC_Information(FW_MODE.AP_MODE, true, ref info, ref err), err);
+                Assert.Contains("[Protocol Version]\r\n0x06.", info);
+                Assert.Equal(40, var.Var_Multi.DevPanelInfo.iAA_X);
+                Assert.Equal(24, var.Var_Multi.DevPanelInfo.iAA_Y);
+                Assert.True(g._DeviceMain.CheckDevMode_API(FW_MODE.AP_MODE));
+            }
+            finally
+            {
+                g.m_Flow.g_StopReadMonitor(0);
+            }
+        }
     }
 }
