@@ -3,15 +3,20 @@
  * hid, setupapi, cfgmgr32) hand it every output and feature report.
  *
  * Settings: INI file named by the ITS_DEVICE_INI environment variable, default touchdev.ini
- * beside this library; without that file no device is attached. Memory: the flash (what
- * firmware was written to it) and the AP/BL mode persist in ITS_DEVICE_STATE, default the
- * settings path + ".state", so separate processes see the same device.
+ * beside this library (sections Device, Panel, Memory, CDC, Touch; see that file); without the
+ * file no device is attached. Memory: the flash (what firmware was written to it) and the AP/BL
+ * mode persist in ITS_DEVICE_STATE, default the settings path + ".state", so separate processes
+ * see the same device. Versions, MCU and protocol come from the firmware's information block in
+ * flash (at MappingAddress) once one was written, else from the settings.
  *
  * Framing (report 0x03, 64 bytes): request [03, A3, wlen, rlen, cmd, data...]; a long request
  * (reports 0x07..0x0A) is [id, A3, wlen lo, wlen hi, rlen lo, rlen hi, cmd, data...]. A query
- * (rlen > 0) is answered by input report [03, A3, cmd, rlen, data...]; commands that take time
- * (CDC, CRC, flash, parameters) are acknowledged by [03, A3, cmd, 00, AC]. CDC frames are read
- * back through feature reports 0x07..0x0A: [id, A3, x lo, x hi, y lo, y hi, int16 LE..., sum]. */
+ * (rlen > 0) is answered by input report [03, A3, cmd, rlen, data...]; an answer longer than a
+ * report is announced by [03, A4, cmd, len lo, len hi] and read as a feature report. Commands
+ * that take time (CDC, CRC, flash, parameters) are acknowledged by [03, A3, cmd, 00, AC].
+ * V6 CDC frames are read through feature reports 0x07..0x0A: [id, A3, x lo, x hi, y lo, y hi,
+ * int16 LE..., sum]; V3 CDC frames come as input reports [03, A3, E8, rlen, row, col, int16 LE...].
+ * Touch frames: report 0x48 while in the reporting mode (see [Touch]). */
 #define _GNU_SOURCE
 #include <stdio.h>
 #include <stdlib.h>
