@@ -181,10 +181,10 @@ namespace LogAnalysis.Tests
         public void Reader_GroupsRecordsIntoFrames_AndTurnsSwappedRecordsBack()
         {
             CDC_Replay rp = Load("pen.1.csv",
-                "MCU Type,2326\r\nX Channel,3\r\nY Channel,2\r\nKey Amounts,0\r\n" +
-                "Frame,7,0\r\nMC,3,2,False\r\n1,2,3\r\n4,5,6\r\nPEN_X,3,2,False\r\n10,11,12\r\n13,14,15\r\n" +
-                "PEN_Y,2,3,True\r\n20,21,22\r\n23,24,25\r\n" +
-                "Frame,8,16\r\nMC,3,2,False\r\n7,8,9\r\n10,11,12\r\n");
+                "7=2326;\r\n8=3;\r\n9=2;\r\n12=0;\r\n" +
+                "F=7;T=0;D=0;X=3;Y=2;S=0;V=1,2,3,4,5,6;\r\nF=7;T=0;D=3;X=3;Y=2;S=0;V=10,11,12,13,14,15;\r\n" +
+                "F=7;T=0;D=4;X=2;Y=3;S=1;V=20,21,22,23,24,25;\r\n" +
+                "F=8;T=16;D=0;X=3;Y=2;S=0;V=7,8,9,10,11,12;\r\n");
             CDC_Replay.PlayBar_Var bar = rp.LocalVariable._PlayBar_VAR[0];
 
             Assert.True(rp.m_AllLogs.Values.Single().isValidFile);

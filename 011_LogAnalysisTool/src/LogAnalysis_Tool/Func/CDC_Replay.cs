@@ -14,11 +14,8 @@ namespace LogAnalysis_Tool.Func
     /// WriteRawData). A record file starts with the log info, one CDC_INFO_TAG per line, where X
     /// Channel, Y Channel and Key Amounts are the sizes given to CreateCdcHandle. Each
     /// WriteRawData call then adds one record; the records of one frame_id make one frame.
-    /// .cdc: info "tag=value;" (the tag as its number), record
-    ///       "F=frame_id;T=time_ms;D=data_type;X=x;Y=y;S=swap_xy(0/1);V=v,v,...;".
-    /// .csv: info "tag description,value", frame "Frame,frame_id,time_ms", record
-    ///       "data type name (CDC_DATA_TYPE without CDC_DATA_),x,y,swap_xy" and then the x*y values
-    ///       on the lines that follow.
+    /// Info lines are "tag=value;" (the tag as its number, as format_str_helper gives it), records
+    /// "F=frame_id;T=time_ms;D=data_type;X=x;Y=y;S=swap_xy(0/1);V=v,v,...;".
     /// Values run x per row; a record written with swap_xy holds them y per column and is turned
     /// back here, e.g. pen Y (x = Y channels, y = terms) is kept term by term. The short-line
     /// records (SC_LK_X/Y) and delta messages have no place in a replay frame and are skipped.
@@ -117,56 +114,13 @@ namespace LogAnalysis_Tool.Func
             return SetResult(filename, info, records);
         }
 
+        /// <summary>
+        /// The .csv files are the later files of the same recording (RecordFile_Header names the
+        /// first file .cdc and the following ones .N.csv), written the same way.
+        /// </summary>
         public bool Load_RecordFile_CSV(string filename)
         {
-            Dictionary<string, CDC.CDC_INFO_TAG> labels = new Dictionary<string, CDC.CDC_INFO_TAG>();
-            foreach (CDC.CDC_INFO_TAG tag in Enum.GetValues(typeof(CDC.CDC_INFO_TAG)))
-                labels[Utility.GetDescriptionFromEnumValue(tag)] = tag;
-
-            Dictionary<CDC.CDC_INFO_TAG, string> info = new Dictionary<CDC.CDC_INFO_TAG, string>();
-            List<CdcRecord> records = new List<CdcRecord>();
-            int frame_id = 0;
-            double time = 0;
-            CdcRecord rec = null;
-
-            foreach (string line in GetLines(filename))
-            {
-                string str = line.Trim();
-                if (str == "")
-                    continue;
-                // Lines after a record header are its values until x*y of them are read.
-                if (rec != null && rec.Val.Count < rec.iX * rec.iY)
-                {
-                    if (!AddValues(str, rec.Val) || rec.Val.Count > rec.iX * rec.iY)
-                        return SetResult(filename, null, null);
-                    continue;
-                }
-                string[] cells = str.Split(',');
-                CDC.CDC_DATA_TYPE type;
-                if (cells[0] == "Frame")
-                {
-                    if (cells.Length < 3 || !int.TryParse(cells[1], out frame_id) || !double.TryParse(cells[2], out time))
-                        return SetResult(filename, null, null);
-                }
-                else if (Enum.TryParse("CDC_DATA_" + cells[0], out type) && cells.Length >= 3)
-                {
-                    rec = new CdcRecord();
-                    rec.iFrameId = frame_id;
-                    rec.dTime = time;
-                    rec.DataType = type;
-                    if (!int.TryParse(cells[1], out rec.iX) || !int.TryParse(cells[2], out rec.iY))
-                        return SetResult(filename, null, null);
-                    rec.bSwap = cells.Length > 3 && cells[3].Trim().ToLower() == "true";
-                    records.Add(rec);
-                }
-                else if (cells.Length >= 2 && labels.ContainsKey(cells[0]))
-                {
-                    info[labels[cells[0]]] = str.Substring(cells[0].Length + 1);
-                }
-            }
-            if (rec != null && rec.Val.Count != rec.iX * rec.iY)
-                return SetResult(filename, null, null);
-            return SetResult(filename, info, records);
+            return Load_RecordFile_CDC(filename);
         }
 
         private IEnumerable<string> GetLines(string filename)
