@@ -178,6 +178,18 @@ namespace CommonExt
         Coordinate_Roughness,
         [System.ComponentModel.Description("ITEM_NAME:FrequencyScan_SetDump1:NULL")]
         FrequencyScan_SetDump1,
+        [System.ComponentModel.Description("ITEM_NAME:Raw_Data_Check:NULL")]
+        Raw_Data_Check,
+        [System.ComponentModel.Description("ITEM_NAME:Factory_Test:NULL")]
+        Factory_Test,
+        [System.ComponentModel.Description("ITEM_NAME:NonTouch_Rawdata:NULL")]
+        NonTouch_Rawdata,
+        [System.ComponentModel.Description("ITEM_NAME:Self_Baseline:NULL")]
+        Self_Baseline,
+        [System.ComponentModel.Description("ITEM_NAME:Touch_Rawdata:NULL")]
+        Touch_Rawdata,
+        [System.ComponentModel.Description("ITEM_NAME:MULTI_ID_TEST:NULL")]
+        _MULTI_ID_TEST_,
     }
 
     public struct Save_Info

@@ -164,6 +164,7 @@ namespace Sunny.UI
         public Color ButtonRectPressColor { get; set; }
         public int ButtonSymbol { get; set; }
         public Color ScrollBarColor { get; set; }
+        public bool ShowText { get; set; }
         public UIStyle Style { get; set; }
         public bool StyleCustomMode { get; set; }
         public Rectangle ZoomScaleRect { get; set; }

@@ -174,7 +174,6 @@ namespace Sunny.UI
         public string Watermark { get; set; }
         public Color WatermarkColor { get; set; }
         public Color WatermarkActiveColor { get; set; }
-        public bool ShowText { get; set; }
         public void AppendText(string text) { edit.AppendText(text); }
         public void Clear() { edit.Clear(); }
         public double DoubleValue

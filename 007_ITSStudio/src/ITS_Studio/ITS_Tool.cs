@@ -111,7 +111,7 @@ namespace ITS_Studio
             fmSensorTestSetting = new SensorTest_Setting();
             fmSensorTestSetting.SelectedDev = 0;
             fmSensorTestSetting.fmSenTest_Detail = fmSenTest_Detail;
-            fmSensorTestSetting.Initial_treeView(TestItemNameDefine.FW_Upgrade);
+            fmSensorTestSetting.Initial_treeView(TestItemNameDefine.enUpgrade);
             fmSensorTestSetting.ShowDialog(this);
         }
 

@@ -14,7 +14,7 @@ namespace ITS_Studio
         {
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
-            StaticVar.g_Lang = enLangTable.EN;
+            StaticVar.g_Lang = enLangTable.LANG_ENGLISH;
             Application.Run(new ITS_Tool(args.Length > 0 ? args[0] : ""));
         }
     }

@@ -34,7 +34,7 @@ namespace ITS_Studio
         private void UpdatePanelInfoGrid(bool isReadPIDFromCommand, string sPIDFromCommand)
         {
             int iIndex = 0;
-            List<MultiSenTest_VAR._SPEC_> TestINFO = UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.ArrTestResult[TestItemNameDefine._PanelInfo_].SPEC;
+            List<MultiSenTest_VAR._SPEC_> TestINFO = UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.ArrTestResult[TestItemNameDefine.enPanel_Info].SPEC;
             string ICTypeString = UI_GBV.mDev[m_iSelectedDev].LocalVariable.Var_Multi.DevPanelInfo.MCU;
             // The MCU name goes through ILI2133_To_ILI2132S before it is stored, so the grid can
             // show a different IC name from the raw panel info.
@@ -109,34 +109,34 @@ namespace ITS_Studio
 
                 switch (item)
                 {
-                    case enOP_Mode.AUTO_FAIL_STOP:
+                    case enOP_Mode.TestFailStop:
                         swTestFailStop.Active = value;
                         break;
-                    case enOP_Mode.START_AUTO_TEST:
+                    case enOP_Mode.ToolStart_AutoTest:
                         swToolStart_AutoTest.Active = value;
                         break;
-                    case enOP_Mode.AUTO_DONE_FAIL_STOP:
+                    case enOP_Mode.TestAllDone_FailStop:
                         swTestAllDone_FailStop.Active = value;
                         break;
-                    case enOP_Mode.AUTO_DONE_FAIL_CLOSE:
+                    case enOP_Mode.TestAllDone_FailClose:
                         swTestAllDone_FailClose.Active = value;
                         break;
-                    case enOP_Mode.AUTO_DONE_PASS_CLOSE:
+                    case enOP_Mode.TestAllDone_PassClose:
                         swTestAllDone_PassClose.Active = value;
                         break;
-                    case enOP_Mode.AUTO_DONE_PWR_DOWN:
+                    case enOP_Mode.TestFinishPwrDown:
                         swTestFinishPwrDown.Active = value;
                         break;
                     case enOP_Mode.BARCODE_FORCE_FOCUS:
                         swBarcodeWaitForTest.Active = value;
                         break;
-                    case enOP_Mode.IF_I2C_DEVICE:
+                    case enOP_Mode.I2CDetect:
                         swI2CDetect.Active = value;
                         break;
                     case enOP_Mode.MP_RESULT_FROM_FILE:
                         swOPModeReadMPResult.Active = value;
                         break;
-                    case enOP_Mode.SHOW_TEST_DETAIL:
+                    case enOP_Mode.ShowTestDetail:
                         // SHOW_TEST_DETAIL is the one switch that defaults to on when its key is
                         // empty. An explicit "False" still turns it off.
                         if (data != "")
@@ -148,16 +148,16 @@ namespace ITS_Studio
                             swShowTestDetail.Active = true;
                         }
                         break;
-                    case enOP_Mode.SHOW_INFOVIEWER:
+                    case enOP_Mode.ShowTestInfoViewer:
                         swShowTestInfoViewer.Active = value;
                         break;
-                    case enOP_Mode.SHOW_ERROR_CODE:
+                    case enOP_Mode.ShowTestErrorCode:
                         swShowTestErrorCode.Active = value;
                         break;
-                    case enOP_Mode.SHOW_WATERMARK:
+                    case enOP_Mode.ShowBarCodeScanWaterMark:
                         swShowBarcodeScanWaterMark.Active = value;
                         break;
-                    case enOP_Mode.SHOW_ICPRODUCTION:
+                    case enOP_Mode.ShowProductionInfo:
                         swShowICProductionInfo.Active = value;
                         break;
                     case enOP_Mode.SHOW_OPHINT:
@@ -171,13 +171,13 @@ namespace ITS_Studio
 
             group = "Report";
             tbReportPath.Text = UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.GetMainSetValue(group, enReport.Path.ToString());
-            cbAbsoluteRelativePath.SelectedItem = UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.GetMainSetValue(group, enReport.isAbsolute.ToString());
-            textBox_BarcodeLength.Text = UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.GetMainSetValue(group, enReport.Barcod_Length.ToString());
-            textBox_BarcodeSpecFormat.Text = UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.GetMainSetValue(group, enReport.BarcodeSpecFormat.ToString());
-            textBox_ScanInterval.Text = UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.GetMainSetValue(group, enReport.BarcodeScanDelay.ToString());
+            cbAbsoluteRelativePath.SelectedItem = UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.GetMainSetValue(group, enReport.PathRule.ToString());
+            textBox_BarcodeLength.Text = UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.GetMainSetValue(group, enReport.Barcode_Length.ToString());
+            textBox_BarcodeSpecFormat.Text = UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.GetMainSetValue(group, enReport.Barcode_SpecifiedFormat.ToString());
+            textBox_ScanInterval.Text = UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.GetMainSetValue(group, enReport.Barcode_ScanInterval.ToString());
             // The folder and report rule numbers use Convert.ToInt32, so an empty or non-numeric
             // value throws. A null value gives 0.
-            iFolderRuleNumber = Convert.ToInt32(UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.GetMainSetValue(group, enReport.ReportFolder_Rule.ToString()));
+            iFolderRuleNumber = Convert.ToInt32(UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.GetMainSetValue(group, enReport.ReportFolderRule.ToString()));
             iReportRuleNumber = Convert.ToInt32(UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.GetMainSetValue(group, enReport.ReportData_Rule.ToString()));
 
 
@@ -372,7 +372,7 @@ namespace ITS_Studio
                                     if (!strLine.Name.Contains("Channel"))
                                     {
                                         //如果是數值格式(非enum) 且 辨識TH值的關鍵字，有過main set沒有指定TH，會出現空值，這裡做check
-                                        if (SpecValue == "" && strLine.Format == enSPECFormat.NUMBER)
+                                        if (SpecValue == "" && strLine.Format == enSPECFormat.Number)
                                         {
                                             // An empty NUMBER threshold falls back to the spec's
                                             // dMax or dMin, so the profile never holds a blank
@@ -461,11 +461,11 @@ namespace ITS_Studio
                 {
                     string group = "Panel_Info";
                     int shortVM = Convert.ToInt32(UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.GetMainSetValue(group, enPanel_Info.Short_VoltageMode.ToString()));
-                    int PenType = Convert.ToInt32(UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.GetMainSetValue(group, enPanel_Info.Pen_Type.ToString()));
+                    int PenType = Convert.ToInt32(UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.GetMainSetValue(group, enPanel_Info.PenType.ToString()));
                     string ChSpec = "";
                     if(!m_LATool.Write_TestItem_Spec_toProfile(UI_GBV.mDev[m_iSelectedDev].LocalVariable.VarSenTest_Multi.strProfileAbsolutePath, shortVM, PenType, ref ChSpec))
                     {
-                        if (StaticVar.g_Lang == enLangTable.LangTable_CHT || StaticVar.g_Lang == enLangTable.LangTable_CHS)
+                        if (StaticVar.g_Lang == enLangTable.LANG_TRADITIONAL_CHINESE || StaticVar.g_Lang == enLangTable.LANG_SIMPLIFIED_CHINESE)
                         {
                             MyUIPage.ShowInfoDialog("WARNING", ChSpec + "\r\n請檢查profile內容是否正確", UIStyle.Orange, false);
                             // For Chinese UI languages the method returns after the localized

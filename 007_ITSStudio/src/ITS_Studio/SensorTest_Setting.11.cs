@@ -43,8 +43,8 @@ namespace ITS_Studio
 
             switch (TestName)
             {
-                case TestItemNameDefine.Mutual_Open:
-                case TestItemNameDefine.Mutual_Short:
+                case TestItemNameDefine.enOpenTest:
+                case TestItemNameDefine.enShortTest:
                     // At the ArrayTest station the open and short tests do not apply. Their whole
                     // section is erased so a stale Enable key cannot survive in the profile.
                     if (UI_GBV.mDev[m_iSelectedDev].m_GBV.Globe_Multi.m_Flow.LocalVariable.VarSenTest_Multi.NowStation == SensorTestStation.ArrayTest)
@@ -127,13 +127,13 @@ namespace ITS_Studio
             #region -> Detail
             // These lookups assume each named entry exists. An index of -1 would throw on the
             // indexer.
-            int iSPEC_Index = PageSPEC.FindIndex(x => x.Name ==INI_Name_FW_Verify.FW_Image_Path.ToString());
+            int iSPEC_Index = PageSPEC.FindIndex(x => x.Name ==INI_Name_FW_Verify.Path.ToString());
             FWupgradePath.Text = PageSPEC[iSPEC_Index].dtValue.Rows[0][0].ToString();
 
             iSPEC_Index = PageSPEC.FindIndex(x => x.Name ==INI_Name_FW_Verify.Force_Upgrade.ToString());
             chk_Force_Upgrade.Checked = PageSPEC[iSPEC_Index].bTestEn;
 
-            iSPEC_Index = PageSPEC.FindIndex(x => x.Name ==INI_Name_FW_Verify.FW_Check_Only.ToString());
+            iSPEC_Index = PageSPEC.FindIndex(x => x.Name ==INI_Name_FW_Verify.FW_CheckOnly.ToString());
             chk_FW_CheckOnly.Checked = PageSPEC[iSPEC_Index].bTestEn;
 
             string AP_ICType = UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.GetMainSetValue("IC_Verify", "IC_Type");
@@ -158,7 +158,7 @@ namespace ITS_Studio
                 }
                 // The image path already has its own text box, so it is kept out of the grid to
                 // avoid two editors for one value.
-                if (PageSPEC[i].Name ==INI_Name_FW_Verify.FW_Image_Path.ToString())
+                if (PageSPEC[i].Name ==INI_Name_FW_Verify.Path.ToString())
                 {
                     continue;
                 }
@@ -201,7 +201,7 @@ namespace ITS_Studio
             GroupBox_Bridge.Enabled = isI2C;
 
             #region -> Detail
-            iSPEC_Index = PageSPEC.FindIndex(x => x.Name ==INI_Name_GPIOTest.UART_TEST.ToString());
+            iSPEC_Index = PageSPEC.FindIndex(x => x.Name ==INI_Name_GPIOTest.UART_Test.ToString());
             chk_UART_Test.Checked = PageSPEC[iSPEC_Index].bTestEn;
 
             // Lists are cleared first because the page can be filled again. Without this, AddRange
@@ -223,15 +223,15 @@ namespace ITS_Studio
             {
                 if (UI_GBV.mDev[m_iSelectedDev].LocalVariable.Var_Multi.Protocol_VerNum >= Ver.AP_604)
                 {
-                    iSPEC_Index = PageSPEC.FindIndex(x => x.Name ==INI_Name_GPIOTest.SENSOR_ID_TEST.ToString());
+                    iSPEC_Index = PageSPEC.FindIndex(x => x.Name ==INI_Name_GPIOTest.SensorID_Test.ToString());
                     chk_SensorID_Test.Checked = PageSPEC[iSPEC_Index].bTestEn;
                     chk_SensorID_Test.Enabled = true;
 
-                    iSPEC_Index = PageSPEC.FindIndex(x => x.Name ==INI_Name_GPIOTest.BITMASK.ToString());
+                    iSPEC_Index = PageSPEC.FindIndex(x => x.Name ==INI_Name_GPIOTest.SensorID_BitMask.ToString());
                     txt_BitMask.Text = PageSPEC[iSPEC_Index].dtValue.Rows[0][0].ToString();
                     txt_BitMask.Enabled = true;
 
-                    iSPEC_Index = PageSPEC.FindIndex(x => x.Name ==INI_Name_GPIOTest.SENSOR_ID.ToString());
+                    iSPEC_Index = PageSPEC.FindIndex(x => x.Name ==INI_Name_GPIOTest.SensorID_Test.ToString());
                     txt_SensorID.Text = PageSPEC[iSPEC_Index].dtValue.Rows[0][0].ToString();
                     txt_SensorID.Enabled = true;
                 }
@@ -247,47 +247,47 @@ namespace ITS_Studio
 
                 GroupBox_Bridge.Visible = true;
 
-                iSPEC_Index = PageSPEC.FindIndex(x => x.Name ==INI_Name_GPIOTest.TOUCH_EN.ToString());
+                iSPEC_Index = PageSPEC.FindIndex(x => x.Name ==INI_Name_GPIOTest.I2C_Touch_EN.ToString());
                 CB_I2C_Touch_EN.Items.AddRange(PageSPEC[iSPEC_Index].lsComBox);
                 // SelectedItem only takes effect if ComboBoxSelect is one of the items just added;
                 // otherwise nothing is selected.
                 CB_I2C_Touch_EN.SelectedItem = PageSPEC[iSPEC_Index].ComboBoxSelect;
                 CB_I2C_Touch_EN.Enabled = false;
 
-                iSPEC_Index = PageSPEC.FindIndex(x => x.Name ==INI_Name_GPIOTest.GPIO0.ToString());
+                iSPEC_Index = PageSPEC.FindIndex(x => x.Name ==INI_Name_GPIOTest.I2C_GPIO_0.ToString());
                 CB_I2C_GPIO_0.Items.AddRange(PageSPEC[iSPEC_Index].lsComBox);
                 CB_I2C_GPIO_0.SelectedItem = PageSPEC[iSPEC_Index].ComboBoxSelect;
                 CB_I2C_GPIO_0.Enabled = false;
 
-                iSPEC_Index = PageSPEC.FindIndex(x => x.Name ==INI_Name_GPIOTest.GPIO1.ToString());
+                iSPEC_Index = PageSPEC.FindIndex(x => x.Name ==INI_Name_GPIOTest.I2C_GPIO_1.ToString());
                 CB_I2C_GPIO_1.Items.AddRange(PageSPEC[iSPEC_Index].lsComBox);
                 CB_I2C_GPIO_1.SelectedItem = PageSPEC[iSPEC_Index].ComboBoxSelect;
                 CB_I2C_GPIO_1.Enabled = false;
 
-                iSPEC_Index = PageSPEC.FindIndex(x => x.Name ==INI_Name_GPIOTest.INT.ToString());
+                iSPEC_Index = PageSPEC.FindIndex(x => x.Name ==INI_Name_GPIOTest.I2C_INT.ToString());
                 CB_I2C_INT.Items.AddRange(PageSPEC[iSPEC_Index].lsComBox);
                 CB_I2C_INT.SelectedItem = PageSPEC[iSPEC_Index].ComboBoxSelect;
 
-                iSPEC_Index = PageSPEC.FindIndex(x => x.Name == INI_Name_GPIOTest.Reset.ToString());
+                iSPEC_Index = PageSPEC.FindIndex(x => x.Name == INI_Name_GPIOTest.I2C_Reset.ToString());
                 CB_I2C_Reset.Items.AddRange(PageSPEC[iSPEC_Index].lsComBox);
                 CB_I2C_Reset.SelectedItem = PageSPEC[iSPEC_Index].ComboBoxSelect;
 
-                iSPEC_Index = PageSPEC.FindIndex(x => x.Name ==INI_Name_GPIOTest.TOUCH_EN_BridgePin.ToString());
+                iSPEC_Index = PageSPEC.FindIndex(x => x.Name ==INI_Name_GPIOTest.I2C_Touch_EN_BridgePin.ToString());
                 CB_I2C_Touch_EN_BridgePin.Items.AddRange(PageSPEC[iSPEC_Index].lsComBox);
                 CB_I2C_Touch_EN_BridgePin.SelectedItem = PageSPEC[iSPEC_Index].ComboBoxSelect;
                 CB_I2C_Touch_EN_BridgePin.Enabled = false;
 
-                iSPEC_Index = PageSPEC.FindIndex(x => x.Name ==INI_Name_GPIOTest.GPIO0_BridgePin.ToString());
+                iSPEC_Index = PageSPEC.FindIndex(x => x.Name ==INI_Name_GPIOTest.I2C_GPIO_0_BridgePin.ToString());
                 CB_I2C_GPIO_0_BridgePin.Items.AddRange(PageSPEC[iSPEC_Index].lsComBox);
                 CB_I2C_GPIO_0_BridgePin.SelectedItem = PageSPEC[iSPEC_Index].ComboBoxSelect;
                 CB_I2C_GPIO_0_BridgePin.Enabled = false;
 
-                iSPEC_Index = PageSPEC.FindIndex(x => x.Name ==INI_Name_GPIOTest.GPIO1_BridgePin.ToString());
+                iSPEC_Index = PageSPEC.FindIndex(x => x.Name ==INI_Name_GPIOTest.I2C_GPIO_1_BridgePin.ToString());
                 CB_I2C_GPIO_1_BridgePin.Items.AddRange(PageSPEC[iSPEC_Index].lsComBox);
                 CB_I2C_GPIO_1_BridgePin.SelectedItem = PageSPEC[iSPEC_Index].ComboBoxSelect;
                 CB_I2C_GPIO_1_BridgePin.Enabled = false;
 
-                iSPEC_Index = PageSPEC.FindIndex(x => x.Name ==INI_Name_GPIOTest.INT_BridgePin.ToString());
+                iSPEC_Index = PageSPEC.FindIndex(x => x.Name ==INI_Name_GPIOTest.I2C_INT_BridgePin.ToString());
                 CB_I2C_INT_BridgePin.Items.AddRange(PageSPEC[iSPEC_Index].lsComBox);
                 CB_I2C_INT_BridgePin.SelectedItem = PageSPEC[iSPEC_Index].ComboBoxSelect;
 
@@ -299,59 +299,59 @@ namespace ITS_Studio
             {
                 // From AP_607 on, every pin selector is editable and the sensor ID fields are
                 // always loaded.
-                iSPEC_Index = PageSPEC.FindIndex(x => x.Name==INI_Name_GPIOTest.SENSOR_ID_TEST.ToString());
+                iSPEC_Index = PageSPEC.FindIndex(x => x.Name==INI_Name_GPIOTest.SensorID_Test.ToString());
                 chk_SensorID_Test.Checked = PageSPEC[iSPEC_Index].bTestEn;
                 chk_SensorID_Test.Enabled = true;
 
-                iSPEC_Index = PageSPEC.FindIndex(x => x.Name==INI_Name_GPIOTest.BITMASK.ToString());
+                iSPEC_Index = PageSPEC.FindIndex(x => x.Name==INI_Name_GPIOTest.SensorID_BitMask.ToString());
                 txt_BitMask.Text = PageSPEC[iSPEC_Index].dtValue.Rows[0][0].ToString();
                 txt_BitMask.Enabled = true;
 
-                iSPEC_Index = PageSPEC.FindIndex(x => x.Name==INI_Name_GPIOTest.SENSOR_ID.ToString());
+                iSPEC_Index = PageSPEC.FindIndex(x => x.Name==INI_Name_GPIOTest.SensorID_Test.ToString());
                 txt_SensorID.Text = PageSPEC[iSPEC_Index].dtValue.Rows[0][0].ToString();
                 txt_SensorID.Enabled = true;
 
                 GroupBox_Bridge.Visible = true;
 
-                iSPEC_Index = PageSPEC.FindIndex(x => x.Name==INI_Name_GPIOTest.TOUCH_EN.ToString());
+                iSPEC_Index = PageSPEC.FindIndex(x => x.Name==INI_Name_GPIOTest.I2C_Touch_EN.ToString());
                 CB_I2C_Touch_EN.Items.AddRange(PageSPEC[iSPEC_Index].lsComBox);
                 CB_I2C_Touch_EN.SelectedItem = PageSPEC[iSPEC_Index].ComboBoxSelect;
                 CB_I2C_Touch_EN.Enabled = true;
 
-                iSPEC_Index = PageSPEC.FindIndex(x => x.Name==INI_Name_GPIOTest.GPIO0.ToString());
+                iSPEC_Index = PageSPEC.FindIndex(x => x.Name==INI_Name_GPIOTest.I2C_GPIO_0.ToString());
                 CB_I2C_GPIO_0.Items.AddRange(PageSPEC[iSPEC_Index].lsComBox);
                 CB_I2C_GPIO_0.SelectedItem = PageSPEC[iSPEC_Index].ComboBoxSelect;
                 CB_I2C_GPIO_0.Enabled = true;
 
-                iSPEC_Index = PageSPEC.FindIndex(x => x.Name==INI_Name_GPIOTest.GPIO1.ToString());
+                iSPEC_Index = PageSPEC.FindIndex(x => x.Name==INI_Name_GPIOTest.I2C_GPIO_1.ToString());
                 CB_I2C_GPIO_1.Items.AddRange(PageSPEC[iSPEC_Index].lsComBox);
                 CB_I2C_GPIO_1.SelectedItem = PageSPEC[iSPEC_Index].ComboBoxSelect;
                 CB_I2C_GPIO_1.Enabled = true;
 
-                iSPEC_Index = PageSPEC.FindIndex(x => x.Name==INI_Name_GPIOTest.INT.ToString());
+                iSPEC_Index = PageSPEC.FindIndex(x => x.Name==INI_Name_GPIOTest.I2C_INT.ToString());
                 CB_I2C_INT.Items.AddRange(PageSPEC[iSPEC_Index].lsComBox);
                 CB_I2C_INT.SelectedItem = PageSPEC[iSPEC_Index].ComboBoxSelect;
 
-                iSPEC_Index = PageSPEC.FindIndex(x => x.Name==INI_Name_GPIOTest.Reset.ToString());
+                iSPEC_Index = PageSPEC.FindIndex(x => x.Name==INI_Name_GPIOTest.I2C_Reset.ToString());
                 CB_I2C_Reset.Items.AddRange(PageSPEC[iSPEC_Index].lsComBox);
                 CB_I2C_Reset.SelectedItem = PageSPEC[iSPEC_Index].ComboBoxSelect;
 
-                iSPEC_Index = PageSPEC.FindIndex(x => x.Name==INI_Name_GPIOTest.TOUCH_EN_BridgePin.ToString());
+                iSPEC_Index = PageSPEC.FindIndex(x => x.Name==INI_Name_GPIOTest.I2C_Touch_EN_BridgePin.ToString());
                 CB_I2C_Touch_EN_BridgePin.Items.AddRange(PageSPEC[iSPEC_Index].lsComBox);
                 CB_I2C_Touch_EN_BridgePin.SelectedItem = PageSPEC[iSPEC_Index].ComboBoxSelect;
                 CB_I2C_Touch_EN_BridgePin.Enabled = true;
 
-                iSPEC_Index = PageSPEC.FindIndex(x => x.Name==INI_Name_GPIOTest.GPIO0_BridgePin.ToString());
+                iSPEC_Index = PageSPEC.FindIndex(x => x.Name==INI_Name_GPIOTest.I2C_GPIO_0_BridgePin.ToString());
                 CB_I2C_GPIO_0_BridgePin.Items.AddRange(PageSPEC[iSPEC_Index].lsComBox);
                 CB_I2C_GPIO_0_BridgePin.SelectedItem = PageSPEC[iSPEC_Index].ComboBoxSelect;
                 CB_I2C_GPIO_0_BridgePin.Enabled = true;
 
-                iSPEC_Index = PageSPEC.FindIndex(x => x.Name==INI_Name_GPIOTest.GPIO1_BridgePin.ToString());
+                iSPEC_Index = PageSPEC.FindIndex(x => x.Name==INI_Name_GPIOTest.I2C_GPIO_1_BridgePin.ToString());
                 CB_I2C_GPIO_1_BridgePin.Items.AddRange(PageSPEC[iSPEC_Index].lsComBox);
                 CB_I2C_GPIO_1_BridgePin.SelectedItem = PageSPEC[iSPEC_Index].ComboBoxSelect;
                 CB_I2C_GPIO_1_BridgePin.Enabled = true;
 
-                iSPEC_Index = PageSPEC.FindIndex(x => x.Name==INI_Name_GPIOTest.INT_BridgePin.ToString());
+                iSPEC_Index = PageSPEC.FindIndex(x => x.Name==INI_Name_GPIOTest.I2C_INT_BridgePin.ToString());
                 CB_I2C_INT_BridgePin.Items.AddRange(PageSPEC[iSPEC_Index].lsComBox);
                 CB_I2C_INT_BridgePin.SelectedItem = PageSPEC[iSPEC_Index].ComboBoxSelect;
 
@@ -362,7 +362,7 @@ namespace ITS_Studio
 
             // The pin ID group is enabled only when the spec defines ID_PIN, whatever the earlier
             // SPI_V2 check set.
-            iSPEC_Index = PageSPEC.FindIndex(x => x.Name ==INI_Name_GPIOTest.ID_PIN.ToString());
+            iSPEC_Index = PageSPEC.FindIndex(x => x.Name ==INI_Name_GPIOTest.ID_Pin_Test.ToString());
             groupBox_PinID.Enabled = iSPEC_Index == -1 ? false : true;
             if (iSPEC_Index != -1)
             {
@@ -484,15 +484,15 @@ namespace ITS_Studio
                 dr["Name"] = specItem.Name;
                 switch (specItem.Format)
                 {
-                    case enSPECFormat.dec:
+                    case enSPECFormat.Int_DEC:
                         dr["Value"] = Convert.ToDouble(specItem.dtValue.Rows[0][0].ToString());
                         break;
-                    case enSPECFormat.hex:
+                    case enSPECFormat._Hex:
                         // Hex values are parsed base 16 and stored as numbers, so "1F" is shown as
                         // 31.
                         dr["Value"] = Convert.ToInt32(specItem.dtValue.Rows[0][0].ToString(), 16);
                         break;
-                    case enSPECFormat.str:
+                    case enSPECFormat._String:
                         // A string is assigned to a double column here, so it must still parse as
                         // a number.
                         dr["Value"] = specItem.dtValue.Rows[0][0].ToString();

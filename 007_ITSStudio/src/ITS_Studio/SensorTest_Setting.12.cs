@@ -160,7 +160,7 @@ namespace ITS_Studio
 				{
 					this.chkEnablePattern.Checked = Page_ShortTestItem.SPEC[i].bTestEn;
 				}
-				if (Page_ShortTestItem.SPEC[i].Name == INI_Name_ShortTest.Switch_Pattern_Test.ToString())
+				if (Page_ShortTestItem.SPEC[i].Name == INI_Name_ShortTest.PatternEnable.ToString())
 				{
 					this.chkEnableHopping.Checked = Page_ShortTestItem.SPEC[i].bTestEn;
 				}
@@ -177,18 +177,18 @@ namespace ITS_Studio
 					Row["Name"] = Page_ShortTestItem.SPEC[i].Name;
 					switch (Page_ShortTestItem.SPEC[i].Format)
 					{
-					case enSPECFormat.bool_Style:
+					case enSPECFormat._Bool:
 						Row["Value"] = Page_ShortTestItem.SPEC[i].bTestEn;
 						break;
-					case enSPECFormat.Double_Style:
+					case enSPECFormat._Double:
 						Row["Value"] = Convert.ToDouble(Page_ShortTestItem.SPEC[i].dtValue.Rows[0][0].ToString());
 						break;
-					case enSPECFormat.Hex_Style:
+					case enSPECFormat._Hex:
 						// Hex limits are stored without a prefix and read in base 16, e.g. "1F"
 						// becomes 31.
 						Row["Value"] = Convert.ToInt32(Page_ShortTestItem.SPEC[i].dtValue.Rows[0][0].ToString(), 16);
 						break;
-					case enSPECFormat.String_Style:
+					case enSPECFormat._String:
 						Row["Value"] = Page_ShortTestItem.SPEC[i].dtValue.Rows[0][0].ToString();
 						break;
 					}
@@ -275,17 +275,17 @@ namespace ITS_Studio
 			// Each test item that can be opened needs an entry here. SwitchPages looks items up
 			// directly, so a missing one throws.
 			this.Page_TestFunc = new Dictionary<TestItemNameDefine, SensorTest_Setting.function>();
-			this.Page_TestFunc.Add(TestItemNameDefine.Gpio_Test, new function(this.Page_GpioTest));
-			this.Page_TestFunc.Add(TestItemNameDefine.Open_Test, new function(this.Page_OpenTest));
-			this.Page_TestFunc.Add(TestItemNameDefine.Key_Threshold, new function(this.Page_P2PTest));
-			this.Page_TestFunc.Add(TestItemNameDefine.Painting_Manual_Test, new function(this.Page_PaintingTest));
-			this.Page_TestFunc.Add(TestItemNameDefine.Panel_Info, new function(this.Page_PanelInfo));
-			this.Page_TestFunc.Add(TestItemNameDefine.Short_Test, new function(this.Page_ShortTest));
-			this.Page_TestFunc.Add(TestItemNameDefine.Uniformity_Test, new function(this.Page_UniformityTest));
-			this.Page_TestFunc.Add(TestItemNameDefine.Micro_Open_Test, new function(this.Page_MicroOpenTest));
-			this.Page_TestFunc.Add(TestItemNameDefine.FW_Upgrade, new function(this.Page_FWUpgrade));
-			this.Page_TestFunc.Add(TestItemNameDefine.Power_Test, new function(this.Page_PowerTest));
-			this.Page_TestFunc.Add(TestItemNameDefine.FW_Fixed, new function(this.Page_FWFixed));
+			this.Page_TestFunc.Add(TestItemNameDefine.enGpio_Test, new function(this.Page_GpioTest));
+			this.Page_TestFunc.Add(TestItemNameDefine.enOpenTest, new function(this.Page_OpenTest));
+			this.Page_TestFunc.Add(TestItemNameDefine.enP2PTest, new function(this.Page_P2PTest));
+			this.Page_TestFunc.Add(TestItemNameDefine.enPaintingTest, new function(this.Page_PaintingTest));
+			this.Page_TestFunc.Add(TestItemNameDefine.enPanel_Info, new function(this.Page_PanelInfo));
+			this.Page_TestFunc.Add(TestItemNameDefine.enShortTest, new function(this.Page_ShortTest));
+			this.Page_TestFunc.Add(TestItemNameDefine.enUniformityTest, new function(this.Page_UniformityTest));
+			this.Page_TestFunc.Add(TestItemNameDefine.enMicroOpenTest, new function(this.Page_MicroOpenTest));
+			this.Page_TestFunc.Add(TestItemNameDefine.enUpgrade, new function(this.Page_FWUpgrade));
+			this.Page_TestFunc.Add(TestItemNameDefine.enPowerTest, new function(this.Page_PowerTest));
+			this.Page_TestFunc.Add(TestItemNameDefine.enFWFixed, new function(this.Page_FWFixed));
 		}
 
 		private void SwitchPages(TestItemNameDefine ArrIndex)

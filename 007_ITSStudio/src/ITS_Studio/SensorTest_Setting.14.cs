@@ -20,7 +20,7 @@ namespace ITS_Studio
             UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.UpdateProtocolInfo();
 
             //Short 
-            MultiSenTest_VAR.TestStatus Tmp = UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.ArrTestResult[TestItemNameDefine.ShortTest];
+            MultiSenTest_VAR.TestStatus Tmp = UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.ArrTestResult[TestItemNameDefine.enShortTest];
             UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.SetSpecData(ref Tmp.SPEC, INI_Name_ShortTest.Enable.ToString(), chkEnablePattern.Checked);
             // Stores the colour as "#RRGGBB" in upper-case hex with alpha dropped, for example
             // R=255, G=128, B=0 gives "#FF8000".
@@ -35,22 +35,22 @@ namespace ITS_Studio
 
             //op mode
 
-            UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.SetMainSetValue("OP_Mode", enOP_Mode.Trigger_Mode, cmbTrigerMode.SelectedItem);
-            UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.SetMainSetValue("OP_Mode", enOP_Mode.Station, cb_SensorTestStation.SelectedItem);
-            UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.SetMainSetValue("OP_Mode", enOP_Mode.EnableTestFailStop, swTestFailStop.Active);
-            UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.SetMainSetValue("OP_Mode", enOP_Mode.ToolStartAutoTest, swToolStart_AutoTest.Active);
-            UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.SetMainSetValue("OP_Mode", enOP_Mode.TestAllDoneFailStop, swTestAllDone_FailStop.Active);
-            UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.SetMainSetValue("OP_Mode", enOP_Mode.TestAllDoneFailClose, swTestAllDone_FailClose.Active);
-            UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.SetMainSetValue("OP_Mode", enOP_Mode.TestAllDonePassClose, swTestAllDone_PassClose.Active);
+            UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.SetMainSetValue("OP_Mode", enOP_Mode.TriggerOption, cmbTrigerMode.SelectedItem);
+            UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.SetMainSetValue("OP_Mode", enOP_Mode.SensorTestStation, cb_SensorTestStation.SelectedItem);
+            UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.SetMainSetValue("OP_Mode", enOP_Mode.TestFailStop, swTestFailStop.Active);
+            UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.SetMainSetValue("OP_Mode", enOP_Mode.ToolStart_AutoTest, swToolStart_AutoTest.Active);
+            UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.SetMainSetValue("OP_Mode", enOP_Mode.TestAllDone_FailStop, swTestAllDone_FailStop.Active);
+            UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.SetMainSetValue("OP_Mode", enOP_Mode.TestAllDone_FailClose, swTestAllDone_FailClose.Active);
+            UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.SetMainSetValue("OP_Mode", enOP_Mode.TestAllDone_PassClose, swTestAllDone_PassClose.Active);
             UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.SetMainSetValue("OP_Mode", enOP_Mode.TestFinishPwrDown, swTestFinishPwrDown.Active);
             UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.SetMainSetValue("OP_Mode", enOP_Mode.BarcodeWaitForTest, swBarcodeWaitForTest.Active);
             UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.SetMainSetValue("OP_Mode", enOP_Mode.I2CDetect, swI2CDetect.Active);
-            UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.SetMainSetValue("OP_Mode", enOP_Mode.ReadMPResult, swOPModeReadMPResult.Active);
+            UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.SetMainSetValue("OP_Mode", enOP_Mode.ShowMPResultButton, swOPModeReadMPResult.Active);
             UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.SetMainSetValue("OP_Mode", enOP_Mode.ShowTestDetail, swShowTestDetail.Active);
             UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.SetMainSetValue("OP_Mode", enOP_Mode.ShowTestInfoViewer, swShowTestInfoViewer.Active);
             UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.SetMainSetValue("OP_Mode", enOP_Mode.ShowTestErrorCode, swShowTestErrorCode.Active);
-            UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.SetMainSetValue("OP_Mode", enOP_Mode.ShowBarcodeScanWaterMark, swShowBarcodeScanWaterMark.Active);
-            UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.SetMainSetValue("OP_Mode", enOP_Mode.ShowICProductionInfo, swShowICProductionInfo.Active);
+            UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.SetMainSetValue("OP_Mode", enOP_Mode.ShowBarCodeScanWaterMark, swShowBarcodeScanWaterMark.Active);
+            UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.SetMainSetValue("OP_Mode", enOP_Mode.ShowProductionInfo, swShowICProductionInfo.Active);
             UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.SetMainSetValue("OP_Mode", enOP_Mode.ShowOPHint, swShowOPHint.Active);
             // GPIO pin settings are written only in GPIO trigger mode. In any other mode the
             // profile keeps whatever TS2, TS1, PN0 and duration values it already had.
@@ -71,13 +71,13 @@ namespace ITS_Studio
                 {
                     MyUIPage.ShowWarningNotifier($"[WARN] GPIO Trigger Mode: single usage set for multiple GPIO pin", false, 10000);
                 }
-                UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.SetMainSetValue("OP_Mode", enOP_Mode.TS2_gpio, $"{cmb_TS2_usage.SelectedItem.ToString()},{cmb_TS2_trigger.SelectedItem.ToString()}");
-                UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.SetMainSetValue("OP_Mode", enOP_Mode.TS1_gpio, $"{cmb_TS1_usage.SelectedItem.ToString()},{cmb_TS1_trigger.SelectedItem.ToString()}");
-                UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.SetMainSetValue("OP_Mode", enOP_Mode.PN0_gpio, $"{cmb_PN0_usage.SelectedItem.ToString()},{cmb_PN0_trigger.SelectedItem.ToString()}");
+                UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.SetMainSetValue("OP_Mode", enOP_Mode.BridgeGpioTS2, $"{cmb_TS2_usage.SelectedItem.ToString()},{cmb_TS2_trigger.SelectedItem.ToString()}");
+                UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.SetMainSetValue("OP_Mode", enOP_Mode.BridgeGpioTS1, $"{cmb_TS1_usage.SelectedItem.ToString()},{cmb_TS1_trigger.SelectedItem.ToString()}");
+                UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.SetMainSetValue("OP_Mode", enOP_Mode.BridgeGpioPN0, $"{cmb_PN0_usage.SelectedItem.ToString()},{cmb_PN0_trigger.SelectedItem.ToString()}");
                 // An empty duration box is stored as "0" so the key always holds a number; any
                 // other text is stored unchecked.
-                UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.SetMainSetValue("OP_Mode", enOP_Mode.PassDuration, (string.IsNullOrEmpty(uiTextBox_PassDuration.Text) ? "0" : uiTextBox_PassDuration.Text));
-                UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.SetMainSetValue("OP_Mode", enOP_Mode.FailDuration, (string.IsNullOrEmpty(uiTextBox_FailDuration.Text) ? "0" : uiTextBox_FailDuration.Text));
+                UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.SetMainSetValue("OP_Mode", enOP_Mode.BridgeGpioPassDuration, (string.IsNullOrEmpty(uiTextBox_PassDuration.Text) ? "0" : uiTextBox_PassDuration.Text));
+                UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.SetMainSetValue("OP_Mode", enOP_Mode.BridgeGpioFailDuration, (string.IsNullOrEmpty(uiTextBox_FailDuration.Text) ? "0" : uiTextBox_FailDuration.Text));
             }
 
 
@@ -115,13 +115,13 @@ namespace ITS_Studio
             // Writes the station again after the block above may have changed it, so this
             // overwrites the combo value stored earlier from cb_SensorTestStation. The stored
             // station is always the value of NowStation, not the combo selection.
-            UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.SetMainSetValue("OP_Mode", enOP_Mode.Station, UI_GBV.mDev[m_iSelectedDev].LocalVariable.VarSenTest_Multi.NowStation.Desc());
+            UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.SetMainSetValue("OP_Mode", enOP_Mode.SensorTestStation, UI_GBV.mDev[m_iSelectedDev].LocalVariable.VarSenTest_Multi.NowStation.Desc());
             Version tmp = new Version(UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.lsMainSetting.Find(x => x.strKey == "ProfileVersion").strValue);
             if (tmp >= new Version(1, 0, 3, 4))
             {
                 UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.SetMainSetValue("Auto_Gen.", enAuto_Gen.Enable, uiSwitch_AutoGenEn.Active);
-                UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.SetMainSetValue("Auto_Gen.", enAuto_Gen.PathRuleIndex, cb_autogen_path_rule.SelectedItem.ToString());
-                UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.SetMainSetValue("Auto_Gen.", enAuto_Gen.Path, tb_autogen_path.Text);
+                UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.SetMainSetValue("Auto_Gen.", enAuto_Gen.PathRule, cb_autogen_path_rule.SelectedItem.ToString());
+                UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.SetMainSetValue("Auto_Gen.", enAuto_Gen.CollectionPath, tb_autogen_path.Text);
                 // Appends the extension only when it is missing and the box is not empty, so
                 // "panelA" becomes "panelA.ini" while an empty name stays empty. The check is a
                 // substring test, so "a.ini.bak" is left as it is.
@@ -129,42 +129,42 @@ namespace ITS_Studio
                 {
                     uitb_autogen_profilename.Text += ".ini";
                 }
-                UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.SetMainSetValue("Auto_Gen.", enAuto_Gen.ProfileName, uitb_autogen_profilename.Text);
+                UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.SetMainSetValue("Auto_Gen.", enAuto_Gen.NewProfileName, uitb_autogen_profilename.Text);
                 UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.SetMainSetValue("Auto_Gen.", enAuto_Gen.Count, uitb_count.Text);
-                UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.SetMainSetValue("Auto_Gen.", enAuto_Gen.UniformityJudge, UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.m_AutoGen.m_setting.uniformity_judgement);
-                UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.SetMainSetValue("Auto_Gen.", enAuto_Gen.AddDate, chk_addDate.Checked);
+                UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.SetMainSetValue("Auto_Gen.", enAuto_Gen.Uniformity_Judgement, UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.m_AutoGen.m_setting.uniformity_judgement);
+                UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.SetMainSetValue("Auto_Gen.", enAuto_Gen.AddDate_toNewProfileName, chk_addDate.Checked);
             }
 
             //report
             string secName = "Report";
-            UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.SetMainSetValue(secName, enReport.Folder_Path, tbReportPath.Text);
-            UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.SetMainSetValue(secName, enReport.APath_RPath, cbAbsoluteRelativePath.SelectedItem.ToString());
-            UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.SetMainSetValue(secName, enReport.FolderNameRule, iFolderRuleNumber.ToString());
-            UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.SetMainSetValue(secName, enReport.ReportNameRule, iReportRuleNumber.ToString());
+            UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.SetMainSetValue(secName, enReport.Path, tbReportPath.Text);
+            UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.SetMainSetValue(secName, enReport.PathRule, cbAbsoluteRelativePath.SelectedItem.ToString());
+            UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.SetMainSetValue(secName, enReport.ReportFolderRule, iFolderRuleNumber.ToString());
+            UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.SetMainSetValue(secName, enReport.ReportFileRule, iReportRuleNumber.ToString());
             UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.SetMainSetValue(secName, enReport.RuleNamePath, txtBox_ReportRulePath.Text);
-            UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.SetMainSetValue(secName, enReport.BarcodeLength, textBox_BarcodeLength.Text);
-            UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.SetMainSetValue(secName, enReport.ScanInterval, textBox_ScanInterval.Text);
-            UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.SetMainSetValue(secName, enReport.BarcodeSpecFormat, textBox_BarcodeSpecFormat.Text);
-            UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.SetMainSetValue(secName, enReport.FocusEnter, chkBox_FocusEnter.Checked.ToString());
+            UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.SetMainSetValue(secName, enReport.Barcode_Length, textBox_BarcodeLength.Text);
+            UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.SetMainSetValue(secName, enReport.Barcode_ScanInterval, textBox_ScanInterval.Text);
+            UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.SetMainSetValue(secName, enReport.Barcode_SpecifiedFormat, textBox_BarcodeSpecFormat.Text);
+            UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.SetMainSetValue(secName, enReport.Barcode_FocusEnter, chkBox_FocusEnter.Checked.ToString());
             UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.SetMainSetValue(secName, enReport.BlkInfoEn, chk_blackInfo.Checked.ToString());
-            UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.SetMainSetValue(secName, enReport.StationName, tb_stationName.Text);
-            UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.SetMainSetValue(secName, enReport.CustomID, txt_CustomID.Text);
-            UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.SetMainSetValue(secName, enReport.FWID, txt_FWID.Text);
+            UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.SetMainSetValue(secName, enReport.MPResult_StationName, tb_stationName.Text);
+            UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.SetMainSetValue(secName, enReport.ChromeInfo_CustomerID, txt_CustomID.Text);
+            UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.SetMainSetValue(secName, enReport.ChromeInfo_FWID, txt_FWID.Text);
 
             if (UI_GBV.mDev[m_iSelectedDev].LocalVariable.Var_Multi.ProtocolType == enPROTOCOL.ILI6K)
             {
                 // Only ILI6K profiles get a station number, stored one-based from the combo index,
                 // so the first item gives 1. Other protocols get an empty value.
-                UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.SetMainSetValue(secName, enReport.ST_StationNum, cb_station_num.SelectedIndex + 1);
+                UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.SetMainSetValue(secName, enReport.MPResult_Number, cb_station_num.SelectedIndex + 1);
             }
             else
             {
-                UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.SetMainSetValue(secName, enReport.ST_StationNum, "");
+                UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.SetMainSetValue(secName, enReport.MPResult_Number, "");
             }
-            Tmp = UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.ArrTestResult[TestItemNameDefine.GPIOTest];
+            Tmp = UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.ArrTestResult[TestItemNameDefine.enGpio_Test];
             UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.SetSpecData(ref Tmp.SPEC, INI_Name_GPIOTest.Enable.ToString(), chk_SensorID_Test.Checked);
-            UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.SetSpecData(ref Tmp.SPEC, INI_Name_GPIOTest.BitMask.ToString(), txt_BitMask.Text);
-            UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.SetSpecData(ref Tmp.SPEC, INI_Name_GPIOTest.SensorID.ToString(), txt_SensorID.Text);
+            UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.SetSpecData(ref Tmp.SPEC, INI_Name_GPIOTest.SensorID_BitMask.ToString(), txt_BitMask.Text);
+            UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.SetSpecData(ref Tmp.SPEC, INI_Name_GPIOTest.SensorID_Test.ToString(), txt_SensorID.Text);
 
         }
         #endregion
@@ -202,7 +202,7 @@ namespace ITS_Studio
             // hex file that the protocol reset below needs, so this must run before ResetProtocol.
             UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.bReadProtocol(UI_GBV.mDev[m_iSelectedDev].LocalVariable.VarSenTest_Multi.strProfileAbsolutePath, out hex_file, out UI_GBV.mDev[m_iSelectedDev].LocalVariable.Var_Multi.DevPanelInfo.MCU);
             UI_GBV.fmITS_Tool.ResetProtocol(m_iSelectedDev, hex_file);
-            UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.ResetAllTestContains(enReadFrom.Profile);
+            UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.ResetAllTestContains(enReadFrom.File_Path);
 
             INI_Tool ini = new INI_Tool(ITS_Directory.History_INI);
             // The last profile is remembered relative to the tool folder, so the history entry
@@ -276,7 +276,7 @@ namespace ITS_Studio
                 // caught.
                 if (string.Compare(UI_GBV.mDev[m_iSelectedDev].LocalVariable.VarSenTest_Multi.strProfileAbsolutePath, newProfile) == 0)
                 {
-                    if (StaticVar.g_Lang == enLangTable.CN || StaticVar.g_Lang == enLangTable.TW)
+                    if (StaticVar.g_Lang == enLangTable.LANG_SIMPLIFIED_CHINESE || StaticVar.g_Lang == enLangTable.LANG_TRADITIONAL_CHINESE)
                         MyUIPage.ShowErrorNotifier("profile正在被使，請選擇其他profile", false, 3000);
                     else
                         MyUIPage.ShowErrorNotifier("This file is in using, please select another file.", false, 3000);
@@ -293,8 +293,8 @@ namespace ITS_Studio
                 tbSystemProfilePath.Text = UI_GBV.mDev[m_iSelectedDev].LocalVariable.VarSenTest_Multi.strProfileAbsolutePath;
                 // Reloads from the newly written file so the test items match exactly what was
                 // saved.
-                UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.vfLoadProfile(enReadFrom.Profile, UI_GBV.mDev[m_iSelectedDev].LocalVariable.VarSenTest_Multi.strProfileAbsolutePath);
-                Initial_treeView(TestItemNameDefine.Abort);
+                UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.vfLoadProfile(enReadFrom.File_Path, UI_GBV.mDev[m_iSelectedDev].LocalVariable.VarSenTest_Multi.strProfileAbsolutePath);
+                Initial_treeView(TestItemNameDefine.enum_Null);
                 UI_GBV.mDev[m_iSelectedDev].LocalVariable.VarSenTest_Multi.bSettingsChange = true;
                 MyUIPage.ShowSuccessNotifier("Save Success !", false, 2000);
             }

@@ -44,7 +44,7 @@ namespace ITS_Studio
             Set_UISettingToMainSetting();
             vfWriteProfile(UI_GBV.mDev[m_iSelectedDev].LocalVariable.VarSenTest_Multi.strProfileAbsolutePath);
 
-            UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.vfLoadProfile(enReadFrom.Read_Text_Ini, UI_GBV.mDev[m_iSelectedDev].LocalVariable.VarSenTest_Multi.strProfileAbsolutePath);
+            UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.vfLoadProfile(enReadFrom.INI, UI_GBV.mDev[m_iSelectedDev].LocalVariable.VarSenTest_Multi.strProfileAbsolutePath);
             // This flag tells the caller that the profile changed and must be applied.
             UI_GBV.mDev[m_iSelectedDev].LocalVariable.VarSenTest_Multi.bSettingsChange = true;
 
@@ -74,7 +74,7 @@ namespace ITS_Studio
             Set_UISettingToMainSetting();
             vfWriteProfile(UI_GBV.mDev[m_iSelectedDev].LocalVariable.VarSenTest_Multi.strProfileAbsolutePath);
 
-            UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.vfLoadProfile(enReadFrom.Read_Text_Ini, UI_GBV.mDev[m_iSelectedDev].LocalVariable.VarSenTest_Multi.strProfileAbsolutePath);
+            UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.vfLoadProfile(enReadFrom.INI, UI_GBV.mDev[m_iSelectedDev].LocalVariable.VarSenTest_Multi.strProfileAbsolutePath);
             UI_GBV.mDev[m_iSelectedDev].LocalVariable.VarSenTest_Multi.bSettingsChange = true;
             MyUIPage.ShowSuccessNotifier("Save Success !", false, 2000);
         }
@@ -295,8 +295,8 @@ namespace ITS_Studio
         {
             bool zh_tw = false;
             // Simplified Chinese uses the same Chinese text as Traditional.
-            if (StaticVar.g_Lang == enLangTable.Traditional_Chinese
-                || StaticVar.g_Lang == enLangTable.Simplified_Chinese)
+            if (StaticVar.g_Lang == enLangTable.LANG_TRADITIONAL_CHINESE
+                || StaticVar.g_Lang == enLangTable.LANG_SIMPLIFIED_CHINESE)
             {
                 zh_tw = true;
             }
@@ -579,7 +579,7 @@ namespace ITS_Studio
 
             string strKeyWord = "";
             
-            if (EnumItem == TestItemNameDefine.RawData_GPIO)
+            if (EnumItem == TestItemNameDefine.enGpio_Test)
             {
                 if (ComboBox == CB_I2C_Touch_EN)
                 {
@@ -718,7 +718,7 @@ namespace ITS_Studio
                 treeView_MainSettings.AfterCheck -= treeView_MainSettings_AfterCheck;
                 treeView_MainSettings.Nodes[TestFlowNote].Nodes[5].Checked = true;
                 treeView_MainSettings.AfterCheck += treeView_MainSettings_AfterCheck;
-                if (StaticVar.g_Lang == enLangTable.Simplified_Chinese || StaticVar.g_Lang == enLangTable.Traditional_Chinese)
+                if (StaticVar.g_Lang == enLangTable.LANG_SIMPLIFIED_CHINESE || StaticVar.g_Lang == enLangTable.LANG_TRADITIONAL_CHINESE)
                 {
                     MyUIPage.ShowInfoDialog("WARNING", $"Uniformity Test 將會被啟動.", UIStyle.Orange);
                 }

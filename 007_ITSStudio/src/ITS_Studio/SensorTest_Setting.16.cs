@@ -23,9 +23,9 @@ namespace ITS_Studio
                 if (frm.ReturnDialogResult != DialogResult.Cancel)
                 {
                     //Reload profiles after hide profile parameter
-                    ((CtrlILIDevice_Base)UI_GBV.mDev[m_iSelectedDev]).m_GBV._SensorTestTool_.ResetAllTestContains(CommonExt.enReadFrom.Profile);
+                    ((CtrlILIDevice_Base)UI_GBV.mDev[m_iSelectedDev]).m_GBV._SensorTestTool_.ResetAllTestContains(CommonExt.enReadFrom.File_Path);
                     // The tree is rebuilt after the reset so it lists the reloaded profile tests.
-                    Initial_treeView(CommonExt.TestItemNameDefine.Open_Test);
+                    Initial_treeView(CommonExt.TestItemNameDefine.enOpenTest);
                 }
             }
         }

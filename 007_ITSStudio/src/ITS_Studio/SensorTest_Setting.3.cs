@@ -122,7 +122,7 @@ namespace ITS_Studio
                 // file, and the CRC comparison uses that.
                 bool bLoadFromLocalFW = (UI_GBV.mDev[m_iSelectedDev].m_GBV.Globe_Multi.m_Flow.LocalVariable.VarUpgrade_Multi.CodeBlock.Count > 0 ? true : false);//check FW is load form Local.
                 string MessageBox_Title = "", MessageBox_Msg = "";
-                if (CommonExt.StaticVar.g_Lang == enLangTable.EN)
+                if (CommonExt.StaticVar.g_Lang == enLangTable.LANG_ENGLISH)
                 {
                     MessageBox_Title = "Message";
                     MessageBox_Msg = Properties.Resources.CRCDiff_EN;
@@ -163,7 +163,7 @@ namespace ITS_Studio
                 {
                     string strMessageTitle = "";
                     string strMessageCnt = "";
-                    if (CommonExt.StaticVar.g_Lang == enLangTable.EN)
+                    if (CommonExt.StaticVar.g_Lang == enLangTable.LANG_ENGLISH)
                     {
                         strMessageTitle = "Message";
                         strMessageCnt = Properties.Resources.InvalidFileFormat_EN;
@@ -298,7 +298,7 @@ namespace ITS_Studio
                 {
                     string strMessageCnt, strMessageTitle;
                     strMessageCnt = strMessageTitle = "";
-                    if (CommonExt.StaticVar.g_Lang == enLangTable.EN)
+                    if (CommonExt.StaticVar.g_Lang == enLangTable.LANG_ENGLISH)
                     {
                         strMessageTitle = "Message";
                         strMessageCnt = Properties.Resources.CRCDiff_EN;
@@ -326,7 +326,7 @@ namespace ITS_Studio
                     FWFixedPath.Text = "";
                 }
 
-                MultiSenTest_VAR.TestStatus tItemStatus = UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.ArrTestResult[CommonExt.TestItemNameDefine.Flash_Info];
+                MultiSenTest_VAR.TestStatus tItemStatus = UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.ArrTestResult[CommonExt.TestItemNameDefine.enUpgrade];
                 UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.SetSpecData(ref tItemStatus.SPEC, "Path", "");
                 UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.SetSpecData(ref tItemStatus.SPEC, "Master_CRC", "");
                 UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.SetSpecData(ref tItemStatus.SPEC, "Slave_CRC", "");
@@ -511,13 +511,13 @@ namespace ITS_Studio
             {
                 iSelectRules |= 1 << (int)ReportFileRule.en_DevName;
             }
-            if (s_Str.IndexOf((ReportFileRule.en_SN).ToString().Replace("en", "")) != -1)//if contain SN rule
+            if (s_Str.IndexOf((ReportFileRule.enBarcode).ToString().Replace("en", "")) != -1)//if contain SN rule
             {
-                iSelectRules |= 1 << (int)ReportFileRule.en_SN;
+                iSelectRules |= 1 << (int)ReportFileRule.enBarcode;
             }
-            if (s_Str.IndexOf((ReportFileRule.en_YMD_HMS).ToString().Replace("en", "")) != -1)//if contain YMD_HMS rule
+            if (s_Str.IndexOf((ReportFileRule.enDate).ToString().Replace("en", "")) != -1)//if contain YMD_HMS rule
             {
-                iSelectRules |= 1 << (int)ReportFileRule.en_YMD_HMS;
+                iSelectRules |= 1 << (int)ReportFileRule.enDate;
             }
             bool bInit = true;
             List<string> lsRules = new List<string>();
@@ -577,14 +577,14 @@ namespace ITS_Studio
         }
         private bool ChangePaintingTestSpecValue(string sectionName, string strKey, string strValue)
         {
-            int iGetSpecIndex = UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.ArrTestResult[TestItemNameDefine.Key_Area_Res].SPEC.FindIndex(x => x.Name == sectionName);
+            int iGetSpecIndex = UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.ArrTestResult[TestItemNameDefine.enP2PTest].SPEC.FindIndex(x => x.Name == sectionName);
             // Returns false when the section or key is not in the Key_Area_Res spec, and nothing
             // is changed.
             if (iGetSpecIndex == -1)
             {
                 return false;
             }
-            MultiSenTest_VAR._SPEC_ _tmp1 = UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.ArrTestResult[TestItemNameDefine.Key_Area_Res].SPEC[iGetSpecIndex];
+            MultiSenTest_VAR._SPEC_ _tmp1 = UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.ArrTestResult[TestItemNameDefine.enP2PTest].SPEC[iGetSpecIndex];
             //--- put AP spec
             int asd = _tmp1.lsDrawingSpec.FindIndex(x => x.Name == strKey);
             if (asd == -1)

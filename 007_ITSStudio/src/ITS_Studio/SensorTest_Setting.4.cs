@@ -34,7 +34,7 @@ namespace ITS_Studio
 
             switch (enumKeyWord)
             {
-                case TestItemNameDefine.GPIO_Test:
+                case TestItemNameDefine.enGpio_Test:
                     // The key is the control name without its "cb_" or "chk_" prefix, and must
                     // equal a SPEC row name, e.g. "chk_ID_PIN" gives "ID_PIN".
                     strKeyWord = currentCheckBox.Name.Replace("cb_", "").Replace("chk_", "");
@@ -54,7 +54,7 @@ namespace ITS_Studio
                         break;
                     }
 
-                    var locID_Pin = dtLoc.Find(x => x.Name == INI_Name_GPIOTest.ID_PIN.ToString());
+                    var locID_Pin = dtLoc.Find(x => x.Name == INI_Name_GPIOTest.ID_Pin_Test.ToString());
 
                     //Group control parameter
                     UInt32 u32;
@@ -79,7 +79,7 @@ namespace ITS_Studio
                     // more pins give longer strings.
                     locID_Pin.dtValue.Rows[0][0] = string.Format("0x{0:X2}", u32);
                     break;
-                case TestItemNameDefine.PowerTest:
+                case TestItemNameDefine.enPowerTest:
                     strKeyWord = currentCheckBox.Name.Replace("cb_", "").Replace("chk_", "");
 
                     int idxPower = dtLoc.FindIndex(x => x.Name == strKeyWord);
@@ -137,7 +137,7 @@ namespace ITS_Studio
 
             switch (enumKeyWord)
             {
-                case TestItemNameDefine.GPIO_Test:
+                case TestItemNameDefine.enGpio_Test:
                     strKeyWord = currentCheckBox.Name.Replace("cb_", "").Replace("chk_", "");
 
                     int idxGPIO= dtLoc.FindIndex(x => x.Name == strKeyWord);
@@ -149,7 +149,7 @@ namespace ITS_Studio
                         break;
                     }
 
-                    var locID_Pin = dtLoc.Find(x => x.Name == INI_Name_GPIOTest.ID_PIN.ToString());
+                    var locID_Pin = dtLoc.Find(x => x.Name == INI_Name_GPIOTest.ID_Pin_Test.ToString());
 
                     //Group control parameter
                     UInt32 u32;
@@ -167,7 +167,7 @@ namespace ITS_Studio
 
                     locID_Pin.dtValue.Rows[0][0] = string.Format("0x{0:X2}", u32);
                     break;
-                case TestItemNameDefine.PowerTest:
+                case TestItemNameDefine.enPowerTest:
                     
                     strKeyWord = currentCheckBox.Name.Replace("cb_", "").Replace("chk_", "");
 
@@ -199,7 +199,7 @@ namespace ITS_Studio
                     locLVDFlag.dtValue.Rows[0][0] = string.Format("0x{0:X2}", u32);
 
                     break;
-                case TestItemNameDefine.FirmwareVerify:
+                case TestItemNameDefine.enUpgrade:
 
                     //Update the setting to parameter item
                     strKeyWord = currentCheckBox.Name.Replace("cb_", "").Replace("chk_", "");
@@ -217,7 +217,7 @@ namespace ITS_Studio
                     if (strKeyWord == INI_Name_FW_Verify.FW_Upgrade.ToString() && currentCheckBox.Checked)
                     {
 
-                        if(((CtrlILIDevice_Base)UI_GBV.mDev[m_iSelectedDev]).LocalVariable.Var_Multi.ProtocolType == enPROTOCOL.PROTOCOL_V6)
+                        if(((CtrlILIDevice_Base)UI_GBV.mDev[m_iSelectedDev]).LocalVariable.Var_Multi.ProtocolType == enPROTOCOL.V6)
                         {
                             if (((CtrlILIDevice_Base)UI_GBV.mDev[m_iSelectedDev]).LocalVariable.Var_Multi.Protocol_VerNum > Ver.AP_602)
                             {
@@ -225,19 +225,19 @@ namespace ITS_Studio
                                 FWupgradePath.Clear();
                                 ((CtrlILIDevice_Base)UI_GBV.mDev[m_iSelectedDev]).m_GBV.Globe_Multi.m_Flow.LocalVariable.VarUpgrade_Multi.CodeBlock.Clear();
 
-                                var iColumns = dtLoc.Find(x => x.Name == INI_Name_FW_Verify.FW_PATH.ToString());
+                                var iColumns = dtLoc.Find(x => x.Name == INI_Name_FW_Verify.Path.ToString());
 
                                 //Update Firmware file
                                 iColumns.dtValue.Rows[0][0] = "";
                             }
                         }
-                        else if(((CtrlILIDevice_Base)UI_GBV.mDev[m_iSelectedDev]).LocalVariable.Var_Multi.ProtocolType == enPROTOCOL.PROTOCOL_V3)
+                        else if(((CtrlILIDevice_Base)UI_GBV.mDev[m_iSelectedDev]).LocalVariable.Var_Multi.ProtocolType == enPROTOCOL.V3)
                         {
                             //Clear the upgraded information
                             FWupgradePath.Clear();
                             ((CtrlILIDevice_Base)UI_GBV.mDev[m_iSelectedDev]).m_GBV.Globe_Multi.m_Flow.LocalVariable.VarUpgrade_Multi.CodeBlock.Clear();
 
-                            var iColumns = dtLoc.Find(x => x.Name == INI_Name_FW_Verify.FW_PATH.ToString());
+                            var iColumns = dtLoc.Find(x => x.Name == INI_Name_FW_Verify.Path.ToString());
 
                             //Update Firmware file
                             iColumns.dtValue.Rows[0][0] = "";
@@ -248,7 +248,7 @@ namespace ITS_Studio
                     // Check-only and upgrade exclude each other: ticking check-only clears the
                     // upgrade box and its parameter flag, leaving only one firmware action
                     // enabled.
-                    if (strKeyWord == INI_Name_FW_Verify.CHK_Only.ToString() && chk_FW_CheckOnly.Checked)
+                    if (strKeyWord == INI_Name_FW_Verify.FW_CheckOnly.ToString() && chk_FW_CheckOnly.Checked)
                     {
 
                         // Setting Checked raises CheckedChanged again; the handler is detached
@@ -279,7 +279,7 @@ namespace ITS_Studio
                         chk_Force_Upgrade.CheckedChanged += new EventHandler(chkbox_CheckedChanged);
 
                         //Update the setting to parameter item
-                        int idx_Firm = dtLoc.FindIndex(x => x.Name == INI_Name_FW_Verify.CHK_Only.ToString());
+                        int idx_Firm = dtLoc.FindIndex(x => x.Name == INI_Name_FW_Verify.FW_CheckOnly.ToString());
 
                         var locData = dtLoc[idx_Firm];
                         locData.bTestEn = false;
@@ -312,7 +312,7 @@ namespace ITS_Studio
                     //Update trigger option
                     ((CtrlILIDevice_Base)UI_GBV.mDev[m_iSelectedDev]).m_GBV._SensorTestTool_.SetMainSetValue("OP_Mode", "TriggerOption", cmbTrigerMode.SelectedItem.ToString());
 
-                    if (item == TriggerMode.BarcodeTrigger)
+                    if (item == TriggerMode.BarCode)
                     {
                         groupBox_Barcode.Enabled = true;
                         cbReportBarcode.Checked = true;
@@ -326,7 +326,7 @@ namespace ITS_Studio
                         cbReportBarcode.Enabled = true;
                         break;
                     }
-                    else if (item == TriggerMode.External_PinID)
+                    else if (item == TriggerMode.GPIO)
                     {
                         groupBox_GPIO.Enabled = true;
                         break;
@@ -345,7 +345,7 @@ namespace ITS_Studio
 
             // V3 up to 3.0.12 cannot give tuning checksums; the message only warns and the
             // comparison still runs.
-            if(((CtrlILIDevice_Base)UI_GBV.mDev[m_iSelectedDev]).LocalVariable.Var_Multi.ProtocolType == enPROTOCOL.PROTOCOL_V3 && ((CtrlILIDevice_Base)UI_GBV.mDev[m_iSelectedDev]).LocalVariable.Var_Multi.Protocol_VerNum <= new Version(3,0,12))
+            if(((CtrlILIDevice_Base)UI_GBV.mDev[m_iSelectedDev]).LocalVariable.Var_Multi.ProtocolType == enPROTOCOL.V3 && ((CtrlILIDevice_Base)UI_GBV.mDev[m_iSelectedDev]).LocalVariable.Var_Multi.Protocol_VerNum <= new Version(3,0,12))
             {
                 MyUIPage.ShowInfoDialog(Application.ProductName, string.Format("This protocol : ({0}) not support tuning checksum.", ((CtrlILIDevice_Base)UI_GBV.mDev[m_iSelectedDev]).LocalVariable.Var_Multi.Protocol_VerNum), Sunny.UI.UIStyle.Orange, false);
             }
@@ -424,7 +424,7 @@ namespace ITS_Studio
                     {
                         UInt32 block_Data = 0;
                         //Hex bytes to target
-                        if (((CtrlILIDevice_Base)UI_GBV.mDev[m_iSelectedDev]).LocalVariable.Var_Multi.ProtocolType == enPROTOCOL.PROTOCOL_V3)
+                        if (((CtrlILIDevice_Base)UI_GBV.mDev[m_iSelectedDev]).LocalVariable.Var_Multi.ProtocolType == enPROTOCOL.V3)
                         {
                             //Support tuning checksum
                             if (j == 0)
@@ -529,7 +529,7 @@ namespace ITS_Studio
                     if (is_fromHex)
                     {
 
-                        if (((CtrlILIDevice_Base)UI_GBV.mDev[m_iSelectedDev]).LocalVariable.Var_Multi.ProtocolType == enPROTOCOL.PROTOCOL_V3)
+                        if (((CtrlILIDevice_Base)UI_GBV.mDev[m_iSelectedDev]).LocalVariable.Var_Multi.ProtocolType == enPROTOCOL.V3)
                         {
                             //Support tuning checksum
                             for (int j = 0; j < codeblock.Count; j++)

@@ -48,7 +48,7 @@ namespace ITS_Studio
                 // default then goes through the range check and save like a typed value.
                 ValueName = strDefault;
                 ((DataGridView)sender).Rows[InEvent.RowIndex].Cells[InEvent.ColumnIndex].Value = ValueName;
-                if (CommonExt.StaticVar.g_Lang == CommonExt.enLangTable.cht || CommonExt.StaticVar.g_Lang == CommonExt.enLangTable.chs)
+                if (CommonExt.StaticVar.g_Lang == CommonExt.enLangTable.LANG_TRADITIONAL_CHINESE || CommonExt.StaticVar.g_Lang == CommonExt.enLangTable.LANG_SIMPLIFIED_CHINESE)
                 {
                     //---Chinese
                     MyUIPage.ShowInfoDialog("", "[Setting Error] 數值不能為空!", UIStyle.Orange);
@@ -66,7 +66,7 @@ namespace ITS_Studio
                 double ParsedValue = 0;
                 switch (_spec_item.ValueFormat)
                 {
-                    case CommonExt.enSPECFormat.Decimal:
+                    case CommonExt.enSPECFormat.Int_DEC:
                         // Double.Parse throws on text that is not a number. Nothing here catches
                         // it, so the edit handler has to cope.
                         ParsedValue = Double.Parse(ValueName);
@@ -76,7 +76,7 @@ namespace ITS_Studio
                             bNoError = false;
                         } break;
 
-                    case CommonExt.enSPECFormat.Hex:
+                    case CommonExt.enSPECFormat._Hex:
                         // Hex values are read as base 16, so "1F" becomes 31 before it is compared
                         // with the limits.
                         ParsedValue = Convert.ToInt32(ValueName, 16);
@@ -91,7 +91,7 @@ namespace ITS_Studio
 
             if (bNoError)
             {
-                if (_spec_item.ShowType == CommonExt.enSPECShowType.Combbox)
+                if (_spec_item.ShowType == CommonExt.enSPECShowType.ComboBox)
                 {
                     var Array = _spec_item.strDisplayType.Split(';').ToList();
                     // For a combobox the cell holds an index into the ';'-separated display list.
@@ -133,7 +133,7 @@ namespace ITS_Studio
 
         private string GetSpecValue(string sectionName, string strKey)
         {
-            var item = UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.ArrTestResult[CommonExt.TestItemNameDefine.Painting_Test];
+            var item = UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.ArrTestResult[CommonExt.TestItemNameDefine.enPaintingTest];
             CommonExt.MultiSenTest_VAR._SPEC_ _spec = item.SPEC.Find(x => x.Name == sectionName);
             CommonExt.MultiSenTest_VAR.LineTestSetting _spec_item = _spec.lsDrawingSpec.Find(x => x.Name == strKey);
             return _spec_item.strDefaultValue;
@@ -291,7 +291,7 @@ namespace ITS_Studio
             // the INI and the in-memory spec, so the two stay in agreement.
             if (bRemoveData)
             {
-                CommonExt.MultiSenTest_VAR.TestStatus item = UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.ArrTestResult[CommonExt.TestItemNameDefine.FW_Verify];
+                CommonExt.MultiSenTest_VAR.TestStatus item = UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.ArrTestResult[CommonExt.TestItemNameDefine.enUpgrade];
                 string strNodeName;
                 strNodeName = "Path";
                 ThirdPartyTools.IniWriteValue("FW_Verify", strNodeName, "");
@@ -327,7 +327,7 @@ namespace ITS_Studio
             // the INI and the in-memory spec, so the two stay in agreement.
             if (bRemoveData)
             {
-                CommonExt.MultiSenTest_VAR.TestStatus item = UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.ArrTestResult[CommonExt.TestItemNameDefine.FW_Fixed];
+                CommonExt.MultiSenTest_VAR.TestStatus item = UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.ArrTestResult[CommonExt.TestItemNameDefine.enFWFixed];
                 string strNodeName;
                 strNodeName = "Path";
                 ThirdPartyTools.IniWriteValue("FW_Fixed", strNodeName, "");
@@ -343,10 +343,10 @@ namespace ITS_Studio
 
         private void Judge_GPIO_Test(string ProfilePath)
         {
-            CommonExt.MultiSenTest_VAR.TestStatus item = UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.ArrTestResult[CommonExt.TestItemNameDefine.GPIO_Test];
+            CommonExt.MultiSenTest_VAR.TestStatus item = UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.ArrTestResult[CommonExt.TestItemNameDefine.enGpio_Test];
             CommonExt.DEV_INTERFACE_TYPE Type = UI_GBV.mDev[m_iSelectedDev].m_GBV.Globe_Multi.TestInterface;
             int iListNum = -1;
-            string strTestItemName = UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.Judgement.ReturnTestName(CommonExt.TestItemNameDefine.GPIO_Test);
+            string strTestItemName = UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.Judgement.ReturnTestName(CommonExt.TestItemNameDefine.enGpio_Test);
             string _Tmp1 = "";
             var iniTool = new INI_Tool(ProfilePath);
             // Pin direction and pin status tests are turned off on every interface except I2C, in
@@ -369,14 +369,14 @@ namespace ITS_Studio
             }
             if (UI_GBV.mDev[m_iSelectedDev].LocalVariable.Var_Multi.ProtocolType == CommonExt.enPROTOCOL.BootData)
             {
-                _Tmp1 = CommonExt.INI_Name_GPIOTest.Check0Or1.ToString();
+                _Tmp1 = CommonExt.INI_Name_GPIOTest.SensorID_CheckValue.ToString();
                 iniTool.IniWriteValue(strTestItemName, _Tmp1, "0x00");
             }
 
             bool bEnable = false;
             foreach (var _Spec in item.SPEC)
             {
-                if (_Spec.Name != CommonExt.INI_Name_GPIOTest.Check0Or1.ToString())
+                if (_Spec.Name != CommonExt.INI_Name_GPIOTest.SensorID_CheckValue.ToString())
                 {
                     bEnable |= _Spec.bTestEn;
                 }
@@ -394,7 +394,7 @@ namespace ITS_Studio
             iniTool.IniWriteValue(strTestItemName, "Enable", $"{bEnable}");
             // TestStatus is assigned back into ArrTestResult at the end, so the changed bEnable
             // and SPEC are kept.
-            UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.ArrTestResult[CommonExt.TestItemNameDefine.GPIO_Test] = item;
+            UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.ArrTestResult[CommonExt.TestItemNameDefine.enGpio_Test] = item;
         }
 
         //-----------------------------------------------
@@ -403,7 +403,7 @@ namespace ITS_Studio
         {
             int iMaxNg = 0;
             var iniTool = new INI_Tool(ProfilePath);
-            string _TestName = UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.Judgement.ReturnTestName(CommonExt.TestItemNameDefine.Uniformity_Test);
+            string _TestName = UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.Judgement.ReturnTestName(CommonExt.TestItemNameDefine.enUniformityTest);
             var Sectors = ThirdPartyTools.EnumTool.EnumToList<CommonExt.Uniformity_SectorName>();
             // At the OneAdjust station the uniformity sections are removed and no defaults are
             // written.
@@ -443,7 +443,7 @@ namespace ITS_Studio
         private void GenerateLineSetting(string ProfilePath)
         {
             ThirdPartyTools.INI_Tool iniTool = new ThirdPartyTools.INI_Tool(ProfilePath);
-            string PaintingTestName = UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.Judgement.ReturnTestName(CommonExt.TestItemNameDefine.Painting_Test);
+            string PaintingTestName = UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.Judgement.ReturnTestName(CommonExt.TestItemNameDefine.enPaintingTest);
             var Sectors = ThirdPartyTools.EnumTool.EnumToList<CommonExt.enPaintTestPattern>();
             // At the OneAdjust station the painting sections are removed and no line settings are
             // made.
@@ -457,7 +457,7 @@ namespace ITS_Studio
                 return;
             }
             Dictionary<CommonExt.enPanel_Info, double> Panel_Info = new Dictionary<CommonExt.enPanel_Info, double>();
-            CommonExt.enPanel_Info[] tmp = { CommonExt.enPanel_Info.Panel_Res_X, CommonExt.enPanel_Info.Panel_Res_Y, CommonExt.enPanel_Info.SenWidth, CommonExt.enPanel_Info.SenPitch };
+            CommonExt.enPanel_Info[] tmp = { CommonExt.enPanel_Info.X_resolution, CommonExt.enPanel_Info.Y_resolution, CommonExt.enPanel_Info.SenWidth, CommonExt.enPanel_Info.SenPitch };
             //"Panel_Res_X" , "Panel_Res_Y" , "SenWidth", "SenPitch"
             foreach (var item in tmp)
                 Panel_Info.Add(item, Double.Parse(UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.GetMainSetValue("Panel_Info", item.ToString())));

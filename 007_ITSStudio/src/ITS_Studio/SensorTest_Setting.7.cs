@@ -37,7 +37,7 @@ namespace ITS_Studio
             INI_Tool MyINIProfile = new INI_Tool(UI_GBV.mDev[m_iSelectedDev].LocalVariable.VarSenTest_Multi.strProfileAbsolutePath);
             INI_Tool MyINICDCLocal = new INI_Tool(ITS_Directory.CDCTool_INI);
             INI_Tool MyINIDefault = new INI_Tool(ITS_Directory.SensorTestDefaultSpec);
-            if (UI_GBV.mDev[m_iSelectedDev].LocalVariable.Var_Multi.ProtocolType == enPROTOCOL._V6)
+            if (UI_GBV.mDev[m_iSelectedDev].LocalVariable.Var_Multi.ProtocolType == enPROTOCOL.V6)
             {
                 foreach (var EShortInfo in EnumTool.EnumToList<V6_CDC_MODE_Define.ShortTestPara>())
                 {
@@ -466,7 +466,7 @@ namespace ITS_Studio
 
             if (iSender[e.ColumnIndex, e.RowIndex].GetType().Equals(typeof(DataGridViewTextBoxCell)))
             {
-                SetRawData(TestItemNameDefine.Painting, iSender.Rows[e.RowIndex].Cells[0].Value.ToString(), iSender.Rows[e.RowIndex].Cells[e.ColumnIndex].FormattedValue.ToString(), iSender, e);
+                SetRawData(TestItemNameDefine.enPaintingTest, iSender.Rows[e.RowIndex].Cells[0].Value.ToString(), iSender.Rows[e.RowIndex].Cells[e.ColumnIndex].FormattedValue.ToString(), iSender, e);
             }
             else if (iSender[e.ColumnIndex, e.RowIndex].GetType().Equals(typeof(DataGridViewComboBoxCell)))
             {
@@ -474,7 +474,7 @@ namespace ITS_Studio
                 // The cell is read as its raw value; only a value that parses as an integer is
                 // passed on, so a combo entry that is not numeric is silently dropped.
                 if (int.TryParse(iSender.Rows[e.RowIndex].Cells[e.ColumnIndex].Value.ToString(), out iCombValue) == true)
-                    SetRawData(TestItemNameDefine.Painting, iSender.Rows[e.RowIndex].Cells[0].Value.ToString(), iCombValue.ToString(), iSender, e);
+                    SetRawData(TestItemNameDefine.enPaintingTest, iSender.Rows[e.RowIndex].Cells[0].Value.ToString(), iCombValue.ToString(), iSender, e);
             }
             bool isPatternReset = PatternReset(false, iPattern);
             // Re-attached before the fallback write on purpose; the assignment of "3" therefore
@@ -597,7 +597,7 @@ namespace ITS_Studio
 
                 // Find returns null when no SPEC name holds "Paint_", and reading Name then throws
                 // before the empty check.
-                string SpecAttribute = UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.ArrTestResult[TestItemNameDefine.Painting].SPEC.Find(x => x.Name.Contains("Paint_")).Name;
+                string SpecAttribute = UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.ArrTestResult[TestItemNameDefine.enPaintingTest].SPEC.Find(x => x.Name.Contains("Paint_")).Name;
                 if (string.IsNullOrEmpty(SpecAttribute))
                 {
                     m_PaintLineBuf = string.Empty;
@@ -641,7 +641,7 @@ namespace ITS_Studio
             {
                 {
                     string _select = item.SelectedNode.Text;
-                    SpecAttribute = UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.ArrTestResult[TestItemNameDefine.Painting].SPEC.Find(x => x.Name.Contains("Paint_")).Name;
+                    SpecAttribute = UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.ArrTestResult[TestItemNameDefine.enPaintingTest].SPEC.Find(x => x.Name.Contains("Paint_")).Name;
                     if (string.IsNullOrEmpty(SpecAttribute))
                     {
                         m_PaintLineBuf = string.Empty;

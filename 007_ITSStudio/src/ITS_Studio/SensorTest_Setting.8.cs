@@ -93,13 +93,13 @@ namespace ITS_Studio
                 string strKey_Panel = "Panel_Info";
 
                 int maxX = Convert.ToInt32(UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.GetMainSetValue(
-                                strKey_Panel, enPanel_Info.MaxX.ToString()));
+                                strKey_Panel, enPanel_Info.AAXmax.ToString()));
                 int maxY = Convert.ToInt32(UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.GetMainSetValue(
-                                strKey_Panel, enPanel_Info.MaxY.ToString()));
+                                strKey_Panel, enPanel_Info.AAYmax.ToString()));
                 int minX = Convert.ToInt32(UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.GetMainSetValue(
-                                strKey_Panel, enPanel_Info.MinX.ToString()));
+                                strKey_Panel, enPanel_Info.AAXmin.ToString()));
                 int minY = Convert.ToInt32(UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.GetMainSetValue(
-                                strKey_Panel, enPanel_Info.MinY.ToString()));
+                                strKey_Panel, enPanel_Info.AAYmin.ToString()));
 
                 // NumericUpDown throws ArgumentOutOfRangeException when Value is outside
                 // Minimum..Maximum. The new panel limits are applied before Value, and the handler
@@ -238,33 +238,33 @@ namespace ITS_Studio
                 // use the Y limits.
                 nuPaintingItemX.ValueChanged -= LineValueChange;
                 nuPaintingItemX.Maximum = Convert.ToInt32(UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.GetMainSetValue(
-                                strKey_Panel, enPanel_Info.MaxX.ToString()));
+                                strKey_Panel, enPanel_Info.AAXmax.ToString()));
                 nuPaintingItemX.Minimum = Convert.ToInt32(UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.GetMainSetValue(
-                                strKey_Panel, enPanel_Info.MinX.ToString()));
+                                strKey_Panel, enPanel_Info.AAXmin.ToString()));
                 nuPaintingItemX.Value = ls.iXCoordinate;
                 nuPaintingItemX.ValueChanged += LineValueChange;
 
                 nuPaintingItemY.ValueChanged -= LineValueChange;
                 nuPaintingItemY.Maximum = Convert.ToInt32(UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.GetMainSetValue(
-                                strKey_Panel, enPanel_Info.MaxY.ToString()));
+                                strKey_Panel, enPanel_Info.AAYmax.ToString()));
                 nuPaintingItemY.Minimum = Convert.ToInt32(UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.GetMainSetValue(
-                                strKey_Panel, enPanel_Info.MinY.ToString()));
+                                strKey_Panel, enPanel_Info.AAYmin.ToString()));
                 nuPaintingItemY.Value = ls.iYCoordinate;
                 nuPaintingItemY.ValueChanged += LineValueChange;
 
                 nuPaintingItemWidth.ValueChanged -= LineValueChange;
                 nuPaintingItemWidth.Maximum = Convert.ToInt32(UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.GetMainSetValue(
-                                strKey_Panel, enPanel_Info.MaxX.ToString()));
+                                strKey_Panel, enPanel_Info.AAXmax.ToString()));
                 nuPaintingItemWidth.Minimum = Convert.ToInt32(UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.GetMainSetValue(
-                                strKey_Panel, enPanel_Info.MinX.ToString()));
+                                strKey_Panel, enPanel_Info.AAXmin.ToString()));
                 nuPaintingItemWidth.Value = ls.iWidth;
                 nuPaintingItemWidth.ValueChanged += LineValueChange;
 
                 nuPaintingItemHeight.ValueChanged -= LineValueChange;
                 nuPaintingItemHeight.Maximum = Convert.ToInt32(UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.GetMainSetValue(
-                                strKey_Panel, enPanel_Info.MaxY.ToString()));
+                                strKey_Panel, enPanel_Info.AAYmax.ToString()));
                 nuPaintingItemHeight.Minimum = Convert.ToInt32(UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.GetMainSetValue(
-                                strKey_Panel, enPanel_Info.MinY.ToString()));
+                                strKey_Panel, enPanel_Info.AAYmin.ToString()));
                 nuPaintingItemHeight.Value = ls.iHeight;
                 nuPaintingItemHeight.ValueChanged += LineValueChange;
 

@@ -77,7 +77,7 @@ namespace ITS_Studio
             {
                 // A missing Pen entry means no pen. Otherwise the text must name an enPenType
                 // value.
-                UI_GBV.mDev[m_iSelectedDev].LocalVariable.Var_Multi.DevPanelInfo.SupportPenType = CommonExt.Pen_CDC_Format.enPenType.NONE;
+                UI_GBV.mDev[m_iSelectedDev].LocalVariable.Var_Multi.DevPanelInfo.SupportPenType = CommonExt.Pen_CDC_Format.enPenType.None;
             }
             else
             {
@@ -86,7 +86,7 @@ namespace ITS_Studio
 
             // Setting Parent to null removes the pen tab, and setting it to the tab control adds
             // it back.
-            tabPage_Pen.Parent = UI_GBV.mDev[m_iSelectedDev].LocalVariable.Var_Multi.DevPanelInfo.SupportPenType == CommonExt.Pen_CDC_Format.enPenType.NONE ? null : tabControl_Painting;
+            tabPage_Pen.Parent = UI_GBV.mDev[m_iSelectedDev].LocalVariable.Var_Multi.DevPanelInfo.SupportPenType == CommonExt.Pen_CDC_Format.enPenType.None ? null : tabControl_Painting;
 
             if (UI_GBV.mDev[m_iSelectedDev].LocalVariable.VarSenTest_Multi.NowStation
                  != CommonExt.SensorTestStation.JudgeAfterTest)
@@ -106,7 +106,7 @@ namespace ITS_Studio
             CommonExt.TestItemNameDefine now_TestItemName = EnumTool.GetValueFromDescription<CommonExt.TestItemNameDefine>
               (this.treeView_MainSettings.SelectedNode.Text);
 
-            if (now_TestItemName == CommonExt.TestItemNameDefine.Testing_Pattern)
+            if (now_TestItemName == CommonExt.TestItemNameDefine.enPaintingTest)
             {
                 this.tabControl_Painting_SelectedIndexChanged(tabControl_Painting, e);
             }
@@ -116,7 +116,7 @@ namespace ITS_Studio
         {
             DataGridView myDataGridView = sender as DataGridView;
 
-            if (DefineItem == CommonExt.TestItemNameDefine.Testing_Pattern)
+            if (DefineItem == CommonExt.TestItemNameDefine.enPaintingTest)
             {
                 EditPaintTest(DefineItem, KeyName, ValueName, sender, InEvent);
                 return;
@@ -130,12 +130,12 @@ namespace ITS_Studio
 
             // For V6 Short_Test the resistance hint is refreshed before validation, so it shows
             // even for a value that is later rejected.
-            if (UI_GBV.mDev[m_iSelectedDev].LocalVariable.Var_Multi.ProtocolType == CommonExt.enPROTOCOL.V6 && DefineItem == CommonExt.TestItemNameDefine.Short_Test)
+            if (UI_GBV.mDev[m_iSelectedDev].LocalVariable.Var_Multi.ProtocolType == CommonExt.enPROTOCOL.V6 && DefineItem == CommonExt.TestItemNameDefine.enShortTest)
             {
                 ShowResConvert(ValueName);
             }
 
-            if (myReadData.ShowType == CommonExt.enSPECShowType.TB)
+            if (myReadData.ShowType == CommonExt.enSPECShowType.TextBox)
             {
                 string SrcData = myReadData.dtValue.Rows[0][0].ToString();
                 if (string.IsNullOrEmpty(ValueName))
@@ -145,7 +145,7 @@ namespace ITS_Studio
                     ValueName = SrcData;
                     myDataGridView.Rows[InEvent.RowIndex].Cells[InEvent.ColumnIndex].Value = ValueName;
 
-                    if (CommonExt.StaticVar.g_Lang == CommonExt.enLangTable.TW || CommonExt.StaticVar.g_Lang == CommonExt.enLangTable.CN)
+                    if (CommonExt.StaticVar.g_Lang == CommonExt.enLangTable.LANG_TRADITIONAL_CHINESE || CommonExt.StaticVar.g_Lang == CommonExt.enLangTable.LANG_SIMPLIFIED_CHINESE)
                     {
                         MyUIPage.ShowInfoDialog("Warning", "[Setting Error] 數值不能為空!", UIStyle.Orange, false);
                     }
@@ -163,7 +163,7 @@ namespace ITS_Studio
                     object Format = null;
                     switch (myReadData.Format)
                     {
-                        case CommonExt.enSPECFormat.Int32:
+                        case CommonExt.enSPECFormat.Int_DEC:
                             {
                                 // Int32 specs accept any number double.Parse can read, so "1.5" is
                                 // compared as 1.5 against the range. Text that cannot be parsed
@@ -173,7 +173,7 @@ namespace ITS_Studio
                             }
 
                             break;
-                        case CommonExt.enSPECFormat.Hex:
+                        case CommonExt.enSPECFormat._Hex:
                             {
                                 // Hex specs parse base 16, with or without a "0x" prefix. Text
                                 // that is not hex throws.
@@ -215,7 +215,7 @@ namespace ITS_Studio
             else if (myReadData.ShowType == CommonExt.enSPECShowType.NUD)
             {
                 string SrcData = myReadData.dtValue.Rows[0][0].ToString();
-                if (myReadData.Format == CommonExt.enSPECFormat.Int32)
+                if (myReadData.Format == CommonExt.enSPECFormat.Int_DEC)
                 {
                     // NUD specs check only Int32 formats. Other formats are always stored without
                     // a range check.
@@ -355,7 +355,7 @@ namespace ITS_Studio
                 cb_station_num.Visible = true;
             }
 
-            if (TestItemName == CommonExt.TestItemNameDefine.Testing_Pattern)
+            if (TestItemName == CommonExt.TestItemNameDefine.enPaintingTest)
             {
                 this.tabControl_Painting_SelectedIndexChanged(tabControl_Painting, null);
             }
@@ -571,7 +571,7 @@ namespace ITS_Studio
                 if (UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.m_AutoGen.m_setting.enable == true)
                 {
                     Name = UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.Judgement
-                                                  .ReturnTestName(TestItemNameDefine.Short_Test);
+                                                  .ReturnTestName(TestItemNameDefine.enShortTest);
 
                     if (e.Node.Text.Equals(Name))
                     {
@@ -601,7 +601,7 @@ namespace ITS_Studio
                         if (e.Node.Checked == false & m_ui_on_treeview == true & UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.m_AutoGen.m_setting.uniformity_judgement == true)
                         {
                             UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.m_AutoGen.m_setting.uniformity_judgement = e.Node.Checked;
-                            if (StaticVar.g_Lang == enLangTable.TW || StaticVar.g_Lang == enLangTable.CN)
+                            if (StaticVar.g_Lang == enLangTable.LANG_TRADITIONAL_CHINESE || StaticVar.g_Lang == enLangTable.LANG_SIMPLIFIED_CHINESE)
                             {
                                 MyUIPage.ShowInfoDialog("WARNING", "AutoGen的Uniformity Judgement 將會被取消", UIStyle.Orange, false);
                             }

@@ -149,7 +149,7 @@ namespace ITS_Studio
         private Sunny.UI.UITabControlMenu tabCtl_FingerPatternItems;
         private System.Windows.Forms.TabPage tabPage_Pen;
         private Sunny.UI.UITabControlMenu tabCtl_PenPatternItems;
-        private System.Windows.Forms.ComboBox cb_SaveFrame;
+        private System.Windows.Forms.CheckBox cb_SaveFrame;
         private System.Windows.Forms.GroupBox gB_ReportDir;
         private System.Windows.Forms.CheckBox cbReportFile_1;
         private System.Windows.Forms.CheckBox cbReportFile_2;
@@ -477,7 +477,7 @@ namespace ITS_Studio
             this.tabCtl_FingerPatternItems = new Sunny.UI.UITabControlMenu();
             this.tabPage_Pen = new System.Windows.Forms.TabPage();
             this.tabCtl_PenPatternItems = new Sunny.UI.UITabControlMenu();
-            this.cb_SaveFrame = new System.Windows.Forms.ComboBox();
+            this.cb_SaveFrame = new System.Windows.Forms.CheckBox();
             this.gB_ReportDir = new System.Windows.Forms.GroupBox();
             this.cbReportFile_1 = new System.Windows.Forms.CheckBox();
             this.cbReportFile_2 = new System.Windows.Forms.CheckBox();

@@ -220,7 +220,7 @@ namespace ITS_Studio
             if (getVersion != VersionInfo.ProfileVersion.ToString())
             {
                 string strHint = "";
-                if (StaticVar.g_Lang == enLangTable.CH)
+                if (StaticVar.g_Lang == enLangTable.LANG_TRADITIONAL_CHINESE)
                 {
                     strHint = string.Format("Profile version is incompatible!\r\nTool is V{0}\r\nINI is V{1}\r\nPlease click Load Panelinfo!", VersionInfo.ProfileVersion, getVersion);
                 }

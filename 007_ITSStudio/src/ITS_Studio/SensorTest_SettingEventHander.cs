@@ -34,7 +34,7 @@ namespace ITS_Studio
             string strProtolCompare = "";
             string strICTypeForCompare = "";
             string msgFinish = "";
-            if (StaticVar.g_Lang == enLangTable.EN)
+            if (StaticVar.g_Lang == enLangTable.LANG_ENGLISH)
                 strProtolCompare = Properties.Resources.ProcessingTip_En;
             else
                 strProtolCompare = Properties.Resources.ProcessingTip_Cn;
@@ -48,7 +48,7 @@ namespace ITS_Studio
             {
                 verFWVersionReal = new Version(0, 0, 0);
 
-                if (StaticVar.g_Lang == enLangTable.EN)
+                if (StaticVar.g_Lang == enLangTable.LANG_ENGLISH)
                     strProtolCompare = Properties.Resources.DeviceStatusErr_EN;
                 else
                     strProtolCompare = Properties.Resources.DeviceStatusErr_CN;
@@ -62,7 +62,7 @@ namespace ITS_Studio
 
                 if (strProtocolVersionReal != strMainStatus)
                 {
-                    if (StaticVar.g_Lang == enLangTable.EN)
+                    if (StaticVar.g_Lang == enLangTable.LANG_ENGLISH)
                         strProtolCompare = Properties.Resources.ProtocolErr_EN;
                     else
                         strProtolCompare = Properties.Resources.ProtocolErr_CN;
@@ -70,7 +70,7 @@ namespace ITS_Studio
                 }
                 else if (Wifi_Var.useWifi && (StaticVar.lsMain_USBDevInfo[m_iSelectedDev].stuDeviceType != UI_GBV.mDev[m_iSelectedDev].m_GBV.Globe_Multi.TestInterface))
                 {
-                    if (StaticVar.g_Lang == enLangTable.EN)
+                    if (StaticVar.g_Lang == enLangTable.LANG_ENGLISH)
                         strProtolCompare = Properties.Resources.ProtocolErr_EN;
                     else
                         strProtolCompare = Properties.Resources.ProtocolErr_CN;
@@ -82,23 +82,23 @@ namespace ITS_Studio
                     // On V7 the controller is put into query mode for the IC information read and
                     // then set back to normal mode. The same pairing must be kept wherever
                     // Get_IC_Information is called.
-                    if (UI_GBV.mDev[m_iSelectedDev].LocalVariable.Var_Multi.ProtocolType == enPROTOCOL.V7)
+                    if (UI_GBV.mDev[m_iSelectedDev].LocalVariable.Var_Multi.ProtocolType == enPROTOCOL.Ver_7)
                         UI_GBV.mDev[m_iSelectedDev].m_GBV.Globe_Multi._DeviceMain.SetTouchMode_API(TouchMode.QUERY_MODE, Command._SWITCH.NO);
                     UI_GBV.mDev[m_iSelectedDev].m_GBV.Globe_Multi._DeviceMain.Get_IC_Information(UI_GBV.mDev[m_iSelectedDev].LocalVariable.FW_Upgrade_DevStatus.Master_Mode, false, ref strICInfo, ref strErr);
-                    if (UI_GBV.mDev[m_iSelectedDev].LocalVariable.Var_Multi.ProtocolType == enPROTOCOL.V7)
+                    if (UI_GBV.mDev[m_iSelectedDev].LocalVariable.Var_Multi.ProtocolType == enPROTOCOL.Ver_7)
                         UI_GBV.mDev[m_iSelectedDev].m_GBV.Globe_Multi._DeviceMain.SetTouchMode_API(TouchMode.NORMAL_MRHI, Command._SWITCH.NO);
 
                     // A value that will not parse leaves the slot at 0, so a missing entry counts
                     // as a channel mismatch unless the device also reports 0.
-                    int.TryParse(UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.GetMainSetValue("Panel_Info", enPanel_Info.Channel_X.ToString()), out m_Channel_List[0]);
-                    int.TryParse(UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.GetMainSetValue("Panel_Info", enPanel_Info.Channel_Y.ToString()), out m_Channel_List[1]);
-                    int.TryParse(UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.GetMainSetValue("Panel_Info", enPanel_Info.KeyCount.ToString()), out m_Channel_List[2]);
+                    int.TryParse(UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.GetMainSetValue("Panel_Info", enPanel_Info.XChannel.ToString()), out m_Channel_List[0]);
+                    int.TryParse(UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.GetMainSetValue("Panel_Info", enPanel_Info.YChannel.ToString()), out m_Channel_List[1]);
+                    int.TryParse(UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.GetMainSetValue("Panel_Info", enPanel_Info.KeyAmount.ToString()), out m_Channel_List[2]);
 
                     if ((UI_GBV.mDev[m_iSelectedDev].LocalVariable.Var_Multi.DevPanelInfo.iAA_X != m_Channel_List[0])
                         || (UI_GBV.mDev[m_iSelectedDev].LocalVariable.Var_Multi.DevPanelInfo.iAA_Y != m_Channel_List[1])
                         || (UI_GBV.mDev[m_iSelectedDev].LocalVariable.Var_Multi.DevPanelInfo.iKeyAmounts != m_Channel_List[2]))
                     {
-                        if (StaticVar.g_Lang == enLangTable.EN)
+                        if (StaticVar.g_Lang == enLangTable.LANG_ENGLISH)
                             strProtolCompare = Properties.Resources.ChannelErr_EN;
                         else
                             strProtolCompare = Properties.Resources.ChannelErr_CN;
@@ -122,7 +122,7 @@ namespace ITS_Studio
                         // offered the same profile rebuild.
                         if (bKeyRawDataExist == false)
                         {
-                            if (StaticVar.g_Lang == enLangTable.EN)
+                            if (StaticVar.g_Lang == enLangTable.LANG_ENGLISH)
                                 strProtolCompare = Properties.Resources.ChannelErr_EN;
                             else
                                 strProtolCompare = Properties.Resources.ChannelErr_CN;
@@ -133,7 +133,7 @@ namespace ITS_Studio
                             strICTypeForCompare = UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.GetMainSetValue("IC_Verify", enIC_VERIFY.IC_Type.ToString());
                             if (!string.Equals(strICTypeForCompare, strPanelMCUID))
                             {
-                                if (StaticVar.g_Lang == enLangTable.EN)
+                                if (StaticVar.g_Lang == enLangTable.LANG_ENGLISH)
                                     strProtolCompare = Properties.Resources.MCUErr_EN;
                                 else
                                     strProtolCompare = Properties.Resources.MCUErr_CN;
@@ -147,7 +147,7 @@ namespace ITS_Studio
                                 // mismatch.
                                 if (strProfile_Version != CommonExt.VersionInfo.ProfileVersion.ToString())
                                 {
-                                    if (StaticVar.g_Lang == enLangTable.EN)
+                                    if (StaticVar.g_Lang == enLangTable.LANG_ENGLISH)
                                         strProtolCompare = Properties.Resources.ProfileErr_EN;
                                     else
                                         strProtolCompare = Properties.Resources.ProfileErr_CN;
@@ -181,7 +181,7 @@ namespace ITS_Studio
 
                                         if (strDevPID != strPr)
                                         {
-                                            if (StaticVar.g_Lang == enLangTable.EN)
+                                            if (StaticVar.g_Lang == enLangTable.LANG_ENGLISH)
                                                 strProtolCompare = Properties.Resources.PIDErr_EN;
                                             else
                                                 strProtolCompare = Properties.Resources.PIDErr_CN;
@@ -199,7 +199,7 @@ namespace ITS_Studio
                                             strDevPID = String.Format("0x{0:X04}", StaticVar.lsMain_USBDevInfo[m_iSelectedDev].usPID);
                                             if (strDevPID != strPr)
                                             {
-                                                if (StaticVar.g_Lang == enLangTable.EN)
+                                                if (StaticVar.g_Lang == enLangTable.LANG_ENGLISH)
                                                     strProtolCompare = Properties.Resources.PIDErr_EN;
                                                 else
                                                     strProtolCompare = Properties.Resources.PIDErr_CN;
@@ -227,7 +227,7 @@ namespace ITS_Studio
                                             string strPenType = UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.GetMainSetValue(enMainMethod.Panel_Info.ToString(), enPanel_Info.PenType.ToString());
                                             if (strPenType != UI_GBV.mDev[m_iSelectedDev].LocalVariable.Var_Multi.DevPanelInfo.SupportPenType.ToString())
                                             {
-                                                if (StaticVar.g_Lang == enLangTable.EN)
+                                                if (StaticVar.g_Lang == enLangTable.LANG_ENGLISH)
                                                     strProtolCompare = Properties.Resources.PenTypeErr_EN;
                                                 else
                                                     strProtolCompare = Properties.Resources.PenTypeErr_CN;
@@ -247,7 +247,7 @@ namespace ITS_Studio
                 {
                     strProtolCompare = "";
                     string strNoteRemind = "", strNoteContent = "";
-                    if (StaticVar.g_Lang == enLangTable.EN)
+                    if (StaticVar.g_Lang == enLangTable.LANG_ENGLISH)
                     {
                         strProtolCompare = Properties.Resources.UpdateProfile_EN;
                         strNoteRemind = Properties.Resources.UpdateProfileWarning_EN;
@@ -271,7 +271,7 @@ namespace ITS_Studio
                     {
                         // Non-V7 profiles get the V3 uniformity section written for the device's
                         // MCU before the rebuild.
-                        if (UI_GBV.mDev[m_iSelectedDev].LocalVariable.Var_Multi.ProtocolType != enPROTOCOL.V7)
+                        if (UI_GBV.mDev[m_iSelectedDev].LocalVariable.Var_Multi.ProtocolType != enPROTOCOL.Ver_7)
                             m_LATool.Write_V3_Uniformity_toProfile(UI_GBV.mDev[m_iSelectedDev].LocalVariable.VarSenTest_Multi.strProfileAbsolutePath, strPanelMCUID);
 
                         // The second dialog decides whether previously adjusted layout data
@@ -311,7 +311,7 @@ namespace ITS_Studio
                         // error.
                         if (UI_GBV.mDev[m_iSelectedDev].m_GBV.Globe_Multi._DeviceMain.CheckDevMode_API(FW_MODE.EXCEPT_MP_Mode) == false)
                         {
-                            if (StaticVar.g_Lang == enLangTable.EN)
+                            if (StaticVar.g_Lang == enLangTable.LANG_ENGLISH)
                                 strPanelMCUID = Properties.Resources.DevBLMode_EN;
                             else
                                 strPanelMCUID = Properties.Resources.DevBLMode_CN;
@@ -343,7 +343,7 @@ namespace ITS_Studio
                             }
 
                             //Clear Old Test Results //for clean when profile sector write fail
-                            UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.ResetAllTestContains(enReadFrom.FromProfile);
+                            UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.ResetAllTestContains(enReadFrom.File_Path);
 
                             // The device firmware version becomes the profile's recorded protocol
                             // version.
@@ -357,26 +357,26 @@ namespace ITS_Studio
                             UI_GBV.mDev[m_iSelectedDev].m_GBV.Globe_Multi.TestInterface = StaticVar.lsMain_USBDevInfo[m_iSelectedDev].stuDeviceType;
                             UI_GBV.mDev[m_iSelectedDev].m_GBV.Globe_Multi.m_Flow.vfProtocolInit();
 
-                            if (UI_GBV.mDev[m_iSelectedDev].LocalVariable.Var_Multi.ProtocolType == enPROTOCOL.V7)
+                            if (UI_GBV.mDev[m_iSelectedDev].LocalVariable.Var_Multi.ProtocolType == enPROTOCOL.Ver_7)
                                 UI_GBV.mDev[m_iSelectedDev].m_GBV.Globe_Multi._DeviceMain.SetTouchMode_API(TouchMode.QUERY_MODE, Command._SWITCH.NO);
                             // IC information is read again after protocol init so that the panel
                             // variables loaded from the device reflect the reset state.
                             UI_GBV.mDev[m_iSelectedDev].m_GBV.Globe_Multi._DeviceMain.Get_IC_Information(UI_GBV.mDev[m_iSelectedDev].LocalVariable.FW_Upgrade_DevStatus.Master_Mode, false, ref strICInfo, ref strErr);
-                            if (UI_GBV.mDev[m_iSelectedDev].LocalVariable.Var_Multi.ProtocolType == enPROTOCOL.V7)
+                            if (UI_GBV.mDev[m_iSelectedDev].LocalVariable.Var_Multi.ProtocolType == enPROTOCOL.Ver_7)
                                 UI_GBV.mDev[m_iSelectedDev].m_GBV.Globe_Multi._DeviceMain.SetTouchMode_API(TouchMode.NORMAL_MRHI, Command._SWITCH.NO);
 
                             UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.UpdateProtocolInfo();
                             // After this line, Panel_Info holds device values, so the channel list
                             // below is re-read from the device rather than from the old profile.
-                            UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.Set_PanelInfo_Var(enReadFrom.FromDevice);
+                            UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.Set_PanelInfo_Var(enReadFrom.Device);
 
-                            int.TryParse(UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.GetMainSetValue("Panel_Info", enPanel_Info.Channel_X.ToString()), out m_Channel_List[0]);
-                            int.TryParse(UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.GetMainSetValue("Panel_Info", enPanel_Info.Channel_Y.ToString()), out m_Channel_List[1]);
-                            int.TryParse(UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.GetMainSetValue("Panel_Info", enPanel_Info.KeyCount.ToString()), out m_Channel_List[2]);
+                            int.TryParse(UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.GetMainSetValue("Panel_Info", enPanel_Info.XChannel.ToString()), out m_Channel_List[0]);
+                            int.TryParse(UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.GetMainSetValue("Panel_Info", enPanel_Info.YChannel.ToString()), out m_Channel_List[1]);
+                            int.TryParse(UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.GetMainSetValue("Panel_Info", enPanel_Info.KeyAmount.ToString()), out m_Channel_List[2]);
 
                             int[] m_Info_List = new int[4];
-                            int.TryParse(UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.GetMainSetValue("Panel_Info", enPanel_Info.AA_X_Max.ToString()), out m_Info_List[0]);
-                            int.TryParse(UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.GetMainSetValue("Panel_Info", enPanel_Info.AA_Y_Max.ToString()), out m_Info_List[1]);
+                            int.TryParse(UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.GetMainSetValue("Panel_Info", enPanel_Info.AAXmax.ToString()), out m_Info_List[0]);
+                            int.TryParse(UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.GetMainSetValue("Panel_Info", enPanel_Info.AAYmax.ToString()), out m_Info_List[1]);
                             int.TryParse(UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.GetMainSetValue("Panel_Info", enPanel_Info.ScreenInfo_Xmax.ToString()), out m_Info_List[2]);
                             int.TryParse(UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.GetMainSetValue("Panel_Info", enPanel_Info.ScreenInfo_Ymax.ToString()), out m_Info_List[3]);
                             bCheckAdjChannel = true;
@@ -402,7 +402,7 @@ namespace ITS_Studio
 
                             // A final switch back to normal mode on V7, after the IC information
                             // query above.
-                            if (UI_GBV.mDev[m_iSelectedDev].LocalVariable.Var_Multi.ProtocolType == enPROTOCOL.V7)
+                            if (UI_GBV.mDev[m_iSelectedDev].LocalVariable.Var_Multi.ProtocolType == enPROTOCOL.Ver_7)
                                 UI_GBV.mDev[m_iSelectedDev].m_GBV.Globe_Multi._DeviceMain.SetTouchMode_API(TouchMode.NORMAL_MRHI, Command._SWITCH.NO);
 
                             UpdatePanelInfoGrid(bPID, strDevPID);
@@ -451,7 +451,7 @@ namespace ITS_Studio
                                 CDC_To_Profile();
 
                                 //Clear Old Test Results //for clean when profile sector write fail
-                                UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.ResetAllTestContains(enReadFrom.FromProfile);
+                                UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.ResetAllTestContains(enReadFrom.File_Path);
                                 // The running copy of the profile is taken after the test contents
                                 // have been reset from the final file.
                                 UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.m_AutoGen.CopyRunningProfile(UI_GBV.mDev[m_iSelectedDev].LocalVariable.VarSenTest_Multi.strProfileAbsolutePath);
@@ -477,7 +477,7 @@ namespace ITS_Studio
             this.Enabled = true;
             MyUIPage.HideWaitForm();
 
-            if (StaticVar.g_Lang == enLangTable.EN)
+            if (StaticVar.g_Lang == enLangTable.LANG_ENGLISH)
                 msgFinish = Properties.Resources.LoadPanelFinish_EN;
             else
                 msgFinish = Properties.Resources.LoadPanelFinish_CN;

@@ -892,7 +892,7 @@ namespace ITS_Studio.AllForms
                 {
                     switch (item)
                     {
-                        case enFuncGenDataType.Normal:
+                        case enFuncGenDataType._COMMON_:
                             int iFunctionType = -1;
 
                             KeyValuePair<string, string> pred = value.Find(x => x.Key == "FunctionType");
@@ -943,7 +943,7 @@ namespace ITS_Studio.AllForms
                             double.TryParse(preRandomIntervalTime.Value, out RandomIntervalTime);
                             _Class.RandomAmp_IntervalTime = RandomIntervalTime;
                             break;
-                        case enFuncGenDataType.Fixed:
+                        case enFuncGenDataType._FIXED_:
                             double freq = -1;
                             KeyValuePair<string, string> FixFreq = value.Find(x => x.Key == "Frequence_Value");
                             double.TryParse(FixFreq.Value, out freq);
@@ -965,7 +965,7 @@ namespace ITS_Studio.AllForms
                             int.TryParse(FixPhase.Value, out Phase);
                             _Class.Fixed_Phase = Phase;
                             break;
-                        case enFuncGenDataType.Sweep:
+                        case enFuncGenDataType._SWEEP_:
                             double Sweep_freq = -1;
                             KeyValuePair<string, string> Sweep_Start_FreqValue = value.Find(x => x.Key == "Start_Frequence_Value");
                             double.TryParse(Sweep_Start_FreqValue.Value, out Sweep_freq);
@@ -1001,7 +1001,7 @@ namespace ITS_Studio.AllForms
                             double.TryParse(Sweep_DwellTimeValue.Value, out Sweep_DwellTime);
                             _Class.Sweep_DwellTime = Sweep_DwellTime;
                             break;
-                        case enFuncGenDataType.Modulation:
+                        case enFuncGenDataType._MODULATION_:
                             bool Modulation_Enable = false;
                             KeyValuePair<string, string> Modulation_EnablePred = value.Find(x => x.Key == "Enable");
                             Modulation_Enable = Modulation_EnablePred.Value == "True" ? true : false;
@@ -1017,7 +1017,7 @@ namespace ITS_Studio.AllForms
                             int.TryParse(Modulation_AM_DepthPred.Value, out Modulation_AM_Depth);
                             _Class.Modulation_AM_Depth_Value = Modulation_AM_Depth;
                             break;
-                        case enFuncGenDataType.Pulse:
+                        case enFuncGenDataType._PULSE_:
                             double DutyCycles = -1;
                             KeyValuePair<string, string> DutyCyclesPred = value.Find(x => x.Key == "DutyCycles");
                             double.TryParse(DutyCyclesPred.Value, out DutyCycles);
@@ -1072,7 +1072,7 @@ namespace ITS_Studio.AllForms
                 
                 switch (item)
 				{
-					case enFuncGenDataType.Normal:
+					case enFuncGenDataType._COMMON_:
                         // 一級節點名子
                         XmlElement Normal = XML_doc.CreateElement(item.ToString());
 
@@ -1124,7 +1124,7 @@ namespace ITS_Studio.AllForms
                         Normal.AppendChild(Random_Amp_IntervalTime);
 
                         break;
-					case enFuncGenDataType.Fixed:
+					case enFuncGenDataType._FIXED_:
 						XmlElement Fixed = XML_doc.CreateElement(item.ToString());
 
 						// 一級節點
@@ -1158,7 +1158,7 @@ namespace ITS_Studio.AllForms
 						// 多級節點 (一級節點過來的)
 						Fixed.AppendChild(Phase_Value);
 						break;
-					case enFuncGenDataType.Sweep:
+					case enFuncGenDataType._SWEEP_:
                         XmlElement Sweep = XML_doc.CreateElement(item.ToString());
 
 						// 一級節點
@@ -1216,7 +1216,7 @@ namespace ITS_Studio.AllForms
 						Sweep.AppendChild(Sweep_DwellTime);
 
 						break;
-					case enFuncGenDataType.Modulation:
+					case enFuncGenDataType._MODULATION_:
 						XmlElement Modulation = XML_doc.CreateElement(item.ToString());
 
 						// 一級節點
@@ -1243,7 +1243,7 @@ namespace ITS_Studio.AllForms
 						// 多級節點 (一級節點過來的)
 						Modulation.AppendChild(Modulation_AM_Depth);		    						
 						break;
-					case enFuncGenDataType.Pulse:
+					case enFuncGenDataType._PULSE_:
 						XmlElement Pulse = XML_doc.CreateElement(item.ToString());
 
 						// 一級節點

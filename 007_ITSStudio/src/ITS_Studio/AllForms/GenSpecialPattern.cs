@@ -405,7 +405,7 @@ namespace ITS_Studio.AllForms
 				if (this.PatternStyle == Pattern_Style.Dot)
 				{
 					item = default(DataFormat);
-					item.pointType = PointType.Tap;
+					item.pointType = PointType.Dot;
 					// Absolute position is the left-top corner plus the row offset. Example: an
 					// offset of 10 with a left-top X of 279.8 gives 289.8.
 					item.location = new PointD(this.dLeftTopX + Convert.ToDouble(listViewItem.SubItems[1].Text), this.dLeftTopY + Convert.ToDouble(listViewItem.SubItems[2].Text));
@@ -419,14 +419,14 @@ namespace ITS_Studio.AllForms
 					item2 = default(DataFormat);
 					// A line becomes a Down at its start followed by an Up at its end, and the
 					// pair must stay in this order.
-					item2.pointType = PointType.Down;
+					item2.pointType = PointType.LineStart;
 					item2.location = new PointD(this.dLeftTopX + Convert.ToDouble(listViewItem.SubItems[1].Text), this.dLeftTopY + Convert.ToDouble(listViewItem.SubItems[2].Text));
 					item2.Machinelocation = new Point(0, 0);
 					item2.iMaxX = 9;
 					item2.iMaxY = 9;
 					this.lsPointData.Add(item2);
 					item2 = default(DataFormat);
-					item2.pointType = PointType.Up;
+					item2.pointType = PointType.LineEnd;
 					item2.location = new PointD(this.dLeftTopX + Convert.ToDouble(listViewItem.SubItems[3].Text), this.dLeftTopY + Convert.ToDouble(listViewItem.SubItems[4].Text));
 					item2.Machinelocation = new Point(0, 0);
 					item2.iMaxX = 9;
@@ -495,7 +495,7 @@ namespace ITS_Studio.AllForms
 						','
 					});
 					item = default(DataFormat);
-					item.pointType = PointType.Tap;
+					item.pointType = PointType.Dot;
 					item.location = new PointD(this.dLeftTopX + Convert.ToDouble(array[0]), this.dLeftTopY + Convert.ToDouble(array[1]));
 					item.Machinelocation = new Point(0, 0);
 					item.iMaxX = 9;
@@ -521,7 +521,7 @@ namespace ITS_Studio.AllForms
 						','
 					});
 					item = default(DataFormat);
-					item.pointType = PointType.Down;
+					item.pointType = PointType.LineStart;
 					item.location = new PointD(this.dLeftTopX + Convert.ToDouble(array2[0]), this.dLeftTopY + Convert.ToDouble(array2[1]));
 					item.Machinelocation = new Point(0, 0);
 					item.iMaxX = 9;
@@ -534,7 +534,7 @@ namespace ITS_Studio.AllForms
 						','
 					});
 					item = default(DataFormat);
-					item.pointType = PointType.Up;
+					item.pointType = PointType.LineEnd;
 					item.location = new PointD(this.dLeftTopX + Convert.ToDouble(array3[0]), this.dLeftTopY + Convert.ToDouble(array3[1]));
 					item.Machinelocation = new Point(0, 0);
 					item.iMaxX = 9;
