@@ -42,6 +42,11 @@ namespace FuncMethodCmd
             [Description("Shot Cnts")] ShotCnts,
             [Description("C-Sub")] C_Sub,
             [Description("Position")] Position,
+            [Description("ConfigFilePath")] ConfigFilePath,
+            [Description("CMD_Exec_Times")] CMD_Exec_Times,
+            [Description("Curve_Config_Sample")] Curve_Config_Sample,
+            [Description("Extend_Config_OS")] Extend_Config_OS,
+            [Description("Extend_Config_Pin")] Extend_Config_Pin,
         }
 
         protected CommonExt.NotStaticVar LocalVariable;
