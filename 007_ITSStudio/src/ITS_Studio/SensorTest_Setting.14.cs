@@ -59,15 +59,15 @@ namespace ITS_Studio
                 // The three checks only warn and do not stop the save; the GPIO values below are
                 // written even when two pins share a usage. Only the first matching pair is
                 // reported, and a usage of Disable may be shared freely.
-                if ((cmb_TS2_usage.SelectedItem.ToString() != enBridgeGpioUsage.Disable.Desc()) && (cmb_TS2_usage.SelectedItem.ToString() == cmb_TS1_usage.SelectedItem.ToString()))
+                if ((cmb_TS2_usage.SelectedItem.ToString() != enBridgeGpioUsage.unused.Desc()) && (cmb_TS2_usage.SelectedItem.ToString() == cmb_TS1_usage.SelectedItem.ToString()))
                 {
                     MyUIPage.ShowWarningNotifier($"[WARN] GPIO Trigger Mode: single usage set for multiple GPIO pin", false, 10000);
                 }
-                else if ((cmb_TS2_usage.SelectedItem.ToString() != enBridgeGpioUsage.Disable.Desc()) && (cmb_TS2_usage.SelectedItem.ToString() == cmb_PN0_usage.SelectedItem.ToString()))
+                else if ((cmb_TS2_usage.SelectedItem.ToString() != enBridgeGpioUsage.unused.Desc()) && (cmb_TS2_usage.SelectedItem.ToString() == cmb_PN0_usage.SelectedItem.ToString()))
                 {
                     MyUIPage.ShowWarningNotifier($"[WARN] GPIO Trigger Mode: single usage set for multiple GPIO pin", false, 10000);
                 }
-                else if ((cmb_TS1_usage.SelectedItem.ToString() != enBridgeGpioUsage.Disable.Desc()) && (cmb_TS1_usage.SelectedItem.ToString() == cmb_PN0_usage.SelectedItem.ToString()))
+                else if ((cmb_TS1_usage.SelectedItem.ToString() != enBridgeGpioUsage.unused.Desc()) && (cmb_TS1_usage.SelectedItem.ToString() == cmb_PN0_usage.SelectedItem.ToString()))
                 {
                     MyUIPage.ShowWarningNotifier($"[WARN] GPIO Trigger Mode: single usage set for multiple GPIO pin", false, 10000);
                 }

@@ -73,11 +73,11 @@ namespace ITS_Studio
                         // TransformColor yields a packed ARGB int. Color.FromArgb(int) takes alpha
                         // from the top byte, so a value without an alpha byte comes out fully
                         // transparent.
-                        nowDev.LocalVariable.PaintTool_Var._ComColor.Color_Background = Color.FromArgb(TransformColor(value));
+                        nowDev.LocalVariable.PaintTool_Var._ComColor.Color_Background = Color.FromArgb((int)TransformColor(value));
 
                         ArrName = INI_CMD.FreeDrawing_Ellipse.DescArr().Select(x => x.Trim()).ToArray();
                         value = ReturnDefaultValue(TestItemNameDefine.enPaintingTest, INI_SectorName, ArrName[0], ArrName[1]);
-                        nowDev.LocalVariable.PaintTool_Var._ComColor.Color_Rectangle = Color.FromArgb(TransformColor(value));
+                        nowDev.LocalVariable.PaintTool_Var._ComColor.Color_Rectangle = Color.FromArgb((int)TransformColor(value));
 
                         ArrName = INI_CMD.FreeDrawing_ClickDetect.DescArr().Select(x => x.Trim()).ToArray();
                         value = ReturnDefaultValue(TestItemNameDefine.enPaintingTest, INI_SectorName, ArrName[0], ArrName[1]);
@@ -103,23 +103,23 @@ namespace ITS_Studio
 
                         ArrName = INI_CMD.PaintCross_Color_Background.DescArr().Select(x => x.Trim()).ToArray();
                         value = ReturnDefaultValue(TestItemNameDefine.enPaintingTest, INI_SectorName, ArrName[0], ArrName[1]);
-                        nowDev.LocalVariable.PaintTool_Var._ComColor.Color_Background = Color.FromArgb(TransformColor(value));
+                        nowDev.LocalVariable.PaintTool_Var._ComColor.Color_Background = Color.FromArgb((int)TransformColor(value));
 
                         ArrName = INI_CMD.PaintCross_Color_Cross.DescArr().Select(x => x.Trim()).ToArray();
                         value = ReturnDefaultValue(TestItemNameDefine.enPaintingTest, INI_SectorName, ArrName[0], ArrName[1]);
-                        nowDev.LocalVariable.PaintTool_Var._ComColor.Color_StartEllipse = Color.FromArgb(TransformColor(value));
+                        nowDev.LocalVariable.PaintTool_Var._ComColor.Color_StartEllipse = Color.FromArgb((int)TransformColor(value));
 
                         ArrName = INI_CMD.PaintCross_Color_Point.DescArr().Select(x => x.Trim()).ToArray();
                         value = ReturnDefaultValue(TestItemNameDefine.enPaintingTest, INI_SectorName, ArrName[0], ArrName[1]);
-                        nowDev.LocalVariable.PaintTool_Var._ComColor.Color_EndEllipse = Color.FromArgb(TransformColor(value));
+                        nowDev.LocalVariable.PaintTool_Var._ComColor.Color_EndEllipse = Color.FromArgb((int)TransformColor(value));
 
                         ArrName = INI_CMD.PaintCross_Color_Direction.DescArr().Select(x => x.Trim()).ToArray();
                         value = ReturnDefaultValue(TestItemNameDefine.enPaintingTest, INI_SectorName, ArrName[0], ArrName[1]);
-                        nowDev.LocalVariable.PaintTool_Var._ComColor.Color_Direction = Color.FromArgb(TransformColor(value));
+                        nowDev.LocalVariable.PaintTool_Var._ComColor.Color_Direction = Color.FromArgb((int)TransformColor(value));
 
                         ArrName = INI_CMD.PaintCross_Color_Pass.DescArr().Select(x => x.Trim()).ToArray();
                         value = ReturnDefaultValue(TestItemNameDefine.enPaintingTest, INI_SectorName, ArrName[0], ArrName[1]);
-                        nowDev.LocalVariable.PaintTool_Var._ComColor.Color_Pass = Color.FromArgb(TransformColor(value));
+                        nowDev.LocalVariable.PaintTool_Var._ComColor.Color_Pass = Color.FromArgb((int)TransformColor(value));
 
                         #region 繪畫路徑
                         // The path text comes from m_PaintLineBuf, not from the profile keys read
@@ -171,27 +171,27 @@ namespace ITS_Studio
 
                         ArrName = INI_CMD.PaintRectangle_Color_Background.DescArr().Select(x => x.Trim()).ToArray();
                         value = ReturnDefaultValue(TestItemNameDefine.enPaintingTest, INI_SectorName, ArrName[0], ArrName[1]);
-                        nowDev.LocalVariable.PaintTool_Var._ComColor.Color_Background = Color.FromArgb(TransformColor(value));
+                        nowDev.LocalVariable.PaintTool_Var._ComColor.Color_Background = Color.FromArgb((int)TransformColor(value));
 
                         ArrName = INI_CMD.PaintRectangle_Color_Rectangle.DescArr().Select(x => x.Trim()).ToArray();
                         value = ReturnDefaultValue(TestItemNameDefine.enPaintingTest, INI_SectorName, ArrName[0], ArrName[1]);
-                        nowDev.LocalVariable.PaintTool_Var._ComColor.Color_Rectangle = Color.FromArgb(TransformColor(value));
+                        nowDev.LocalVariable.PaintTool_Var._ComColor.Color_Rectangle = Color.FromArgb((int)TransformColor(value));
 
                         ArrName = INI_CMD.PaintRectangle_Color_StartPoint.DescArr().Select(x => x.Trim()).ToArray();
                         value = ReturnDefaultValue(TestItemNameDefine.enPaintingTest, INI_SectorName, ArrName[0], ArrName[1]);
-                        nowDev.LocalVariable.PaintTool_Var._ComColor.Color_StartEllipse = Color.FromArgb(TransformColor(value));
+                        nowDev.LocalVariable.PaintTool_Var._ComColor.Color_StartEllipse = Color.FromArgb((int)TransformColor(value));
 
                         ArrName = INI_CMD.PaintRectangle_Color_EndPoint.DescArr().Select(x => x.Trim()).ToArray();
                         value = ReturnDefaultValue(TestItemNameDefine.enPaintingTest, INI_SectorName, ArrName[0], ArrName[1]);
-                        nowDev.LocalVariable.PaintTool_Var._ComColor.Color_EndEllipse = Color.FromArgb(TransformColor(value));
+                        nowDev.LocalVariable.PaintTool_Var._ComColor.Color_EndEllipse = Color.FromArgb((int)TransformColor(value));
 
                         ArrName = INI_CMD.PaintRectangle_Color_Direction.DescArr().Select(x => x.Trim()).ToArray();
                         value = ReturnDefaultValue(TestItemNameDefine.enPaintingTest, INI_SectorName, ArrName[0], ArrName[1]);
-                        nowDev.LocalVariable.PaintTool_Var._ComColor.Color_Direction = Color.FromArgb(TransformColor(value));
+                        nowDev.LocalVariable.PaintTool_Var._ComColor.Color_Direction = Color.FromArgb((int)TransformColor(value));
 
                         ArrName = INI_CMD.PaintRectangle_Color_Pass.DescArr().Select(x => x.Trim()).ToArray();
                         value = ReturnDefaultValue(TestItemNameDefine.enPaintingTest, INI_SectorName, ArrName[0], ArrName[1]);
-                        nowDev.LocalVariable.PaintTool_Var._ComColor.Color_Pass = Color.FromArgb(TransformColor(value));
+                        nowDev.LocalVariable.PaintTool_Var._ComColor.Color_Pass = Color.FromArgb((int)TransformColor(value));
 
                         #region 繪畫路徑
                         // Here the clear happens before the buffer is read, with the same effect
@@ -237,23 +237,23 @@ namespace ITS_Studio
 
                         ArrName = INI_CMD.PaintRectangle_Color_Background.DescArr().Select(x => x.Trim()).ToArray();
                         value = ReturnDefaultValue(TestItemNameDefine.enPaintingTest, INI_SectorName, ArrName[0], ArrName[1]);
-                        nowDev.LocalVariable.PaintTool_Var._ComColor.Color_Background = Color.FromArgb(TransformColor(value));
+                        nowDev.LocalVariable.PaintTool_Var._ComColor.Color_Background = Color.FromArgb((int)TransformColor(value));
 
                         ArrName = INI_CMD.PaintRectangle_Color_Rectangle.DescArr().Select(x => x.Trim()).ToArray();
                         value = ReturnDefaultValue(TestItemNameDefine.enPaintingTest, INI_SectorName, ArrName[0], ArrName[1]);
-                        nowDev.LocalVariable.PaintTool_Var._ComColor.Color_Rectangle = Color.FromArgb(TransformColor(value));
+                        nowDev.LocalVariable.PaintTool_Var._ComColor.Color_Rectangle = Color.FromArgb((int)TransformColor(value));
 
                         ArrName = INI_CMD.PaintRectangle_Color_StartPoint.DescArr().Select(x => x.Trim()).ToArray();
                         value = ReturnDefaultValue(TestItemNameDefine.enPaintingTest, INI_SectorName, ArrName[0], ArrName[1]);
-                        nowDev.LocalVariable.PaintTool_Var._ComColor.Color_StartEllipse = Color.FromArgb(TransformColor(value));
+                        nowDev.LocalVariable.PaintTool_Var._ComColor.Color_StartEllipse = Color.FromArgb((int)TransformColor(value));
 
                         ArrName = INI_CMD.PaintRectangle_Color_EndPoint.DescArr().Select(x => x.Trim()).ToArray();
                         value = ReturnDefaultValue(TestItemNameDefine.enPaintingTest, INI_SectorName, ArrName[0], ArrName[1]);
-                        nowDev.LocalVariable.PaintTool_Var._ComColor.Color_EndEllipse = Color.FromArgb(TransformColor(value));
+                        nowDev.LocalVariable.PaintTool_Var._ComColor.Color_EndEllipse = Color.FromArgb((int)TransformColor(value));
 
                         ArrName = INI_CMD.PaintRectangle_Color_Direction.DescArr().Select(x => x.Trim()).ToArray();
                         value = ReturnDefaultValue(TestItemNameDefine.enPaintingTest, INI_SectorName, ArrName[0], ArrName[1]);
-                        nowDev.LocalVariable.PaintTool_Var._ComColor.Color_Direction = Color.FromArgb(TransformColor(value));
+                        nowDev.LocalVariable.PaintTool_Var._ComColor.Color_Direction = Color.FromArgb((int)TransformColor(value));
 
                         ArrName = INI_CMD.PaintRectangle_RangeWidth.DescArr().Select(x => x.Trim()).ToArray();
                         value = ReturnDefaultValue(TestItemNameDefine.enPaintingTest, INI_SectorName, ArrName[0], ArrName[1]);
@@ -261,7 +261,7 @@ namespace ITS_Studio
 
                         ArrName = INI_CMD.PaintRectangle_Color_Pass.DescArr().Select(x => x.Trim()).ToArray();
                         value = ReturnDefaultValue(TestItemNameDefine.enPaintingTest, INI_SectorName, ArrName[0], ArrName[1]);
-                        nowDev.LocalVariable.PaintTool_Var._ComColor.Color_Pass = Color.FromArgb(TransformColor(value));
+                        nowDev.LocalVariable.PaintTool_Var._ComColor.Color_Pass = Color.FromArgb((int)TransformColor(value));
 
                         #region 繪畫路徑
 
@@ -358,23 +358,23 @@ namespace ITS_Studio
 
                         ArrName = INI_CMD.PaintCross_Color_Background.DescArr().Select(x => x.Trim()).ToArray();
                         value = ReturnDefaultValue(TestItemNameDefine.enPaintingTest, INI_SectorName, ArrName[0], ArrName[1]);
-                        nowDev.LocalVariable.PaintTool_Var._ComColor.Color_Background = Color.FromArgb(TransformColor(value));
+                        nowDev.LocalVariable.PaintTool_Var._ComColor.Color_Background = Color.FromArgb((int)TransformColor(value));
 
                         ArrName = INI_CMD.PaintCross_Color_Cross.DescArr().Select(x => x.Trim()).ToArray();
                         value = ReturnDefaultValue(TestItemNameDefine.enPaintingTest, INI_SectorName, ArrName[0], ArrName[1]);
-                        nowDev.LocalVariable.PaintTool_Var._ComColor.Color_StartEllipse = Color.FromArgb(TransformColor(value));
+                        nowDev.LocalVariable.PaintTool_Var._ComColor.Color_StartEllipse = Color.FromArgb((int)TransformColor(value));
 
                         ArrName = INI_CMD.PaintCross_Color_Point.DescArr().Select(x => x.Trim()).ToArray();
                         value = ReturnDefaultValue(TestItemNameDefine.enPaintingTest, INI_SectorName, ArrName[0], ArrName[1]);
-                        nowDev.LocalVariable.PaintTool_Var._ComColor.Color_EndEllipse = Color.FromArgb(TransformColor(value));
+                        nowDev.LocalVariable.PaintTool_Var._ComColor.Color_EndEllipse = Color.FromArgb((int)TransformColor(value));
 
                         ArrName = INI_CMD.PaintCross_Color_Direction.DescArr().Select(x => x.Trim()).ToArray();
                         value = ReturnDefaultValue(TestItemNameDefine.enPaintingTest, INI_SectorName, ArrName[0], ArrName[1]);
-                        nowDev.LocalVariable.PaintTool_Var._ComColor.Color_Direction = Color.FromArgb(TransformColor(value));
+                        nowDev.LocalVariable.PaintTool_Var._ComColor.Color_Direction = Color.FromArgb((int)TransformColor(value));
 
                         ArrName = INI_CMD.PaintCross_Color_Pass.DescArr().Select(x => x.Trim()).ToArray();
                         value = ReturnDefaultValue(TestItemNameDefine.enPaintingTest, INI_SectorName, ArrName[0], ArrName[1]);
-                        nowDev.LocalVariable.PaintTool_Var._ComColor.Color_Pass = Color.FromArgb(TransformColor(value));
+                        nowDev.LocalVariable.PaintTool_Var._ComColor.Color_Pass = Color.FromArgb((int)TransformColor(value));
 
                         ArrName = INI_CMD.PaintCross_LineWidth_Percentage.DescArr().Select(x => x.Trim()).ToArray();
                         value = ReturnDefaultValue(TestItemNameDefine.enPaintingTest, INI_SectorName, ArrName[0], ArrName[1]);
@@ -444,11 +444,11 @@ namespace ITS_Studio
 
                         ArrName = INI_CMD.PaintFingerDetect_Color_Background.DescArr().Select(x => x.Trim()).ToArray();
                         value = ReturnDefaultValue(TestItemNameDefine.enPaintingTest, INI_SectorName, ArrName[0], ArrName[1]);
-                        nowDev.LocalVariable.PaintTool_Var._ComColor.Color_Background = Color.FromArgb(TransformColor(value));
+                        nowDev.LocalVariable.PaintTool_Var._ComColor.Color_Background = Color.FromArgb((int)TransformColor(value));
 
                         ArrName = INI_CMD.PaintFingerDetect_Color_Pass.DescArr().Select(x => x.Trim()).ToArray();
                         value = ReturnDefaultValue(TestItemNameDefine.enPaintingTest, INI_SectorName, ArrName[0], ArrName[1]);
-                        nowDev.LocalVariable.PaintTool_Var._ComColor.Color_Rectangle = Color.FromArgb(TransformColor(value));
+                        nowDev.LocalVariable.PaintTool_Var._ComColor.Color_Rectangle = Color.FromArgb((int)TransformColor(value));
 
                         ArrName = INI_CMD.PaintFingerDetect_FingerNum.DescArr().Select(x => x.Trim()).ToArray();
                         int.TryParse(ReturnDefaultValue(TestItemNameDefine.enPaintingTest, INI_SectorName, ArrName[0], ArrName[1]), out readBuf);
@@ -494,19 +494,19 @@ namespace ITS_Studio
 
                         ArrName = INI_CMD.PaintTrajectoryRectangle_Color_Background.DescArr().Select(x => x.Trim()).ToArray();
                         value = ReturnDefaultValue(TestItemNameDefine.enPaintingTest, INI_SectorName, ArrName[0], ArrName[1]);
-                        nowDev.LocalVariable.PaintTool_Var._ComColor.Color_Background = Color.FromArgb(TransformColor(value));
+                        nowDev.LocalVariable.PaintTool_Var._ComColor.Color_Background = Color.FromArgb((int)TransformColor(value));
 
                         ArrName = INI_CMD.PaintTrajectoryRectangle_Color_Rectangle.DescArr().Select(x => x.Trim()).ToArray();
                         value = ReturnDefaultValue(TestItemNameDefine.enPaintingTest, INI_SectorName, ArrName[0], ArrName[1]);
-                        nowDev.LocalVariable.PaintTool_Var._ComColor.Color_Rectangle = Color.FromArgb(TransformColor(value));
+                        nowDev.LocalVariable.PaintTool_Var._ComColor.Color_Rectangle = Color.FromArgb((int)TransformColor(value));
 
                         ArrName = INI_CMD.PaintTrajectoryRectangle_Color_Pass.DescArr().Select(x => x.Trim()).ToArray();
                         value = ReturnDefaultValue(TestItemNameDefine.enPaintingTest, INI_SectorName, ArrName[0], ArrName[1]);
-                        nowDev.LocalVariable.PaintTool_Var._ComColor.Color_Pass = Color.FromArgb(TransformColor(value));
+                        nowDev.LocalVariable.PaintTool_Var._ComColor.Color_Pass = Color.FromArgb((int)TransformColor(value));
 
                         ArrName = INI_CMD.PaintTrajectoryRectangle_Color_Fail.DescArr().Select(x => x.Trim()).ToArray();
                         value = ReturnDefaultValue(TestItemNameDefine.enPaintingTest, INI_SectorName, ArrName[0], ArrName[1]);
-                        nowDev.LocalVariable.PaintTool_Var._ComColor.Color_Fail = Color.FromArgb(TransformColor(value));
+                        nowDev.LocalVariable.PaintTool_Var._ComColor.Color_Fail = Color.FromArgb((int)TransformColor(value));
 
                         ArrName = INI_CMD.PaintTrajectoryRectangle_CornerReliability.DescArr().Select(x => x.Trim()).ToArray();
                         value = ReturnDefaultValue(TestItemNameDefine.enPaintingTest, INI_SectorName, ArrName[0], ArrName[1]);
@@ -542,19 +542,19 @@ namespace ITS_Studio
 
                         ArrName = INI_CMD.PaintTrajectoryRectangle_Color_Background.DescArr().Select(x => x.Trim()).ToArray();
                         value = ReturnDefaultValue(TestItemNameDefine.enPaintingTest, INI_SectorName, ArrName[0], ArrName[1]);
-                        nowDev.LocalVariable.PaintTool_Var._ComColor.Color_Background = Color.FromArgb(TransformColor(value));
+                        nowDev.LocalVariable.PaintTool_Var._ComColor.Color_Background = Color.FromArgb((int)TransformColor(value));
 
                         ArrName = INI_CMD.PaintTrajectoryRectangle_Color_Rectangle.DescArr().Select(x => x.Trim()).ToArray();
                         value = ReturnDefaultValue(TestItemNameDefine.enPaintingTest, INI_SectorName, ArrName[0], ArrName[1]);
-                        nowDev.LocalVariable.PaintTool_Var._ComColor.Color_Rectangle = Color.FromArgb(TransformColor(value));
+                        nowDev.LocalVariable.PaintTool_Var._ComColor.Color_Rectangle = Color.FromArgb((int)TransformColor(value));
 
                         ArrName = INI_CMD.PaintTrajectoryRectangle_Color_Pass.DescArr().Select(x => x.Trim()).ToArray();
                         value = ReturnDefaultValue(TestItemNameDefine.enPaintingTest, INI_SectorName, ArrName[0], ArrName[1]);
-                        nowDev.LocalVariable.PaintTool_Var._ComColor.Color_Pass = Color.FromArgb(TransformColor(value));
+                        nowDev.LocalVariable.PaintTool_Var._ComColor.Color_Pass = Color.FromArgb((int)TransformColor(value));
 
                         ArrName = INI_CMD.PaintTrajectoryRectangle_Color_Fail.DescArr().Select(x => x.Trim()).ToArray();
                         value = ReturnDefaultValue(TestItemNameDefine.enPaintingTest, INI_SectorName, ArrName[0], ArrName[1]);
-                        nowDev.LocalVariable.PaintTool_Var._ComColor.Color_Fail = Color.FromArgb(TransformColor(value));
+                        nowDev.LocalVariable.PaintTool_Var._ComColor.Color_Fail = Color.FromArgb((int)TransformColor(value));
                     }
                     break;
             }
