@@ -276,7 +276,8 @@ namespace CommonExt
         [Description("44.45")]
         DE,
         [Description("4C.57")]
-        DranoVan
+        DranoVan,
+        Unknown
     }
     public enum CDC_RecordFrameTitle
     {

@@ -51,6 +51,12 @@ namespace CommonExt
         GPIO = 0x14,
         [System.ComponentModel.Description("HID")]
         TYPE_C = 0x0A,
+        [System.ComponentModel.Description("HID")]
+        HIDHH = 0x18,
+        [System.ComponentModel.Description("WIFI")]
+        WIFIBridge_USB = 0x19,
+        [System.ComponentModel.Description("WIFI")]
+        WIFIBridge_LAN = 0x1A,
     }
 
     public enum ICTableColumn
@@ -177,6 +183,7 @@ namespace CommonExt
         Upgrading,
         Open,
         DevExist,
+        DEVINITIAL,
     }
 
     public enum ExcelFontStyle

@@ -833,6 +833,8 @@ namespace CommonExt
         TouchTest,
         MonitorMode,
         RawData,
+        DLL,
+        auto,
     }
 
     public enum TuningPage

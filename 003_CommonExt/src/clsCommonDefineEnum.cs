@@ -216,6 +216,9 @@ namespace CommonExt
         MS_MSG_UPDATERICHTEXTBOX,
         WM_DisconnectHID_REDRAW,
         WM_MULTIDEV_FWUPGRADE,
+        WM_UPDATE_BAR,
+        WM_LOCK_INFO_PIC,
+        WM_USERMODE,
     }
     public enum enReport
     {

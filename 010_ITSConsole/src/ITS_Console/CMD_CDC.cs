@@ -1,4 +1,3 @@
-using CommonDefine;
 using System;
 
 namespace ITS_Console

@@ -11,7 +11,7 @@ namespace ITS_Console
     /// </summary>
     public static class CommandExtensions
     {
-        public static enCMD_Parms_List ParseCommandParms(string input)
+        public static enCMD_Parms_List ParseCommandParms(this string input)
         {
             FieldInfo[] fields = typeof(enCMD_Parms_List).GetFields();
 
@@ -74,7 +74,7 @@ namespace ITS_Console
                 {
                     if (attr.HasValue)
                     {
-                        if (input.StartsWith(alias, StringComparison.OrdinalIgnoreCase))
+                        if (alias.StartsWith(".") ? input.EndsWith(alias, StringComparison.OrdinalIgnoreCase) : input.StartsWith(alias, StringComparison.OrdinalIgnoreCase))
                         {
                             return assign_enCMD;
                         }
@@ -107,7 +107,7 @@ namespace ITS_Console
                     {
                         if (attr.HasValue)
                         {
-                            if (input.StartsWith(alias, StringComparison.OrdinalIgnoreCase))
+                            if (alias.StartsWith(".") ? input.EndsWith(alias, StringComparison.OrdinalIgnoreCase) : input.StartsWith(alias, StringComparison.OrdinalIgnoreCase))
                             {
                                 return (enCMD_List)field.GetValue(null);
                             }

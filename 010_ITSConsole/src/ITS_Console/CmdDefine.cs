@@ -1,7 +1,5 @@
 using System;
-using WELROVIK_STD.Console.Command;
 using FuncMethodCmd;
-using ST_ITS_Tool;
 using ITS_Console;
 
 namespace ITS_Console
@@ -123,8 +121,8 @@ namespace ITS_Console
         touch_switch,
 
         /// <summary>
-        /// This alias is a file extension rather than a switch, so an argument naming a hex file
-        /// selects the upgrade command.
+        /// This alias is a file extension rather than a switch: it is matched at the end of the
+        /// argument, so an argument naming a hex file selects the upgrade command.
         /// </summary>
         [CommandAlias(true, ".hex")]
         upgrade,
@@ -205,7 +203,7 @@ namespace ITS_Console
         /// The highest bit in use; the next option needs 0x400 so it does not overlap an existing
         /// flag.
         /// </summary>
-        [CommandAlias(false, "/pid")]
+        [CommandAlias(true, "/pid=")]
         pid = 0x200
     }
 

@@ -6,7 +6,6 @@ using System.IO;
 using System.Text.RegularExpressions;
 using System.Reflection;
 
-using ThirdPartyTool;
 using CommonExt;
 using FuncMethodCmd;
 
@@ -111,17 +110,17 @@ namespace ITS_Console
                 RegisterUsbDeviceNotification(GetConsoleWindow());
             }
 
-            StaticVar.LogWrite(ConsoleLogType.LOG, str);
-            StaticVar.LogWrite(ConsoleLogType.NORMAL, "Batch Cmd: ");
-            StaticVar.LogWrite(ConsoleLogType.LOG, string.Join(" ", args));
-            StaticVar.LogWrite(ConsoleLogType.LOG, "\r\n\r\n");
+            StaticVar.LogWrite(ConsoleLogType.LogFile, str);
+            StaticVar.LogWrite(ConsoleLogType.Normal, "Batch Cmd: ");
+            StaticVar.LogWrite(ConsoleLogType.LogFile, string.Join(" ", args));
+            StaticVar.LogWrite(ConsoleLogType.LogFile, "\r\n\r\n");
 
             int iResultCode;
             {
                 iResultCode = Action(iter_list, m_cmd);
                 if (m_cmd.b_pause)
                 {
-                    StaticVar.LogWrite(ConsoleLogType.LOG, "\r\nPress ENTER to exit...");
+                    StaticVar.LogWrite(ConsoleLogType.LogFile, "\r\nPress ENTER to exit...");
                     Console.ReadLine();
                 }
                 // The process always ends here with the command result as its exit code, after the

@@ -59,7 +59,7 @@ namespace TalvaVan
             m = t.GetMethod("MainFunction");
             // The protocol must be assigned above before the IC function set is chosen for this
             // protocol and interface pair.
-            m.Invoke(ICfun , new object[] { _protocol_name, _interface_name, V6_MCU_Dual.NONE });
+            m.Invoke(ICfun , new object[] { _protocol_name, _interface_name, V6_MCU_Dual.NULL });
 
             // Protocol_DEF is taken to be the zero value, so the bar update is sent only once a
             // real protocol is selected.
@@ -94,7 +94,7 @@ namespace TalvaVan
             // The filter matches on the CMD column, so the item string must equal a CMD value
             // built in CreatAutoSelectTable; an unmatched value leaves the array empty and
             // AssignProtocol_API throws on index 0.
-            DataRow[] ProtocolItem = AutoSelectTable.Select(string.Format("{0} = '{1}'", ICTableColumn.CMD.ToString(), m_stuProtocolTable.item[m_stuProtocolTable.SelectedIndex].ToString()));
+            DataRow[] ProtocolItem = AutoSelectTable.Select(string.Format("{0} = '{1}'", ICTableColumn.UI_ShowName.ToString(), m_stuProtocolTable.item[m_stuProtocolTable.SelectedIndex].ToString()));
             AssignProtocol_API(ProtocolItem);
             m_GBV.Globe_Multi.NowSelectedProtocol = string.Format("{0}", m_stuProtocolTable.item[m_stuProtocolTable.SelectedIndex].ToString());
         }
@@ -148,7 +148,7 @@ namespace TalvaVan
             // selected first, giving the connect a known protocol.
             if (m_stuProtocolTable.SelectedIndex <= 0)
             {
-                string drFilter = string.Format("{0} = '{1}{2}'", ICTableColumn.CMD, IC_PROTOCOL_FUN.enum_Protocol_Name.Protocol_DEF, IC_PROTOCOL_FUN.enum_Interface_Name.Default);
+                string drFilter = string.Format("{0} = '{1}{2}'", ICTableColumn.UI_ShowName, IC_PROTOCOL_FUN.enum_Protocol_Name.Protocol_DEF, IC_PROTOCOL_FUN.enum_Interface_Name.Default);
                 DataRow[] _findRow = AutoSelectTable.Select(drFilter);
                 // Only the first match is used; with no Protocol_DEF/Default row the index below
                 // throws, so CreatAutoSelectTable must have run first.
@@ -167,7 +167,7 @@ namespace TalvaVan
 
             // The built key looks like "Protocol_V6_WIFI" from the reported protocol type and the
             // wireless interface; it must match a CMD value in the table.
-            string strFilter = string.Format("{0} = 'Protocol_{1}{2}'", ICTableColumn.CMD, LocalVariable.Var_Multi.ProtocolType, IC_PROTOCOL_FUN.enum_Interface_Name._WIFI);
+            string strFilter = string.Format("{0} = 'Protocol_{1}{2}'", ICTableColumn.UI_ShowName, LocalVariable.Var_Multi.ProtocolType, IC_PROTOCOL_FUN.enum_Interface_Name._WIFI);
             DataRow[] findRow = AutoSelectTable.Select(strFilter);
 
             // With no matching row the device stays at DEVINITIAL and the read monitor is not
@@ -180,9 +180,9 @@ namespace TalvaVan
                 //Update passwork img, only support for 1 device
                 LocalVariable.Var_Multi.MultiDev_SendMSG(StaticVar.MainFormHandle, CommonExt.enWM_MSG.WM_LOCK_INFO_PIC, (IntPtr)m_iDev, IntPtr.Zero);
 
-                if (StaticVar._ITSTool_Var == enMode.CLI)
+                if (StaticVar._ITSTool_Var == enMode.Console_Mode)
                 {
-                    StaticVar.LogWrite(ConsoleLogType.eDebug, "Not found match protocol!\r\n");
+                    StaticVar.LogWrite(ConsoleLogType.Dbg, "Not found match protocol!\r\n");
                 }
                 return false;
             }
@@ -196,14 +196,14 @@ namespace TalvaVan
 
             string strWMUSERMODEMsg = string.Format("Now Device is {0}.\n\n",
                 LocalVariable.FW_Upgrade_DevStatus.Master_Mode.ToString());
-            if (StaticVar._ITSTool_Var == enMode.CLI)
+            if (StaticVar._ITSTool_Var == enMode.Console_Mode)
             {
-                StaticVar.LogWrite(ConsoleLogType.eMSG, strWMUSERMODEMsg);
+                StaticVar.LogWrite(ConsoleLogType.Msg, strWMUSERMODEMsg);
             }
 
             LocalVariable.Var_Multi.MultiDev_SendMSG(StaticVar.MainFormHandle, enWM_MSG.WM_USERMODE, (IntPtr)1, strWMUSERMODEMsg);
 
-            StaticVar.lsMain_USBDevInfo[m_iDev].NowDevStatus = DevStatus.ALLOCATIONED;
+            StaticVar.lsMain_USBDevInfo[m_iDev].NowDevStatus = DevStatus.Connected;
             m_GBV.Globe_Multi.m_Flow.g_OpenReadMonitor();
 
 
@@ -256,13 +256,13 @@ namespace TalvaVan
         public bool CallITSFunc(INI_Tool ChoiceINI, List<enTestSelect> lsItemSequence, int device_id, ref string err_msg)
         {
             byte[] temp_data = new byte[0];
-            FW_MODE chk_mode = FW_MODE.eMODE_MAX;
+            FW_MODE chk_mode = FW_MODE.UNKNOW_MODE;
             bool is_boot_mode = false;
 
-            bool flag_normal_boot = m_GBV.Globe_Multi._DeviceMain.CheckDevMode_API(ref is_boot_mode, FW_MODE.eMODE_TEST);
-            // Boot mode is mapped to eMODE_MAX; otherwise eMODE_TEST if the check passes, else
-            // eMODE_APPLICATION.
-            chk_mode = is_boot_mode ? FW_MODE.eMODE_MAX : (flag_normal_boot ? FW_MODE.eMODE_TEST : FW_MODE.eMODE_APPLICATION);
+            bool flag_normal_boot = m_GBV.Globe_Multi._DeviceMain.CheckDevMode_API(ref is_boot_mode, FW_MODE.AP_MODE);
+            // A failed mode read is mapped to UNKNOW_MODE; otherwise AP_MODE if the check passes,
+            // else BL_MODE.
+            chk_mode = is_boot_mode ? FW_MODE.UNKNOW_MODE : (flag_normal_boot ? FW_MODE.AP_MODE : FW_MODE.BL_MODE);
 
             m_GBV.Globe_Multi.m_Method_CMD.Get_ProtocolVersion(out temp_data);
             // Assumes at least 3 bytes come back; a null or shorter buffer throws here.
@@ -288,13 +288,13 @@ namespace TalvaVan
             {
                 switch (lsItem)
                 {
-                    case enTestSelect.SensorTest:
+                    case enTestSelect.SensorID:
                         m_GBV.Globe_Multi.m_Method_CMD.Get_TPSensor(chk_mode, protocol, out temp_data);
                         // A missing sensor reply adds "-1" to the key rather than failing.
                         protocol_tp = (temp_data == null) ? -1 : temp_data[2];
                         protocol_chrome_stage_str += (protocol_chrome_stage_str == string.Empty) ? protocol_tp.ToString() : "_" + protocol_tp.ToString();
                         break;
-                    case enTestSelect.ShortTest:
+                    case enTestSelect.EDID:
                         List<byte[]> monitorEDIDdata = new List<byte[]>();
                         string u16monitorEDIDstr = string.Empty;
                         try
@@ -320,7 +320,7 @@ namespace TalvaVan
                             return false;
                         }
                         break;
-                    case enTestSelect.OpenTest:
+                    case enTestSelect.FWID:
 
                         m_GBV.Globe_Multi.m_Method_CMD.Get_ChromeInfo(chk_mode, protocol, out temp_data);
                         // The bytes are swapped in pairs the same way, so bytes 01 02 03 04 give
@@ -333,7 +333,7 @@ namespace TalvaVan
                         }
                         protocol_chrome_stage_str += (protocol_chrome_stage_str == string.Empty) ? chrome_id_str : "_" + chrome_id_str;
                         break;
-                    case enTestSelect.DevicePID:
+                    case enTestSelect.PID:
                         m_GBV.Globe_Multi.m_Method_CMD.Get_HID_Info(chk_mode, protocol, out temp_data);
                         // If the device gives no HID info, the PID stored at enumeration for
                         // device_id is used.
@@ -373,7 +373,7 @@ namespace TalvaVan
             Msg = string.Empty;
             if (m_stuProtocolTable.SelectedIndex <= 0)
             {
-                string drFilter = string.Format("{0} = '{1}{2}'", ICTableColumn.CMD, IC_PROTOCOL_FUN.enum_Protocol_Name.Protocol_DEF, IC_PROTOCOL_FUN.enum_Interface_Name.Default);
+                string drFilter = string.Format("{0} = '{1}{2}'", ICTableColumn.UI_ShowName, IC_PROTOCOL_FUN.enum_Protocol_Name.Protocol_DEF, IC_PROTOCOL_FUN.enum_Interface_Name.Default);
                 DataRow[] _findRow = AutoSelectTable.Select(drFilter);
                 m_stuProtocolTable.SelectedIndex = AutoSelectTable.Rows.IndexOf(_findRow[0]);
                 ChangeProtocol();
@@ -394,13 +394,13 @@ namespace TalvaVan
                 m_GBV.ConsoleTool.strInforMessage += strMsg;
 
                 LocalVariable.Var_Multi.MultiDev_SendMSG(CommonExt.StaticVar.MainFormHandle, CommonExt.enWM_MSG.WM_LOCK_INFO_PIC, (IntPtr)m_iDev, IntPtr.Zero);
-                if (CommonExt.StaticVar.lsMain_USBDevInfo[m_iDev].stuDeviceType == DEV_INTERFACE_TYPE.CDC)
+                if (CommonExt.StaticVar.lsMain_USBDevInfo[m_iDev].stuDeviceType == DEV_INTERFACE_TYPE.USB_BRIDGE)
                 {
                     BridgePowerOff();
                 }
-                if (CommonExt.StaticVar._ITSTool_Var == CommonExt.enMode.CLI)
+                if (CommonExt.StaticVar._ITSTool_Var == CommonExt.enMode.Console_Mode)
                 {
-                    CommonExt.StaticVar.LogWrite(ConsoleLogType.eDebug, "Not found match protocol!\r\n");
+                    CommonExt.StaticVar.LogWrite(ConsoleLogType.Dbg, "Not found match protocol!\r\n");
                 }
                 Msg += "[ERROR] Not found match protocol!";
                 return false;
@@ -416,19 +416,19 @@ namespace TalvaVan
 
             string strWMUSERMODEMsg = string.Format("Now Device is {0}.\n\n",
                 LocalVariable.FW_Upgrade_DevStatus.Master_Mode.ToString());
-            if (CommonExt.StaticVar._ITSTool_Var == CommonExt.enMode.CLI)
+            if (CommonExt.StaticVar._ITSTool_Var == CommonExt.enMode.Console_Mode)
             {
-                CommonExt.StaticVar.LogWrite(ConsoleLogType.eMSG, strWMUSERMODEMsg);
+                CommonExt.StaticVar.LogWrite(ConsoleLogType.Msg, strWMUSERMODEMsg);
             }
 
             LocalVariable.Var_Multi.MultiDev_SendMSG(CommonExt.StaticVar.MainFormHandle, CommonExt.enWM_MSG.WM_USERMODE, (IntPtr)1, strWMUSERMODEMsg);
 
-            CommonExt.StaticVar.lsMain_USBDevInfo[m_iDev].NowDevStatus = DevStatus.ALLOCATIONED;
+            CommonExt.StaticVar.lsMain_USBDevInfo[m_iDev].NowDevStatus = DevStatus.Connected;
             m_GBV.Globe_Multi.m_Flow.g_OpenReadMonitor();
 
 
 
-            if (CommonExt.StaticVar.lsMain_USBDevInfo[m_iDev].stuDeviceType == DEV_INTERFACE_TYPE.CDC)
+            if (CommonExt.StaticVar.lsMain_USBDevInfo[m_iDev].stuDeviceType == DEV_INTERFACE_TYPE.USB_BRIDGE)
             {
                 string dtempStr = "";
                 m_GBV.Globe_Multi.strBridgeVer = m_GBV.Globe_Multi._DeviceMain.ReadBridgeVer_API(ref dtempStr);
@@ -458,7 +458,7 @@ namespace TalvaVan
             }
             Static_HID.SyncMaiDevInfoBuff(DevSyncStatus.ADD_NEW);
 
-            if (CommonExt.StaticVar.lsMain_USBDevInfo[m_iDev].stuDeviceType == DEV_INTERFACE_TYPE.CDC)
+            if (CommonExt.StaticVar.lsMain_USBDevInfo[m_iDev].stuDeviceType == DEV_INTERFACE_TYPE.USB_BRIDGE)
             {	//bridge need setting INT/VCC mode
                 // A CDC bridge needs its power delay and INT pin set before any protocol traffic;
                 // if either fails the connect stops, with no power-off.
@@ -467,7 +467,7 @@ namespace TalvaVan
                     return false;
                 }
 
-                if (!m_GBV.Globe_Multi.m_Flow.SetBridge_INT_Status_API(GPIO_PIN_TYPE.base_up))
+                if (!m_GBV.Globe_Multi.m_Flow.SetBridge_INT_Status_API(GPIO_PIN_TYPE.PULL_HIGH))
                 {
                     return false;
                 }
@@ -475,7 +475,7 @@ namespace TalvaVan
 
             if (m_stuProtocolTable.SelectedIndex <= 0)
             {
-                string drFilter = string.Format("{0} = '{1}{2}'", ICTableColumn.CMD, IC_PROTOCOL_FUN.enum_Protocol_Name.Protocol_DEF, IC_PROTOCOL_FUN.enum_Interface_Name.Default);
+                string drFilter = string.Format("{0} = '{1}{2}'", ICTableColumn.UI_ShowName, IC_PROTOCOL_FUN.enum_Protocol_Name.Protocol_DEF, IC_PROTOCOL_FUN.enum_Interface_Name.Default);
                 DataRow[] _findRow = AutoSelectTable.Select(drFilter);
                 m_stuProtocolTable.SelectedIndex = AutoSelectTable.Rows.IndexOf(_findRow[0]);
                 ChangeProtocol();
@@ -484,7 +484,7 @@ namespace TalvaVan
             // On a failed connect a CDC bridge is powered back to normal.
             if (ConnectionBase(string.Format("{0}", m_iDev)) < 0)
             {
-                if (CommonExt.StaticVar.lsMain_USBDevInfo[m_iDev].stuDeviceType == DEV_INTERFACE_TYPE.CDC)
+                if (CommonExt.StaticVar.lsMain_USBDevInfo[m_iDev].stuDeviceType == DEV_INTERFACE_TYPE.USB_BRIDGE)
                 {
                     BridgePowerOff();
                 }
@@ -493,7 +493,7 @@ namespace TalvaVan
             m_GBV.Globe_Multi.m_Flow.g_StopReadMonitor(100);
 
             string strFilter = string.Format("{0} = 'Protocol_{1}{2}'",
-                ICTableColumn.CMD, LocalVariable.Var_Multi.ProtocolType,
+                ICTableColumn.UI_ShowName, LocalVariable.Var_Multi.ProtocolType,
                 get_interface(CommonExt.StaticVar.lsMain_USBDevInfo[m_iDev].stuDeviceType));
             DataRow[] findRow = AutoSelectTable.Select(strFilter);
 
@@ -504,13 +504,13 @@ namespace TalvaVan
                 m_GBV.ConsoleTool.strInforMessage += strMsg;
 
                 LocalVariable.Var_Multi.MultiDev_SendMSG(CommonExt.StaticVar.MainFormHandle, CommonExt.enWM_MSG.WM_LOCK_INFO_PIC, (IntPtr)m_iDev, IntPtr.Zero);
-                if (CommonExt.StaticVar.lsMain_USBDevInfo[m_iDev].stuDeviceType == DEV_INTERFACE_TYPE.CDC)
+                if (CommonExt.StaticVar.lsMain_USBDevInfo[m_iDev].stuDeviceType == DEV_INTERFACE_TYPE.USB_BRIDGE)
                 {
                     BridgePowerOff();
                 }
-                if (CommonExt.StaticVar._ITSTool_Var == CommonExt.enMode.CLI)
+                if (CommonExt.StaticVar._ITSTool_Var == CommonExt.enMode.Console_Mode)
                 {
-                    CommonExt.StaticVar.LogWrite(ConsoleLogType.eDebug, "Not found match protocol!\r\n");
+                    CommonExt.StaticVar.LogWrite(ConsoleLogType.Dbg, "Not found match protocol!\r\n");
                 }
                 Msg += "[ERROR] Not found match protocol!";
                 return false;
@@ -524,19 +524,19 @@ namespace TalvaVan
 
             string strWMUSERMODEMsg = string.Format("Now Device is {0}.\n\n",
                 LocalVariable.FW_Upgrade_DevStatus.Master_Mode.ToString());
-            if (CommonExt.StaticVar._ITSTool_Var == CommonExt.enMode.CLI)
+            if (CommonExt.StaticVar._ITSTool_Var == CommonExt.enMode.Console_Mode)
             {
-                CommonExt.StaticVar.LogWrite(ConsoleLogType.eMSG, strWMUSERMODEMsg);
+                CommonExt.StaticVar.LogWrite(ConsoleLogType.Msg, strWMUSERMODEMsg);
             }
 
             LocalVariable.Var_Multi.MultiDev_SendMSG(CommonExt.StaticVar.MainFormHandle, CommonExt.enWM_MSG.WM_USERMODE, (IntPtr)1, strWMUSERMODEMsg);
 
-            CommonExt.StaticVar.lsMain_USBDevInfo[m_iDev].NowDevStatus = DevStatus.ALLOCATIONED;
+            CommonExt.StaticVar.lsMain_USBDevInfo[m_iDev].NowDevStatus = DevStatus.Connected;
             m_GBV.Globe_Multi.m_Flow.g_OpenReadMonitor();
 
 
 
-            if (CommonExt.StaticVar.lsMain_USBDevInfo[m_iDev].stuDeviceType == DEV_INTERFACE_TYPE.CDC)
+            if (CommonExt.StaticVar.lsMain_USBDevInfo[m_iDev].stuDeviceType == DEV_INTERFACE_TYPE.USB_BRIDGE)
             {
                 string dtempStr = "";
                 m_GBV.Globe_Multi.strBridgeVer = m_GBV.Globe_Multi._DeviceMain.ReadBridgeVer_API(ref dtempStr);
@@ -565,7 +565,7 @@ namespace TalvaVan
         {
             switch (type)
             {
-                case DEV_INTERFACE_TYPE.CDC:
+                case DEV_INTERFACE_TYPE.USB_BRIDGE:
                     return IC_PROTOCOL_FUN.enum_Interface_Name.I2C;
                 case DEV_INTERFACE_TYPE.HID:
                 case DEV_INTERFACE_TYPE.HIDHH:
@@ -611,8 +611,8 @@ namespace TalvaVan
                     LocalVariable.Var_Multi.ProtocolType = (enPROTOCOL)Enum.Parse(typeof(enPROTOCOL), Enum.GetName(typeof(enPROTOCOL), LocalVariable.Var_Multi.Protocol_VerNum.Major));
                     break;
                 default:
-                    LocalVariable.Var_Multi.ProtocolType = enPROTOCOL.V0;
-                    StaticVar.LogWrite(ConsoleLogType.eMSG, string.Format("Not Support Protocol : V{0}\r\n", LocalVariable.Var_Multi.Protocol_VerNum));
+                    LocalVariable.Var_Multi.ProtocolType = enPROTOCOL.none;
+                    StaticVar.LogWrite(ConsoleLogType.Msg, string.Format("Not Support Protocol : V{0}\r\n", LocalVariable.Var_Multi.Protocol_VerNum));
                     break;
             }
             // An empty buffer means the MCU is left unchanged if every kernel-version read fails.
@@ -637,7 +637,7 @@ namespace TalvaVan
                 LocalVariable.Var_Multi.DevPanelInfo.MCU = m_GBV.Globe_Multi.m_Flow.ILIxxxx_To_ILIxxxxS(LocalVariable.Var_Multi.DevPanelInfo.MCU);
             }
             IC_PROTOCOL_FUN.enum_Interface_Name interface_name = get_interface(CommonExt.StaticVar.lsMain_USBDevInfo[m_iDev].stuDeviceType);
-            return string.Format("{0} = 'Protocol_{1}{2}'", ICTableColumn.CMD, LocalVariable.Var_Multi.ProtocolType, interface_name);
+            return string.Format("{0} = 'Protocol_{1}{2}'", ICTableColumn.UI_ShowName, LocalVariable.Var_Multi.ProtocolType, interface_name);
         }
 
         /// <summary>
@@ -645,9 +645,9 @@ namespace TalvaVan
         /// </summary>
         public void CreatAutoSelectTable()
         {
-            AutoSelectTable.Columns.Add(ICTableColumn.CMD.ToString(), typeof(string));
-            AutoSelectTable.Columns.Add(ICTableColumn.iProtocolName.ToString(), typeof(string));
-            AutoSelectTable.Columns.Add(ICTableColumn.iInterfaceName.ToString(), typeof(string));
+            AutoSelectTable.Columns.Add(ICTableColumn.UI_ShowName.ToString(), typeof(string));
+            AutoSelectTable.Columns.Add(ICTableColumn.Protocol.ToString(), typeof(string));
+            AutoSelectTable.Columns.Add(ICTableColumn.Interface.ToString(), typeof(string));
 
             IEnumerable<IC_PROTOCOL_FUN.enum_Protocol_Name> ProtocolName = EnumTool.EnumToList<IC_PROTOCOL_FUN.enum_Protocol_Name>();
             IEnumerable<IC_PROTOCOL_FUN.enum_Interface_Name> InterfaceName = EnumTool.EnumToList<IC_PROTOCOL_FUN.enum_Interface_Name>();
@@ -676,7 +676,7 @@ namespace TalvaVan
 
             foreach (DataRow _scope in AutoSelectTable.Rows)
             {
-                m_stuProtocolTable.item.Add(iCnt++, _scope[ICTableColumn.CMD.ToString()].ToString());
+                m_stuProtocolTable.item.Add(iCnt++, _scope[ICTableColumn.UI_ShowName.ToString()].ToString());
             }
         }
 
@@ -691,7 +691,7 @@ namespace TalvaVan
             public int SelectedIndex;
 
             /// <summary>
-            /// 包含 AutoSelectTable.Columns[enICTableColumn.CMD].Value.
+            /// 包含 AutoSelectTable.Columns[enICTableColumn.UI_ShowName].Value.
             /// </summary>
             public Dictionary<int, string> item;
         }

@@ -1,4 +1,3 @@
-using CommonDefine;
 using FuncMethodCmd;
 using FuncMethodCmd.CommandFlow;
 using FuncMethodCmd.V3;
@@ -169,7 +168,7 @@ namespace TalvaVan
 
             // Any dual MCU mode other than Disable selects the _2326 upgrader. This matches the
             // die count rule in AssignFWUpgradeClassFormDie_V6.
-            if (((CommonExt.V6_MCU_Dual)paras[0]) != CommonExt.V6_MCU_Dual.Disable)
+            if (((CommonExt.V6_MCU_Dual)paras[0]) != CommonExt.V6_MCU_Dual.NULL)
             {
                 m_GBVLib.Globe_Multi._FWUpgrade_ = new _2326_FirmwareUpgrade(m_iDev, m_GBVLib.Globe_Multi.m_Flow);
             }

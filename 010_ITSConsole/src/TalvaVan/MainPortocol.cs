@@ -1,11 +1,10 @@
 using System;
-using CommonDefine;
 using FuncMethodCmd;
 using FuncMethodCmd.CommandFlow;
 using FuncMethodCmd.V3;
 using FuncMethodCmd.V6;
 using CyveNex;
-using Microsoft.Win32;
+using System.Text.RegularExpressions;
 
 namespace TalvaVan
 {
@@ -33,27 +32,29 @@ namespace TalvaVan
         #region Inherited_Method_Star
 
         /// <summary>
-        /// _Para must be a String of at least three underscore-separated fields: index 1 names the
-        /// protocol, index 2 holds the interface description. Fewer fields throw
-        /// IndexOutOfRangeException.
+        /// _Para is a CMD key of the AutoSelectTable: "Protocol_" + protocol name + interface name
+        /// (Protocol_V6Hid, Protocol_V3_WIFI, Protocol_DEFDefault). Field 1 names the protocol; the
+        /// first three letters of the interface name field 2, the interface description (DEF, HID,
+        /// I2C, WIF for WIFI).
         /// </summary>
         public void AssignProtocol(Object _Para)
         {
-            String[] strPara = ((String) _Para).Split('_');
+            Match key = Regex.Match((String)_Para, @"^([^_]+)_(V\d+|DEF)_?(\w{3})");
+            String[] strPara = { key.Groups[1].Value, key.Groups[2].Value, key.Groups[3].Value.ToUpper() };
 
-            CommonExt.enPROTOCOL enum_Protocol = CommonExt.enPROTOCOL._;
+            CommonExt.enPROTOCOL enum_Protocol = CommonExt.enPROTOCOL.none;
             // An unparsable protocol name leaves enum_Protocol as the default value, so it falls
             // into the no-protocol branch below.
             Enum.TryParse(strPara[1], out enum_Protocol); // 協議 V3, V6
 
-            CommonExt.DEV_INTERFACE_TYPE enum_Interface = CommonExt.DEV_INTERFACE_TYPE._;
+            CommonExt.DEV_INTERFACE_TYPE enum_Interface = CommonExt.DEV_INTERFACE_TYPE.DEF;
             enum_Interface = ThirdPartyTools.EnumTool.GetValueFromDescription<CommonExt.DEV_INTERFACE_TYPE>(strPara[2]);
 
             switch (enum_Protocol) // 協議
             {
                 // Only this branch builds m_Flow here; for V3 and V6 the flow is built later by
                 // MainICFuntion, which needs m_Method_CMD to be set first.
-                case CommonExt.enPROTOCOL._: // 沒有選擇協議模式
+                case CommonExt.enPROTOCOL.none: // 沒有選擇協議模式
                 {
                     Gbv.Globe_Multi.m_ScriptCore._DecodeMethod = null;
                     Gbv.Globe_Multi.m_Method_CMD = new MethodClass(Gbv.Globe_Multi.m_ScriptCore, enum_Interface, ref _LocalVariable);

@@ -4,7 +4,6 @@ using System.Net;
 using System.Net.Sockets;
 using System.Xml;
 using System.Text;
-using ST_ITS_Tool;
 using ThirdPartyTools;
 using System.Collections.Specialized;
 using CommonExt;
