@@ -19,7 +19,7 @@ namespace ExcelExportDLL.Tests
             string strDir = Path.Combine(Path.GetTempPath(), "xlsplit_" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(strDir);
             string strCsv = Path.Combine(strDir, "report.csv");
-            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "report.csv"), strCsv);
+            File.Copy(Path.Combine(Path.GetDirectoryName(typeof(ExcelFormatToolTests).Assembly.Location), "Data", "report.csv"), strCsv);
 
             ExcelFormatTool.DllEntryMain(strCsv);
 
