@@ -57,6 +57,7 @@ namespace CommonExt
         WIFIBridge_USB = 0x19,
         [System.ComponentModel.Description("WIFI")]
         WIFIBridge_LAN = 0x1A,
+        EXTEND_ITS_BRIDGE,
     }
 
     public enum ICTableColumn
@@ -184,6 +185,7 @@ namespace CommonExt
         Open,
         DevExist,
         DEVINITIAL,
+        FlashDown,
     }
 
     public enum ExcelFontStyle
@@ -228,6 +230,7 @@ namespace CommonExt
         Enable_HWShortToRx,
         Frame_Cnt,
         Frame_Delay,
+        Limit,
     }
 
     public enum INI_Name_SRAMBist
@@ -242,6 +245,7 @@ namespace CommonExt
         VDD33_LVD_Flag_BitMask = 1,
         Number,
         Total,
+        LVDFlag,
     }
 
     public enum INI_Name_MPResultTest
@@ -551,6 +555,19 @@ namespace CommonExt
         LCM_VSYNC_Test,
         Bridge_RESET_Pin_Test,
         SENSORID_CHECK,
+        Enable,
+        GPIO_Pin_Direction,
+        GPIO_Pin_Status,
+        IO_Pin_1,
+        IO_Pin_3,
+        IO_Pin_5,
+        IO_Pin_8,
+        IO_Pin_10,
+        Bridge_IO_Pin_2,
+        Bridge_IO_Pin_4,
+        Bridge_IO_Pin_6,
+        Bridge_IO_Pin_9,
+        Bridge_IO_Pin_11,
     }
 	
     public enum INI_Name_FW_Verify
@@ -597,6 +614,7 @@ namespace CommonExt
         IC_CheckedConrinueMode,
         Update,
         VerifyCode_from_DeviceHex,
+        FW_Upgrade,
     }
 
     public enum INI_Name_FW_Fixed
@@ -680,6 +698,8 @@ namespace CommonExt
         FPC_Open_Limit,
         ST_Open_ShortRateLimit,
         ST_Open_ShortCntLimit,
+        FPC_RetryCount,
+        FPC_TestCount,
     }
 
     public enum INI_Name_ShortTest
@@ -727,6 +747,9 @@ namespace CommonExt
         Threshold_Max,
         Enable_Continue_Pass,
         Report_TX,
+        Enable,
+        EnableHopping,
+        ShortResistance,
     }
 
     public enum INI_Name_P2PTest
@@ -809,6 +832,7 @@ namespace CommonExt
         [Description("000010b")]     enResult = 0x1,
         [Description("000100b")]     enBarcode = 0x2,
         [Description("001000b")]     enUID = 0x3,
+        en_DevName,
     }
 
     /// <summary>
@@ -839,6 +863,24 @@ namespace CommonExt
         FPC_Test_PreI2C,
         [System.ComponentModel.Description("FinalTest")]
         FinalTest,
+        [System.ComponentModel.Description("ArrayTest")]
+        ArrayTest,
+        [System.ComponentModel.Description("Factory")]
+        Factory,
+        [System.ComponentModel.Description("FactoryTestStationC")]
+        FactoryTestStationC,
+        [System.ComponentModel.Description("Fixture_Off")]
+        Fixture_Off,
+        [System.ComponentModel.Description("FullTest")]
+        FullTest,
+        [System.ComponentModel.Description("JudgeAfterTest")]
+        JudgeAfterTest,
+        [System.ComponentModel.Description("Lego")]
+        Lego,
+        [System.ComponentModel.Description("OneAdjust")]
+        OneAdjust,
+        [System.ComponentModel.Description("OpenShort")]
+        OpenShort,
     }
 
     public enum MicroOpen_TestItems
@@ -847,6 +889,10 @@ namespace CommonExt
         [Description("TX_Avg_Delta")]   TX_Avg_Delta,
         [System.ComponentModel.Description("Tx_delta")]
         Tx_delta,
+        [System.ComponentModel.Description("Sense_Excited")]
+        Sense_Excited,
+        [System.ComponentModel.Description("Drive_Excited")]
+        Drive_Excited,
     }
 
     public enum Judgemant_Criteria
@@ -1086,6 +1132,7 @@ namespace CommonExt
         Main,
         iTP_SPI_MODE,
         iTP_BL_SPI_MODE,
+        EXCEPT_MP_Mode,
     }
 
     /// <summary>

@@ -130,7 +130,9 @@ namespace CommonExt
         [Description("Bridge GPIO")]
         GPIO,
         [Description("Auto_Mode(I2C)")]
-        I2C
+        I2C,
+        BarcodeReport,
+        Gesture,
     }
 
     public enum enInt_InDataType
@@ -215,6 +217,14 @@ namespace CommonExt
         CountDownNumber = 25,
         LCMDetectType = 26,
         CheckLCMFixtureEachItem = 27,
+        BARCODE_FORCE_FOCUS,
+        BridgeGpio_Usage_Trigger_PN0,
+        BridgeGpio_Usage_Trigger_TS1,
+        BridgeGpio_Usage_Trigger_TS2,
+        Failure_Ignore_Time,
+        MP_RESULT_FROM_FILE,
+        Pass_Ignore_Time,
+        TEST_MODE,
     }
     
     public enum enBridgeGpioUsage
@@ -543,7 +553,11 @@ namespace CommonExt
         [Description("RightTop to LeftBottom")]
         RT_LB =2,
         [Description("LeftBottom to RightTop")]
-        LB_RT =3 
+        LB_RT =3, 
+        Left,
+        Right,
+        Up,
+        Down,
     }
 
     public delegate System.Drawing.Point TransformPos_delegate(Point Parameter);
@@ -578,6 +592,15 @@ namespace CommonExt
         IIC_2E,
         UART,
         ProtocolV351,
+        BootData,
+        HID_OVER_SPI,
+        ILI2302,
+        ILI6K,
+        P3,
+        P8,
+        SPI_4PIN,
+        SPI_V2,
+        USB_I2C,
     }
 
     public struct TrajectoryTemplate //V3 complier
@@ -835,6 +858,7 @@ namespace CommonExt
         RawData,
         DLL,
         auto,
+        Law_Connect,
     }
 
     public enum TuningPage
@@ -1012,6 +1036,10 @@ namespace CommonExt
         Uniformity_Sensitivity_Row,
         Uniformity_Sensitivity_Col,
         Golden_En,
+        AVGNoScreen,
+        DELTAHWKey,
+        DELTANoScreen,
+        MaxNg,
     }
 
     public enum _MagRatioIndex
@@ -1452,6 +1480,44 @@ namespace CommonExt
         Paint_Rectangle,
         [System.ComponentModel.Description("Paint_3mms_Rectangle")]
         Paint_3mms_Rectangle,
+        ResultPass,
+        FreeDrawing_KeepLine,
+        PenDrawing_KeepLine,
+        PenDrawing_trajectory_Rectangle,
+        PenDrawing_trajectory_Cross,
+        Finger_Rectangle_Logo,
+        Finger_Cross_Logo,
+        Pen_Rectangle_Logo,
+        Pen_Cross_Logo,
+        Pen_Trajectory_Rectangle,
+        Pen_Trajectory_Cross,
+        Free,
+        DigonalLine,
+        HindWidth,
+        TrajectoryOfCross,
+        TrajectoryOfLeft,
+        TrajectoryOfRectangle,
+        TrajectoryOfRight,
+        GreyRectangle,
+        GreyCross,
+        DraggedRectangle,
+        DraggedCross,
+        OddCrowRectangle_dragedOutline,
+        OddCrowRectangle_dragedInner,
+        OddCrowRectangle_CrossOutline,
+        OddCrowRectangle_CrossInner,
+        Rectangle1_1,
+        Rectangle4_4,
+        Cross1_2,
+        Cross4_11,
+        Slash,
+        VerLine,
+        Pen_Slash,
+        Pen_VerLine,
+        cross_talk,
+        partial_reporting_rate,
+        report_rate_test,
+        Color_Lock,
     }
 
     public enum enBackGroundPattern
@@ -1484,7 +1550,9 @@ namespace CommonExt
     public enum enCross
     {
         BackSlash = 1,
-        Slash = 2
+        Slash = 2,
+        Horizontal,
+        Vertical,
     }
 
     public enum enMask_TXRX

@@ -150,6 +150,7 @@ namespace CommonExt
     /// </summary>
     public struct LineSetting_Cross
     {
+        public int iID;
         public string NameID;
         public Point StartPoint;
         public Point EndPoint;
@@ -164,6 +165,7 @@ namespace CommonExt
             EndPoint = new Point(int.Parse(ls[3]), int.Parse(ls[4]));
             DirectionRule = (enCrossDirection)Enum.Parse(typeof(enCrossDirection), ls[5]);
             iDistance = int.Parse(ls[6]);
+            iID = (ls.Count > 7) ? int.Parse(ls[7]) : 0;
         }
 
         public string ToAttribute()

@@ -219,6 +219,7 @@ namespace CommonExt
         WM_UPDATE_BAR,
         WM_LOCK_INFO_PIC,
         WM_USERMODE,
+        WM_NOTIFY_FUNCTION_SESSION,
     }
     public enum enReport
     {
@@ -237,7 +238,13 @@ namespace CommonExt
         ChromeInfo_CustomerID,
         ChromeInfo_FWID,
         Barcode_FocusEnter,
-        UID_Display_Count
+        UID_Display_Count,
+        BlackInfo,
+        BlkInfoEn,
+        FocusEnterHook,
+        LogSpecDescription,
+        ReportData_Rule,
+        RuleNamePath,
     }
     public enum enSystem
     {
@@ -270,6 +277,8 @@ namespace CommonExt
         None,
         NonEmpy,
         Combo,
+        ENUM,
+        Remark,
     }
     public enum enSPECVisible
     {
@@ -319,6 +328,10 @@ namespace CommonExt
         Combo,
         Min_Only,
         Auto,
+        BrowseButton,
+        NUD,
+        NewLine,
+        TextBox_Side_By_Side,
     }
     public enum enReportPathRule
     {
@@ -379,6 +392,20 @@ namespace CommonExt
         Sensor_Counts,
         MaxTouchPoint,
         PenSupport,
+        DisX,
+        DisY,
+        Panel_End_Y,
+        Panel_Height,
+        Panel_Start_Y,
+        Panel_Width,
+        Pen,
+        ReportMaxCycle,
+        ReportMinCycle,
+        ScreenInfo_Xmax,
+        ScreenInfo_Ymax,
+        SenPitch,
+        SenWidth,
+        Short_VoltageMode,
     }
     public enum enPenTiltType
     {
@@ -442,7 +469,11 @@ namespace CommonExt
         [System.ComponentModel.Description("Right to Left")]
         RightToLeft,
         [System.ComponentModel.Description("Bottom to Top")]
-        BottomToTop
+        BottomToTop,
+        Left,
+        Right,
+        LeftAndRight,
+        TopAndDown,
     }
     public enum enTestSelect
     {

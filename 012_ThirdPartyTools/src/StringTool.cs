@@ -146,6 +146,14 @@ namespace ThirdPartyTools
         /// </summary>
         /// <param name="hex"></param>
         /// <returns></returns>
+        /// <summary>
+        /// True when the text is one or more decimal digits.
+        /// </summary>
+        public static bool IsNumber(this string str)
+        {
+            return !string.IsNullOrEmpty(str) && str.All(char.IsDigit);
+        }
+
         public static bool IsHex(string hex)
         {
             if (string.IsNullOrEmpty(hex)) return false;

@@ -36,9 +36,9 @@ namespace ITS_Studio
             int iIndex = 0;
             List<MultiSenTest_VAR._SPEC_> TestINFO = UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.ArrTestResult[TestItemNameDefine.enPanel_Info].SPEC;
             string ICTypeString = UI_GBV.mDev[m_iSelectedDev].LocalVariable.Var_Multi.DevPanelInfo.MCU;
-            // The MCU name goes through ILI2133_To_ILI2132S before it is stored, so the grid can
+            // The MCU name goes through ILIxxxx_To_ILIxxxxS before it is stored, so the grid can
             // show a different IC name from the raw panel info.
-            ICTypeString = UI_GBV.mDev[m_iSelectedDev].m_GBV.Globe_Multi.m_Flow.ILI2133_To_ILI2132S(ICTypeString);
+            ICTypeString = UI_GBV.mDev[m_iSelectedDev].m_GBV.Globe_Multi.m_Flow.ILIxxxx_To_ILIxxxxS(ICTypeString);
 
             // FindIndex returns -1 when the spec list has no "IC_Type" entry, and indexing with -1
             // throws, so the panel-info spec list must define this name, like "Interface" below.
@@ -160,7 +160,7 @@ namespace ITS_Studio
                     case enOP_Mode.ShowProductionInfo:
                         swShowICProductionInfo.Active = value;
                         break;
-                    case enOP_Mode.SHOW_OPHINT:
+                    case enOP_Mode.ShowWarningBox:
                         swShowOPHint.Active = value;
                         break;
  
@@ -324,7 +324,7 @@ namespace ITS_Studio
                 
                 // When the panel has no pen support, every multi-ID spec whose name contains "Pen"
                 // is set to "1" before the items are written.
-                if(UI_GBV.mDev[m_iSelectedDev].LocalVariable.Var_Multi.DevPanelInfo.SupportPenType == enPenType.NONE)
+                if(UI_GBV.mDev[m_iSelectedDev].LocalVariable.Var_Multi.DevPanelInfo.SupportPenType == enPenType.None)
                 {
                     for (int i = 0; i < UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.ArrTestResult[TestItemNameDefine._MULTI_ID_TEST_].SPEC.Count; i++)
                     {
@@ -350,7 +350,7 @@ namespace ITS_Studio
                         {
                             switch (strLine.ShowType)
                             {
-                                case enSPECShowType.NoShowBoxButSaveProfile:
+                                case enSPECShowType.NoShow:
                                     ATE_Profile.IniWriteValue(TestItem, strLine.Name, strLine.bTestEn.ToString());
                                     break;
                                 case enSPECShowType.TextBox:

@@ -138,8 +138,8 @@ namespace ITS_Studio
 
             string AP_ICType = UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.GetMainSetValue("IC_Verify", "IC_Type");
             // The IC type read from the main settings is shown after conversion by
-            // ILI2133_To_ILI2132S, not as stored.
-            lbNowIC.Text = UI_GBV.mDev[m_iSelectedDev].m_GBV.Globe_Multi.m_Flow.ILI2133_To_ILI2132S(AP_ICType);
+            // ILIxxxx_To_ILIxxxxS, not as stored.
+            lbNowIC.Text = UI_GBV.mDev[m_iSelectedDev].m_GBV.Globe_Multi.m_Flow.ILIxxxx_To_ILIxxxxS(AP_ICType);
 
             //dgv_Upgrade Setting
             DataTable dtFWUpgrade = new DataTable();

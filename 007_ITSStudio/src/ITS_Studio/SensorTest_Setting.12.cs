@@ -244,7 +244,7 @@ namespace ITS_Studio
 			dt.Columns["Name"].ReadOnly = true;
 			dt.Columns.Add("Value", typeof(string));
 			string _IC_Verify = ((CtrlILIDevice_Base)UI_GBV.mDev[this.m_iSelectedDev]).m_GBV._SensorTestTool_.GetMainSetValue("IC_Verify", "IC_Type");
-			this.lbNowFWFixedIC.Text = ((CtrlILIDevice_Base)UI_GBV.mDev[this.m_iSelectedDev]).m_GBV.Globe_Multi.m_Flow.ILI2133_To_ILI2132S(_IC_Verify);
+			this.lbNowFWFixedIC.Text = ((CtrlILIDevice_Base)UI_GBV.mDev[this.m_iSelectedDev]).m_GBV.Globe_Multi.m_Flow.ILIxxxx_To_ILIxxxxS(_IC_Verify);
 			for (int i = 0; i < NowSpec.Count; i++)
 			{
 				// The browse button entry and FW_Version get no grid row; the path is shown
@@ -347,45 +347,45 @@ namespace ITS_Studio
 			this.DataGridViewArr = new Dictionary<enPaintTestPattern, DataGridView>();
 			foreach (MultiSenTest_VAR._SPEC_ SetList in PaintSPEC)
 			{
-				enPaintTestPattern TestPattern = enPaintTestPattern.Finger_Rectangle;
+				enPaintTestPattern TestPattern = enPaintTestPattern.Paint_PaintRectangle;
 				// When the name does not parse, TestPattern gets the enum's default value.
 				Enum.TryParse<enPaintTestPattern>(SetList.Name, out TestPattern);
 				switch (TestPattern)
 				{
-				case enPaintTestPattern.Finger_Rectangle:
-				case enPaintTestPattern.Pen_Rectangle:
+				case enPaintTestPattern.Paint_PaintRectangle:
+				case enPaintTestPattern.Paint_PenRectangle:
 				case enPaintTestPattern.Finger_Rectangle_Logo:
 				case enPaintTestPattern.Pen_Rectangle_Logo:
 					this.DataGridViewArr.Add(TestPattern, new DataGridView());
 					this.SetDataGridViewStyle(TestPattern);
 					this.Rectangle(SetList);
 					break;
-				case enPaintTestPattern.Finger_FreeDrawing:
-				case enPaintTestPattern.Pen_FreeDrawing:
+				case enPaintTestPattern.Paint_FreeDrawing:
+				case enPaintTestPattern.Paint_PenFreeDrawing:
 					this.DataGridViewArr.Add(TestPattern, new DataGridView());
 					this.SetDataGridViewStyle(TestPattern);
 					this.FreeDrawing(SetList);
 					break;
-				case enPaintTestPattern.Finger_Cross:
-				case enPaintTestPattern.Pen_Cross:
+				case enPaintTestPattern.Paint_PaintCross:
+				case enPaintTestPattern.Paint_PenCross:
 				case enPaintTestPattern.Finger_Cross_Logo:
 				case enPaintTestPattern.Pen_Cross_Logo:
 					this.DataGridViewArr.Add(TestPattern, new DataGridView());
 					this.SetDataGridViewStyle(TestPattern);
 					this.Cross(SetList);
 					break;
-				case enPaintTestPattern.Finger_Hand_Detection:
+				case enPaintTestPattern.Paint_FingerDetection:
 					this.DataGridViewArr.Add(TestPattern, new DataGridView());
 					this.SetDataGridViewStyle(TestPattern);
 					this.FingerDetection(SetList);
 					break;
-				case enPaintTestPattern.Finger_Trajectory_Rectangle:
+				case enPaintTestPattern.Paint_Trajectory_Rectangle:
 				case enPaintTestPattern.Pen_Trajectory_Rectangle:
 					this.DataGridViewArr.Add(TestPattern, new DataGridView());
 					this.SetDataGridViewStyle(TestPattern);
 					this.TrajectoryRectangle(SetList);
 					break;
-				case enPaintTestPattern.Finger_Trajectory_Cross:
+				case enPaintTestPattern.Paint_Trajectory_Cross:
 				case enPaintTestPattern.Pen_Trajectory_Cross:
 					this.DataGridViewArr.Add(TestPattern, new DataGridView());
 					this.SetDataGridViewStyle(TestPattern);
@@ -493,7 +493,7 @@ namespace ITS_Studio
 			// reused, so the Finger and Pen variants each keep a single page.
 			string strPatternName = _NowPattern.Desc();
 			TabPage tabpage = new TabPage(strPatternName);
-			if (_NowPattern == enPaintTestPattern.Pen_Cross || _NowPattern == enPaintTestPattern.Pen_Cross_Logo)
+			if (_NowPattern == enPaintTestPattern.Paint_PenCross || _NowPattern == enPaintTestPattern.Pen_Cross_Logo)
 			{
 				bool IsExist = false;
 				foreach (TabPage item in this.tabCtl_PenPatternItems.TabPages)
@@ -560,7 +560,7 @@ namespace ITS_Studio
 			this.PaintingTreeView.ExpandAll();
 			this.PaintingTreeView.SelectedNode = this.PaintingTreeView.Nodes[0];
 			// Selecting the first tree node and resetting the pattern happens on every cross spec.
-			this.PatternReset(false, enPaintTestPattern.Finger_Cross);
+			this.PatternReset(false, enPaintTestPattern.Paint_PaintCross);
 			foreach (MultiSenTest_VAR.LineTestSetting lineTestSetting in _item2.lsDrawingSpec)
 			{
 				if (lineTestSetting.Visible != enSPECVisible.None)

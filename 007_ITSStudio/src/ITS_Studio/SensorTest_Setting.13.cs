@@ -95,7 +95,7 @@ namespace ITS_Studio
             }
 
             // The reset always uses FreeDrawing, whatever pattern was parsed from spec.Name.
-            PatternReset(false, enPaintTestPattern.FreeDrawing);
+            PatternReset(false, enPaintTestPattern.Paint_FreeDrawing);
 
 #endregion
 
@@ -103,8 +103,8 @@ namespace ITS_Studio
 
             foreach (MultiSenTest_VAR.LineTestSetting item in spec.lsDrawingSpec)
             {
-                // Items marked enSPECVisible.Equal get no row in the grid.
-                if (item.Visible == enSPECVisible.Equal)
+                // Items marked enSPECVisible.INVISIBLE get no row in the grid.
+                if (item.Visible == enSPECVisible.INVISIBLE)
                     continue;
 
                 // Every visible item adds a row, including combo items. Name and value are written
@@ -249,7 +249,7 @@ namespace ITS_Studio
 
             foreach (MultiSenTest_VAR.LineTestSetting item in spec.lsDrawingSpec)
             {
-                if (item.Visible == enSPECVisible.Equal)
+                if (item.Visible == enSPECVisible.INVISIBLE)
                     continue;
 
                 SourceDataGridView.Rows.Add();
@@ -337,7 +337,7 @@ namespace ITS_Studio
 
 
             // The reset always uses FingerDetection, whatever pattern was parsed from spec.Name.
-            PatternReset(false, enPaintTestPattern.FingerDetection);
+            PatternReset(false, enPaintTestPattern.Paint_FingerDetection);
 
 #endregion
 
@@ -345,7 +345,7 @@ namespace ITS_Studio
 
             foreach (MultiSenTest_VAR.LineTestSetting item in spec.lsDrawingSpec)
             {
-                if (item.Visible == enSPECVisible.Equal)
+                if (item.Visible == enSPECVisible.INVISIBLE)
                     continue;
 
                 SourceDataGridView.Rows.Add();
@@ -447,7 +447,7 @@ namespace ITS_Studio
 
             foreach (MultiSenTest_VAR.LineTestSetting item in spec.lsDrawingSpec)
             {
-                if (item.Visible == enSPECVisible.Equal)
+                if (item.Visible == enSPECVisible.INVISIBLE)
                     continue;
 
                 SourceDataGridView.Rows.Add();
@@ -550,7 +550,7 @@ namespace ITS_Studio
 
             foreach (MultiSenTest_VAR.LineTestSetting item in spec.lsDrawingSpec)
             {
-                if (item.Visible == enSPECVisible.Equal)
+                if (item.Visible == enSPECVisible.INVISIBLE)
                     continue;
 
                 SourceDataGridView.Rows.Add();

@@ -51,7 +51,7 @@ namespace ITS_Studio
             UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.SetMainSetValue("OP_Mode", enOP_Mode.ShowTestErrorCode, swShowTestErrorCode.Active);
             UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.SetMainSetValue("OP_Mode", enOP_Mode.ShowBarCodeScanWaterMark, swShowBarcodeScanWaterMark.Active);
             UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.SetMainSetValue("OP_Mode", enOP_Mode.ShowProductionInfo, swShowICProductionInfo.Active);
-            UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.SetMainSetValue("OP_Mode", enOP_Mode.ShowOPHint, swShowOPHint.Active);
+            UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.SetMainSetValue("OP_Mode", enOP_Mode.ShowWarningBox, swShowOPHint.Active);
             // GPIO pin settings are written only in GPIO trigger mode. In any other mode the
             // profile keeps whatever TS2, TS1, PN0 and duration values it already had.
             if (string.Equals(cmbTrigerMode.SelectedItem.ToString(), (TriggerMode.GPIO.Desc())))
@@ -98,18 +98,18 @@ namespace ITS_Studio
 
 
             //TestStation
-            if (UI_GBV.mDev[m_iSelectedDev].LocalVariable.VarSenTest_Multi.NowStation != SensorTestStation.ManufacturingMode)
+            if (UI_GBV.mDev[m_iSelectedDev].LocalVariable.VarSenTest_Multi.NowStation != SensorTestStation.MODULE)
             {
                 if (uiSwitch_AutoGenEn.Active)
                 {
                     // Outside manufacturing mode the auto-gen switch alone picks the station: on
                     // gives AutoGenMode, off gives CoF_PanelTest. Manufacturing mode is never
                     // overridden here.
-                    UI_GBV.mDev[m_iSelectedDev].LocalVariable.VarSenTest_Multi.NowStation = SensorTestStation.AutoGenMode;
+                    UI_GBV.mDev[m_iSelectedDev].LocalVariable.VarSenTest_Multi.NowStation = SensorTestStation.AUTOGEN;
                 }
                 else
                 {
-                    UI_GBV.mDev[m_iSelectedDev].LocalVariable.VarSenTest_Multi.NowStation = SensorTestStation.CoF_PanelTest;
+                    UI_GBV.mDev[m_iSelectedDev].LocalVariable.VarSenTest_Multi.NowStation = SensorTestStation.FPC;
                 }
             }
             // Writes the station again after the block above may have changed it, so this
@@ -192,7 +192,7 @@ namespace ITS_Studio
 
             // Outside manufacturing mode the profile must pass the detail window's check first. On
             // failure the new path is already stored but nothing else is loaded.
-            if (UI_GBV.mDev[m_iSelectedDev].LocalVariable.VarSenTest_Multi.NowStation != SensorTestStation.ManufacturingMode && !fmSenTest_Detail.check_and_Update_Profile(UI_GBV.mDev[m_iSelectedDev].LocalVariable.VarSenTest_Multi.strProfileAbsolutePath))
+            if (UI_GBV.mDev[m_iSelectedDev].LocalVariable.VarSenTest_Multi.NowStation != SensorTestStation.MODULE && !fmSenTest_Detail.check_and_Update_Profile(UI_GBV.mDev[m_iSelectedDev].LocalVariable.VarSenTest_Multi.strProfileAbsolutePath))
             {
                 return;
             }

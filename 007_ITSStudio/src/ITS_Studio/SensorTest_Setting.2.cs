@@ -45,7 +45,7 @@ namespace ITS_Studio
 
             // This runs before the current pattern is recorded and before any panel values are
             // read from the main settings further down.
-            nowDev.m_GBV._SensorTestTool_.Set_PanelInfo_Var();
+            nowDev.m_GBV._SensorTestTool_.Set_PanelInfo_Var(enReadFrom.INI);
 
             // The pattern is stored before the switch. If the method later returns false on the
             // range-width check, the device still holds this pattern with only part of its
@@ -56,30 +56,30 @@ namespace ITS_Studio
             // pattern recorded.
             switch (NowPattern)
             {
-                case enPaintTestPattern.FreeDrawing:
+                case enPaintTestPattern.Paint_FreeDrawing:
                 case enPaintTestPattern.ResultPass:    //common UI              
                     {
                         // Each DescArr entry is trimmed, and the first two parts become the key
                         // pair passed to ReturnDefaultValue. An entry with fewer than two parts
                         // throws when it is indexed.
-                        ArrName = INI_CMD.FreeDrawing_Common.DescArr().Select(x => x.Trim()).ToArray();
+                        ArrName = INI_CMD.FreeDrawing_Common.DescArr('=').Select(x => x.Trim()).ToArray();
                         // If int.TryParse fails, readBuf is set to 0, so a missing or non-numeric
                         // value gives a timeout of 0 rather than keeping the previous one.
                         int.TryParse(ReturnDefaultValue(TestItemNameDefine.enPaintingTest, INI_SectorName, ArrName[0], ArrName[1]), out readBuf);
                         nowDev.LocalVariable.PaintTool_Var.inTimeOut = readBuf;
 
-                        ArrName = INI_CMD.FreeDrawing_BackGround.DescArr().Select(x => x.Trim()).ToArray();
+                        ArrName = INI_CMD.FreeDrawing_BackGround.DescArr('=').Select(x => x.Trim()).ToArray();
                         value = ReturnDefaultValue(TestItemNameDefine.enPaintingTest, INI_SectorName, ArrName[0], ArrName[1]);
                         // TransformColor yields a packed ARGB int. Color.FromArgb(int) takes alpha
                         // from the top byte, so a value without an alpha byte comes out fully
                         // transparent.
                         nowDev.LocalVariable.PaintTool_Var._ComColor.Color_Background = Color.FromArgb((int)TransformColor(value));
 
-                        ArrName = INI_CMD.FreeDrawing_Ellipse.DescArr().Select(x => x.Trim()).ToArray();
+                        ArrName = INI_CMD.FreeDrawing_Ellipse.DescArr('=').Select(x => x.Trim()).ToArray();
                         value = ReturnDefaultValue(TestItemNameDefine.enPaintingTest, INI_SectorName, ArrName[0], ArrName[1]);
                         nowDev.LocalVariable.PaintTool_Var._ComColor.Color_Rectangle = Color.FromArgb((int)TransformColor(value));
 
-                        ArrName = INI_CMD.FreeDrawing_ClickDetect.DescArr().Select(x => x.Trim()).ToArray();
+                        ArrName = INI_CMD.FreeDrawing_ClickDetect.DescArr('=').Select(x => x.Trim()).ToArray();
                         value = ReturnDefaultValue(TestItemNameDefine.enPaintingTest, INI_SectorName, ArrName[0], ArrName[1]);
                         // Convert.ToBoolean accepts only "True" or "False" in any case, and throws
                         // on other text. A null string gives false.
@@ -90,34 +90,34 @@ namespace ITS_Studio
                 case enPaintTestPattern.FreeDrawing_KeepLine:
                 case enPaintTestPattern.PenDrawing_KeepLine:    //common UI
                     {
-                        ArrName = INI_CMD.PaintCross_TimeOut.DescArr().Select(x => x.Trim()).ToArray();
+                        ArrName = INI_CMD.PaintCross_TimeOut.DescArr('=').Select(x => x.Trim()).ToArray();
                         int.TryParse(ReturnDefaultValue(TestItemNameDefine.enPaintingTest, INI_SectorName, ArrName[0], ArrName[1]), out readBuf);
                         nowDev.LocalVariable.PaintTool_Var.inTimeOut = readBuf;
 
-                        ArrName = INI_CMD.PaintCross_TimeInterval.DescArr().Select(x => x.Trim()).ToArray();
+                        ArrName = INI_CMD.PaintCross_TimeInterval.DescArr('=').Select(x => x.Trim()).ToArray();
                         int.TryParse(ReturnDefaultValue(TestItemNameDefine.enPaintingTest, INI_SectorName, ArrName[0], ArrName[1]), out readBuf);
                         // The same time-interval value sets both the retry count and its upper
                         // limit, so each load starts with the retries at their limit.
                         nowDev.LocalVariable.PaintTool_Var.inRetry = readBuf;
                         nowDev.LocalVariable.PaintTool_Var.inRetryUplimit = readBuf;
 
-                        ArrName = INI_CMD.PaintCross_Color_Background.DescArr().Select(x => x.Trim()).ToArray();
+                        ArrName = INI_CMD.PaintCross_Color_Background.DescArr('=').Select(x => x.Trim()).ToArray();
                         value = ReturnDefaultValue(TestItemNameDefine.enPaintingTest, INI_SectorName, ArrName[0], ArrName[1]);
                         nowDev.LocalVariable.PaintTool_Var._ComColor.Color_Background = Color.FromArgb((int)TransformColor(value));
 
-                        ArrName = INI_CMD.PaintCross_Color_Cross.DescArr().Select(x => x.Trim()).ToArray();
+                        ArrName = INI_CMD.PaintCross_Color_Cross.DescArr('=').Select(x => x.Trim()).ToArray();
                         value = ReturnDefaultValue(TestItemNameDefine.enPaintingTest, INI_SectorName, ArrName[0], ArrName[1]);
                         nowDev.LocalVariable.PaintTool_Var._ComColor.Color_StartEllipse = Color.FromArgb((int)TransformColor(value));
 
-                        ArrName = INI_CMD.PaintCross_Color_Point.DescArr().Select(x => x.Trim()).ToArray();
+                        ArrName = INI_CMD.PaintCross_Color_Point.DescArr('=').Select(x => x.Trim()).ToArray();
                         value = ReturnDefaultValue(TestItemNameDefine.enPaintingTest, INI_SectorName, ArrName[0], ArrName[1]);
                         nowDev.LocalVariable.PaintTool_Var._ComColor.Color_EndEllipse = Color.FromArgb((int)TransformColor(value));
 
-                        ArrName = INI_CMD.PaintCross_Color_Direction.DescArr().Select(x => x.Trim()).ToArray();
+                        ArrName = INI_CMD.PaintCross_Color_Direction.DescArr('=').Select(x => x.Trim()).ToArray();
                         value = ReturnDefaultValue(TestItemNameDefine.enPaintingTest, INI_SectorName, ArrName[0], ArrName[1]);
                         nowDev.LocalVariable.PaintTool_Var._ComColor.Color_Direction = Color.FromArgb((int)TransformColor(value));
 
-                        ArrName = INI_CMD.PaintCross_Color_Pass.DescArr().Select(x => x.Trim()).ToArray();
+                        ArrName = INI_CMD.PaintCross_Color_Pass.DescArr('=').Select(x => x.Trim()).ToArray();
                         value = ReturnDefaultValue(TestItemNameDefine.enPaintingTest, INI_SectorName, ArrName[0], ArrName[1]);
                         nowDev.LocalVariable.PaintTool_Var._ComColor.Color_Pass = Color.FromArgb((int)TransformColor(value));
 
@@ -147,49 +147,49 @@ namespace ITS_Studio
                     }
                     break;
 
-                case enPaintTestPattern.FreeDrawing_Rectangle:
-                case enPaintTestPattern.PenDrawing_Rectangle:   //common UI
+                case enPaintTestPattern.Paint_PaintRectangle:
+                case enPaintTestPattern.Paint_PenRectangle:   //common UI
                     {
-                        ArrName = INI_CMD.PaintRectangle_TimeOut.DescArr().Select(x => x.Trim()).ToArray();
+                        ArrName = INI_CMD.PaintRectangle_TimeOut.DescArr('=').Select(x => x.Trim()).ToArray();
                         int.TryParse(ReturnDefaultValue(TestItemNameDefine.enPaintingTest, INI_SectorName, ArrName[0], ArrName[1]), out readBuf);
                         nowDev.LocalVariable.PaintTool_Var.inTimeOut = readBuf;
 
-                        ArrName = INI_CMD.PaintRectangle_FingerNum.DescArr().Select(x => x.Trim()).ToArray();
+                        ArrName = INI_CMD.PaintRectangle_FingerNum.DescArr('=').Select(x => x.Trim()).ToArray();
                         int.TryParse(ReturnDefaultValue(TestItemNameDefine.enPaintingTest, INI_SectorName, ArrName[0], ArrName[1]), out readBuf);
                         // The rectangle test keeps its finger count in iRectFingerNum, separate
                         // from iRect3FingerNum used by the Rectangle3 test.
                         CommonExt.StaticVar.iRectFingerNum = readBuf;
 
-                        ArrName = INI_CMD.PaintRectangle_LineGap.DescArr().Select(x => x.Trim()).ToArray();
+                        ArrName = INI_CMD.PaintRectangle_LineGap.DescArr('=').Select(x => x.Trim()).ToArray();
                         int.TryParse(ReturnDefaultValue(TestItemNameDefine.enPaintingTest, INI_SectorName, ArrName[0], ArrName[1]), out readBuf);
                         CommonExt.StaticVar.iLineGap = readBuf;
 
-                        ArrName = INI_CMD.PaintRectangle_TimeInterval.DescArr().Select(x => x.Trim()).ToArray();
+                        ArrName = INI_CMD.PaintRectangle_TimeInterval.DescArr('=').Select(x => x.Trim()).ToArray();
                         int.TryParse(ReturnDefaultValue(TestItemNameDefine.enPaintingTest, INI_SectorName, ArrName[0], ArrName[1]), out readBuf);
                         nowDev.LocalVariable.PaintTool_Var.inRetry = readBuf;
                         nowDev.LocalVariable.PaintTool_Var.inRetryUplimit = readBuf;
 
-                        ArrName = INI_CMD.PaintRectangle_Color_Background.DescArr().Select(x => x.Trim()).ToArray();
+                        ArrName = INI_CMD.PaintRectangle_Color_Background.DescArr('=').Select(x => x.Trim()).ToArray();
                         value = ReturnDefaultValue(TestItemNameDefine.enPaintingTest, INI_SectorName, ArrName[0], ArrName[1]);
                         nowDev.LocalVariable.PaintTool_Var._ComColor.Color_Background = Color.FromArgb((int)TransformColor(value));
 
-                        ArrName = INI_CMD.PaintRectangle_Color_Rectangle.DescArr().Select(x => x.Trim()).ToArray();
+                        ArrName = INI_CMD.PaintRectangle_Color_Rectangle.DescArr('=').Select(x => x.Trim()).ToArray();
                         value = ReturnDefaultValue(TestItemNameDefine.enPaintingTest, INI_SectorName, ArrName[0], ArrName[1]);
                         nowDev.LocalVariable.PaintTool_Var._ComColor.Color_Rectangle = Color.FromArgb((int)TransformColor(value));
 
-                        ArrName = INI_CMD.PaintRectangle_Color_StartPoint.DescArr().Select(x => x.Trim()).ToArray();
+                        ArrName = INI_CMD.PaintRectangle_Color_StartPoint.DescArr('=').Select(x => x.Trim()).ToArray();
                         value = ReturnDefaultValue(TestItemNameDefine.enPaintingTest, INI_SectorName, ArrName[0], ArrName[1]);
                         nowDev.LocalVariable.PaintTool_Var._ComColor.Color_StartEllipse = Color.FromArgb((int)TransformColor(value));
 
-                        ArrName = INI_CMD.PaintRectangle_Color_EndPoint.DescArr().Select(x => x.Trim()).ToArray();
+                        ArrName = INI_CMD.PaintRectangle_Color_EndPoint.DescArr('=').Select(x => x.Trim()).ToArray();
                         value = ReturnDefaultValue(TestItemNameDefine.enPaintingTest, INI_SectorName, ArrName[0], ArrName[1]);
                         nowDev.LocalVariable.PaintTool_Var._ComColor.Color_EndEllipse = Color.FromArgb((int)TransformColor(value));
 
-                        ArrName = INI_CMD.PaintRectangle_Color_Direction.DescArr().Select(x => x.Trim()).ToArray();
+                        ArrName = INI_CMD.PaintRectangle_Color_Direction.DescArr('=').Select(x => x.Trim()).ToArray();
                         value = ReturnDefaultValue(TestItemNameDefine.enPaintingTest, INI_SectorName, ArrName[0], ArrName[1]);
                         nowDev.LocalVariable.PaintTool_Var._ComColor.Color_Direction = Color.FromArgb((int)TransformColor(value));
 
-                        ArrName = INI_CMD.PaintRectangle_Color_Pass.DescArr().Select(x => x.Trim()).ToArray();
+                        ArrName = INI_CMD.PaintRectangle_Color_Pass.DescArr('=').Select(x => x.Trim()).ToArray();
                         value = ReturnDefaultValue(TestItemNameDefine.enPaintingTest, INI_SectorName, ArrName[0], ArrName[1]);
                         nowDev.LocalVariable.PaintTool_Var._ComColor.Color_Pass = Color.FromArgb((int)TransformColor(value));
 
@@ -215,51 +215,51 @@ namespace ITS_Studio
                     }
                     break;
 
-                case enPaintTestPattern.FreeDrawing_Rectangle3:
-                case enPaintTestPattern.PenDrawing_Rectangle3:  //common UI
+                case enPaintTestPattern.Paint_PaintRectangle3:
+                case enPaintTestPattern.Paint_PenRectangle3:  //common UI
                     {
-                        ArrName = INI_CMD.PaintRectangle_TimeOut.DescArr().Select(x => x.Trim()).ToArray();
+                        ArrName = INI_CMD.PaintRectangle_TimeOut.DescArr('=').Select(x => x.Trim()).ToArray();
                         int.TryParse(ReturnDefaultValue(TestItemNameDefine.enPaintingTest, INI_SectorName, ArrName[0], ArrName[1]), out readBuf);
                         nowDev.LocalVariable.PaintTool_Var.inTimeOut = readBuf;
 
-                        ArrName = INI_CMD.PaintRectangle_LineGap.DescArr().Select(x => x.Trim()).ToArray();
+                        ArrName = INI_CMD.PaintRectangle_LineGap.DescArr('=').Select(x => x.Trim()).ToArray();
                         int.TryParse(ReturnDefaultValue(TestItemNameDefine.enPaintingTest, INI_SectorName, ArrName[0], ArrName[1]), out readBuf);
                         CommonExt.StaticVar.iLineGap = readBuf;
 
-                        ArrName = INI_CMD.PaintRectangle_FingerNum.DescArr().Select(x => x.Trim()).ToArray();
+                        ArrName = INI_CMD.PaintRectangle_FingerNum.DescArr('=').Select(x => x.Trim()).ToArray();
                         int.TryParse(ReturnDefaultValue(TestItemNameDefine.enPaintingTest, INI_SectorName, ArrName[0], ArrName[1]), out readBuf);
                         CommonExt.StaticVar.iRect3FingerNum = readBuf;
 
-                        ArrName = INI_CMD.PaintRectangle_TimeInterval.DescArr().Select(x => x.Trim()).ToArray();
+                        ArrName = INI_CMD.PaintRectangle_TimeInterval.DescArr('=').Select(x => x.Trim()).ToArray();
                         int.TryParse(ReturnDefaultValue(TestItemNameDefine.enPaintingTest, INI_SectorName, ArrName[0], ArrName[1]), out readBuf);
                         nowDev.LocalVariable.PaintTool_Var.inRetry = readBuf;
                         nowDev.LocalVariable.PaintTool_Var.inRetryUplimit = readBuf;
 
-                        ArrName = INI_CMD.PaintRectangle_Color_Background.DescArr().Select(x => x.Trim()).ToArray();
+                        ArrName = INI_CMD.PaintRectangle_Color_Background.DescArr('=').Select(x => x.Trim()).ToArray();
                         value = ReturnDefaultValue(TestItemNameDefine.enPaintingTest, INI_SectorName, ArrName[0], ArrName[1]);
                         nowDev.LocalVariable.PaintTool_Var._ComColor.Color_Background = Color.FromArgb((int)TransformColor(value));
 
-                        ArrName = INI_CMD.PaintRectangle_Color_Rectangle.DescArr().Select(x => x.Trim()).ToArray();
+                        ArrName = INI_CMD.PaintRectangle_Color_Rectangle.DescArr('=').Select(x => x.Trim()).ToArray();
                         value = ReturnDefaultValue(TestItemNameDefine.enPaintingTest, INI_SectorName, ArrName[0], ArrName[1]);
                         nowDev.LocalVariable.PaintTool_Var._ComColor.Color_Rectangle = Color.FromArgb((int)TransformColor(value));
 
-                        ArrName = INI_CMD.PaintRectangle_Color_StartPoint.DescArr().Select(x => x.Trim()).ToArray();
+                        ArrName = INI_CMD.PaintRectangle_Color_StartPoint.DescArr('=').Select(x => x.Trim()).ToArray();
                         value = ReturnDefaultValue(TestItemNameDefine.enPaintingTest, INI_SectorName, ArrName[0], ArrName[1]);
                         nowDev.LocalVariable.PaintTool_Var._ComColor.Color_StartEllipse = Color.FromArgb((int)TransformColor(value));
 
-                        ArrName = INI_CMD.PaintRectangle_Color_EndPoint.DescArr().Select(x => x.Trim()).ToArray();
+                        ArrName = INI_CMD.PaintRectangle_Color_EndPoint.DescArr('=').Select(x => x.Trim()).ToArray();
                         value = ReturnDefaultValue(TestItemNameDefine.enPaintingTest, INI_SectorName, ArrName[0], ArrName[1]);
                         nowDev.LocalVariable.PaintTool_Var._ComColor.Color_EndEllipse = Color.FromArgb((int)TransformColor(value));
 
-                        ArrName = INI_CMD.PaintRectangle_Color_Direction.DescArr().Select(x => x.Trim()).ToArray();
+                        ArrName = INI_CMD.PaintRectangle_Color_Direction.DescArr('=').Select(x => x.Trim()).ToArray();
                         value = ReturnDefaultValue(TestItemNameDefine.enPaintingTest, INI_SectorName, ArrName[0], ArrName[1]);
                         nowDev.LocalVariable.PaintTool_Var._ComColor.Color_Direction = Color.FromArgb((int)TransformColor(value));
 
-                        ArrName = INI_CMD.PaintRectangle_RangeWidth.DescArr().Select(x => x.Trim()).ToArray();
+                        ArrName = INI_CMD.PaintRectangle_RangeWidth.DescArr('=').Select(x => x.Trim()).ToArray();
                         value = ReturnDefaultValue(TestItemNameDefine.enPaintingTest, INI_SectorName, ArrName[0], ArrName[1]);
                         double dRangeWidth = Convert.ToDouble(value);
 
-                        ArrName = INI_CMD.PaintRectangle_Color_Pass.DescArr().Select(x => x.Trim()).ToArray();
+                        ArrName = INI_CMD.PaintRectangle_Color_Pass.DescArr('=').Select(x => x.Trim()).ToArray();
                         value = ReturnDefaultValue(TestItemNameDefine.enPaintingTest, INI_SectorName, ArrName[0], ArrName[1]);
                         nowDev.LocalVariable.PaintTool_Var._ComColor.Color_Pass = Color.FromArgb((int)TransformColor(value));
 
@@ -344,39 +344,39 @@ namespace ITS_Studio
                     }
                     break;
 
-                case enPaintTestPattern.FreeDrawing_Cross:
-                case enPaintTestPattern.PenDrawing_Cross:       //common UI
+                case enPaintTestPattern.Paint_PaintCross:
+                case enPaintTestPattern.Paint_PenCross:       //common UI
                     {
-                        ArrName = INI_CMD.PaintCross_TimeOut.DescArr().Select(x => x.Trim()).ToArray();
+                        ArrName = INI_CMD.PaintCross_TimeOut.DescArr('=').Select(x => x.Trim()).ToArray();
                         int.TryParse(ReturnDefaultValue(TestItemNameDefine.enPaintingTest, INI_SectorName, ArrName[0], ArrName[1]), out readBuf);
                         nowDev.LocalVariable.PaintTool_Var.inTimeOut = readBuf;
 
-                        ArrName = INI_CMD.PaintCross_TimeInterval.DescArr().Select(x => x.Trim()).ToArray();
+                        ArrName = INI_CMD.PaintCross_TimeInterval.DescArr('=').Select(x => x.Trim()).ToArray();
                         int.TryParse(ReturnDefaultValue(TestItemNameDefine.enPaintingTest, INI_SectorName, ArrName[0], ArrName[1]), out readBuf);
                         nowDev.LocalVariable.PaintTool_Var.inRetry = readBuf;
                         nowDev.LocalVariable.PaintTool_Var.inRetryUplimit = readBuf;
 
-                        ArrName = INI_CMD.PaintCross_Color_Background.DescArr().Select(x => x.Trim()).ToArray();
+                        ArrName = INI_CMD.PaintCross_Color_Background.DescArr('=').Select(x => x.Trim()).ToArray();
                         value = ReturnDefaultValue(TestItemNameDefine.enPaintingTest, INI_SectorName, ArrName[0], ArrName[1]);
                         nowDev.LocalVariable.PaintTool_Var._ComColor.Color_Background = Color.FromArgb((int)TransformColor(value));
 
-                        ArrName = INI_CMD.PaintCross_Color_Cross.DescArr().Select(x => x.Trim()).ToArray();
+                        ArrName = INI_CMD.PaintCross_Color_Cross.DescArr('=').Select(x => x.Trim()).ToArray();
                         value = ReturnDefaultValue(TestItemNameDefine.enPaintingTest, INI_SectorName, ArrName[0], ArrName[1]);
                         nowDev.LocalVariable.PaintTool_Var._ComColor.Color_StartEllipse = Color.FromArgb((int)TransformColor(value));
 
-                        ArrName = INI_CMD.PaintCross_Color_Point.DescArr().Select(x => x.Trim()).ToArray();
+                        ArrName = INI_CMD.PaintCross_Color_Point.DescArr('=').Select(x => x.Trim()).ToArray();
                         value = ReturnDefaultValue(TestItemNameDefine.enPaintingTest, INI_SectorName, ArrName[0], ArrName[1]);
                         nowDev.LocalVariable.PaintTool_Var._ComColor.Color_EndEllipse = Color.FromArgb((int)TransformColor(value));
 
-                        ArrName = INI_CMD.PaintCross_Color_Direction.DescArr().Select(x => x.Trim()).ToArray();
+                        ArrName = INI_CMD.PaintCross_Color_Direction.DescArr('=').Select(x => x.Trim()).ToArray();
                         value = ReturnDefaultValue(TestItemNameDefine.enPaintingTest, INI_SectorName, ArrName[0], ArrName[1]);
                         nowDev.LocalVariable.PaintTool_Var._ComColor.Color_Direction = Color.FromArgb((int)TransformColor(value));
 
-                        ArrName = INI_CMD.PaintCross_Color_Pass.DescArr().Select(x => x.Trim()).ToArray();
+                        ArrName = INI_CMD.PaintCross_Color_Pass.DescArr('=').Select(x => x.Trim()).ToArray();
                         value = ReturnDefaultValue(TestItemNameDefine.enPaintingTest, INI_SectorName, ArrName[0], ArrName[1]);
                         nowDev.LocalVariable.PaintTool_Var._ComColor.Color_Pass = Color.FromArgb((int)TransformColor(value));
 
-                        ArrName = INI_CMD.PaintCross_LineWidth_Percentage.DescArr().Select(x => x.Trim()).ToArray();
+                        ArrName = INI_CMD.PaintCross_LineWidth_Percentage.DescArr('=').Select(x => x.Trim()).ToArray();
                         value = ReturnDefaultValue(TestItemNameDefine.enPaintingTest, INI_SectorName, ArrName[0], ArrName[1]);
                         // The value is a percentage of the distance computed below, not a pixel
                         // width. Non-numeric text throws, and null gives 0.
@@ -436,21 +436,21 @@ namespace ITS_Studio
                     }
                     break;
 
-                case enPaintTestPattern.FreeDrawing_FingerDetect:    //common UI
+                case enPaintTestPattern.Paint_FingerDetection:    //common UI
                     {
-                        ArrName = INI_CMD.PaintFingerDetect_TimeOut.DescArr().Select(x => x.Trim()).ToArray();
+                        ArrName = INI_CMD.PaintFingerDetect_TimeOut.DescArr('=').Select(x => x.Trim()).ToArray();
                         int.TryParse(ReturnDefaultValue(TestItemNameDefine.enPaintingTest, INI_SectorName, ArrName[0], ArrName[1]), out readBuf);
                         nowDev.LocalVariable.PaintTool_Var.inTimeOut = readBuf;
 
-                        ArrName = INI_CMD.PaintFingerDetect_Color_Background.DescArr().Select(x => x.Trim()).ToArray();
+                        ArrName = INI_CMD.PaintFingerDetect_Color_Background.DescArr('=').Select(x => x.Trim()).ToArray();
                         value = ReturnDefaultValue(TestItemNameDefine.enPaintingTest, INI_SectorName, ArrName[0], ArrName[1]);
                         nowDev.LocalVariable.PaintTool_Var._ComColor.Color_Background = Color.FromArgb((int)TransformColor(value));
 
-                        ArrName = INI_CMD.PaintFingerDetect_Color_Pass.DescArr().Select(x => x.Trim()).ToArray();
+                        ArrName = INI_CMD.PaintFingerDetect_Color_Pass.DescArr('=').Select(x => x.Trim()).ToArray();
                         value = ReturnDefaultValue(TestItemNameDefine.enPaintingTest, INI_SectorName, ArrName[0], ArrName[1]);
                         nowDev.LocalVariable.PaintTool_Var._ComColor.Color_Rectangle = Color.FromArgb((int)TransformColor(value));
 
-                        ArrName = INI_CMD.PaintFingerDetect_FingerNum.DescArr().Select(x => x.Trim()).ToArray();
+                        ArrName = INI_CMD.PaintFingerDetect_FingerNum.DescArr('=').Select(x => x.Trim()).ToArray();
                         int.TryParse(ReturnDefaultValue(TestItemNameDefine.enPaintingTest, INI_SectorName, ArrName[0], ArrName[1]), out readBuf);
                         CommonExt.StaticVar.iDetect_FingerNum = readBuf;
 
@@ -465,94 +465,94 @@ namespace ITS_Studio
                     }
                     break;
 
-                case enPaintTestPattern.FreeDrawing_trajectory_Rectangle:
+                case enPaintTestPattern.Paint_Trajectory_Rectangle:
                 case enPaintTestPattern.PenDrawing_trajectory_Rectangle:    //common UI
                     {
-                        ArrName = INI_CMD.PaintTrajectoryRectangle_TimeInterval.DescArr().Select(x => x.Trim()).ToArray();
+                        ArrName = INI_CMD.PaintTrajectoryRectangle_TimeInterval.DescArr('=').Select(x => x.Trim()).ToArray();
                         int.TryParse(ReturnDefaultValue(TestItemNameDefine.enPaintingTest, INI_SectorName, ArrName[0], ArrName[1]), out readBuf);
                         nowDev.LocalVariable.PaintTool_Var.inRetry = readBuf;
                         nowDev.LocalVariable.PaintTool_Var.inRetryUplimit = readBuf;
-                        ArrName = INI_CMD.PaintTrajectoryRectangle_TimeOut.DescArr().Select(x => x.Trim()).ToArray();
+                        ArrName = INI_CMD.PaintTrajectoryRectangle_TimeOut.DescArr('=').Select(x => x.Trim()).ToArray();
                         int.TryParse(ReturnDefaultValue(TestItemNameDefine.enPaintingTest, INI_SectorName, ArrName[0], ArrName[1]), out readBuf);
                         nowDev.LocalVariable.PaintTool_Var.inTimeOut = readBuf;
 
-                        ArrName = INI_CMD.PaintTrajectoryRectangle_OverRange.DescArr().Select(x => x.Trim()).ToArray();
+                        ArrName = INI_CMD.PaintTrajectoryRectangle_OverRange.DescArr('=').Select(x => x.Trim()).ToArray();
                         value = ReturnDefaultValue(TestItemNameDefine.enPaintingTest, INI_SectorName, ArrName[0], ArrName[1]);
                         // bool.Parse throws on null or on text other than "True"/"False", so a
                         // missing key stops the load with an exception.
                         nowDev.LocalVariable.PaintTool_Var._TrajectoryRectangle.bDetectOverRange = bool.Parse(value);
 
-                        ArrName = INI_CMD.PaintTrajectoryRectangle_Random.DescArr().Select(x => x.Trim()).ToArray();
+                        ArrName = INI_CMD.PaintTrajectoryRectangle_Random.DescArr('=').Select(x => x.Trim()).ToArray();
                         value = ReturnDefaultValue(TestItemNameDefine.enPaintingTest, INI_SectorName, ArrName[0], ArrName[1]);
                         nowDev.LocalVariable.PaintTool_Var._TrajectoryRectangle.bDetectRandomPoint = bool.Parse(value);
 
-                        ArrName = INI_CMD.PaintTrajectoryRectangle_CornerRange.DescArr().Select(x => x.Trim()).ToArray();
+                        ArrName = INI_CMD.PaintTrajectoryRectangle_CornerRange.DescArr('=').Select(x => x.Trim()).ToArray();
                         // The '%' sign is stripped, so "10%" and "10" both give 10. If parsing
                         // fails, RangeWidth is set to 0.
                         value = ReturnDefaultValue(TestItemNameDefine.enPaintingTest, INI_SectorName, ArrName[0], ArrName[1]).Replace("%", "");
                         double.TryParse(value, out nowDev.LocalVariable.PaintTool_Var._TrajectoryRectangle.RangeWidth);
 
-                        ArrName = INI_CMD.PaintTrajectoryRectangle_Color_Background.DescArr().Select(x => x.Trim()).ToArray();
+                        ArrName = INI_CMD.PaintTrajectoryRectangle_Color_Background.DescArr('=').Select(x => x.Trim()).ToArray();
                         value = ReturnDefaultValue(TestItemNameDefine.enPaintingTest, INI_SectorName, ArrName[0], ArrName[1]);
                         nowDev.LocalVariable.PaintTool_Var._ComColor.Color_Background = Color.FromArgb((int)TransformColor(value));
 
-                        ArrName = INI_CMD.PaintTrajectoryRectangle_Color_Rectangle.DescArr().Select(x => x.Trim()).ToArray();
+                        ArrName = INI_CMD.PaintTrajectoryRectangle_Color_Rectangle.DescArr('=').Select(x => x.Trim()).ToArray();
                         value = ReturnDefaultValue(TestItemNameDefine.enPaintingTest, INI_SectorName, ArrName[0], ArrName[1]);
                         nowDev.LocalVariable.PaintTool_Var._ComColor.Color_Rectangle = Color.FromArgb((int)TransformColor(value));
 
-                        ArrName = INI_CMD.PaintTrajectoryRectangle_Color_Pass.DescArr().Select(x => x.Trim()).ToArray();
+                        ArrName = INI_CMD.PaintTrajectoryRectangle_Color_Pass.DescArr('=').Select(x => x.Trim()).ToArray();
                         value = ReturnDefaultValue(TestItemNameDefine.enPaintingTest, INI_SectorName, ArrName[0], ArrName[1]);
                         nowDev.LocalVariable.PaintTool_Var._ComColor.Color_Pass = Color.FromArgb((int)TransformColor(value));
 
-                        ArrName = INI_CMD.PaintTrajectoryRectangle_Color_Fail.DescArr().Select(x => x.Trim()).ToArray();
+                        ArrName = INI_CMD.PaintTrajectoryRectangle_Color_Fail.DescArr('=').Select(x => x.Trim()).ToArray();
                         value = ReturnDefaultValue(TestItemNameDefine.enPaintingTest, INI_SectorName, ArrName[0], ArrName[1]);
                         nowDev.LocalVariable.PaintTool_Var._ComColor.Color_Fail = Color.FromArgb((int)TransformColor(value));
 
-                        ArrName = INI_CMD.PaintTrajectoryRectangle_CornerReliability.DescArr().Select(x => x.Trim()).ToArray();
+                        ArrName = INI_CMD.PaintTrajectoryRectangle_CornerReliability.DescArr('=').Select(x => x.Trim()).ToArray();
                         value = ReturnDefaultValue(TestItemNameDefine.enPaintingTest, INI_SectorName, ArrName[0], ArrName[1]);
                         // The text must name a TestReliability member for the parse to succeed.
                         nowDev.LocalVariable.PaintTool_Var._TrajectoryRectangle.CornerReliability = EnumTool.ParseEnum<TestReliability>(value);
                     }
                     break;
 
-                case enPaintTestPattern.FreeDrawing_trajectory_Cross:
+                case enPaintTestPattern.Paint_Trajectory_Cross:
                 case enPaintTestPattern.PenDrawing_trajectory_Cross:    //common UI
                     {
-                        ArrName = INI_CMD.PaintTrajectoryCross_TimeInterval.DescArr().Select(x => x.Trim()).ToArray();
+                        ArrName = INI_CMD.PaintTrajectoryCross_TimeInterval.DescArr('=').Select(x => x.Trim()).ToArray();
                         int.TryParse(ReturnDefaultValue(TestItemNameDefine.enPaintingTest, INI_SectorName, ArrName[0], ArrName[1]), out readBuf);
                         nowDev.LocalVariable.PaintTool_Var.inRetry = readBuf;
                         nowDev.LocalVariable.PaintTool_Var.inRetryUplimit = readBuf;
-                        ArrName = INI_CMD.PaintTrajectoryCross_TimeOut.DescArr().Select(x => x.Trim()).ToArray();
+                        ArrName = INI_CMD.PaintTrajectoryCross_TimeOut.DescArr('=').Select(x => x.Trim()).ToArray();
                         int.TryParse(ReturnDefaultValue(TestItemNameDefine.enPaintingTest, INI_SectorName, ArrName[0], ArrName[1]), out readBuf);
                         nowDev.LocalVariable.PaintTool_Var.inTimeOut = readBuf;
 
-                        ArrName = INI_CMD.PaintTrajectoryCross_OverRange.DescArr().Select(x => x.Trim()).ToArray();
+                        ArrName = INI_CMD.PaintTrajectoryCross_OverRange.DescArr('=').Select(x => x.Trim()).ToArray();
                         value = ReturnDefaultValue(TestItemNameDefine.enPaintingTest, INI_SectorName, ArrName[0], ArrName[1]);
                         nowDev.LocalVariable.PaintTool_Var._TrajectoryCross.bDetectOverRange = bool.Parse(value);
 
-                        ArrName = INI_CMD.PaintTrajectoryCross_Random.DescArr().Select(x => x.Trim()).ToArray();
+                        ArrName = INI_CMD.PaintTrajectoryCross_Random.DescArr('=').Select(x => x.Trim()).ToArray();
                         value = ReturnDefaultValue(TestItemNameDefine.enPaintingTest, INI_SectorName, ArrName[0], ArrName[1]);
                         nowDev.LocalVariable.PaintTool_Var._TrajectoryCross.bDetectRandomPoint = bool.Parse(value);
 
-                        ArrName = INI_CMD.PaintTrajectoryCross_Range.DescArr().Select(x => x.Trim()).ToArray();
+                        ArrName = INI_CMD.PaintTrajectoryCross_Range.DescArr('=').Select(x => x.Trim()).ToArray();
                         value = ReturnDefaultValue(TestItemNameDefine.enPaintingTest, INI_SectorName, ArrName[0], ArrName[1]).Replace("%", "");
                         // As with the rectangle corner range, '%' is removed first, and a value
                         // that does not parse leaves RangeWidth at 0.
                         double.TryParse(value, out nowDev.LocalVariable.PaintTool_Var._TrajectoryCross.RangeWidth);
 
-                        ArrName = INI_CMD.PaintTrajectoryRectangle_Color_Background.DescArr().Select(x => x.Trim()).ToArray();
+                        ArrName = INI_CMD.PaintTrajectoryRectangle_Color_Background.DescArr('=').Select(x => x.Trim()).ToArray();
                         value = ReturnDefaultValue(TestItemNameDefine.enPaintingTest, INI_SectorName, ArrName[0], ArrName[1]);
                         nowDev.LocalVariable.PaintTool_Var._ComColor.Color_Background = Color.FromArgb((int)TransformColor(value));
 
-                        ArrName = INI_CMD.PaintTrajectoryRectangle_Color_Rectangle.DescArr().Select(x => x.Trim()).ToArray();
+                        ArrName = INI_CMD.PaintTrajectoryRectangle_Color_Rectangle.DescArr('=').Select(x => x.Trim()).ToArray();
                         value = ReturnDefaultValue(TestItemNameDefine.enPaintingTest, INI_SectorName, ArrName[0], ArrName[1]);
                         nowDev.LocalVariable.PaintTool_Var._ComColor.Color_Rectangle = Color.FromArgb((int)TransformColor(value));
 
-                        ArrName = INI_CMD.PaintTrajectoryRectangle_Color_Pass.DescArr().Select(x => x.Trim()).ToArray();
+                        ArrName = INI_CMD.PaintTrajectoryRectangle_Color_Pass.DescArr('=').Select(x => x.Trim()).ToArray();
                         value = ReturnDefaultValue(TestItemNameDefine.enPaintingTest, INI_SectorName, ArrName[0], ArrName[1]);
                         nowDev.LocalVariable.PaintTool_Var._ComColor.Color_Pass = Color.FromArgb((int)TransformColor(value));
 
-                        ArrName = INI_CMD.PaintTrajectoryRectangle_Color_Fail.DescArr().Select(x => x.Trim()).ToArray();
+                        ArrName = INI_CMD.PaintTrajectoryRectangle_Color_Fail.DescArr('=').Select(x => x.Trim()).ToArray();
                         value = ReturnDefaultValue(TestItemNameDefine.enPaintingTest, INI_SectorName, ArrName[0], ArrName[1]);
                         nowDev.LocalVariable.PaintTool_Var._ComColor.Color_Fail = Color.FromArgb((int)TransformColor(value));
                     }

@@ -242,7 +242,7 @@ namespace ITS_Studio
                 bShowFlashInfo &= (CommonExt.StaticVar.lsMain_USBDevInfo[m_iSelectedDev].NowDevStatus == DevStatus.FlashDown);
             }
             string code_mcu = "";
-            if (UI_GBV.mDev[m_iSelectedDev].m_GBV.Globe_Multi._FWUpgrade_.DecodeFile_API(nowIC, strPath, ref strDGErrMsg, bShowFlashInfo, (objSender == btnFWFixedPath) ? true : false) == false)
+            if (UI_GBV.mDev[m_iSelectedDev].m_GBV.Globe_Multi._FWUpgrade_.DecodeFile_API(nowIC, strPath, ref strDGErrMsg, bShowFlashInfo, (objSender == btnFWFixedPath) ? true : false) < 0)
             {
                 bHasError = true;
             }

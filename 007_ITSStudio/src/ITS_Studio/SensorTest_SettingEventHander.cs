@@ -83,10 +83,10 @@ namespace ITS_Studio
                     // then set back to normal mode. The same pairing must be kept wherever
                     // Get_IC_Information is called.
                     if (UI_GBV.mDev[m_iSelectedDev].LocalVariable.Var_Multi.ProtocolType == enPROTOCOL.Ver_7)
-                        UI_GBV.mDev[m_iSelectedDev].m_GBV.Globe_Multi._DeviceMain.SetTouchMode_API(TouchMode.QUERY_MODE, Command._SWITCH.NO);
+                        UI_GBV.mDev[m_iSelectedDev].m_GBV.Globe_Multi._DeviceMain.SetTouchMode_API(TouchMode.TestMode, Command._SWITCH.Dis);
                     UI_GBV.mDev[m_iSelectedDev].m_GBV.Globe_Multi._DeviceMain.Get_IC_Information(UI_GBV.mDev[m_iSelectedDev].LocalVariable.FW_Upgrade_DevStatus.Master_Mode, false, ref strICInfo, ref strErr);
                     if (UI_GBV.mDev[m_iSelectedDev].LocalVariable.Var_Multi.ProtocolType == enPROTOCOL.Ver_7)
-                        UI_GBV.mDev[m_iSelectedDev].m_GBV.Globe_Multi._DeviceMain.SetTouchMode_API(TouchMode.NORMAL_MRHI, Command._SWITCH.NO);
+                        UI_GBV.mDev[m_iSelectedDev].m_GBV.Globe_Multi._DeviceMain.SetTouchMode_API(TouchMode.NormalMode, Command._SWITCH.Dis);
 
                     // A value that will not parse leaves the slot at 0, so a missing entry counts
                     // as a channel mismatch unless the device also reports 0.
@@ -358,12 +358,12 @@ namespace ITS_Studio
                             UI_GBV.mDev[m_iSelectedDev].m_GBV.Globe_Multi.m_Flow.vfProtocolInit();
 
                             if (UI_GBV.mDev[m_iSelectedDev].LocalVariable.Var_Multi.ProtocolType == enPROTOCOL.Ver_7)
-                                UI_GBV.mDev[m_iSelectedDev].m_GBV.Globe_Multi._DeviceMain.SetTouchMode_API(TouchMode.QUERY_MODE, Command._SWITCH.NO);
+                                UI_GBV.mDev[m_iSelectedDev].m_GBV.Globe_Multi._DeviceMain.SetTouchMode_API(TouchMode.TestMode, Command._SWITCH.Dis);
                             // IC information is read again after protocol init so that the panel
                             // variables loaded from the device reflect the reset state.
                             UI_GBV.mDev[m_iSelectedDev].m_GBV.Globe_Multi._DeviceMain.Get_IC_Information(UI_GBV.mDev[m_iSelectedDev].LocalVariable.FW_Upgrade_DevStatus.Master_Mode, false, ref strICInfo, ref strErr);
                             if (UI_GBV.mDev[m_iSelectedDev].LocalVariable.Var_Multi.ProtocolType == enPROTOCOL.Ver_7)
-                                UI_GBV.mDev[m_iSelectedDev].m_GBV.Globe_Multi._DeviceMain.SetTouchMode_API(TouchMode.NORMAL_MRHI, Command._SWITCH.NO);
+                                UI_GBV.mDev[m_iSelectedDev].m_GBV.Globe_Multi._DeviceMain.SetTouchMode_API(TouchMode.NormalMode, Command._SWITCH.Dis);
 
                             UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.UpdateProtocolInfo();
                             // After this line, Panel_Info holds device values, so the channel list
@@ -403,7 +403,7 @@ namespace ITS_Studio
                             // A final switch back to normal mode on V7, after the IC information
                             // query above.
                             if (UI_GBV.mDev[m_iSelectedDev].LocalVariable.Var_Multi.ProtocolType == enPROTOCOL.Ver_7)
-                                UI_GBV.mDev[m_iSelectedDev].m_GBV.Globe_Multi._DeviceMain.SetTouchMode_API(TouchMode.NORMAL_MRHI, Command._SWITCH.NO);
+                                UI_GBV.mDev[m_iSelectedDev].m_GBV.Globe_Multi._DeviceMain.SetTouchMode_API(TouchMode.NormalMode, Command._SWITCH.Dis);
 
                             UpdatePanelInfoGrid(bPID, strDevPID);
 
