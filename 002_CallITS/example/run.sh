@@ -1,0 +1,26 @@
+#!/bin/sh
+# Call_ITS example, after `dotnet build 002_CallITS/Call_ITS.csproj`:
+#   002_CallITS/example/run.sh [Test_Sequence] [SensorID] [FirmwareID]
+# Lays out in a new temp folder what Call_ITS reads and writes, under the names it builds with '\'
+# (an ordinary file-name character under Mono): app/ (the program), work/ (its working folder) with
+# "work\IDPinSetting.ini", the main tool "ITS\ITS_Main.sh" (Process.Start runs ITS/ITS_Main.sh:
+# Mono turns '\' into '/' there) and "ITS\Config\History.ini"; then runs Call_ITS against the
+# touch-controller stand-in and shows History.ini and what the started tool saw.
+# An ID with no entry makes Call_ITS show its error box, which waits for Enter (the tests answer
+# it with xdotool).
+set -e
+here=$(cd "$(dirname "$0")" && pwd)
+root=$(mktemp -d)
+mkdir -p "$root/app" "$root/work" "$root/ITS"
+cp "$here"/../bin/Debug/net48/* "$root/app/"
+sed "s/^Test_Sequence=.*/Test_Sequence=${1:-SENSOR_ID|FWID}/" "$here/IDPinSetting.ini" > "$root/work\\IDPinSetting.ini"
+sed -e "s/^SensorID=.*/SensorID=${2:-0x07}/" -e "s/^FirmwareID=.*/FirmwareID=${3:-0x0102}/" "$here/touchdev.ini" > "$root/touchdev.ini"
+printf '#!/bin/sh\necho "ITS_Main started, History.ini: $(grep Path= "$(dirname "$0")\\\\Config\\\\History.ini")"\nsleep 1\necho "ITS_Main ended"\n' > "$root/ITS/ITS_Main.sh"
+chmod +x "$root/ITS/ITS_Main.sh"
+cp "$root/ITS/ITS_Main.sh" "$root/ITS\\ITS_Main.sh"
+printf '[SensorTest_ProfilePath]\r\nPath=\r\n' > "$root/ITS\\Config\\History.ini"
+echo "layout: $root"
+cd "$root/work"
+ITS_DEVICE_INI="$root/touchdev.ini" xvfb-run -a mono ../app/Call_ITS.exe
+echo "Call_ITS ended ($?); ITS\\Config\\History.ini:"
+cat "$root/ITS\\Config\\History.ini"
