@@ -341,7 +341,12 @@ namespace FuncMethodCmd
             MODE_MSG_4,
 
             SystemBusy,
-            HID_ACK, // This bit indicates the free condition of HID Buffer
+            /// <summary>
+            /// The acknowledge byte: a command that takes time is answered by [03, A3, cmd, 00, AC],
+            /// and WaitAck compares reply byte 4 with this value (as the Wi-Fi WaitAck compares it
+            /// with 0xAC). The members after it keep their order.
+            /// </summary>
+            HID_ACK = 0xAC, // This bit indicates the free condition of HID Buffer
             FWSupportModes,
             INT_Status,//Low Level
             GPIO_Status,//Low Level

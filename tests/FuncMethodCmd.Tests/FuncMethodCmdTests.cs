@@ -8,6 +8,7 @@ using CommonExt;
 using FuncMethodCmd;
 using FuncMethodCmd.Tools.ProcessorTools;
 using FuncMethodCmd.V6;
+using ThirdPartyTools;
 using Xunit;
 
 namespace FuncMethodCmd.Tests
@@ -167,6 +168,58 @@ namespace FuncMethodCmd.Tests
             }
             finally
             {
+                g.m_Flow.g_StopReadMonitor(0);
+            }
+        }
+
+        [Fact]
+        public void MutualRawFrame_ReadThroughTheV6CdcTool_FromTheDevice()
+        {
+            StaticVar.m_VID_Filter.Clear();
+            StaticVar.m_VID_Filter.Add(0x222A);
+            StaticVar.iNowDeviceCnts = CyveNex.Static_HID.EnumDevice(0);
+            Assert.Equal(1, StaticVar.iNowDeviceCnts);
+            CyveNex.Static_HID.SyncMaiDevInfoBuff(CyveNex.DevSyncStatus.ADD_NEW);
+
+            NotStaticVar var = new NotStaticVar();
+            CyveNex.HID_API hid = new CyveNex.HID_API();
+            GBV.GlobeClass g = new GBV(0, hid, ref var).Globe_Multi;
+            g.m_ScriptCore._DecodeMethod = new CyveNex.DecodeMethod_V6(ref var);
+            g.m_ScriptCore.AssignDECODE_Func();
+            g.m_Method_CMD = new FuncMethod_V6(g.m_ScriptCore, StaticVar.lsMain_USBDevInfo[0].stuDeviceType, ref var);
+            g.m_Flow = new CommandFlow.FlowClass_V6_HID(0, hid, ref g.m_Method_CMD);
+            g._DeviceMain = new FuncMethodCmd.V6.DeviceMain_V6(0, g.m_Flow);
+            g._CDCTool_ = new FuncMethodCmd.V6.CDCTool_V6(0, g.m_Flow);
+            g.m_Flow.g_OpenReadMonitor();
+            try
+            {
+                string info = "", err = "";
+                Assert.True(g._DeviceMain.Get_IC_Information(FW_MODE.AP_MODE, true, ref info, ref err), err);
+                // The protocol from the version read, as TalvaVan's device setup sets it.
+                var.Var_Multi.ProtocolType = var.Var_Multi.Protocol_VerNum.Major == 6 ? enPROTOCOL.V6 : enPROTOCOL.V3;
+                Assert.Equal(enPROTOCOL.V6, var.Var_Multi.ProtocolType);
+                g._CDCTool_.NowSelect_CDC(V6_CDC_MODE_Define.CDC_Type_Mutual.Mutual_Raw.GetEnumDescription());
+                Assert.True(g._CDCTool_.CDCTool_Init(new ThirdPartyTools.INI_Tool(ITS_Directory.CDCTool_INI), false, 1, false));
+                // The callers (sensor test, auto scan) mark the CDC run before reading.
+                var.VarCDCTool_Multi.bRunningStatus = true;
+                string msg = "";
+                Assert.True(g._CDCTool_.CDC_MainEntry_Local(ref msg, false, false), msg);
+
+                // touchdev.ini [CDC]: raw base 3000, a gradient of 120 * (x + y) / (X + Y) over
+                // the panel and noise of at most 8 on each node.
+                int[,] m = var.VarCDCTool_Multi.MutualData;
+                Assert.Equal(40, m.GetLength(0));
+                Assert.Equal(24, m.GetLength(1));
+                for (int x = 0; x < 40; x++)
+                    for (int y = 0; y < 24; y++)
+                    {
+                        int expected = 3000 + 120 * (x + y) / 64;
+                        Assert.InRange(m[x, y], expected - 8, expected + 8);
+                    }
+            }
+            finally
+            {
+                g._CDCTool_.CDC_Stop();
                 g.m_Flow.g_StopReadMonitor(0);
             }
         }
