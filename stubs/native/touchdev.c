@@ -690,8 +690,8 @@ static int command(int cmd, const uint8_t *p, int plen)
         D.touch_mode = (int)cfg_int("Touch", "StartMode", 0xFF);
         state_save();
         return 0;
-    case 0x68:                                             /* 55 AA mode: switch firmware mode */
-        if (plen >= 3 && p[0] == 0x55 && p[1] == 0xAA) { D.tuning_mode = p[2]; return 1; }
+    case 0x68:                                             /* 55 AA (V6: 5A A5) mode: switch firmware mode */
+        if (plen >= 3 && ((p[0] == 0x55 && p[1] == 0xAA) || (p[0] == 0x5A && p[1] == 0xA5))) { D.tuning_mode = p[2]; return 1; }
         return 0;
     case 0xC1:                                             /* to AP mode */
         D.mode = MODE_AP;

@@ -1003,15 +1003,15 @@ namespace FuncMethodCmd.CommandFlow
 
 
         /// <summary>
-        /// Demo mode is a no-op unless switching to normal mode is allowed. Only protocol
-        /// APROTOCOL_B_00_003 is accepted.
+        /// Demo mode is a no-op unless switching to normal mode is allowed. Only protocol V6 is
+        /// accepted.
         /// </summary>
         public override bool SetTouchMode(CommonExt.TouchMode TouchMode  , Command._SWITCH EngMode_En)
         {
             if (TouchMode == CommonExt.TouchMode.NormalMode && CommonExt.StaticVar.bIsChangeToNormalMode == false)
                 return true;
 
-            if (LocalVariable.Var_Multi.ProtocolType != enPROTOCOL.APROTOCOL_B_00_003)
+            if (LocalVariable.Var_Multi.ProtocolType != enPROTOCOL.V6)
             {
                 return false;
             }

@@ -97,6 +97,8 @@ namespace ITS_Console
         /// </summary>
         protected void cmd_init()
         {
+            // The log file is closed (flushed) when the process ends, after the last line.
+            AppDomain.CurrentDomain.ProcessExit += (s, e) => StaticVar.LogClose();
             m_cmd = new console_ctl();
             m_cmd.str_log_path = "";
             m_cmd.mode = (int)StaticVar._ITSTool_Var;
@@ -206,7 +208,6 @@ namespace ITS_Console
         private int Finish(ErrorCodes ret)
         {
             StaticVar.LogWrite(ConsoleLogType.Msg, "\r\nResult: 0x{0:X2} {1}", (uint)ret, ret.Desc());
-            StaticVar.LogClose();
             return (int)ret;
         }
 
@@ -268,8 +269,8 @@ namespace ITS_Console
         private ErrorCodes Func_Information(string arg, object[] paras)
         {
             string strInfo = "", strErr = "";
+            // The flow writes the information to the log (console) as it reads it.
             bool bResult = Globe._DeviceMain.Get_IC_Information(LocalVariable.FW_Upgrade_DevStatus.Master_Mode, true, ref strInfo, ref strErr);
-            StaticVar.LogWrite(ConsoleLogType.Msg, "{0}\r\n", strInfo);
             if (!bResult)
             {
                 StaticVar.LogWrite(ConsoleLogType.Error, "{0}\r\n", strErr);
@@ -377,13 +378,21 @@ namespace ITS_Console
                 return ErrorCodes.ITS_ERR_FW_NOT_FOUND;
             }
             string strErr = "";
-            int ret = Globe._FWUpgrade_.DecodeFile_API(LocalVariable.Var_Multi.DevPanelInfo.MCU, m_cmd.upgrade_info.hex, ref strErr, false);
-            if (strErr != "")
-                StaticVar.LogWrite(ConsoleLogType.Error, "{0}\r\n", strErr);
-            // Without the common flow the hex file is parsed here and a fault shows only in the
-            // message.
-            if (!m_use_commonflow && strErr != "")
-                ret = strErr.Contains("match") ? -(int)ErrCode.eUpgradeErr_Hex_File_Invalid_MCU : -1;
+            string strMCU = LocalVariable.Var_Multi.DevPanelInfo.MCU;
+            int ret;
+            if (m_use_commonflow)
+            {
+                ret = Globe._FWUpgrade_.DecodeFile_API(strMCU, m_cmd.upgrade_info.hex, ref strErr, false);
+            }
+            else
+            {
+                // Without the common flow the file is parsed here; the parse tells its result
+                // only through the merge form of the decode.
+                FirmwareUpgrade.hexPath = m_cmd.upgrade_info.hex;
+                bool bDecode = Globe._FWUpgrade_.DecodeFile_API_forMerage2Hex(strMCU, m_cmd.upgrade_info.hex, ref strErr);
+                ret = bDecode ? 0 : (LocalVariable.VarUpgrade_Multi.HEX_Panel_Info.Hex_MCU != strMCU) ? -(int)ErrCode.eUpgradeErr_Hex_File_Invalid_MCU : -(int)ErrCode.eUpgradeErr_Hex_Get_Block_Log_Fail;
+            }
+            StaticVar.LogWrite(ConsoleLogType.Msg, "{0}", strErr);
             if (ret == -(int)ErrCode.eUpgradeErr_Hex_File_Invalid_MCU)
                 return ErrorCodes.ITS_ERR_FW_NOT_MATCHED;
             if (ret == -(int)ErrCode.eUpgradeErr_Hex_File_NotFound)
@@ -440,6 +449,12 @@ namespace ITS_Console
             SensorTestTool tool = m_Dev.m_GBV._SensorTestTool_;
             LocalVariable.VarSenTest_Multi.strProfileAbsolutePath = strProfile;
             tool.vfLoadProfile(enReadFrom.File_Path, strProfile);
+            string strErr = "";
+            if (!tool.ResetAllTestContains(enReadFrom.File, ref strErr))
+            {
+                StaticVar.LogWrite(ConsoleLogType.Error, "{0}\r\n", strErr);
+                return ErrorCodes.ITS_ERR_SENSOR_TEST_FAIL;
+            }
             tool.MainEntry(enSensorTest.SingleMode);
             do
             {
