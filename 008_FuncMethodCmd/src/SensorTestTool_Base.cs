@@ -663,6 +663,10 @@ namespace FuncMethodCmd
             List<enPaintTestPattern> lsPattern = (Parameters.Length > 2 && Parameters[2] is List<enPaintTestPattern>) ? (List<enPaintTestPattern>)Parameters[2] : new List<enPaintTestPattern>();
             if (_Act == FunType.Initial)
                 return vbLineTest_Init(lsPattern);
+            // The set-up pass over the test flow (Cmd_Return_ASetting_Line) runs no test and reads
+            // no report, as for the other items.
+            if (_Act == FunType.Cmd_Return_ASetting_Line)
+                return true;
             return vbLineTest_Test(_Act, lsPattern);
         }
         #endregion

@@ -28,7 +28,10 @@ namespace ThirdPartyTools
             if (!System.IO.File.Exists(m_strPath))
                 return null;
             XmlDocument doc = new XmlDocument();
-            doc.Load(m_strPath);
+            // Read through a stream: a file name given to XmlDocument.Load becomes a URI, where a
+            // backslash in the name turns into a folder separator.
+            using (System.IO.FileStream fs = System.IO.File.OpenRead(m_strPath))
+                doc.Load(fs);
             XmlNode node = doc.SelectSingleNode(NodePath);
             if (node == null)
                 return null;

@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.IO;
+using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using CommonExt;
 using ThirdPartyTools;
@@ -87,14 +88,24 @@ namespace ITS_Studio
             return bConnect;
         }
 
+        /// <summary>
+        /// The function generator reports each frequency it puts out (text in wParam).
+        /// </summary>
+        protected override void WndProc(ref Message m)
+        {
+            if (m.Msg == (int)enWM_MSG.WM_NOTIFY_FUNCTION_SESSION)
+                lbStatus.Text = "Function generator: " + Marshal.PtrToStringUni(m.WParam);
+            base.WndProc(ref m);
+        }
+
         private void btnConnect_Click(object sender, EventArgs e)
         {
             Connect();
         }
 
         /// <summary>
-        /// Loads the profile (the one given at start, else the last one in History.ini) and opens
-        /// the settings on it.
+        /// Loads the profile (the one given at start, else the last one in History.ini): its file
+        /// first (interface, raw lines), then its settings and test items; opens the settings on it.
         /// </summary>
         private void btnSensorTestSetting_Click(object sender, EventArgs e)
         {
@@ -108,6 +119,7 @@ namespace ITS_Studio
             }
             UI_GBV.mDev[0].LocalVariable.VarSenTest_Multi.strProfileAbsolutePath = strPath;
             UI_GBV.mDev[0].m_GBV._SensorTestTool_.vfLoadProfile(enReadFrom.File_Path, strPath);
+            UI_GBV.mDev[0].m_GBV._SensorTestTool_.ResetAllTestContains(enReadFrom.File);
             fmSensorTestSetting = new SensorTest_Setting();
             fmSensorTestSetting.SelectedDev = 0;
             fmSensorTestSetting.fmSenTest_Detail = fmSenTest_Detail;

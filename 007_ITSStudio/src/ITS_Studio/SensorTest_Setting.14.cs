@@ -202,7 +202,7 @@ namespace ITS_Studio
             // hex file that the protocol reset below needs, so this must run before ResetProtocol.
             UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.bReadProtocol(UI_GBV.mDev[m_iSelectedDev].LocalVariable.VarSenTest_Multi.strProfileAbsolutePath, out hex_file, out UI_GBV.mDev[m_iSelectedDev].LocalVariable.Var_Multi.DevPanelInfo.MCU);
             UI_GBV.fmITS_Tool.ResetProtocol(m_iSelectedDev, hex_file);
-            UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.ResetAllTestContains(enReadFrom.File_Path);
+            UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.ResetAllTestContains(enReadFrom.File);
 
             INI_Tool ini = new INI_Tool(ITS_Directory.History_INI);
             // The last profile is remembered relative to the tool folder, so the history entry

@@ -23,7 +23,7 @@ namespace ITS_Studio
                 if (frm.ReturnDialogResult != DialogResult.Cancel)
                 {
                     //Reload profiles after hide profile parameter
-                    ((CtrlILIDevice_Base)UI_GBV.mDev[m_iSelectedDev]).m_GBV._SensorTestTool_.ResetAllTestContains(CommonExt.enReadFrom.File_Path);
+                    ((CtrlILIDevice_Base)UI_GBV.mDev[m_iSelectedDev]).m_GBV._SensorTestTool_.ResetAllTestContains(CommonExt.enReadFrom.File);
                     // The tree is rebuilt after the reset so it lists the reloaded profile tests.
                     Initial_treeView(CommonExt.TestItemNameDefine.enOpenTest);
                 }

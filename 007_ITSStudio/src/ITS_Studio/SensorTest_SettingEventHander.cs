@@ -343,7 +343,7 @@ namespace ITS_Studio
                             }
 
                             //Clear Old Test Results //for clean when profile sector write fail
-                            UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.ResetAllTestContains(enReadFrom.File_Path);
+                            UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.ResetAllTestContains(enReadFrom.File);
 
                             // The device firmware version becomes the profile's recorded protocol
                             // version.
@@ -451,7 +451,7 @@ namespace ITS_Studio
                                 CDC_To_Profile();
 
                                 //Clear Old Test Results //for clean when profile sector write fail
-                                UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.ResetAllTestContains(enReadFrom.File_Path);
+                                UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.ResetAllTestContains(enReadFrom.File);
                                 // The running copy of the profile is taken after the test contents
                                 // have been reset from the final file.
                                 UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.m_AutoGen.CopyRunningProfile(UI_GBV.mDev[m_iSelectedDev].LocalVariable.VarSenTest_Multi.strProfileAbsolutePath);
