@@ -842,7 +842,7 @@ namespace FuncMethodCmd
 
             // The file goes into the process's current directory, which can differ from the
             // executable's folder. An existing file with the same name is overwritten.
-            File.WriteAllText(Directory.GetCurrentDirectory() + "\\" + sFileName + ".dps", DpsData);
+            File.WriteAllText(Path.Combine(Directory.GetCurrentDirectory(), sFileName + ".dps"), DpsData);
             #endregion
 
             // Write failures surface as exceptions from File.WriteAllText rather than as a false

@@ -272,7 +272,7 @@ namespace ITS_Studio.AllForms
 		{
 			((CtrlILIDevice_Base)UI_GBV.mDev[this.m_iSelectedDev]).m_GBV.Globe_Multi._PanelTestTool.isLoadDPSGolden = true;
 			Pattern_Format value = default(Pattern_Format);
-			string str = ".\\Pattern.dps";
+			string str = Path.Combine(".", "Pattern.dps");
 			value.sURL = str;
 			value.iNumber = new List<int>();
 			value.iMax_X = new List<int>();

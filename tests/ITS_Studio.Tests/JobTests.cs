@@ -1,0 +1,127 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using CommonExt;
+using ITS_Studio.AllForms;
+using ITS_Studio.AllForms.PanelTest;
+using Sunny.UI;
+using Xunit;
+
+namespace ITS_Studio.Tests
+{
+    /// <summary>
+    /// The program's jobs from its main window, against the touch-controller stand-in
+    /// (touchdev.ini: ILI2901, V6, 40 x 24) and the function-generator stand-in behind visa32.
+    /// </summary>
+    [Collection("ITS_Studio")]
+    public class JobTests
+    {
+        static readonly string VisaState = Path.Combine(Path.GetDirectoryName(typeof(JobTests).Assembly.Location), "visa32.ini.state");
+
+        static Dictionary<string, string> Instrument()
+        {
+            return File.ReadAllLines(VisaState).Where(l => l.Contains('\t')).ToDictionary(l => l.Split('\t')[0], l => l.Split('\t')[1]);
+        }
+
+        [Fact]
+        public void MainWindow_OpensAndConnectsTheDevice()
+        {
+            Site.NewRunFolder();
+            ITS_Tool main = Site.StartMainWindow();
+            Assert.StartsWith("Connected: ILI2901", main.StatusText);
+            Assert.Equal(40, UI_GBV.mDev[0].LocalVariable.Var_Multi.DevPanelInfo.iAA_X);
+            Assert.Equal(24, UI_GBV.mDev[0].LocalVariable.Var_Multi.DevPanelInfo.iAA_Y);
+        }
+
+        [Fact]
+        public void FunctionGenerator_FixedOutput_Sweep_Pause_Stop()
+        {
+            Site.NewRunFolder();
+            ITS_Tool main = Site.StartMainWindow();
+            main.btnFuncGen.PerformClick();
+            FuncGenfm fm = main.fmFuncGen;
+            Application.DoEvents();
+
+            Site.Click(fm, "uiBtn_Connect");
+            Assert.Contains("AFG3", Site.F<Control>(fm, "uiLb_DevicePath").Text);
+
+            // Fixed output as the settings file gives it: 200 kHz, 3 V / -2 V.
+            Site.Click(fm, "uiBtn_FixedStart");
+            Dictionary<string, string> set = Instrument();
+            Assert.Equal("200000", set["SOUR1:FREQ"]);
+            Assert.Equal("3V", set["SOUR1:VOLT:HIGH"]);
+            Assert.Equal("1", set["OUTP1:STAT"]);
+            Site.Click(fm, "uiBtn_StopTest");
+            Assert.Equal("0", Instrument()["OUTP1:STAT"]);
+
+            // Sweep 100 to 110 kHz in 5 kHz steps, 1 s each; the main window hears each step.
+            Site.Click(fm, "uiBtn_SweepStart");
+            Site.Pump(1.6);
+            Assert.Equal("1", Instrument()["OUTP1:STAT"]);
+            Assert.Equal("105000", Instrument()["SOUR1:FREQ"]);
+            Assert.Equal("Function generator: 105.000kHz", main.StatusText);
+
+            Site.Click(fm, "uiBtn_Pause");
+            Site.Pump(1.5);
+            Assert.Equal("105000", Instrument()["SOUR1:FREQ"]);
+            Site.Click(fm, "uiBtn_Pause");
+            Site.Pump(1.5);
+            Assert.Equal("110000", Instrument()["SOUR1:FREQ"]);
+
+            Site.Click(fm, "uiBtn_StopTest");
+            Site.Pump(0.5);
+            Assert.Equal("0", Instrument()["OUTP1:STAT"]);
+            Assert.Contains("Stop", Site.F<Control>(fm, "uiLb_Status").Text);
+        }
+
+        [Fact]
+        public void SpecialPattern_LinesToCsvAndBack_GeneratesTheDpsIntoThePatternQueue()
+        {
+            string dir = Site.NewRunFolder();
+            ITS_Tool main = Site.StartMainWindow();
+            main.btnSpecialPattern.PerformClick();
+            GenSpecialPattern fm = main.fmGenSpecialPattern;
+            Application.DoEvents();
+
+            Site.F<NumericUpDown>(fm, "num_StartX").Value = 5;
+            Site.F<NumericUpDown>(fm, "num_StartY").Value = 4;
+            Site.F<NumericUpDown>(fm, "num_EndX").Value = 30;
+            Site.F<NumericUpDown>(fm, "num_EndY").Value = 20;
+            Site.Click(fm, "btn_AddLine");
+            Site.F<NumericUpDown>(fm, "num_StartX").Value = 10;
+            Site.Click(fm, "btn_AddLine");
+            Site.Click(fm, "btn_SaveAsCsv", dir + "Lines.csv");
+            Assert.Equal(new[] { "5,4", "30,20", "10,4", "30,20" }, File.ReadAllLines(dir + "Lines.csv"));
+
+            Site.F<ListView>(fm, "listView_Pattern").Items.Clear();
+            Site.Click(fm, "btn_LoadCsv", dir + "Lines.csv");
+            Assert.Equal(2, Site.F<ListView>(fm, "listView_Pattern").Items.Count);
+
+            Site.Click(fm, "btn_GenPattern");
+            Assert.True(File.Exists(dir + "Pattern.dps"));
+            Pattern_Format format = UI_GBV.mDev[0].LocalVariable.PanelTestTool_Var.PatternSettingVar.PatternFormat;
+            Assert.Single(UI_GBV.mDev[0].LocalVariable.VarPanelTest_Multi.PatternTestQueue);
+            Assert.Equal(2, format.StartX.Count);
+            Assert.Equal(5, format.StartX[0], 3);
+            Assert.Equal(20, format.EndY[1], 3);
+        }
+
+        [Fact]
+        public void ExternalPanelTest_EscReturnsTheControl()
+        {
+            Site.NewRunFolder();
+            ITS_Tool main = Site.StartMainWindow();
+            main.btnExternalPanelTest.PerformClick();
+            Application.DoEvents();
+            ExternalPanelTest fm = main.fmExternalPanelTest;
+            Assert.True(fm.Visible);
+            Assert.False(main.Visible);
+            typeof(ExternalPanelTest).GetMethod("ExternalPanelTest_KeyDown", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(fm, new object[] { fm, new KeyEventArgs(Keys.Escape) });
+            Application.DoEvents();
+            Assert.False(fm.Visible);
+            Assert.True(main.Visible);
+        }
+    }
+}
