@@ -1,0 +1,208 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using ITS_Console;
+using Xunit;
+
+namespace ITS_Console.Tests
+{
+    /// <summary>
+    /// The built program in a folder of its own, with the test data beside it (IDPinSetting.ini,
+    /// hex files, an empty Config\History.ini), run as "mono ITS_Console.exe args" against the
+    /// touch-controller stand-in (touchdev.ini: V6 6.0.9, ILI2901, PID 0x5021, 40 x 24).
+    /// </summary>
+    public class ConsoleProgram : IDisposable
+    {
+        public readonly string Dir;
+
+        public ConsoleProgram()
+        {
+            string src = Path.GetDirectoryName(typeof(ConsoleProgram).Assembly.Location);
+            Dir = Path.Combine(Path.GetTempPath(), "its_console_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Dir);
+            foreach (string f in Directory.GetFiles(src))
+                File.Copy(f, Path.Combine(Dir, Path.GetFileName(f)));
+            foreach (string f in Directory.GetFiles(Path.Combine(src, "data")))
+                File.Copy(f, Path.Combine(Dir, Path.GetFileName(f)));
+            // The hex file is parsed by the program itself, not by the common flow.
+            Directory.CreateDirectory(Path.Combine(Dir, "NoFwUpgradeCommonFlow"));
+            // The program names it Config\History.ini, one file name here.
+            File.WriteAllText(Path.Combine(Dir, "Config\\History.ini"), "[SensorTest_ProfilePath]\r\nPath=\r\n");
+        }
+
+        /// <summary>
+        /// Runs the program on a device of its own (fresh memory); returns the exit code, with the
+        /// output in output.
+        /// </summary>
+        public int Run(out string output, params string[] args)
+        {
+            ProcessStartInfo psi = new ProcessStartInfo("mono", "ITS_Console.exe " + string.Join(" ", args.Select(x => "\"" + x + "\"")));
+            psi.WorkingDirectory = Dir;
+            psi.UseShellExecute = false;
+            psi.RedirectStandardOutput = true;
+            psi.RedirectStandardError = true;
+            psi.RedirectStandardInput = true;
+            psi.EnvironmentVariables["ITS_DEVICE_STATE"] = Path.Combine(Dir, Guid.NewGuid().ToString("N") + ".state");
+            using (Process p = Process.Start(psi))
+            {
+                p.StandardInput.Close();
+                var err = p.StandardError.ReadToEndAsync();
+                output = p.StandardOutput.ReadToEnd() + err.Result;
+                Assert.True(p.WaitForExit(120000), "the program did not end");
+                return p.ExitCode;
+            }
+        }
+
+        public void Dispose()
+        {
+            try { Directory.Delete(Dir, true); } catch (IOException) { }
+        }
+    }
+
+    public class ConsoleTests : IClassFixture<ConsoleProgram>
+    {
+        private readonly ConsoleProgram m_Program;
+
+        public ConsoleTests(ConsoleProgram program)
+        {
+            m_Program = program;
+        }
+
+        [Fact]
+        public void Info_ShowsTheVersionsAndPanelOfTheDevice()
+        {
+            string output;
+            Assert.Equal(0, m_Program.Run(out output, "/i"));
+            Assert.Contains("[Firmware Version]\r\n0x07.0x00.0x00.0x01", output);
+            Assert.Contains("AA X Channel : 40", output);
+        }
+
+        [Fact]
+        public void RawCommand_ShowsTheReplyBytes()
+        {
+            string output;
+            Assert.Equal(0, m_Program.Run(out output, "/cmd=03,A3,01,03,42"));
+            Assert.Contains("Reply: 0x06,0x00,0x09", output);
+        }
+
+        [Fact]
+        public void SetMode_IsWhatGetModeReadsBack()
+        {
+            string output;
+            Assert.Equal(0, m_Program.Run(out output, "/setmode2", "/getmode"));
+            Assert.Contains("Mode: 2", output);
+        }
+
+        [Fact]
+        public void TouchOffAndOn_SwitchTheDeviceMode()
+        {
+            string output;
+            Assert.Equal(0, m_Program.Run(out output, "/touch_off", "/cmd=03,A3,01,02,F0", "/touch_on", "/cmd=03,A3,01,02,F0"));
+            int off = output.IndexOf("Reply: 0x01,"), on = output.IndexOf("Reply: 0x00,");
+            Assert.True(off >= 0 && on > off, output);
+        }
+
+        [Fact]
+        public void CheckIC_PassesForTheDeviceICAndGivesItsCodeForAnother()
+        {
+            string output;
+            Assert.Equal(0, m_Program.Run(out output, "/chkic=ILI2901"));
+            Assert.Equal((int)ErrorCodes.ITS_ERR_CHECK_IC_NG, m_Program.Run(out output, "/chkic=ILI2316"));
+        }
+
+        [Fact]
+        public void SoftwareReset_PutsTheDeviceBackToItsStartMode()
+        {
+            string output;
+            Assert.Equal(0, m_Program.Run(out output, "/touch_off", "/sw_rst", "/cmd=03,A3,01,02,F0"));
+            Assert.Contains("Reply: 0xFF,", output);
+        }
+
+        [Fact]
+        public void Upgrade_OfAHexFileForAnotherIC_IsRefused()
+        {
+            string output;
+            Assert.Equal((int)ErrorCodes.ITS_ERR_FW_NOT_MATCHED, m_Program.Run(out output, "fw_ili2316.hex"));
+            Assert.Equal((int)ErrorCodes.ITS_ERR_FW_NOT_FOUND, m_Program.Run(out output, "missing.hex"));
+        }
+
+        [Fact]
+        public void CallITS_KeepsTheProfileOfTheDeviceSensorID()
+        {
+            string output;
+            Assert.Equal(0, m_Program.Run(out output, "/call_its"));
+            Assert.Contains("Path=Profile\\Sensor_ID_1.ini", File.ReadAllText(Path.Combine(m_Program.Dir, "Config\\History.ini")));
+        }
+
+        [Fact]
+        public void GetProtocol_ShowsTheProtocolVersion()
+        {
+            string output;
+            Assert.Equal(0, m_Program.Run(out output, "/get_protocol"));
+            Assert.Contains("Protocol: V6.0.9", output);
+        }
+
+        [Fact]
+        public void WaitForThePen_EndsWithAnErrorWhenNoPenComes()
+        {
+            string output;
+            Assert.Equal((int)ErrorCodes.ITS_ERR_OTHERS_NG, m_Program.Run(out output, "/wait_pen=300"));
+            Assert.Contains("Pen Touch: time out", output);
+        }
+
+        [Fact]
+        public void LogPath_WritesTheRunToALogFileThere()
+        {
+            string output;
+            Assert.Equal(0, m_Program.Run(out output, "/log_path=logs", "/get_protocol"));
+            string log = Directory.GetFiles(m_Program.Dir, "logs\\ITS_Log_*.txt").Single();
+            Assert.Contains("Protocol: V6.0.9", File.ReadAllText(log));
+        }
+
+        [Fact]
+        public void Help_ListsTheCommands()
+        {
+            string output;
+            Assert.Equal(0, m_Program.Run(out output, "/h"));
+            Assert.Contains("check_mcu", output);
+        }
+
+        [Fact]
+        public void StressTest_RepeatsTheCommandsUntilTheInputEnds()
+        {
+            string output;
+            Assert.Equal(0, m_Program.Run(out output, "/stresstest", "/get_protocol"));
+            Assert.Contains("round 1", output);
+        }
+
+        /// <summary>
+        /// Arguments that are no command, or a command whose value does not parse, end with their
+        /// error code before or without touching the device.
+        /// </summary>
+        [Fact]
+        public void BadArguments_GiveTheirErrorCodes()
+        {
+            string output;
+            Assert.Equal((int)ErrorCodes.ITS_ERR_OTHERS_NG, m_Program.Run(out output, "/nonsense"));
+            Assert.Equal((int)ErrorCodes.ITS_ERR_CMD_EMPTY_NG, m_Program.Run(out output, "/cmd="));
+            Assert.Equal((int)ErrorCodes.ITS_ERR_SET_TUNING_MODE_NUM_NG, m_Program.Run(out output, "/setmode"));
+            Assert.Equal((int)ErrorCodes.ITS_ERR_PARSE_CDC_CHARTTYPE_NG, m_Program.Run(out output, "/cdc=NoSuchType"));
+            Assert.Equal((int)ErrorCodes.ITS_ERR_INITAIL_DEVICE_NG, m_Program.Run(out output, "/pid=0x1234", "/get_protocol"));
+            Assert.Equal(0, m_Program.Run(out output, "/pid=0x5021", "/get_protocol"));
+        }
+
+        /// <summary>
+        /// A file name ending in .hex is the upgrade; switches with a value are taken by prefix.
+        /// </summary>
+        [Fact]
+        public void Parsing_MatchesHexFilesAndValuedSwitches()
+        {
+            Assert.Equal(enCMD_List.upgrade, CommandExtensions.ParseCommand("fw_07000002.hex"));
+            Assert.Equal(enCMD_List.None, CommandExtensions.ParseCommand("fw.hex.txt"));
+            Assert.Equal(enCMD_Parms_List.pid, "/pid=0x5021".ParseCommandParms());
+            Assert.Equal(enCMD_Parms_List.logpath, "/log_path=logs".ParseCommandParms());
+            Assert.Equal(enCMD_Parms_List.None, "/cdc=Mutual_Raw".ParseCommandParms());
+        }
+    }
+}
