@@ -473,7 +473,7 @@ namespace FuncMethodCmd
             foreach (KeyValuePair<CommonExt.TestItemNameDefine, TestStatus> pair in ArrTestResult)
             {
                 // A failed Initialize counts once and ends the scan, so later items add nothing.
-                if (pair.Key == CommonExt.TestItemNameDefine.Initialize && pair.Value.iFailCnts != 0)
+                if (pair.Key == CommonExt.TestItemNameDefine.enPanel_Info && pair.Value.iFailCnts != 0)
                 {
                     Pass = false;
                     // These counts add to iTotalFailCounts as it stands on entry.
@@ -661,7 +661,7 @@ namespace FuncMethodCmd
             int iIndex = 0;
             // The Initialize spec must contain rows named IC_Type and Interface. Their first cell
             // is overwritten to match the saved setting.
-            List<_SPEC_> lsSpecCnt = ArrTestResult[CommonExt.TestItemNameDefine.Initialize].SPEC;
+            List<_SPEC_> lsSpecCnt = ArrTestResult[CommonExt.TestItemNameDefine.enPanel_Info].SPEC;
             ProductionInfoX = m_GBV_globe.m_Flow.ILIxxxx_To_ILIxxxxS(LocalVariable.Var_Multi.DevPanelInfo.MCU);
             SetMainSetValue("IC_Verify", "IC_Type", ProductionInfoX);
             iIndex = lsSpecCnt.FindIndex(delegate (_SPEC_ x)
