@@ -144,6 +144,17 @@ namespace ITS_Console.Tests
         }
 
         [Fact]
+        public void CDC_WritesTheFramesOfThePanel()
+        {
+            string output;
+            Assert.Equal(0, m_Program.Run(out output, "/cdc=Mutual_Raw,3"));
+            // The program names the record Record_CDC\<time>.cdc under its folder.
+            string record = File.ReadAllText(Directory.GetFiles(m_Program.Dir, "*.cdc").Single());
+            Assert.Contains("F=3;", record);
+            Assert.Contains("X=40;Y=24;", record);
+        }
+
+        [Fact]
         public void WaitForThePen_EndsWithAnErrorWhenNoPenComes()
         {
             string output;

@@ -535,6 +535,7 @@ namespace ITS_Console
             cdc.m_iRecordFrameCounts = 1;
             cdc.RecordFile_Header(StaticVar.ITS_ToolVer);
             cdc.m_checktime.Restart();
+            LocalVariable.VarCDCTool_Multi.bRunningStatus = true;
             ErrorCodes ret = ErrorCodes.ITS_OK;
             for (int i = 0; i < m_CdcConfig.frame_cnt; i++)
             {
@@ -546,7 +547,6 @@ namespace ITS_Console
                     break;
                 }
                 cdc.RecordCDC_RAW(LocalVariable.VarCDCTool_Multi.MutualData, 0, 0);
-                cdc.m_iRecordFrameCounts++;
             }
             cdc.CDC_Stop();
             GenLog.CDC.RemoveCdcHandle(LocalVariable.VarCDCTool_Multi.handle);
