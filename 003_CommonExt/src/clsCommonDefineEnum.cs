@@ -308,8 +308,6 @@ namespace CommonExt
     {
         DataGridViewTextBox, DataGridViewComboBox, DataTable, Checkbox, ComboBox,
         NoShow,
-        SingleShowAndCheck,
-        ExtraControl,
         SHOW_ONLY,
         Show_UerDefine,
         Is_TextEdit,
@@ -332,6 +330,10 @@ namespace CommonExt
         NUD,
         NewLine,
         TextBox_Side_By_Side,
+        // The IC-verify specs (IC type, interface, PID, channels) are text boxes: their value
+        // stands in dtValue, which UpdateProtocolInfo overwrites.
+        SingleShowAndCheck = TextBox,
+        ExtraControl = TextBox,
     }
     public enum enReportPathRule
     {
