@@ -283,7 +283,8 @@ namespace CommonExt
             if (bIsConsoleMode)
             {
                 var cMsgType = (_ITS_Console_.MsgType)_para[0];
-                if (cMsgType == _ITS_Console_.MsgType.BarEmployee)
+                // A bar and its progress may come with any message type (the upgrade sends Normal).
+                if (cMsgType == _ITS_Console_.MsgType.BarEmployee || _para[1] is _ITS_Console_.BarEmployee)
                 {
                     _ITS_Console_._Message(cMsgType, (_ITS_Console_.BarEmployee)_para[1], (int)_para[2]);
                 }

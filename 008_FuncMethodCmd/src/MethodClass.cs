@@ -636,7 +636,7 @@ namespace FuncMethodCmd
         public uint Get_CRC16_CD()
         {
             byte[] returnData;
-            QueryTP((int)Command.TP_CMD_0XC.Get_RangeCRC16_CD, 2, typeof(Command.enum_STATUS), "GetCRC16_", out returnData);
+            QueryTP((int)Command.TP_CMD_0XC.Get_RangeCRC16_CD, 2, null, "GetCRC16_", out returnData);
             return (uint)(returnData[0] | (returnData[1] << 8));
         }
 
