@@ -123,5 +123,18 @@ namespace ITS_Studio.Tests
             Assert.False(fm.Visible);
             Assert.True(main.Visible);
         }
+    
+
+        [Fact]
+        public void SettingsHiddenParameterEditor_StaysBehindTheDomainCheck()
+        {
+            Site.NewRunFolder();
+            Site.StartMainWindow();
+            SensorTest_Setting fm = new SensorTest_Setting();
+            fm.SelectedDev = 0;
+            Assert.NotEqual("CORPDOMAIN", Environment.UserDomainName);
+            typeof(SensorTest_Setting).GetMethod("SensorTest_Setting_KeyDown", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(fm, new object[] { fm, new KeyEventArgs(Keys.Z | Keys.Alt) });
+            Assert.DoesNotContain(Application.OpenForms.Cast<Form>(), f => f is SensorTest_ProfileHideParams);
+        }
     }
 }
