@@ -123,7 +123,7 @@ namespace CommonExt
         public static bool bAutoRotationAngle = false;
         public static List<string> lsBuf = new List<string>();
         public static List<string> lsFPC_Warning = new List<string>();
-        public static string strInterface = "";
+        public static string strInterface = "DEF";
         public static Read_BridgeSetting bridgeSetting;
         public static Version INI_ProtocolVersion = new Version();
         public static bool bIsMP_StressTest = false;

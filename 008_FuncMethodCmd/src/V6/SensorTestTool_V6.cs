@@ -1541,36 +1541,36 @@ namespace FuncMethodCmd.V6
             LocalVariable.NoiseFrqVar.iBest_Frequency_Window_Type = GetIni.IniReadInt(Section, _Key.ToString(), FrequencyScan_V6_Default[_Key]);
 
             /*[2]Frame Cnt setting*/
-            _Key = INI_Name_FrequencyScan_V6.FrameCnt_Total;
+            _Key = INI_Name_FrequencyScan_V6.FrameCount;
             LocalVariable.NoiseFrqVar.iFrameNum = GetIni.IniReadInt(Section, _Key.ToString(), FrequencyScan_V6_Default[_Key]);
-            _Key = INI_Name_FrequencyScan_V6.FrameCnt_Dump;
+            _Key = INI_Name_FrequencyScan_V6.Dump_FrameCount;
             LocalVariable.NoiseFrqVar.iFrameNum_Dump = GetIni.IniReadInt(Section, _Key.ToString(), FrequencyScan_V6_Default[_Key]);
-            _Key = INI_Name_FrequencyScan_V6.FrameCnt_MC_Sine;
+            _Key = INI_Name_FrequencyScan_V6.MC_FrameCount;
             LocalVariable.NoiseFrqVar.iFrameNum_MC = GetIni.IniReadInt(Section, _Key.ToString(), FrequencyScan_V6_Default[_Key]);
 
             /*[3]Frequency setting*/
-            _Key = INI_Name_FrequencyScan_V6.Sensor_MC_Start;
+            _Key = INI_Name_FrequencyScan_V6.Sine_Start;
             LocalVariable.NoiseFrqVar.Sine._params.iStart = GetIni.IniReadInt(Section, _Key.ToString(), FrequencyScan_V6_Default[_Key]);
-            _Key = INI_Name_FrequencyScan_V6.Sensor_MC_End;
+            _Key = INI_Name_FrequencyScan_V6.Sine_End;
             LocalVariable.NoiseFrqVar.Sine._params.iEnd = GetIni.IniReadInt(Section, _Key.ToString(), FrequencyScan_V6_Default[_Key]);
-            _Key = INI_Name_FrequencyScan_V6.Sensor_MC_Step;
+            _Key = INI_Name_FrequencyScan_V6.Sine_Step;
             LocalVariable.NoiseFrqVar.Sine._params.iStep = GetIni.IniReadInt(Section, _Key.ToString(), FrequencyScan_V6_Default[_Key]);
             /*TotalStep = ( (End - Start) / Step + 1 ) * DataTypeCnt */
             LocalVariable.NoiseFrqVar.Sine._params.iTotalCount = ((LocalVariable.NoiseFrqVar.Sine._params.iEnd - LocalVariable.NoiseFrqVar.Sine._params.iStart) / LocalVariable.NoiseFrqVar.Sine._params.iStep + 1) * LocalVariable.NoiseFrqVar.iDataTypeCnt;
 
-            _Key = INI_Name_FrequencyScan_V6.Sensor_SW_Start;
+            _Key = INI_Name_FrequencyScan_V6.SWCap_Start;
             LocalVariable.NoiseFrqVar.SWCap._params.iStart = GetIni.IniReadInt(Section, _Key.ToString(), FrequencyScan_V6_Default[_Key]);
-            _Key = INI_Name_FrequencyScan_V6.Sensor_SW_End;
+            _Key = INI_Name_FrequencyScan_V6.SWCap_End;
             LocalVariable.NoiseFrqVar.SWCap._params.iEnd = GetIni.IniReadInt(Section, _Key.ToString(), FrequencyScan_V6_Default[_Key]);
-            _Key = INI_Name_FrequencyScan_V6.Sensor_SW_Step;
+            _Key = INI_Name_FrequencyScan_V6.SWCap_Step;
             LocalVariable.NoiseFrqVar.SWCap._params.iStep = GetIni.IniReadInt(Section, _Key.ToString(), FrequencyScan_V6_Default[_Key]);
             LocalVariable.NoiseFrqVar.SWCap._params.iTotalCount = ((LocalVariable.NoiseFrqVar.SWCap._params.iEnd - LocalVariable.NoiseFrqVar.SWCap._params.iStart) / LocalVariable.NoiseFrqVar.SWCap._params.iStep + 1) * LocalVariable.NoiseFrqVar.iDataTypeCnt;
 
-            _Key = INI_Name_FrequencyScan_V6.Sensor_SC_Start;
+            _Key = INI_Name_FrequencyScan_V6.Self_Start;
             LocalVariable.NoiseFrqVar.Self._params.iStart = GetIni.IniReadInt(Section, _Key.ToString(), FrequencyScan_V6_Default[_Key]);
-            _Key = INI_Name_FrequencyScan_V6.Sensor_SC_End;
+            _Key = INI_Name_FrequencyScan_V6.Self_End;
             LocalVariable.NoiseFrqVar.Self._params.iEnd = GetIni.IniReadInt(Section, _Key.ToString(), FrequencyScan_V6_Default[_Key]);
-            _Key = INI_Name_FrequencyScan_V6.Sensor_SC_Step;
+            _Key = INI_Name_FrequencyScan_V6.Self_Step;
             LocalVariable.NoiseFrqVar.Self._params.iStep = GetIni.IniReadInt(Section, _Key.ToString(), FrequencyScan_V6_Default[_Key]);
             LocalVariable.NoiseFrqVar.Self._params.iTotalCount = ((LocalVariable.NoiseFrqVar.Self._params.iEnd - LocalVariable.NoiseFrqVar.Self._params.iStart) / LocalVariable.NoiseFrqVar.Self._params.iStep + 1) * LocalVariable.NoiseFrqVar.iDataTypeCnt;
 
