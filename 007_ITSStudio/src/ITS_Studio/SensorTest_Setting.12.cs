@@ -112,10 +112,9 @@ namespace ITS_Studio
                                                      select c;
 				for (int iShift = 0; iShift < LVDCtrlArr.Count<UICheckBox>(); iShift++)
 				{
-					// Checkbox whose name contains iShift+1 shows bit iShift, so names run from
-					// Pin1 upward; e.g. LVDFlag 0x5 checks the boxes for bits 0 and 2, found by
-					// "1" and "3".
-					UICheckBox item2 = LVDCtrlArr.FirstOrDefault((UICheckBox c) => { return c.Name.Contains((iShift+1)+""); });
+					// The box whose name holds the digit iShift shows bit iShift (Pin0 to Pin7);
+					// e.g. LVDFlag 0x5 checks the boxes of bits 0 and 2.
+					UICheckBox item2 = LVDCtrlArr.FirstOrDefault((UICheckBox c) => { return c.Name.Contains(iShift+""); });
 					item2.Checked= (this.MyTool.GetIntegerSomeBit(LVDFlag, iShift)==1);
 				}
 			}

@@ -76,7 +76,7 @@ namespace ITS_Studio
             this.chk_ID_Pin1_Test.Font = new System.Drawing.Font("微軟正黑體", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(136)));
             this.chk_ID_Pin1_Test.Location = new System.Drawing.Point(656, 32);
             this.chk_ID_Pin1_Test.MinimumSize = new System.Drawing.Size(1, 1);
-            this.chk_ID_Pin1_Test.Name = "chk_ID_Pin1_Test";
+            this.chk_ID_Pin1_Test.Name = "chk_ID_Pin_00";
             this.chk_ID_Pin1_Test.Padding = new System.Windows.Forms.Padding(22, 0, 0, 0);
             this.chk_ID_Pin1_Test.Size = new System.Drawing.Size(91, 25);
             this.chk_ID_Pin1_Test.Style = Sunny.UI.UIStyle.Orange;
@@ -94,7 +94,7 @@ namespace ITS_Studio
             this.chk_ID_Pin2_Test.Font = new System.Drawing.Font("微軟正黑體", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(136)));
             this.chk_ID_Pin2_Test.Location = new System.Drawing.Point(561, 32);
             this.chk_ID_Pin2_Test.MinimumSize = new System.Drawing.Size(1, 1);
-            this.chk_ID_Pin2_Test.Name = "chk_ID_Pin2_Test";
+            this.chk_ID_Pin2_Test.Name = "chk_ID_Pin_01";
             this.chk_ID_Pin2_Test.Padding = new System.Windows.Forms.Padding(22, 0, 0, 0);
             this.chk_ID_Pin2_Test.Size = new System.Drawing.Size(95, 25);
             this.chk_ID_Pin2_Test.Style = Sunny.UI.UIStyle.Orange;
@@ -112,7 +112,7 @@ namespace ITS_Studio
             this.chk_ID_Pin3_Test.Font = new System.Drawing.Font("微軟正黑體", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(136)));
             this.chk_ID_Pin3_Test.Location = new System.Drawing.Point(470, 32);
             this.chk_ID_Pin3_Test.MinimumSize = new System.Drawing.Size(1, 1);
-            this.chk_ID_Pin3_Test.Name = "chk_ID_Pin3_Test";
+            this.chk_ID_Pin3_Test.Name = "chk_ID_Pin_02";
             this.chk_ID_Pin3_Test.Padding = new System.Windows.Forms.Padding(22, 0, 0, 0);
             this.chk_ID_Pin3_Test.Size = new System.Drawing.Size(91, 25);
             this.chk_ID_Pin3_Test.Style = Sunny.UI.UIStyle.Orange;
@@ -130,7 +130,7 @@ namespace ITS_Studio
             this.chk_ID_Pin4_Test.Font = new System.Drawing.Font("微軟正黑體", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(136)));
             this.chk_ID_Pin4_Test.Location = new System.Drawing.Point(375, 32);
             this.chk_ID_Pin4_Test.MinimumSize = new System.Drawing.Size(1, 1);
-            this.chk_ID_Pin4_Test.Name = "chk_ID_Pin4_Test";
+            this.chk_ID_Pin4_Test.Name = "chk_ID_Pin_03";
             this.chk_ID_Pin4_Test.Padding = new System.Windows.Forms.Padding(22, 0, 0, 0);
             this.chk_ID_Pin4_Test.Size = new System.Drawing.Size(95, 25);
             this.chk_ID_Pin4_Test.Style = Sunny.UI.UIStyle.Orange;
@@ -148,7 +148,7 @@ namespace ITS_Studio
             this.chk_ID_Pin5_Test.Font = new System.Drawing.Font("微軟正黑體", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(136)));
             this.chk_ID_Pin5_Test.Location = new System.Drawing.Point(284, 32);
             this.chk_ID_Pin5_Test.MinimumSize = new System.Drawing.Size(1, 1);
-            this.chk_ID_Pin5_Test.Name = "chk_ID_Pin5_Test";
+            this.chk_ID_Pin5_Test.Name = "chk_ID_Pin_04";
             this.chk_ID_Pin5_Test.Padding = new System.Windows.Forms.Padding(22, 0, 0, 0);
             this.chk_ID_Pin5_Test.Size = new System.Drawing.Size(91, 25);
             this.chk_ID_Pin5_Test.Style = Sunny.UI.UIStyle.Orange;
@@ -166,7 +166,7 @@ namespace ITS_Studio
             this.chk_ID_Pin6_Test.Font = new System.Drawing.Font("微軟正黑體", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(136)));
             this.chk_ID_Pin6_Test.Location = new System.Drawing.Point(189, 32);
             this.chk_ID_Pin6_Test.MinimumSize = new System.Drawing.Size(1, 1);
-            this.chk_ID_Pin6_Test.Name = "chk_ID_Pin6_Test";
+            this.chk_ID_Pin6_Test.Name = "chk_ID_Pin_05";
             this.chk_ID_Pin6_Test.Padding = new System.Windows.Forms.Padding(22, 0, 0, 0);
             this.chk_ID_Pin6_Test.Size = new System.Drawing.Size(95, 25);
             this.chk_ID_Pin6_Test.Style = Sunny.UI.UIStyle.Orange;
@@ -184,7 +184,7 @@ namespace ITS_Studio
             this.chk_ID_Pin7_Test.Font = new System.Drawing.Font("微軟正黑體", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(136)));
             this.chk_ID_Pin7_Test.Location = new System.Drawing.Point(98, 32);
             this.chk_ID_Pin7_Test.MinimumSize = new System.Drawing.Size(1, 1);
-            this.chk_ID_Pin7_Test.Name = "chk_ID_Pin7_Test";
+            this.chk_ID_Pin7_Test.Name = "chk_ID_Pin_06";
             this.chk_ID_Pin7_Test.Padding = new System.Windows.Forms.Padding(22, 0, 0, 0);
             this.chk_ID_Pin7_Test.Size = new System.Drawing.Size(91, 25);
             this.chk_ID_Pin7_Test.Style = Sunny.UI.UIStyle.Orange;
@@ -202,7 +202,7 @@ namespace ITS_Studio
             this.chk_ID_Pin8_Test.Font = new System.Drawing.Font("微軟正黑體", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(136)));
             this.chk_ID_Pin8_Test.Location = new System.Drawing.Point(3, 32);
             this.chk_ID_Pin8_Test.MinimumSize = new System.Drawing.Size(1, 1);
-            this.chk_ID_Pin8_Test.Name = "chk_ID_Pin8_Test";
+            this.chk_ID_Pin8_Test.Name = "chk_ID_Pin_07";
             this.chk_ID_Pin8_Test.Padding = new System.Windows.Forms.Padding(22, 0, 0, 0);
             this.chk_ID_Pin8_Test.Size = new System.Drawing.Size(95, 25);
             this.chk_ID_Pin8_Test.Style = Sunny.UI.UIStyle.Orange;
@@ -302,7 +302,7 @@ namespace ITS_Studio
             this.chk_LVDFlag_Pin0_Test.Font = new System.Drawing.Font("微軟正黑體", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(136)));
             this.chk_LVDFlag_Pin0_Test.Location = new System.Drawing.Point(656, 32);
             this.chk_LVDFlag_Pin0_Test.MinimumSize = new System.Drawing.Size(1, 1);
-            this.chk_LVDFlag_Pin0_Test.Name = "chk_LVDFlag_Pin0_Test";
+            this.chk_LVDFlag_Pin0_Test.Name = "chk_LVDFlag_Pin0";
             this.chk_LVDFlag_Pin0_Test.Padding = new System.Windows.Forms.Padding(22, 0, 0, 0);
             this.chk_LVDFlag_Pin0_Test.Size = new System.Drawing.Size(91, 25);
             this.chk_LVDFlag_Pin0_Test.Style = Sunny.UI.UIStyle.Orange;
@@ -320,7 +320,7 @@ namespace ITS_Studio
             this.chk_LVDFlag_Pin1_Test.Font = new System.Drawing.Font("微軟正黑體", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(136)));
             this.chk_LVDFlag_Pin1_Test.Location = new System.Drawing.Point(561, 32);
             this.chk_LVDFlag_Pin1_Test.MinimumSize = new System.Drawing.Size(1, 1);
-            this.chk_LVDFlag_Pin1_Test.Name = "chk_LVDFlag_Pin1_Test";
+            this.chk_LVDFlag_Pin1_Test.Name = "chk_LVDFlag_Pin1";
             this.chk_LVDFlag_Pin1_Test.Padding = new System.Windows.Forms.Padding(22, 0, 0, 0);
             this.chk_LVDFlag_Pin1_Test.Size = new System.Drawing.Size(95, 25);
             this.chk_LVDFlag_Pin1_Test.Style = Sunny.UI.UIStyle.Orange;
@@ -338,7 +338,7 @@ namespace ITS_Studio
             this.chk_LVDFlag_Pin2_Test.Font = new System.Drawing.Font("微軟正黑體", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(136)));
             this.chk_LVDFlag_Pin2_Test.Location = new System.Drawing.Point(470, 32);
             this.chk_LVDFlag_Pin2_Test.MinimumSize = new System.Drawing.Size(1, 1);
-            this.chk_LVDFlag_Pin2_Test.Name = "chk_LVDFlag_Pin2_Test";
+            this.chk_LVDFlag_Pin2_Test.Name = "chk_LVDFlag_Pin2";
             this.chk_LVDFlag_Pin2_Test.Padding = new System.Windows.Forms.Padding(22, 0, 0, 0);
             this.chk_LVDFlag_Pin2_Test.Size = new System.Drawing.Size(91, 25);
             this.chk_LVDFlag_Pin2_Test.Style = Sunny.UI.UIStyle.Orange;
@@ -356,7 +356,7 @@ namespace ITS_Studio
             this.chk_LVDFlag_Pin3_Test.Font = new System.Drawing.Font("微軟正黑體", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(136)));
             this.chk_LVDFlag_Pin3_Test.Location = new System.Drawing.Point(375, 32);
             this.chk_LVDFlag_Pin3_Test.MinimumSize = new System.Drawing.Size(1, 1);
-            this.chk_LVDFlag_Pin3_Test.Name = "chk_LVDFlag_Pin3_Test";
+            this.chk_LVDFlag_Pin3_Test.Name = "chk_LVDFlag_Pin3";
             this.chk_LVDFlag_Pin3_Test.Padding = new System.Windows.Forms.Padding(22, 0, 0, 0);
             this.chk_LVDFlag_Pin3_Test.Size = new System.Drawing.Size(95, 25);
             this.chk_LVDFlag_Pin3_Test.Style = Sunny.UI.UIStyle.Orange;
@@ -374,7 +374,7 @@ namespace ITS_Studio
             this.chk_LVDFlag_Pin4_Test.Font = new System.Drawing.Font("微軟正黑體", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(136)));
             this.chk_LVDFlag_Pin4_Test.Location = new System.Drawing.Point(284, 32);
             this.chk_LVDFlag_Pin4_Test.MinimumSize = new System.Drawing.Size(1, 1);
-            this.chk_LVDFlag_Pin4_Test.Name = "chk_LVDFlag_Pin4_Test";
+            this.chk_LVDFlag_Pin4_Test.Name = "chk_LVDFlag_Pin4";
             this.chk_LVDFlag_Pin4_Test.Padding = new System.Windows.Forms.Padding(22, 0, 0, 0);
             this.chk_LVDFlag_Pin4_Test.Size = new System.Drawing.Size(91, 25);
             this.chk_LVDFlag_Pin4_Test.Style = Sunny.UI.UIStyle.Orange;
@@ -392,7 +392,7 @@ namespace ITS_Studio
             this.chk_LVDFlag_Pin5_Test.Font = new System.Drawing.Font("微軟正黑體", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(136)));
             this.chk_LVDFlag_Pin5_Test.Location = new System.Drawing.Point(189, 32);
             this.chk_LVDFlag_Pin5_Test.MinimumSize = new System.Drawing.Size(1, 1);
-            this.chk_LVDFlag_Pin5_Test.Name = "chk_LVDFlag_Pin5_Test";
+            this.chk_LVDFlag_Pin5_Test.Name = "chk_LVDFlag_Pin5";
             this.chk_LVDFlag_Pin5_Test.Padding = new System.Windows.Forms.Padding(22, 0, 0, 0);
             this.chk_LVDFlag_Pin5_Test.Size = new System.Drawing.Size(95, 25);
             this.chk_LVDFlag_Pin5_Test.Style = Sunny.UI.UIStyle.Orange;
@@ -410,7 +410,7 @@ namespace ITS_Studio
             this.chk_LVDFlag_Pin6_Test.Font = new System.Drawing.Font("微軟正黑體", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(136)));
             this.chk_LVDFlag_Pin6_Test.Location = new System.Drawing.Point(98, 32);
             this.chk_LVDFlag_Pin6_Test.MinimumSize = new System.Drawing.Size(1, 1);
-            this.chk_LVDFlag_Pin6_Test.Name = "chk_LVDFlag_Pin6_Test";
+            this.chk_LVDFlag_Pin6_Test.Name = "chk_LVDFlag_Pin6";
             this.chk_LVDFlag_Pin6_Test.Padding = new System.Windows.Forms.Padding(22, 0, 0, 0);
             this.chk_LVDFlag_Pin6_Test.Size = new System.Drawing.Size(91, 25);
             this.chk_LVDFlag_Pin6_Test.Style = Sunny.UI.UIStyle.Orange;
@@ -428,7 +428,7 @@ namespace ITS_Studio
             this.chk_LVDFlag_Pin7_Test.Font = new System.Drawing.Font("微軟正黑體", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(136)));
             this.chk_LVDFlag_Pin7_Test.Location = new System.Drawing.Point(3, 32);
             this.chk_LVDFlag_Pin7_Test.MinimumSize = new System.Drawing.Size(1, 1);
-            this.chk_LVDFlag_Pin7_Test.Name = "chk_LVDFlag_Pin7_Test";
+            this.chk_LVDFlag_Pin7_Test.Name = "chk_LVDFlag_Pin7";
             this.chk_LVDFlag_Pin7_Test.Padding = new System.Windows.Forms.Padding(22, 0, 0, 0);
             this.chk_LVDFlag_Pin7_Test.Size = new System.Drawing.Size(95, 25);
             this.chk_LVDFlag_Pin7_Test.Style = Sunny.UI.UIStyle.Orange;
