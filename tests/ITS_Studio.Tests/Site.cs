@@ -29,6 +29,7 @@ namespace ITS_Studio.Tests
             Environment.CurrentDirectory = dir;
             File.Copy(Path.Combine(DataDir, "FuncGen.xml"), dir + "Config\\FuncGen.xml");
             File.Copy(Path.Combine(DataDir, "Profile.ini"), dir + "Profile.ini");
+            File.Copy(Path.Combine(DataDir, "ChargeCurve.xml"), dir + "Config\\ChargeCurve.xml");
             File.Copy(Path.Combine(DataDir, "AnalyzerSetting.ini"), dir + "config\\AnalyzerSetting.ini");
             return dir;
         }
