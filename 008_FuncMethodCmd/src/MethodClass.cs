@@ -368,11 +368,14 @@ namespace FuncMethodCmd
             LocalVariable.Var_Multi.m_Int_InDataType = DataType;
             LocalVariable.Var_Multi.HID_Receive_ACK = false;
             LocalVariable.VarThread_Multi.m_bThreadListening = true;
+            // The receive thread hands the reports to the decoder of DataType while this is on.
+            LocalVariable.Var_Multi.bThreadDecodeData_En = true;
             return true;
         }
 
         public void Stop_ListenInterrupt()
         {
+            LocalVariable.Var_Multi.bThreadDecodeData_En = false;
             LocalVariable.VarThread_Multi.m_bThreadListening = false;
             LocalVariable.Var_Multi.m_Int_InDataType = enInt_InDataType.OTHER_MODE;
         }

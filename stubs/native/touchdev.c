@@ -254,7 +254,7 @@ static void dev_init(void)
     state_load();
     D.touch_mode = (int)cfg_int("Touch", "StartMode", 0xFF);
     atexit(at_exit);
-    if (cfg_int("Touch", "Fingers", 0) > 0) {
+    if (cfg_int("Touch", "Fingers", 0) > 0 || cfg_int("Touch", "Pen", 0) > 0) {
         pthread_t t;
         pthread_attr_t at;
         pthread_attr_init(&at);
@@ -265,7 +265,8 @@ static void dev_init(void)
 }
 
 /* Touch frames: while the controller is in its reporting mode ([Touch] ReportMode, the mode
- * byte of command F0) and [Touch] Fingers > 0, it sends a touch report 0x48 every 1/Rate s:
+ * byte of command F0) and [Touch] Fingers > 0 (or Pen > 0), it sends a touch report 0x48 (a pen
+ * report 0x0C) every 1/Rate s:
  * groups of 5 bytes [id | tip 0x40, x lo, x hi, y lo, y hi] for each finger, the contact count
  * at byte 61 and a checksum at 63 that makes the 64 bytes sum to zero. The fingers travel on a
  * circle around the panel centre, so the coordinates follow the panel resolution. */
@@ -273,13 +274,33 @@ static void *touch_thread(void *arg)
 {
     (void)arg;
     long rate = cfg_int("Touch", "Rate", 60), fingers = cfg_int("Touch", "Fingers", 0);
+    long pen = cfg_int("Touch", "Pen", 0);
     if (rate < 1) rate = 1;
     if (fingers > 10) fingers = 10;
     unsigned long tick = 0;
     for (;;) {
         usleep(1000000 / rate);
         pthread_mutex_lock(&D.mu);
-        if (D.conns && D.mode == MODE_AP && D.touch_mode == cfg_int("Touch", "ReportMode", 0)) {
+        if (pen && D.conns && D.mode == MODE_AP && D.touch_mode == cfg_int("Touch", "ReportMode", 0)) {
+            /* The pen (report 0x0C): [0C, modes (0x10 in range, 0x01 tip), x lo, x hi, y lo, y hi,
+             * pressure lo, hi, x tilt lo, hi, y tilt lo, hi], checksum at 63 making bytes 0..63
+             * sum to zero. It stays in range and rests on the panel every other second, drawing
+             * the panel's diagonal. */
+            uint8_t r[IN_LEN] = { 0x0C };
+            unsigned long n = tick / 3;
+            int tip = (n / rate) % 2;
+            int x = (int)(D.xres * (n % rate) / rate), y = (int)(D.yres * (n % rate) / rate);
+            int pressure = tip ? 512 : 0;
+            r[1] = (uint8_t)(0x10 | tip);
+            r[2] = x & 0xFF; r[3] = (x >> 8) & 0xFF; r[4] = y & 0xFF; r[5] = (y >> 8) & 0xFF;
+            r[6] = pressure & 0xFF; r[7] = (pressure >> 8) & 0xFF;
+            unsigned sum = 0;
+            for (int i = 0; i < 63; i++) sum += r[i];
+            r[63] = (uint8_t)(256 - (sum & 0xFF));
+            emit(r);
+            if (!fingers) tick += 3;
+        }
+        if (fingers && D.conns && D.mode == MODE_AP && D.touch_mode == cfg_int("Touch", "ReportMode", 0)) {
             uint8_t r[IN_LEN] = { 0x48 };
             for (int f = 0; f < fingers; f++) {
                 double a = (tick % 360) * 3.14159265358979 / 180.0 + f * 2 * 3.14159265358979 / fingers;

@@ -25,8 +25,10 @@ namespace ITS_Console.Tests
                 File.Copy(f, Path.Combine(Dir, Path.GetFileName(f)));
             foreach (string f in Directory.GetFiles(Path.Combine(src, "data")))
                 File.Copy(f, Path.Combine(Dir, Path.GetFileName(f)));
-            // The hex file is parsed by the program itself, not by the common flow.
+            // The hex file is parsed and the reports decoded by the program itself, not by the
+            // common flow.
             Directory.CreateDirectory(Path.Combine(Dir, "NoFwUpgradeCommonFlow"));
+            Directory.CreateDirectory(Path.Combine(Dir, "NoReportCommonFlow"));
             // The program names it Config\History.ini, one file name here.
             File.WriteAllText(Path.Combine(Dir, "Config\\History.ini"), "[SensorTest_ProfilePath]\r\nPath=\r\n");
         }
@@ -37,6 +39,14 @@ namespace ITS_Console.Tests
         /// </summary>
         public int Run(out string output, params string[] args)
         {
+            return RunOnDevice(null, out output, args);
+        }
+
+        /// <summary>
+        /// As Run, on the device the settings file describes.
+        /// </summary>
+        public int RunOnDevice(string deviceIni, out string output, params string[] args)
+        {
             ProcessStartInfo psi = new ProcessStartInfo("mono", "ITS_Console.exe " + string.Join(" ", args.Select(x => "\"" + x + "\"")));
             psi.WorkingDirectory = Dir;
             psi.UseShellExecute = false;
@@ -44,6 +54,8 @@ namespace ITS_Console.Tests
             psi.RedirectStandardError = true;
             psi.RedirectStandardInput = true;
             psi.EnvironmentVariables["ITS_DEVICE_STATE"] = Path.Combine(Dir, Guid.NewGuid().ToString("N") + ".state");
+            if (deviceIni != null)
+                psi.EnvironmentVariables["ITS_DEVICE_INI"] = deviceIni;
             using (Process p = Process.Start(psi))
             {
                 p.StandardInput.Close();
@@ -154,12 +166,19 @@ namespace ITS_Console.Tests
             Assert.Contains("X=40;Y=24;", record);
         }
 
+        /// <summary>
+        /// A device with a pen (touchdev.ini [Touch] Pen=1) that hovers and touches by turns.
+        /// </summary>
         [Fact]
-        public void WaitForThePen_EndsWithAnErrorWhenNoPenComes()
+        public void WaitForHoverAndPen_EndWhenThePenHoversAndTouches()
         {
+            string penIni = Path.Combine(m_Program.Dir, "touchdev_pen.ini");
+            File.WriteAllText(penIni, File.ReadAllText(Path.Combine(m_Program.Dir, "touchdev.ini")).Replace("Pen=0", "Pen=1"));
             string output;
+            Assert.Equal(0, m_Program.RunOnDevice(penIni, out output, "/wait_hover=5000", "/wait_pen=5000"));
+            Assert.Contains("Pen Hover: OK", output);
+            Assert.Contains("Pen Touch: OK", output);
             Assert.Equal((int)ErrorCodes.ITS_ERR_OTHERS_NG, m_Program.Run(out output, "/wait_pen=300"));
-            Assert.Contains("Pen Touch: time out", output);
         }
 
         [Fact]

@@ -578,6 +578,12 @@ namespace ITS_Console
                 return ErrorCodes.ITS_ERR_OTHERS_NG;
 
             StaticVar.LogWrite(ConsoleLogType.Msg, "Waiting for the pen ({0}) ...\r\n", status);
+            // The reports are decoded as the paint tool's, with the controller in its reporting
+            // (normal) mode.
+            StaticVar.NowExecuteTool = enToolName.enPaintTool;
+            StaticVar.bIsChangeToNormalMode = true;
+            Globe._PaintTool.Interface_Init_API();
+            Globe._PaintTool.Parameter_Init_API(new System.Drawing.Size(0, 0));
             Globe._PaintTool.StartPainting_API();
             Stopwatch sw = Stopwatch.StartNew();
             bool bFound = false;
@@ -591,6 +597,7 @@ namespace ITS_Console
                 Thread.Sleep(10);
             }
             Globe._PaintTool.StopPainting_API();
+            StaticVar.NowExecuteTool = enToolName.Main;
             StaticVar.LogWrite(ConsoleLogType.Msg, "Pen {0}: {1}\r\n", status, bFound ? "OK" : "time out");
             return bFound ? ErrorCodes.ITS_OK : ErrorCodes.ITS_ERR_OTHERS_NG;
         }
