@@ -447,13 +447,13 @@ namespace ITS_Console
 
             SensorTestTool tool = m_Dev.m_GBV._SensorTestTool_;
             LocalVariable.VarSenTest_Multi.strProfileAbsolutePath = strProfile;
-            tool.vfLoadProfile(enReadFrom.File_Path, strProfile);
             string strErr = "";
             if (!tool.ResetAllTestContains(enReadFrom.File, ref strErr))
             {
                 StaticVar.LogWrite(ConsoleLogType.Error, "{0}\r\n", strErr);
                 return ErrorCodes.ITS_ERR_SENSOR_TEST_FAIL;
             }
+            tool.vfLoadProfile(enReadFrom.File_Path, strProfile);
             tool.MainEntry(enSensorTest.SingleMode);
             do
             {
