@@ -18,8 +18,8 @@ namespace FuncMethodCmd
         {
             // TestStatus is copied out, filled in, and written back at the end. The store at the
             // end is what makes these changes visible in ArrTestResult.
-            TestStatus NowTestitem = ArrTestResult[TestItemNameDefine.Item_GPIO_Test];
-            NowTestitem.Spec_UI_PageName = Judgement.ReturnTestName(TestItemNameDefine.Item_GPIO_Test);
+            TestStatus NowTestitem = ArrTestResult[TestItemNameDefine.enGpio_Test];
+            NowTestitem.Spec_UI_PageName = Judgement.ReturnTestName(TestItemNameDefine.enGpio_Test);
             #region Report Table
             // One report page only. The page name is the same as the spec UI page.
             NowTestitem.iResultCnts = 1;
@@ -79,7 +79,7 @@ namespace FuncMethodCmd
                 enSPECFormat.FORMAT_STRING, enSPECVisible.INVISIBLE, 0, 0);
             AddTestItemAttributes(ref NowTestitem.SPEC, INI_Name_GPIOTest.CMD_ON, "0x01", "{0}", enSPECShowType.SHOW_ONLY,
                 enSPECFormat.FORMAT_STRING, enSPECVisible.INVISIBLE, 0, 0);
-            ArrTestResult[TestItemNameDefine.Item_GPIO_Test] = NowTestitem;
+            ArrTestResult[TestItemNameDefine.enGpio_Test] = NowTestitem;
             return true;
         }
         internal virtual bool GPIOTest_Test(params object[] Parameters)
@@ -150,12 +150,12 @@ namespace FuncMethodCmd
                 // The search starts at the "(Test Result)" line, so rows above it that mention the
                 // same pin name are skipped. If either search misses, FindIndex returns -1 and the
                 // indexing below throws.
-                int FindLine = _Report[TestItemNameDefine.Item_GPIO_Test].FindIndex(x => x.Contains("(Test Result)"));
-                int NowFindIndex = _Report[TestItemNameDefine.Item_GPIO_Test].FindIndex(FindLine, x => x.Contains(TestItem.ToString()));
+                int FindLine = _Report[TestItemNameDefine.enGpio_Test].FindIndex(x => x.Contains("(Test Result)"));
+                int NowFindIndex = _Report[TestItemNameDefine.enGpio_Test].FindIndex(FindLine, x => x.Contains(TestItem.ToString()));
                 // The saved row is "name, result, ...". Field 1 is the shown result text, and it
                 // is copied straight into strFailDetail so the re-judged detail matches what was
                 // saved.
-                string str_Show = _Report[TestItemNameDefine.Item_GPIO_Test][NowFindIndex].Split(',')[1].Trim();
+                string str_Show = _Report[TestItemNameDefine.enGpio_Test][NowFindIndex].Split(',')[1].Trim();
 
                 // Only the substring "Fail" decides the re-judged outcome. Any other text in the
                 // field, including an empty one, counts as a pass.
@@ -217,9 +217,9 @@ namespace FuncMethodCmd
             {
                 // Same saved-report lookup as the GPIO pin check. It also searches the GPIO
                 // report, because INT results are stored on the GPIO page.
-                int FindLine = _Report[TestItemNameDefine.Item_GPIO_Test].FindIndex(x => x.Contains("(Test Result)"));
-                int NowFindIndex = _Report[TestItemNameDefine.Item_GPIO_Test].FindIndex(FindLine, x => x.Contains(TestItem));
-                string str_Show = _Report[TestItemNameDefine.Item_GPIO_Test][NowFindIndex].Split(',')[1].Trim();
+                int FindLine = _Report[TestItemNameDefine.enGpio_Test].FindIndex(x => x.Contains("(Test Result)"));
+                int NowFindIndex = _Report[TestItemNameDefine.enGpio_Test].FindIndex(FindLine, x => x.Contains(TestItem));
+                string str_Show = _Report[TestItemNameDefine.enGpio_Test][NowFindIndex].Split(',')[1].Trim();
 
                 if (str_Show.Contains("Fail"))
                 {
@@ -270,9 +270,9 @@ namespace FuncMethodCmd
 
         public virtual bool DownloadFW_Init()
         {
-            TestStatus NowTestitem = ArrTestResult[TestItemNameDefine.Item_DownloadFW];
+            TestStatus NowTestitem = ArrTestResult[TestItemNameDefine.enUpgrade];
 
-            NowTestitem.Spec_UI_PageName = Judgement.ReturnTestName(TestItemNameDefine.Item_DownloadFW);
+            NowTestitem.Spec_UI_PageName = Judgement.ReturnTestName(TestItemNameDefine.enUpgrade);
             #region Report Table
             // One report page. ReportPageName entries are left null here, unlike the GPIO item.
             NowTestitem.iResultCnts = 1;
@@ -291,7 +291,7 @@ namespace FuncMethodCmd
             AddTestItemAttributes(ref NowTestitem.SPEC, "FW_Checksum", "0", "0x{0:X}"
                               , enSPECShowType.SHOW_ONLY, enSPECFormat.FORMAT_NONE, enSPECVisible.VISIBLE, 0x0FFFFFF, 0);
             AddTestItemAttributes(ref NowTestitem.SPEC, "Bridge_HW_Reset", false, "", enSPECShowType.Checkbox, enSPECFormat.FORMAT_BOOL, enSPECVisible.INVISIBLE, 0, 0); 
-            ArrTestResult[TestItemNameDefine.Item_DownloadFW] = NowTestitem;
+            ArrTestResult[TestItemNameDefine.enUpgrade] = NowTestitem;
             
             return true;
         }
@@ -448,7 +448,7 @@ namespace FuncMethodCmd
         }
         protected bool vbShortTest_Init(List<Report_RawDataFormat> Parameters)
         {
-            TestStatus NowTestitem = ArrTestResult[TestItemNameDefine.Item_Short_Test];
+            TestStatus NowTestitem = ArrTestResult[TestItemNameDefine.enShortTest];
             AddTestItemAttributes(ref NowTestitem.SPEC, INI_Name_ShortTest.Frame_Count, 1, "{0}",
                 enSPECShowType.SHOW_ONLY, enSPECFormat.FORMAT_INT, enSPECVisible.INVISIBLE, 10, 1);
 
@@ -487,7 +487,7 @@ namespace FuncMethodCmd
             AddTestItemAttributes(ref NowTestitem.SPEC, INI_Name_ShortTest.SHT_Base, false, "",
 enSPECShowType.Checkbox, enSPECFormat.FORMAT_BOOL, enSPECVisible.INVISIBLE, 0, 0);
 
-            NowTestitem.Spec_UI_PageName = Judgement.ReturnTestName(TestItemNameDefine.Item_Short_Test);
+            NowTestitem.Spec_UI_PageName = Judgement.ReturnTestName(TestItemNameDefine.enShortTest);
 
             // One report page per requested raw-data format. An empty list throws at Temp[0]
             // below.
@@ -508,7 +508,7 @@ enSPECShowType.Checkbox, enSPECFormat.FORMAT_BOOL, enSPECVisible.INVISIBLE, 0, 0
             // Other pages keep null names.
             NowTestitem.ReportPageName[0] = Temp[0].ToString().Replace("_HorizontalAxis", "");
             NowTestitem.iResultCnts = rowCount;
-            ArrTestResult[TestItemNameDefine.Item_Short_Test] = NowTestitem;
+            ArrTestResult[TestItemNameDefine.enShortTest] = NowTestitem;
             return true;
         }
         public virtual bool vbShortTest_Test(params object[] Parameters)

@@ -21,10 +21,10 @@ namespace FuncMethodCmd
             // FixtureNum is optional and is taken only when a fourth parameter was passed.
             string FixtureNum = Parameters.Length > 3 ? (string)Parameters[3] : "";
             LocalVariable.Var_Multi.MultiDev_SendMSG(StaticVar.MainFormHandle, enWM_MSG.THREAD_MAX_STEP, (IntPtr)6, (IntPtr)m_iSelectedDev);
-            string ProgressName = string.Format("{0}:{1}", TestItemNameDefine.TestItem_MICRO_OPEN, m_iSelectedDev);
+            string ProgressName = string.Format("{0}:{1}", TestItemNameDefine.enMicroOpenTest, m_iSelectedDev);
             LocalVariable.Var_Multi.MultiDev_SendMSG(StaticVar.MainFormHandle, enWM_MSG.THREAD_STEP_INFO, (IntPtr)0, ProgressName);
 
-            MultiSenTest_VAR.TestStatus NowTestitem = ArrTestResult[TestItemNameDefine.TestItem_MICRO_OPEN];
+            MultiSenTest_VAR.TestStatus NowTestitem = ArrTestResult[TestItemNameDefine.enMicroOpenTest];
             // -1 marks the item as not finished. If MicroOpenTest returns before resetting it to
             // 0, for example when report init fails, the count stays nonzero and the run is shown
             // and logged as FAIL.
@@ -70,11 +70,11 @@ namespace FuncMethodCmd
 
             //autogen test not check raw data
             if (m_AutoGen.m_setting.enable)
-                vfTestDataGridShowResult(act, TestItemNameDefine.TestItem_MICRO_OPEN, 0, true);
+                vfTestDataGridShowResult(act, TestItemNameDefine.enMicroOpenTest, 0, true);
             else
-                vfTestDataGridShowResult(act, TestItemNameDefine.TestItem_MICRO_OPEN, NowTestitem.iFailCnts, true, FixtureNum);
+                vfTestDataGridShowResult(act, TestItemNameDefine.enMicroOpenTest, NowTestitem.iFailCnts, true, FixtureNum);
 
-            ArrTestResult[TestItemNameDefine.TestItem_MICRO_OPEN] = NowTestitem;
+            ArrTestResult[TestItemNameDefine.enMicroOpenTest] = NowTestitem;
 
             if (NowTestitem.iFailCnts == 0)
                 StaticVar.LogWrite(ConsoleLogType.Run, "Result: PASS\r\n");
@@ -86,7 +86,7 @@ namespace FuncMethodCmd
         private bool MicroOpenTest(FunType _Act, ref MultiSenTest_VAR.TestStatus NowTestitem, object _Ens, object _Tmp, params object[] Parameters)
         {
             Dictionary<MicroOpen_TestItems, bool> Spec_Ens = (Dictionary<MicroOpen_TestItems, bool>)_Ens;
-            string ProgressName = string.Format("{0}:{1}", TestItemNameDefine.TestItem_MICRO_OPEN, m_iSelectedDev);
+            string ProgressName = string.Format("{0}:{1}", TestItemNameDefine.enMicroOpenTest, m_iSelectedDev);
             int Frame_Cnt = 0;
             GetSpecData(NowTestitem.SPEC, INI_Name_MicroOpenTest.Frame_Cnt.ToString(), out Frame_Cnt);
 
@@ -129,7 +129,7 @@ namespace FuncMethodCmd
                     // item. Copy() gives this item its own tables, so edits here do not change
                     // that item's grid. This assumes both items were sized to the same frame
                     // count.
-                    MultiSenTest_VAR.TestStatus MicroOpen_Item = ArrTestResult[TestItemNameDefine.TestItem_RAWDATA_TEST];
+                    MultiSenTest_VAR.TestStatus MicroOpen_Item = ArrTestResult[TestItemNameDefine.enOpenTest];
                     int count = 0;
                     foreach (DataTable dt in MicroOpen_Item.DT_FramDataArr)
                     {
@@ -158,7 +158,7 @@ namespace FuncMethodCmd
             #region //Golden & Threshold
             if (_Act == FunType.Para_GetGolden || _Act == FunType.Para_ReGolden)
             {
-                Dictionary<MicroOpen_TestItems, double[,]> sector_data = (Dictionary<MicroOpen_TestItems, double[,]>)ProcessingRawData_Calculate_ReplayLog(Spec_Ens, TestItemNameDefine.TestItem_MICRO_OPEN);
+                Dictionary<MicroOpen_TestItems, double[,]> sector_data = (Dictionary<MicroOpen_TestItems, double[,]>)ProcessingRawData_Calculate_ReplayLog(Spec_Ens, TestItemNameDefine.enMicroOpenTest);
 
                 // A golden run counts as having data if at least one of the two sectors came back
                 // from the replay log.
@@ -313,10 +313,10 @@ namespace FuncMethodCmd
         }
         private bool vbUniformityTest_Init(List<Report_RawDataFormat> Parameters)
         {
-            MultiSenTest_VAR.TestStatus initTestItem = ArrTestResult[TestItemNameDefine.TestItem_UNIFORMITY_TEST];
+            MultiSenTest_VAR.TestStatus initTestItem = ArrTestResult[TestItemNameDefine.enUniformityTest];
 
             AddUniformityTestItem(ref initTestItem);
-            initTestItem.Spec_UI_PageName = Judgement.ReturnTestName(TestItemNameDefine.TestItem_UNIFORMITY_TEST);
+            initTestItem.Spec_UI_PageName = Judgement.ReturnTestName(TestItemNameDefine.enUniformityTest);
 
             List<Uniformity_TestItems> list_itemName = EnumTool.EnumToList<Uniformity_TestItems>().ToList();
 
@@ -332,7 +332,7 @@ namespace FuncMethodCmd
             // actually ran.
             initTestItem.IsReportNull = Enumerable.Repeat(true, initTestItem.iResultCnts).ToList();
 
-            ArrTestResult[TestItemNameDefine.TestItem_UNIFORMITY_TEST] = initTestItem;
+            ArrTestResult[TestItemNameDefine.enUniformityTest] = initTestItem;
 
             return true;
         }
@@ -346,7 +346,7 @@ namespace FuncMethodCmd
             int i = LocalVariable.Var_Multi.DevPanelInfo.iAA_X;
             int j = LocalVariable.Var_Multi.DevPanelInfo.iAA_Y;
 
-            MultiSenTest_VAR.TestStatus NowTestitem = ArrTestResult[TestItemNameDefine.TestItem_UNIFORMITY_TEST];
+            MultiSenTest_VAR.TestStatus NowTestitem = ArrTestResult[TestItemNameDefine.enUniformityTest];
             // Cleared so that a frame from a previous run is never judged when no data is
             // collected this time.
             LocalVariable.VarSenTest_Multi.Uniformity.frame_raw = null;
@@ -362,13 +362,13 @@ namespace FuncMethodCmd
 
                 // This depends on the raw-data (open) test having run earlier in the same cycle.
                 // Its fail count decides whether uniformity is skipped.
-                if (IsBreakTestForOpenFail && ArrTestResult[TestItemNameDefine.TestItem_RAWDATA_TEST].iFailCnts > 0)
+                if (IsBreakTestForOpenFail && ArrTestResult[TestItemNameDefine.enOpenTest].iFailCnts > 0)
                 {
                     NowTestitem.iFailCnts++;
                     NowTestitem.strErrCode += string.Format("Open Test Fail (Not test Uniformity)");
 
-                    vfTestDataGridShowResult(act, TestItemNameDefine.TestItem_UNIFORMITY_TEST, NowTestitem.iFailCnts, true, FixtureNum);
-                    ArrTestResult[TestItemNameDefine.TestItem_UNIFORMITY_TEST] = NowTestitem;
+                    vfTestDataGridShowResult(act, TestItemNameDefine.enUniformityTest, NowTestitem.iFailCnts, true, FixtureNum);
+                    ArrTestResult[TestItemNameDefine.enUniformityTest] = NowTestitem;
                     // Returns true because the skip is a reported failure, not an execution error.
                     return true;
                 }
@@ -411,7 +411,7 @@ namespace FuncMethodCmd
 
             LocalVariable.Var_Multi.MultiDev_SendMSG(StaticVar.MainFormHandle, enWM_MSG.THREAD_MAX_STEP, (IntPtr)BaseThreadProgCnt, (IntPtr)m_iSelectedDev);
 
-            string ProgressName = string.Format("{0}:{1}", TestItemNameDefine.TestItem_UNIFORMITY_TEST, m_iSelectedDev);
+            string ProgressName = string.Format("{0}:{1}", TestItemNameDefine.enUniformityTest, m_iSelectedDev);
 
             int ThreadProgCnt = 0;
             LocalVariable.Var_Multi.MultiDev_SendMSG(StaticVar.MainFormHandle, enWM_MSG.THREAD_STEP_INFO, (IntPtr)ThreadProgCnt, ProgressName);
@@ -441,7 +441,7 @@ namespace FuncMethodCmd
             if (act == FunType.Para_GetGolden || act == FunType.Para_ReGolden)
             {
                 double[][,] tmp_rawdata_data = new double[1][,];
-                Dictionary<Uniformity_SectorName, double[,]> sector_data = (Dictionary<Uniformity_SectorName, double[,]>)ProcessingRawData_Calculate_ReplayLog(Spec_Ens, TestItemNameDefine.TestItem_UNIFORMITY_TEST);
+                Dictionary<Uniformity_SectorName, double[,]> sector_data = (Dictionary<Uniformity_SectorName, double[,]>)ProcessingRawData_Calculate_ReplayLog(Spec_Ens, TestItemNameDefine.enUniformityTest);
 
                 if (sector_data.Count != 0)
                 {
@@ -538,8 +538,8 @@ namespace FuncMethodCmd
             LocalVariable.Var_Multi.MultiDev_SendMSG(StaticVar.MainFormHandle, enWM_MSG.THREAD_STEP_INFO, (IntPtr)BaseThreadProgCnt, ProgressName);
             #endregion
 
-            vfTestDataGridShowResult(act, TestItemNameDefine.TestItem_UNIFORMITY_TEST, NowTestitem.iFailCnts, true, FixtureNum);
-            ArrTestResult[TestItemNameDefine.TestItem_UNIFORMITY_TEST] = NowTestitem;
+            vfTestDataGridShowResult(act, TestItemNameDefine.enUniformityTest, NowTestitem.iFailCnts, true, FixtureNum);
+            ArrTestResult[TestItemNameDefine.enUniformityTest] = NowTestitem;
 
             if (NowTestitem.iFailCnts == 0)
                 StaticVar.LogWrite(ConsoleLogType.Run, "Result: PASS\r\n");

@@ -33,7 +33,7 @@ namespace FuncMethodCmd
         {
             LocalVariable.Var_Multi.MultiDev_SendMSG(StaticVar.MainFormHandle, enWM_MSG.csWM_UI_SET_MainFormReadFlagColor, (IntPtr)(100), (IntPtr)m_iSelectedDev);
 
-            MultiSenTest_VAR.TestStatus devStatus = ArrTestResult[TestItemNameDefine.SensorTest_LineTest];
+            MultiSenTest_VAR.TestStatus devStatus = ArrTestResult[TestItemNameDefine.enPaintingTest];
             // iResultCnt is 1 for this item, so one overall count is kept; in the test run it can
             // only rise to 1, from tmp below.
             devStatus.iFailCnts = 0;                        //初始化因測試項目中iResultCnt數量定義為1，故不進行回圈確認結果。
@@ -169,8 +169,8 @@ namespace FuncMethodCmd
                 // Parser path: the report line holding "[<test name>]" is looked up and its second
                 // comma field is the result. Only the exact text "NG", after trimming, counts as a
                 // failure.
-                string Testname = string.Format("[{0}]", Judgement.ReturnTestName(TestItemNameDefine.SensorTest_LineTest));
-                string tmpString = _Report[TestItemNameDefine.SensorTest_LineTest].Find(x => x.Contains(Testname));
+                string Testname = string.Format("[{0}]", Judgement.ReturnTestName(TestItemNameDefine.enPaintingTest));
+                string tmpString = _Report[TestItemNameDefine.enPaintingTest].Find(x => x.Contains(Testname));
                 string strResult = tmpString.Split(',')[1];
                 if (strResult.Trim() == "NG")
                     devStatus.iFailCnts++;
@@ -182,10 +182,10 @@ namespace FuncMethodCmd
                 if (!tmp) { devStatus.iFailCnts++; }
                 LocalVariable.Var_Multi.MultiDev_SendMSG(StaticVar.MainFormHandle, enWM_MSG.csWM_UI_GET_MainFormReadFlagColor, (IntPtr)(0), (IntPtr)m_iSelectedDev);
 
-                vfTestDataGridShowResult(FunType.FT_Proc__ALLTest, TestItemNameDefine.SensorTest_LineTest, new object[] { devStatus.iFailCnts, false });
-                ArrTestResult[TestItemNameDefine.SensorTest_LineTest] = devStatus;
+                vfTestDataGridShowResult(FunType.FT_Proc__ALLTest, TestItemNameDefine.enPaintingTest, new object[] { devStatus.iFailCnts, false });
+                ArrTestResult[TestItemNameDefine.enPaintingTest] = devStatus;
 
-                string sendMsg = string.Format("{0}:{1}", TestItemNameDefine.SensorTest_LineTest, m_iSelectedDev);
+                string sendMsg = string.Format("{0}:{1}", TestItemNameDefine.enPaintingTest, m_iSelectedDev);
                 LocalVariable.Var_Multi.MultiDev_SendMSG(StaticVar.MainFormHandle, enWM_MSG.csWM_UI_LST_TabButton, (IntPtr)(100), sendMsg);
 
                 LocalVariable.VarSenTest_Multi.m_OnRepaintEvent = true;
@@ -193,10 +193,10 @@ namespace FuncMethodCmd
             }
             else
             {
-                vfTestDataGridShowResult(FunType.FT_Proc__ALLTest, TestItemNameDefine.SensorTest_LineTest, new object[] { devStatus.iFailCnts, false });
+                vfTestDataGridShowResult(FunType.FT_Proc__ALLTest, TestItemNameDefine.enPaintingTest, new object[] { devStatus.iFailCnts, false });
 
-                ArrTestResult[TestItemNameDefine.SensorTest_LineTest] = devStatus;
-                string sendMsg = string.Format("{0}:{1}", TestItemNameDefine.SensorTest_LineTest, m_iSelectedDev);
+                ArrTestResult[TestItemNameDefine.enPaintingTest] = devStatus;
+                string sendMsg = string.Format("{0}:{1}", TestItemNameDefine.enPaintingTest, m_iSelectedDev);
                 LocalVariable.Var_Multi.MultiDev_SendMSG(StaticVar.MainFormHandle, enWM_MSG.csWM_UI_LST_TabButton, (IntPtr)(100), sendMsg);
             }
 

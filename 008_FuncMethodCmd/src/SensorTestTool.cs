@@ -86,6 +86,13 @@ namespace FuncMethodCmd
                         ParameterBuffer.Default_Value = (string)_DefaultValue;
                     }
                     break;
+                default:
+                    // Edit and the kinds the profile loader has no case of its own for are read
+                    // and written as text in dtValue (vfLoadProfile), starting from the default.
+                    ParameterBuffer.dtValue = new DataTable();
+                    ParameterBuffer.dtValue.Columns.Add("Value", typeof(string));
+                    ParameterBuffer.dtValue.Rows.Add(_DefaultValue == null ? "" : _DefaultValue.ToString());
+                    break;
             }
             ParameterBuffer.strDataFormat = DataFormat;
             ParameterBuffer.dMax = DataMax;

@@ -473,7 +473,9 @@ namespace FuncMethodCmd
             foreach (KeyValuePair<CommonExt.TestItemNameDefine, TestStatus> pair in ArrTestResult)
             {
                 // A failed Initialize counts once and ends the scan, so later items add nothing.
-                if (pair.Key == CommonExt.TestItemNameDefine.enPanel_Info && pair.Value.iFailCnts != 0)
+                // The IC verify stands for it; when the profile leaves it off it was not judged
+                // (-1) and is no failure.
+                if (pair.Key == CommonExt.TestItemNameDefine.enPanel_Info && pair.Value.bEnable && pair.Value.iFailCnts != 0)
                 {
                     Pass = false;
                     // These counts add to iTotalFailCounts as it stands on entry.

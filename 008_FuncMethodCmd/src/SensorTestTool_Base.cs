@@ -289,7 +289,7 @@ namespace FuncMethodCmd
                         table[x, y] = rows[y][x];
                 return table;
             };
-            if (TestItem == TestItemNameDefine.TestItem_UNIFORMITY_TEST)
+            if (TestItem == TestItemNameDefine.enUniformityTest)
             {
                 Dictionary<Uniformity_SectorName, double[,]> result = new Dictionary<Uniformity_SectorName, double[,]>();
                 Dictionary<Uniformity_SectorName, bool> ens = Spec_Ens as Dictionary<Uniformity_SectorName, bool>;
@@ -303,7 +303,7 @@ namespace FuncMethodCmd
                 }
                 return result;
             }
-            if (TestItem == TestItemNameDefine.TestItem_MICRO_OPEN)
+            if (TestItem == TestItemNameDefine.enMicroOpenTest)
             {
                 Dictionary<MicroOpen_TestItems, double[,]> result = new Dictionary<MicroOpen_TestItems, double[,]>();
                 foreach (MicroOpen_TestItems item in EnumTool.EnumToList<MicroOpen_TestItems>())
