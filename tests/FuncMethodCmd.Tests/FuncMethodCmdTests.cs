@@ -223,5 +223,90 @@ namespace FuncMethodCmd.Tests
                 g.m_Flow.g_StopReadMonitor(0);
             }
         }
+
+        [Fact]
+        public void SensorTest_IcVerify_JudgesTheDeviceAgainstTheProfile()
+        {
+            // The tools find Config\ChargeCurve.xml beside themselves, so the sensor test runs in
+            // a domain whose base is this folder (the test host's is its own).
+            string dir = Path.GetDirectoryName(typeof(FuncMethodCmdTests).Assembly.Location) + Path.DirectorySeparatorChar;
+            AppDomain domain = AppDomain.CreateDomain("SensorTest", null, new AppDomainSetup { ApplicationBase = dir });
+            try
+            {
+                // touchdev.ini: an ILI2901 on HID.
+                domain.SetData("IC_Type", "ILI2901");
+                domain.DoCallBack(RunSensorTest);
+                Assert.Equal(0, (int)domain.GetData("ItemFails"));
+                Assert.Equal(0, (int)domain.GetData("TotalFails"));
+
+                domain.SetData("IC_Type", "ILI2511");
+                domain.DoCallBack(RunSensorTest);
+                Assert.Equal(1, (int)domain.GetData("ItemFails"));
+                Assert.NotEqual(0, (int)domain.GetData("TotalFails"));
+            }
+            finally
+            {
+                AppDomain.Unload(domain);
+            }
+        }
+
+        /// <summary>
+        /// A V6 sensor test (managed flow) with a profile enabling the IC verify only, as the
+        /// studio loads it: the test items and the profile's key names, then the file.
+        /// </summary>
+        private static void RunSensorTest()
+        {
+            AppDomain domain = AppDomain.CurrentDomain;
+            Directory.CreateDirectory(Path.GetDirectoryName(ITS_Directory.ChargeCurveSetting));
+            File.Copy(Data("ChargeCurve.xml"), ITS_Directory.ChargeCurveSetting, true);
+            string work = Path.Combine(Path.GetTempPath(), "FuncMethodCmd.Tests." + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(work);
+            string profile = Path.Combine(work, "Profile.ini");
+            File.WriteAllText(profile, string.Join("\r\n", new[] {
+                "[System]", "ProtocolVersion=0x06.0x00.0x09",
+                "[IC_Verify]", "Enable=True", "IC_Type=" + (string)domain.GetData("IC_Type"), "Interface=HID",
+                "[Report]", "Path=" + Path.Combine(work, "Report"), "PathRule=Absolute Path", "" }));
+
+            StaticVar.m_VID_Filter.Clear();
+            StaticVar.m_VID_Filter.Add(0x222A);
+            StaticVar.iNowDeviceCnts = CyveNex.Static_HID.EnumDevice(0);
+            CyveNex.Static_HID.SyncMaiDevInfoBuff(CyveNex.DevSyncStatus.ADD_NEW);
+            NotStaticVar var = new NotStaticVar();
+            CyveNex.HID_API hid = new CyveNex.HID_API();
+            GBV gbv = new GBV(0, hid, ref var);
+            GBV.GlobeClass g = gbv.Globe_Multi;
+            g.m_ScriptCore._DecodeMethod = new CyveNex.DecodeMethod_V6(ref var);
+            g.m_ScriptCore.AssignDECODE_Func();
+            g.m_Method_CMD = new FuncMethod_V6(g.m_ScriptCore, StaticVar.lsMain_USBDevInfo[0].stuDeviceType, ref var);
+            g.m_Flow = new CommandFlow.FlowClass_V6_HID(0, hid, ref g.m_Method_CMD);
+            g._DeviceMain = new DeviceMain_V6(0, g.m_Flow);
+            g._CDCTool_ = new CDCTool_V6(0, g.m_Flow);
+            g._NoiseFrq_ = new NoiseFrequency_V6(0, ref g.m_Flow);
+            g._ChargeCurveTool_ = new ChargeCurveTool(0, ref g.m_Flow);
+            g.m_Flow.g_OpenReadMonitor();
+            try
+            {
+                string info = "", err = "";
+                g._DeviceMain.Get_IC_Information(FW_MODE.AP_MODE, true, ref info, ref err);
+                var.Var_Multi.ProtocolType = enPROTOCOL.V6;
+                SensorTestTool_V6 tool = new SensorTestTool_V6(0, ref g);
+                gbv._SensorTestTool_ = tool;
+                // The managed flow (the native one is the common-flow library's).
+                typeof(SensorTestTool).GetField("use_commonflow", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(tool, false);
+                var.VarSenTest_Multi.strProfileAbsolutePath = profile;
+                string msg = "";
+                tool.ResetAllTestContains(enReadFrom.File, ref msg);
+                tool.vfLoadProfile(enReadFrom.File_Path, profile);
+                tool.MainEntry(enSensorTest.SingleMode);
+                do { System.Threading.Thread.Sleep(50); } while (g.bgwWorker.IsBusy);
+                domain.SetData("ItemFails", tool.ArrTestResult[TestItemNameDefine.enPanel_Info].iFailCnts);
+                domain.SetData("TotalFails", var.VarSenTest_Multi.iTotalFailCounts);
+            }
+            finally
+            {
+                g.m_Flow.g_StopReadMonitor(0);
+                Directory.Delete(work, true);
+            }
+        }
     }
 }
