@@ -1130,12 +1130,12 @@ namespace FuncMethodCmd
         //Special purpose- Customer Out-code & Maunfacture TP#1
         protected unsafe bool vbVerify_LEGO(DevObject obj, MultiFirmwareTool_VAR.HEX_CONTENT Block, int iCodeBlock, ref string strmessage)
         {
-            // A local object is counted as one IC. Otherwise the count comes from the device panel
-            // info.
-            int iModeCount = obj.Equals(DevObject.LOCAL) ? 1 : LocalVariable.Var_Multi.DevPanelInfo.iIC_Counts;
+            // The master (the IC the tool talks to) is counted as one IC. Otherwise the count
+            // comes from the device panel info.
+            int iModeCount = obj.Equals(DevObject.Master) ? 1 : LocalVariable.Var_Multi.DevPanelInfo.iIC_Counts;
             bool bResult = true;
 
-            if (obj.Equals(DevObject.LOCAL))
+            if (obj.Equals(DevObject.Master))
             {
                 string TmpMsg = "";
                 uint MCU_DataCDD_CRC = 0;

@@ -127,6 +127,7 @@ static struct {
     pthread_mutex_t mu;
     pthread_cond_t cv;
     int init, present;
+    struct timespec replug_until;                          /* off the bus until then (mode switch) */
     char ini_path[4096], state_path[4200];
     char path[512], node_id[4][256], product[128], manufacturer[128], serial[64];
     uint16_t vid, pid, ver;
@@ -322,11 +323,33 @@ static void *touch_thread(void *arg)
     return NULL;
 }
 
+/* With D.mu held: the device drops off the bus for [Device] ReplugMs (as a USB controller does
+ * when it restarts in another firmware mode); its open handles end and it enumerates again when
+ * the time is over. */
+static void replug(void)
+{
+    long ms = cfg_int("Device", "ReplugMs", 300);
+    clock_gettime(CLOCK_MONOTONIC, &D.replug_until);
+    D.replug_until.tv_sec += ms / 1000;
+    D.replug_until.tv_nsec += (ms % 1000) * 1000000L;
+    if (D.replug_until.tv_nsec >= 1000000000L) { D.replug_until.tv_sec++; D.replug_until.tv_nsec -= 1000000000L; }
+    for (TdConn *c = D.conns; c; c = c->next) { c->closed = 1; c->count = 0; }
+    D.conns = NULL;
+    pthread_cond_broadcast(&D.cv);
+}
+
+static int on_bus(void)
+{
+    struct timespec now;
+    clock_gettime(CLOCK_MONOTONIC, &now);
+    return now.tv_sec > D.replug_until.tv_sec || (now.tv_sec == D.replug_until.tv_sec && now.tv_nsec >= D.replug_until.tv_nsec);
+}
+
 static int ready(void)
 {
     pthread_mutex_lock(&D.mu);
     dev_init();
-    int p = D.present;
+    int p = D.present && on_bus();
     pthread_mutex_unlock(&D.mu);
     return p;
 }
@@ -718,11 +741,13 @@ static int command(int cmd, const uint8_t *p, int plen)
         D.mode = MODE_AP;
         D.dirty = 1;
         state_save();
+        replug();
         return 0;
     case 0xC2:                                             /* to boot-loader mode */
         D.mode = MODE_BL;
         D.dirty = 1;
         state_save();
+        replug();
         return 0;
     case 0xC4:
     case 0xCC:                                             /* write enable: 5A A5 start end */
@@ -753,8 +778,9 @@ static int command(int cmd, const uint8_t *p, int plen)
         return 1;
     }
     case 0xCD: {                                           /* range CRC16, or SHA-256 (sub 2) */
+        /* [start, end], or with the V6 sub-option first: [0 CRC16 | 2 SHA-256, start, end] */
         int sha = plen >= 7 && p[0] == 2;
-        const uint8_t *a = sha ? p + 1 : p;
+        const uint8_t *a = plen >= 7 ? p + 1 : p;
         if (plen >= 6) {
             uint32_t s = addr3(a), e = addr3(a + 3);
             if (sha) {

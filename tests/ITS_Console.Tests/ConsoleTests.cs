@@ -39,13 +39,14 @@ namespace ITS_Console.Tests
         /// </summary>
         public int Run(out string output, params string[] args)
         {
-            return RunOnDevice(null, out output, args);
+            return RunOnDevice(null, null, out output, args);
         }
 
         /// <summary>
-        /// As Run, on the device the settings file describes.
+        /// As Run, on the device the settings file describes (null: touchdev.ini) with the memory
+        /// kept in the state file (null: a fresh one).
         /// </summary>
-        public int RunOnDevice(string deviceIni, out string output, params string[] args)
+        public int RunOnDevice(string deviceIni, string state, out string output, params string[] args)
         {
             ProcessStartInfo psi = new ProcessStartInfo("mono", "ITS_Console.exe " + string.Join(" ", args.Select(x => "\"" + x + "\"")));
             psi.WorkingDirectory = Dir;
@@ -53,7 +54,7 @@ namespace ITS_Console.Tests
             psi.RedirectStandardOutput = true;
             psi.RedirectStandardError = true;
             psi.RedirectStandardInput = true;
-            psi.EnvironmentVariables["ITS_DEVICE_STATE"] = Path.Combine(Dir, Guid.NewGuid().ToString("N") + ".state");
+            psi.EnvironmentVariables["ITS_DEVICE_STATE"] = state ?? Path.Combine(Dir, Guid.NewGuid().ToString("N") + ".state");
             if (deviceIni != null)
                 psi.EnvironmentVariables["ITS_DEVICE_INI"] = deviceIni;
             using (Process p = Process.Start(psi))
@@ -131,6 +132,26 @@ namespace ITS_Console.Tests
             Assert.Contains("Reply: 0xFF,", output);
         }
 
+        /// <summary>
+        /// The check finds the firmware different, the upgrade writes it (the device reports its
+        /// version after), then the check finds it the same; force writes it again.
+        /// </summary>
+        [Fact]
+        public void Upgrade_WritesTheFirmwareTheDeviceReportsAfter()
+        {
+            string state = Path.Combine(m_Program.Dir, Guid.NewGuid().ToString("N") + ".state");
+            string output;
+            Assert.Equal((int)ErrorCodes.ITS_ERR_UPGRADE_FW_NG, m_Program.RunOnDevice(null, state, out output, "/c", "fw_07000002.hex"));
+            Assert.Contains("CRC different!!", output);
+            Assert.Equal(0, m_Program.RunOnDevice(null, state, out output, "fw_07000002.hex"));
+            Assert.Contains("Upgrade Done!!", output);
+            Assert.Equal(0, m_Program.RunOnDevice(null, state, out output, "/i"));
+            Assert.Contains("[Firmware Version]\r\n0x07.0x00.0x00.0x02", output);
+            Assert.Equal(0, m_Program.RunOnDevice(null, state, out output, "/c", "fw_07000002.hex"));
+            Assert.Contains("CRC OK!!", output);
+            Assert.Equal(0, m_Program.RunOnDevice(null, state, out output, "/f", "fw_07000002.hex"));
+        }
+
         [Fact]
         public void Upgrade_OfAHexFileForAnotherIC_IsRefused()
         {
@@ -175,7 +196,7 @@ namespace ITS_Console.Tests
             string penIni = Path.Combine(m_Program.Dir, "touchdev_pen.ini");
             File.WriteAllText(penIni, File.ReadAllText(Path.Combine(m_Program.Dir, "touchdev.ini")).Replace("Pen=0", "Pen=1"));
             string output;
-            Assert.Equal(0, m_Program.RunOnDevice(penIni, out output, "/wait_hover=5000", "/wait_pen=5000"));
+            Assert.Equal(0, m_Program.RunOnDevice(penIni, null, out output, "/wait_hover=5000", "/wait_pen=5000"));
             Assert.Contains("Pen Hover: OK", output);
             Assert.Contains("Pen Touch: OK", output);
             Assert.Equal((int)ErrorCodes.ITS_ERR_OTHERS_NG, m_Program.Run(out output, "/wait_pen=300"));

@@ -452,6 +452,9 @@ namespace FuncMethodCmd.V6
         protected Boolean Slave_LocalUpgrade(ref String strmessage, Boolean bForceUpgrade)
         {
             Boolean bstatus = true;
+            // A single controller (IC count 0 or 1) has no slave to program.
+            if (LocalVariable.Var_Multi.DevPanelInfo.iIC_Counts <= 1)
+                return bstatus;
             List<uint> SlaveCRC = LocalVariable.VarUpgrade_Multi.DevInfo[1].M_VerifyCodes ?? new List<uint>();
             Int32 iDownLoadCodeCount = LocalVariable.VarUpgrade_Multi.CodeBlock.Count;
             if (LocalVariable.VarUpgrade_Multi.bDualIC_M2_Exist)
