@@ -1309,7 +1309,8 @@ namespace CommonExt
         VerifyTest,
         // The test items name the set-up pass and the test pass differently from file to file;
         // the flow sends Cmd_Return_ASetting_Line (set-up) and Start_Test (test), so those names
-        // stand for Init and Test. The other names keep values of their own.
+        // stand for Init and Test (DirectlyTest: the V6 items' test on the device). The other
+        // names keep values of their own.
         Cmd_Return_ASetting_Line = Init,
         Initial = Init,
         ReportAPI = Init,
@@ -1321,6 +1322,7 @@ namespace CommonExt
         Real_Test = Test,
         Para_Normal = Test,
         FT_Proc__ALLTest = Test,
+        DirectlyTest = Test,
         GUI_STATUS = 5,
         Get_OnlyValue,
         SenTest_Normal,
@@ -1340,7 +1342,6 @@ namespace CommonExt
         SensorTestTool,
         SensorTestLocalTool,
         Upgrade,
-        DirectlyTest,
     }
 
     public enum Machine

@@ -589,8 +589,6 @@ namespace CommonExt
         Ver_7,
         I8,
         I9,
-        IIC_2E,
-        UART,
         ProtocolV351,
         BootData,
         HID_OVER_SPI,

@@ -554,6 +554,9 @@ enSPECShowType.Checkbox, enSPECFormat.FORMAT_BOOL, enSPECVisible.INVISIBLE, 0, 0
                 return;
             ////////Frame//////////
             {
+                // The frame tables are sized here, by the frame count of this run.
+                if (NowTestitem.DT_FramDataArr == null || NowTestitem.DT_FramDataArr.Length < inFrameCount)
+                    NowTestitem.DT_FramDataArr = new DataTable[inFrameCount];
                 for (int Frame = 0; Frame < inFrameCount; Frame++)
                 {
                     // DT_FramDataArr must already hold at least inFrameCount slots. Each frame

@@ -335,7 +335,7 @@ namespace FuncMethodCmd
             bCheck_Measure = bCheck_Measure && _Act == CommonExt.FunType.Autotest;
             // Only an I2C over USB bridge on the 2E protocol needs its packet length set. At
             // hex400 this call is skipped.
-            if (LocalVariable.Var_Multi.ProtocolType == CommonExt.enPROTOCOL.IIC_2E && LocalVariable.iFW_PrePacketSize != CommonExt.PacketSz.PacketSz_1024_ && CommonExt.StaticVar.lsMain_USBDevInfo[m_iSelectedDev].stuDeviceType == CommonExt.DEV_INTERFACE_TYPE.I2C_Over_USB)
+            if (LocalVariable.Var_Multi.ProtocolType == CommonExt.enPROTOCOL.V6 && LocalVariable.iFW_PrePacketSize != CommonExt.PacketSz.PacketSz_1024_ && CommonExt.StaticVar.lsMain_USBDevInfo[m_iSelectedDev].stuDeviceType == CommonExt.DEV_INTERFACE_TYPE.I2C_Over_USB)
             {
                 m_GBV_globe.m_Flow.Set_SinglePacketLength((Int32)LocalVariable.iFW_PrePacketSize);
             }
@@ -682,7 +682,7 @@ namespace FuncMethodCmd
 
             SetMainSetValue("System", "ProtocolVersion", LocalVariable.VarSenTest_Multi.INI_ProtocolVersion.VersionToHexString());
             // Major version 6 selects the 2E I2C protocol. Any other version selects UART.
-            LocalVariable.Var_Multi.ProtocolType = LocalVariable.VarSenTest_Multi.INI_ProtocolVersion.Major == 6 ? CommonExt.enPROTOCOL.IIC_2E : CommonExt.enPROTOCOL.UART;
+            LocalVariable.Var_Multi.ProtocolType = LocalVariable.VarSenTest_Multi.INI_ProtocolVersion.Major == 6 ? CommonExt.enPROTOCOL.V6 : CommonExt.enPROTOCOL.V3;
 
             SetMainSetValue("System", "Screen_Number", LocalVariable.VarSenTest_Multi.iScreenNum.ToString());
 

@@ -75,7 +75,7 @@ namespace FuncMethodCmd.Tools
             if (val == "True")
             {
                 // Auto-generation stays off over UART even when the profile enables it.
-                if (m_sensortool.LocalVariable.Var_Multi.ProtocolType == enPROTOCOL.UART)
+                if (m_sensortool.LocalVariable.Var_Multi.ProtocolType == enPROTOCOL.V3)
                 {
                     m_setting.enable = false;
                 }
