@@ -317,7 +317,7 @@ namespace Sunny.UI
         public enum TimeShowType { mmss, hhmmss }
         public TimeShowType ShowType { get; set; }
         public event EventHandler TimerTick;
-        private readonly Timer timer = new Timer { Interval = 1000 };
+        private readonly Timer timer = new Timer { Interval = 100 };
         private DateTime start;
         private TimeSpan kept = TimeSpan.Zero;
         public UILedStopwatch() { timer.Tick += (s, e) => { ShowTime(); TimerTick?.Invoke(this, e); }; ShowTime(); }

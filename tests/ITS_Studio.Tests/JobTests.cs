@@ -58,17 +58,16 @@ namespace ITS_Studio.Tests
 
             // Sweep 100 to 110 kHz in 5 kHz steps, 1 s each; the main window hears each step.
             Site.Click(fm, "uiBtn_SweepStart");
-            Site.Pump(1.6);
-            Assert.Equal("1", Instrument()["OUTP1:STAT"]);
-            Assert.Equal("105000", Instrument()["SOUR1:FREQ"]);
-            Assert.Equal("Function generator: 105.000kHz", main.StatusText);
+            Assert.True(Site.WaitFor(() => Instrument()["SOUR1:FREQ"] == "100000" && Instrument()["OUTP1:STAT"] == "1", 2));
+            Assert.True(Site.WaitFor(() => Instrument()["SOUR1:FREQ"] == "105000", 3));
+            Assert.True(Site.WaitFor(() => main.StatusText == "Function generator: 105.000kHz", 1));
 
+            // Paused, the output stays on the step; continued, it goes on to the next.
             Site.Click(fm, "uiBtn_Pause");
-            Site.Pump(1.5);
+            Site.Pump(2);
             Assert.Equal("105000", Instrument()["SOUR1:FREQ"]);
             Site.Click(fm, "uiBtn_Pause");
-            Site.Pump(1.5);
-            Assert.Equal("110000", Instrument()["SOUR1:FREQ"]);
+            Assert.True(Site.WaitFor(() => Instrument()["SOUR1:FREQ"] == "110000", 3));
 
             Site.Click(fm, "uiBtn_StopTest");
             Site.Pump(0.5);

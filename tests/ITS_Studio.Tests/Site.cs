@@ -49,6 +49,22 @@ namespace ITS_Studio.Tests
             }
         }
 
+        /// <summary>
+        /// Pumps the window messages until the condition holds (true) or the time is up (false).
+        /// </summary>
+        public static bool WaitFor(Func<bool> condition, double seconds)
+        {
+            DateTime end = DateTime.Now.AddSeconds(seconds);
+            while (!condition())
+            {
+                if (DateTime.Now > end)
+                    return false;
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(10);
+            }
+            return true;
+        }
+
         static IEnumerable<Control> All(Control c)
         {
             foreach (Control child in c.Controls)
