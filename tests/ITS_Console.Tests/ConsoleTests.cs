@@ -29,6 +29,8 @@ namespace ITS_Console.Tests
             // common flow.
             Directory.CreateDirectory(Path.Combine(Dir, "NoFwUpgradeCommonFlow"));
             Directory.CreateDirectory(Path.Combine(Dir, "NoReportCommonFlow"));
+            // The sensor test reads its charge-curve settings from Config\ChargeCurve.xml.
+            File.Copy(Path.Combine(Dir, "ChargeCurve.xml"), Path.Combine(Dir, "Config\\ChargeCurve.xml"));
             // The program names it Config\History.ini, one file name here.
             File.WriteAllText(Path.Combine(Dir, "Config\\History.ini"), "[SensorTest_ProfilePath]\r\nPath=\r\n");
         }
@@ -166,6 +168,26 @@ namespace ITS_Console.Tests
             string output;
             Assert.Equal(0, m_Program.Run(out output, "/call_its"));
             Assert.Contains("Path=Profile\\Sensor_ID_1.ini", File.ReadAllText(Path.Combine(m_Program.Dir, "Config\\History.ini")));
+        }
+
+        /// <summary>
+        /// The profile /call_its keeps (Profile\Sensor_ID_1.ini for sensor ID 1) passes the IC
+        /// verify and its report is written; a profile for another IC fails; none is lost.
+        /// </summary>
+        [Fact]
+        public void SensorTest_OfTheProfileCallITSChose_WritesItsReport()
+        {
+            string profile = Path.Combine(m_Program.Dir, "Profile_Sensor.ini");
+            File.Copy(profile, Path.Combine(m_Program.Dir, "Profile\\Sensor_ID_1.ini"), true);
+            string output;
+            Assert.Equal(0, m_Program.Run(out output, "/call_its", "/sensortest"));
+            Assert.Contains("Sensor test: PASS", output);
+            string report = Directory.GetFiles(m_Program.Dir, "Report_PASS.csv", SearchOption.AllDirectories).Single();
+            Assert.Contains("[IC_Verify],PASS", File.ReadAllText(report));
+
+            File.WriteAllText(Path.Combine(m_Program.Dir, "Profile_Other.ini"), File.ReadAllText(profile).Replace("ILI2901", "ILI2511"));
+            Assert.Equal((int)ErrorCodes.ITS_ERR_SENSOR_TEST_FAIL, m_Program.Run(out output, "/sensortest=Profile_Other.ini"));
+            Assert.Equal((int)ErrorCodes.ITS_ERR_SENSOR_TEST_PROFILE_LOST, m_Program.Run(out output, "/sensortest=missing.ini"));
         }
 
         [Fact]

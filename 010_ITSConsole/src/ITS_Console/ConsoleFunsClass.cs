@@ -455,10 +455,11 @@ namespace ITS_Console
             }
             tool.vfLoadProfile(enReadFrom.File_Path, strProfile);
             tool.MainEntry(enSensorTest.SingleMode);
+            // The test ends (report written) when its worker is done and the finish step has run.
             do
             {
                 Thread.Sleep(50);
-            } while (Globe.bgwWorker.IsBusy);
+            } while (Globe.bgwWorker.IsBusy || LocalVariable.VarSenTest_Multi.bRunningStatus);
 
             int iFail = LocalVariable.VarSenTest_Multi.iTotalFailCounts;
             StaticVar.LogWrite(ConsoleLogType.Msg, "Sensor test: {0}\r\n{1}\r\n", (iFail == 0) ? "PASS" : "FAIL", LocalVariable.VarSenTest_Multi._GridView_Cell.strTotleReult_ErrCode);
