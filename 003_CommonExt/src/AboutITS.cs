@@ -120,8 +120,9 @@ namespace CommonExt
             {
                 if (m_show)
                 {
-                    // The console encoding is set again on every write while echo is on.
-                    System.Console.OutputEncoding = Encoding.UTF8;//为了支持打印中文
+                    // The console encoding is set again on every write while echo is on; without a
+                    // byte-order mark, which Mono writes to the output each time it is set.
+                    System.Console.OutputEncoding = new UTF8Encoding(false);//为了支持打印中文
                     Console.Write(str);
                 }
 
