@@ -60,7 +60,6 @@ namespace ITS_Console
         protected Dictionary<enCMD_List, string> m_Commandline;
         protected List<FuncParams> m_FuncList;
         protected CtrlILIDevice m_Dev;
-        protected ToolType m_ToolType = ToolType.None;
         protected CdcTestConfig m_CdcConfig;
         protected IntPtr m_hDevNotify = IntPtr.Zero;
 
@@ -153,7 +152,6 @@ namespace ITS_Console
         {
             m_cmd = ctl;
             StaticVar.myLog.Set_m_show(true);
-            StaticVar.bIsMP_StressTest = m_cmd.b_stressTest;
 
             List<FuncParams> lsFunc = new List<FuncParams>();
             foreach (string arg in iter_list)
@@ -508,7 +506,6 @@ namespace ITS_Console
             if (strParams.Length == 0)
                 return ErrorCodes.ITS_ERR_PARSE_CDC_CMD_NG;
 
-            m_ToolType |= ToolType.CDC_Tool;
             m_CdcConfig = new CdcTestConfig(true, PaintTool_Var.enum_Pen_Status.NA);
             m_CdcConfig.frame_cnt = 1;
             m_CdcConfig.format = enCDCDataFormat.inOriginal;
