@@ -34,6 +34,8 @@ static struct {
     MonoObject *(*array_new)(MonoDomain *, MonoClass *, uintptr_t);
     char *(*array_addr_with_size)(MonoObject *, int, uintptr_t);
     void (*gc_wbarrier_set_arrayref)(MonoObject *, void *, MonoObject *);
+    void *(*enter_gc_unsafe)(void **);
+    void (*exit_gc_unsafe)(void *, void **);
 } api;
 static int api_ok = -1;
 static pthread_once_t once = PTHREAD_ONCE_INIT;
@@ -61,6 +63,8 @@ static void load_api(void)
     L(array_new, "mono_array_new");
     L(array_addr_with_size, "mono_array_addr_with_size");
     L(gc_wbarrier_set_arrayref, "mono_gc_wbarrier_set_arrayref");
+    L(enter_gc_unsafe, "mono_threads_enter_gc_unsafe_region");
+    L(exit_gc_unsafe, "mono_threads_exit_gc_unsafe_region");
 #undef L
     api_ok = 1;
 }
@@ -87,6 +91,18 @@ int mb_ready(void)
     if (api_ok != 1 || !api.get_root_domain()) return 0;
     api.thread_attach(api.get_root_domain());
     return image_of("System.Windows.Forms") != NULL;
+}
+
+/* A P/Invoke runs in Mono's GC-safe (blocking) state; calls into the runtime must leave it. */
+void *mb_enter(void **stackdata)
+{
+    pthread_once(&once, load_api);
+    return api_ok == 1 ? api.enter_gc_unsafe(stackdata) : NULL;
+}
+
+void mb_leave(void *cookie, void **stackdata)
+{
+    if (api_ok == 1) api.exit_gc_unsafe(cookie, stackdata);
 }
 
 MonoClass *mb_class(const char *image, const char *ns, const char *name)

@@ -11,6 +11,10 @@ typedef void MonoClass;
 
 /* 0 when the runtime or System.Windows.Forms (hence any window) is not there. */
 int mb_ready(void);
+/* Around every use of the calls below from an exported function: enter, then leave with the
+ * cookie, on the same stack. */
+void *mb_enter(void **stackdata);
+void mb_leave(void *cookie, void **stackdata);
 MonoClass *mb_class(const char *image, const char *ns, const char *name);
 /* desc like "Control:FromHandle(intptr)" searched in klass. */
 MonoMethod *mb_method(MonoClass *klass, const char *desc);

@@ -68,14 +68,17 @@ static int post_message(intptr_t h, unsigned msg, intptr_t w, intptr_t l)
     return failed || !r ? 0 : *(uint8_t *)mb_unbox(r);
 }
 
-EXPORT intptr_t SendMessageW(intptr_t h, unsigned msg, intptr_t w, intptr_t l) { return send_message(h, msg, w, l); }
-EXPORT intptr_t SendMessageA(intptr_t h, unsigned msg, intptr_t w, intptr_t l) { return send_message(h, msg, w, l); }
-EXPORT int PostMessageW(intptr_t h, unsigned msg, intptr_t w, intptr_t l) { return post_message(h, msg, w, l); }
-EXPORT int PostMessageA(intptr_t h, unsigned msg, intptr_t w, intptr_t l) { return post_message(h, msg, w, l); }
+/* Runs call in Mono's GC-unsafe state, as managed code expects (see mb_enter). */
+#define IN_MONO(type, call) { void *st_; void *ck_ = mb_enter(&st_); type r_ = call; mb_leave(ck_, &st_); return r_; }
+
+EXPORT intptr_t SendMessageW(intptr_t h, unsigned msg, intptr_t w, intptr_t l) IN_MONO(intptr_t, send_message(h, msg, w, l))
+EXPORT intptr_t SendMessageA(intptr_t h, unsigned msg, intptr_t w, intptr_t l) IN_MONO(intptr_t, send_message(h, msg, w, l))
+EXPORT int PostMessageW(intptr_t h, unsigned msg, intptr_t w, intptr_t l) IN_MONO(int, post_message(h, msg, w, l))
+EXPORT int PostMessageA(intptr_t h, unsigned msg, intptr_t w, intptr_t l) IN_MONO(int, post_message(h, msg, w, l))
 
 typedef struct { int left, top, right, bottom; } RECT;
 
-EXPORT int GetWindowRect(intptr_t h, RECT *rc)
+static int get_window_rect(intptr_t h, RECT *rc)
 {
     MonoObject *ctl = control_of(h);
     if (!ctl || !rc) { errno = ERROR_INVALID_WINDOW_HANDLE; return 0; }
@@ -98,7 +101,9 @@ EXPORT int GetWindowRect(intptr_t h, RECT *rc)
     return 1;
 }
 
-EXPORT int MoveWindow(intptr_t h, int x, int y, int w, int hgt, int repaint)
+EXPORT int GetWindowRect(intptr_t h, RECT *rc) IN_MONO(int, get_window_rect(h, rc))
+
+static int move_window(intptr_t h, int x, int y, int w, int hgt, int repaint)
 {
     (void)repaint;
     if (!control_of(h)) { errno = ERROR_INVALID_WINDOW_HANDLE; return 0; }
@@ -108,6 +113,8 @@ EXPORT int MoveWindow(intptr_t h, int x, int y, int w, int hgt, int repaint)
     mb_invoke(set, NULL, args, &failed);
     return !failed;
 }
+
+EXPORT int MoveWindow(intptr_t h, int x, int y, int w, int hgt, int repaint) IN_MONO(int, move_window(h, x, y, w, hgt, repaint))
 
 EXPORT int RegisterHotKey(intptr_t h, int id, unsigned mods, unsigned vk)
 {
