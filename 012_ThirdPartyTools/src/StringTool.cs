@@ -142,11 +142,6 @@ namespace ThirdPartyTools
         }
 
         /// <summary>
-        /// 檢查字串是否為16進位
-        /// </summary>
-        /// <param name="hex"></param>
-        /// <returns></returns>
-        /// <summary>
         /// True when the text is one or more decimal digits.
         /// </summary>
         public static bool IsNumber(this string str)
@@ -154,6 +149,11 @@ namespace ThirdPartyTools
             return !string.IsNullOrEmpty(str) && str.All(char.IsDigit);
         }
 
+        /// <summary>
+        /// 檢查字串是否為16進位
+        /// </summary>
+        /// <param name="hex"></param>
+        /// <returns></returns>
         public static bool IsHex(string hex)
         {
             if (string.IsNullOrEmpty(hex)) return false;
