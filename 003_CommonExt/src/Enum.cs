@@ -217,14 +217,6 @@ namespace CommonExt
         CountDownNumber = 25,
         LCMDetectType = 26,
         CheckLCMFixtureEachItem = 27,
-        BARCODE_FORCE_FOCUS,
-        BridgeGpio_Usage_Trigger_PN0,
-        BridgeGpio_Usage_Trigger_TS1,
-        BridgeGpio_Usage_Trigger_TS2,
-        Failure_Ignore_Time,
-        MP_RESULT_FROM_FILE,
-        Pass_Ignore_Time,
-        TEST_MODE,
     }
     
     public enum enBridgeGpioUsage

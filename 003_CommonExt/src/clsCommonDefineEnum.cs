@@ -239,11 +239,8 @@ namespace CommonExt
         ChromeInfo_FWID,
         Barcode_FocusEnter,
         UID_Display_Count,
-        BlackInfo,
         BlkInfoEn,
-        FocusEnterHook,
         LogSpecDescription,
-        ReportData_Rule,
         RuleNamePath,
     }
     public enum enSystem
@@ -407,7 +404,6 @@ namespace CommonExt
         ScreenInfo_Ymax,
         SenPitch,
         SenWidth,
-        Short_VoltageMode,
     }
     public enum enPenTiltType
     {

@@ -135,5 +135,90 @@ namespace ITS_Studio.Tests
             typeof(SensorTest_Setting).GetMethod("SensorTest_Setting_KeyDown", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(fm, new object[] { fm, new KeyEventArgs(Keys.Z | Keys.Alt) });
             Assert.DoesNotContain(Application.OpenForms.Cast<Form>(), f => f is SensorTest_ProfileHideParams);
         }
+    
+
+        static string Key(string file, string section, string key)
+        {
+            return new ThirdPartyTools.INI_Tool(file).IniReadValue(section, key, "");
+        }
+
+        [Fact]
+        public void SensorTestSettings_EditSaveSaveAsClose_TheProfileOnDiskChanges()
+        {
+            string dir = Site.NewRunFolder();
+            string profile = dir + "Profile.ini";
+            ITS_Tool main = Site.StartMainWindow(profile);
+            SensorTest_Setting fm = null;
+            Site.Answering(() => { fm = main.LoadSensorTestSetting(); fm.Show(); Application.DoEvents(); });
+            TreeNode flow = Site.F<TreeView>(fm, "treeView_MainSettings").Nodes[1];
+            Assert.Equal(new[] { "IC_Verify", "Open_Test", "Uniformity_Test", "MicroOpen_Test" }, flow.Nodes.Cast<TreeNode>().Select(n => n.Text).Take(4));
+
+            // OP mode switch, report file name rule and report path; auto-gen threshold.
+            Site.Answering(() =>
+            {
+                Site.F<UISwitch>(fm, "swTestFailStop").Active = true;
+                Site.F<CheckBox>(fm, "cbReportResult").Checked = true;
+                Site.F<Control>(fm, "tbReportPath").Text = "Reports";
+            });
+            Assert.Equal("{Date:yyyyMMdd_HHmmss}_{Result:OK_NG}.csv", Site.F<Control>(fm, "txtBox_ReportRulePath").Text);
+            Timer answer = new Timer { Interval = 200 };
+            answer.Tick += delegate
+            {
+                SensorTest_AutoGen_Thr_Setting thr = Application.OpenForms.OfType<SensorTest_AutoGen_Thr_Setting>().FirstOrDefault();
+                if (thr == null)
+                    return;
+                answer.Stop();
+                thr.Controls.OfType<NumericUpDown>().First().Value = 40;
+                thr.Controls.OfType<Button>().First().PerformClick();
+            };
+            answer.Start();
+            Site.Click(fm, "btn_autogen_thr_set", null, "btn_autogen_set_Click");
+            Assert.Equal("40%", Key(dir + "Config\\AnalyzerSetting.ini", "Block_Setting_Default", "Open"));
+
+            Site.Click(fm, "ToolStripMenuItem_SaveProfile");
+            Assert.Equal("True", Key(profile, "OP_Mode", "TestFailStop"));
+            Assert.Equal("3", Key(profile, "Report", "ReportFileRule"));
+            Assert.Equal("Reports", Key(profile, "Report", "Path"));
+            Assert.Equal("6", Key(profile, "Block_Setting", "Width"));
+
+            Site.Answering(() => Site.F<UISwitch>(fm, "swShowTestErrorCode").Active = true);
+            Site.Click(fm, "ToolStripMenuItem_SaveAsProfile", dir + "Copy.ini");
+            Assert.Equal(dir + "Copy.ini", UI_GBV.mDev[0].LocalVariable.VarSenTest_Multi.strProfileAbsolutePath);
+            Assert.Equal("True", Key(dir + "Copy.ini", "OP_Mode", "ShowTestErrorCode"));
+            Assert.Equal("False", Key(profile, "OP_Mode", "ShowTestErrorCode"));
+            Assert.Equal("Reports", Key(dir + "Copy.ini", "Report", "Path"));
+
+            Site.Click(fm, "ToolStripMenuItem_CloseProfile");
+            Assert.True(fm.IsDisposed);
+        }
+
+        [Fact]
+        public void SensorTestSettings_UniformityEditor_ShowsTheProfilesBlockLayout()
+        {
+            string dir = Site.NewRunFolder();
+            ITS_Tool main = Site.StartMainWindow(dir + "Profile.ini");
+            SensorTest_Setting fm = null;
+            Site.Answering(() => { fm = main.LoadSensorTestSetting(); fm.Show(); Application.DoEvents(); });
+            Site.Answering(() => typeof(SensorTest_Setting).GetMethod("ShowSpecOnUI", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(fm, new object[] { TestItemNameDefine.enUniformityTest }));
+            Assert.Equal("tpUniformityTest", Site.F<TabControl>(fm, "tbSPEC_Settings").SelectedTab.Name);
+            SensorTest_RawDataSetting editor = Site.F<Panel>(fm, "panel_Uniformity").Controls.OfType<SensorTest_RawDataSetting>().Single();
+            Assert.Equal("", editor.strErrMsg);
+            Assert.Equal(SensorTest_RawDataSetting.Uniformity_Item.Uniformity_RawData, editor.FormLoad_KeyWord);
+            Assert.Contains(Application.OpenForms.Cast<Form>(), f => f.GetType().Name == "BlockSettingFm");
+        }
+
+        [Fact]
+        public void SensorTestSettings_ProfileOfAnotherVersion_IsOpenedWithAWarning()
+        {
+            string dir = Site.NewRunFolder();
+            string profile = dir + "Profile.ini";
+            File.WriteAllText(profile, File.ReadAllText(profile).Replace("ProfileVersion=1.0.3.14", "ProfileVersion=1.0.3.12"));
+            ITS_Tool main = Site.StartMainWindow(profile);
+            SensorTest_Setting fm = null;
+            List<string> shown = Site.Answering(() => { fm = main.LoadSensorTestSetting(); fm.Show(); Application.DoEvents(); });
+            Assert.Contains(shown, s => s.Contains("1.0.3.12") && s.Contains("1.0.3.14"));
+            // The version is not taken: the second test item is selected instead of the one asked.
+            Assert.Equal("Open_Test", Site.F<TreeView>(fm, "treeView_MainSettings").SelectedNode.Text);
+        }
     }
 }

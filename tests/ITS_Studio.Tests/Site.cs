@@ -31,6 +31,7 @@ namespace ITS_Studio.Tests
             File.Copy(Path.Combine(DataDir, "Profile.ini"), dir + "Profile.ini");
             File.Copy(Path.Combine(DataDir, "ChargeCurve.xml"), dir + "Config\\ChargeCurve.xml");
             File.Copy(Path.Combine(DataDir, "AnalyzerSetting.ini"), dir + "config\\AnalyzerSetting.ini");
+            File.Copy(Path.Combine(DataDir, "AnalyzerSetting.ini"), dir + "Config\\AnalyzerSetting.ini");
             return dir;
         }
 
@@ -76,10 +77,10 @@ namespace ITS_Studio.Tests
         }
 
         /// <summary>
-        /// Clicks the button (its handler, as the button does) while a timer answers what it opens:
-        /// a file dialog gets the path, a message box is confirmed and its text kept.
+        /// Runs the action while a timer answers what it opens: a file dialog gets the path, a
+        /// message box is confirmed (its first button) and its text kept.
         /// </summary>
-        public static List<string> Click(Form form, string button, string path = null)
+        public static List<string> Answering(Action action, string path = null)
         {
             List<string> shown = new List<string>();
             Timer timer = new Timer { Interval = 50 };
@@ -104,15 +105,33 @@ namespace ITS_Studio.Tests
             timer.Start();
             try
             {
-                object sender = form.GetType().GetField(button, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(form);
-                string handler = button + "_Click";
-                form.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(form, new object[] { sender, EventArgs.Empty });
+                action();
             }
             finally
             {
                 timer.Stop();
             }
             return shown;
+        }
+
+        /// <summary>
+        /// Clicks the button (its handler, as the button does), answering what it opens.
+        /// </summary>
+        public static List<string> Click(Form form, string button, string path = null, string handlerName = null)
+        {
+            object sender = form.GetType().GetField(button, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(form);
+            MethodInfo handler = form.GetType().GetMethod(handlerName ?? button + "_Click", BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+            return Answering(() =>
+            {
+                try
+                {
+                    handler.Invoke(form, new object[] { sender, EventArgs.Empty });
+                }
+                catch (TargetInvocationException e)
+                {
+                    System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+                }
+            }, path);
         }
 
         /// <summary>

@@ -104,10 +104,20 @@ namespace ITS_Studio
         }
 
         /// <summary>
-        /// Loads the profile (the one given at start, else the last one in History.ini): its file
-        /// first (interface, raw lines), then its settings and test items; opens the settings on it.
+        /// Loads the profile (the one given at start, else the last one in History.ini): its test
+        /// items and settings, then its lines; opens the settings on it.
         /// </summary>
         private void btnSensorTestSetting_Click(object sender, EventArgs e)
+        {
+            LoadSensorTestSetting().ShowDialog(this);
+        }
+
+        /// <summary>
+        /// Loads the profile (the one given at start, else the last one in History.ini): its test
+        /// items and settings, then its lines; fills the sensor-test view with the enabled items
+        /// and makes the settings window on it, its log-analysis library reading the same profile.
+        /// </summary>
+        public SensorTest_Setting LoadSensorTestSetting()
         {
             string strPath = strProfilePath;
             if (string.IsNullOrEmpty(strPath))
@@ -118,13 +128,18 @@ namespace ITS_Studio
                     strPath = Path.Combine(ITS_Directory.Tool_CurrentDirectory, strPath);
             }
             UI_GBV.mDev[0].LocalVariable.VarSenTest_Multi.strProfileAbsolutePath = strPath;
-            UI_GBV.mDev[0].m_GBV._SensorTestTool_.vfLoadProfile(enReadFrom.File_Path, strPath);
             UI_GBV.mDev[0].m_GBV._SensorTestTool_.ResetAllTestContains(enReadFrom.File);
+            UI_GBV.mDev[0].m_GBV._SensorTestTool_.vfLoadProfile(enReadFrom.File_Path, strPath);
+            fmSenTest_Detail.TestItem_GridInitial();
             fmSensorTestSetting = new SensorTest_Setting();
             fmSensorTestSetting.SelectedDev = 0;
             fmSensorTestSetting.fmSenTest_Detail = fmSenTest_Detail;
-            fmSensorTestSetting.Initial_treeView(TestItemNameDefine.enUpgrade);
-            fmSensorTestSetting.ShowDialog(this);
+            // The log-analysis library the settings hold writes the uniformity specs on save; it
+            // reads the profile first.
+            string strErr;
+            fmSensorTestSetting.m_LATool.Lib_Init(strPath, out strErr);
+            fmSensorTestSetting.Initial_treeView(TestItemNameDefine.enPanel_Info);
+            return fmSensorTestSetting;
         }
 
         private void btnFuncGen_Click(object sender, EventArgs e)

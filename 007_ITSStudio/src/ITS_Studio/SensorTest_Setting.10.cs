@@ -95,7 +95,7 @@ namespace ITS_Studio
             }
 
             string group = "OP_Mode";
-            cmbTrigerMode.SelectedItem = UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.GetMainSetValue(group, enOP_Mode.TEST_MODE.ToString());
+            cmbTrigerMode.SelectedItem = UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.GetMainSetValue(group, enOP_Mode.TriggerOption.ToString());
 
             string data;
             bool value;
@@ -127,13 +127,13 @@ namespace ITS_Studio
                     case enOP_Mode.TestFinishPwrDown:
                         swTestFinishPwrDown.Active = value;
                         break;
-                    case enOP_Mode.BARCODE_FORCE_FOCUS:
+                    case enOP_Mode.BarcodeWaitForTest:
                         swBarcodeWaitForTest.Active = value;
                         break;
                     case enOP_Mode.I2CDetect:
                         swI2CDetect.Active = value;
                         break;
-                    case enOP_Mode.MP_RESULT_FROM_FILE:
+                    case enOP_Mode.ShowMPResultButton:
                         swOPModeReadMPResult.Active = value;
                         break;
                     case enOP_Mode.ShowTestDetail:
@@ -178,11 +178,11 @@ namespace ITS_Studio
             // The folder and report rule numbers use Convert.ToInt32, so an empty or non-numeric
             // value throws. A null value gives 0.
             iFolderRuleNumber = Convert.ToInt32(UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.GetMainSetValue(group, enReport.ReportFolderRule.ToString()));
-            iReportRuleNumber = Convert.ToInt32(UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.GetMainSetValue(group, enReport.ReportData_Rule.ToString()));
+            iReportRuleNumber = Convert.ToInt32(UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.GetMainSetValue(group, enReport.ReportFileRule.ToString()));
 
 
             value = false;
-            Boolean.TryParse(UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.GetMainSetValue(group, enReport.FocusEnterHook.ToString()), out value);
+            Boolean.TryParse(UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.GetMainSetValue(group, enReport.Barcode_FocusEnter.ToString()), out value);
             chkBox_FocusEnter.Checked = value;
             txt_CustomID.Text = UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.GetMainSetValue(group, "ChromeInfo_CustomerID");
             txt_FWID.Text = UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.GetMainSetValue(group, "ChromeInfo_FWID");
@@ -211,7 +211,7 @@ namespace ITS_Studio
                     cb_station_num.SelectedIndex = int.Parse(MPStationNum) - 1;
                 chk_blackInfo.Enabled = true;
                 value = false;
-                Boolean.TryParse(UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.GetMainSetValue(group, enReport.BlackInfo.ToString()), out value);
+                Boolean.TryParse(UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.GetMainSetValue(group, enReport.BlkInfoEn.ToString()), out value);
                 chk_blackInfo.Checked = value;
             }
 
@@ -455,15 +455,15 @@ namespace ITS_Studio
                 ATE_Profile.IniWriteValue("Panel_Info", "TouchKeyChannel", isHWKeyMode ? iRealKeyAmount.ToString() : "0");
                 
                 // Per-channel specs are exported only for non-Fixture_Off stations with profile
-                // versions above 1.0.3.6. The short voltage mode and pen type keys must hold
-                // integers, or Convert throws.
+                // versions above 1.0.3.6, on the panel's channels (the block layout's size). The
+                // channel keys must hold integers, or Convert throws.
                 if (UI_GBV.mDev[m_iSelectedDev].LocalVariable.VarSenTest_Multi.NowStation != SensorTestStation.Fixture_Off && ProfileVersion > new Version(1, 0, 3, 6))
                 {
                     string group = "Panel_Info";
-                    int shortVM = Convert.ToInt32(UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.GetMainSetValue(group, enPanel_Info.Short_VoltageMode.ToString()));
-                    int PenType = Convert.ToInt32(UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.GetMainSetValue(group, enPanel_Info.PenType.ToString()));
+                    int iXChannel = Convert.ToInt32(UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.GetMainSetValue(group, enPanel_Info.XChannel.ToString()));
+                    int iYChannel = Convert.ToInt32(UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.GetMainSetValue(group, enPanel_Info.YChannel.ToString()));
                     string ChSpec = "";
-                    if(!m_LATool.Write_TestItem_Spec_toProfile(UI_GBV.mDev[m_iSelectedDev].LocalVariable.VarSenTest_Multi.strProfileAbsolutePath, shortVM, PenType, ref ChSpec))
+                    if(!m_LATool.Write_TestItem_Spec_toProfile(UI_GBV.mDev[m_iSelectedDev].LocalVariable.VarSenTest_Multi.strProfileAbsolutePath, iXChannel, iYChannel, ref ChSpec))
                     {
                         if (StaticVar.g_Lang == enLangTable.LANG_TRADITIONAL_CHINESE || StaticVar.g_Lang == enLangTable.LANG_SIMPLIFIED_CHINESE)
                         {

@@ -294,7 +294,7 @@ namespace ITS_Studio
                 // Reloads from the newly written file so the test items match exactly what was
                 // saved.
                 UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.vfLoadProfile(enReadFrom.File_Path, UI_GBV.mDev[m_iSelectedDev].LocalVariable.VarSenTest_Multi.strProfileAbsolutePath);
-                Initial_treeView(TestItemNameDefine.enum_Null);
+                Initial_treeView(TestItemNameDefine.enPanel_Info);
                 UI_GBV.mDev[m_iSelectedDev].LocalVariable.VarSenTest_Multi.bSettingsChange = true;
                 MyUIPage.ShowSuccessNotifier("Save Success !", false, 2000);
             }

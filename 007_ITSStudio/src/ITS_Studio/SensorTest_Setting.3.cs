@@ -466,9 +466,9 @@ namespace ITS_Studio
             }
             //--- report name rule
             iRow = 1;
-            // Same as above for row 1: each ReportFileRule value is a bit in iReportRule and a
-            // checkbox index.
-            foreach (int iBit in Enum.GetValues(typeof(ReportFileRule)))
+            // Row 1: bit n of iReportRule is the checkbox n (Date, Result, Barcode, as ReportFileRule
+            // numbers them); the rules without a checkbox here are not shown.
+            for (int iBit = 0; iBit < m_cbReport[iRow].Length; iBit++)
             {
                 m_cbReport[iRow][iBit].Checked = (MyTool.GetIntegerSomeBit(iReportRule, iBit) == 1 ? true : false);
             }

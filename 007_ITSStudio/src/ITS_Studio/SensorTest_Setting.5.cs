@@ -222,9 +222,9 @@ namespace ITS_Studio
                 cmb_PN0_trigger.Items.Add(strTmp);
             }
 
-            var _Tmp_Usage_Trigger_TS2 = UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.GetMainSetValue("OP_Mode", CommonExt.enOP_Mode.BridgeGpio_Usage_Trigger_TS2.ToString()).Split(',');
-            var _Tmp_Usage_Trigger_TS1 = UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.GetMainSetValue("OP_Mode", CommonExt.enOP_Mode.BridgeGpio_Usage_Trigger_TS1.ToString()).Split(',');
-            var _Tmp_Usage_Trigger_PN0 = UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.GetMainSetValue("OP_Mode", CommonExt.enOP_Mode.BridgeGpio_Usage_Trigger_PN0.ToString()).Split(',');
+            var _Tmp_Usage_Trigger_TS2 = UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.GetMainSetValue("OP_Mode", CommonExt.enOP_Mode.BridgeGpioTS2.ToString()).Split(',');
+            var _Tmp_Usage_Trigger_TS1 = UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.GetMainSetValue("OP_Mode", CommonExt.enOP_Mode.BridgeGpioTS1.ToString()).Split(',');
+            var _Tmp_Usage_Trigger_PN0 = UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.GetMainSetValue("OP_Mode", CommonExt.enOP_Mode.BridgeGpioPN0.ToString()).Split(',');
 
 
             // Index 0 is set first so each combobox has a selection even when the saved value is
@@ -250,8 +250,8 @@ namespace ITS_Studio
             }
 
             //---Ignore ID
-            uiTextBox_PassDuration.Text = UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.GetMainSetValue("OP_Mode", CommonExt.enOP_Mode.Failure_Ignore_Time.ToString());
-            uiTextBox_FailDuration.Text = UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.GetMainSetValue("OP_Mode", CommonExt.enOP_Mode.Pass_Ignore_Time.ToString());
+            uiTextBox_PassDuration.Text = UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.GetMainSetValue("OP_Mode", CommonExt.enOP_Mode.BridgeGpioPassDuration.ToString());
+            uiTextBox_FailDuration.Text = UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.GetMainSetValue("OP_Mode", CommonExt.enOP_Mode.BridgeGpioFailDuration.ToString());
 
         }
 

@@ -295,7 +295,9 @@ namespace ITS_Studio
 
             {
                 int iTmpIndex = 1;
-                foreach (int iTmpItem in Enum.GetValues(typeof(ReportFileRule)))
+                // The file-rule row has a checkbox for the first rules only (Date, Result,
+                // Barcode); bit n is the checkbox n.
+                for (int iTmpItem = 0; iTmpItem < m_cbReport[iTmpIndex].Length; iTmpItem++)
                 {
                     tmpReportRule = MyTool.SetIntegerSomeBit(tmpReportRule, iTmpItem, m_cbReport[iTmpIndex][iTmpItem].Checked);
                 }

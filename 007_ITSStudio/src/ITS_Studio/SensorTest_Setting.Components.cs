@@ -998,6 +998,8 @@ namespace ITS_Studio
             this.ToolStripMenuItem_Profile.DropDownItems.Add(this.ToolStripMenuItem_SaveAsProfile);
             this.ToolStripMenuItem_Profile.DropDownItems.Add(this.ToolStripMenuItem_CloseProfile);
             this.splitContainer1.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.cb_station_num.Items.AddRange(new object[] { "1", "2", "3", "4", "5" });
+            this.num_PatternDelayTime.Maximum = new decimal(new int[] { 10000, 0, 0, 0 });
             this.splitContainer1.SplitterDistance = 222;
             this.tbSPEC_Settings.Dock = System.Windows.Forms.DockStyle.Fill;
             this.tpSystem.Text = "System";
@@ -1274,6 +1276,10 @@ namespace ITS_Studio
             this.chkEnableHopping.CheckedChanged += new System.EventHandler(this.chkEnableFunction_CheckedChanged);
             this.chkBox_FocusEnter.CheckStateChanged += new System.EventHandler(this.chkBox_FocusEnter_CheckStateChanged);
             this.uitb_autogen_profilename.TextChanged += new System.EventHandler(this.uitb_autogen_profilename_TextChanged);
+            this.cbReportTime.CheckedChanged += new System.EventHandler(this.ReportFile_CheckedChanged);
+            this.cbReportResult.CheckedChanged += new System.EventHandler(this.ReportFile_CheckedChanged);
+            this.cbReportBarcode.CheckedChanged += new System.EventHandler(this.ReportFile_CheckedChanged);
+            this.cbAbsoluteRelativePath.SelectedIndexChanged += new System.EventHandler(this.PathRule_SelectedIndexChanged);
         }
     }
 }

@@ -55,10 +55,12 @@ namespace ITS_Studio
         }
 
         /// <summary>
-        /// One row per test item the profile enables, in test order.
+        /// The sensor test's item table (the tool's DT_SensorTest) and one row per test item the
+        /// profile enables, in test order.
         /// </summary>
         public void TestItem_GridInitial()
         {
+            UI_GBV.mDev[SelectedDev].m_GBV._SensorTestTool_.TestItem_GridInitial_Core();
             dgvTestItem.Rows.Clear();
             foreach (var item in UI_GBV.mDev[SelectedDev].m_GBV._SensorTestTool_.ArrTestResult)
                 if (item.Value.bEnable)
