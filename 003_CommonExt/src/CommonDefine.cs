@@ -1120,7 +1120,6 @@ namespace CommonExt
         Main,
         iTP_SPI_MODE,
         iTP_BL_SPI_MODE,
-        EXCEPT_MP_Mode,
     }
 
     /// <summary>

@@ -163,7 +163,7 @@ namespace ITS_Studio
                                     {
                                         VER = new Version(bProtocalData[0], bProtocalData[1], bProtocalData[2]);
                                     }
-                                    UI_GBV.mDev[m_iSelectedDev].m_GBV.Globe_Multi.m_Method_CMD.Get_HID_Info(FW_MODE.EXCEPT_MP_Mode, VER, out bProtocalData);
+                                    UI_GBV.mDev[m_iSelectedDev].m_GBV.Globe_Multi.m_Method_CMD.Get_HID_Info(FW_MODE.AP_MODE, VER, out bProtocalData);
                                     // Find returns null when there is no PID entry, which would
                                     // throw here. The profile is expected to always contain one.
                                     string strPr = UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.lsMainSetting.Find(x => x.strKey == "PID").strValue;
@@ -309,7 +309,7 @@ namespace ITS_Studio
                         // A device that is not out of MP mode, for example one sitting in the
                         // bootloader, cannot supply panel info, so the rebuild stops with that
                         // error.
-                        if (UI_GBV.mDev[m_iSelectedDev].m_GBV.Globe_Multi._DeviceMain.CheckDevMode_API(FW_MODE.EXCEPT_MP_Mode) == false)
+                        if (UI_GBV.mDev[m_iSelectedDev].m_GBV.Globe_Multi._DeviceMain.CheckDevMode_API(FW_MODE.AP_MODE) == false)
                         {
                             if (StaticVar.g_Lang == enLangTable.LANG_ENGLISH)
                                 strPanelMCUID = Properties.Resources.DevBLMode_EN;
@@ -327,7 +327,7 @@ namespace ITS_Studio
                             {
                                 VER = new Version(bProtocalData[0], bProtocalData[1], bProtocalData[2]);
                             }
-                            UI_GBV.mDev[m_iSelectedDev].m_GBV.Globe_Multi.m_Method_CMD.Get_HID_Info(FW_MODE.EXCEPT_MP_Mode, VER, out bProtocalData);
+                            UI_GBV.mDev[m_iSelectedDev].m_GBV.Globe_Multi.m_Method_CMD.Get_HID_Info(FW_MODE.AP_MODE, VER, out bProtocalData);
 
                             if (bProtocalData != null)
                             {
