@@ -162,7 +162,7 @@ namespace ThirdPartyTools
 
         public void Save_DBG_Log(string strMsg)
         {
-            string path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DBG_Log.txt");
+            string path = Path.Combine(Directory.GetCurrentDirectory(), "DBG_Log.txt");
             lock (this)
                 File.AppendAllText(path, string.Format("[{0:yyyy-MM-dd HH:mm:ss.fff}] {1}\r\n", DateTime.Now, strMsg));
         }
