@@ -157,6 +157,8 @@ namespace FuncMethodCmd
             StaticVar.bSensorTestShowTestDetail = Convert.ToBoolean(strShowDetail);
             int iSequence = 0;
             DataTable_Interchange ParameterBuffer = new DataTable_Interchange();
+            // One row per item the run tests (the settings window checks these items).
+            LocalVariable.VarSenTest_Multi.DT_SensorTest = new DataTable { Columns = { "Test_Name" } };
             if (LocalVariable.VarSenTest_Multi.lsTestItemDefine.Count != 0)
             {
                 // These "<name>_En" entries decide which Boolean enables count as on when
@@ -188,7 +190,7 @@ namespace FuncMethodCmd
                     string strTestName = Judgement.ReturnTestName(item);
                     if (LocalVariable.VarSenTest_Multi.lsTestItemDefine.Exists(x => x.Testitem_Name == strTestName))
                     {
-                        LocalVariable.VarSenTest_Multi.DT_SensorTest.NewRow();
+                        LocalVariable.VarSenTest_Multi.DT_SensorTest.Rows.Add(strTestName);
                         MultiSenTest_VAR.TestControl jCol = LocalVariable.VarSenTest_Multi.lsTestItemDefine.Find(x => x.Testitem_Name == strTestName);
                         // Sequence numbers go only to items that are visible, enabled and defined,
                         // so they run from 0 without gaps in enum order.

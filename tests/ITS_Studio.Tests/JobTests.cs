@@ -180,6 +180,7 @@ namespace ITS_Studio.Tests
             Assert.Equal("3", Key(profile, "Report", "ReportFileRule"));
             Assert.Equal("Reports", Key(profile, "Report", "Path"));
             Assert.Equal("6", Key(profile, "Block_Setting", "Width"));
+            Assert.Equal("True", Key(profile, "Open_Test", "Enable"));
 
             Site.Answering(() => Site.F<UISwitch>(fm, "swShowTestErrorCode").Active = true);
             Site.Click(fm, "ToolStripMenuItem_SaveAsProfile", dir + "Copy.ini");
