@@ -78,10 +78,14 @@ static const char *get(const char *key)
 
 static void save(void)
 {
-    FILE *f = fopen(V.state, "w");
+    /* written aside, then renamed over the state, so a reader never sees it half written */
+    char tmp[sizeof(V.state) + 4];
+    snprintf(tmp, sizeof(tmp), "%s.new", V.state);
+    FILE *f = fopen(tmp, "w");
     if (!f) return;
     for (int i = 0; i < V.nset; i++) fprintf(f, "%s\t%s\n", V.set[i].key, V.set[i].val);
     fclose(f);
+    rename(tmp, V.state);
 }
 
 static void init(void)
