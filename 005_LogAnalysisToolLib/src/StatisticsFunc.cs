@@ -318,7 +318,7 @@ namespace LogAnalysisTool_Lib
                 DateTime time = DateTime.Now;              // Use current time
                 // The timestamp has one-second resolution, and File.Create overwrites, so two runs
                 // in the same second share one file.
-                string savepath = Directory.GetCurrentDirectory() + "\\P2P_Max" + time.ToString("yyyyMMdd_HHmmss") + ".csv";
+                string savepath = Path.Combine(Directory.GetCurrentDirectory(), "P2P_Max" + time.ToString("yyyyMMdd_HHmmss") + ".csv");
                 try
                 {
                     // Create a file to write to.

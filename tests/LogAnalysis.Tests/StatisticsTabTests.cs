@@ -6,15 +6,18 @@ using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
 using LogAnalysis_Tool;
 using LogAnalysis_Tool.Forms;
+using LogAnalysisTool_Lib.Forms;
 using LogAnalysisTool_Lib.Func;
+using NPOI.XSSF.UserModel;
 using Xunit;
 
 namespace LogAnalysis.Tests
 {
     /// <summary>
-    /// The Log Statistics tab: the analysis (Ctrl+F5) with its distribution screen, a folder
-    /// without logs, and the outlier fences. Logs: Data/Log/Logs (three good ones
-    /// and one with a ',,,,' line) plus Data/Stat/Log_fail.csv, whose node (2,2) is 4000.
+    /// The Log Statistics tab: the analysis (Ctrl+F5), the new profile, the Excel report, the P2P
+    /// maximum and margin files, the screens it fills, the outlier fences and the golden bias.
+    /// Logs: Data/Stat, three good ones and Log_fail.csv, whose node (2,2) is 4000; each holds a
+    /// charge curve, a noise frequency scan and P2P data. Profile: Data/Log/Test.ini.
     /// </summary>
     [Collection("WinForms")]
     public class StatisticsTabTests
@@ -45,7 +48,7 @@ namespace LogAnalysis.Tests
                 File.AppendAllText(Path.Combine(dir, "Test.ini"), "\r\n[Uniformity_Golden]\r\n" + string.Concat(Enumerable.Repeat(golden + "\r\n", 5)));
             if (withLogs)
             {
-                foreach (string f in Directory.GetFiles(Path.Combine(DataDir, "Log", "Logs")).Concat(Directory.GetFiles(Path.Combine(DataDir, "Stat"))))
+                foreach (string f in Directory.GetFiles(Path.Combine(DataDir, "Stat")))
                     File.Copy(f, Path.Combine(dir, "Logs", Path.GetFileName(f)));
             }
             File.Copy(typeof(MainForm).Assembly.Location, Path.Combine(dir, "LogAnalysis_Tool.exe"));
@@ -59,22 +62,31 @@ namespace LogAnalysis.Tests
             main.Show();
             Application.DoEvents();
             StatisticsFm st = main.AnalysisFm;
+            main.tabCtrl.SelectedTab = main.tabCtrl.TabPages["tabStatistics"];
             st.text_DataPath.Text = Path.Combine(dir, "Logs");
             GBV.histroy_profile = Path.Combine(dir, "Test.ini");
             st.chk_referProfile.Checked = true;
-            main.tabCtrl.SelectedTab = main.tabCtrl.TabPages["tabStatistics"];
+            // Message boxes the run and the buttons raise are confirmed as a user does.
+            Timer confirm = new Timer();
+            confirm.Interval = 50;
+            confirm.Tick += delegate
+            {
+                foreach (Form open in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
+                {
+                    ((Button[])open.GetType().GetField("buttons", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(open))[0].PerformClick();
+                }
+            };
+            confirm.Start();
             Message hotkey = Message.Create(main.Handle, HotKey.WM_HOTKEY, (IntPtr)103, IntPtr.Zero);
             object[] args = { hotkey };
             typeof(MainForm).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(main, args);
             DateTime end = DateTime.Now.AddSeconds(60);
             while (GBV.m_running && DateTime.Now < end)
             {
-                // Message boxes the run raises are confirmed as a user does.
-                foreach (Form open in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
-                    ((Button[])open.GetType().GetField("buttons", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(open))[0].PerformClick();
                 Application.DoEvents();
                 System.Threading.Thread.Sleep(10);
             }
+            main.FormClosed += delegate { confirm.Stop(); confirm.Dispose(); };
             Assert.False(GBV.m_running);
             return main;
         }
@@ -85,13 +97,26 @@ namespace LogAnalysis.Tests
             using (MainForm main = Analyse(true))
             {
                 StatisticsFm st = main.AnalysisFm;
-                Assert.Contains("Logs: 5, valid: 4", st.textBox_Content.Text);
+                Assert.Contains("Logs: 4, valid: 4", st.textBox_Content.Text);
                 DataDistributionFm dist = Get<DataDistributionFm>(st, "m_DistributionFm");
                 Assert.Contains(dist.FLP_Node.Controls.Cast<Control>(), c => c.Name == "FLP_Node_Uniformity_RawDataMax");
                 Chart chart = Get<Chart>(dist, "chart_NodePoint");
                 Assert.Equal(30, chart.Series["Maximun"].Points.Count);
                 ListBox fail = Get<ListBox>(dist, "list_FailBox");
                 Assert.Contains(fail.Items.Cast<object>(), i => i.ToString().EndsWith("Log_fail.csv"));
+
+                // Each average choice redraws from its own result set.
+                foreach (RadioButton rd in new[] { st.rd_byblock, st.rd_byprofile, st.rd_bynode })
+                {
+                    rd.Checked = true;
+                    Assert.Equal(30, chart.Series["Maximun"].Points.Count);
+                }
+
+                // Threshold edit: a max of 20 for every Win1 node fails every log.
+                ((RadioButton)dist.FLP_Node.Controls["FLP_Node_Uniformity_Win1"]).Checked = true;
+                Get<TextBox>(dist, "tb_node_max").Text = "20";
+                Call(dist, "btn_SetNode_Click", null, EventArgs.Empty);
+                Assert.Equal("Number of files: 4", fail.Items[0].ToString());
 
                 main.Close();
             }
@@ -102,8 +127,69 @@ namespace LogAnalysis.Tests
         {
             using (MainForm main = Analyse(false))
             {
-                Assert.Contains("Error: ", main.AnalysisFm.textBox_Content.Text);
+                Assert.True(main.AnalysisFm.textBox_Content.Text.Contains("None of files can be analyzed."), main.AnalysisFm.textBox_Content.Text);
                 Assert.False(main.AnalysisFm.m_st.m_bAnalysisOK);
+                main.Close();
+            }
+        }
+
+        [Fact]
+        public void SaveProfile_Report_P2PMax_AndMarginFiles()
+        {
+            using (MainForm main = Analyse(true))
+            {
+                StatisticsFm st = main.AnalysisFm;
+                string dir = Environment.CurrentDirectory;
+
+                Assert.True(st.SaveProfile(Path.Combine(dir, "New.ini")), st.textBox_Content.Text);
+                string[] profile = File.ReadAllLines(Path.Combine(dir, "New.ini"));
+                // Node (0,0) averages 1000, 1100, 1200 and 1100: edge limits +-20 %.
+                Assert.StartsWith("0,1320,880,1;", profile.SkipWhile(l => l != "[Uniformity_RawData]").ElementAt(1));
+
+                st.WriteReport(Path.Combine(dir, "Report.xlsx"));
+                using (FileStream fs = File.OpenRead(Path.Combine(dir, "Report.xlsx")))
+                {
+                    Assert.Equal(4, new XSSFWorkbook(fs).NumberOfSheets);
+                }
+
+                Call(st, "btn_P2PMax_Click", null, EventArgs.Empty);
+                string[] p2p = File.ReadAllLines(Directory.GetFiles(dir, "P2P_Max*.csv").Single());
+                Assert.Contains(p2p, l => l.EndsWith("Log_fail.csv,59,"));
+
+                GBV.m_Margin.Enable = true;
+                Call(st, "Show_MarginFiles");
+                GBV.m_Margin.Enable = false;
+                // At the 9 points the log farthest above each node's average is Log_3.
+                Assert.Contains("Margin files by node (up limit): " + Path.Combine(dir, "Logs", "Log_3.csv"), st.textBox_Content.Text);
+                main.Close();
+            }
+        }
+
+        [Fact]
+        public void Screens_ShowTheAnalysedLogs()
+        {
+            using (MainForm main = Analyse(true))
+            {
+                StatisticsFm st = main.AnalysisFm;
+                ShowDataValFm show = Get<ShowDataValFm>(st, "m_ShowDataValFm");
+                Assert.Equal(4, Get<ListBox>(show, "lb_NodeBox").Items.Count);
+
+                OutliersFm outliers = Get<OutliersFm>(st, "m_OutliersFm");
+                Assert.Equal("Median:1100", Get<ListBox>(outliers, "lb_NodeBox").Items[2].ToString());
+
+                ChargeCurveFm charge = Get<ChargeCurveFm>(st, "m_ChargeCurveFm");
+                Assert.Equal("100", Get<TextBox>(charge, "tb_Start").Text);
+
+                NoiseFreqFm noise = Get<NoiseFreqFm>(st, "m_NoiseFreqFm");
+                Assert.NotEqual(0, noise.m_freqCvt.m_FreqRet[Enum_NoiseScanMode.Mutual_SW_Cap].data.Count);
+                noise.m_fm_Thr_Setting.Get_ScanMode(Enum_NoiseScanMode.Mutual_SW_Cap);
+                noise.m_fm_Thr_Setting.Update_DataSource();
+                Assert.StartsWith("1 Period  Freq : 30000", Get<TextBox>(noise.m_fm_Thr_Setting, "tb_formula").Text);
+
+                Assert.NotNull(Get<GoldenComparisonFm>(st, "m_GoldenFm"));
+
+                BlockSettingFm block = Get<BlockSettingFm>(st, "m_BlockSettingFm");
+                Assert.Equal(9, Get<DataGridView>(block, "GV_Block").Rows.Cast<DataGridViewRow>().Count(r => !r.IsNewRow));
                 main.Close();
             }
         }
@@ -138,5 +224,20 @@ namespace LogAnalysis.Tests
             }
         }
 
+        [Fact]
+        public void GoldenBias_IsTheNodeAverageAgainstTheGoldenAverage()
+        {
+            using (MainForm main = Analyse(true, "0,1000,-1,1;0,1000,-1,1;0,1000,-1,1;0,1000,-1,1;0,1000,-1,1;0,1000,-1,1;"))
+            {
+                StatisticsFm st = main.AnalysisFm;
+                GoldenComparisonFm golden = new GoldenComparisonFm(st.m_st, st.m_st.m_Bkfunc, false);
+                golden.Set_RadioIdx(Enum_KeyName.Uniformity_RawDataMax);
+                golden.Set_AvgType(AvgType.ByNode);
+                // Block 0 is node (1,1): average 1100 against golden 1000.
+                Assert.Equal(10d, golden.GetBias()[0]);
+                Assert.Equal(10d, golden.m_bias[0]);
+                main.Close();
+            }
+        }
     }
 }

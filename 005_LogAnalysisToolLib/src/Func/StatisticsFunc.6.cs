@@ -352,7 +352,8 @@ namespace LogAnalysisTool_Lib.Func
                     // FindIndex returns -1 if the item is not listed, and indexing with -1 then
                     // throws.
                     int data_set_idx = GBV.m_TestItemName[Enum_Section.Uniformity_Test].FindIndex(x => x.key_idx == enum_type);
-                    if (GBV.m_TestItemName[Enum_Section.Uniformity_Test][data_set_idx].data_exist == true)
+                    // As in GetDataAnalysis_Ret, v3 ICs have no block statistics for the diff items.
+                    if (GBV.m_TestItemName[Enum_Section.Uniformity_Test][data_set_idx].data_exist == true && (enum_type == Enum_KeyName.Uniformity_RawDataMax || !GBV.m_is_v3))
                     {
                         m_Bkfunc.Calc_BlockAvg(enum_type, m_Res_NodeInfo_beforeOutlier[enum_type], m_Res_byNode_beforeOutlier[enum_type], ref m_Res_byBlock_beforeOutlier);
 

@@ -374,6 +374,13 @@ namespace LogAnalysis_Tool.Forms
                 return;
             }
             GBV.GenTestItemInfo(m_st.m_loginfo_db[m_st.m_loginfo_db_id].iChannelX, m_st.m_loginfo_db[m_st.m_loginfo_db_id].iChannelY);
+            // No EDID, sensor, FW or PID filter: every log of the chosen group is read.
+            string err_file = "";
+            if (!m_st.CheckLogContent(ref err_file, "", "", "", ""))
+            {
+                ShowLog("Error: " + EnumTool_LAT.GetEnumDescription(m_st.m_error_condition) + " " + err_file);
+                return;
+            }
             m_st.m_OLfunc.Do_Outliers(ref m_st.m_AllLogs);
             m_st.m_bAnalysisOK = m_st.GetDataAnalysis_Ret();
             int valid = 0;
@@ -387,6 +394,7 @@ namespace LogAnalysis_Tool.Forms
             UpdataFileCount(Enum_KeyName.Uniformity_RawDataMax);
             if (!m_st.m_bAnalysisOK)
                 return;
+            m_st.Get_Data_Befor_Outlier();
             Update_SubForms();
             progressBar.Value = (int)Enum_StatisticsFormProcessBarNum.ChartUpdate;
         }
