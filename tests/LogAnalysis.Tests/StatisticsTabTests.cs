@@ -127,7 +127,7 @@ namespace LogAnalysis.Tests
         {
             using (MainForm main = Analyse(false))
             {
-                Assert.True(main.AnalysisFm.textBox_Content.Text.Contains("None of files can be analyzed."), main.AnalysisFm.textBox_Content.Text);
+                Assert.Contains("Error: The matched log was not found.", main.AnalysisFm.textBox_Content.Text);
                 Assert.False(main.AnalysisFm.m_st.m_bAnalysisOK);
                 main.Close();
             }
