@@ -467,6 +467,7 @@ namespace FuncMethodCmd
                             {
                                 //strHexAddr +16 = FW Protect Version 
                                 CodeBlock_Bank.FW_Ver = string.Format("V{0:X02}.{1:X02}.{2:X02}.{3:X02}", byteData[3], byteData[2], byteData[1], byteData[0]);
+                                LocalVariable.VarUpgrade_Multi.HEX_Panel_Info.FwVer = new byte[] { byteData[3], byteData[2], byteData[1], byteData[0] };
                             }
                         }
                         else if (SectorCountsForOneAddr == (LocalVariable.VarUpgrade_Multi.HEX_Panel_Info.iHexInfo_StartAddr - iModulo_Value)) //For Memory Mapping data
@@ -538,6 +539,7 @@ namespace FuncMethodCmd
                             // In the unaligned path the firmware version is read from mapping
                             // bytes 16..19, the same offset (+16) the aligned path uses.
                             CodeBlock_Bank.FW_Ver = string.Format("V{0:X02}.{1:X02}.{2:X02}.{3:X02}", MappingData[19], MappingData[18], MappingData[17], MappingData[16]);
+                            LocalVariable.VarUpgrade_Multi.HEX_Panel_Info.FwVer = new byte[] { MappingData[19], MappingData[18], MappingData[17], MappingData[16] };
                             // Reading whole lines can collect more than iMemoryMapping_Size bytes.
                             // The extra iModulo_Value bytes at the end are cut off so the mapping
                             // is exactly 128 bytes.

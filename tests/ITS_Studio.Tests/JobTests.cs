@@ -194,6 +194,36 @@ namespace ITS_Studio.Tests
         }
 
         [Fact]
+        public void SensorTestSettings_FirmwareHex_ItsCrcComparedWithTheDevice_Saved()
+        {
+            string dir = Site.NewRunFolder();
+            string profile = dir + "Profile.ini";
+            File.AppendAllText(profile, "[FW_Verify]\r\nEnable=True\r\n");
+            File.Copy(Path.Combine(Site.DataDir, "fw_07000002.hex"), dir + "fw_07000002.hex");
+            // The tool's own hex decoding (the CommonFlow stand-in refuses the native one).
+            Directory.CreateDirectory(dir + "NoFwUpgradeCommonFlow");
+            ITS_Tool main = Site.StartMainWindow(profile);
+            SensorTest_Setting fm = null;
+            Site.Answering(() => { fm = main.LoadSensorTestSetting(); fm.Show(); Application.DoEvents(); });
+            TreeView tree = Site.F<TreeView>(fm, "treeView_MainSettings");
+            Site.Answering(() => tree.SelectedNode = tree.Nodes[1].Nodes.Cast<TreeNode>().First(n => n.Text == "FW_Verify"));
+            Assert.Equal("tpUpgrade", Site.F<TabControl>(fm, "tbSPEC_Settings").SelectedTab.Name);
+
+            Site.Click(fm, "btnFWPath", dir + "fw_07000002.hex");
+            RichTextBox info = Site.F<RichTextBox>(fm, "richTextBox_FW_Info");
+            // The hex file's block CRCs beside the device's (the stand-in's flash was never written).
+            Assert.Contains("Hex Block_0 : 0x2403", info.Text);
+            Assert.Contains("Hex Block_1 : 0x01AF", info.Text);
+            info.Clear();
+            Site.Click(fm, "btn_CaptureFW_CRC");
+            Assert.Contains("Device Block_0 : 0x0000", info.Text);
+
+            Site.Click(fm, "ToolStripMenuItem_SaveProfile");
+            Assert.Equal("fw_07000002.hex", Key(profile, "FW_Verify", "Path"));
+            Assert.Equal("False", Key(profile, "FW_Verify", "FW_CheckOnly"));
+        }
+
+        [Fact]
         public void SensorTestSettings_UniformityEditor_ShowsTheProfilesBlockLayout()
         {
             string dir = Site.NewRunFolder();

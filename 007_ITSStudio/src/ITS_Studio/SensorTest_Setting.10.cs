@@ -351,10 +351,12 @@ namespace ITS_Studio
                             switch (strLine.ShowType)
                             {
                                 case enSPECShowType.NoShow:
+                                case enSPECShowType.Checkbox:
                                     ATE_Profile.IniWriteValue(TestItem, strLine.Name, strLine.bTestEn.ToString());
                                     break;
                                 case enSPECShowType.TextBox:
                                 case enSPECShowType.TextBox_Side_By_Side:
+                                case enSPECShowType.Min_Only:
                                     SpecValue = strLine.dtValue.Rows[0][0].ToString();
 
                                     if (strLine.Format == enSPECFormat.ENUM)

@@ -276,7 +276,7 @@ namespace ITS_Studio
                 bool bFileNotMatched = CompareICandHex_CRC(UI_GBV.mDev[m_iSelectedDev].LocalVariable.Var_Multi.DevPanelInfo?.VerifyCode != null, true, code_mcu, (objSender == btnFWPath) ? false : true);
 
                 // Update FW_Info by Hex
-                UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.UpdateHexInfo(strPath, (objSender == btnFWPath) ? false : true);
+                UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.UpdateHexInfo(strPath, (objSender == btnFWPath) ? true : false);
 
                 // For P3 upgrade firmware, a CRC16 of zero in block 1 is taken as a build with no
                 // data flash, so a warning is shown. CodeBlock must have at least two entries

@@ -247,7 +247,7 @@ namespace FuncMethodCmd.V6
 
                 switch (item)
                 {
-                    case INI_Name_FW_Verify.VerifyCode_Profile:
+                    case INI_Name_FW_Verify.Master_CRC:
                         // Verify codes and block counts are only meaningful above protocol AP_602.
                         // Below that the fields are blanked, so stale values are not shown.
                         if (LocalVariable.Var_Multi.Protocol_VerNum > Ver.AP_602)
@@ -357,13 +357,13 @@ namespace FuncMethodCmd.V6
                         case INI_Name_FW_Verify.ConfigVer:
                             ArrTestResult[TestItemNameDefine.enUpgrade].SPEC[iSPEC_Item_index].dtValue.Rows[0][0] = string.Format("{0}", string.Join(".", LocalVariable.VarUpgrade_Multi.HEX_Panel_Info.FwVer.Select(x => x.ToString("X2")).ToArray()));
                             break;
-                        case INI_Name_FW_Verify.FilePath:
+                        case INI_Name_FW_Verify.Path:
                             // The path is stored relative to the tool directory so profiles stay
                             // portable. The absolute path is kept separately for the upgrade step.
                             ArrTestResult[TestItemNameDefine.enUpgrade].SPEC[iSPEC_Item_index].dtValue.Rows[0][0] = MyTool.GetRelativePath(ITS_Directory.Tool_CurrentDirectory, HexPath);
                             LocalVariable.VarUpgrade_Multi.strFilePath = HexPath;
                             break;
-                        case INI_Name_FW_Verify.VerifyCode_Profile:
+                        case INI_Name_FW_Verify.Master_CRC:
                             ArrTestResult[TestItemNameDefine.enUpgrade].SPEC[iSPEC_Item_index].dtValue.Rows[0][0] = string.Format("{0}", string.Join(",", DevVerifyCode));
                             break;
                         case INI_Name_FW_Verify.ICNum_Profile:
@@ -917,13 +917,13 @@ namespace FuncMethodCmd.V6
             }
             NowTestitem.IsReportNull = Enumerable.Repeat<bool>(true, NowTestitem.iResultCnts).ToList();
 
-            AddTestItemAttributes(ref NowTestitem.SPEC, INI_Name_FW_Verify.Enable_IC_FW_Upgrade, false, "", enSPECShowType.Combo, enSPECFormat.Combo, enSPECVisible.InSideVisible, 0, 0);
-            AddTestItemAttributes(ref NowTestitem.SPEC, INI_Name_FW_Verify.FW_Fixed, false, "", enSPECShowType.Combo, enSPECFormat.Combo, enSPECVisible.OutSideVisible, 0, 0);
+            AddTestItemAttributes(ref NowTestitem.SPEC, INI_Name_FW_Verify.Force_Upgrade, false, "", enSPECShowType.Checkbox, enSPECFormat._Bool, enSPECVisible.InSideVisible, 0, 0);
+            AddTestItemAttributes(ref NowTestitem.SPEC, INI_Name_FW_Verify.FW_CheckOnly, false, "", enSPECShowType.Checkbox, enSPECFormat._Bool, enSPECVisible.OutSideVisible, 0, 0);
             AddTestItemAttributes(ref NowTestitem.SPEC, INI_Name_FW_Verify.VerifyCode_from_DeviceHex, false, "", enSPECShowType.Combo, enSPECFormat.Combo, enSPECVisible.Default, 0, 0);
             AddTestItemAttributes(ref NowTestitem.SPEC, INI_Name_FW_Verify.IC_CheckedConrinueMode, "0", "{0}", enSPECShowType.Min_Only, enSPECFormat._Hex, enSPECVisible.Default, int.MaxValue, int.MinValue);
             AddTestItemAttributes(ref NowTestitem.SPEC, INI_Name_FW_Verify.Update, false, "", enSPECShowType.Combo, enSPECFormat.Combo, enSPECVisible.Default, 0, 0);
-            AddTestItemAttributes(ref NowTestitem.SPEC, INI_Name_FW_Verify.FilePath, "", "{0}", enSPECShowType.Min_Only, enSPECFormat._String, enSPECVisible.OutSideVisible, 0, 0);
-            AddTestItemAttributes(ref NowTestitem.SPEC, INI_Name_FW_Verify.VerifyCode_Profile, "0", "{0:X}", enSPECShowType.Min_Only, enSPECFormat._Hex, enSPECVisible.InSideVisible, int.MaxValue, int.MinValue);
+            AddTestItemAttributes(ref NowTestitem.SPEC, INI_Name_FW_Verify.Path, "", "{0}", enSPECShowType.Min_Only, enSPECFormat._String, enSPECVisible.OutSideVisible, 0, 0);
+            AddTestItemAttributes(ref NowTestitem.SPEC, INI_Name_FW_Verify.Master_CRC, "0", "{0:X}", enSPECShowType.Min_Only, enSPECFormat._Hex, enSPECVisible.InSideVisible, int.MaxValue, int.MinValue);
             AddTestItemAttributes(ref NowTestitem.SPEC, INI_Name_FW_Verify.IC_VerifyCode, "0", "{0:X}", enSPECShowType.Min_Only, enSPECFormat._Hex, enSPECVisible.InSideVisible, int.MaxValue, int.MinValue);
             AddTestItemAttributes(ref NowTestitem.SPEC, INI_Name_FW_Verify.ICNum_Profile, "0", "{0}", enSPECShowType.Min_Only, enSPECFormat.Integer, enSPECVisible.Default, int.MaxValue, int.MinValue);
             AddTestItemAttributes(ref NowTestitem.SPEC, INI_Name_FW_Verify.IC_FW_Version, "0", "{0}", enSPECShowType.Min_Only, enSPECFormat.Integer, enSPECVisible.Default, int.MaxValue, int.MinValue);
@@ -996,12 +996,12 @@ namespace FuncMethodCmd.V6
 
             // Profile verify codes are comma-separated hex text. Empty pieces from trailing commas
             // are dropped so the count matches the device block count.
-            List<string> owns = LoadINI_Value(TestItemNameDefine.enUpgrade, INI_Name_FW_Verify.VerifyCode_Profile).dtValue.Rows[0][0].ToString()
+            List<string> owns = LoadINI_Value(TestItemNameDefine.enUpgrade, INI_Name_FW_Verify.Master_CRC).dtValue.Rows[0][0].ToString()
                 .Split(',').ToList();
 
             owns.RemoveAll(delegate (string s) { return string.IsNullOrEmpty(s); });
 
-            bool IsFWFixed = LoadINI_Value(TestItemNameDefine.enUpgrade, INI_Name_FW_Verify.FW_Fixed).bTestEn;
+            bool IsFWFixed = LoadINI_Value(TestItemNameDefine.enUpgrade, INI_Name_FW_Verify.FW_CheckOnly).bTestEn;
 
             // An upgrade run always takes the fixed-firmware path, whatever the profile says.
             if (type == FunType.Upgrade)
@@ -1232,7 +1232,7 @@ namespace FuncMethodCmd.V6
             {
                 string strMessage = "";
 
-                string s = LoadINI_Value(TestItemNameDefine.enUpgrade, INI_Name_FW_Verify.FilePath).dtValue.Rows[0][0].ToString();
+                string s = LoadINI_Value(TestItemNameDefine.enUpgrade, INI_Name_FW_Verify.Path).dtValue.Rows[0][0].ToString();
                 // Relative profile paths are resolved against the tool directory, matching how
                 // UpdateHexInfo stored them.
                 if (!Path.IsPathRooted(s))
@@ -1247,7 +1247,7 @@ namespace FuncMethodCmd.V6
                 else
                 {
                     strMessage = "";
-                    bool isWriteProtect = LoadINI_Value(TestItemNameDefine.enUpgrade, INI_Name_FW_Verify.Enable_IC_FW_Upgrade).bTestEn;
+                    bool isWriteProtect = LoadINI_Value(TestItemNameDefine.enUpgrade, INI_Name_FW_Verify.Force_Upgrade).bTestEn;
                     int iRet = m_GBV_globe._FWUpgrade_.UpgradeAction_API(ref strMessage, isWriteProtect, IsFWFixed);
                     // An upgrade counts as failed on a negative return, or when either message
                     // carries "Upgrade Fail". The failure is logged, not added to iFailCnts, and
