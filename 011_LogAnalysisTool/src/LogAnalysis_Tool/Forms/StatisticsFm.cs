@@ -100,7 +100,6 @@ namespace LogAnalysis_Tool.Forms
             inPanel.Controls.Add(this);
             text_DataPath.Text = logPath;
             chk_referProfile.Checked = GBV.m_AssignProfile;
-            GBV.StatisticsFormHandle = this.Handle;
             m_st.GetDefaultProfileName();
             this.Show();
 
@@ -353,6 +352,9 @@ namespace LogAnalysis_Tool.Forms
             if (GBV.m_AssignProfile)
                 m_st.update_blk_thr_def(GBV.m_PF_Thr);
 
+            // The window handle is taken here, once the page is shown: Mono makes a window for
+            // a form on a hidden page a top-level one and gives the page's form another handle.
+            GBV.StatisticsFormHandle = this.Handle;
             GBV.m_running = true;
             btn_Run.Enabled = false;
             textBox_Content.Clear();
