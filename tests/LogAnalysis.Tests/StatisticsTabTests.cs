@@ -178,7 +178,7 @@ namespace LogAnalysis.Tests
                 Assert.Equal("Median:1100", Get<ListBox>(outliers, "lb_NodeBox").Items[2].ToString());
 
                 ChargeCurveFm charge = Get<ChargeCurveFm>(st, "m_ChargeCurveFm");
-                Assert.Equal("100", Get<TextBox>(charge, "tb_Start").Text);
+                Assert.Equal(new[] { "100", "50", "300" }, new[] { "tb_Start", "tb_Step", "tb_End" }.Select(t => Get<TextBox>(charge, t).Text));
 
                 NoiseFreqFm noise = Get<NoiseFreqFm>(st, "m_NoiseFreqFm");
                 Assert.NotEqual(0, noise.m_freqCvt.m_FreqRet[Enum_NoiseScanMode.Mutual_SW_Cap].data.Count);
@@ -190,6 +190,43 @@ namespace LogAnalysis.Tests
 
                 BlockSettingFm block = Get<BlockSettingFm>(st, "m_BlockSettingFm");
                 Assert.Equal(9, Get<DataGridView>(block, "GV_Block").Rows.Cast<DataGridViewRow>().Count(r => !r.IsNewRow));
+                main.Close();
+            }
+        }
+
+        [Fact]
+        public void BlockEditor_ModifiesABlock_AndStationSetsTheDefaults()
+        {
+            using (MainForm main = Analyse(true))
+            {
+                BlockSettingFm block = Get<BlockSettingFm>(main.AnalysisFm, "m_BlockSettingFm");
+                DataGridView gv = Get<DataGridView>(block, "GV_Block");
+                // Block 4 (the centre) gets 18 % limits through the block dialog.
+                block.m_GV_RowIdx = 4;
+                Timer answer = new Timer();
+                answer.Interval = 50;
+                answer.Tick += delegate
+                {
+                    foreach (Form open in Application.OpenForms.Cast<Form>().ToList())
+                    {
+                        if (open is UC_BlockFm)
+                        {
+                            Get<TextBox>(open, "tb_max").Text = "18%";
+                            Get<TextBox>(open, "tb_min").Text = "18%";
+                            Get<Button>(open, "btn_set").PerformClick();
+                        }
+                        else if (open is SelectStationFm)
+                            Get<Button>(open, "btn_st4").PerformClick();
+                    }
+                };
+                answer.Start();
+                Call(block, "btn_modify_Click", null, EventArgs.Empty);
+                Assert.Equal("18%", gv.Rows[4].Cells[3].Value.ToString());
+
+                Call(block, "btn_station_Click", null, EventArgs.Empty);
+                answer.Stop();
+                answer.Dispose();
+                Assert.Equal(new[] { "20%", "25%" }, new[] { GBV.m_blk_thr_def.unimax, GBV.m_blk_thr_def.unimax_e });
                 main.Close();
             }
         }
