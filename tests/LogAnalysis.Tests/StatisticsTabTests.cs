@@ -105,6 +105,15 @@ namespace LogAnalysis.Tests
                 ListBox fail = Get<ListBox>(dist, "list_FailBox");
                 Assert.Contains(fail.Items.Cast<object>(), i => i.ToString().EndsWith("Log_fail.csv"));
 
+                // Ctrl+C on the fail list copies the log into the collect folder.
+                string collect = Path.Combine(Environment.CurrentDirectory, "Collect");
+                Directory.CreateDirectory(collect);
+                GBV.m_files_collection_path = collect;
+                Get<TabControl>(dist, "tabPage").SelectedTab = Get<TabPage>(dist, "tabPage_FailFileList");
+                fail.SelectedIndex = fail.Items.Cast<object>().ToList().FindIndex(i => i.ToString().EndsWith("Log_fail.csv"));
+                Call(dist, "CtrlCToolStripMenuItem_Click", null, EventArgs.Empty);
+                Assert.True(File.Exists(Path.Combine(collect, "Log_fail.csv")));
+
                 // Each average choice redraws from its own result set.
                 foreach (RadioButton rd in new[] { st.rd_byblock, st.rd_byprofile, st.rd_bynode })
                 {

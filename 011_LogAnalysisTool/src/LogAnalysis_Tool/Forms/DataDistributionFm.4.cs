@@ -114,7 +114,7 @@ namespace LogAnalysis_Tool.Forms
                     tmp[_tmpADD-1] = tmp[_tmpADD-1].TrimStart().TrimEnd();
                     key = m_st.m_AllLogs.FirstOrDefault(x => x.Value.fn.TrimStart().TrimEnd() == tmp[_tmpADD-1]).Key;
                     tmp[_tmpADD - 1] = Path.GetFileName(tmp[_tmpADD - 1]);
-                    File.Copy(key, GBV.m_files_collection_path + "\\" + tmp[_tmpADD - 1], true);
+                    File.Copy(key, Path.Combine(GBV.m_files_collection_path, tmp[_tmpADD - 1]), true);
                 }
             }
 
@@ -166,11 +166,11 @@ namespace LogAnalysis_Tool.Forms
                         
                         // File.Move in .NET 4.0 throws when the target exists, so an older file of
                         // the same name is deleted first.
-                        if (File.Exists(GBV.m_files_collection_path + "\\" + tmp[_tmpADD - 1]) == true)
+                        if (File.Exists(Path.Combine(GBV.m_files_collection_path, tmp[_tmpADD - 1])) == true)
                         { 
-                            File.Delete(GBV.m_files_collection_path + "\\" + tmp[_tmpADD - 1]); 
+                            File.Delete(Path.Combine(GBV.m_files_collection_path, tmp[_tmpADD - 1])); 
                         }
-                        File.Move(key, GBV.m_files_collection_path + "\\" + tmp[_tmpADD - 1]);
+                        File.Move(key, Path.Combine(GBV.m_files_collection_path, tmp[_tmpADD - 1]));
                         
                         tmpList.Add(_strDataInfo);
                     }

@@ -1046,7 +1046,7 @@ namespace LogAnalysis_Tool.Forms
 					split[split.Length - 1] = Path.GetFileName(split[split.Length - 1]);
 					// Files are copied flat into one folder, so same-named files from different
 					// folders overwrite each other.
-					File.Copy(key.ToString(), GBV.m_files_collection_path + "\\" + split[split.Length - 1], true);
+					File.Copy(key.ToString(), Path.Combine(GBV.m_files_collection_path, split[split.Length - 1]), true);
 				}
 			}
 		}
@@ -1097,9 +1097,9 @@ namespace LogAnalysis_Tool.Forms
 						split[split.Length - 1] = Path.GetFileName(split[split.Length - 1]);
 						// The existing target is deleted first because File.Move throws when the
 						// destination exists.
-						if (File.Exists(GBV.m_files_collection_path + "\\" + split[split.Length - 1]))
-							File.Delete(GBV.m_files_collection_path + "\\" + split[split.Length - 1]);
-						File.Move(key.ToString(), GBV.m_files_collection_path + "\\" + split[split.Length - 1]);
+						if (File.Exists(Path.Combine(GBV.m_files_collection_path, split[split.Length - 1])))
+							File.Delete(Path.Combine(GBV.m_files_collection_path, split[split.Length - 1]));
+						File.Move(key.ToString(), Path.Combine(GBV.m_files_collection_path, split[split.Length - 1]));
 						delete_fileList.Add(s);
 					}
 				}

@@ -62,6 +62,7 @@ namespace LogAnalysis_Tool.Forms
         private Button btn_SaveProfile;
         private Button btn_Report;
         private Button btn_P2PMax;
+        private Button btn_CollectPath;
         private ProgressBar progressBar;
         private TabPage tab_Distribution;
         private TabPage tab_ShowData;
@@ -298,6 +299,18 @@ namespace LogAnalysis_Tool.Forms
         /// <summary>
         /// Writes P2P_Max&lt;time&gt;.csv, the largest P2P value of each log, in the working folder.
         /// </summary>
+        /// <summary>
+        /// The folder that Ctrl+C / Ctrl+X on the file lists copy or move logs into.
+        /// </summary>
+        private void btn_CollectPath_Click(object sender, EventArgs e)
+        {
+            FolderBrowserDialog dlg = new FolderBrowserDialog();
+            if (dlg.ShowDialog() != DialogResult.OK)
+                return;
+            GBV.m_files_collection_path = dlg.SelectedPath;
+            ShowLog("Collect logs to " + dlg.SelectedPath);
+        }
+
         private void btn_P2PMax_Click(object sender, EventArgs e)
         {
             m_st.Get_P2P_Max();
@@ -542,6 +555,7 @@ namespace LogAnalysis_Tool.Forms
             this.btn_SaveProfile = new Button();
             this.btn_Report = new Button();
             this.btn_P2PMax = new Button();
+            this.btn_CollectPath = new Button();
             this.progressBar = new ProgressBar();
             this.tab_Distribution = new TabPage();
             this.tab_ShowData = new TabPage();
@@ -609,6 +623,14 @@ namespace LogAnalysis_Tool.Forms
             this.btn_P2PMax.Text = "P2P Max";
             this.btn_P2PMax.Click += new EventHandler(this.btn_P2PMax_Click);
             // 
+            // btn_CollectPath
+            // 
+            this.btn_CollectPath.Location = new Point(1046, 34);
+            this.btn_CollectPath.Name = "btn_CollectPath";
+            this.btn_CollectPath.Size = new Size(160, 26);
+            this.btn_CollectPath.Text = "Collect Folder...";
+            this.btn_CollectPath.Click += new EventHandler(this.btn_CollectPath_Click);
+            // 
             // progressBar
             // 
             this.progressBar.Location = new Point(1046, 8);
@@ -666,7 +688,7 @@ namespace LogAnalysis_Tool.Forms
             // 
             // panel_top
             // 
-            this.panel_top.Controls.AddRange(new Control[] { this.lb_path, this.text_DataPath, this.btn_AddPath, this.btn_Run, this.chk_referProfile, this.chk_recursive, this.chk_descenting, this.panel_avg, this.lb_FileCount, this.btn_SaveProfile, this.btn_Report, this.btn_P2PMax, this.progressBar });
+            this.panel_top.Controls.AddRange(new Control[] { this.lb_path, this.text_DataPath, this.btn_AddPath, this.btn_Run, this.chk_referProfile, this.chk_recursive, this.chk_descenting, this.panel_avg, this.lb_FileCount, this.btn_SaveProfile, this.btn_Report, this.btn_P2PMax, this.btn_CollectPath, this.progressBar });
             this.panel_top.Dock = DockStyle.Top;
             this.panel_top.Height = 68;
             this.panel_top.Name = "panel_top";
