@@ -1146,10 +1146,6 @@ namespace CommonExt
         Y_LK,
         X_DIFF,
         Y_DIFF,
-        TX_SHORT_VALUE,
-        TX_SHORT_RATIO,
-        RX_SHORT_VALUE,
-        RX_SHORT_RATIO,
         RecvY,
         TransY,
         RecvX,
@@ -1164,10 +1160,6 @@ namespace CommonExt
         SHORT_Y1,
         Xshort,
         Yshort,
-        ShortX_1,
-        ShortY_1,
-        X_TX_RX,
-        Y_TX_RX,
     }
 
     /// <summary>
@@ -1195,8 +1187,6 @@ namespace CommonExt
         [Description("1D Y軸少一條")]     Y_Avg_VerticalAxis = 0x00100000,      
         [Description("2D X軸少一條，需要Golden做處理")]    X_Delta_Golden = 0x01000000,      
         [Description("2D Y軸少一條，需要Golden做處理")]    Y_Delta_Golden = 0x10000000,
-        [System.ComponentModel.Description("ShortTest")]
-        ShortTest,
         [System.ComponentModel.Description("Normal")]
         Normal,
         [System.ComponentModel.Description("FreqScan_Avg")]
@@ -1215,8 +1205,6 @@ namespace CommonExt
         RawData_1D,
         [System.ComponentModel.Description("Avg_1D")]
         Avg_1D,
-        [System.ComponentModel.Description("Report_RawData_AA")]
-        Report_RawData_AA,
         [System.ComponentModel.Description("Report_P2P")]
         Report_P2P,
         [System.ComponentModel.Description("Report_RTX_Curve_Vertify_Percent")]

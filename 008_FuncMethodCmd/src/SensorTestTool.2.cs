@@ -352,7 +352,7 @@ namespace FuncMethodCmd
                         break;
                     case TestItemNameDefine.enShortTest:
                         _RawDataSaveCondition.Add(RawDataJudgeCondition.RawDataSave_Time);
-                        RawDataSaveFormat.Add(Report_RawDataFormat.ShortTest);
+                        RawDataSaveFormat.Add(Report_RawDataFormat.Rep_SHT_Data);
                         break;
                     case TestItemNameDefine.enOpenTest:
                         _RawDataSaveCondition.Add(RawDataJudgeCondition.RawDataSave_Manually);

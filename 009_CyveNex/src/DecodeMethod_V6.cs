@@ -243,23 +243,23 @@ namespace CyveNex
                 if (operationName == V6_CDC_MODE_Define.CDC_Type_Mutual.Mutual_Key)
                 {
 
-                    // The short value lists must already exist. Key values are appended to the TX
+                    // The short value lists must already exist. Key values are appended to the X
                     // list, not written in place, so repeated frames grow it.
                     if (this.LocalVariable.VarCDCTool_Multi.Dic_ShortValue.Count == 0)
                         return false;
 
                     for (int i = 0; i < this.LocalVariable.Var_Multi.DevPanelInfo.iKeyAmounts; i++)
                     {
-                        this.LocalVariable.VarCDCTool_Multi.Dic_ShortValue[SHORT_NAME.TX_SHORT_VALUE].ListArray.Add(this.LocalVariable.VarCDCTool_Multi.MutualKey[i]);
+                        this.LocalVariable.VarCDCTool_Multi.Dic_ShortValue[SHORT_NAME.X_SLK].ListArray.Add(this.LocalVariable.VarCDCTool_Multi.MutualKey[i]);
                     }
 
                     int iHEX;
 
-                    // The RX entry comes from the last two bytes of the range: End - 1 is the low
+                    // The Y entry comes from the last two bytes of the range: End - 1 is the low
                     // byte and End is the high byte.
                     iHEX = InBuffer[iRangee_End] << 8 | InBuffer[iRangee_End - 1];
 
-                    this.LocalVariable.VarCDCTool_Multi.Dic_ShortValue[SHORT_NAME.RX_SHORT_VALUE].ListArray.Add(iHEX);
+                    this.LocalVariable.VarCDCTool_Multi.Dic_ShortValue[SHORT_NAME.Y_SLK].ListArray.Add(iHEX);
                 }
             }
             else if (strCDC_Type == enCDC_DecodeType.SELF_XY_KEY.ToString())
@@ -304,7 +304,7 @@ namespace CyveNex
                 {
                     switch (item)
                     {
-                        case SHORT_NAME.TX_SHORT_VALUE:
+                        case SHORT_NAME.X_SLK:
                             // The list is cleared before filling, so each frame replaces the
                             // previous short values instead of adding to them.
                             this.LocalVariable.VarCDCTool_Multi.Dic_ShortValue[item].ListArray.Clear();
@@ -313,7 +313,7 @@ namespace CyveNex
                                 this.LocalVariable.VarCDCTool_Multi.Dic_ShortValue[item].ListArray.Add(realReadData[i] | (realReadData[i + 1] << 8));
                             }
                             break;
-                        case SHORT_NAME.TX_SHORT_RATIO:
+                        case SHORT_NAME.X_LK:
                             this.LocalVariable.VarCDCTool_Multi.Dic_ShortValue[item].ListArray.Clear();
                             this.LocalVariable.VarCDCTool_Multi.Dic_ShortValue[item].ListArray.AddRange(Enumerable.Repeat(0, iTotleLen).ToArray());
                             break;
@@ -328,14 +328,14 @@ namespace CyveNex
                 {
                     switch (item)
                     {
-                        case SHORT_NAME.RX_SHORT_VALUE:
+                        case SHORT_NAME.Y_SLK:
                             this.LocalVariable.VarCDCTool_Multi.Dic_ShortValue[item].ListArray.Clear();
                             for (int i = 0; i < iTotleLen; i += 2)
                             {
                                 this.LocalVariable.VarCDCTool_Multi.Dic_ShortValue[item].ListArray.Add(realReadData[i] | (realReadData[i + 1] << 8));
                             }
                             break;
-                        case SHORT_NAME.RX_SHORT_RATIO:
+                        case SHORT_NAME.Y_LK:
                             this.LocalVariable.VarCDCTool_Multi.Dic_ShortValue[item].ListArray.Clear();
                             this.LocalVariable.VarCDCTool_Multi.Dic_ShortValue[item].ListArray.AddRange(Enumerable.Repeat(0, iTotleLen).ToArray());
                             break;
@@ -357,14 +357,14 @@ namespace CyveNex
                 {
                     switch (item)
                     {
-                        case SHORT_NAME.TX_SHORT_VALUE:
+                        case SHORT_NAME.X_SLK:
                             this.LocalVariable.VarCDCTool_Multi.Dic_ShortValue[item].ListArray.Clear();
                             for (int i = 0; i < iTotleLen; i += 2)
                             {
                                 this.LocalVariable.VarCDCTool_Multi.Dic_ShortValue[item].ListArray.Add(InBuffer[i] | (InBuffer[i + 1] << 8));
                             }
                             break;
-                        case SHORT_NAME.TX_SHORT_RATIO:
+                        case SHORT_NAME.X_LK:
                             this.LocalVariable.VarCDCTool_Multi.Dic_ShortValue[item].ListArray.Clear();
                             this.LocalVariable.VarCDCTool_Multi.Dic_ShortValue[item].ListArray.AddRange(Enumerable.Repeat(0, iTotleLen).ToArray());
                             break;
@@ -379,14 +379,14 @@ namespace CyveNex
                 {
                     switch (item)
                     {
-                        case SHORT_NAME.RX_SHORT_VALUE:
+                        case SHORT_NAME.Y_SLK:
                             this.LocalVariable.VarCDCTool_Multi.Dic_ShortValue[item].ListArray.Clear();
                             for (int i = 0; i < iTotleLen; i += 2)
                             {
                                 this.LocalVariable.VarCDCTool_Multi.Dic_ShortValue[item].ListArray.Add(InBuffer[i] | (InBuffer[i + 1] << 8));
                             }
                             break;
-                        case SHORT_NAME.RX_SHORT_RATIO:
+                        case SHORT_NAME.Y_LK:
                             this.LocalVariable.VarCDCTool_Multi.Dic_ShortValue[item].ListArray.Clear();
                             this.LocalVariable.VarCDCTool_Multi.Dic_ShortValue[item].ListArray.AddRange(Enumerable.Repeat(0, iTotleLen).ToArray());
                             break;
@@ -473,7 +473,7 @@ namespace CyveNex
 
                     for (int i = 0; i < this.LocalVariable.Var_Multi.DevPanelInfo.iKeyAmounts; i++)
                     {
-                        this.LocalVariable.VarCDCTool_Multi.Dic_ShortValue[SHORT_NAME.TX_SHORT_VALUE].ListArray.Add(this.LocalVariable.VarCDCTool_Multi.MutualKey[i]);
+                        this.LocalVariable.VarCDCTool_Multi.Dic_ShortValue[SHORT_NAME.X_SLK].ListArray.Add(this.LocalVariable.VarCDCTool_Multi.MutualKey[i]);
                     }
 
                     int iHEX;
@@ -482,7 +482,7 @@ namespace CyveNex
                     // first.
                     iHEX = (int)(InBuffer[readLen - 1] << 8 | InBuffer[readLen - 2]);
 
-                    this.LocalVariable.VarCDCTool_Multi.Dic_ShortValue[SHORT_NAME.RX_SHORT_VALUE].ListArray.Add(iHEX);
+                    this.LocalVariable.VarCDCTool_Multi.Dic_ShortValue[SHORT_NAME.Y_SLK].ListArray.Add(iHEX);
                 }
             }
             else if (cmd == enCDC_DecodeType.SELF_XY_KEY.ToString())

@@ -184,6 +184,9 @@ namespace ITS_Console.Tests
             Assert.Contains("Sensor test: PASS", output);
             string report = Directory.GetFiles(m_Program.Dir, "Report_PASS.csv", SearchOption.AllDirectories).Single();
             Assert.Contains("[IC_Verify],PASS", File.ReadAllText(report));
+            // The short test's channel values, read in the short CDC mode, are in the report.
+            Assert.Contains("[Short_Test],PASS\nX_SLK,(X_000)", File.ReadAllText(report));
+            Assert.Contains("\nY_SLK,(X_000)", File.ReadAllText(report));
 
             File.WriteAllText(Path.Combine(m_Program.Dir, "Profile_Other.ini"), File.ReadAllText(profile).Replace("ILI2901", "ILI2511"));
             Assert.Equal((int)ErrorCodes.ITS_ERR_SENSOR_TEST_FAIL, m_Program.Run(out output, "/sensortest=Profile_Other.ini"));

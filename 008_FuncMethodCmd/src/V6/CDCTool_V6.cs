@@ -77,21 +77,21 @@ namespace FuncMethodCmd.V6
         {
 
             // An empty X list returns false before anything is added.
-            if (LocalVariable.VarCDCTool_Multi.Dic_ShortValue[CommonExt.SHORT_NAME.ShortX_1].ListArray.Count == 0)
+            if (LocalVariable.VarCDCTool_Multi.Dic_ShortValue[CommonExt.SHORT_NAME.X_SLK].ListArray.Count == 0)
             {
                 return false;
             }
 
-            X_DIFF_Array.AddRange(from x in LocalVariable.VarCDCTool_Multi.Dic_ShortValue[CommonExt.SHORT_NAME.ShortX_1].ListArray select (double)x);
+            X_DIFF_Array.AddRange(from x in LocalVariable.VarCDCTool_Multi.Dic_ShortValue[CommonExt.SHORT_NAME.X_SLK].ListArray select (double)x);
 
             // If X was filled but Y is empty, this returns false with X_DIFF_Array already
             // extended. Callers must not treat the lists as untouched.
-            if (LocalVariable.VarCDCTool_Multi.Dic_ShortValue[CommonExt.SHORT_NAME.ShortY_1].ListArray.Count == 0)
+            if (LocalVariable.VarCDCTool_Multi.Dic_ShortValue[CommonExt.SHORT_NAME.Y_SLK].ListArray.Count == 0)
             {
                 return false;
             }
 
-            Y_DIFF_Array.AddRange(from x in LocalVariable.VarCDCTool_Multi.Dic_ShortValue[CommonExt.SHORT_NAME.ShortY_1].ListArray select (double)x);
+            Y_DIFF_Array.AddRange(from x in LocalVariable.VarCDCTool_Multi.Dic_ShortValue[CommonExt.SHORT_NAME.Y_SLK].ListArray select (double)x);
 
             return true;
 
@@ -110,28 +110,28 @@ namespace FuncMethodCmd.V6
             switch (_ShortDataFormat)
             {
                 case CommonExt.enShortDataFormat.PHY_ADDR:
-                    if (_SHORT_NAME == CommonExt.SHORT_NAME.ShortX_1)
+                    if (_SHORT_NAME == CommonExt.SHORT_NAME.X_SLK)
                     {
-                        ret_Ary = LocalVariable.VarCDCTool_Multi.Dic_ShortValue[CommonExt.SHORT_NAME.ShortX_1].ListArray.Select(x => (double)x).ToList();
+                        ret_Ary = LocalVariable.VarCDCTool_Multi.Dic_ShortValue[CommonExt.SHORT_NAME.X_SLK].ListArray.Select(x => (double)x).ToList();
                     }
-                    if (_SHORT_NAME == CommonExt.SHORT_NAME.ShortY_1)
+                    if (_SHORT_NAME == CommonExt.SHORT_NAME.Y_SLK)
                     {
-                        ret_Ary = LocalVariable.VarCDCTool_Multi.Dic_ShortValue[CommonExt.SHORT_NAME.ShortY_1].ListArray.Select(x => (double)x).ToList();
+                        ret_Ary = LocalVariable.VarCDCTool_Multi.Dic_ShortValue[CommonExt.SHORT_NAME.Y_SLK].ListArray.Select(x => (double)x).ToList();
                     }
                     break;
                 case CommonExt.enShortDataFormat.IIR_Readable:
-                    if (_SHORT_NAME == CommonExt.SHORT_NAME.ShortX_1)
+                    if (_SHORT_NAME == CommonExt.SHORT_NAME.X_SLK)
                     {
-                        List<double> source = LocalVariable.VarCDCTool_Multi.Dic_ShortValue[CommonExt.SHORT_NAME.ShortX_1].ListArray.Select(x => (double)x).ToList();
+                        List<double> source = LocalVariable.VarCDCTool_Multi.Dic_ShortValue[CommonExt.SHORT_NAME.X_SLK].ListArray.Select(x => (double)x).ToList();
 
                         foreach (double d in source)
                         {
                             ret_Ary.Add(this.ConvertRes(INI, SectorName, d));
                         }
                     }
-                    if (_SHORT_NAME == CommonExt.SHORT_NAME.ShortY_1)
+                    if (_SHORT_NAME == CommonExt.SHORT_NAME.Y_SLK)
                     {
-                        List<double> source = LocalVariable.VarCDCTool_Multi.Dic_ShortValue[CommonExt.SHORT_NAME.ShortY_1].ListArray.Select(x => (double)x).ToList();
+                        List<double> source = LocalVariable.VarCDCTool_Multi.Dic_ShortValue[CommonExt.SHORT_NAME.Y_SLK].ListArray.Select(x => (double)x).ToList();
 
                         foreach (double d in source)
                         {

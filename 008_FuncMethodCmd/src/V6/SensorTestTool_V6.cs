@@ -124,7 +124,7 @@ namespace FuncMethodCmd.V6
                         break;
                     case TestItemNameDefine.enShortTest:
                         lsAction.Add(RawDataJudgeCondition.OpenTest_SetFreq_TX_InUse);
-                        lsReportAction.Add(Report_RawDataFormat.Report_RawData_AA);
+                        lsReportAction.Add(Report_RawDataFormat.Rep_SHT_Data);
                         break;
                     case TestItemNameDefine.RTX_Curve_Vertify:
                         lsAction.Add(RawDataJudgeCondition.RTX_Curve_CheckRotate);
@@ -1865,11 +1865,11 @@ namespace FuncMethodCmd.V6
                     List<string> ReportData_xy_ResultData = new List<string>();
                     ReportData_xy_ResultData.Add(
                         ReportData_ResultData.Find(x =>
-                        x.Contains(SHORT_NAME.X_TX_RX.ToString()))
+                        x.Contains(SHORT_NAME.X_SLK.ToString()))
                     );
                     ReportData_xy_ResultData.Add(
                         ReportData_ResultData.Find(x =>
-                        x.Contains(SHORT_NAME.Y_TX_RX.ToString()))
+                        x.Contains(SHORT_NAME.Y_SLK.ToString()))
                     );
 
                     TmpDataReportObj = SetReportShortData(ReportData_xy_ResultData,
@@ -2081,11 +2081,11 @@ namespace FuncMethodCmd.V6
         {
             outAllDataBuffer = new List<List<SHORT_STRUCT>>();
             object CTContain = (object)new List<V6_CDC_MODE_Define.CDC_Contain>();
-            // CDC contents are initialised, then the mutual raw type is selected by its enum
+            // CDC contents are initialised, then the short type is selected by its enum
             // position. The list order must follow the CDC_Type_Mutual order.
             m_GBV_globe._CDCTool_.CDC_Contain_Init(ref CTContain, false);
 
-            LocalVariable.VarCDCTool_Multi.V6_NowSelect_CDC = ((List<V6_CDC_MODE_Define.CDC_Contain>)CTContain)[EnumTool.GetEnumIndex(V6_CDC_MODE_Define.CDC_Type_Mutual.Mutual_Raw)];
+            LocalVariable.VarCDCTool_Multi.V6_NowSelect_CDC = ((List<V6_CDC_MODE_Define.CDC_Contain>)CTContain)[EnumTool.GetEnumIndex(V6_CDC_MODE_Define.CDC_Type_Mutual.Short)];
 
             INI_Tool GetIni = new INI_Tool(LocalVariable.VarSenTest_Multi.strProfileAbsolutePath);
 
@@ -2120,13 +2120,13 @@ namespace FuncMethodCmd.V6
                         NowTestitem.DT_FramDataArr[i].Rows[0][iX] = string.Format("X_{0:d}", iX + 1);
                         // An empty channel list counts one failure and stops filling that axis,
                         // but the frame is still added to the buffer.
-                        if (LocalVariable.VarCDCTool_Multi.Dic_ShortValue[SHORT_NAME.X_TX_RX].ListArray.Count == 0)
+                        if (LocalVariable.VarCDCTool_Multi.Dic_ShortValue[SHORT_NAME.X_SLK].ListArray.Count == 0)
                         {
                             NowTestitem.iFailCnts = NowTestitem.iFailCnts + 1;
                             break;
                         }
 
-                        int iData = LocalVariable.VarCDCTool_Multi.Dic_ShortValue[SHORT_NAME.X_TX_RX].ListArray[iX];
+                        int iData = LocalVariable.VarCDCTool_Multi.Dic_ShortValue[SHORT_NAME.X_SLK].ListArray[iX];
                         NowTestitem.DT_FramDataArr[i].Rows[1][iX] = iData.ToString();
 
                         if (StaticVar.bReportShowResistance)
@@ -2140,12 +2140,12 @@ namespace FuncMethodCmd.V6
                     for (int iY = 0; iY < LocalVariable.Var_Multi.DevPanelInfo.iAA_Y; ++iY)
                     {
                         NowTestitem.DT_FramDataArr[i].Rows[3][iY] = string.Format("Y_{0:d}", iY + 1);
-                        if (LocalVariable.VarCDCTool_Multi.Dic_ShortValue[SHORT_NAME.Y_TX_RX].ListArray.Count == 0)
+                        if (LocalVariable.VarCDCTool_Multi.Dic_ShortValue[SHORT_NAME.Y_SLK].ListArray.Count == 0)
                         {
                             NowTestitem.iFailCnts = NowTestitem.iFailCnts + 1;
                             break;
                         }
-                        int iData = LocalVariable.VarCDCTool_Multi.Dic_ShortValue[SHORT_NAME.Y_TX_RX].ListArray[iY];
+                        int iData = LocalVariable.VarCDCTool_Multi.Dic_ShortValue[SHORT_NAME.Y_SLK].ListArray[iY];
                         NowTestitem.DT_FramDataArr[i].Rows[4][iY] = iData.ToString();
 
                         if (StaticVar.bReportShowResistance)
@@ -2221,7 +2221,7 @@ namespace FuncMethodCmd.V6
 
 
                 //get 判斷Node結果OriData
-                if (string.Equals(itemName, SHORT_NAME.X_TX_RX.ToString()) || string.Equals(itemName, SHORT_NAME.Y_TX_RX.ToString()))
+                if (string.Equals(itemName, SHORT_NAME.X_SLK.ToString()) || string.Equals(itemName, SHORT_NAME.Y_SLK.ToString()))
                 {
                     int index = 0;
                     foreach (string strTmp in lsTmpStr)
@@ -2231,7 +2231,7 @@ namespace FuncMethodCmd.V6
                         {
                             isFail = true;
                         }
-                        if (string.Equals(itemName, SHORT_NAME.X_TX_RX.ToString()))
+                        if (string.Equals(itemName, SHORT_NAME.X_SLK.ToString()))
                         {
                             // Values beyond the node array length throw. A report must not list
                             // more channels than the panel and key sizes allow.
@@ -2258,12 +2258,12 @@ namespace FuncMethodCmd.V6
                 }
                 for (int i = 0; i < LocalVariable.Var_Multi.DevPanelInfo.iAA_Y; ++i)
                 {
-                    if (LocalVariable.VarCDCTool_Multi.Dic_ShortValue[SHORT_NAME.Y_TX_RX].ListArray.Count == 0)
+                    if (LocalVariable.VarCDCTool_Multi.Dic_ShortValue[SHORT_NAME.Y_SLK].ListArray.Count == 0)
                     {
                         ReturnMsg += "\r\nTX Raw data is null";
                         return false;
                     }
-                    int TmpValue = LocalVariable.VarCDCTool_Multi.Dic_ShortValue[SHORT_NAME.Y_TX_RX].ListArray[i];
+                    int TmpValue = LocalVariable.VarCDCTool_Multi.Dic_ShortValue[SHORT_NAME.Y_SLK].ListArray[i];
                     // Buff keeps the peak value per channel across calls. Its Key is set true the
                     // first time a peak reaches the limit and stays true after that. Buff must
                     // have one entry per channel.
@@ -2291,12 +2291,12 @@ namespace FuncMethodCmd.V6
                 }
                 for (int i = 0; i < LocalVariable.Var_Multi.DevPanelInfo.iAA_X; ++i)
                 {
-                    if (LocalVariable.VarCDCTool_Multi.Dic_ShortValue[SHORT_NAME.X_TX_RX].ListArray.Count == 0)
+                    if (LocalVariable.VarCDCTool_Multi.Dic_ShortValue[SHORT_NAME.X_SLK].ListArray.Count == 0)
                     {
                         ReturnMsg += "\r\nRX Raw data is null";
                         return false;
                     }
-                    int TmpValue = LocalVariable.VarCDCTool_Multi.Dic_ShortValue[SHORT_NAME.X_TX_RX].ListArray[i];
+                    int TmpValue = LocalVariable.VarCDCTool_Multi.Dic_ShortValue[SHORT_NAME.X_SLK].ListArray[i];
                     if (TmpValue > Buff[i].Value)
                     {
                         Buff[i] = new KeyValuePair<bool, int>(Buff[i].Key, Buff[i].Value);
