@@ -36,6 +36,8 @@ static struct {
     void (*gc_wbarrier_set_arrayref)(MonoObject *, void *, MonoObject *);
     void *(*enter_gc_unsafe)(void **);
     void (*exit_gc_unsafe)(void *, void **);
+    void *(*enter_gc_safe)(void **);
+    void (*exit_gc_safe)(void *, void **);
 } api;
 static int api_ok = -1;
 static pthread_once_t once = PTHREAD_ONCE_INIT;
@@ -65,6 +67,8 @@ static void load_api(void)
     L(gc_wbarrier_set_arrayref, "mono_gc_wbarrier_set_arrayref");
     L(enter_gc_unsafe, "mono_threads_enter_gc_unsafe_region");
     L(exit_gc_unsafe, "mono_threads_exit_gc_unsafe_region");
+    L(enter_gc_safe, "mono_threads_enter_gc_safe_region");
+    L(exit_gc_safe, "mono_threads_exit_gc_safe_region");
 #undef L
     api_ok = 1;
 }
@@ -103,6 +107,17 @@ void *mb_enter(void **stackdata)
 void mb_leave(void *cookie, void **stackdata)
 {
     if (api_ok == 1) api.exit_gc_unsafe(cookie, stackdata);
+}
+
+/* A thread of the stand-in's own, attached by mb_ready, waits outside the runtime in between. */
+void *mb_wait_enter(void **stackdata)
+{
+    return api_ok == 1 ? api.enter_gc_safe(stackdata) : NULL;
+}
+
+void mb_wait_leave(void *cookie, void **stackdata)
+{
+    if (api_ok == 1) api.exit_gc_safe(cookie, stackdata);
 }
 
 MonoClass *mb_class(const char *image, const char *ns, const char *name)

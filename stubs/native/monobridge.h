@@ -15,6 +15,9 @@ int mb_ready(void);
  * cookie, on the same stack. */
 void *mb_enter(void **stackdata);
 void mb_leave(void *cookie, void **stackdata);
+/* Around the waits of a thread of the stand-in's own that mb_ready has attached. */
+void *mb_wait_enter(void **stackdata);
+void mb_wait_leave(void *cookie, void **stackdata);
 MonoClass *mb_class(const char *image, const char *ns, const char *name);
 /* desc like "Control:FromHandle(intptr)" searched in klass. */
 MonoMethod *mb_method(MonoClass *klass, const char *desc);

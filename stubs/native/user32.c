@@ -3,8 +3,8 @@
  * procedure on the window's thread and waits for it (Control.Invoke over XplatUI.SendMessage),
  * PostMessage queues the message (XplatUI.PostMessage). Window rectangles go through the
  * Control / XplatUI of the window; display queries read the X display and the monitors' EDID.
- * Global hotkeys and Windows hooks do not exist here: RegisterHotKey and SetWindowsHookEx
- * report failure, which the callers handle. */
+ * Global hot keys are grabbed on the X display and posted as WM_HOTKEY. Windows hooks do not
+ * exist here: SetWindowsHookEx reports failure, which the callers handle. */
 #define _GNU_SOURCE
 #include <stdio.h>
 #include <stdlib.h>
@@ -13,6 +13,8 @@
 #include <errno.h>
 #include <dlfcn.h>
 #include <glob.h>
+#include <pthread.h>
+#include <unistd.h>
 #include "monobridge.h"
 
 #define EXPORT __attribute__((visibility("default")))
@@ -116,18 +118,124 @@ static int move_window(intptr_t h, int x, int y, int w, int hgt, int repaint)
 
 EXPORT int MoveWindow(intptr_t h, int x, int y, int w, int hgt, int repaint) IN_MONO(int, move_window(h, x, y, w, hgt, repaint))
 
+/* Global hot keys: grabbed on the X display's root window through a connection of the stand-in's
+ * own; a thread watches it and posts WM_HOTKEY (wParam id, lParam vk << 16 | modifiers) to the
+ * window that registered the key, as Windows does. Keys: F1-F24, A-Z, 0-9. */
+#define WM_HOTKEY 0x0312
+#define X_KEYPRESS 2
+#define X_GRABMODEASYNC 1
+#define X_LOCKS ((1u << 1) | (1u << 4))        /* CapsLock, NumLock: ignored */
+
+typedef struct { int type; unsigned long serial; int send_event; void *display; unsigned long window, root, subwindow, time;
+                 int x, y, x_root, y_root; unsigned state, keycode; int same_screen; } XKeyEv;
+typedef union { int type; XKeyEv key; long pad[24]; } XEv;
+
+static struct {
+    pthread_mutex_t lock;
+    void *d;
+    unsigned long root;
+    int n;
+    struct { intptr_t h; int id; unsigned mods, vk, state; int code; } k[32];
+    int (*grab)(void *, int, unsigned, unsigned long, int, int, int);
+    int (*ungrab)(void *, int, unsigned, unsigned long);
+    int (*pending)(void *);
+    int (*next)(void *, XEv *);
+    int (*flush)(void *);
+} hk = { .lock = PTHREAD_MUTEX_INITIALIZER };
+
+static void *hotkey_thread(void *arg)
+{
+    (void)arg;
+    void *st, *ck;
+    mb_ready();                                          /* attach this thread to the runtime */
+    ck = mb_wait_enter(&st);
+    for (;;) {
+        XEv ev;
+        int got = 0;
+        pthread_mutex_lock(&hk.lock);
+        if (hk.pending(hk.d) > 0) { hk.next(hk.d, &ev); got = ev.type == X_KEYPRESS; }
+        intptr_t h = 0;
+        int id = 0;
+        unsigned lparam = 0;
+        for (int i = 0; got && i < hk.n; i++)
+            if (hk.k[i].code == (int)ev.key.keycode && hk.k[i].state == (ev.key.state & ~X_LOCKS)) {
+                h = hk.k[i].h; id = hk.k[i].id; lparam = hk.k[i].vk << 16 | hk.k[i].mods;
+            }
+        pthread_mutex_unlock(&hk.lock);
+        if (h) {
+            mb_wait_leave(ck, &st);
+            post_message(h, WM_HOTKEY, id, lparam);
+            ck = mb_wait_enter(&st);
+        }
+        else if (!got)
+            usleep(20000);
+    }
+    return NULL;
+}
+
+static int hotkey_open(void)
+{
+    if (hk.d) return 1;
+    void *x = dlopen("libX11.so.6", RTLD_NOW);
+    if (!x) return 0;
+    void *(*open)(const char *) = dlsym(x, "XOpenDisplay");
+    unsigned long (*root)(void *) = dlsym(x, "XDefaultRootWindow");
+    *(void **)&hk.grab = dlsym(x, "XGrabKey");
+    *(void **)&hk.ungrab = dlsym(x, "XUngrabKey");
+    *(void **)&hk.pending = dlsym(x, "XPending");
+    *(void **)&hk.next = dlsym(x, "XNextEvent");
+    *(void **)&hk.flush = dlsym(x, "XFlush");
+    if (!open || !root || !hk.grab || !hk.ungrab || !hk.pending || !hk.next || !hk.flush || !(hk.d = open(NULL))) return 0;
+    hk.root = root(hk.d);
+    pthread_t t;
+    pthread_create(&t, NULL, hotkey_thread, NULL);
+    pthread_detach(t);
+    return 1;
+}
+
+static void hotkey_grab(int i, int on)
+{
+    static const unsigned locks[] = { 0, 1u << 1, 1u << 4, X_LOCKS };
+    for (int j = 0; j < 4; j++)
+        if (on) hk.grab(hk.d, hk.k[i].code, hk.k[i].state | locks[j], hk.root, 0, X_GRABMODEASYNC, X_GRABMODEASYNC);
+        else hk.ungrab(hk.d, hk.k[i].code, hk.k[i].state | locks[j], hk.root);
+    hk.flush(hk.d);
+}
+
 EXPORT int RegisterHotKey(intptr_t h, int id, unsigned mods, unsigned vk)
 {
-    (void)h; (void)id; (void)mods; (void)vk;
-    errno = ERROR_CALL_NOT_IMPLEMENTED;
-    return 0;
+    unsigned long sym = vk >= 0x70 && vk <= 0x87 ? 0xFFBE + (vk - 0x70)          /* F1..F24 */
+                      : vk >= 'A' && vk <= 'Z' ? 'a' + (vk - 'A')
+                      : vk >= '0' && vk <= '9' ? vk : 0;
+    pthread_mutex_lock(&hk.lock);
+    int ok = sym && hk.n < 32 && hotkey_open();
+    if (ok) {
+        void *x = dlopen("libX11.so.6", RTLD_NOW);
+        int (*code)(void *, unsigned long) = dlsym(x, "XKeysymToKeycode");
+        int i = hk.n++;
+        hk.k[i].h = h; hk.k[i].id = id; hk.k[i].mods = mods; hk.k[i].vk = vk;
+        hk.k[i].code = code(hk.d, sym);
+        hk.k[i].state = (mods & 1 ? 1u << 3 : 0) | (mods & 2 ? 1u << 2 : 0) | (mods & 4 ? 1u : 0) | (mods & 8 ? 1u << 6 : 0);
+        hotkey_grab(i, 1);
+    }
+    pthread_mutex_unlock(&hk.lock);
+    if (!ok) errno = ERROR_CALL_NOT_IMPLEMENTED;
+    return ok;
 }
 
 EXPORT int UnregisterHotKey(intptr_t h, int id)
 {
-    (void)h; (void)id;
-    errno = ERROR_CALL_NOT_IMPLEMENTED;
-    return 0;
+    int found = 0;
+    pthread_mutex_lock(&hk.lock);
+    for (int i = 0; i < hk.n; i++)
+        if (hk.k[i].h == h && hk.k[i].id == id) {
+            hotkey_grab(i, 0);
+            hk.k[i] = hk.k[--hk.n];
+            found = 1;
+            break;
+        }
+    pthread_mutex_unlock(&hk.lock);
+    return found;
 }
 
 EXPORT intptr_t SetWindowsHookExA(int id, void *proc, intptr_t inst, int thread) { (void)id; (void)proc; (void)inst; (void)thread; errno = ERROR_CALL_NOT_IMPLEMENTED; return 0; }
