@@ -224,6 +224,26 @@ namespace ITS_Studio.Tests
         }
 
         [Fact]
+        public void SensorTestSettings_ShortTestGrid_ShowsTheSpecValues()
+        {
+            string dir = Site.NewRunFolder();
+            File.AppendAllText(dir + "Profile.ini", "[Short_Test]\r\nEnable=True\r\n");
+            ITS_Tool main = Site.StartMainWindow(dir + "Profile.ini");
+            SensorTest_Setting fm = null;
+            Site.Answering(() => { fm = main.LoadSensorTestSetting(); fm.Show(); Application.DoEvents(); });
+            Site.Answering(() => typeof(SensorTest_Setting).GetMethod("ShowSpecOnUI", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(fm, new object[] { TestItemNameDefine.enShortTest }));
+            DataGridView grid = Site.F<DataGridView>(fm, "dgvShortTestSPEC");
+            Assert.Equal("tpShortTest", Site.F<TabControl>(fm, "tbSPEC_Settings").SelectedTab.Name);
+            // The visible specs with their values; the hidden ones stay out of the grid.
+            Assert.Equal("BOTH_Skip", grid.Rows[0].Cells[0].Value);
+            Assert.Equal(0.0, grid.Rows[0].Cells[1].Value);
+            Assert.DoesNotContain(grid.Rows.Cast<DataGridViewRow>(), r => "S_Threshold".Equals(r.Cells[0].Value));
+            // Selecting a value shows its hint.
+            grid.CurrentCell = grid.Rows[0].Cells[1];
+            Assert.Contains("Max_Threshold", Site.F<RichTextBox>(fm, "richTextBox_Short_Hint").Text);
+        }
+
+        [Fact]
         public void SensorTestSettings_UniformityEditor_ShowsTheProfilesBlockLayout()
         {
             string dir = Site.NewRunFolder();
