@@ -77,10 +77,6 @@ namespace LogAnalysis_Tool.Forms
             inPanel.Controls.Add(this);
             text_DataPath.Text = logPath;
             this.Show();
-            // Leaving top level gives the form and its panels new window handles, so the stored
-            // handles are taken again.
-            GBV.CDCFormHandle = this.Handle;
-            GBV.CDC_Wait_Handle = this.panel_Wait.Handle;
         }
 
         private void OnShow_PleaseWait(ref Message msg)
@@ -216,6 +212,11 @@ namespace LogAnalysis_Tool.Forms
 
         private void btn_Import_Click(object sender, EventArgs e)
         {
+            // Leaving top level gave the form and its panels new window handles; they are taken
+            // here, once the page is shown (Mono makes a window made on a hidden page a top-level
+            // one).
+            GBV.CDCFormHandle = this.Handle;
+            GBV.CDC_Wait_Handle = this.panel_Wait.Handle;
             //---------------------reset node view
             tabControl1.SelectTab(this.tabShowLog);
             Init(true);
