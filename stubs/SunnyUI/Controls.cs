@@ -20,18 +20,11 @@ namespace Sunny.UI
         Color RectHoverColor { get; set; }
         Color RectPressColor { get; set; }
         Color RectSelectedColor { get; set; }
-        Color FillDisableColor { get; set; }
-        Color RectDisableColor { get; set; }
-        Color ForeDisableColor { get; set; }
-        Color ForeHoverColor { get; set; }
-        Color ForePressColor { get; set; }
-        Color ForeSelectedColor { get; set; }
         ContentAlignment TextAlignment { get; set; }
         string TagString { get; set; }
         int Radius { get; set; }
         int Symbol { get; set; }
         Color SymbolColor { get; set; }
-        int SymbolSize { get; set; }
     }
 
     /// <summary>Style members of Sunny's user-control base (cast to by the designer code).</summary>
@@ -55,18 +48,11 @@ namespace Sunny.UI
         public Color RectHoverColor { get; set; }
         public Color RectPressColor { get; set; }
         public Color RectSelectedColor { get; set; }
-        public Color FillDisableColor { get; set; }
-        public Color RectDisableColor { get; set; }
-        public Color ForeDisableColor { get; set; }
-        public Color ForeHoverColor { get; set; }
-        public Color ForePressColor { get; set; }
-        public Color ForeSelectedColor { get; set; }
         public ContentAlignment TextAlignment { get; set; }
         public string TagString { get; set; }
         public int Radius { get; set; }
         public int Symbol { get; set; }
         public Color SymbolColor { get; set; }
-        public int SymbolSize { get; set; }
     }
 
     public class UILine : Label, UIControl
@@ -83,18 +69,11 @@ namespace Sunny.UI
         public Color RectHoverColor { get; set; }
         public Color RectPressColor { get; set; }
         public Color RectSelectedColor { get; set; }
-        public Color FillDisableColor { get; set; }
-        public Color RectDisableColor { get; set; }
-        public Color ForeDisableColor { get; set; }
-        public Color ForeHoverColor { get; set; }
-        public Color ForePressColor { get; set; }
-        public Color ForeSelectedColor { get; set; }
         public ContentAlignment TextAlignment { get; set; }
         public string TagString { get; set; }
         public int Radius { get; set; }
         public int Symbol { get; set; }
         public Color SymbolColor { get; set; }
-        public int SymbolSize { get; set; }
         public Color LineColor { get; set; }
     }
 
@@ -112,18 +91,11 @@ namespace Sunny.UI
         public Color RectHoverColor { get; set; }
         public Color RectPressColor { get; set; }
         public Color RectSelectedColor { get; set; }
-        public Color FillDisableColor { get; set; }
-        public Color RectDisableColor { get; set; }
-        public Color ForeDisableColor { get; set; }
-        public Color ForeHoverColor { get; set; }
-        public Color ForePressColor { get; set; }
-        public Color ForeSelectedColor { get; set; }
         public ContentAlignment TextAlignment { get; set; }
         public string TagString { get; set; }
         public int Radius { get; set; }
         public int Symbol { get; set; }
         public Color SymbolColor { get; set; }
-        public int SymbolSize { get; set; }
     }
 
     public class UIButton : Button, UIControl
@@ -140,18 +112,11 @@ namespace Sunny.UI
         public Color RectHoverColor { get; set; }
         public Color RectPressColor { get; set; }
         public Color RectSelectedColor { get; set; }
-        public Color FillDisableColor { get; set; }
-        public Color RectDisableColor { get; set; }
-        public Color ForeDisableColor { get; set; }
-        public Color ForeHoverColor { get; set; }
-        public Color ForePressColor { get; set; }
-        public Color ForeSelectedColor { get; set; }
         public ContentAlignment TextAlignment { get; set; }
         public string TagString { get; set; }
         public int Radius { get; set; }
         public int Symbol { get; set; }
         public Color SymbolColor { get; set; }
-        public int SymbolSize { get; set; }
     }
 
     public class UIPanel : Panel, UIUserControl
@@ -177,18 +142,11 @@ namespace Sunny.UI
         public Color RectHoverColor { get; set; }
         public Color RectPressColor { get; set; }
         public Color RectSelectedColor { get; set; }
-        public Color FillDisableColor { get; set; }
-        public Color RectDisableColor { get; set; }
-        public Color ForeDisableColor { get; set; }
-        public Color ForeHoverColor { get; set; }
-        public Color ForePressColor { get; set; }
-        public Color ForeSelectedColor { get; set; }
         public ContentAlignment TextAlignment { get; set; }
         public string TagString { get; set; }
         public int Radius { get; set; }
         public int Symbol { get; set; }
         public Color SymbolColor { get; set; }
-        public int SymbolSize { get; set; }
     }
 
     /// <summary>A panel with its title drawn at the top (Sunny's group box is a panel).</summary>
@@ -216,18 +174,11 @@ namespace Sunny.UI
         public Color RectHoverColor { get; set; }
         public Color RectPressColor { get; set; }
         public Color RectSelectedColor { get; set; }
-        public Color FillDisableColor { get; set; }
-        public Color RectDisableColor { get; set; }
-        public Color ForeDisableColor { get; set; }
-        public Color ForeHoverColor { get; set; }
-        public Color ForePressColor { get; set; }
-        public Color ForeSelectedColor { get; set; }
         public ContentAlignment TextAlignment { get; set; }
         public string TagString { get; set; }
         public int Radius { get; set; }
         public int Symbol { get; set; }
         public Color SymbolColor { get; set; }
-        public int SymbolSize { get; set; }
     }
 
     public class UISplitContainer : SplitContainer, UIUserControl
@@ -244,18 +195,11 @@ namespace Sunny.UI
         public Color RectHoverColor { get; set; }
         public Color RectPressColor { get; set; }
         public Color RectSelectedColor { get; set; }
-        public Color FillDisableColor { get; set; }
-        public Color RectDisableColor { get; set; }
-        public Color ForeDisableColor { get; set; }
-        public Color ForeHoverColor { get; set; }
-        public Color ForePressColor { get; set; }
-        public Color ForeSelectedColor { get; set; }
         public ContentAlignment TextAlignment { get; set; }
         public string TagString { get; set; }
         public int Radius { get; set; }
         public int Symbol { get; set; }
         public Color SymbolColor { get; set; }
-        public int SymbolSize { get; set; }
     }
 
     public class UIProcessBar : ProgressBar, UIControl
@@ -272,18 +216,11 @@ namespace Sunny.UI
         public Color RectHoverColor { get; set; }
         public Color RectPressColor { get; set; }
         public Color RectSelectedColor { get; set; }
-        public Color FillDisableColor { get; set; }
-        public Color RectDisableColor { get; set; }
-        public Color ForeDisableColor { get; set; }
-        public Color ForeHoverColor { get; set; }
-        public Color ForePressColor { get; set; }
-        public Color ForeSelectedColor { get; set; }
         public ContentAlignment TextAlignment { get; set; }
         public string TagString { get; set; }
         public int Radius { get; set; }
         public int Symbol { get; set; }
         public Color SymbolColor { get; set; }
-        public int SymbolSize { get; set; }
         public bool ShowValue { get; set; }
     }
 

@@ -46,18 +46,11 @@ namespace Sunny.UI
         public Color RectHoverColor { get; set; }
         public Color RectPressColor { get; set; }
         public Color RectSelectedColor { get; set; }
-        public Color FillDisableColor { get; set; }
-        public Color RectDisableColor { get; set; }
-        public Color ForeDisableColor { get; set; }
-        public Color ForeHoverColor { get; set; }
-        public Color ForePressColor { get; set; }
-        public Color ForeSelectedColor { get; set; }
         public ContentAlignment TextAlignment { get; set; }
         public string TagString { get; set; }
         public int Radius { get; set; }
         public int Symbol { get; set; }
         public Color SymbolColor { get; set; }
-        public int SymbolSize { get; set; }
         public delegate void OnValueChanged(object sender, bool value);
         public event OnValueChanged ValueChanged;
         protected override void OnCheckedChanged(EventArgs e)
@@ -82,18 +75,11 @@ namespace Sunny.UI
         public Color RectHoverColor { get; set; }
         public Color RectPressColor { get; set; }
         public Color RectSelectedColor { get; set; }
-        public Color FillDisableColor { get; set; }
-        public Color RectDisableColor { get; set; }
-        public Color ForeDisableColor { get; set; }
-        public Color ForeHoverColor { get; set; }
-        public Color ForePressColor { get; set; }
-        public Color ForeSelectedColor { get; set; }
         public ContentAlignment TextAlignment { get; set; }
         public string TagString { get; set; }
         public int Radius { get; set; }
         public int Symbol { get; set; }
         public Color SymbolColor { get; set; }
-        public int SymbolSize { get; set; }
         public Color ActiveColor { get; set; }
         public Color InActiveColor { get; set; }
         private string activeText = "Open", inActiveText = "Close";
@@ -129,18 +115,11 @@ namespace Sunny.UI
         public Color RectHoverColor { get; set; }
         public Color RectPressColor { get; set; }
         public Color RectSelectedColor { get; set; }
-        public Color FillDisableColor { get; set; }
-        public Color RectDisableColor { get; set; }
-        public Color ForeDisableColor { get; set; }
-        public Color ForeHoverColor { get; set; }
-        public Color ForePressColor { get; set; }
-        public Color ForeSelectedColor { get; set; }
         public ContentAlignment TextAlignment { get; set; }
         public string TagString { get; set; }
         public int Radius { get; set; }
         public int Symbol { get; set; }
         public Color SymbolColor { get; set; }
-        public int SymbolSize { get; set; }
         public string Watermark { get; set; }
         public bool AutoScroll { get; set; }
         public Color ItemHoverColor { get; set; }
@@ -203,18 +182,11 @@ namespace Sunny.UI
         public Color RectHoverColor { get; set; }
         public Color RectPressColor { get; set; }
         public Color RectSelectedColor { get; set; }
-        public Color FillDisableColor { get; set; }
-        public Color RectDisableColor { get; set; }
-        public Color ForeDisableColor { get; set; }
-        public Color ForeHoverColor { get; set; }
-        public Color ForePressColor { get; set; }
-        public Color ForeSelectedColor { get; set; }
         public ContentAlignment TextAlignment { get; set; }
         public string TagString { get; set; }
         public int Radius { get; set; }
         public int Symbol { get; set; }
         public Color SymbolColor { get; set; }
-        public int SymbolSize { get; set; }
         public bool ShowText { get; set; }
         public string Watermark { get; set; }
         public int MaxLength { get; set; }
@@ -258,18 +230,11 @@ namespace Sunny.UI
         public Color RectHoverColor { get; set; }
         public Color RectPressColor { get; set; }
         public Color RectSelectedColor { get; set; }
-        public Color FillDisableColor { get; set; }
-        public Color RectDisableColor { get; set; }
-        public Color ForeDisableColor { get; set; }
-        public Color ForeHoverColor { get; set; }
-        public Color ForePressColor { get; set; }
-        public Color ForeSelectedColor { get; set; }
         public ContentAlignment TextAlignment { get; set; }
         public string TagString { get; set; }
         public int Radius { get; set; }
         public int Symbol { get; set; }
         public Color SymbolColor { get; set; }
-        public int SymbolSize { get; set; }
         public bool AutoScroll { get; set; }
         public UIMenuStyle MenuStyle { get; set; }
         public Color TabBackColor { get; set; }
@@ -302,18 +267,11 @@ namespace Sunny.UI
         public Color RectHoverColor { get; set; }
         public Color RectPressColor { get; set; }
         public Color RectSelectedColor { get; set; }
-        public Color FillDisableColor { get; set; }
-        public Color RectDisableColor { get; set; }
-        public Color ForeDisableColor { get; set; }
-        public Color ForeHoverColor { get; set; }
-        public Color ForePressColor { get; set; }
-        public Color ForeSelectedColor { get; set; }
         public ContentAlignment TextAlignment { get; set; }
         public string TagString { get; set; }
         public int Radius { get; set; }
         public int Symbol { get; set; }
         public Color SymbolColor { get; set; }
-        public int SymbolSize { get; set; }
         public enum TimeShowType { mmss, hhmmss }
         public TimeShowType ShowType { get; set; }
         public event EventHandler TimerTick;
