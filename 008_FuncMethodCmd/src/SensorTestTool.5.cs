@@ -450,7 +450,9 @@ namespace FuncMethodCmd
                 return true;
             }
 
-            // Record Mutiframe Data.
+            // Record Mutiframe Data, in frame tables sized by the frame count of this run.
+            if (NowTestitem.DT_FramDataArr == null || NowTestitem.DT_FramDataArr.Length < iFrameCount)
+                NowTestitem.DT_FramDataArr = new DataTable[iFrameCount];
             for (int _frame = 0; _frame < iFrameCount; _frame++)
             {
                 // DataTable內部一個Datarow代表一個table List.

@@ -187,6 +187,7 @@ namespace ITS_Console.Tests
             // The short test's channel values, read in the short CDC mode, are in the report.
             Assert.Contains("[Short_Test],PASS\nX_SLK,(X_000)", File.ReadAllText(report));
             Assert.Contains("\nY_SLK,(X_000)", File.ReadAllText(report));
+            Assert.Contains("[Open_Test],PASS\nNormal,(X_000)", File.ReadAllText(report));
 
             File.WriteAllText(Path.Combine(m_Program.Dir, "Profile_Other.ini"), File.ReadAllText(profile).Replace("ILI2901", "ILI2511"));
             Assert.Equal((int)ErrorCodes.ITS_ERR_SENSOR_TEST_FAIL, m_Program.Run(out output, "/sensortest=Profile_Other.ini"));
