@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using ThirdPartyTools;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;

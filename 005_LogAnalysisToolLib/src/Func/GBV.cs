@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using ThirdPartyTools;
 using LogAnalysisTool_Lib.Func;
 
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using ThirdPartyTools;
 using System.Linq;
 
 namespace LogAnalysisTool_Lib.Func

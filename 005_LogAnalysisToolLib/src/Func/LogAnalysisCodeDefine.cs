@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using ThirdPartyTools;
 
 namespace LogAnalysisTool_Lib.Func
 {
@@ -167,16 +168,6 @@ namespace LogAnalysisTool_Lib.Func
         /// </summary>
         public List<string>[] logs_bynode = new List<string>[2];
         public List<string>[] logs_byblock = new List<string>[2];
-    }
-
-    public class PointD
-    {
-        public double X;
-        public double Y;
-        public PointD(double X, double Y)
-        {
-            this.X = X; this.Y = Y;
-        }
     }
 
     public class ThrSetting

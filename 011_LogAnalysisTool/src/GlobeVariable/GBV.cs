@@ -67,16 +67,6 @@ namespace GlobeVariable
 
         public static Dictionary<Enum_Section, List<key_info>> m_TestItemName;
         public static Dictionary<Enum_KeyName, TestItemInfo> m_TestItemInfo;
-        public class PointD
-        {
-            public double X;
-            public double Y;
-            public PointD(double X, double Y)
-            {
-                this.X = X; this.Y = Y;
-            }
-        }
-
         public class NodeDesc
         {
             public double davg;
@@ -134,21 +124,6 @@ namespace GlobeVariable
                 return (Threshold)this.MemberwiseClone();
             }
         }
-        public class CalcMargin
-        {
-            public bool Enable;
-            public int CornerSz;
-            public List<PointD> Pnts = new List<PointD>();
-
-            public int WorstCnt;
-            /// <summary>
-            /// Only the two array slots are created here. Each list stays null until it is
-            /// assigned.
-            /// </summary>
-            public List<string>[] logs_bynode = new List<string>[2];
-            public List<string>[] logs_byblock = new List<string>[2];
-        }
-
         public class Outlier
         {
             public bool Enable;
@@ -176,22 +151,6 @@ namespace GlobeVariable
                 this.uf_edge_ratio = Convert.ToDouble(str_uf_edge.Trim().Replace("%", ""));
                 this.lf_edge_ratio = Convert.ToDouble(str_lf_edge.Trim().Replace("%", ""));
             }
-        }
-        public class ThrSetting
-        {
-            public string strDefault;
-            public string strKey;
-            public string strName;
-            public string strValue;
-
-            public ThrSetting(string Name, string Key, string Default, string Vaule)
-            {
-                strName = Name;
-                strKey = Key;
-                strDefault = Default;
-                strValue = Vaule;
-            }
-
         }
 
 

@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using System.Threading.Tasks;
 using System.Text.RegularExpressions;
 using System.Collections.Generic;
+using ThirdPartyTools;
 using System.Windows.Forms.DataVisualization.Charting;
 
 using LogAnalysisTool_Lib.Func;
