@@ -510,24 +510,6 @@ namespace GlobeVariable
                 return MathRound2((1 - percentage / 100) * base_val);
         }
 
-        public class HotKey
-        {
-            [DllImport("user32.dll", CharSet = CharSet.Auto, SetLastError = true)]
-            public static extern bool RegisterHotKey(IntPtr hWnd, int id, KeyModifiers fsModifiers, Keys vk);
-            [DllImport("user32.dll", CharSet = CharSet.Auto, SetLastError = true)]
-            public static extern bool UnregisterHotKey(IntPtr hWnd, int id);
-
-            [FlagsAttribute]
-            public enum KeyModifiers
-            {
-                None = 0,
-                Alt = 1,
-                Ctrl = 2,
-                Shift = 4,
-                WindowsKey = 8
-            }
-        }
-
         /// <summary>
         /// This resets the profile thresholds and the test-item map, then loads the tool settings
         /// from config\AnalyzerSetting.ini under m_upper_path. It returns false only when that file
