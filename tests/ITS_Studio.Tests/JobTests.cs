@@ -189,6 +189,11 @@ namespace ITS_Studio.Tests
             Assert.Equal("False", Key(profile, "OP_Mode", "ShowTestErrorCode"));
             Assert.Equal("Reports", Key(dir + "Copy.ini", "Report", "Path"));
 
+            // Load Panel Info (the HID device's pin tests off) runs on to the frequency and charge-curve defaults.
+            Site.Click(fm, "m_btPanelInfoLoad");
+            Assert.Equal("OFF", Key(dir + "Copy.ini", "GPIO_Test", "GPIO_Pin_Direction"));
+            Assert.Equal("True", Key(dir + "Copy.ini", "ChargeCurve", "Enable"));
+
             Site.Click(fm, "ToolStripMenuItem_CloseProfile");
             Assert.True(fm.IsDisposed);
         }

@@ -356,16 +356,24 @@ namespace ITS_Studio
                 _Tmp1 = CommonExt.INI_Name_GPIOTest.GPIO_Pin_Direction.ToString();
                 iniTool.IniWriteValue(strTestItemName, _Tmp1, "OFF");
                 iListNum = item.SPEC.FindIndex(x => x.Name.Equals(_Tmp1));
-                var _Tmp2 = item.SPEC[iListNum];
-                _Tmp2.bTestEn = false;
-                item.SPEC[iListNum] = _Tmp2;
+                // A GPIO set-up without this spec has nothing to turn off (the GPIO page treats
+                // its ID-pin spec the same way).
+                if (iListNum != -1)
+                {
+                    var _Tmp2 = item.SPEC[iListNum];
+                    _Tmp2.bTestEn = false;
+                    item.SPEC[iListNum] = _Tmp2;
+                }
 
                 _Tmp1 = CommonExt.INI_Name_GPIOTest.GPIO_Pin_Status.ToString();
                 iniTool.IniWriteValue(strTestItemName, _Tmp1, "OFF");
                 iListNum = item.SPEC.FindIndex(x => x.Name.Equals(_Tmp1));
-                _Tmp2 = item.SPEC[iListNum];
-                _Tmp2.bTestEn = false;
-                item.SPEC[iListNum] = _Tmp2;
+                if (iListNum != -1)
+                {
+                    var _Tmp2 = item.SPEC[iListNum];
+                    _Tmp2.bTestEn = false;
+                    item.SPEC[iListNum] = _Tmp2;
+                }
             }
             if (UI_GBV.mDev[m_iSelectedDev].LocalVariable.Var_Multi.ProtocolType == CommonExt.enPROTOCOL.BootData)
             {
