@@ -355,6 +355,8 @@ namespace CommonExt
         ReportLinesFlag,
         [System.ComponentModel.Description("StdLayoutPath=")]
         StdLayoutPath,
+        [System.ComponentModel.Description("Direction=1")]
+        LineDirection,
     }
 
     public enum INI_Name_FreeDrawing
@@ -496,8 +498,6 @@ namespace CommonExt
         LayoutPath,
         [System.ComponentModel.Description("INI_StdJsonPath=")]
         INI_StdJsonPath,
-        [System.ComponentModel.Description("Reliability=")]
-        Reliability,
     }
 
     public enum INI_Name_GPIOTest

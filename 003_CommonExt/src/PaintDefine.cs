@@ -146,7 +146,8 @@ namespace CommonExt
 
     /// <summary>
     /// One line of a cross painting test, kept as comma-separated fields: NameID, start X, start
-    /// Y, end X, end Y, direction, distance (ToAttribute writes the same form).
+    /// Y, end X, end Y, distance, direction, as INI_Name_PaintCross.LineSetting holds them
+    /// (ToAttribute writes the same form).
     /// </summary>
     public struct LineSetting_Cross
     {
@@ -163,14 +164,14 @@ namespace CommonExt
             NameID = ls[0];
             StartPoint = new Point(int.Parse(ls[1]), int.Parse(ls[2]));
             EndPoint = new Point(int.Parse(ls[3]), int.Parse(ls[4]));
-            DirectionRule = (enCrossDirection)Enum.Parse(typeof(enCrossDirection), ls[5]);
-            iDistance = int.Parse(ls[6]);
+            iDistance = int.Parse(ls[5]);
+            DirectionRule = (enCrossDirection)Enum.Parse(typeof(enCrossDirection), ls[6]);
             iID = (ls.Count > 7) ? int.Parse(ls[7]) : 0;
         }
 
         public string ToAttribute()
         {
-            return string.Format("{0},{1},{2},{3},{4},{5},{6}", NameID, StartPoint.X, StartPoint.Y, EndPoint.X, EndPoint.Y, DirectionRule, iDistance);
+            return string.Format("{0},{1},{2},{3},{4},{5},{6}", NameID, StartPoint.X, StartPoint.Y, EndPoint.X, EndPoint.Y, iDistance, DirectionRule);
         }
     }
 }

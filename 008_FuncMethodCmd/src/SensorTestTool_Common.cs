@@ -116,7 +116,7 @@ namespace FuncMethodCmd
                     for (int j = 0; j < DetailItem.SPEC.Count; j++)
                     {
                         CommonExt.MultiSenTest_VAR._SPEC_ StructSpec = DetailItem.SPEC[j];
-                        if (arrTestInside == CommonExt.TestItemNameDefine.Basic_DeltaC)
+                        if (arrTestInside == CommonExt.TestItemNameDefine.enPaintingTest)
                         {
                             if (StructSpec.ShowType == CommonExt.enSPECShowType.Edit)
                             {

@@ -21,7 +21,7 @@ namespace FuncMethodCmd
     {
         #region VB_Line
         /// <summary>
-        /// Registers the Dynamic_Frame test entry for each selected pattern, and makes sure the
+        /// Registers the painting test entry for each selected pattern, and makes sure the
         /// finger colour buffers exist. An empty lsPattern registers no items, but the report
         /// arrays and colour buffers are still prepared. It always returns true. A default value
         /// that fails to parse throws instead of returning.
@@ -31,11 +31,11 @@ namespace FuncMethodCmd
         {
             // test item #getTestresult
             MultiSenTest_VAR.TestStatus tmpStatus =
-                ArrTestResult[TestItemNameDefine.Dynamic_Frame];
-            // tmpStatus is stored back into ArrTestResult[Dynamic_Frame] at the end of the method.
+                ArrTestResult[TestItemNameDefine.enPaintingTest];
+            // tmpStatus is stored back into ArrTestResult[enPaintingTest] at the end of the method.
             // Every edit made here reaches the array only through that final assignment, so an
             // early return would drop all of them.
-            tmpStatus.Spec_UI_PageName = Judgement.ReturnTestName(TestItemNameDefine.Dynamic_Frame);
+            tmpStatus.Spec_UI_PageName = Judgement.ReturnTestName(TestItemNameDefine.enPaintingTest);
 
             // 測試結果可能會有多個,如 partial report 所需
             tmpStatus.iResultCnts = 1;
@@ -73,6 +73,82 @@ namespace FuncMethodCmd
                 // Int32.Parse throw FormatException.
                 switch (p) // 如果是有畫點的部分
                 {
+                    // The settings page's rectangle patterns: the keys of INI_Name_PaintRectangle.
+                    case enPaintTestPattern.Paint_PaintRectangle:
+                    case enPaintTestPattern.Paint_PenRectangle:
+                    case enPaintTestPattern.Finger_Rectangle_Logo:
+                    case enPaintTestPattern.Pen_Rectangle_Logo:
+                        strargs = EnumExtensions.DescArr(INI_Name_PaintRectangle.TimeOut, '=').Select(x => x.Trim()).ToArray();
+                        AddLineTestItemAttributes(ref tmpStatus.SPEC, itemDesp, strargs[0], Int32.Parse(strargs[1]), enSPECShowType.Edit, enSPECFormat.Integer, enSPECVisible.Both);
+
+                        strargs = EnumExtensions.DescArr(INI_Name_PaintRectangle.LineSetting, '=').Select(x => x.Trim()).ToArray();
+                        AddLineTestItemAttributes(ref tmpStatus.SPEC, itemDesp, strargs[0], strargs[1], enSPECShowType.Edit, enSPECFormat._String, enSPECVisible.Both);
+
+                        strargs = EnumExtensions.DescArr(INI_Name_PaintRectangle.Retry, '=').Select(x => x.Trim()).ToArray();
+                        AddLineTestItemAttributes(ref tmpStatus.SPEC, itemDesp, strargs[0], Int32.Parse(strargs[1]), enSPECShowType.Edit, enSPECFormat.Integer, enSPECVisible.Both);
+
+                        strargs = EnumExtensions.DescArr(INI_Name_PaintRectangle.FingerNumber, '=').Select(x => x.Trim()).ToArray();
+                        AddLineTestItemAttributes(ref tmpStatus.SPEC, itemDesp, strargs[0], Int32.Parse(strargs[1]), enSPECShowType.Edit, enSPECFormat.Integer, enSPECVisible.Both);
+
+                        strargs = EnumExtensions.DescArr(INI_Name_PaintRectangle.LineGap, '=').Select(x => x.Trim()).ToArray();
+                        AddLineTestItemAttributes(ref tmpStatus.SPEC, itemDesp, strargs[0], Int32.Parse(strargs[1]), enSPECShowType.Edit, enSPECFormat.Integer, enSPECVisible.Both);
+
+                        strargs = EnumExtensions.DescArr(INI_Name_PaintRectangle.RangeWidth, '=').Select(x => x.Trim()).ToArray();
+                        AddLineTestItemAttributes(ref tmpStatus.SPEC, itemDesp, strargs[0], Int32.Parse(strargs[1]), enSPECShowType.Edit, enSPECFormat.Integer, enSPECVisible.Both);
+
+                        // The colours are "0xRRGGBB" texts.
+                        strargs = EnumExtensions.DescArr(INI_Name_PaintRectangle.Rectangle, '=').Select(x => x.Trim()).ToArray();
+                        AddLineTestItemAttributes(ref tmpStatus.SPEC, itemDesp, strargs[0], strargs[1], enSPECShowType.Edit, enSPECFormat._Hex, enSPECVisible.Both);
+
+                        strargs = EnumExtensions.DescArr(INI_Name_PaintRectangle.StartEllipse, '=').Select(x => x.Trim()).ToArray();
+                        AddLineTestItemAttributes(ref tmpStatus.SPEC, itemDesp, strargs[0], strargs[1], enSPECShowType.Edit, enSPECFormat._Hex, enSPECVisible.Both);
+
+                        strargs = EnumExtensions.DescArr(INI_Name_PaintRectangle.EndEllipse, '=').Select(x => x.Trim()).ToArray();
+                        AddLineTestItemAttributes(ref tmpStatus.SPEC, itemDesp, strargs[0], strargs[1], enSPECShowType.Edit, enSPECFormat._Hex, enSPECVisible.Both);
+
+                        strargs = EnumExtensions.DescArr(INI_Name_PaintRectangle.Direction, '=').Select(x => x.Trim()).ToArray();
+                        AddLineTestItemAttributes(ref tmpStatus.SPEC, itemDesp, strargs[0], strargs[1], enSPECShowType.Edit, enSPECFormat._Hex, enSPECVisible.Both);
+
+                        strargs = EnumExtensions.DescArr(INI_Name_PaintRectangle.PassEllipse, '=').Select(x => x.Trim()).ToArray();
+                        AddLineTestItemAttributes(ref tmpStatus.SPEC, itemDesp, strargs[0], strargs[1], enSPECShowType.Edit, enSPECFormat._Hex, enSPECVisible.Both);
+
+                        strargs = EnumExtensions.DescArr(INI_Name_PaintRectangle.Background, '=').Select(x => x.Trim()).ToArray();
+                        AddLineTestItemAttributes(ref tmpStatus.SPEC, itemDesp, strargs[0], strargs[1], enSPECShowType.Edit, enSPECFormat._Hex, enSPECVisible.Both);
+                        break;
+
+                    // The settings page's cross patterns: the keys of INI_Name_PaintCross.
+                    case enPaintTestPattern.Paint_PaintCross:
+                    case enPaintTestPattern.Paint_PenCross:
+                    case enPaintTestPattern.Finger_Cross_Logo:
+                    case enPaintTestPattern.Pen_Cross_Logo:
+                        strargs = EnumExtensions.DescArr(INI_Name_PaintCross.TimeOut, '=').Select(x => x.Trim()).ToArray();
+                        AddLineTestItemAttributes(ref tmpStatus.SPEC, itemDesp, strargs[0], Int32.Parse(strargs[1]), enSPECShowType.Edit, enSPECFormat.Integer, enSPECVisible.Both);
+
+                        strargs = EnumExtensions.DescArr(INI_Name_PaintCross.LineSetting, '=').Select(x => x.Trim()).ToArray();
+                        AddLineTestItemAttributes(ref tmpStatus.SPEC, itemDesp, strargs[0], strargs[1], enSPECShowType.Edit, enSPECFormat._String, enSPECVisible.Both);
+
+                        strargs = EnumExtensions.DescArr(INI_Name_PaintCross.Retry, '=').Select(x => x.Trim()).ToArray();
+                        AddLineTestItemAttributes(ref tmpStatus.SPEC, itemDesp, strargs[0], Int32.Parse(strargs[1]), enSPECShowType.Edit, enSPECFormat.Integer, enSPECVisible.Both);
+
+                        strargs = EnumExtensions.DescArr(INI_Name_PaintCross.RangeWidth, '=').Select(x => x.Trim()).ToArray();
+                        AddLineTestItemAttributes(ref tmpStatus.SPEC, itemDesp, strargs[0], Int32.Parse(strargs[1]), enSPECShowType.Edit, enSPECFormat.Integer, enSPECVisible.Both);
+
+                        strargs = EnumExtensions.DescArr(INI_Name_PaintCross.StartEllipse, '=').Select(x => x.Trim()).ToArray();
+                        AddLineTestItemAttributes(ref tmpStatus.SPEC, itemDesp, strargs[0], strargs[1], enSPECShowType.Edit, enSPECFormat._Hex, enSPECVisible.Both);
+
+                        strargs = EnumExtensions.DescArr(INI_Name_PaintCross.EndEllipse, '=').Select(x => x.Trim()).ToArray();
+                        AddLineTestItemAttributes(ref tmpStatus.SPEC, itemDesp, strargs[0], strargs[1], enSPECShowType.Edit, enSPECFormat._Hex, enSPECVisible.Both);
+
+                        strargs = EnumExtensions.DescArr(INI_Name_PaintCross.Direction, '=').Select(x => x.Trim()).ToArray();
+                        AddLineTestItemAttributes(ref tmpStatus.SPEC, itemDesp, strargs[0], strargs[1], enSPECShowType.Edit, enSPECFormat._Hex, enSPECVisible.Both);
+
+                        strargs = EnumExtensions.DescArr(INI_Name_PaintCross.Background, '=').Select(x => x.Trim()).ToArray();
+                        AddLineTestItemAttributes(ref tmpStatus.SPEC, itemDesp, strargs[0], strargs[1], enSPECShowType.Edit, enSPECFormat._Hex, enSPECVisible.Both);
+
+                        strargs = EnumExtensions.DescArr(INI_Name_PaintCross.PassEllipse, '=').Select(x => x.Trim()).ToArray();
+                        AddLineTestItemAttributes(ref tmpStatus.SPEC, itemDesp, strargs[0], strargs[1], enSPECShowType.Edit, enSPECFormat._Hex, enSPECVisible.Both);
+                        break;
+
                     // Paint Rectangle
                     case enPaintTestPattern.Paint_Rectangle:
                     // The four rectangle variants share one parameter set. Only the TwoTap and
@@ -89,7 +165,7 @@ namespace FuncMethodCmd
                         // Interval_X may be 0, with an upper limit of 999.
                         AddLineTestItemAttributes(ref tmpStatus.SPEC, itemDesp, strargs[0], Int32.Parse(strargs[1]), enSPECShowType.Edit, enSPECFormat.Integer, enSPECVisible.Both, Max: 999, Min: 0);
 
-                        strargs = EnumExtensions.DescArr(INI_Name_PaintRectangle.Direction, '=').Select(x => x.Trim()).ToArray();
+                        strargs = EnumExtensions.DescArr(INI_Name_PaintRectangle.LineDirection, '=').Select(x => x.Trim()).ToArray();
                         // Direction is offered as a combo limited to the choices "1;2".
                         AddLineTestItemAttributes(ref tmpStatus.SPEC, itemDesp, strargs[0], Int32.Parse(strargs[1]), "1;2", enSPECShowType.Combo, enSPECFormat.Select, enSPECVisible.Both);
 
@@ -277,7 +353,7 @@ namespace FuncMethodCmd
                         strargs = EnumExtensions.DescArr(INI_Name_TrajectoryRectangle.INI_StdJsonPath, '=').Select(x => x.Trim()).ToArray();
                         AddLineTestItemAttributes(ref tmpStatus.SPEC, itemDesp, strargs[0], strargs[1], enSPECShowType.Edit, enSPECFormat._String, enSPECVisible.None);
 
-                        strargs = EnumExtensions.DescArr(INI_Name_TrajectoryRectangle.Reliability, '=').Select(x => x.Trim()).ToArray();
+                        strargs = EnumExtensions.DescArr(INI_Name_TrajectoryRectangle.CornerReliability, '=').Select(x => x.Trim()).ToArray();
                         // The default is parsed into a TestReliability value, and the combo
                         // choices are every TestReliability member joined with ';'. A default that
                         // is not a member name fails to parse here.
@@ -339,7 +415,7 @@ namespace FuncMethodCmd
             }
 
             // 賦值回去,超怪的不能直接做值
-            ArrTestResult[TestItemNameDefine.Dynamic_Frame] = tmpStatus;
+            ArrTestResult[TestItemNameDefine.enPaintingTest] = tmpStatus;
             return true;
         }
         #endregion

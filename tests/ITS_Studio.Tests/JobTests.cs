@@ -147,6 +147,7 @@ namespace ITS_Studio.Tests
         {
             string dir = Site.NewRunFolder();
             string profile = dir + "Profile.ini";
+            File.AppendAllText(profile, "[Drawing_Test]\r\nEnable=True\r\n[Paint_PaintRectangle]\r\nTimeOut(s)=45\r\n");
             ITS_Tool main = Site.StartMainWindow(profile);
             SensorTest_Setting fm = null;
             Site.Answering(() => { fm = main.LoadSensorTestSetting(); fm.Show(); Application.DoEvents(); });
@@ -175,7 +176,17 @@ namespace ITS_Studio.Tests
             Site.Click(fm, "btn_autogen_thr_set", null, "btn_autogen_set_Click");
             Assert.Equal("40%", Key(dir + "Config\\AnalyzerSetting.ini", "Block_Setting_Default", "Open"));
 
+            // Painting patterns: the page shows the profile's pattern settings; an edit is saved.
+            Site.Answering(() => typeof(SensorTest_Setting).GetMethod("ShowSpecOnUI", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(fm, new object[] { TestItemNameDefine.enPaintingTest }));
+            Assert.Equal("tpPaintingTest", Site.F<TabControl>(fm, "tbSPEC_Settings").SelectedTab.Name);
+            DataGridView paint = Site.F<Dictionary<enPaintTestPattern, DataGridView>>(fm, "DataGridViewArr")[enPaintTestPattern.Paint_PaintRectangle];
+            Assert.Equal("Rectangle type1", paint.Parent.Text);
+            DataGridViewRow timeOut = paint.Rows.Cast<DataGridViewRow>().Single(r => "TimeOut(s)".Equals(r.Cells[0].Value));
+            Assert.Equal("45", timeOut.Cells[1].Value);
+            Site.Answering(() => timeOut.Cells[1].Value = "50");
+
             Site.Click(fm, "ToolStripMenuItem_SaveProfile");
+            Assert.Equal("50", Key(profile, "Paint_PaintRectangle", "TimeOut(s)"));
             Assert.Equal("True", Key(profile, "OP_Mode", "TestFailStop"));
             Assert.Equal("3", Key(profile, "Report", "ReportFileRule"));
             Assert.Equal("Reports", Key(profile, "Report", "Path"));

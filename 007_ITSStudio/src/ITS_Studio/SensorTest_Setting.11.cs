@@ -72,7 +72,7 @@ namespace ITS_Studio
                         return false;
                     }
                     break;
-                case TestItemNameDefine.Factory_Test:
+                case TestItemNameDefine.enPaintingTest:
                     if (UI_GBV.mDev[m_iSelectedDev].m_GBV.Globe_Multi.m_Flow.LocalVariable.VarSenTest_Multi.NowStation == SensorTestStation.ArrayTest)
                     {
                         DEFAULT_INI.ClearSector(strSection);
@@ -96,15 +96,15 @@ namespace ITS_Studio
                         foreach (MultiSenTest_VAR.LineTestSetting specItem in Page_FWUpgradeItem.lsDrawingSpec)
                         {
                             // Each drawing setting is written under a section named after its SPEC
-                            // entry, using the default value rather than an edited one.
+                            // entry; its strDefaultValue holds the value edited on the page.
                             DEFAULT_INI.IniWriteValue(Page_FWUpgradeItem.Name, specItem.Name, specItem.strDefaultValue);
                         }
                     }
                     break;
             }
 
-            // This runs for every item that got past the checks above, including the Factory_Test
-            // case after its drawing defaults are written.
+            // This runs for every item that got past the checks above, including the painting
+            // item after its drawing settings are written.
             NowTestitem.bEnable = TestNode[0].Checked;
             DEFAULT_INI.IniWriteValue(strSection, "Enable", NowTestitem.bEnable.ToString());
 

@@ -577,14 +577,14 @@ namespace ITS_Studio
         }
         private bool ChangePaintingTestSpecValue(string sectionName, string strKey, string strValue)
         {
-            int iGetSpecIndex = UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.ArrTestResult[TestItemNameDefine.enP2PTest].SPEC.FindIndex(x => x.Name == sectionName);
-            // Returns false when the section or key is not in the Key_Area_Res spec, and nothing
+            int iGetSpecIndex = UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.ArrTestResult[TestItemNameDefine.enPaintingTest].SPEC.FindIndex(x => x.Name == sectionName);
+            // Returns false when the section or key is not in the painting item's spec, and nothing
             // is changed.
             if (iGetSpecIndex == -1)
             {
                 return false;
             }
-            MultiSenTest_VAR._SPEC_ _tmp1 = UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.ArrTestResult[TestItemNameDefine.enP2PTest].SPEC[iGetSpecIndex];
+            MultiSenTest_VAR._SPEC_ _tmp1 = UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.ArrTestResult[TestItemNameDefine.enPaintingTest].SPEC[iGetSpecIndex];
             //--- put AP spec
             int asd = _tmp1.lsDrawingSpec.FindIndex(x => x.Name == strKey);
             if (asd == -1)

@@ -16,43 +16,43 @@ namespace ITS_Studio
         FreeDrawing_Ellipse,
         [Description("ClickResultButton=False")]
         FreeDrawing_ClickDetect,
-        [Description("TimeOut(s)=30")]
+        [Description("TimeOut(s)=60")]
         PaintCross_TimeOut,
-        [Description("TimeInterval=100")]
+        [Description("Retry=0")]
         PaintCross_TimeInterval,
-        [Description("Color_Background=FFFFFF")]
+        [Description("Color-Background=0xFFFFFF")]
         PaintCross_Color_Background,
-        [Description("Color_Cross=000000")]
+        [Description("Color-StartEllipse=0x00BFFF")]
         PaintCross_Color_Cross,
-        [Description("Color_Point=FF0000")]
+        [Description("Color-EndEllipse=0x0009B2")]
         PaintCross_Color_Point,
-        [Description("Color_Direction=0000FF")]
+        [Description("Color-Direction=0x8080FF")]
         PaintCross_Color_Direction,
-        [Description("Color_Pass=00FF00")]
+        [Description("Color-PassEllipse=0x008000")]
         PaintCross_Color_Pass,
         [Description("LineWidth_Percentage=5")]
         PaintCross_LineWidth_Percentage,
-        [Description("TimeOut(s)=30")]
+        [Description("TimeOut(s)=60")]
         PaintRectangle_TimeOut,
-        [Description("TimeInterval=100")]
+        [Description("Retry=3")]
         PaintRectangle_TimeInterval,
-        [Description("FingerNum=1")]
+        [Description("FingerNumber=1")]
         PaintRectangle_FingerNum,
-        [Description("LineGap=10")]
+        [Description("LineGap=1")]
         PaintRectangle_LineGap,
         [Description("RangeWidth=5")]
         PaintRectangle_RangeWidth,
-        [Description("Color_Background=FFFFFF")]
+        [Description("Color-Background=0xFFFFFF")]
         PaintRectangle_Color_Background,
-        [Description("Color_Rectangle=000000")]
+        [Description("Color-Rectangle=0xFF00FF")]
         PaintRectangle_Color_Rectangle,
-        [Description("Color_StartPoint=00FF00")]
+        [Description("Color-StartEllipse=0x00BFFF")]
         PaintRectangle_Color_StartPoint,
-        [Description("Color_EndPoint=FF0000")]
+        [Description("Color-EndEllipse=0x0009B2")]
         PaintRectangle_Color_EndPoint,
-        [Description("Color_Direction=0000FF")]
+        [Description("Color-Direction=0x8080FF")]
         PaintRectangle_Color_Direction,
-        [Description("Color_Pass=00FF00")]
+        [Description("Color-PassEllipse=0x008000")]
         PaintRectangle_Color_Pass,
         [Description("TimeOut(s)=30")]
         PaintFingerDetect_TimeOut,

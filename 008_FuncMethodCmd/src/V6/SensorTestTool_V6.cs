@@ -113,14 +113,18 @@ namespace FuncMethodCmd.V6
                 List<Report_RawDataFormat> lsReportAction = new List<Report_RawDataFormat>();
                 switch (TestItem)
                 {
-                    case TestItemNameDefine.PaintTest:
-                        foreach (enPaintTestPattern p in EnumTool.EnumToList<enPaintTestPattern>())
-                        {
-                            // PaintTest carries a list of patterns instead of judge conditions.
-                            // That list is passed in the report-action slot below, and the judge
-                            // list is null.
-                            PaintTestPattern_Table.Add(p);
-                        }
+                    case TestItemNameDefine.enPaintingTest:
+                        // The painting item carries a list of patterns instead of judge
+                        // conditions: the patterns of the settings page. That list is passed in
+                        // the report-action slot below, and the judge list is null.
+                        PaintTestPattern_Table.Add(enPaintTestPattern.Paint_PaintRectangle);
+                        PaintTestPattern_Table.Add(enPaintTestPattern.Paint_PaintCross);
+                        PaintTestPattern_Table.Add(enPaintTestPattern.Paint_PenRectangle);
+                        PaintTestPattern_Table.Add(enPaintTestPattern.Paint_PenCross);
+                        PaintTestPattern_Table.Add(enPaintTestPattern.Finger_Rectangle_Logo);
+                        PaintTestPattern_Table.Add(enPaintTestPattern.Finger_Cross_Logo);
+                        PaintTestPattern_Table.Add(enPaintTestPattern.Pen_Rectangle_Logo);
+                        PaintTestPattern_Table.Add(enPaintTestPattern.Pen_Cross_Logo);
                         break;
                     case TestItemNameDefine.enShortTest:
                         lsAction.Add(RawDataJudgeCondition.OpenTest_SetFreq_TX_InUse);
@@ -156,7 +160,7 @@ namespace FuncMethodCmd.V6
                 // never appear in the test table.
                 if (delTestFlow.ContainsKey(TestItem))
                 {
-                    if(TestItem == TestItemNameDefine.PaintTest)
+                    if(TestItem == TestItemNameDefine.enPaintingTest)
                     {
                         lsTestTable.Add(new MultiSenTest_VAR.TestControl(Judgement.ReturnTestName(TestItem), TestItem, delTestFlow[TestItem], null, PaintTestPattern_Table, ""));
                     }

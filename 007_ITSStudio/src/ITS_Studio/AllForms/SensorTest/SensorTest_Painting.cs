@@ -59,6 +59,16 @@ namespace ITS_Studio
 
         public enPaintTestPattern NowPattern { get { return m_NowPattern; } }
 
+        /// <summary>
+        /// The settings page docks this form in its demo panel while that panel is still 0 wide;
+        /// Mono's child-form window manager then maps and unmaps it without end when the page
+        /// grows, so the form keeps at least 1 x 1.
+        /// </summary>
+        protected override void SetBoundsCore(int x, int y, int width, int height, BoundsSpecified specified)
+        {
+            base.SetBoundsCore(x, y, System.Math.Max(width, 1), System.Math.Max(height, 1), specified);
+        }
+
         private void m_panDrawing_Paint(object sender, PaintEventArgs e)
         {
             PaintTool_Var var = UI_GBV.mDev[SelectedDev].LocalVariable.PaintTool_Var;
