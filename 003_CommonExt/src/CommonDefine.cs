@@ -1108,7 +1108,8 @@ namespace CommonExt
         UNKNOW_MODE = 0xFF,
         AP_MODE = 0x5A,
         BL_MODE = 0x55,
-        Slave_Mode,
+        // Modes with no protocol value here: numbered apart from the device's mode bytes.
+        Slave_Mode = 0x100,
         ROM_Mode,
         FW_Demo_Mode,
         Demo,

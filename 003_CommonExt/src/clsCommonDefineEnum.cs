@@ -256,11 +256,7 @@ namespace CommonExt
         _Hex, _Double, _String, _Bool,
         Text,
         Number,
-        // The set-up's own format names for the first four: the settings grid reads those.
-        FORMAT_STRING = _String,
-        FORMAT_BOOL = _Bool,
         FORMAT_NONE,
-        FORMAT_INT = _Double,
         Integer,
         Boolean,
         Value,
@@ -277,14 +273,17 @@ namespace CommonExt
         Combo,
         ENUM,
         Remark,
+        // The set-up's own format names for the first four: the settings grid reads those. (Last,
+        // so that no member after them takes their values.)
+        FORMAT_STRING = _String,
+        FORMAT_BOOL = _Bool,
+        FORMAT_INT = _Double,
     }
     public enum enSPECVisible
     {
         False, True, Setting_Only,
         Visible,
         VISIBLE,
-        // Hidden specs: the pages test False, INVISIBLE or None for the same thing.
-        INVISIBLE = False,
         DEBUG_VISIBLE,
         Sub_Function_Keep_Hide,
         Sub_Function_Show,
@@ -293,7 +292,6 @@ namespace CommonExt
         Disable,
         Normal,
         Visble,
-        None = False,
         Both,
         UI,
         visible,
@@ -302,6 +300,10 @@ namespace CommonExt
         Default,
         InSideVisible,
         OutSideVisible,
+        // Hidden specs: the pages test False, INVISIBLE or None for the same thing. (Last, so
+        // that no member after them takes their values.)
+        INVISIBLE = False,
+        None = False,
     }
     public enum enSPECShowType
     {
@@ -499,9 +501,9 @@ namespace CommonExt
         FingerMax = Painting1,
         FingerMin = Painting2,
         Normal = FingerMax,
-        Main,
-        MutualFirst,
-        MutualSecond,
+        Main = Painting1,
+        MutualFirst = Painting1,
+        MutualSecond = Painting2,
     }
     public enum enReadFrom
     {
