@@ -21,6 +21,20 @@ namespace FuncMethodCmd
     {
         #region VB_Line
         /// <summary>
+        /// Registers the settings page's painting keys ("key=default" descriptions), editable, in
+        /// the given format; Integer defaults are parsed.
+        /// </summary>
+        private void AddPaintKeys(ref List<MultiSenTest_VAR._SPEC_> SPEC, string itemDesp, enSPECFormat Format, params Enum[] Keys)
+        {
+            foreach (Enum key in Keys)
+            {
+                string[] strargs = EnumExtensions.DescArr(key, '=').Select(x => x.Trim()).ToArray();
+                object value = (Format == enSPECFormat.Integer) ? (object)Int32.Parse(strargs[1]) : strargs[1];
+                AddLineTestItemAttributes(ref SPEC, itemDesp, strargs[0], value, enSPECShowType.Edit, Format, enSPECVisible.Both);
+            }
+        }
+
+        /// <summary>
         /// Registers the painting test entry for each selected pattern, and makes sure the
         /// finger colour buffers exist. An empty lsPattern registers no items, but the report
         /// arrays and colour buffers are still prepared. It always returns true. A default value
@@ -78,42 +92,13 @@ namespace FuncMethodCmd
                     case enPaintTestPattern.Paint_PenRectangle:
                     case enPaintTestPattern.Finger_Rectangle_Logo:
                     case enPaintTestPattern.Pen_Rectangle_Logo:
-                        strargs = EnumExtensions.DescArr(INI_Name_PaintRectangle.TimeOut, '=').Select(x => x.Trim()).ToArray();
-                        AddLineTestItemAttributes(ref tmpStatus.SPEC, itemDesp, strargs[0], Int32.Parse(strargs[1]), enSPECShowType.Edit, enSPECFormat.Integer, enSPECVisible.Both);
-
-                        strargs = EnumExtensions.DescArr(INI_Name_PaintRectangle.LineSetting, '=').Select(x => x.Trim()).ToArray();
-                        AddLineTestItemAttributes(ref tmpStatus.SPEC, itemDesp, strargs[0], strargs[1], enSPECShowType.Edit, enSPECFormat._String, enSPECVisible.Both);
-
-                        strargs = EnumExtensions.DescArr(INI_Name_PaintRectangle.Retry, '=').Select(x => x.Trim()).ToArray();
-                        AddLineTestItemAttributes(ref tmpStatus.SPEC, itemDesp, strargs[0], Int32.Parse(strargs[1]), enSPECShowType.Edit, enSPECFormat.Integer, enSPECVisible.Both);
-
-                        strargs = EnumExtensions.DescArr(INI_Name_PaintRectangle.FingerNumber, '=').Select(x => x.Trim()).ToArray();
-                        AddLineTestItemAttributes(ref tmpStatus.SPEC, itemDesp, strargs[0], Int32.Parse(strargs[1]), enSPECShowType.Edit, enSPECFormat.Integer, enSPECVisible.Both);
-
-                        strargs = EnumExtensions.DescArr(INI_Name_PaintRectangle.LineGap, '=').Select(x => x.Trim()).ToArray();
-                        AddLineTestItemAttributes(ref tmpStatus.SPEC, itemDesp, strargs[0], Int32.Parse(strargs[1]), enSPECShowType.Edit, enSPECFormat.Integer, enSPECVisible.Both);
-
-                        strargs = EnumExtensions.DescArr(INI_Name_PaintRectangle.RangeWidth, '=').Select(x => x.Trim()).ToArray();
-                        AddLineTestItemAttributes(ref tmpStatus.SPEC, itemDesp, strargs[0], Int32.Parse(strargs[1]), enSPECShowType.Edit, enSPECFormat.Integer, enSPECVisible.Both);
-
+                        AddPaintKeys(ref tmpStatus.SPEC, itemDesp, enSPECFormat.Integer, INI_Name_PaintRectangle.TimeOut);
+                        AddPaintKeys(ref tmpStatus.SPEC, itemDesp, enSPECFormat._String, INI_Name_PaintRectangle.LineSetting);
+                        AddPaintKeys(ref tmpStatus.SPEC, itemDesp, enSPECFormat.Integer, INI_Name_PaintRectangle.Retry, INI_Name_PaintRectangle.FingerNumber,
+                            INI_Name_PaintRectangle.LineGap, INI_Name_PaintRectangle.RangeWidth);
                         // The colours are "0xRRGGBB" texts.
-                        strargs = EnumExtensions.DescArr(INI_Name_PaintRectangle.Rectangle, '=').Select(x => x.Trim()).ToArray();
-                        AddLineTestItemAttributes(ref tmpStatus.SPEC, itemDesp, strargs[0], strargs[1], enSPECShowType.Edit, enSPECFormat._Hex, enSPECVisible.Both);
-
-                        strargs = EnumExtensions.DescArr(INI_Name_PaintRectangle.StartEllipse, '=').Select(x => x.Trim()).ToArray();
-                        AddLineTestItemAttributes(ref tmpStatus.SPEC, itemDesp, strargs[0], strargs[1], enSPECShowType.Edit, enSPECFormat._Hex, enSPECVisible.Both);
-
-                        strargs = EnumExtensions.DescArr(INI_Name_PaintRectangle.EndEllipse, '=').Select(x => x.Trim()).ToArray();
-                        AddLineTestItemAttributes(ref tmpStatus.SPEC, itemDesp, strargs[0], strargs[1], enSPECShowType.Edit, enSPECFormat._Hex, enSPECVisible.Both);
-
-                        strargs = EnumExtensions.DescArr(INI_Name_PaintRectangle.Direction, '=').Select(x => x.Trim()).ToArray();
-                        AddLineTestItemAttributes(ref tmpStatus.SPEC, itemDesp, strargs[0], strargs[1], enSPECShowType.Edit, enSPECFormat._Hex, enSPECVisible.Both);
-
-                        strargs = EnumExtensions.DescArr(INI_Name_PaintRectangle.PassEllipse, '=').Select(x => x.Trim()).ToArray();
-                        AddLineTestItemAttributes(ref tmpStatus.SPEC, itemDesp, strargs[0], strargs[1], enSPECShowType.Edit, enSPECFormat._Hex, enSPECVisible.Both);
-
-                        strargs = EnumExtensions.DescArr(INI_Name_PaintRectangle.Background, '=').Select(x => x.Trim()).ToArray();
-                        AddLineTestItemAttributes(ref tmpStatus.SPEC, itemDesp, strargs[0], strargs[1], enSPECShowType.Edit, enSPECFormat._Hex, enSPECVisible.Both);
+                        AddPaintKeys(ref tmpStatus.SPEC, itemDesp, enSPECFormat._Hex, INI_Name_PaintRectangle.Rectangle, INI_Name_PaintRectangle.StartEllipse,
+                            INI_Name_PaintRectangle.EndEllipse, INI_Name_PaintRectangle.Direction, INI_Name_PaintRectangle.PassEllipse, INI_Name_PaintRectangle.Background);
                         break;
 
                     // The settings page's cross patterns: the keys of INI_Name_PaintCross.
@@ -121,32 +106,11 @@ namespace FuncMethodCmd
                     case enPaintTestPattern.Paint_PenCross:
                     case enPaintTestPattern.Finger_Cross_Logo:
                     case enPaintTestPattern.Pen_Cross_Logo:
-                        strargs = EnumExtensions.DescArr(INI_Name_PaintCross.TimeOut, '=').Select(x => x.Trim()).ToArray();
-                        AddLineTestItemAttributes(ref tmpStatus.SPEC, itemDesp, strargs[0], Int32.Parse(strargs[1]), enSPECShowType.Edit, enSPECFormat.Integer, enSPECVisible.Both);
-
-                        strargs = EnumExtensions.DescArr(INI_Name_PaintCross.LineSetting, '=').Select(x => x.Trim()).ToArray();
-                        AddLineTestItemAttributes(ref tmpStatus.SPEC, itemDesp, strargs[0], strargs[1], enSPECShowType.Edit, enSPECFormat._String, enSPECVisible.Both);
-
-                        strargs = EnumExtensions.DescArr(INI_Name_PaintCross.Retry, '=').Select(x => x.Trim()).ToArray();
-                        AddLineTestItemAttributes(ref tmpStatus.SPEC, itemDesp, strargs[0], Int32.Parse(strargs[1]), enSPECShowType.Edit, enSPECFormat.Integer, enSPECVisible.Both);
-
-                        strargs = EnumExtensions.DescArr(INI_Name_PaintCross.RangeWidth, '=').Select(x => x.Trim()).ToArray();
-                        AddLineTestItemAttributes(ref tmpStatus.SPEC, itemDesp, strargs[0], Int32.Parse(strargs[1]), enSPECShowType.Edit, enSPECFormat.Integer, enSPECVisible.Both);
-
-                        strargs = EnumExtensions.DescArr(INI_Name_PaintCross.StartEllipse, '=').Select(x => x.Trim()).ToArray();
-                        AddLineTestItemAttributes(ref tmpStatus.SPEC, itemDesp, strargs[0], strargs[1], enSPECShowType.Edit, enSPECFormat._Hex, enSPECVisible.Both);
-
-                        strargs = EnumExtensions.DescArr(INI_Name_PaintCross.EndEllipse, '=').Select(x => x.Trim()).ToArray();
-                        AddLineTestItemAttributes(ref tmpStatus.SPEC, itemDesp, strargs[0], strargs[1], enSPECShowType.Edit, enSPECFormat._Hex, enSPECVisible.Both);
-
-                        strargs = EnumExtensions.DescArr(INI_Name_PaintCross.Direction, '=').Select(x => x.Trim()).ToArray();
-                        AddLineTestItemAttributes(ref tmpStatus.SPEC, itemDesp, strargs[0], strargs[1], enSPECShowType.Edit, enSPECFormat._Hex, enSPECVisible.Both);
-
-                        strargs = EnumExtensions.DescArr(INI_Name_PaintCross.Background, '=').Select(x => x.Trim()).ToArray();
-                        AddLineTestItemAttributes(ref tmpStatus.SPEC, itemDesp, strargs[0], strargs[1], enSPECShowType.Edit, enSPECFormat._Hex, enSPECVisible.Both);
-
-                        strargs = EnumExtensions.DescArr(INI_Name_PaintCross.PassEllipse, '=').Select(x => x.Trim()).ToArray();
-                        AddLineTestItemAttributes(ref tmpStatus.SPEC, itemDesp, strargs[0], strargs[1], enSPECShowType.Edit, enSPECFormat._Hex, enSPECVisible.Both);
+                        AddPaintKeys(ref tmpStatus.SPEC, itemDesp, enSPECFormat.Integer, INI_Name_PaintCross.TimeOut);
+                        AddPaintKeys(ref tmpStatus.SPEC, itemDesp, enSPECFormat._String, INI_Name_PaintCross.LineSetting);
+                        AddPaintKeys(ref tmpStatus.SPEC, itemDesp, enSPECFormat.Integer, INI_Name_PaintCross.Retry, INI_Name_PaintCross.RangeWidth);
+                        AddPaintKeys(ref tmpStatus.SPEC, itemDesp, enSPECFormat._Hex, INI_Name_PaintCross.StartEllipse, INI_Name_PaintCross.EndEllipse,
+                            INI_Name_PaintCross.Direction, INI_Name_PaintCross.Background, INI_Name_PaintCross.PassEllipse);
                         break;
 
                     // Paint Rectangle
