@@ -58,10 +58,10 @@ namespace ExcelExportDLL
 
                 strTestitem[0] = shawGps[0].Value.Trim();
                 strTestitem[1] = shawGps[1].Value.Trim();
-                //test from 30 word
+                //test from 31 word
                 if (strTestitem[1].Length > 31)
                 {
-                    strTestitem[1] = strTestitem[1].Substring(1, 30);
+                    strTestitem[1] = strTestitem[1].Substring(0, 31);
                 }
                 //found testitem name
                 iForTestitem[0] = lscsvdata.FindIndex(x => x.Contains(strTestitem[0])) + 1;

@@ -45,5 +45,21 @@ namespace ExcelExportDLL.Tests
             Assert.Equal(2, shortTest.SheetConditionalFormatting.NumConditionalFormattings);
             Directory.Delete(strDir, true);
         }
+
+        // Excel takes 31 characters of a sheet name: a longer section keeps its first 31.
+        [Fact]
+        public void DllEntryMain_LongSectionNameKeepsItsFirst31Characters()
+        {
+            string strDir = Path.Combine(Path.GetTempPath(), "xlname_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(strDir);
+            string strCsv = Path.Combine(strDir, "edge.csv");
+            File.WriteAllText(strCsv, "Report_Version,1.0.0,\n\n[Uniformity_Ratio_Of_Sensor_Edge_Area]\nUniformity,Pass,\n\nCh,X1,X2,\nY1,5,6,\n\nResult_Summary,Pass,\n");
+
+            ExcelFormatTool.DllEntryMain(strCsv);
+
+            using (FileStream fs = File.OpenRead(Path.Combine(strDir, "edge_Split_Sheet.xls")))
+                Assert.Equal("Uniformity_Ratio_Of_Sensor_Edge", new HSSFWorkbook(fs).GetSheetAt(1).SheetName);
+            Directory.Delete(strDir, true);
+        }
     }
 }
