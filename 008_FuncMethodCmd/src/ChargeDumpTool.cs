@@ -151,7 +151,7 @@ namespace FuncMethodCmd
 
         public void ChargeDumpTool_Init()
         {
-            m_FlowClass.ChargeDumpTool_Init();
+            m_FlowClass.ChargeCurveTool_Init();
         }
 
         public bool Set_ChargeCurve_Info(
@@ -209,12 +209,12 @@ namespace FuncMethodCmd
 
             // The result status starts out as an out-of-range value. If the API leaves it unset,
             // it is reported as an error instead of a success.
-            CommonExt.ChargeDumpResult enResult = (CommonExt.ChargeDumpResult)(-1);
+            CommonExt.ChargeCurveResult enResult = (CommonExt.ChargeCurveResult)(-1);
             bool bRet = m_FlowClass.Get_ChargeCurveInfoResult_API(ref enResult, out Steps_PerSetCDC_Init);
 
             // A non-success status is appended to strResult, but the return value still comes from
             // the API call.
-            if (enResult != CommonExt.ChargeDumpResult.OK)
+            if (enResult != CommonExt.ChargeCurveResult.OK)
                 strResult += string.Format("(Set_ChargeCurveInfo_API) Error Status : {0}", enResult);
             return bRet;
         }
