@@ -210,6 +210,21 @@ namespace ITS_Studio.Tests
         }
 
         [Fact]
+        public void SensorTestSettings_Save_KeepsTheAutoGenSettingsAndWritesTheToolVersion()
+        {
+            string dir = Site.NewRunFolder();
+            string profile = dir + "Profile.ini";
+            File.WriteAllText(profile, File.ReadAllText(profile).Replace("NewProfileName=AutoGen", "NewProfileName=Panel_A.ini").Replace("Count=10", "Count=7").Replace("ITS_Tool_Ver=1.0.0.0", "ITS_Tool_Ver="));
+            ITS_Tool main = Site.StartMainWindow(profile);
+            SensorTest_Setting fm = null;
+            Site.Answering(() => { fm = main.LoadSensorTestSetting(); fm.Show(); Application.DoEvents(); });
+            Site.Click(fm, "ToolStripMenuItem_SaveProfile");
+            Assert.Equal("Panel_A.ini", Key(profile, "Auto_Gen.", "NewProfileName"));
+            Assert.Equal("7", Key(profile, "Auto_Gen.", "Count"));
+            Assert.NotEqual("", Key(profile, "System", "ITS_Tool_Ver"));
+        }
+
+        [Fact]
         public void SensorTestSettings_FirmwareHex_ItsCrcComparedWithTheDevice_Saved()
         {
             string dir = Site.NewRunFolder();

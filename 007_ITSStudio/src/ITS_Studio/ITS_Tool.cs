@@ -34,6 +34,7 @@ namespace ITS_Studio
         public ITS_Tool(string profilePath)
         {
             strProfilePath = profilePath;
+            StaticVar.ITS_ToolVer = System.Diagnostics.FileVersionInfo.GetVersionInfo(System.Reflection.Assembly.GetExecutingAssembly().Location).ProductVersion;
             Text = "ITS_Studio";
             Size = new Size(760, 160);
             flpButtons.Dock = DockStyle.Fill;
@@ -130,6 +131,7 @@ namespace ITS_Studio
             UI_GBV.mDev[0].LocalVariable.VarSenTest_Multi.strProfileAbsolutePath = strPath;
             UI_GBV.mDev[0].m_GBV._SensorTestTool_.ResetAllTestContains(enReadFrom.File);
             UI_GBV.mDev[0].m_GBV._SensorTestTool_.vfLoadProfile(enReadFrom.File_Path, strPath);
+            UI_GBV.mDev[0].m_GBV._SensorTestTool_.m_AutoGen.GenVal_fromIni(strPath);
             fmSenTest_Detail.TestItem_GridInitial();
             fmSensorTestSetting = new SensorTest_Setting();
             fmSensorTestSetting.SelectedDev = 0;
