@@ -87,7 +87,9 @@ namespace Windows_Download_ITS.Tests
                     Site.EndGroup(user);
                 }
                 Assert.Equal(new Version(1, 0, 0, 1), AssemblyName.GetAssemblyName(Path.Combine(site.Update, "Windows_Download_ITS.exe")).Version);
-                Assert.True(File.Exists(Path.Combine(site.Update, "ThirdPartyTool.dll")));
+                // The library as the build names it, moved from the package.
+                string library = Path.GetFileName(typeof(Customer_CV).Assembly.Location);
+                Assert.Equal(File.ReadAllBytes(Path.Combine(Path.GetDirectoryName(typeof(Site).Assembly.Location), "renewal", library)), File.ReadAllBytes(Path.Combine(site.Update, library)));
                 Assert.False(Directory.Exists(Path.Combine(site.Home, "23123_update_tmp")));
             }
         }

@@ -68,15 +68,14 @@ namespace Windows_Download_ITS.Tests
 
             if (renewal)
             {
-                // The server names 1.0.0.1 and ships its package: the files Self_Renewal moves
-                // (the library under the name it moves, ThirdPartyTool.dll) and what they run on.
+                // The server names 1.0.0.1 and ships its package: that build's output as it is (its
+                // exe.config pointed at this server) and the firewall stand-in it runs on.
                 string next = Path.Combine(Bin, "renewal");
                 File.WriteAllText(Path.Combine(Server, "00_Windows_Download_ITS/Version.txt"), "Version = 1.0.0.1\r\nName = Windows_Download_ITS.zip\r\nSubversion = 1\r\n");
                 using (ZipArchive zip = ZipFile.Open(Path.Combine(Server, "00_Windows_Download_ITS/Windows_Download_ITS.zip"), ZipArchiveMode.Create))
                 {
                     foreach (string f in Directory.GetFiles(next).Where(f => !f.EndsWith(".exe.config")))
                         zip.CreateEntryFromFile(f, "Windows_Download_ITS/" + Path.GetFileName(f));
-                    zip.CreateEntryFromFile(Path.Combine(next, "ThirdPartyTools.dll"), "Windows_Download_ITS/ThirdPartyTool.dll");
                     zip.CreateEntryFromFile(Path.Combine(Update, "FirewallStandIn.dll"), "Windows_Download_ITS/FirewallStandIn.dll");
                     zip.CreateEntryFromFile(config, "Windows_Download_ITS/Windows_Download_ITS.exe.config");
                 }
