@@ -279,7 +279,8 @@ namespace CommonExt
 
     /// <summary>
     /// CDC modes of the V6 protocol. The value of a mutual mode is the CDC type the device is
-    /// asked for (MutualCDC_CMD); a mode has a self, key or pen part when the same name stands in
+    /// asked for (MutualCDC_CMD; Short packs two, the X read's type in the high byte and the Y read's in
+    /// the low byte); a mode has a self, key or pen part when the same name stands in
     /// CDC_Type_Self, CDC_Type_MutualKey or CDC_Type_Pen (None = 0 marks no such part).
     /// </summary>
     public class V6_CDC_MODE_Define
@@ -295,7 +296,7 @@ namespace CommonExt
             [Description("Open")]
             Open = 0x04,
             [Description("Short")]
-            Short = 0x05,
+            Short = 0x0506,
             [Description("WGP Pen")]
             WGP_Pen_0x30 = 0x30,
             [Description("WGP Pen 2")]

@@ -470,6 +470,7 @@ static void cdc_capture(void)
     case 0x03: base = cfg_int("CDC", "KeyBase", 2800); key = K > 0 ? K : 1; break;
     case 0x04: base = cfg_int("CDC", "OpenBase", 2200); mut = (size_t)X * Y; break;
     case 0x05: base = cfg_int("CDC", "ShortBase", 3900); self = X + Y; spread = 0; break;
+    case 0x06: base = cfg_int("CDC", "ShortBase", 3900); self = Y; spread = 0; break;   /* V6 short, Y channels */
     default: base = cfg_int("CDC", "RawBase", 3000); mut = (size_t)X * Y; self = X + Y; break;
     }
     free(D.stream);

@@ -162,6 +162,21 @@ namespace ITS_Console.Tests
             Assert.Equal((int)ErrorCodes.ITS_ERR_FW_NOT_FOUND, m_Program.Run(out output, "missing.hex"));
         }
 
+        /// <summary>
+        /// A line whose checksum is wrong stops the decode before the hex names its IC: the
+        /// upgrade fails, the file is not taken for another IC's.
+        /// </summary>
+        [Fact]
+        public void Upgrade_OfAHexFileWithABrokenLineChecksum_Fails()
+        {
+            string[] lines = File.ReadAllLines(Path.Combine(m_Program.Dir, "fw_07000002.hex"));
+            lines[1] = lines[1].Substring(0, lines[1].Length - 2) + "00";
+            File.WriteAllLines(Path.Combine(m_Program.Dir, "fw_broken.hex"), lines);
+            string output;
+            Assert.Equal((int)ErrorCodes.ITS_ERR_UPGRADE_FW_NG, m_Program.Run(out output, "fw_broken.hex"));
+            Assert.Contains("Hex Checksum Error!", output);
+        }
+
         [Fact]
         public void CallITS_KeepsTheProfileOfTheDeviceSensorID()
         {
@@ -184,14 +199,32 @@ namespace ITS_Console.Tests
             Assert.Contains("Sensor test: PASS", output);
             string report = Directory.GetFiles(m_Program.Dir, "Report_PASS.csv", SearchOption.AllDirectories).Single();
             Assert.Contains("[IC_Verify],PASS", File.ReadAllText(report));
-            // The short test's channel values, read in the short CDC mode, are in the report.
+            // The short test's channel values, both rows read in the short CDC mode, are in the
+            // report (touchdev.ini: ShortBase=3900, Noise=8).
             Assert.Contains("[Short_Test],PASS\nX_SLK,(X_000)", File.ReadAllText(report));
             Assert.Contains("\nY_SLK,(X_000)", File.ReadAllText(report));
+            string[] lines = File.ReadAllLines(report);
+            foreach (string row in new[] { "X_SLK,", "Y_SLK," })
+                Assert.All(lines[Array.FindIndex(lines, l => l.StartsWith(row)) + 1].Split(',').Skip(1), v => Assert.InRange(int.Parse(v), 3892, 3908));
             Assert.Contains("[Open_Test],PASS\nNormal,(X_000)", File.ReadAllText(report));
 
             File.WriteAllText(Path.Combine(m_Program.Dir, "Profile_Other.ini"), File.ReadAllText(profile).Replace("ILI2901", "ILI2511"));
             Assert.Equal((int)ErrorCodes.ITS_ERR_SENSOR_TEST_FAIL, m_Program.Run(out output, "/sensortest=Profile_Other.ini"));
             Assert.Equal((int)ErrorCodes.ITS_ERR_SENSOR_TEST_PROFILE_LOST, m_Program.Run(out output, "/sensortest=missing.ini"));
+        }
+
+        /// <summary>
+        /// The open item judges each node against its Min_Threshold (the device's open frame
+        /// rises from touchdev.ini's OpenBase=2200): nodes below it fail the test.
+        /// </summary>
+        [Fact]
+        public void SensorTest_OfAnOpenItemBelowItsMinimum_Fails()
+        {
+            string profile = File.ReadAllText(Path.Combine(m_Program.Dir, "Profile_Sensor.ini"));
+            File.WriteAllText(Path.Combine(m_Program.Dir, "Profile_OpenMin.ini"), profile.Replace("[Open_Test]\r\n", "[Open_Test]\r\nMin_Threshold=2250\r\n"));
+            string output;
+            Assert.Equal((int)ErrorCodes.ITS_ERR_SENSOR_TEST_FAIL, m_Program.Run(out output, "/sensortest=Profile_OpenMin.ini"));
+            Assert.Contains("Open_Test: FAIL", output);
         }
 
         [Fact]

@@ -130,6 +130,10 @@ namespace FuncMethodCmd.V6
                         lsAction.Add(RawDataJudgeCondition.OpenTest_SetFreq_TX_InUse);
                         lsReportAction.Add(Report_RawDataFormat.Rep_SHT_Data);
                         break;
+                    case TestItemNameDefine.enOpenTest:
+                        lsAction.Add(RawDataJudgeCondition.Judge_LowLimit);
+                        lsReportAction.Add(Report_RawDataFormat.RawData_2D);
+                        break;
                     case TestItemNameDefine.RTX_Curve_Vertify:
                         lsAction.Add(RawDataJudgeCondition.RTX_Curve_CheckRotate);
                         lsAction.Add(RawDataJudgeCondition.RTX_Curve_CheckDeltaCDC);

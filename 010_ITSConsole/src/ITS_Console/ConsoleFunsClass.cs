@@ -387,7 +387,7 @@ namespace ITS_Console
                 // only through the merge form of the decode.
                 FirmwareUpgrade.hexPath = m_cmd.upgrade_info.hex;
                 bool bDecode = Globe._FWUpgrade_.DecodeFile_API_forMerage2Hex(strMCU, m_cmd.upgrade_info.hex, ref strErr);
-                ret = bDecode ? 0 : (LocalVariable.VarUpgrade_Multi.HEX_Panel_Info.Hex_MCU != strMCU) ? -(int)ErrCode.eUpgradeErr_Hex_File_Invalid_MCU : -(int)ErrCode.eUpgradeErr_Hex_Get_Block_Log_Fail;
+                ret = bDecode ? 0 : (LocalVariable.VarUpgrade_Multi.HEX_Panel_Info.Hex_MCU != null && LocalVariable.VarUpgrade_Multi.HEX_Panel_Info.Hex_MCU != strMCU) ? -(int)ErrCode.eUpgradeErr_Hex_File_Invalid_MCU : -(int)ErrCode.eUpgradeErr_Hex_Get_Block_Log_Fail;
             }
             StaticVar.LogWrite(ConsoleLogType.Msg, "{0}", strErr);
             if (ret == -(int)ErrCode.eUpgradeErr_Hex_File_Invalid_MCU)
