@@ -279,8 +279,8 @@ namespace CommonExt
 
     /// <summary>
     /// CDC modes of the V6 protocol. The value of a mutual mode is the CDC type the device is
-    /// asked for (MutualCDC_CMD; Short packs two, the X read's type in the high byte and the Y read's in
-    /// the low byte); a mode has a self, key or pen part when the same name stands in
+    /// asked for (MutualCDC_CMD; Short packs two, the X read's type in the high byte and the Y
+    /// read's in the low byte); a mode has a self, key or pen part when the same name stands in
     /// CDC_Type_Self, CDC_Type_MutualKey or CDC_Type_Pen (None = 0 marks no such part).
     /// </summary>
     public class V6_CDC_MODE_Define
