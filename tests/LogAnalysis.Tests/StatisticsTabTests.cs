@@ -241,6 +241,83 @@ namespace LogAnalysis.Tests
         }
 
         [Fact]
+        public void BlockEditor_AddsABlock_AfterAModify()
+        {
+            using (MainForm main = Analyse(true))
+            {
+                BlockSettingFm block = Get<BlockSettingFm>(main.AnalysisFm, "m_BlockSettingFm");
+                block.m_GV_RowIdx = 4;
+                // The Modify dialog takes 18 %; the Add dialog's corners are typed as a user can
+                // (only into enabled boxes; the start stays at node (1,1)), else it is cancelled.
+                Timer answer = new Timer();
+                answer.Interval = 50;
+                answer.Tick += delegate
+                {
+                    UC_BlockFm fm = Application.OpenForms.OfType<UC_BlockFm>().FirstOrDefault(f => f.Visible);
+                    if (fm == null)
+                        return;
+                    TextBox ex = Get<TextBox>(fm, "tb_x1"), ey = Get<TextBox>(fm, "tb_y1");
+                    string thr = "18%";
+                    if (ex.Text == "")
+                    {
+                        if (!ex.Enabled || !ey.Enabled)
+                        {
+                            Get<Button>(fm, "btn_cancel").PerformClick();
+                            return;
+                        }
+                        ex.Text = ey.Text = "3";
+                        thr = "25%";
+                    }
+                    Get<TextBox>(fm, "tb_max").Text = Get<TextBox>(fm, "tb_min").Text = thr;
+                    Get<Button>(fm, "btn_set").PerformClick();
+                };
+                answer.Start();
+                Call(block, "btn_modify_Click", null, EventArgs.Empty);
+                Call(block, "btn_add_Click", null, EventArgs.Empty);
+                answer.Stop();
+                answer.Dispose();
+
+                string file = Path.Combine(Environment.CurrentDirectory, "New.ini");
+                Assert.True(main.AnalysisFm.SaveProfile(file));
+                string[] profile = File.ReadAllLines(file);
+                Assert.Contains("Area9=01,01,03,03", profile);
+                Assert.Contains(profile, l => l.StartsWith("Uni_RawData=") && l.Contains("(18%,18%);") && l.EndsWith("(25%,25%);"));
+                main.Close();
+            }
+        }
+
+        [Fact]
+        public void BlockEditor_StationGivesTheItemsBlocksItsThresholds_ProfileKeepsThem()
+        {
+            using (MainForm main = Analyse(true))
+            {
+                BlockSettingFm block = Get<BlockSettingFm>(main.AnalysisFm, "m_BlockSettingFm");
+                DataGridView gv = Get<DataGridView>(block, "GV_Block");
+                string choice = "btn_profile";
+                Timer answer = new Timer();
+                answer.Interval = 50;
+                answer.Tick += delegate
+                {
+                    foreach (SelectStationFm fm in Application.OpenForms.OfType<SelectStationFm>().Where(f => f.Visible).ToList())
+                        Get<Button>(fm, choice).PerformClick();
+                };
+                answer.Start();
+                Call(block, "btn_station_Click", null, EventArgs.Empty);
+                Assert.Equal("15%", gv.Rows[4].Cells[3].Value.ToString());
+                choice = "btn_st5";
+                Call(block, "btn_station_Click", null, EventArgs.Empty);
+                answer.Stop();
+                answer.Dispose();
+
+                string file = Path.Combine(Environment.CurrentDirectory, "New.ini");
+                Assert.True(main.AnalysisFm.SaveProfile(file));
+                // ST5: 25 % inside, 30 % on the edges and corners.
+                Assert.Contains("Uni_RawData=(30%,30%);(30%,30%);(30%,30%);(30%,30%);(25%,25%);(30%,30%);(30%,30%);(30%,30%);(30%,30%);", File.ReadAllLines(file));
+                main.Close();
+            }
+        }
+
+        [Fact]
         public void OutlierFences_MedianOrQuartiles_AndEnableDropsTheOutlyingLog()
         {
             using (MainForm main = Analyse(true))

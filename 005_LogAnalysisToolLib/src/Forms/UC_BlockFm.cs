@@ -227,6 +227,11 @@ namespace LogAnalysisTool_Lib.Forms
 
 
             // The end corner is left empty, so SET refuses until the user enters it.
+            // A Modify before (same dialog) fixed the corners; a new block needs them editable.
+            tb_x0.Enabled = true;
+            tb_x1.Enabled = true;
+            tb_y0.Enabled = true;
+            tb_y1.Enabled = true;
             tb_x1.Text = "";
             tb_y1.Text = "";
 
