@@ -226,12 +226,13 @@ namespace LogAnalysisTool_Lib.Forms
             }
 
 
-            // The end corner is left empty, so SET refuses until the user enters it.
-            // A Modify before (same dialog) fixed the corners; a new block needs them editable.
+            // The dialog is reused, and a Modify before this left the corners disabled.
             tb_x0.Enabled = true;
             tb_x1.Enabled = true;
             tb_y0.Enabled = true;
             tb_y1.Enabled = true;
+
+            // The end corner is left empty, so SET refuses until the user enters it.
             tb_x1.Text = "";
             tb_y1.Text = "";
 
