@@ -40,6 +40,7 @@ namespace FuncMethodCmd
             switch (ShowType)
             {
                 case enSPECShowType.Boolean:
+                case enSPECShowType.Checkbox:
                     ParameterBuffer.bTestEn = (bool)_DefaultValue;
                     break;
                 case enSPECShowType.Image:

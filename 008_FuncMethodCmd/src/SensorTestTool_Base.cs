@@ -321,7 +321,8 @@ namespace FuncMethodCmd
         #region Uniformity
         /// <summary>
         /// Builds the report table of each uniformity page: a node grid (win1 and TX diff one row
-        /// fewer, win2 one row and column fewer, RX diff one column fewer), one row for keys.
+        /// fewer, win2 one row and column fewer, RX diff one column fewer), one row for keys; and
+        /// the Frame_Cnt frame tables the capture fills (Data_ReportInit).
         /// </summary>
         protected bool UniformityTest_ReportInit(FunType act, int Frame_Cnt, ref MultiSenTest_VAR.TestStatus NowTestitem)
         {
@@ -375,7 +376,7 @@ namespace FuncMethodCmd
                 if (NowTestitem.RowHeaderName != null && idx < NowTestitem.RowHeaderName.Length)
                     NowTestitem.RowHeaderName[idx] = rowHeader;
             }
-            return true;
+            return Data_ReportInit(act, new List<Report_RawDataFormat>(), Frame_Cnt, ref NowTestitem);
         }
 
         /// <summary>

@@ -134,6 +134,12 @@ namespace FuncMethodCmd.V6
                         lsAction.Add(RawDataJudgeCondition.Judge_LowLimit);
                         lsReportAction.Add(Report_RawDataFormat.RawData_2D);
                         break;
+                    case TestItemNameDefine.enMicroOpenTest:
+                        lsAction.Add(RawDataJudgeCondition.RX_Delta);
+                        lsAction.Add(RawDataJudgeCondition.TX_Average_Delta);
+                        lsReportAction.Add(Report_RawDataFormat.RawData_1D);
+                        lsReportAction.Add(Report_RawDataFormat.Avg_1D);
+                        break;
                     case TestItemNameDefine.RTX_Curve_Vertify:
                         lsAction.Add(RawDataJudgeCondition.RTX_Curve_CheckRotate);
                         lsAction.Add(RawDataJudgeCondition.RTX_Curve_CheckDeltaCDC);
@@ -2371,7 +2377,7 @@ namespace FuncMethodCmd.V6
             foreach (Uniformity_SectorName Sectori in EnumTool.EnumToList<Uniformity_SectorName>())
             {
                 AddTestItemAttributes(ref NowTestitem.SPEC, string.Format("{0}_En", Sectori), false,
-                "", enSPECShowType.Combo, enSPECFormat.Combo, enSPECVisible.InSideVisible);
+                "{0}", enSPECShowType.Combo, enSPECFormat.Combo, enSPECVisible.InSideVisible);
 
                 string[] _Array = Enum.GetNames(typeof(Uniformity_TestItems));
                 // Test items belong to a sector when their enum name contains the sector name, so
@@ -2462,7 +2468,7 @@ namespace FuncMethodCmd.V6
             LocalVariable.Var_Multi.MultiDev_SendMSG(StaticVar.MainFormHandle, enWM_MSG.WM_UPDATE_STEP_COUNT, new
                 IntPtr(2), strTag);
 
-            List<Report_RawDataFormat> lsReportAction = new List<Report_RawDataFormat> { Report_RawDataFormat.Report_P2P };
+            List<Report_RawDataFormat> lsReportAction = new List<Report_RawDataFormat> { Report_RawDataFormat.RawData_2D };
             bStatus &= Data_ReportInit(type, lsReportAction, 1, ref NowTestitem);
             if (!bStatus)
             {
