@@ -46,7 +46,9 @@ public class CallItsTests : IDisposable
             "[INI_FILE]\r\nTest_Sequence=" + sequence + "\r\n" +
             "[PATH]\r\nPath=" + Path.Combine(m_Root, "ITS") + "\r\nPathRule=Absolute_Path\r\nExecutable_File_Name=ITS_Main.sh\r\n" +
             "[SENSOR_ID]\r\n7=D:\\Profile\\Sensor7.ini\r\n9=D:\\Profile\\Sensor9.ini\r\n" +
-            "[FWID]\r\nAB120102=D:\\Profile\\AB12_0102.ini\r\n");
+            "[FWID]\r\nAB120102=D:\\Profile\\AB12_0102.ini\r\n" +
+            "[EDID]\r\nEDID_StartByte=8\r\nEDID_EndByte=11\r\nEDID1_Data=4C2D0F0A\r\nEDID1_Profile=D:\\Profile\\Edid1.ini\r\n" +
+            "EDID2_Data=4C2D0F0B\r\nEDID2_Profile=D:\\Profile\\Edid2.ini\r\n");
         File.WriteAllText(Path.Combine(m_Root, "touchdev.ini"), string.Format(
             "[Device]\r\nVID=0x222A\r\nPID=0x5021\r\nProtocol=V6\r\nSensorID={0}\r\nCustomerID=0x{1:X4}\r\nFirmwareID=0x{2:X4}\r\n",
             sensorId, customerId, firmwareId));
@@ -128,16 +130,17 @@ public class CallItsTests : IDisposable
     }
 
     [Fact]
-    public void Edid_BytesOfTheDisplayAreReadFromItsDeviceParameters()
+    public void Edid_BytesOfTheRegistryMonitorPickTheirProfile()
     {
-        // Mono keeps the registry under MONO_REGISTRY_PATH. The EDID mode compares these bytes
-        // (EDID_StartByte..EDID_EndByte) once WMI has named the display; Mono's WMI can't.
+        // Mono keeps the registry under MONO_REGISTRY_PATH; the monitor's instance below Enum is
+        // what the WMI query names, its Device Parameters hold the EDID bytes compared (8..11).
         Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(m_Root, "registry"));
         byte[] edid = new byte[128];
         new byte[] { 0x00, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0x00, 0x4C, 0x2D, 0x0F, 0x0B }.CopyTo(edid, 0);
         using (RegistryKey k = Registry.LocalMachine.CreateSubKey(@"SYSTEM\CurrentControlSet\Enum\DISPLAY\SAM0F0B\5&1a2b3c4d&0&UID4352\Device Parameters"))
             k.SetValue("EDID", edid, RegistryValueKind.Binary);
-
-        Assert.Equal(edid, Call_ITS.EDID.LoadEDID(Call_ITS.EDID.GetNames().Single()));
+        Layout("EDID|SENSOR_ID", 7, 0xAB12, 0x0102);
+        Assert.Equal(0, Run());
+        Assert.Equal(new[] { "started Path=D:\\Profile\\Edid2.ini", "ended" }, File.ReadAllLines(Started));
     }
 }

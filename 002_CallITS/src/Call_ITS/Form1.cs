@@ -455,7 +455,9 @@ namespace Call_ITS
                 {
                     foreach (string strEDID in EDIDSrtingArray)
                     {
-                        if (driver.Contains(strEDID))
+                        // Registry key names are case-insensitive (Mono's registry gives them in
+                        // lower case, WMI the device ID in upper case).
+                        if (driver.IndexOf(strEDID, StringComparison.OrdinalIgnoreCase) >= 0)
                         {
                             // Indexes follow WMI order. A device ID containing several names from
                             // EDID.GetNames() adds one entry per name.
