@@ -239,6 +239,7 @@ namespace LogAnalysisTool_Lib
             GBV.m_TestItemInfo[Enum_KeyName.MicroOpen_RXDelta].Tol = GBV.m_PF_Thr.MicroRxTol;
             GBV.m_TestItemInfo[Enum_KeyName.Uniformity_RxDiff].Tol = GBV.m_PF_Thr.RxDiffTol;
             GBV.m_TestItemInfo[Enum_KeyName.Uniformity_TxDiff].Tol = GBV.m_PF_Thr.TxDiffTol;
+            GBV.m_TestItemInfo[Enum_KeyName.Uniformity_Win1].Tol = GBV.m_PF_Thr.UniWin1MaxTol;
             GBV.m_TestItemInfo[Enum_KeyName.Uniformity_Win2].Tol = GBV.m_PF_Thr.UniWin2MaxTol;
 
             m_st.update_blk_thr_def(GBV.m_PF_Thr);
@@ -300,6 +301,7 @@ namespace LogAnalysisTool_Lib
             GBV.m_TestItemInfo[Enum_KeyName.MicroOpen_RXDelta].Tol = GBV.m_PF_Thr.MicroRxTol;
             GBV.m_TestItemInfo[Enum_KeyName.Uniformity_RxDiff].Tol = GBV.m_PF_Thr.RxDiffTol;
             GBV.m_TestItemInfo[Enum_KeyName.Uniformity_TxDiff].Tol = GBV.m_PF_Thr.TxDiffTol;
+            GBV.m_TestItemInfo[Enum_KeyName.Uniformity_Win1].Tol = GBV.m_PF_Thr.UniWin1MaxTol;
             GBV.m_TestItemInfo[Enum_KeyName.Uniformity_Win2].Tol = GBV.m_PF_Thr.UniWin2MaxTol;
 
             GBV.m_UsedThr = GBV.m_PF_Thr;

@@ -355,6 +355,8 @@ namespace ITS_Studio
                                     ATE_Profile.IniWriteValue(TestItem, strLine.Name, strLine.bTestEn.ToString());
                                     break;
                                 case enSPECShowType.TextBox:
+                                case enSPECShowType.SHOW_ONLY:
+                                case enSPECShowType.Show_UerDefine:
                                 case enSPECShowType.TextBox_Side_By_Side:
                                 case enSPECShowType.Min_Only:
                                     SpecValue = strLine.dtValue.Rows[0][0].ToString();

@@ -141,7 +141,7 @@ namespace ITS_Studio
             UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.SetMainSetValue(secName, enReport.PathRule, cbAbsoluteRelativePath.SelectedItem.ToString());
             UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.SetMainSetValue(secName, enReport.ReportFolderRule, iFolderRuleNumber.ToString());
             UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.SetMainSetValue(secName, enReport.ReportFileRule, iReportRuleNumber.ToString());
-            UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.SetMainSetValue(secName, enReport.RuleNamePath, txtBox_ReportRulePath.Text);
+            UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.SetMainSetValue(secName, enReport.ReportFileFormat, txtBox_ReportRulePath.Text);
             UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.SetMainSetValue(secName, enReport.Barcode_Length, textBox_BarcodeLength.Text);
             UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.SetMainSetValue(secName, enReport.Barcode_ScanInterval, textBox_ScanInterval.Text);
             UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.SetMainSetValue(secName, enReport.Barcode_SpecifiedFormat, textBox_BarcodeSpecFormat.Text);
@@ -151,9 +151,9 @@ namespace ITS_Studio
             UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.SetMainSetValue(secName, enReport.ChromeInfo_CustomerID, txt_CustomID.Text);
             UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.SetMainSetValue(secName, enReport.ChromeInfo_FWID, txt_FWID.Text);
 
-            if (UI_GBV.mDev[m_iSelectedDev].LocalVariable.Var_Multi.ProtocolType == enPROTOCOL.ILI6K)
+            if (UI_GBV.mDev[m_iSelectedDev].LocalVariable.Var_Multi.ProtocolType == enPROTOCOL.V6)
             {
-                // Only ILI6K profiles get a station number, stored one-based from the combo index,
+                // Only V6 profiles get a station number, stored one-based from the combo index,
                 // so the first item gives 1. Other protocols get an empty value.
                 UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.SetMainSetValue(secName, enReport.MPResult_Number, cb_station_num.SelectedIndex + 1);
             }

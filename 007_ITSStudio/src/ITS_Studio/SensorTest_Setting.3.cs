@@ -505,11 +505,11 @@ namespace ITS_Studio
             .ToList();
 
             int iSelectRules = 0;
-            // Rule names are matched with their "en" prefix taken off, e.g. en_SN becomes "_SN",
-            // searched as plain text in the saved format.
-            if (s_Str.IndexOf((ReportFileRule.en_DevName).ToString().Replace("en", "")) != -1)//if contain device name rule
+            // Rule names are matched with their "en" prefix taken off, e.g. enResult becomes
+            // "Result", searched as plain text in the saved format.
+            if (s_Str.IndexOf((ReportFileRule.enResult).ToString().Replace("en", "")) != -1)//if contain result rule
             {
-                iSelectRules |= 1 << (int)ReportFileRule.en_DevName;
+                iSelectRules |= 1 << (int)ReportFileRule.enResult;
             }
             if (s_Str.IndexOf((ReportFileRule.enBarcode).ToString().Replace("en", "")) != -1)//if contain SN rule
             {

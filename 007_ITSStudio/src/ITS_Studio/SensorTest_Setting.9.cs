@@ -135,7 +135,9 @@ namespace ITS_Studio
                 ShowResConvert(ValueName);
             }
 
-            if (myReadData.ShowType == CommonExt.enSPECShowType.TextBox)
+            // Specs shown as SHOW_ONLY or Show_UerDefine (the set-up's names for a text value) are
+            // edited as text boxes.
+            if (myReadData.ShowType == CommonExt.enSPECShowType.TextBox || myReadData.ShowType == CommonExt.enSPECShowType.SHOW_ONLY || myReadData.ShowType == CommonExt.enSPECShowType.Show_UerDefine)
             {
                 string SrcData = myReadData.dtValue.Rows[0][0].ToString();
                 if (string.IsNullOrEmpty(ValueName))

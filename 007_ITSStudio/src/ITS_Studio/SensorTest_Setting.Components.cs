@@ -364,6 +364,7 @@ namespace ITS_Studio
             this.uiLabel1.Name = "uiLabel1";
             this.textBox_BarcodeLength = new Sunny.UI.UIDoubleUpDown();
             this.textBox_BarcodeLength.Name = "textBox_BarcodeLength";
+            this.textBox_BarcodeLength.DecimalPlaces = 0;
             this.uiLabel28 = new Sunny.UI.UILabel();
             this.uiLabel28.Name = "uiLabel28";
             this.uiLabel2 = new Sunny.UI.UILabel();
@@ -1269,7 +1270,9 @@ namespace ITS_Studio
             this.btn_PatternColorChange.Click += new System.EventHandler(this.btn_PatternColorChange_Click);
             this.timer_blink.Tick += new System.EventHandler(this.timer_blink_Tick);
             this.dgvShortTestSPEC.SelectionChanged += new System.EventHandler(this.m_dgvShortTestSPEC_SelectionChanged);
+            this.dgvShortTestSPEC.CellValueChanged += new System.Windows.Forms.DataGridViewCellEventHandler(this.SPEC_CellValueChanged);
             this.dgvRawDataSPEC.SelectionChanged += new System.EventHandler(this.m_dgvRawDataSPEC_SelectionChanged);
+            this.dgvRawDataSPEC.CellValueChanged += new System.Windows.Forms.DataGridViewCellEventHandler(this.SPEC_CellValueChanged);
             this.dgvRawDataSPEC.EditingControlShowing += new System.Windows.Forms.DataGridViewEditingControlShowingEventHandler(this.RawDataSPEC_EditingControlShowing);
             this.dgvRawDataSPEC.Paint += new System.Windows.Forms.PaintEventHandler(this.DataGridView_Paint);
             this.chkEnablePattern.CheckedChanged += new System.EventHandler(this.chkEnableFunction_CheckedChanged);
