@@ -33,7 +33,9 @@ namespace ITS_Studio
             Size = new Size(1000, 600);
             panBlockSetting.Dock = DockStyle.Fill;
             Controls.Add(panBlockSetting);
-            if (m_LATool.Lib_Init(m_strProfile, out strErrMsg))
+            // The library keeps the editors' unsaved edits (the uniformity and micro-open pages
+            // share it); it reads the profile anew only when another profile is opened.
+            if (LogAnalysisTool_Lib.Func.GBV.m_PF_Thr.file == m_strProfile || m_LATool.Lib_Init(m_strProfile, out strErrMsg))
                 m_LATool.Mount_BlockLayoutUI(panBlockSetting);
         }
 
