@@ -831,6 +831,7 @@ namespace ITS_Studio
             this.groupBox4.Name = "groupBox4";
             this.dgvShortTestSPEC = new System.Windows.Forms.DataGridView();
             this.dgvShortTestSPEC.Name = "dgvShortTestSPEC";
+            this.dgvShortTestSPEC.AllowUserToAddRows = false;
             this.splitContainer4 = new System.Windows.Forms.SplitContainer();
             this.splitContainer4.Name = "splitContainer4";
             this.groupBox6 = new System.Windows.Forms.GroupBox();
@@ -847,6 +848,7 @@ namespace ITS_Studio
             this.gpRawDataSPEC.Name = "gpRawDataSPEC";
             this.dgvRawDataSPEC = new System.Windows.Forms.DataGridView();
             this.dgvRawDataSPEC.Name = "dgvRawDataSPEC";
+            this.dgvRawDataSPEC.AllowUserToAddRows = false;
             this.tpReport = new System.Windows.Forms.TabPage();
             this.tpReport.Name = "tpReport";
             this.gb_blackInfo = new System.Windows.Forms.GroupBox();
