@@ -364,6 +364,7 @@ namespace ITS_Studio
             this.uiLabel1.Name = "uiLabel1";
             this.textBox_BarcodeLength = new Sunny.UI.UIDoubleUpDown();
             this.textBox_BarcodeLength.Name = "textBox_BarcodeLength";
+            this.textBox_BarcodeLength.DecimalPlaces = 0;
             this.uiLabel28 = new Sunny.UI.UILabel();
             this.uiLabel28.Name = "uiLabel28";
             this.uiLabel2 = new Sunny.UI.UILabel();
@@ -830,6 +831,7 @@ namespace ITS_Studio
             this.groupBox4.Name = "groupBox4";
             this.dgvShortTestSPEC = new System.Windows.Forms.DataGridView();
             this.dgvShortTestSPEC.Name = "dgvShortTestSPEC";
+            this.dgvShortTestSPEC.AllowUserToAddRows = false;
             this.splitContainer4 = new System.Windows.Forms.SplitContainer();
             this.splitContainer4.Name = "splitContainer4";
             this.groupBox6 = new System.Windows.Forms.GroupBox();
@@ -846,6 +848,7 @@ namespace ITS_Studio
             this.gpRawDataSPEC.Name = "gpRawDataSPEC";
             this.dgvRawDataSPEC = new System.Windows.Forms.DataGridView();
             this.dgvRawDataSPEC.Name = "dgvRawDataSPEC";
+            this.dgvRawDataSPEC.AllowUserToAddRows = false;
             this.tpReport = new System.Windows.Forms.TabPage();
             this.tpReport.Name = "tpReport";
             this.gb_blackInfo = new System.Windows.Forms.GroupBox();
@@ -1269,7 +1272,9 @@ namespace ITS_Studio
             this.btn_PatternColorChange.Click += new System.EventHandler(this.btn_PatternColorChange_Click);
             this.timer_blink.Tick += new System.EventHandler(this.timer_blink_Tick);
             this.dgvShortTestSPEC.SelectionChanged += new System.EventHandler(this.m_dgvShortTestSPEC_SelectionChanged);
+            this.dgvShortTestSPEC.CellValueChanged += new System.Windows.Forms.DataGridViewCellEventHandler(this.SPEC_CellValueChanged);
             this.dgvRawDataSPEC.SelectionChanged += new System.EventHandler(this.m_dgvRawDataSPEC_SelectionChanged);
+            this.dgvRawDataSPEC.CellValueChanged += new System.Windows.Forms.DataGridViewCellEventHandler(this.SPEC_CellValueChanged);
             this.dgvRawDataSPEC.EditingControlShowing += new System.Windows.Forms.DataGridViewEditingControlShowingEventHandler(this.RawDataSPEC_EditingControlShowing);
             this.dgvRawDataSPEC.Paint += new System.Windows.Forms.PaintEventHandler(this.DataGridView_Paint);
             this.chkEnablePattern.CheckedChanged += new System.EventHandler(this.chkEnableFunction_CheckedChanged);
