@@ -164,11 +164,12 @@ namespace ThirdPartyTools
         }
 
         /// <summary>
-        /// 寫入INI檔(副程式) - replaces the whole section; entries "key=value" separated by '\0'
+        /// 寫入INI檔(副程式) - replaces the whole section; entries "key=value" separated by '\0',
+        /// the list ended by an empty entry (the marshalled string brings only one '\0')
         /// </summary>
         public void IniWriteAllSector(string IN_Section, StringBuilder IN_Value)
         {
-            NativeMethods.WritePrivateProfileSection(IN_Section, IN_Value.ToString(), _FilePath);
+            NativeMethods.WritePrivateProfileSection(IN_Section, IN_Value.ToString() + "\0", _FilePath);
         }
 
         /// <summary>
