@@ -517,6 +517,7 @@ namespace CommonExt
         base_value,
         active_value,
         Device,
+        FromDevice,
     }
     public enum enSwitch
     {

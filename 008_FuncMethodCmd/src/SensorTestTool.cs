@@ -143,8 +143,8 @@ namespace FuncMethodCmd
             }
             // Read after the header or profile load so the panel size matches what was just
             // loaded. A missing or unparsable value leaves 0.
-            int.TryParse(this.GetMainSetValue("Panel_Info", enPanel_Info.AA_X.ToString()), out LocalVariable.Var_Multi.DevPanelInfo.iAA_X);
-            int.TryParse(this.GetMainSetValue("Panel_Info", enPanel_Info.AA_Y.ToString()), out LocalVariable.Var_Multi.DevPanelInfo.iAA_Y);
+            int.TryParse(this.GetMainSetValue("Panel_Info", enPanel_Info.XChannel.ToString()), out LocalVariable.Var_Multi.DevPanelInfo.iAA_X);
+            int.TryParse(this.GetMainSetValue("Panel_Info", enPanel_Info.YChannel.ToString()), out LocalVariable.Var_Multi.DevPanelInfo.iAA_Y);
 
             return bResult_Status;
         }
@@ -318,9 +318,9 @@ namespace FuncMethodCmd
                 FindIndex = -1;
                 switch (item)
                 {
-                    case enPanel_Info.AA_X:
+                    case enPanel_Info.XChannel:
                         // The second comma field holds two space-separated name:value pairs. "X:20
-                        // Y:12" gives 20 for AA_X and 12 for AA_Y. Only the part after each colon
+                        // Y:12" gives 20 for XChannel and 12 for YChannel. Only the part after each colon
                         // is kept, and the pairs must be split by a single space.
                         _ReportKeyword = "IC Channel";
                         FindIndex = this._ReportInfo.FindIndex(x => x.Contains(_ReportKeyword));
@@ -331,7 +331,7 @@ namespace FuncMethodCmd
                             strTmp = _tmp.Split(':')[1].Trim();
                         }
                         break;
-                    case enPanel_Info.AA_Y:
+                    case enPanel_Info.YChannel:
                         _ReportKeyword = "IC Channel";
                         FindIndex = this._ReportInfo.FindIndex(x => x.Contains(_ReportKeyword));
                         if (FindIndex != -1)

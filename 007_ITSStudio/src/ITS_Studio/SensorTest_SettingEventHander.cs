@@ -368,7 +368,7 @@ namespace ITS_Studio
                             UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.UpdateProtocolInfo();
                             // After this line, Panel_Info holds device values, so the channel list
                             // below is re-read from the device rather than from the old profile.
-                            UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.Set_PanelInfo_Var(enReadFrom.Device);
+                            UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.Set_PanelInfo_Var(enReadFrom.FromDevice);
 
                             int.TryParse(UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.GetMainSetValue("Panel_Info", enPanel_Info.XChannel.ToString()), out m_Channel_List[0]);
                             int.TryParse(UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.GetMainSetValue("Panel_Info", enPanel_Info.YChannel.ToString()), out m_Channel_List[1]);

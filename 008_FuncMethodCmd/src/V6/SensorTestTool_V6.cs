@@ -30,7 +30,7 @@ namespace FuncMethodCmd.V6
         #region SensorTest_General Items
 
         /// <summary>
-        /// 設定Sensor Test明細頁標籤值 - AA_X, AA_Y, KeyAmounts, X_RES, Y_RES, MaxTouchPoint, PhysicalRes_X, PhysicalRes_Y, PhysicalRes_Press, Sensor_Counts, PenSupport
+        /// 設定Sensor Test明細頁標籤值 - XChannel, YChannel, KeyAmount, X_RES, Y_RES, MaxTouchPoint, PhysicalRes_X, PhysicalRes_Y, PhysicalRes_Press, Sensor_Counts, PenSupport
         /// </summary>
         /// <param name="From_">來源(INI File or Profile File)</param>
         public override void Set_PanelInfo_Var(enReadFrom From_)
@@ -55,14 +55,14 @@ namespace FuncMethodCmd.V6
             {
                 switch (i)
                 {
-                    case enPanel_Info.AA_X:
+                    case enPanel_Info.XChannel:
                         strValue = LocalVariable.Var_Multi.DevPanelInfo.iAA_X.ToString();
                         break;
-                    case enPanel_Info.AA_Y:
+                    case enPanel_Info.YChannel:
                         strValue = LocalVariable.Var_Multi.DevPanelInfo.iAA_Y.ToString();
                         break;
 
-                    case enPanel_Info.KeyAmounts:
+                    case enPanel_Info.KeyAmount:
                         strValue = LocalVariable.Var_Multi.DevPanelInfo.iKeyAmounts.ToString();
                         break;
                     case enPanel_Info.X_RES:
@@ -86,6 +86,10 @@ namespace FuncMethodCmd.V6
                         break;
                     case enPanel_Info.PenSupport:
                         strValue = LocalVariable.Var_Multi.DevPanelInfo.SupportPenType.ToString();
+                        break;
+                    // A key the panel info does not give keeps its own value.
+                    default:
+                        strValue = GetMainSetValue(SensorType, i.ToString());
                         break;
                 }
                 if (From_ == enReadFrom.INI)
