@@ -535,6 +535,14 @@ namespace FuncMethodCmd
             LogPath = ConvertReportPath();
             if (bNoReport || LocalVariable.VarSenTest_Multi.handle == IntPtr.Zero)
                 return;
+            // The report gives the run's verdict: the items that failed, stopped or were not
+            // judged (fail count not 0) are handed to the log as its error message.
+            if (LocalVariable.VarSenTest_Multi.iTotalFailCounts != 0)
+            {
+                string strLogMsg = GenLog.format_str_helper(GenLog.SensorTest.INFO_TAG.INFO_ERROR_MSG, "{0} FAIL",
+                    string.Join(" ", ArrTestResult.Values.Where(x => x.bEnable && x.iFailCnts != 0).Select(x => x.strTestItemName)));
+                GenLog.SensorTest.UpdateLogInfo(LocalVariable.VarSenTest_Multi.handle, strLogMsg, strLogMsg.Length);
+            }
             GenLog.SensorTest.WriteReport(LocalVariable.VarSenTest_Multi.handle, LogPath);
         }
 

@@ -1098,25 +1098,15 @@ EXPORT uint8_t Get_P2P_Result(void *h, uint8_t *failed)
     return (uint8_t)(!s->it[ST_P2P].tested || s->it[ST_P2P].pass);
 }
 
-/* Firmware verify: the version and CRCs handed in against [FW_Verify] FW_Version and
- * FW_Verify_Code when the profile gives them; the caller's own verdict (ITS_pass) counts too. */
+/* Records the verdict the caller hands (its_pass): the verify-code check (need_test) or the
+ * upgrade; the codes and versions are written into the report text by the caller. */
 EXPORT uint8_t FwVerify(void *h, uint8_t is_v6, uint8_t need_test, uint8_t its_pass, const int *fw_ver, const int *crc, int crc_size, const int *m2v_ver, int m2v_checksum, int dual)
 {
-    (void)is_v6; (void)m2v_ver; (void)m2v_checksum; (void)dual;
+    (void)is_v6; (void)fw_ver; (void)crc; (void)crc_size; (void)m2v_ver; (void)m2v_checksum; (void)dual;
     StLog *s = st_of(h);
     if (!s) return 0;
-    if (!need_test) return 1;
-    int pass = its_pass != 0, code = 0x500;
-    const char *want = prof_str(s, "FW_Verify", "FW_Version");
-    if (want && *want && strcmp(want, "0") && fw_ver) {
-        char have[64];
-        snprintf(have, sizeof(have), "%X.%X.%X.%X", fw_ver[0] & 0xFF, fw_ver[1] & 0xFF, fw_ver[2] & 0xFF, fw_ver[3] & 0xFF);
-        if (strcasecmp(want, have)) { pass = 0; code = 0x501; }
-    }
-    const char *vc = prof_str(s, "FW_Verify", "FW_Verify_Code");
-    if (vc && *vc && strcmp(vc, "0") && crc && crc_size > 0 && (unsigned)strtoul(vc, NULL, 16) != (unsigned)crc[0]) { pass = 0; code = 0x502; }
-    result(s, ST_FW_VERIFY, pass, code);
-    return (uint8_t)pass;
+    result(s, ST_FW_VERIFY, its_pass != 0, need_test ? 0x502 : 0x500);
+    return its_pass != 0;
 }
 
 EXPORT void GpioTest_V6(void *h, uint8_t its_pass, uint8_t id_pass, uint8_t uart_pass, uint8_t gpio_pass, uint8_t int_pass, uint8_t rst_pass, int need)
@@ -1171,12 +1161,12 @@ EXPORT void FwFixed(void *h, uint8_t pass, uint8_t need_test)
     if (s && need_test) result(s, ST_FW_FIXED, pass, 0xA02);
 }
 
+/* The charge-curve log into its section; no verdict is handed with it. */
 EXPORT void ChargeCurveTest(void *h, const char *log)
 {
     StLog *s = st_of(h);
     if (!s || !log) return;
     buf_add(&s->it[ST_CHARGECURVE].tables, log, strlen(log));
-    result(s, ST_CHARGECURVE, 1, 0);
 }
 
 /* The frequency scan itself runs in the tool (noise-frequency handle); no result object here. */
@@ -1194,10 +1184,11 @@ EXPORT void Get_BestPostIdle(void *h, uint16_t *post_idle)
     if (post_idle) *post_idle = s && prof_num(s, "Short_Test", "Short_PostIdle_L", &v) ? (uint16_t)v : 0;
 }
 
+/* The run passes when no item failed and the caller handed no error message (INFO tag 7). */
 EXPORT int Is_Test_Pass(void *h, uint8_t check_tested)
 {
     StLog *s = st_of(h);
-    if (!s) return 0;
+    if (!s || (s->info[7] && *s->info[7])) return 0;
     int tested = 0;
     for (int i = 0; i < ST_ITEMS; i++)
         if (s->it[i].tested) { tested = 1; if (!s->it[i].pass) return 0; }

@@ -1211,9 +1211,8 @@ namespace FuncMethodCmd.V6
 
                     if (type == FunType.DirectlyTest)
                     {
-                        // The profile and device must list the same number of blocks. A mismatch
-                        // is one failure; the code values themselves are compared by FwVerify
-                        // below.
+                        // The profile and device must list the same number of blocks, and each
+                        // block's code must equal the profile's; a mismatch is one failure.
                         if (owns.Count != LocalVariable.Var_Multi.DevPanelInfo.VerifyCode.Count)
                         {
                             bStatus = false;
@@ -1227,6 +1226,17 @@ namespace FuncMethodCmd.V6
                                 if (strCode.Contains("Timeout"))
                                 {
                                     sLog += GenLog.format_str_helper(GenLog.SensorTest.SENSORTEST_ITEM.ST_FW_VERIFY, "      {0}\n", strCode);
+                                }
+                            }
+                            for (int iBlock = 0; iBlock < owns.Count; iBlock++)
+                            {
+                                uint uOwn, uDev;
+                                if (!uint.TryParse(owns[iBlock].Trim().ToUpper().Replace("0X", ""), System.Globalization.NumberStyles.HexNumber, null, out uOwn)
+                                    || !uint.TryParse(LocalVariable.Var_Multi.DevPanelInfo.VerifyCode[iBlock], System.Globalization.NumberStyles.HexNumber, null, out uDev) || uOwn != uDev)
+                                {
+                                    bStatus = false;
+                                    NowTestitem.iFailCnts = NowTestitem.iFailCnts + 1;
+                                    sLog += GenLog.format_str_helper(GenLog.SensorTest.SENSORTEST_ITEM.ST_FW_VERIFY, "      Block_{0} verify code not match (Profile : {1}, Device : {2})\n", iBlock, owns[iBlock], LocalVariable.Var_Multi.DevPanelInfo.VerifyCode[iBlock]);
                                 }
                             }
                             // Normal mode is restored only when the block counts match.
@@ -1259,7 +1269,7 @@ namespace FuncMethodCmd.V6
                     int iRet = m_GBV_globe._FWUpgrade_.UpgradeAction_API(ref strMessage, isWriteProtect, IsFWFixed);
                     // An upgrade counts as failed on a negative return, or when either message
                     // carries "Upgrade Fail". The failure is logged, not added to iFailCnts, and
-                    // FwVerify judges it through bLog_Status.
+                    // handed to FwVerify through bLog_Status, whose answer counts it.
                     if (iRet < 0 || strMessage.Contains("Upgrade Fail"))
                     {
                         bLog_Status = false;
@@ -1350,7 +1360,7 @@ namespace FuncMethodCmd.V6
                     LocalVariable.VarSenTest_Multi.handle,
                     true,
                     (IsFWFixed && LocalVariable.Var_Multi.Protocol_VerNum > Ver.AP_602),
-                    bLog_Status,
+                    bLog_Status && bStatus,
                     DevVertifyCode_File_int,
                     DevVertifyCode_Profile_int,
                     DevVertifyCode_Profile_int.Length,
