@@ -859,13 +859,13 @@ namespace FuncMethodCmd
             ChargeCurveResult Result = ChargeCurveResult.ParamError;
 
             // The result comes from the info-result call, and Steps_PerSetCDC_Init sets the batch
-            // size for Get_CurveData_API.
+            // size for Get_CurveData_API; a setting the device refuses fails.
             bool bRet = m_FlowClass.Get_ChargeCurveInfoResult_API(ref Result, out Steps_PerSetCDC_Init);
             if (Result != ChargeCurveResult.OK)
             {
                 strResult += ($"(Set_ChargeCurveInfo_API) Error Status : {Result}");
             }
-            return bRet;
+            return bRet && Result == ChargeCurveResult.OK;
         }
 
 

@@ -155,6 +155,9 @@ static struct {
     size_t stream_len, cursor, part_end[4];
     uint8_t chunk[FEATURE_MAX];
     size_t chunk_len;
+    /* charge curve (0x6E): result of the setting, sweeps {start, end, step} (dump, then charge
+     * unless sine), steps sent so far, the nine points */
+    int cc_result, cc_sweep[2][3], cc_sweeps, cc_done, cc_pos[9][2];
     TdConn *conns;
 } D = { PTHREAD_MUTEX_INITIALIZER, PTHREAD_COND_INITIALIZER };
 
@@ -501,6 +504,59 @@ static void cdc_init(int type)
     if (!cont) cdc_capture();
 }
 
+#define CC_STEPS_PER_INIT 4
+static int le16(const uint8_t *p) { return (int16_t)(p[0] | p[1] << 8); }
+
+/* 0x6E setting: [mode, dump start, end (16 bit), step, post idle, fix charge, charge start, end,
+ * step, post idle, fix dump, C-sub X, Y (8 bit), frames, then nine points (row, column; 16 bit,
+ * 0-based)]. Sine (fix charge or fix dump -1) sweeps the dump only. Result codes as the
+ * charge-curve result: 1 frequency, 2 charge range, 5 position. */
+static void curve_setting(const uint8_t *p, int plen)
+{
+    D.cc_done = 0;
+    D.cc_result = plen < 23 + 36 ? 5 : 0;
+    if (plen < 23) { D.cc_result = 1; return; }
+    D.cc_sweeps = (le16(p + 8) == -1 || le16(p + 17) == -1) ? 1 : 2;
+    const uint8_t *sw[2] = { p + 1, p + 10 };
+    for (int i = 0; i < D.cc_sweeps; i++) {
+        D.cc_sweep[i][0] = le16(sw[i]); D.cc_sweep[i][1] = le16(sw[i] + 2); D.cc_sweep[i][2] = sw[i][4];
+        if (!D.cc_result && (D.cc_sweep[i][2] == 0 || D.cc_sweep[i][0] < 0 || D.cc_sweep[i][0] > D.cc_sweep[i][1])) D.cc_result = i ? 2 : 1;
+    }
+    for (int i = 0; i < 9 && 23 + 4 * i + 4 <= plen; i++) {
+        D.cc_pos[i][0] = le16(p + 23 + 4 * i); D.cc_pos[i][1] = le16(p + 25 + 4 * i);
+        if (!D.cc_result && (D.cc_pos[i][0] < 0 || D.cc_pos[i][0] >= D.xch || D.cc_pos[i][1] < 0 || D.cc_pos[i][1] >= D.ych)) D.cc_result = 5;
+    }
+}
+
+/* F1 0x1F: the next steps of the sweeps (at most CC_STEPS_PER_INIT, within one sweep) as a
+ * stream of int16: the nine points' maxima of each step, then their averages. A point's charge
+ * falls with the sweep value (frequency or charge time) and rises over the panel. */
+static void curve_capture(void)
+{
+    int done = D.cc_done, i = 0, n[2] = { 0, 0 };
+    for (int k = 0; k < D.cc_sweeps; k++) n[k] = (D.cc_sweep[k][1] - D.cc_sweep[k][0]) / D.cc_sweep[k][2] + 1;
+    if (done >= n[0] + n[1]) done = D.cc_done = 0;
+    if (done >= n[0]) { i = 1; done -= n[0]; }
+    int steps = n[i] - done < CC_STEPS_PER_INIT ? n[i] - done : CC_STEPS_PER_INIT;
+    long base = cfg_int("CDC", "RawBase", 3000), spread = cfg_int("CDC", "Spread", 120), noise = cfg_int("CDC", "Noise", 8);
+    free(D.stream);
+    D.stream_len = (size_t)steps * 18;
+    D.stream = calloc(D.stream_len ? D.stream_len : 1, sizeof(int16_t));
+    uint32_t seed = 0x7654321u + ++D.frame_no * 7919u;
+    for (int s = 0; s < steps; s++) {
+        long f = D.cc_sweep[i][0] + (long)(done + s) * D.cc_sweep[i][2];
+        for (int k = 0; k < 9; k++) {
+            long avg = base * 100 / (100 + f / 10) + spread * (D.cc_pos[k][0] + D.cc_pos[k][1]) / (D.xch + D.ych);
+            D.stream[s * 9 + k] = (int16_t)(avg + (long)(rng(&seed) % (noise + 1)));
+            D.stream[steps * 9 + s * 9 + k] = (int16_t)avg;
+        }
+    }
+    D.cc_done += steps;
+    D.part_end[CDC_MUTUAL] = D.part_end[CDC_SELF] = D.part_end[CDC_KEY] = D.stream_len;
+    D.cursor = 0;
+    D.chunk_len = 0;
+}
+
 /* Feature report rid of len bytes with the next chunk of the frame. Mutual chunks hold whole
  * rows of X nodes; the header gives the start node (x, y), for self data the channel index. */
 static size_t cdc_chunk(uint8_t *out, size_t len, int rid)
@@ -688,8 +744,8 @@ static void query(int cmd, const uint8_t *p, int plen, uint8_t *d, int rlen)
         if (rlen > 1) d[1] = 3;
         if (rlen > 2) d[2] = (uint8_t)D.tuning_mode;
         break;
-    case 0x6E:
-        d[0] = 0; if (rlen > 1) d[1] = 1;
+    case 0x6E:                                             /* charge-curve setting: result, steps per CDC initial */
+        d[0] = (uint8_t)D.cc_result; if (rlen > 1) d[1] = CC_STEPS_PER_INIT;
         break;
     case 0xC0:                                             /* mode (then per slave IC), busy */
         d[0] = (uint8_t)D.mode;
@@ -802,8 +858,9 @@ static int command(int cmd, const uint8_t *p, int plen)
         if (plen >= 1) D.touch_mode = p[0];
         if (plen >= 2) D.eng_mode = p[1];
         return 0;
-    case 0xF1:                                             /* CDC initial: type */
-        cdc_init(plen >= 1 ? p[0] : 0x01);
+    case 0xF1:                                             /* CDC initial: type (V6 0x1F: charge curve) */
+        if (D.v6 && plen >= 1 && p[0] == 0x1F) { if (!D.cc_result) curve_capture(); }
+        else cdc_init(plen >= 1 ? p[0] : 0x01);
         return 1;
     case 0xF2:                                             /* next CDC data ready */
         if (!D.stream || D.cursor >= D.stream_len) cdc_capture();
@@ -811,8 +868,11 @@ static int command(int cmd, const uint8_t *p, int plen)
     case 0xF3:                                             /* V3: CDC initial (all nodes) */
         if (!D.v6) { cdc_init(plen >= 1 ? p[0] : 0x02); return 0; }
         return 1;
+    case 0x6E:                                             /* charge-curve setting: its result is asked for */
+        curve_setting(p, plen);
+        return 0;
     case 0x63: case 0x64: case 0x65: case 0x67: case 0x69: case 0x6A: case 0x6B:
-    case 0x6C: case 0x6D: case 0x6E: case 0x6F:
+    case 0x6C: case 0x6D: case 0x6F:
     case 0x28: case 0x29: case 0x2A: case 0x2B:
         return 1;
     default:

@@ -1483,6 +1483,7 @@ namespace FuncMethodCmd.V6
             }
             
             ChargeCurveTool_VAR._Param _Param = new ChargeCurveTool_VAR._Param();
+            bool bPass = true;
 
             int iShotCnts = LocalVariable.ChargeCurveVar._TwoShotEn ? 2 : 1;
             for (int iTwoShotCnt = 0; iTwoShotCnt < iShotCnts; ++iTwoShotCnt)
@@ -1502,17 +1503,20 @@ namespace FuncMethodCmd.V6
                 {
                     _ErrCode = string.Format("Protocol not support: {0}", LocalVariable.Var_Multi.Protocol_VerNum);
                     m_GBV_globe._ChargeCurveTool_.Write_ChargeCurve_ReportStream((int)enLogType.Fail, "{0}\n", _ErrCode);
+                    bPass = false;
                     break;
                 }
                 else if (!m_GBV_globe._ChargeCurveTool_.Set_ChargeCurve_Info(LocalVariable.ChargeCurveVar.NowSelectedScanMode, _Param,
                     LocalVariable.ChargeCurveVar.m_Positions, out PosIndex, ref _ErrCode))
                 {
                     m_GBV_globe._ChargeCurveTool_.Write_ChargeCurve_ReportStream((int)enLogType.Fail, "{0}\n", _ErrCode);
+                    bPass = false;
                     break;
                 }
                 else if (!m_GBV_globe._ChargeCurveTool_.Get_CurveData_API(iTwoShotCnt, PosIndex, _Param, ref _ErrCode))
                 {
                     m_GBV_globe._ChargeCurveTool_.Write_ChargeCurve_ReportStream((int)enLogType.Fail, "{0}\n", _ErrCode);
+                    bPass = false;
                     break;
                 }
                 else
@@ -1523,8 +1527,12 @@ namespace FuncMethodCmd.V6
             }
             
             GenLog.SensorTest.ChargeCurveTest(LocalVariable.VarSenTest_Multi.handle, m_GBV_globe._ChargeCurveTool_.m_StrBuffer.ToString());
-            // This always returns true. Failures appear only as entries in the charge-curve log.
-            return true;
+            // A failure is written into the charge-curve log and fails the item.
+            MultiSenTest_VAR.TestStatus NowTestitem = ArrTestResult[TestItemNameDefine.enChargeCurveTest];
+            NowTestitem.iFailCnts = bPass ? 0 : 1;
+            ArrTestResult[TestItemNameDefine.enChargeCurveTest] = NowTestitem;
+            vfTestDataGridShowResult((FunType)Parameters[0], TestItemNameDefine.enChargeCurveTest, NowTestitem.iFailCnts);
+            return bPass;
         }
 
         #endregion
