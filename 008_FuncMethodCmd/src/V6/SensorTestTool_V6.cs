@@ -1221,9 +1221,8 @@ namespace FuncMethodCmd.V6
 
                     if (type == FunType.DirectlyTest)
                     {
-                        // The profile and device must list the same number of blocks. A mismatch
-                        // is one failure; the code values themselves are compared by FwVerify
-                        // below.
+                        // The profile and device must list the same number of blocks, and each
+                        // block's code must equal the profile's; a mismatch is one failure.
                         if (owns.Count != LocalVariable.Var_Multi.DevPanelInfo.VerifyCode.Count)
                         {
                             bStatus = false;
@@ -1237,6 +1236,17 @@ namespace FuncMethodCmd.V6
                                 if (strCode.Contains("Timeout"))
                                 {
                                     sLog += GenLog.format_str_helper(GenLog.SensorTest.SENSORTEST_ITEM.ST_FW_VERIFY, "      {0}\n", strCode);
+                                }
+                            }
+                            for (int iBlock = 0; iBlock < owns.Count; iBlock++)
+                            {
+                                uint uOwn, uDev;
+                                if (!uint.TryParse(owns[iBlock].Trim().ToUpper().Replace("0X", ""), System.Globalization.NumberStyles.HexNumber, null, out uOwn)
+                                    || !uint.TryParse(LocalVariable.Var_Multi.DevPanelInfo.VerifyCode[iBlock], System.Globalization.NumberStyles.HexNumber, null, out uDev) || uOwn != uDev)
+                                {
+                                    bStatus = false;
+                                    NowTestitem.iFailCnts = NowTestitem.iFailCnts + 1;
+                                    sLog += GenLog.format_str_helper(GenLog.SensorTest.SENSORTEST_ITEM.ST_FW_VERIFY, "      Block_{0} verify code not match (Profile : {1}, Device : {2})\n", iBlock, owns[iBlock], LocalVariable.Var_Multi.DevPanelInfo.VerifyCode[iBlock]);
                                 }
                             }
                             // Normal mode is restored only when the block counts match.
@@ -1269,7 +1279,7 @@ namespace FuncMethodCmd.V6
                     int iRet = m_GBV_globe._FWUpgrade_.UpgradeAction_API(ref strMessage, isWriteProtect, IsFWFixed);
                     // An upgrade counts as failed on a negative return, or when either message
                     // carries "Upgrade Fail". The failure is logged, not added to iFailCnts, and
-                    // FwVerify judges it through bLog_Status.
+                    // handed to FwVerify through bLog_Status, whose answer counts it.
                     if (iRet < 0 || strMessage.Contains("Upgrade Fail"))
                     {
                         bLog_Status = false;
@@ -1360,7 +1370,7 @@ namespace FuncMethodCmd.V6
                     LocalVariable.VarSenTest_Multi.handle,
                     true,
                     (IsFWFixed && LocalVariable.Var_Multi.Protocol_VerNum > Ver.AP_602),
-                    bLog_Status,
+                    bLog_Status && bStatus,
                     DevVertifyCode_File_int,
                     DevVertifyCode_Profile_int,
                     DevVertifyCode_Profile_int.Length,
@@ -1483,6 +1493,7 @@ namespace FuncMethodCmd.V6
             }
             
             ChargeCurveTool_VAR._Param _Param = new ChargeCurveTool_VAR._Param();
+            bool bPass = true;
 
             int iShotCnts = LocalVariable.ChargeCurveVar._TwoShotEn ? 2 : 1;
             for (int iTwoShotCnt = 0; iTwoShotCnt < iShotCnts; ++iTwoShotCnt)
@@ -1502,17 +1513,20 @@ namespace FuncMethodCmd.V6
                 {
                     _ErrCode = string.Format("Protocol not support: {0}", LocalVariable.Var_Multi.Protocol_VerNum);
                     m_GBV_globe._ChargeCurveTool_.Write_ChargeCurve_ReportStream((int)enLogType.Fail, "{0}\n", _ErrCode);
+                    bPass = false;
                     break;
                 }
                 else if (!m_GBV_globe._ChargeCurveTool_.Set_ChargeCurve_Info(LocalVariable.ChargeCurveVar.NowSelectedScanMode, _Param,
                     LocalVariable.ChargeCurveVar.m_Positions, out PosIndex, ref _ErrCode))
                 {
                     m_GBV_globe._ChargeCurveTool_.Write_ChargeCurve_ReportStream((int)enLogType.Fail, "{0}\n", _ErrCode);
+                    bPass = false;
                     break;
                 }
                 else if (!m_GBV_globe._ChargeCurveTool_.Get_CurveData_API(iTwoShotCnt, PosIndex, _Param, ref _ErrCode))
                 {
                     m_GBV_globe._ChargeCurveTool_.Write_ChargeCurve_ReportStream((int)enLogType.Fail, "{0}\n", _ErrCode);
+                    bPass = false;
                     break;
                 }
                 else
@@ -1523,8 +1537,12 @@ namespace FuncMethodCmd.V6
             }
             
             GenLog.SensorTest.ChargeCurveTest(LocalVariable.VarSenTest_Multi.handle, m_GBV_globe._ChargeCurveTool_.m_StrBuffer.ToString());
-            // This always returns true. Failures appear only as entries in the charge-curve log.
-            return true;
+            // A failure is written into the charge-curve log and fails the item.
+            MultiSenTest_VAR.TestStatus NowTestitem = ArrTestResult[TestItemNameDefine.enChargeCurveTest];
+            NowTestitem.iFailCnts = bPass ? 0 : 1;
+            ArrTestResult[TestItemNameDefine.enChargeCurveTest] = NowTestitem;
+            vfTestDataGridShowResult((FunType)Parameters[0], TestItemNameDefine.enChargeCurveTest, NowTestitem.iFailCnts);
+            return bPass;
         }
 
         #endregion
