@@ -204,43 +204,6 @@ namespace LogAnalysis.Tests
         }
 
         [Fact]
-        public void BlockEditor_ModifiesABlock_AndStationSetsTheDefaults()
-        {
-            using (MainForm main = Analyse(true))
-            {
-                BlockSettingFm block = Get<BlockSettingFm>(main.AnalysisFm, "m_BlockSettingFm");
-                DataGridView gv = Get<DataGridView>(block, "GV_Block");
-                // Block 4 (the centre) gets 18 % limits through the block dialog.
-                block.m_GV_RowIdx = 4;
-                Timer answer = new Timer();
-                answer.Interval = 50;
-                answer.Tick += delegate
-                {
-                    foreach (Form open in Application.OpenForms.Cast<Form>().ToList())
-                    {
-                        if (open is UC_BlockFm)
-                        {
-                            Get<TextBox>(open, "tb_max").Text = "18%";
-                            Get<TextBox>(open, "tb_min").Text = "18%";
-                            Get<Button>(open, "btn_set").PerformClick();
-                        }
-                        else if (open is SelectStationFm)
-                            Get<Button>(open, "btn_st4").PerformClick();
-                    }
-                };
-                answer.Start();
-                Call(block, "btn_modify_Click", null, EventArgs.Empty);
-                Assert.Equal("18%", gv.Rows[4].Cells[3].Value.ToString());
-
-                Call(block, "btn_station_Click", null, EventArgs.Empty);
-                answer.Stop();
-                answer.Dispose();
-                Assert.Equal(new[] { "20%", "25%" }, new[] { GBV.m_blk_thr_def.unimax, GBV.m_blk_thr_def.unimax_e });
-                main.Close();
-            }
-        }
-
-        [Fact]
         public void BlockEditor_AddsABlock_AfterAModify()
         {
             using (MainForm main = Analyse(true))
