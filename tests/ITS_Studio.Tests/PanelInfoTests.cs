@@ -50,6 +50,13 @@ namespace ITS_Studio.Tests
             // The profile now matches the device: nothing is asked, the channels stay.
             Assert.Empty(Site.Click(fm, "m_btPanelInfoLoad"));
             Assert.Equal("40", Key(profile, "Panel_Info", "XChannel"));
+
+            // The rebuilt profile (with its [GPIO_Test] section) opens again, on its GPIO page too.
+            main = Site.StartMainWindow(profile);
+            Site.Answering(() => { fm = main.LoadSensorTestSetting(); fm.Show(); Application.DoEvents(); });
+            TreeView tree = Site.F<TreeView>(fm, "treeView_MainSettings");
+            Site.Answering(() => tree.SelectedNode = tree.Nodes.Find("enGpio_Test", true).Single());
+            Assert.Equal("tpGpio_Test", Site.F<TabControl>(fm, "tbSPEC_Settings").SelectedTab.Name);
         }
     }
 }

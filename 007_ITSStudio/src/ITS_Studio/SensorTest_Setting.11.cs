@@ -202,7 +202,11 @@ namespace ITS_Studio
 
             #region -> Detail
             iSPEC_Index = PageSPEC.FindIndex(x => x.Name ==INI_Name_GPIOTest.UART_Test.ToString());
-            chk_UART_Test.Checked = PageSPEC[iSPEC_Index].bTestEn;
+            // A GPIO set-up without these pin specs (this version's makes none of UART_Test,
+            // SensorID_* and the I2C pins) leaves them unshown, as ID_PIN is below.
+            bool bPinSpecs = iSPEC_Index != -1;
+            if (bPinSpecs)
+                chk_UART_Test.Checked = PageSPEC[iSPEC_Index].bTestEn;
 
             // Lists are cleared first because the page can be filled again. Without this, AddRange
             // would append duplicate choices.
@@ -219,7 +223,7 @@ namespace ITS_Studio
 
             // Below AP_607, Touch_EN, GPIO0 and GPIO1 and their bridge pins are shown but locked.
             // INT and Reset stay editable in both branches.
-            if (UI_GBV.mDev[m_iSelectedDev].LocalVariable.Var_Multi.Protocol_VerNum < Ver.AP_607)
+            if (bPinSpecs && UI_GBV.mDev[m_iSelectedDev].LocalVariable.Var_Multi.Protocol_VerNum < Ver.AP_607)
             {
                 if (UI_GBV.mDev[m_iSelectedDev].LocalVariable.Var_Multi.Protocol_VerNum >= Ver.AP_604)
                 {
@@ -295,7 +299,7 @@ namespace ITS_Studio
                 CB_I2C_Reset_BridgePin.Items.AddRange(PageSPEC[iSPEC_Index].lsComBox);
                 CB_I2C_Reset_BridgePin.SelectedItem = PageSPEC[iSPEC_Index].ComboBoxSelect;
             }
-            else
+            else if (bPinSpecs)
             {
                 // From AP_607 on, every pin selector is editable and the sensor ID fields are
                 // always loaded.
