@@ -137,7 +137,7 @@ namespace ITS_Studio.Tests
         }
     
 
-        static string Key(string file, string section, string key)
+        internal static string Key(string file, string section, string key)
         {
             return new ThirdPartyTools.INI_Tool(file).IniReadValue(section, key, "");
         }

@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Xunit;
+using static ITS_Studio.Tests.JobTests;
 
 namespace ITS_Studio.Tests
 {
@@ -12,11 +13,6 @@ namespace ITS_Studio.Tests
     [Collection("ITS_Studio")]
     public class PanelInfoTests
     {
-        static string Key(string file, string section, string key)
-        {
-            return new ThirdPartyTools.INI_Tool(file).IniReadValue(section, key, "");
-        }
-
         [Fact]
         public void LoadPanelInfo_ProfileOfAnotherSize_IsRebuiltFromTheDevicesPanel()
         {

@@ -4,6 +4,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using CommonExt;
 using Xunit;
+using static ITS_Studio.Tests.JobTests;
 
 namespace ITS_Studio.Tests
 {
@@ -13,11 +14,6 @@ namespace ITS_Studio.Tests
     [Collection("ITS_Studio")]
     public class SettingsSaveTests
     {
-        static string Key(string file, string section, string key)
-        {
-            return new ThirdPartyTools.INI_Tool(file).IniReadValue(section, key, "");
-        }
-
         static SensorTest_Setting Open(string profile)
         {
             ITS_Tool main = Site.StartMainWindow(profile);
