@@ -29,6 +29,28 @@ namespace FuncMethodCmd.Tests
             return new GBV(0, new CyveNex.HID_API(), ref LocalVariable);
         }
 
+        /// <summary>
+        /// The touch-controller stand-in (touchdev.ini: V6, 40 x 24 channels), found as the tools
+        /// find it, with the V6 method set, HID flow and device main as the console assigns them.
+        /// </summary>
+        private static GBV.GlobeClass OpenV6Device(out NotStaticVar var, out GBV gbv)
+        {
+            StaticVar.m_VID_Filter.Clear();
+            StaticVar.m_VID_Filter.Add(0x222A);
+            StaticVar.iNowDeviceCnts = CyveNex.Static_HID.EnumDevice(0);
+            CyveNex.Static_HID.SyncMaiDevInfoBuff(CyveNex.DevSyncStatus.ADD_NEW);
+            var = new NotStaticVar();
+            CyveNex.HID_API hid = new CyveNex.HID_API();
+            gbv = new GBV(0, hid, ref var);
+            GBV.GlobeClass g = gbv.Globe_Multi;
+            g.m_ScriptCore._DecodeMethod = new CyveNex.DecodeMethod_V6(ref var);
+            g.m_ScriptCore.AssignDECODE_Func();
+            g.m_Method_CMD = new FuncMethod_V6(g.m_ScriptCore, StaticVar.lsMain_USBDevInfo[0].stuDeviceType, ref var);
+            g.m_Flow = new CommandFlow.FlowClass_V6_HID(0, hid, ref g.m_Method_CMD);
+            g._DeviceMain = new DeviceMain_V6(0, g.m_Flow);
+            return g;
+        }
+
         [Fact]
         public void IntelHex_ParsedAndWrittenBack_GivesTheSameBlocks()
         {
@@ -140,22 +162,10 @@ namespace FuncMethodCmd.Tests
         [Fact]
         public void DeviceInfo_ReadThroughTheV6Flow_FromTheDevice()
         {
-            // The touch-controller stand-in (touchdev.ini: V6, 40 x 24 channels), found as the
-            // tools find it, with the V6 method set and HID flow as the console assigns them.
-            StaticVar.m_VID_Filter.Clear();
-            StaticVar.m_VID_Filter.Add(0x222A);
-            StaticVar.iNowDeviceCnts = CyveNex.Static_HID.EnumDevice(0);
+            NotStaticVar var;
+            GBV gbv;
+            GBV.GlobeClass g = OpenV6Device(out var, out gbv);
             Assert.Equal(1, StaticVar.iNowDeviceCnts);
-            CyveNex.Static_HID.SyncMaiDevInfoBuff(CyveNex.DevSyncStatus.ADD_NEW);
-
-            NotStaticVar var = new NotStaticVar();
-            CyveNex.HID_API hid = new CyveNex.HID_API();
-            GBV.GlobeClass g = new GBV(0, hid, ref var).Globe_Multi;
-            g.m_ScriptCore._DecodeMethod = new CyveNex.DecodeMethod_V6(ref var);
-            g.m_ScriptCore.AssignDECODE_Func();
-            g.m_Method_CMD = new FuncMethod_V6(g.m_ScriptCore, StaticVar.lsMain_USBDevInfo[0].stuDeviceType, ref var);
-            g.m_Flow = new CommandFlow.FlowClass_V6_HID(0, hid, ref g.m_Method_CMD);
-            g._DeviceMain = new FuncMethodCmd.V6.DeviceMain_V6(0, g.m_Flow);
             g.m_Flow.g_OpenReadMonitor();
             try
             {
@@ -175,21 +185,11 @@ namespace FuncMethodCmd.Tests
         [Fact]
         public void MutualRawFrame_ReadThroughTheV6CdcTool_FromTheDevice()
         {
-            StaticVar.m_VID_Filter.Clear();
-            StaticVar.m_VID_Filter.Add(0x222A);
-            StaticVar.iNowDeviceCnts = CyveNex.Static_HID.EnumDevice(0);
+            NotStaticVar var;
+            GBV gbv;
+            GBV.GlobeClass g = OpenV6Device(out var, out gbv);
             Assert.Equal(1, StaticVar.iNowDeviceCnts);
-            CyveNex.Static_HID.SyncMaiDevInfoBuff(CyveNex.DevSyncStatus.ADD_NEW);
-
-            NotStaticVar var = new NotStaticVar();
-            CyveNex.HID_API hid = new CyveNex.HID_API();
-            GBV.GlobeClass g = new GBV(0, hid, ref var).Globe_Multi;
-            g.m_ScriptCore._DecodeMethod = new CyveNex.DecodeMethod_V6(ref var);
-            g.m_ScriptCore.AssignDECODE_Func();
-            g.m_Method_CMD = new FuncMethod_V6(g.m_ScriptCore, StaticVar.lsMain_USBDevInfo[0].stuDeviceType, ref var);
-            g.m_Flow = new CommandFlow.FlowClass_V6_HID(0, hid, ref g.m_Method_CMD);
-            g._DeviceMain = new FuncMethodCmd.V6.DeviceMain_V6(0, g.m_Flow);
-            g._CDCTool_ = new FuncMethodCmd.V6.CDCTool_V6(0, g.m_Flow);
+            g._CDCTool_ = new CDCTool_V6(0, g.m_Flow);
             g.m_Flow.g_OpenReadMonitor();
             try
             {
@@ -267,19 +267,9 @@ namespace FuncMethodCmd.Tests
                 "[IC_Verify]", "Enable=True", "IC_Type=" + (string)domain.GetData("IC_Type"), "Interface=HID",
                 "[Report]", "Path=" + Path.Combine(work, "Report"), "PathRule=Absolute Path", "" }));
 
-            StaticVar.m_VID_Filter.Clear();
-            StaticVar.m_VID_Filter.Add(0x222A);
-            StaticVar.iNowDeviceCnts = CyveNex.Static_HID.EnumDevice(0);
-            CyveNex.Static_HID.SyncMaiDevInfoBuff(CyveNex.DevSyncStatus.ADD_NEW);
-            NotStaticVar var = new NotStaticVar();
-            CyveNex.HID_API hid = new CyveNex.HID_API();
-            GBV gbv = new GBV(0, hid, ref var);
-            GBV.GlobeClass g = gbv.Globe_Multi;
-            g.m_ScriptCore._DecodeMethod = new CyveNex.DecodeMethod_V6(ref var);
-            g.m_ScriptCore.AssignDECODE_Func();
-            g.m_Method_CMD = new FuncMethod_V6(g.m_ScriptCore, StaticVar.lsMain_USBDevInfo[0].stuDeviceType, ref var);
-            g.m_Flow = new CommandFlow.FlowClass_V6_HID(0, hid, ref g.m_Method_CMD);
-            g._DeviceMain = new DeviceMain_V6(0, g.m_Flow);
+            NotStaticVar var;
+            GBV gbv;
+            GBV.GlobeClass g = OpenV6Device(out var, out gbv);
             g._CDCTool_ = new CDCTool_V6(0, g.m_Flow);
             g._NoiseFrq_ = new NoiseFrequency_V6(0, ref g.m_Flow);
             g._ChargeCurveTool_ = new ChargeCurveTool(0, ref g.m_Flow);
