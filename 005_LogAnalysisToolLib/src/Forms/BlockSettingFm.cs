@@ -232,12 +232,7 @@ namespace LogAnalysisTool_Lib.Forms
             {
                 // A station's defaults give the item a generated layout with its inner and edge limits.
                 info.Partition.Clear();
-                if (m_RadioIdx == Enum_KeyName.Uniformity_RawDataMax)
-                    GBV.set_blk_partition(ref info, GBV.m_blk_thr_def.unimax, GBV.m_blk_thr_def.unimin, GBV.m_blk_thr_def.unimax_e, GBV.m_blk_thr_def.unimin_e);
-                else if (m_RadioIdx == Enum_KeyName.Uniformity_RxDiff)
-                    GBV.set_blk_partition(ref info, GBV.m_blk_thr_def.rxdiff, "N/A", GBV.m_blk_thr_def.rxdiff_e, "N/A");
-                else if (m_RadioIdx == Enum_KeyName.Uniformity_TxDiff)
-                    GBV.set_blk_partition(ref info, GBV.m_blk_thr_def.txdiff, "N/A", GBV.m_blk_thr_def.txdiff_e, "N/A");
+                m_st.m_Bkfunc.set_blk_partition_by_def(m_RadioIdx, ref info);
                 m_st.m_Bkfunc.FillthePartitionMap(m_RadioIdx, ref m_st.m_Res_NodeInfo);
             }
             Update_GV_List();

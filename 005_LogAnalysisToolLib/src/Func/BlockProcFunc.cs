@@ -814,6 +814,50 @@ namespace LogAnalysisTool_Lib.Func
         }
 
         /// <summary>
+        /// Gives the item the generated block layout with the default thresholds of its type
+        /// (m_blk_thr_def); a type without block thresholds is marked unsupported.
+        /// </summary>
+        public void set_blk_partition_by_def(Enum_KeyName type, ref BlockInfo item)
+        {
+            switch (type)
+            {
+                case Enum_KeyName.Uniformity_RawDataMax:
+                    {
+                        set_blk_partition(ref item, m_blk_thr_def.unimax, m_blk_thr_def.unimin, m_blk_thr_def.unimax_e, m_blk_thr_def.unimin_e);
+                    }
+                    break;
+                case Enum_KeyName.Uniformity_RxDiff:
+                    {
+                        set_blk_partition(ref item, m_blk_thr_def.rxdiff, "N/A", m_blk_thr_def.rxdiff_e, "N/A");
+                    }
+                    break;
+                case Enum_KeyName.Uniformity_TxDiff:
+                    {
+                        set_blk_partition(ref item, m_blk_thr_def.txdiff, "N/A", m_blk_thr_def.txdiff_e, "N/A");
+                    }
+                    break;
+                case Enum_KeyName.Uniformity_Win1:
+                    {
+                        set_blk_partition(ref item, m_blk_thr_def.win1_max.ToString(), "N/A", m_blk_thr_def.win1_max.ToString(), "N/A");
+                    }
+                    break;
+                case Enum_KeyName.Uniformity_Win2:
+                    {
+                        set_blk_partition(ref item, m_blk_thr_def.win2_max.ToString(), "N/A", m_blk_thr_def.win2_max.ToString(), "N/A");
+                    }
+                    break;
+                case Enum_KeyName.MicroOpen_RXDelta:
+                    {
+                        set_blk_partition(ref item, m_blk_thr_def.microrx_max.ToString(), "N/A", m_blk_thr_def.microrx_max.ToString(), "N/A");
+                    }
+                    break;
+                default:
+                    item.b_support = false;
+                    break;
+            }
+        }
+
+        /// <summary>
         /// Generate all blocks by passing parameters (either:layout setting or threshold setting)
         /// </summary>
         /// <param name="width">x</param>
@@ -829,42 +873,7 @@ namespace LogAnalysisTool_Lib.Func
                     item = new BlockInfo();
                     item.b_support = true;
                     judgy_testItem_size(type, width, height, ref item.Xch, ref item.Ych);
-                    switch (type)
-                    {
-                        case Enum_KeyName.Uniformity_RawDataMax:
-                            {
-                                set_blk_partition(ref item, m_blk_thr_def.unimax, m_blk_thr_def.unimin, m_blk_thr_def.unimax_e, m_blk_thr_def.unimin_e);
-                            }
-                            break;
-                        case Enum_KeyName.Uniformity_RxDiff:
-                            {
-                                set_blk_partition(ref item, m_blk_thr_def.rxdiff, "N/A", m_blk_thr_def.rxdiff_e, "N/A");
-                            }
-                            break;
-                        case Enum_KeyName.Uniformity_TxDiff:
-                            {
-                                set_blk_partition(ref item, m_blk_thr_def.txdiff, "N/A", m_blk_thr_def.txdiff_e, "N/A");
-                            }
-                            break;
-                        case Enum_KeyName.Uniformity_Win1:
-                            {
-                                set_blk_partition(ref item, m_blk_thr_def.win1_max.ToString(), "N/A", m_blk_thr_def.win1_max.ToString(), "N/A");
-                            }
-                            break;
-                        case Enum_KeyName.Uniformity_Win2:
-                            {
-                                set_blk_partition(ref item, m_blk_thr_def.win2_max.ToString(), "N/A", m_blk_thr_def.win2_max.ToString(), "N/A");
-                            }
-                            break;
-                        case Enum_KeyName.MicroOpen_RXDelta:
-                            {
-                                set_blk_partition(ref item, m_blk_thr_def.microrx_max.ToString(), "N/A", m_blk_thr_def.microrx_max.ToString(), "N/A");
-                            }
-                            break;
-                        default:
-                            item.b_support = false;
-                            break;
-                    }
+                    set_blk_partition_by_def(type, ref item);
 
                     if (item.b_support)
                     {
