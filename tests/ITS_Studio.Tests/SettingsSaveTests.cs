@@ -1,8 +1,10 @@
+using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using CommonExt;
+using LogAnalysisTool_Lib.Forms;
 using Xunit;
 using static ITS_Studio.Tests.JobTests;
 
@@ -66,6 +68,58 @@ namespace ITS_Studio.Tests
             Assert.Equal("0", Key(profile, "Report", "Barcode_Length"));
             Assert.Equal("1", Key(profile, "Report", "ReportFileRule"));
             Assert.Equal("", Key(profile, "Report", "RuleNamePath"));
+        }
+
+        [Fact]
+        public void BlockEditors_OpenedByTheMainWindowsButton_ModifiedThresholdsAreSaved()
+        {
+            string dir = Site.NewRunFolder();
+            string profile = dir + "Profile.ini";
+            File.WriteAllText(profile, File.ReadAllText(profile).Replace("[MicroOpen_Test]\r\n", "[MicroOpen_Test]\r\nEnable=True\r\n"));
+            ITS_Tool main = Site.StartMainWindow(profile);
+            // The Modify dialog gets the typed limits (RawData's max and min, else one threshold).
+            string[] typed = null;
+            Timer answer = new Timer { Interval = 50 };
+            answer.Tick += delegate
+            {
+                UC_BlockFm uc = Application.OpenForms.OfType<UC_BlockFm>().FirstOrDefault(f => f.Visible);
+                if (uc == null)
+                    return;
+                Site.F<TextBox>(uc, typed.Length == 2 ? "tb_max" : "tb_thr").Text = typed[0];
+                if (typed.Length == 2)
+                    Site.F<TextBox>(uc, "tb_min").Text = typed[1];
+                Site.F<Button>(uc, "btn_set").PerformClick();
+            };
+            Action<string, string, string[]> modify = (item, radio, values) =>
+            {
+                TreeView tree = Site.F<TreeView>(main.fmSensorTestSetting, "treeView_MainSettings");
+                tree.SelectedNode = tree.Nodes[1].Nodes.Cast<TreeNode>().First(n => n.Text == item);
+                BlockSettingFm block = Application.OpenForms.OfType<BlockSettingFm>().Single();
+                Site.F<FlowLayoutPanel>(block, "panel_radio").Controls.OfType<RadioButton>().Single(r => r.Name == radio).PerformClick();
+                typeof(DataGridView).GetMethod("OnCellClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Site.F<DataGridView>(block, "GV_Block"), new object[] { new DataGridViewCellEventArgs(0, 4) });
+                typed = values;
+                Site.F<Button>(block, "btn_modify").PerformClick();
+            };
+            // The edits are made while the settings are open, modal or not; then they are closed.
+            bool done = false;
+            Timer drive = new Timer { Interval = 100 };
+            drive.Tick += delegate
+            {
+                drive.Stop();
+                modify("Uniformity_Test", "Uniformity_Win1", new[] { "150" });
+                modify("Uniformity_Test", "Uniformity_RawDataMax", new[] { "25%", "18%" });
+                modify("MicroOpen_Test", "MicroOpen_RXDelta", new[] { "170" });
+                Site.F<ToolStripMenuItem>(main.fmSensorTestSetting, "ToolStripMenuItem_SaveProfile").PerformClick();
+                main.fmSensorTestSetting.Close();
+                done = true;
+            };
+            answer.Start();
+            drive.Start();
+            Site.Answering(() => { main.btnSensorTestSetting.PerformClick(); Site.WaitFor(() => done, 30); });
+            answer.Stop();
+            Assert.Equal("200;200;200;200;150;200;200;200;200;", Key(profile, "Block_TH", "Uni_Win1"));
+            Assert.Equal("(20%,20%);(20%,20%);(20%,20%);(20%,20%);(25%,18%);(20%,20%);(20%,20%);(20%,20%);(20%,20%);", Key(profile, "Block_TH", "Uni_RawData"));
+            Assert.Equal("200;200;200;200;170;200;200;200;200;", Key(profile, "Block_TH", "MicroRx"));
         }
     }
 }

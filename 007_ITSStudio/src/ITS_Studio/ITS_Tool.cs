@@ -106,11 +106,12 @@ namespace ITS_Studio
 
         /// <summary>
         /// Loads the profile (the one given at start, else the last one in History.ini): its test
-        /// items and settings, then its lines; opens the settings on it.
+        /// items and settings, then its lines; opens the settings on it, not modal (under Mono a
+        /// modal loop disables the editor forms embedded in its pages).
         /// </summary>
         private void btnSensorTestSetting_Click(object sender, EventArgs e)
         {
-            LoadSensorTestSetting().ShowDialog(this);
+            LoadSensorTestSetting().Show(this);
         }
 
         /// <summary>
