@@ -108,6 +108,7 @@ namespace SocketNamespace
             {
                 if (!string.IsNullOrEmpty(msg))
                 {
+                    _GetSocketMessage(msg, Color.Red);
                 }
             }
         }
@@ -305,7 +306,22 @@ namespace SocketNamespace
                     (asyncResult2) =>
                     {
                         _GetSocketMessage("BeginAccept", Color.Green);
-                        Socket C_Socket = _Socket.EndAccept(asyncResult2);
+                        Socket C_Socket;
+                        try
+                        {
+                            C_Socket = _Socket.EndAccept(asyncResult2);
+                        }
+                        catch (ObjectDisposedException ex)
+                        {
+                            _GetSocketMessage("(AsyncAcceptClient)" + ex.Message, Color.Red);
+                            return;
+                        }
+                        catch (SocketException ex)
+                        {
+                            _GetSocketMessage("(AsyncAcceptClient)" + ex.SocketErrorCode.ToString(), Color.Red);
+                            AsyncAcceptClient(_Socket, dicClient);
+                            return;
+                        }
                         string remoteEndPoint = C_Socket.RemoteEndPoint.ToString().Split(':')[0];
                         if (!dicClient.ContainsKey(remoteEndPoint))
                         {
@@ -315,6 +331,10 @@ namespace SocketNamespace
                             {
                                 AsyncReceive(C_Socket);
                             }
+                        }
+                        else
+                        {
+                            C_Socket.Close();
                         }
                         AsyncAcceptClient(_Socket, dicClient);
                     }), null);
