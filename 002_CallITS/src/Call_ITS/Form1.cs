@@ -313,7 +313,7 @@ namespace Call_ITS
             GBV.Globe_M[inDev].HIDHandle.CancelIOEX();
             MyTool.Delay_ms(100);
 
-            while (!((ThreadUSBMonitor.ThreadState == System.Threading.ThreadState.Stopped) || (ThreadUSBMonitor.ThreadState == System.Threading.ThreadState.Aborted)))
+            while (ThreadUSBMonitor != null && !((ThreadUSBMonitor.ThreadState == System.Threading.ThreadState.Stopped) || (ThreadUSBMonitor.ThreadState == System.Threading.ThreadState.Aborted)))
             {
                 MyTool.Delay_ms(20);
             }
@@ -502,11 +502,16 @@ namespace Call_ITS
             }
 
             string CurrentEDIDStartToEnd = string.Empty;
+            if (!EDIDList.ContainsKey(0))
+            {
+                MessageBox.Show("EDID Data is not supported.", "Error");
+                return;
+            }
             for (int i = EDID_Start_Byte; i <= EDID_End_Byte; i++)
             {
                 // Only the first matching display (index 0) is compared. If no display matched,
-                // there is no key 0 and the lookup throws. An EndByte past the end of the loaded
-                // array also throws.
+                // the mode returns before this loop. An EndByte past the end of the loaded
+                // array throws.
                 CurrentEDIDStartToEnd+= EDIDList[0][i].ToString("X2");
             }
 
