@@ -157,13 +157,13 @@ namespace CommonExt
 
 
             StringBuilder oneLine = new StringBuilder();
-            // Reads one char at a time so that the position is counted in chars. This position is
-            // later passed to BaseStream.Seek, which counts bytes, so the two agree only while
-            // every char in the file is a single byte.
+            // Reads one char at a time, but counts each line in bytes of the reader's encoding,
+            // starting after any byte-order mark. This position is later passed to
+            // BaseStream.Seek, which counts bytes.
             using (StreamReader sr = new StreamReader(FileName))
             {
                 //注意 CR 在 LF 之前 , EX : CRLF
-                Int64 filePosition = 0;
+                Int64 filePosition = sr.Peek() >= 0 ? PreambleLength(FileName, sr.CurrentEncoding) : 0;
                 Boolean endLFChar = false;
                 // A final line with no '\n' is never flushed, so a tag on the last line of the
                 // file is not indexed.
@@ -184,11 +184,12 @@ namespace CommonExt
                     if (endLFChar)
                     {
                         // The end-of-line position is accumulated first, and the line's start is
-                        // then recovered as filePosition - lineMsg.Length. Example: after lines of
-                        // 10 and 12 chars, the second line starts at 22 - 12 = 10.
-                        filePosition += oneLine.Length;
-                        endLFChar = false;
+                        // then recovered as filePosition - lineBytes. Example: after lines of
+                        // 10 and 12 bytes, the second line starts at 22 - 12 = 10.
                         string lineMsg = oneLine.ToString();
+                        Int64 lineBytes = sr.CurrentEncoding.GetByteCount(lineMsg);
+                        filePosition += lineBytes;
+                        endLFChar = false;
                         oneLine.Clear();
 
                         //判斷是否為Tag Line
@@ -202,11 +203,11 @@ namespace CommonExt
                             //如果已經存在
                             if (ID_Table.ContainsKey(TagID))
                             {
-                                ID_Table[TagID].Add(new ID_Position(filePosition - lineMsg.Length, lineMsg));
+                                ID_Table[TagID].Add(new ID_Position(filePosition - lineBytes, lineMsg));
                             }
                             else
                             {
-                                ID_Table.Add(TagID, new List<ID_Position>() { new ID_Position(filePosition - lineMsg.Length, lineMsg) });
+                                ID_Table.Add(TagID, new List<ID_Position>() { new ID_Position(filePosition - lineBytes, lineMsg) });
                             }
                         }
                     }
@@ -260,10 +261,10 @@ namespace CommonExt
                     Int64 NowEndPosition = 0;
                     while ((temp = sr.ReadLine()) != null)
                     {
-                        // Reads StreamReader's private charPos field through reflection. That
+                        // Reads StreamReader's private charPos field (_charPos under Mono) through reflection. That
                         // value is an offset inside the current read buffer, not inside the file,
                         // so NowEndPosition is only exact while the range fits in one buffer fill.
-                        NowEndPosition = StartPosition + (Int32)sr.GetType().GetField("charPos", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(sr) + 1;
+                        NowEndPosition = StartPosition + (Int32)(sr.GetType().GetField("charPos", BindingFlags.Instance | BindingFlags.NonPublic) ?? sr.GetType().GetField("_charPos", BindingFlags.Instance | BindingFlags.NonPublic)).GetValue(sr) + 1;
                         //CaptureFlag為True 就看不到StartTag
                         if (!CaptureFlag)
                         {
@@ -440,6 +441,17 @@ namespace CommonExt
             // Despite the parameter name, this is a byte offset passed to Seek, not a line number.
             // StreamReader does not drop any text it has already buffered.
             SR.BaseStream.Seek(lineNumber, SeekOrigin.Begin);
+        }
+
+        private static Int64 PreambleLength(String FileName, Encoding encoding)
+        {
+            byte[] preamble = encoding.GetPreamble();
+            byte[] head = new byte[preamble.Length];
+            using (FileStream fs = File.OpenRead(FileName))
+            {
+                int count = fs.Read(head, 0, head.Length);
+                return (preamble.Length > 0 && count == preamble.Length && head.SequenceEqual(preamble)) ? preamble.Length : 0;
+            }
         }
         #region 第二套
         /// <summary>
@@ -668,8 +680,9 @@ namespace CommonExt
 
             _OneFrameBuff = new List<string>();
             // Starts at the first indexed occurrence of the frame and reads until the tag of frame
-            // iFrame+1. Later duplicate occurrences of the same frame are not read.
-            SeekReadFileRange_EndTag_1(Employee.FileName, iLineIdx[0], String.Format("#{0}@", iFrame), String.Format("#{0}@", iFrame + 1), ref _OneFrameBuff);
+            // iFrame+1 or of any higher frame. Later duplicate occurrences of the same frame are not read.
+            Int64 endTagPosition;
+            SeekReadFileRange_EndTag_1(Employee.FileName, iLineIdx[0], String.Format("#{0}@", iFrame), String.Format("#{0}@", iFrame + 1), out endTagPosition, ref _OneFrameBuff);
 
             // Raw mode leaves the frame text in OneFrameBuff and nulls the parsed lists, so
             // callers must check for null.
@@ -741,7 +754,8 @@ namespace CommonExt
             }
 
             _OneFrameBuff = new List<string>();
-            SeekReadFileRange_EndTag_1(Employee.FileName, iLineIdx[0], String.Format("#{0}@", iFrame), String.Format("#{0}@", iFrame + 1), ref _OneFrameBuff);
+            Int64 endTagPosition;
+            SeekReadFileRange_EndTag_1(Employee.FileName, iLineIdx[0], String.Format("#{0}@", iFrame), String.Format("#{0}@", iFrame + 1), out endTagPosition, ref _OneFrameBuff);
 
             if (isOnlyCaptureRaw)
             {
