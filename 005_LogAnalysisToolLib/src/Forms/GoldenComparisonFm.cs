@@ -208,7 +208,7 @@ namespace LogAnalysisTool_Lib.Forms
             if (e.HitTestResult.ChartElementType == ChartElementType.DataPoint)  //數值相關
             {
                 int dataPointIndex = e.HitTestResult.PointIndex;
-                DataPoint dp = e.HitTestResult.Series.Points[dataPointIndex - 1];
+                DataPoint dp = e.HitTestResult.Series.Points[dataPointIndex];
                 e.Text = string.Format("location:{0}; value:{1:F1}", dp.XValue, dp.YValues[0]);
             }
         }
@@ -811,13 +811,13 @@ namespace LogAnalysisTool_Lib.Forms
                 {
                     // A hit on a point reads its axis label text, which is the 0-based index
                     // written by ShowPointChart.
-                    this.m_now_AxisLabel = int.Parse(hr.Series.Points[hr.PointIndex].AxisLabel);
+                    this.m_now_AxisLabel = int.Parse(hr.Series.Points[hr.PointIndex].AxisLabel) + 1;
                 }
                 else if (hr.ChartElementType == ChartElementType.AxisLabels
                         && (hr.Object as CustomLabel).Text!=""
                         && (hr.Object as CustomLabel).Text!=" ")
                 {
-                    this.m_now_AxisLabel = Convert.ToUInt16((hr.Object as CustomLabel).Text);
+                    this.m_now_AxisLabel = Convert.ToUInt16((hr.Object as CustomLabel).Text) + 1;
                 }
 
                 Show_NodeDetail();
@@ -1039,7 +1039,7 @@ namespace LogAnalysisTool_Lib.Forms
         private void TChart_ColorPaletteReset_Mutual(double dMin, double dMax)
         {
             colorGrid_2D.PaletteMin = dMin;
-            // The palette always has 256 steps. A range above 256 uses range/256 per step;
+            // The palette always has 256 steps. A range of 3 or more uses range/256 per step;
             // example: range 512 gives step 2. Otherwise the step is 0.01, so colours span only
             // 2.56 above PaletteMin.
             if (dMax - dMin < 3)
@@ -1054,7 +1054,7 @@ namespace LogAnalysisTool_Lib.Forms
             }
             else
             {
-                colorGrid_2D.PaletteStep = 0.01;
+                colorGrid_2D.PaletteStep = (dMax - dMin) / 256.0;
                 colorGrid_2D.PaletteSteps = 256;
             }
         }
