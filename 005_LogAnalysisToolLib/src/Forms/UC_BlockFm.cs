@@ -49,6 +49,8 @@ namespace LogAnalysisTool_Lib.Forms
             // btn_set_Click reads this flag, so it must be set before ShowDialog.
             m_btn_add = btn_add;
             this.ShowDialog();
+            if (m_wait_next == status._STANDBY)
+                m_wait_next = status._CANCEL;
             while (m_wait_next == status._STANDBY) ;
 
             if (m_wait_next == status._OK)
@@ -175,7 +177,7 @@ namespace LogAnalysisTool_Lib.Forms
                             #region V3 Decoupling
                             if (GBV.m_is_v3 == true && GBV.m_have_bk == true)
                             {
-                                double tmp3 = (Convert.ToDouble(tb_max.Text) - GBV.m_V3_Uniform_Thr.Vref) /
+                                double tmp3 = (Convert.ToDouble(tb_min.Text) - GBV.m_V3_Uniform_Thr.Vref) /
                                     Math.Abs(avg - GBV.m_V3_Uniform_Thr.Vref + GBV.m_V3_Uniform_Thr.Tolerance) * -1;
 
                                 tmp_block.thr.min_th = string.Format("{0}%", tmp3);
