@@ -183,7 +183,7 @@ namespace LogAnalysisTool_Lib.Func
                 if (dmax < Ret_byBlock.davg)
                 {
                     dmax = MathRound2(Ret_byBlock.davg); //change percentage = 0%	
-                    m_BlockInfo[type].Partition[block_idx].thr.max_th = string.Format("{0}%", dmax);
+                    m_BlockInfo[type].Partition[block_idx].thr.max_th = "0%";
                 }
 
                 if (Ret_byBlock.davg == 0)
@@ -244,7 +244,7 @@ namespace LogAnalysisTool_Lib.Func
                 if (dmin > Ret_byBlock.davg)
                 {
                     dmin = MathRound2(Ret_byBlock.davg * 0.8);
-                    m_BlockInfo[type].Partition[block_idx].thr.min_th = string.Format("{0}%", dmin);
+                    m_BlockInfo[type].Partition[block_idx].thr.min_th = "20%"; //davg * 0.8 => percentage = 20%
                 }
 
                 Ret_byBlock.dmin = MathRound2(dmin);
