@@ -48,8 +48,8 @@ namespace LogAnalysisTool_Lib.Func
                 
                 over_all_thr.Sort();
 
-                // Throws if no log is valid at this step, because over_all_thr is then empty.
-                if (over_all_thr[over_all_thr.Count() - 1] >= suggest_value)
+                // Skipped if no log is valid at this step, because over_all_thr is then empty.
+                if (over_all_thr.Count() > 0 && over_all_thr[over_all_thr.Count() - 1] >= suggest_value)
                 {
                     return item;
                 }
