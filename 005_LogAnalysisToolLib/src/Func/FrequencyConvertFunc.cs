@@ -236,29 +236,29 @@ namespace LogAnalysisTool_Lib.Func
             {
                 if (isdump1)
                 {
-                    // 0x1c9c380 divided by twice the frequency equals 30000000 divided by the
-                    // frequency, before truncation. The constant subtracted here is 0x1a, while
-                    // Formula adds 0x1b, so a round trip is not exact.
-                    Console.WriteLine("dump1 : {0}", (0x1c9c380 / (2 * frequency)) - 0x1a - 4 * (m_ShortParas[(int)m_ictype].charge1 + m_ShortParas[(int)m_ictype].dump1));
-                    return ((0x1c9c380 / (2 * frequency)) - 0x1a - 4 * (m_ShortParas[(int)m_ictype].charge1 + m_ShortParas[(int)m_ictype].dump1));
+                    // 0x1c9c380 equals 30000000, the constant of the forward short formula. The
+                    // constant subtracted here is 0x1a, while Formula adds 0x1b, so a round trip
+                    // is not exact.
+                    Console.WriteLine("dump1 : {0}", (0x1c9c380 / frequency) - 0x1a - 4 * (m_ShortParas[(int)m_ictype].charge1 + m_ShortParas[(int)m_ictype].dump1));
+                    return ((0x1c9c380 / frequency) - 0x1a - 4 * (m_ShortParas[(int)m_ictype].charge1 + m_ShortParas[(int)m_ictype].dump1));
                 }
                 else
                 {
-                    Console.WriteLine("dump2 : {0}", (0x1c9c380 / (2 * frequency)) - 0x1a - 4 * (m_ShortParas[(int)m_ictype].charge2 + m_ShortParas[(int)m_ictype].dump2));
-                    return ((0x1c9c380 / (2 * frequency)) - 0x1a - 4 * (m_ShortParas[(int)m_ictype].charge2 + m_ShortParas[(int)m_ictype].dump2));
+                    Console.WriteLine("dump2 : {0}", (0x1c9c380 / frequency) - 0x1a - 4 * (m_ShortParas[(int)m_ictype].charge2 + m_ShortParas[(int)m_ictype].dump2));
+                    return ((0x1c9c380 / frequency) - 0x1a - 4 * (m_ShortParas[(int)m_ictype].charge2 + m_ShortParas[(int)m_ictype].dump2));
                 }
             }
             else
             {
                 if (isdump1)
                 {
-                    Console.WriteLine("dump1 : {0}", (0x1e84800 / (2 * frequency)) - 30 - 4 * (m_ShortParas[(int)m_ictype].charge1 + m_ShortParas[(int)m_ictype].dump1));
-                    return ((0x1e84800 / (2 * frequency)) - 30 - 4 * (m_ShortParas[(int)m_ictype].charge1 + m_ShortParas[(int)m_ictype].dump1));
+                    Console.WriteLine("dump1 : {0}", (0x1e84800 / frequency) - 30 - 4 * (m_ShortParas[(int)m_ictype].charge1 + m_ShortParas[(int)m_ictype].dump1));
+                    return ((0x1e84800 / frequency) - 30 - 4 * (m_ShortParas[(int)m_ictype].charge1 + m_ShortParas[(int)m_ictype].dump1));
                 }
                 else
                 {
-                    Console.WriteLine("dump2 : {0}", (0x1e84800 / (2 * frequency)) - 30 - 4 * (m_ShortParas[(int)m_ictype].charge2 + m_ShortParas[(int)m_ictype].dump2));
-                    return ((0x1e84800 / (2 * frequency)) - 30 - 4 * (m_ShortParas[(int)m_ictype].charge2 + m_ShortParas[(int)m_ictype].dump2));
+                    Console.WriteLine("dump2 : {0}", (0x1e84800 / frequency) - 30 - 4 * (m_ShortParas[(int)m_ictype].charge2 + m_ShortParas[(int)m_ictype].dump2));
+                    return ((0x1e84800 / frequency) - 30 - 4 * (m_ShortParas[(int)m_ictype].charge2 + m_ShortParas[(int)m_ictype].dump2));
                 }
             }
 
