@@ -270,6 +270,11 @@ namespace LogAnalysisTool_Lib.Func
                     }
 
                 }
+                // The loop never visits the last file, so it is added here when its count differs.
+                if (orderby.Count > 1 && orderby.Values.ElementAt(orderby.Count - 1) != orderby.Values.ElementAt(orderby.Count - 2))
+                {
+                    ret.Add(orderby.Keys.ElementAt(orderby.Count - 1));
+                }
                 // The loop does not run for a single file, so that file is added here.
                 if (margin_file.Count == 1)
                 {
