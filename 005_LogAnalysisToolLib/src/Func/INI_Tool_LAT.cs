@@ -116,10 +116,10 @@ namespace LogAnalysisTool_Lib.Func
             if (IniReadAllContains(section) != null)
             {
                 string[] ss = IniReadAllContains(section).ToArray();                                // EX: ss={"baud=57600", "port=1"...}
-                // Only the text between the first and second '=' is kept, and an entry without '='
-                // throws IndexOutOfRangeException.
+                // The text after the first '=' is kept whole, and an entry without '=' yields an
+                // empty value.
                 svalues.AddRange(ss.Where(s => s.Split('=')[0].IndexOf("#") == -1)
-                                   .Select(x => x.Split('=')[1]).ToArray());
+                                   .Select(x => x.Split(new char[] { '=' }, 2).ElementAtOrDefault(1) ?? string.Empty).ToArray());
             }
 
             return svalues;
