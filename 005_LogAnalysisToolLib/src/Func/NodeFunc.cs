@@ -545,6 +545,7 @@ namespace LogAnalysisTool_Lib.Func {
             int iChX = GBV.m_TestItemInfo[type].Xch;
             int iChY = GBV.m_TestItemInfo[type].Ych;
             double dOpenAvg = 0;
+            int iOpenCnt = 0, iValidCnt = 0;
 
             // Nodes are numbered row-major: the index is y*iChX + x.
             for (int y = 0; y < iChY; y++) {
@@ -624,6 +625,7 @@ namespace LogAnalysisTool_Lib.Func {
                     }
 
                     if (Ret_NodeInfo[type].Count() != 0 && cnt != 0) {
+                        iValidCnt = Math.Max(iValidCnt, cnt);
                         Ret_NodeInfo[type][IdxNum].dmax_val = dmax;
                         Ret_NodeInfo[type][IdxNum].dmin_val = dmin;
 
@@ -757,6 +759,7 @@ namespace LogAnalysisTool_Lib.Func {
                                     // Adds up the per-node open averages so they can be averaged
                                     // over the panel after the loop.
                                     dOpenAvg += dVal;
+                                    iOpenCnt++;
 
                                     Ret_ByNode[type][IdxNum].davg = GBV.MathRound0(dVal);
                                     // The open limit is the percent threshold times the node
@@ -811,16 +814,16 @@ namespace LogAnalysisTool_Lib.Func {
             //average value of open_test_x
             if (type == Enum_KeyName.Open_Normal) {
                 // The per-node open values are then replaced by one panel-wide average, and every
-                // node's limit is recomputed from it. This divides by every node, including
-                // unchecked ones that added nothing.
-                dOpenAvg = GBV.MathRound0(dOpenAvg / (iChX * iChY));
+                // node's limit is recomputed from it. This divides by the nodes that added a
+                // value.
+                dOpenAvg = iOpenCnt == 0 ? 0 : GBV.MathRound0(dOpenAvg / iOpenCnt);
 
                 foreach (var val in Ret_ByNode[type]) {
                     val.Value.davg = dOpenAvg;
                     val.Value.dmax = GBV.MathRound2(Convert.ToDouble(GBV.m_UsedThr.strOpenMinThr.Replace("%", "")) / 100 * dOpenAvg);
                 }
             }
-            GBV.m_TestItemInfo[type].ValidDataCnt = cnt;
+            GBV.m_TestItemInfo[type].ValidDataCnt = iValidCnt;
         }
 
         public void Calc_OneNodeThr_byBlockParation(Enum_KeyName type, Dictionary<int, OneNodeInfo> Ret_NodeInfo,
