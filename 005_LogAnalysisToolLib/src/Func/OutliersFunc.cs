@@ -124,7 +124,7 @@ namespace LogAnalysisTool_Lib.Func
                 if (_q1_idx + 1 >= NodeList.Count()) m_BoxPlot.Q1 = NodeList[_q1_idx];
                 else m_BoxPlot.Q1 = GBV.MathRound2((NodeList[_q1_idx] + NodeList[_q1_idx + 1]) / 2.0);
 
-                _q3_idx = _q1_idx * 3;
+                _q3_idx = NodeList.Count * 3 / 4;
                 if (_q3_idx + 1 >= NodeList.Count()) m_BoxPlot.Q3 = NodeList[_q3_idx];
                 else m_BoxPlot.Q3 = GBV.MathRound2((NodeList[_q3_idx] + NodeList[_q3_idx + 1]) / 2.0);
 
