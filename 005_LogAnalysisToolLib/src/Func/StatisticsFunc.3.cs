@@ -24,7 +24,7 @@ namespace LogAnalysisTool_Lib.Func
                 GBV.m_Log_Thr.ProfileVer = m_template_pro_proc.m_TemplateData[_enumSection.System.ToString()][_System.ProfileVersion.ToString()];
                 GBV.m_Log_Thr.ICType = m_template_pro_proc.m_TemplateData[_enumSection.IC_Verify.ToString()][_IC_Verify.IC_Type.ToString()];
                 GBV.m_Log_Thr.iChannelX = short.Parse(m_template_pro_proc.m_TemplateData[_enumSection.Panel_Info.ToString()][_Panel_Info.XChannel.ToString()]);
-                GBV.m_Log_Thr.iChannelY = short.Parse(m_template_pro_proc.m_TemplateData[_enumSection.Panel_Info.ToString()][_Panel_Info.XChannel.ToString()]);
+                GBV.m_Log_Thr.iChannelY = short.Parse(m_template_pro_proc.m_TemplateData[_enumSection.Panel_Info.ToString()][_Panel_Info.YChannel.ToString()]);
 
                 GBV.m_Log_Thr.block_ch_x = short.Parse(m_template_pro_proc.m_TemplateData[_enumSection.Block_Setting.ToString()][_Block_Setting.Width.ToString()]);
                 GBV.m_Log_Thr.block_ch_y = short.Parse(m_template_pro_proc.m_TemplateData[_enumSection.Block_Setting.ToString()][_Block_Setting.Height.ToString()]);
