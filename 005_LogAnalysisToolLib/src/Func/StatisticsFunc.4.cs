@@ -471,8 +471,9 @@ namespace LogAnalysisTool_Lib.Func
         private bool GetMicroTXAvgDelta(string line, ref int i_Ych, int real_y, ref int now_idx, List<string> data, ref List<List<double>> temp)
         {
             bool bRet = false;
-            // Spaces are removed from line before IndexOf is called later, so the lookup succeeds
-            // only when the stored line had no spaces.
+            // Spaces are removed from line for parsing; the stored text is kept for the later
+            // IndexOf lookup.
+            string raw_line = line;
             line = line.Trim().Replace(" ", "");
             int d_v = line.IndexOf("D_");
             if (d_v != -1)
@@ -495,7 +496,7 @@ namespace LogAnalysisTool_Lib.Func
                         i_Ych += 1;
                         if (i_Ych == real_y)
                         {
-                            int idx = data.IndexOf(line) + 1;
+                            int idx = data.IndexOf(raw_line) + 1;
                             // If the block ends at or before where parsing already reached, the
                             // later copy is assumed to follow: the index moves past real_y rows
                             // plus one header line.
@@ -522,9 +523,9 @@ namespace LogAnalysisTool_Lib.Func
             int _tmpIdx = line.Trim().Replace(" ", "").IndexOf("Y_");
             if (_tmpIdx != -1)
             {
-                // _tmpIdx is appended to the line text before the split. The number joins the last
-                // field, and that field is read only when real_x covers it.
-                string[] _tmpS = (line + _tmpIdx).Split(',');
+                // The line text is split as it is. The last field is read only when real_x
+                // covers it.
+                string[] _tmpS = line.Split(',');
                 if (_tmpS.Length > 1)
                 {
                     List<double> _pTmp = new List<double>();
