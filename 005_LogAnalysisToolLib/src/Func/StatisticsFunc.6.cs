@@ -104,7 +104,7 @@ namespace LogAnalysisTool_Lib.Func
                                         m_Res_NodeInfo_Diff_beforeOutlier[(int)avg_type][enum_type][node_num].dmax_val = dmax;
                                         m_Res_NodeInfo_Diff_beforeOutlier[(int)avg_type][enum_type][node_num].dmin_val = dmin;
 
-                                        m_Res_byNode_beforeOutlier[enum_type][node_num] = new NodeDesc();
+                                        if ((int)avg_type == 0) m_Res_byNode_beforeOutlier[enum_type][node_num] = new NodeDesc();
 
                                         if (GBV.m_AssignProfile == true)
                                         {
@@ -117,7 +117,7 @@ namespace LogAnalysisTool_Lib.Func
                                         // double division yields NaN, which then flows into davg.
                                         davg = GBV.MathRound2(davg / total_cnt);
 
-                                        m_Res_byNode_beforeOutlier[enum_type][node_num].davg = davg;
+                                        if ((int)avg_type == 0) m_Res_byNode_beforeOutlier[enum_type][node_num].davg = davg;
                                         thr_setting = GBV.m_UsedThr.frame_spec[enum_type];
                                         m_Res_byNode_beforeOutlier[enum_type][node_num].dmax = GBV.MathRound2(thr_setting[node_num].dmax);
                                         // Only the upper spec comes from frame_spec; dmin is fixed
