@@ -563,6 +563,7 @@ namespace LogAnalysisTool_Lib
                 }
                 catch (System.Exception ex)
                 {
+                    ret = false;
                     GenBlkLayout.Hide();
                     if (showMessageBox)
                     {
@@ -570,8 +571,8 @@ namespace LogAnalysisTool_Lib
                     }
                     else
                     {
-                        // With no message box, the exception text is returned in errMsg, but ret
-                        // stays true.
+                        // With no message box, the exception text is returned in errMsg, and ret
+                        // is false.
                         errMsg = ex.Message;
                     }
                 }
