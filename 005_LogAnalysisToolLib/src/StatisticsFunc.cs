@@ -244,6 +244,7 @@ namespace LogAnalysisTool_Lib
                         m_Nodefunc.Gen_TxRxDiff(m_AllLogs, m_Res_byBlock, AvgType.ByBlock);
                         m_Nodefunc.CalcNodeAvg_Diff_using(type, m_AllLogs, ref m_Res_NodeInfo_Diff[1], ref m_Res_byBlock, AvgType.ByBlock);
                         m_Bkfunc.FillthePartitionMap(type, ref m_Res_NodeInfo_Diff[1]);
+                        m_Nodefunc.Calc_OneNodeThr_byBlockParation(type, m_Res_NodeInfo_Diff[1][type], ref m_Res_byBlock);
                     }
 
                     // To Calculate Block Average Value for 4 series
