@@ -76,7 +76,7 @@ namespace ExcelExportDLL
                 {
                     iForTestitem[1] = lscsvdata.Count;
                 }
-                if( iForTestitem[1] >iSummary_Indx  ) { iForTestitem[1] =  iSummary_Indx; }
+                if( iSummary_Indx >= 0 && iForTestitem[1] >iSummary_Indx  ) { iForTestitem[1] =  iSummary_Indx; }
                 //start testitem check
                 GlobalVar.lsTestitem.Add(new GlobalVar.struSheetInfo());
                 // The struct is copied out, filled, and written back after the line loop; the list
@@ -119,6 +119,7 @@ namespace ExcelExportDLL
                     {
                         // Reads the line before iLine. If the section starts at line 0 this reads
                         // index -1 and throws.
+                        bSpaceError = false;
                         if ( lscsvdata[iLine - 1].Contains(' '))
                         {
                             // Splitting a line of n spaces gives n + 1 parts, so this is true only
@@ -247,7 +248,7 @@ namespace ExcelExportDLL
             xlApp.DisplayAlerts = false;
             try
             {
-                FirstName = FilePath.Replace(".csv", ".xls");
+                FirstName = Path.ChangeExtension(FilePath, ".xls");
                 // Saves in the Excel 97-2003 .xls format (xlExcel8); the same format is used for
                 // every save in this class.
                 wb.SaveAs(FirstName, Excel.XlFileFormat.xlExcel8, missing, missing, missing, missing, Excel.XlSaveAsAccessMode.xlNoChange, missing, missing, missing, missing, missing);
