@@ -55,13 +55,13 @@ namespace ITS_Console
         [Description("Description for the type of noise frequency is wrong\r\n")]
         ITS_ERR_NOISE_FRQ_TYPE_NG = 0x8012,
         [Description("Description for the frame count of noise frequency is wrong\r\n")]
-        ITS_ERR_NOISE_FRQ_FRAME_CNT_NG = 0x8012,
+        ITS_ERR_NOISE_FRQ_FRAME_CNT_NG = 0x8016,
         [Description("Description for the pen signal of noise frequency is wrong\r\n")]
         ITS_ERR_NOISE_FRQ_PEN_SIGNAL_NG = 0x8013,
         [Description("Description for the pen type of noise frequency is empty\r\n")]
         ITS_ERR_NOISE_FRQ_PEN_TYPE_EMPTY = 0x8014,
         [Description("Description for upgrading fw failed\r\n")]
-        ITS_ERR_UPGRADE_FW_NG = 0x8014,
+        ITS_ERR_UPGRADE_FW_NG = 0x8015,
         /// <summary>
         /// Catch-all code, set apart from the 0x80xx sequence used by the other failures.
         /// </summary>
