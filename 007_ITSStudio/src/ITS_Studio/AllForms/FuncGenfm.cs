@@ -258,6 +258,11 @@ namespace ITS_Studio.AllForms
                 return;
             }
             AllTestFreqList.Clear();
+            if (uiTxt_Sweep_Start_Freq.Text == "" || uiTxt_Sweep_End_Freq.Text == "" || uiTxt_Sweep_Step.Text == "")
+            {
+                MessageBox.Show("設定值不得為空", "錯誤", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return;
+            }
             double startFreq = Convert.ToDouble(uiTxt_Sweep_Start_Freq.Text)*1000,
                    endFreq = Convert.ToDouble(uiTxt_Sweep_End_Freq.Text) * 1000,
                    step = Convert.ToDouble(uiTxt_Sweep_Step.Text);
@@ -288,6 +293,11 @@ namespace ITS_Studio.AllForms
                     if (step > 100)
                     {
                         MessageBox.Show("Step是Percentage時數值不可以大於100!", "錯誤", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        return;
+                    }
+                    if (startFreq <= 0)
+                    {
+                        MessageBox.Show("Step是Percentage時Start Frequence必須大於0", "錯誤", MessageBoxButtons.OK, MessageBoxIcon.Error);
                         return;
                     }
                     // Strict < means the end frequency is never included in percentage mode, and a
@@ -366,6 +376,10 @@ namespace ITS_Studio.AllForms
         {
             if (isEnable)
             {
+                if (_RandomAmp != null && _RandomAmp.IsBusy)
+                {
+                    _RandomAmp.CancelAsync();
+                }
                 _RandomAmp = new BackgroundWorker();
                 _RandomAmp.DoWork += RandomAmp_DoWork;
                 _RandomAmp.RunWorkerCompleted += RandomAmp_RunWorkerCompleted;
@@ -412,6 +426,11 @@ namespace ITS_Studio.AllForms
                 // CancellationPending.
                 m_Pause.Set();
                 _SweepTest.CancelAsync();
+            }
+            else if (NowRunningMode == RunningMode.PanelTestControl)
+            {
+                AllTestFreqList = new List<double>();
+                _FuncGen.SetOutput(false);
             }
             SetRandomAmpEn(false);
             if (isActive)
@@ -514,7 +533,13 @@ namespace ITS_Studio.AllForms
             uiDouble_Amp_High.ValueChanged -= AmpValueChanged;
             // _Class is refreshed from the controls first, because SaveXML_Params writes only
             // _Class.
-            UpdateDataFromUI();
+            try
+            {
+                UpdateDataFromUI();
+            }
+            catch (FormatException)
+            {
+            }
             SaveXML_Params(ITS_Directory.FuncGenSetting);
         }
         #endregion
@@ -531,18 +556,21 @@ namespace ITS_Studio.AllForms
             bool isActice = true;
             // High is clamped to 0 or above and Low to 0 or below before they are sent. The
             // clamped text stays in the boxes.
-            if (float.Parse(uiTxt_Sweep_Amp_High.Text) < 0)
+            this.Invoke(new Action(() =>
             {
-                uiTxt_Sweep_Amp_High.Text = "0";
-            }
-            if (float.Parse(uiTxt_Sweep_Amp_Low.Text) > 0)
-            {
-                uiTxt_Sweep_Amp_Low.Text = "0";
-            }
-            isActice &= _FuncGen.SetVolt(float.Parse(uiTxt_Sweep_Amp_High.Text), float.Parse(uiTxt_Sweep_Amp_Low.Text));
-            isActice &= _FuncGen.SetAMStatus(isModulationAM);
-            isActice &= _FuncGen.SetAMFreq(Convert.ToDouble(uiTxt_AM_Freq.Text));
-            isActice &= _FuncGen.SetAMDept(Convert.ToDouble(uiTxt_AM_Depth.Text));
+                if (float.Parse(uiTxt_Sweep_Amp_High.Text) < 0)
+                {
+                    uiTxt_Sweep_Amp_High.Text = "0";
+                }
+                if (float.Parse(uiTxt_Sweep_Amp_Low.Text) > 0)
+                {
+                    uiTxt_Sweep_Amp_Low.Text = "0";
+                }
+                isActice &= _FuncGen.SetVolt(float.Parse(uiTxt_Sweep_Amp_High.Text), float.Parse(uiTxt_Sweep_Amp_Low.Text));
+                isActice &= _FuncGen.SetAMStatus(isModulationAM);
+                isActice &= _FuncGen.SetAMFreq(Convert.ToDouble(uiTxt_AM_Freq.Text));
+                isActice &= _FuncGen.SetAMDept(Convert.ToDouble(uiTxt_AM_Depth.Text));
+            }));
             isActice &= _FuncGen.SetFunction(NowFunction.ToString());
             // AllTestFreqList must hold at least one entry here. The first frequency is set before
             // output is switched on, so output starts at the sweep's first frequency; the loop
@@ -746,7 +774,7 @@ namespace ITS_Studio.AllForms
                 if (NowStepType == StepType.Percentage)
                 {
 
-                    while (startFreq < endFreq)
+                    while (startFreq > 0 && startFreq < endFreq)
                     {
                         Temp_Sweep_List.Add(startFreq);
                         startFreq *= 1 + (step / 100);
@@ -825,7 +853,7 @@ namespace ITS_Studio.AllForms
                 if (NowStepType == StepType.Percentage)
                 {
 
-                    while (startFreq < endFreq)
+                    while (startFreq > 0 && startFreq < endFreq)
                     {
                         Temp_Sweep_List.Add(startFreq);
                         startFreq *= 1 + (step / 100);
@@ -856,7 +884,7 @@ namespace ITS_Studio.AllForms
                 if (NowStepType == StepType.Percentage)
                 {
 
-                    while (startFreq < endFreq)
+                    while (startFreq > 0 && startFreq < endFreq)
                     {
                         Temp_Sweep_List.Add(startFreq);
                         startFreq *= 1 + (step / 100);
@@ -1335,7 +1363,7 @@ namespace ITS_Studio.AllForms
             this._Class.Fixed_Low_Amplitude_Value = uiDouble_Amp_Low.Value;
             this._Class.Fixed_High_Amplitude_Value = uiDouble_Amp_High.Value;
             // Phase is kept as a whole number of degrees.
-            this._Class.Fixed_Phase = Convert.ToInt32(uiTxt_Phase.Text);
+            this._Class.Fixed_Phase = Convert.ToInt32(Convert.ToDouble(uiTxt_Phase.Text));
 
             this._Class.Sweep_Start_Frequence_Value = Convert.ToDouble(uiTxt_Sweep_Start_Freq.Text);
             this._Class.Sweep_End_Frequence_Value = Convert.ToDouble(uiTxt_Sweep_End_Freq.Text);
@@ -1432,6 +1460,11 @@ namespace ITS_Studio.AllForms
                 return;
             }
             AllTestFreqList.Clear();
+            if (uiTxt_Sweep_Start_Freq.Text == "" || uiTxt_Sweep_End_Freq.Text == "" || uiTxt_Sweep_Step.Text == "")
+            {
+                MessageBox.Show("設定值不得為空", "錯誤", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return;
+            }
             double startFreq = Convert.ToDouble(uiTxt_Sweep_Start_Freq.Text) * 1000,
                    endFreq = Convert.ToDouble(uiTxt_Sweep_End_Freq.Text) * 1000,
                    step = Convert.ToDouble(uiTxt_Sweep_Step.Text);
@@ -1462,6 +1495,11 @@ namespace ITS_Studio.AllForms
                         MessageBox.Show("Step是Percentage時數值不可以大於100!", "錯誤", MessageBoxButtons.OK, MessageBoxIcon.Error);
                         return;
                     }
+                    if (startFreq <= 0)
+                    {
+                        MessageBox.Show("Step是Percentage時Start Frequence必須大於0", "錯誤", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        return;
+                    }
                     while (startFreq < endFreq)
                     {
                         AllTestFreqList.Add(startFreq);
@@ -1487,6 +1525,11 @@ namespace ITS_Studio.AllForms
                     myTool.Save_DBG_Log("Freq : " + item.ToString() + "\n");
                     AllTestFreqList.Add(item * 1000);
                 }
+            }
+            if (AllTestFreqList.Count == 0)
+            {
+                MessageBox.Show("沒有可測試的頻率", "錯誤", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return;
             }
 
 
