@@ -315,7 +315,7 @@ namespace ITS_Studio.AllForms
 				int index = list3[i];
 				if (i == 0)
 				{
-					num = list3[i + 1] - index - 1;
+					num = ((list3.Count > 1) ? (list3[i + 1] - index - 1) : (list.Count - index));
 				}
 				List<string> collection = list.GetRange(index, num);
 				list4.Add(new List<string>(collection));
@@ -529,6 +529,11 @@ namespace ITS_Studio.AllForms
 					this.lsPointData.Add(item);
 					// The second ReadLine takes the end point of the same line shape.
 					string text3 = streamReader.ReadLine();
+					if (text3 == null)
+					{
+						this.lsPointData.RemoveAt(this.lsPointData.Count - 1);
+						break;
+					}
 					text3.Replace("\r\n", "");
 					string[] array3 = text3.Split(new char[]{
 						','
