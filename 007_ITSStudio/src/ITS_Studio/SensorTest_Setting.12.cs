@@ -28,6 +28,9 @@ namespace ITS_Studio
 				if (nowSpec[inCount].ShowType == enSPECShowType.ComboBox)
 				{
 					DataGridViewComboBoxCell comboBox = new DataGridViewComboBoxCell();
+					DataTable dtCombo = new DataTable();
+					dtCombo.Columns.Add("Name", typeof(string));
+					dtCombo.Columns.Add("Value", typeof(int));
 					dt.Columns["Name"].ReadOnly = true;
 					string[] ComboBoxItem = nowSpec[inCount].strDataFormat.Split(new char[]
 					{
@@ -35,17 +38,17 @@ namespace ITS_Studio
 					});
 					for (int i = 0; i < ComboBoxItem.Length; i++)
 					{
-						dt.Rows.Add(new object[]
+						dtCombo.Rows.Add(new object[]
 						{
 							ComboBoxItem[i],
 							i
 						});
 					}
-					comboBox.DataSource = dt;
+					comboBox.DataSource = dtCombo;
 					comboBox.ValueMember = "Value";
 					comboBox.DisplayMember = "Name";
 					string DefValue = nowSpec[inCount].dtValue.Rows[0][0].ToString();
-					comboBox.Value = dt.Rows[ComboBoxItem.ToList<string>().IndexOf(DefValue)];
+					comboBox.Value = Convert.ToInt32(DefValue);
 					dgvPanelInfoSPEC.Rows.Add();
 					dgvPanelInfoSPEC[0, dgvPanelInfoSPEC.RowCount - 1].Value = "Enable";
 					dgvPanelInfoSPEC[1, dgvPanelInfoSPEC.RowCount - 1] = comboBox;
