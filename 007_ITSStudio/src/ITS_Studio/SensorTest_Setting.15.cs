@@ -338,7 +338,7 @@ namespace ITS_Studio
 
         private void btn_autogen_clr_Click(object sender, EventArgs e)
         {
-            string FolderName = $@"{cb_autogen_path_rule.Text}";
+            string FolderName = $@"{tb_autogen_path.Text}";
             enReportPathRule ePath = EnumTool.GetValueFromDescription<enReportPathRule>(cb_autogen_path_rule.SelectedItem.ToString());
             if (ePath == enReportPathRule.Relative_Path)
             {
