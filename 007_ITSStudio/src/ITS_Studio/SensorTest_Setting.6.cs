@@ -175,7 +175,7 @@ public partial class SensorTest_Setting : System.Windows.Forms.Form
     }
 
     var _kStr = MyProfile.IniReadAllContains("Uniformity_Benchmark");
-    if (_kStr == null)
+    if (_kStr == null || _kStr.Count == 0)
       return;
 
     // The trailing ';' is not filtered here, so it adds to the column count.
