@@ -250,8 +250,8 @@ namespace ITS_Studio
             if (myCbox == cbAbsoluteRelativePath)
             {
                 myBox = tbReportPath;
-                // iPath is a local copy, so the ref write in setTextBox updates only the local and
-                // the box text; strReportPath and strAutoGenPath keep their old values here.
+                // iPath is a local copy; the ref write in setTextBox updates it and the box text,
+                // and the result is then copied back to strReportPath or strAutoGenPath.
                 iPath = strReportPath;
             }
             else
@@ -271,6 +271,10 @@ namespace ITS_Studio
             string selectStr = myCbox.SelectedItem.ToString();
             enReportPathRule enPathRule = EnumTool.GetValueFromDescription<enReportPathRule>(selectStr);
             setTextBox(myBox, enPathRule, ref iPath);
+            if (myCbox == cbAbsoluteRelativePath)
+                strReportPath = iPath;
+            else
+                strAutoGenPath = iPath;
         }
 
         void ReportFile_CheckedChanged(object sender, EventArgs e)
@@ -659,7 +663,7 @@ namespace ITS_Studio
             else
             {
                 {
-                    string _select = item.SelectedNode.Text;
+                    string _select = item.SelectedNode.Parent.Text;
                     enPaintTestPattern iPattern = SelectedPattern(tabControl_Painting.SelectedTab);
                     SpecAttribute = GetSpecValue(iPattern.ToString(), "LineSetting");
                     if (SpecAttribute != string.Empty)
