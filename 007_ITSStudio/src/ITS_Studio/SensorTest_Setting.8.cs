@@ -155,7 +155,7 @@ namespace ITS_Studio
         /// <summary>GetSlope 斜率</summary>
         private double GetSlope(Point p1, Point p2)
         {
-            return Math.Abs((double)((p2.Y - p1.Y) / (p2.X - p1.X)));
+            return Math.Abs((double)(p2.Y - p1.Y) / (p2.X - p1.X));
         }
 
         /// <summary>DistanceForPointToABLine 点point到直线ab的距离，在前端面板可以增加斜率滤波功能 - 取得斜线上点到割斜线的距离</summary>
