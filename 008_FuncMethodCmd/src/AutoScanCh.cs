@@ -218,6 +218,9 @@ namespace FuncMethodCmd
                             result = 0;
                             num = 1;
                         }
+                        sum = Second_Value;
+                        Max_Value = Second_Value;
+                        Second_Value = -1;
 
                     }
                     else
@@ -368,17 +371,17 @@ namespace FuncMethodCmd
             }
             // A run that lasts to the last channel never hits the closing branch, so it ends at
             // Tx_End.
-            if (BstartCH) //v舊有回圈沒跳出  
+            if (BstartCH && Chcount >= m_InSpecCount) //v舊有回圈沒跳出  
             {
                 temp_end = Tx_End;
             }
             // ScanRX fills slots 2 and 3 of ch_ret. ScanTX fills slots 0 and 1.
             ch_ret[2] = temp_start;
             ch_ret[3] = temp_end;
-            // Failure needs both conditions: no channel was marked and the result is still 0 to 0.
-            if (!Find_group)
+            // Failure when no channel was marked or no run of at least m_InSpecCount channels was kept.
+            if (!Find_group || Chcount < m_InSpecCount)
             {
-                if (temp_start == 0 && temp_end == 0)
+                if (Chcount < m_InSpecCount || (temp_start == 0 && temp_end == 0))
                 {
                     strErrorMSG = string.Format("[ERROR] Scan Rx info: The number of consecutive channels doesn't exceed {0}\n", m_InSpecCount);
                     return false;
@@ -513,7 +516,7 @@ namespace FuncMethodCmd
 
                     }
                 }
-                if (BstartCH)
+                if (BstartCH && Chcount >= 2)
                 {
                     // A run that reaches the last channel ends at Rx_End.
                     TX_End = (ushort)Rx_End;
@@ -525,9 +528,9 @@ namespace FuncMethodCmd
             } while (num != 0);
             ch_ret[0] = (byte)TX_Start;
             ch_ret[1] = (byte)TX_End;
-            if (!Find_group)
+            if (!Find_group || TX_End == 0)
             {
-                if (TX_Start == 0 && TX_End == 0)
+                if (TX_End == 0)
                 {
                     strErrorMSG = string.Format("[ERROR] Scanning TX info: The number of consecutive channels does not exceed {0}\n", m_InSpecCount);
                     return false;
