@@ -917,8 +917,8 @@ namespace FuncMethodCmd
         public void FillDataList(string FileName, ChargeData_Type _ChargeData_Type, long EndTagLineNum, ref Point[] _Positions, bool bSINE, _Param CmdParams)
         {
             // Sine spans use the dump and frequency range, while other modes use the charge range.
-            // This applies even to OriMC types parsed offline.
-            if (bSINE)
+            // OriMC types parsed offline also use the dump and frequency range.
+            if (bSINE || _ChargeData_Type.ToString().Contains("OriMC"))
             {
                 LocalVariable.ChargeCurveVar.ChargeCurveData[_ChargeData_Type].SpecRange =
                     new Tuple<string, int, int, int>("Start,Step,End", CmdParams.SweepDump_Freq_Start,
