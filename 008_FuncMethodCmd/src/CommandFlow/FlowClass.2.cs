@@ -206,7 +206,7 @@ namespace FuncMethodCmd.CommandFlow
             int t = 0;
             for (int i = 0; i < iSlaveCnts; i++)
             {
-                t = t + ((2 ^ i) - 1);
+                t = t + (1 << i);
             }
             return t;
         }
