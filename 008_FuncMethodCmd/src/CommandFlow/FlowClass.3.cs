@@ -351,9 +351,9 @@ namespace FuncMethodCmd.CommandFlow
                                     LocalVariable.VarCDCTool_Multi.WGP_PenData[_penData][0] = new short[iLenDataNum];
                                 }
 
-                                if (EnumTool.IsContainsDescription<Pen_CDC_Format.TEST_MODE_PEN_WGP_X>(_penData.ToString()))
+                                if (EnumTool.IsContainsDescription<Pen_CDC_Format.TEST_MODE_PEN_WGP_Y>(_penData.ToString()))
                                 {
-                                    var _penDataDes = EnumTool.GetValueFromDescription<Pen_CDC_Format.TEST_MODE_PEN_WGP_X>(_penData.ToString());
+                                    var _penDataDes = EnumTool.GetValueFromDescription<Pen_CDC_Format.TEST_MODE_PEN_WGP_Y>(_penData.ToString());
                                     var _match = Regex.Match(_penDataDes.Desc(), @"Size:(.*)");
                                     iLenDataNum = int.Parse(_match.Groups[1].ToString());
                                     LocalVariable.VarCDCTool_Multi.WGP_PenData[_penData][1] = new short[iLenDataNum];
