@@ -430,9 +430,11 @@ namespace FuncMethodCmd.CommandFlow
                 for (int i = 0; i < info[m_iSelectedDev].tp.key_num; i++)
                 {
                     LocalVariable.VarCDCTool_Multi.Dic_ShortValue[SHORT_NAME.Xout].ListArray.Add(LocalVariable.VarCDCTool_Multi.key_x[i]);
+                    LocalVariable.VarCDCTool_Multi.Dic_ShortValue[SHORT_NAME.Xout_off].ListArray.Add(0);
                 }
 
                 LocalVariable.VarCDCTool_Multi.Dic_ShortValue[SHORT_NAME.Yout].ListArray.Add(LocalVariable.VarCDCTool_Multi.key_y[0]);
+                LocalVariable.VarCDCTool_Multi.Dic_ShortValue[SHORT_NAME.Yout_off].ListArray.Add(0);
             }
             else
             {
