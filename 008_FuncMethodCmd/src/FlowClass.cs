@@ -578,7 +578,7 @@ namespace FuncMethodCmd
                 {
                     // A running Wi-Fi thread is reused. A new one starts idle with listening off
                     // until a command turns it on.
-                    if (LocalVariable.VarThread_Multi.m_ThreadWifiMonitor != null && LocalVariable.VarThread_Multi.m_ThreadWifiMonitor.ThreadState == System.Threading.ThreadState.Running)
+                    if (LocalVariable.VarThread_Multi.m_ThreadWifiMonitor != null && LocalVariable.VarThread_Multi.m_ThreadWifiMonitor.IsAlive)
                     { return; }
 
                     LocalVariable.Var_Multi.HID_Receive_ACK = true;

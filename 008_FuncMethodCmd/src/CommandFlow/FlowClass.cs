@@ -128,7 +128,7 @@ namespace FuncMethodCmd.CommandFlow
 			bool result;
 			if (!this.SetTouchMode(CommonExt.TouchMode.TestMode, Command._SWITCH.Dis))
 			{
-				result = flag;
+				result = false;
 			}
 			else
 			{
@@ -227,9 +227,13 @@ namespace FuncMethodCmd.CommandFlow
 			string text3 = "";
 			CommonExt._IC_STATUS_ _IC_STATUS_ = default(CommonExt._IC_STATUS_);
 			int num = array2.Length;
+			if (num == 0)
+			{
+				InfoMsg = InfoMsg + "\r\n[FW CRC]\r\nRead CRC Failure!!\r\n";
+				return;
+			}
 			_IC_STATUS_.CRC = new int[num];
-			// Slaves are every IC after the master, so one fewer slot than CRC entries; with zero
-			// CRC tokens this length is negative and the allocation throws.
+			// Slaves are every IC after the master, so one fewer slot than CRC entries.
 			_IC_STATUS_.Slave_Mode = new CommonExt.FW_MODE[num - 1];
 			int num2 = 0;
 			int num3 = 0;
@@ -340,8 +344,11 @@ namespace FuncMethodCmd.CommandFlow
 			bool result = this.m_MethodClass.Get_ProtocolVersion(out array);
 			value = string.Join(".", System.Linq.Enumerable.ToArray<string>(System.Linq.Enumerable.Select<byte, string>(array, (byte x) => string.Format("0x{0:X02}", x))));
 			InfoMsg = InfoMsg + "\r\n[Protocol Version]\r\n" + value + "\r\n";
-			// Only the first three bytes become the stored version; the reply needs at least three
-			// bytes or indexing throws.
+			if (array.Length < 3)
+			{
+				return false;
+			}
+			// Only the first three bytes become the stored version.
 			this.LocalVariable.Var_Multi.Protocol_VerNum = new System.Version((int)array[0], (int)array[1], (int)array[2]);
 			return result;
 		}
@@ -556,8 +563,7 @@ namespace FuncMethodCmd.CommandFlow
 
 		internal bool SetEngineerMode(Command._SWITCH _En)
 		{
-			// The argument is ignored; this always sends Dis.
-			return this.m_MethodClass.SetEngineerMode(Command._SWITCH.Dis);
+			return this.m_MethodClass.SetEngineerMode(_En);
 		}
 
 		public virtual bool Switch_FW_Mode(CommonExt.FW_MODE SelectMode, ref string strmessage, int iCodeBlock)
