@@ -12,6 +12,8 @@ namespace FuncMethodCmd.CommandFlow
 {
     public class FlowClass_V3_HID : FlowClass_V3_COM
     {
+        private bool m_bSelfScriptResult = true;
+
         public FlowClass_V3_HID(Int32 inIndex, HID_API _HidAPI, ref MethodClass _MethodClass)
             :base(inIndex, _HidAPI, ref _MethodClass)
         {
@@ -215,9 +217,11 @@ namespace FuncMethodCmd.CommandFlow
             {
                 Start_ListenInterrupt_API(enInt_InDataType.INT_CMD);
 
-                // GetRawData_Self runs its own script. bResult still holds the busy-poll result
-                // here, so the error below is not reached.
+                // GetRawData_Self runs its own script. bResult takes the script result, so a
+                // failed script reaches the error below.
+                m_bSelfScriptResult = true;
                 GetRawData_Self((int)LocalVariable.iFW_PrePacketSize);
+                bResult = m_bSelfScriptResult;
 
                 if (!bResult)
                 {
@@ -400,7 +404,7 @@ namespace FuncMethodCmd.CommandFlow
             LocalVariable.VarThread_Multi.Data_Decode_Type.DECODE_TYPE = enDECODE_TYPE.CDC_self;
             LocalVariable.VarThread_Multi.Data_Decode_Type.bContinueDataAllRcved = false;
 
-            m_MethodClass.SrciptAction(inCMDLen, strData);
+            m_bSelfScriptResult = m_MethodClass.SrciptAction(inCMDLen, strData);
 
             LocalVariable.VarThread_Multi.Data_Decode_Type.DECODE_TYPE = enDECODE_TYPE.DECODE_NONE;
         }
