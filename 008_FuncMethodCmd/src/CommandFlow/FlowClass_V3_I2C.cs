@@ -291,7 +291,7 @@ namespace FuncMethodCmd.CommandFlow
                 }
                 else
                 {
-                    iPackDataCount = 30;
+                    iPackDataCount = (LocalVariable.VarCDCTool_Multi.V3_NowSelect_CDC.DATA_Resolution_Mutual.Equals(V3_CDC_MODE_Define._DATA_Resolution._16_BITS)) ? DataMaxSize * 2 : DataMaxSize;
                 }
 
                 // Only the first packet carries offset 0x01; the packets after it use 0x00.
@@ -307,7 +307,8 @@ namespace FuncMethodCmd.CommandFlow
                 inCMDLen++;
 
                 //Send_Script_And_Receive_Data
-                if (LocalVariable.VarThread_Multi.Data_Decode_Type.DECODE_TYPE == enDECODE_TYPE.MUTUAL_JUNGLE_IC)
+                if (LocalVariable.VarThread_Multi.Data_Decode_Type.DECODE_TYPE == enDECODE_TYPE.MUTUAL_JUNGLE_IC
+                    || (V3_CDC_MODE_Define.CDC_Type_Mutual.AutoPeakDelAA_2).Equals(LocalVariable.VarCDCTool_Multi.V3_NowSelect_CDC.Mutual_CDC_Name))
                 {
                     int iAACount = LocalVariable.VarCDCTool_Multi.iSetAllNodeInitParameter_mutual.Length;
                     // The last entry of the all-node init parameters is sent as the Volt field for
