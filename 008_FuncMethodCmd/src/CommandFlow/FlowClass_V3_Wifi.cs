@@ -190,6 +190,7 @@ namespace FuncMethodCmd.CommandFlow
             int i2c_bufLen = 0;
             bool resendTrims = false;
             LocalVariable.NoiseFrqVar.lsNoiseFrqData.Clear();
+            LocalVariable.VarCDCTool_Multi.Rcv_IntrptData_Cnt = 0;
             LocalVariable.VarThread_Multi.Data_Decode_Type.bContinueDataAllRcved = false;
 
             while (!LocalVariable.VarThread_Multi.Data_Decode_Type.bContinueDataAllRcved)
