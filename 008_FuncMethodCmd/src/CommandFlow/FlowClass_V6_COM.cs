@@ -689,7 +689,7 @@ namespace FuncMethodCmd.CommandFlow
             }
             else
             {
-                OneFrameData.AddRange(pBuffer.Skip(1).Take(m_iTmpFingerCnts * m_BytesPreFingerGroup).Select(x => x));
+                OneFrameData.AddRange(pBuffer.Skip(1).Take(Math.Min(m_iTmpFingerCnts, m_MaxFingerCntPerPacket) * m_BytesPreFingerGroup).Select(x => x));
                 // Subtracts at most one packet's worth, so the remaining count never goes below 0.
                 m_iTmpFingerCnts -= m_iTmpFingerCnts >= m_MaxFingerCntPerPacket ? m_MaxFingerCntPerPacket : m_iTmpFingerCnts;
             }
@@ -811,7 +811,7 @@ namespace FuncMethodCmd.CommandFlow
             string[] sSplit = strBackData.Split(':');
             ReturnData = LocalVariable.Var_Multi.GetVal(sSplit[2].Split(new char[] { ',' })[0]);
 
-            return true;
+            return iResult;
         }
 
         public override bool GetScanChInfo(int mode, int iReadLength , out byte[] returnData)
@@ -1838,9 +1838,9 @@ namespace FuncMethodCmd.CommandFlow
                                                 LocalVariable.VarCDCTool_Multi.WGP_PenData[item_WGP][0] = new short[_size];
                                             }
 
-                                            if (EnumTool.IsContainsDescription<Pen_CDC_Format.TEST_MODE_PEN_WGP_X>(((Pen_CDC_Format.TEST_MODE_PEN_WGP)item_WGP).ToString()))
+                                            if (EnumTool.IsContainsDescription<Pen_CDC_Format.TEST_MODE_PEN_WGP_Y>(((Pen_CDC_Format.TEST_MODE_PEN_WGP)item_WGP).ToString()))
                                             {
-                                                var _tmp = EnumTool.GetValueFromDescription<Pen_CDC_Format.TEST_MODE_PEN_WGP_X>(((Pen_CDC_Format.TEST_MODE_PEN_WGP)item_WGP).ToString());
+                                                var _tmp = EnumTool.GetValueFromDescription<Pen_CDC_Format.TEST_MODE_PEN_WGP_Y>(((Pen_CDC_Format.TEST_MODE_PEN_WGP)item_WGP).ToString());
                                                 var _CMD = Regex.Match(EnumExtensions.Desc(_tmp), "Size:(.*)");
                                                 _size = int.Parse(_CMD.Groups[1].ToString());
                                                 LocalVariable.VarCDCTool_Multi.WGP_PenData[item_WGP][1] = new short[_size];
