@@ -947,7 +947,7 @@ namespace FuncMethodCmd.CommandFlow
             SetBridge_INT_Status_API(GPIO_PIN_TYPE.FALLING_EDGE);
             Start_ListenInterrupt_API(enInt_InDataType.mutual);
 
-            List<byte> tmpData = new List<byte>(Data.GetRange(startadd, rawdata_size));
+            List<byte> tmpData = new List<byte>(Data.Skip(startadd).Take(rawdata_size));
             int tmpdatalen = tmpData.Count;
             tmpData.AddRange(Enumerable.Repeat((byte)0x00, rawdata_size - tmpdatalen).ToArray());
             KeyValuePair<REPORT_ID, DEV_FEATURE_DESCRIPT> key = StaticVar.lsMain_USBDevInfo[this.m_iSelectedDev].Dev_Item_Tag.First((KeyValuePair<REPORT_ID, DEV_FEATURE_DESCRIPT> x) =>
@@ -1256,7 +1256,7 @@ namespace FuncMethodCmd.CommandFlow
                 if (flag_42 == false)
                     break;
                 _MutualTmp -= tt * 18;
-                flag = (_MutualTmp > 0);
+                flag = (_MutualTmp + 5 >= 18);
             } while (flag);
 
             return flag_42;
