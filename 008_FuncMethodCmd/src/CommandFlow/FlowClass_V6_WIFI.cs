@@ -55,9 +55,10 @@ namespace FuncMethodCmd.CommandFlow
             // allows about 6000 passes of 1 ms each. The doubled value is also published in
             // Wifi_Var.timeout_ms while the wait runs.
             Wifi_Var.timeout_ms = 2 * timeout_ms;
-            // The flag is cleared before listening starts, so an ACK left over from an earlier
-            // command cannot end this wait.
-            LocalVariable.Var_Multi.HID_Receive_ACK = false;
+            // Unless the caller already armed listening, the flag is cleared before listening
+            // starts, so an ACK left over from an earlier command cannot end this wait.
+            if (!LocalVariable.VarThread_Multi.m_bThreadListening)
+                LocalVariable.Var_Multi.HID_Receive_ACK = false;
             LocalVariable.VarThread_Multi.m_bThreadListening = true;
             int retryCnts = Wifi_Var.timeout_ms;
             do
@@ -482,9 +483,8 @@ namespace FuncMethodCmd.CommandFlow
         public override bool vfWriteTuning_Data(List<byte> Data, int startadd, int rawdata_size, byte[] sub_cmd, ref string errMessage)
         {
             if (0 == CommonExt.StaticVar.iNowDeviceCnts) { return false; }
-            // GetRange throws unless startadd + rawdata_size fits within Data. This also means the
-            // padding to rawdata_size adds 0 bytes here.
-            List<byte> WriteData = new List<byte>(Data.GetRange(startadd, rawdata_size));
+            // Data shorter than startadd + rawdata_size is padded with zeros to rawdata_size.
+            List<byte> WriteData = new List<byte>(Data.Skip(startadd).Take(rawdata_size));
             int Org_length = WriteData.Count;
             WriteData.AddRange(Enumerable.Repeat((byte)(0), rawdata_size - Org_length).ToArray());
             // The report used is the first one whose HID buffer is strictly larger than the
@@ -772,7 +772,7 @@ namespace FuncMethodCmd.CommandFlow
                 // bytes, 10 steps remove 180 bytes and the loop ends.
                 packetSz -= totalStep * 18;
                 keepLoopState =
-                    packetSz > 0;
+                    packetSz + 5 >= 18;
             } while (keepLoopState);
             return WaitI2C_InterruptFlag;
         }
@@ -829,7 +829,7 @@ namespace FuncMethodCmd.CommandFlow
                 LocalVariable.VarThread_Multi.Data_Decode_Type.DECODE_TYPE = enDECODE_TYPE.waiting_response_PKG;
                 packetSz -= totalStep * 18;
                 keepLoopState =
-                    packetSz > 0;
+                    packetSz >= 18;
             } while (keepLoopState);
             return true;
         }
@@ -906,10 +906,10 @@ namespace FuncMethodCmd.CommandFlow
             sbuf[sz++] = Convert.ToByte(CommonFlow.C_Model.setting.is_interrupt_method);
             sbuf[sz++] = Convert.ToByte(packetSize & 0xFF);
             sbuf[sz++] = Convert.ToByte((packetSize >> 8) & 0xFF);
-            // If the configuration or its ACK fails, the worker returns without setting the wait
-            // handle.
+            // If the configuration or its ACK fails, the worker sets the wait handle and
+            // returns.
             if (Wifi_Var.AsyncSend((byte)0x0E, ref sbuf, sz) < 0 ||
-                Wifi_Var.ReceiveAck() < 0) { return; }
+                Wifi_Var.ReceiveAck() < 0) { data_queue_WaitHandle.Set(); return; }
             #endregion
 
             // Each streamed packet carries 4 bytes beyond the configured payload, so a 60-byte
