@@ -136,7 +136,8 @@ namespace FuncMethodCmd.CommandFlow
         {
             byte[] wbuf = new byte[4096];
             int i2c_bufLen = 0;
-            FileStream fileSteam = new FileStream(hexPath, FileMode.Open, FileAccess.Read);
+            using (FileStream fileSteam = new FileStream(hexPath, FileMode.Open, FileAccess.Read))
+            {
             hexFilename = "Wifi_" + Path.GetFileName(hexPath);
             //--[ByteLen   0-3]HexByteLen[4-/]Hex-FILE_NAME. 
             wbuf[i2c_bufLen++] = Convert.ToByte(Convert.ToUInt32(fileSteam.Length) & 0xFF);
@@ -161,6 +162,7 @@ namespace FuncMethodCmd.CommandFlow
                     return false;
             }
             return true;
+            }
         }
 
         /// <summary>
