@@ -541,10 +541,10 @@ namespace FuncMethodCmd
                             CodeBlock_Bank.FW_Ver = string.Format("V{0:X02}.{1:X02}.{2:X02}.{3:X02}", MappingData[19], MappingData[18], MappingData[17], MappingData[16]);
                             LocalVariable.VarUpgrade_Multi.HEX_Panel_Info.FwVer = new byte[] { MappingData[19], MappingData[18], MappingData[17], MappingData[16] };
                             // Reading whole lines can collect more than iMemoryMapping_Size bytes.
-                            // The extra iModulo_Value bytes at the end are cut off so the mapping
+                            // The extra bytes at the end are cut off so the mapping
                             // is exactly 128 bytes.
                             if (MappingData.Count != iMemoryMapping_Size)
-                                MappingData.RemoveRange(iMemoryMapping_Size, iModulo_Value);
+                                MappingData.RemoveRange(iMemoryMapping_Size, MappingData.Count - iMemoryMapping_Size);
                             CodeBlock_Bank.MappingData.AddRange(MappingData);
                         }
                         // In the aligned path the mapping grows line by line until it reaches 128
@@ -780,7 +780,7 @@ namespace FuncMethodCmd
                         if (bDoBeginningChecking)
                             bDoBeginningChecking = false;
 
-                        iDualIC_M2_StartAddr = byteData[0] << 8 + byteData[1] << 4;
+                        iDualIC_M2_StartAddr = ((byteData[0] << 8) + byteData[1]) << 4;
                         bSetAnalyzeSectorLimit = iDualIC_M2_StartAddr == 0 ? false : true;
                         break;
 
@@ -1065,7 +1065,7 @@ namespace FuncMethodCmd
                         if (isLegacy)
                             isLegacy = false;
 
-                        HandlerPostion = byteData[0] << 8 + byteData[1] << 4;
+                        HandlerPostion = ((byteData[0] << 8) + byteData[1]) << 4;
                         bSetDataLimit = HandlerPostion == 0 ? false : true;
                         #endregion
                         break;
