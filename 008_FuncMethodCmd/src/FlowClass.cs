@@ -356,9 +356,9 @@ namespace FuncMethodCmd
                 {
                     // Reset before WaitOne so the thread blocks only when the queue is empty; a
                     // Set from the producer after the count check still wakes it.
+                    _WaitTask.Reset();
                     if (inputDataQ.Count == 0)
                     {
-                        _WaitTask.Reset();
                         _WaitTask.WaitOne();
                     }
 
@@ -612,7 +612,7 @@ namespace FuncMethodCmd
                 else
                 {
                     LocalVariable.VarThread_Multi.m_bThreadListening = false;
-                    if (LocalVariable.VarThread_Multi.m_ThreadWifiMonitor != null && LocalVariable.VarThread_Multi.m_ThreadWifiMonitor.ThreadState == System.Threading.ThreadState.Running)
+                    if (LocalVariable.VarThread_Multi.m_ThreadWifiMonitor != null && LocalVariable.VarThread_Multi.m_ThreadWifiMonitor.IsAlive)
                     {
                         LocalVariable.VarThread_Multi.m_ThreadWifiMonitor.Abort();
                     }
