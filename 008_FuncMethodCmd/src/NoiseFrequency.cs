@@ -531,11 +531,11 @@ namespace FuncMethodCmd
                 {
                     int pos = KeyWordIndex_SelfFre[i];
 
-                    // With a single section marker, the body runs to the end of the report. The
-                    // first of several markers ends one line before the next marker.
-                    if (KeyWordIndex_SelfFre.Count == 1)
+                    // The last section marker's body runs to the end of the report. Every other
+                    // marker's body ends one line before the next marker.
+                    if (i == KeyWordIndex_SelfFre.Count - 1)
                         range = rp.lsReport.Count() - pos;
-                    else if (i == 0)
+                    else
                         range = KeyWordIndex_SelfFre[i + 1] - pos - 1;
 
                     var selfInfo = rp.lsReport.GetRange(pos, range);
