@@ -654,7 +654,7 @@ namespace FuncMethodCmd
                             if (patternData.StartX[iCount] == iMaxPatternX - 1)
                             {
                                 StartX = StartX - ((float)m_Panel_LocalVar.PanelTestTool_Var.dBorderX / 2);
-                                EndX = EndX + ((float)m_Panel_LocalVar.PanelTestTool_Var.dBorderX / 2);
+                                EndX = EndX - ((float)m_Panel_LocalVar.PanelTestTool_Var.dBorderX / 2);
                             }
                             if (patternData.StartY[iCount] == 0)
                             {
@@ -673,7 +673,7 @@ namespace FuncMethodCmd
                                 StartY = StartY + ((float)patternData.StartY[iCount] / (iMaxPatternY - 1) * ((float)dICResY - 1 - (float)m_Panel_LocalVar.PanelTestTool_Var.dBorderY)) - StartY;
                                 StartY = StartY + (float)m_Panel_LocalVar.PanelTestTool_Var.dBorderY / 2;
 
-                                EndY = EndY + ((float)patternData.StartY[iCount] / (iMaxPatternY - 1) * ((float)dICResY - 1 - (float)m_Panel_LocalVar.PanelTestTool_Var.dBorderY)) - StartY;
+                                EndY = EndY + ((float)patternData.StartY[iCount] / (iMaxPatternY - 1) * ((float)dICResY - 1 - (float)m_Panel_LocalVar.PanelTestTool_Var.dBorderY)) - EndY;
                                 EndY = EndY + (float)m_Panel_LocalVar.PanelTestTool_Var.dBorderY / 2;
 
                             }
@@ -682,8 +682,8 @@ namespace FuncMethodCmd
                                 StartX = StartX + ((float)patternData.StartX[iCount] / (iMaxPatternX - 1) * ((float)dICResX - 1 - (float)m_Panel_LocalVar.PanelTestTool_Var.dBorderX)) - StartX;
                                 StartX = StartX + (float)m_Panel_LocalVar.PanelTestTool_Var.dBorderX / 2;
 
-                                EndY = EndY + ((float)patternData.StartX[iCount] / (iMaxPatternX - 1) * ((float)dICResX - 1 - (float)m_Panel_LocalVar.PanelTestTool_Var.dBorderX)) - StartX;
-                                EndY = EndY + (float)m_Panel_LocalVar.PanelTestTool_Var.dBorderX / 2;
+                                EndX = EndX + ((float)patternData.StartX[iCount] / (iMaxPatternX - 1) * ((float)dICResX - 1 - (float)m_Panel_LocalVar.PanelTestTool_Var.dBorderX)) - EndX;
+                                EndX = EndX + (float)m_Panel_LocalVar.PanelTestTool_Var.dBorderX / 2;
                             }
                             #endregion
                         }
