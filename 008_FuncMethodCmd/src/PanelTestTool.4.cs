@@ -125,7 +125,7 @@ namespace FuncMethodCmd
                         if (xmlNodes.Count != drawCount)
                             return new CommonExt.Pattern_Format();
                         for (int i = 0; i < drawCount; i++)
-                            re_pattenFormatForXml.StartX.Add(Convert.ToInt32(xmlNodes.Item(i).InnerText));
+                            re_pattenFormatForXml.StartX.Add(Convert.ToDouble(xmlNodes.Item(i).InnerText));
 
                         break;
                     case CommonExt.PanelTestPatternXML.StartPointY:
@@ -134,7 +134,7 @@ namespace FuncMethodCmd
                         if (xmlNodes.Count != drawCount)
                             return new CommonExt.Pattern_Format();
                         for (int i = 0; i < drawCount; i++)
-                            re_pattenFormatForXml.StartY.Add(Convert.ToInt32(xmlNodes.Item(i).InnerText));
+                            re_pattenFormatForXml.StartY.Add(Convert.ToDouble(xmlNodes.Item(i).InnerText));
 
                         break;
                     case CommonExt.PanelTestPatternXML.EndPointX:
@@ -143,7 +143,7 @@ namespace FuncMethodCmd
                         if (xmlNodes.Count != drawCount)
                             return new CommonExt.Pattern_Format();
                         for (int i = 0; i < drawCount; i++)
-                            re_pattenFormatForXml.EndX.Add(Convert.ToInt32(xmlNodes.Item(i).InnerText));
+                            re_pattenFormatForXml.EndX.Add(Convert.ToDouble(xmlNodes.Item(i).InnerText));
 
                         break;
                     case CommonExt.PanelTestPatternXML.EndPointY:
@@ -152,7 +152,7 @@ namespace FuncMethodCmd
                         if (xmlNodes.Count != drawCount)
                             return new CommonExt.Pattern_Format();
                         for (int i = 0; i < drawCount; i++)
-                            re_pattenFormatForXml.EndY.Add(Convert.ToInt32(xmlNodes.Item(i).InnerText));
+                            re_pattenFormatForXml.EndY.Add(Convert.ToDouble(xmlNodes.Item(i).InnerText));
 
                         break;
 
@@ -245,9 +245,8 @@ namespace FuncMethodCmd
                 xmlPattenmounth.AppendChild(xmlMin_Y);
 
                 XmlElement xmlStartX = xmlDoc.CreateElement("StartPointX");
-                // Doubles are written with the current culture's ToString, so a comma decimal
-                // separator, or any fraction at all, will not parse back through the reader's
-                // ToInt32.
+                // Doubles are written with the current culture's ToString, so the reader's
+                // ToDouble must run under a culture with the same decimal separator.
                 xmlStartX.InnerText = (pattenFormatForXml.StartX[i]).ToString();
                 xmlPattenmounth.AppendChild(xmlStartX);
 
