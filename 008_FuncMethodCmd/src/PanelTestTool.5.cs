@@ -237,7 +237,7 @@ namespace FuncMethodCmd
                 // With k boundaries there are k+1 lines. Line 1 comes before the first boundary,
                 // the last line comes after the final one, and every other line falls between two
                 // neighbours.
-                for (int i = 0; i < LineTimeRecord.Count + 1; i++)
+                for (int i = 0; LineTimeRecord.Count > 0 && i < LineTimeRecord.Count + 1; i++)
                 {//i==0 : first line, i< linetimecount: the other line, i == totalcount : last line
 
                     if (i == 0)
