@@ -291,15 +291,15 @@ namespace FuncMethodCmd
                             {
                                 // The trim removes dStDevP_StartIndex values from each end before
                                 // the deviation is taken. For example, 20 values with a start
-                                // index of 2 keep indices 2 to 17, which is 16 values. GetRange
-                                // throws if fewer than twice the start index remain.
-                                lstFilterData = tmp_lstFilterData.GetRange((int)(double)m_Panel_LocalVar.PanelTestTool_Var.SettingVar.dStDevP_StartIndex, tmp_lstFilterData.Count - 2 * (int)(double)m_Panel_LocalVar.PanelTestTool_Var.SettingVar.dStDevP_StartIndex);
+                                // index of 2 keep indices 2 to 17, which is 16 values. If fewer
+                                // than twice the start index remain, no values are trimmed.
+                                lstFilterData = tmp_lstFilterData.Count >= 2 * (int)(double)m_Panel_LocalVar.PanelTestTool_Var.SettingVar.dStDevP_StartIndex ? tmp_lstFilterData.GetRange((int)(double)m_Panel_LocalVar.PanelTestTool_Var.SettingVar.dStDevP_StartIndex, tmp_lstFilterData.Count - 2 * (int)(double)m_Panel_LocalVar.PanelTestTool_Var.SettingVar.dStDevP_StartIndex) : tmp_lstFilterData;
                                 StDevPFilterData = CalculateStdDevP(lstFilterData);
                             }
                         }
                         if (lstBorderData.Count > 0)
                         {
-                            lstBorderData = lstBorderData.GetRange((int)(double)m_Panel_LocalVar.PanelTestTool_Var.SettingVar.dStDevP_StartIndex, lstBorderData.Count - 2 * (int)(double)m_Panel_LocalVar.PanelTestTool_Var.SettingVar.dStDevP_StartIndex);
+                            lstBorderData = lstBorderData.Count >= 2 * (int)(double)m_Panel_LocalVar.PanelTestTool_Var.SettingVar.dStDevP_StartIndex ? lstBorderData.GetRange((int)(double)m_Panel_LocalVar.PanelTestTool_Var.SettingVar.dStDevP_StartIndex, lstBorderData.Count - 2 * (int)(double)m_Panel_LocalVar.PanelTestTool_Var.SettingVar.dStDevP_StartIndex) : lstBorderData;
                             StDevPBorderData = CalculateStdDevP(lstBorderData);
                         }
                         // StDevPValue is overwritten on every line pattern, so after the loop it
@@ -373,10 +373,10 @@ namespace FuncMethodCmd
                             {
                                 // With repeats, IDs are compared by group rather than by pattern.
                                 // For example, with iRepeatCount 3 and pattnum 5, the real group
-                                // is (4/3)+1 = 2, and an actual index of 4 maps to (5/3)+1 = 2, so
+                                // is (4/3)+1 = 2, and an actual index of 4 maps to (4/3)+1 = 2, so
                                 // the position matches.
                                 int tmp_real_group_index = (((pattnum - 1) / tmp_StringGroupCount) + 1);
-                                tmp_Mapping_iPatternIndex = ((tmp_actual_iPatternIndex + 1) / tmp_StringGroupCount) + 1;
+                                tmp_Mapping_iPatternIndex = (tmp_actual_iPatternIndex / tmp_StringGroupCount) + 1;
                                 if (tmp_real_group_index != tmp_Mapping_iPatternIndex)
                                 {
                                     isNotInPosition = true;
@@ -458,7 +458,7 @@ namespace FuncMethodCmd
                             m_Panel_LocalVar.VarPanelTest_Multi.TotalLog[i + index].stdDevP = m_Panel_LocalVar.PanelTestTool_Var.StDevPValue;
                             m_Panel_LocalVar.VarPanelTest_Multi.TotalLog[i + index].JitterMax_mm = Jitter_Maximum;
                         }
-                        index += lstRasterDistance.Count;
+                        index += pointFs.Count;
                     }
                 }
             }
@@ -499,13 +499,13 @@ namespace FuncMethodCmd
                 {
                     foreach (var item in tmp_BoarderData)
                         lstDataSet_Border.Add(item.PrecisionMax_mm);
-                    StDevPBorderData = CalculateStdDevP(lstDataSet_Border.GetRange((int)(double)m_Panel_LocalVar.PanelTestTool_Var.SettingVar.dStDevP_StartIndex, lstDataSet_Border.Count - 2 * (int)(double)m_Panel_LocalVar.PanelTestTool_Var.SettingVar.dStDevP_StartIndex));
+                    StDevPBorderData = CalculateStdDevP(lstDataSet_Border.Count >= 2 * (int)(double)m_Panel_LocalVar.PanelTestTool_Var.SettingVar.dStDevP_StartIndex ? lstDataSet_Border.GetRange((int)(double)m_Panel_LocalVar.PanelTestTool_Var.SettingVar.dStDevP_StartIndex, lstDataSet_Border.Count - 2 * (int)(double)m_Panel_LocalVar.PanelTestTool_Var.SettingVar.dStDevP_StartIndex) : lstDataSet_Border);
                 }
                 if (tmp_FilterData.Count != 0)
                 {
                     foreach (var item2 in tmp_FilterData)
                         lstDataSet_Filter.Add(item2.PrecisionMax_mm);
-                    StDevPFilterData = CalculateStdDevP(lstDataSet_Filter.GetRange((int)(double)m_Panel_LocalVar.PanelTestTool_Var.SettingVar.dStDevP_StartIndex, lstDataSet_Filter.Count - 2 * (int)(double)m_Panel_LocalVar.PanelTestTool_Var.SettingVar.dStDevP_StartIndex));
+                    StDevPFilterData = CalculateStdDevP(lstDataSet_Filter.Count >= 2 * (int)(double)m_Panel_LocalVar.PanelTestTool_Var.SettingVar.dStDevP_StartIndex ? lstDataSet_Filter.GetRange((int)(double)m_Panel_LocalVar.PanelTestTool_Var.SettingVar.dStDevP_StartIndex, lstDataSet_Filter.Count - 2 * (int)(double)m_Panel_LocalVar.PanelTestTool_Var.SettingVar.dStDevP_StartIndex) : lstDataSet_Filter);
                 }
                 // For dots, StDevPValue ends as the non-border deviation, which replaces the value
                 // left by any line pattern.
