@@ -282,10 +282,9 @@ namespace FuncMethodCmd
                                 m_Panel_LocalVar.PanelTestTool_Var.iLCM_SCALE_Y, m_Panel_LocalVar.PanelTestTool_Var.iOffset_X, m_Panel_LocalVar.PanelTestTool_Var.iOffset_Y);
                             if (m_Panel_LocalVar.PanelTestTool_Var.bIsOnlyGenOffset)
                             {// 若是只要GenOffset
-                                // OpenOrCreate does not truncate, so if the new text is shorter
-                                // than the existing file, old trailing bytes remain; the whole
-                                // accumulated data list is rewritten each time.
-                                using (FileStream myFile = new FileStream(m_Panel_LocalVar.PanelTestTool_Var.AutoPanelTestGenOffsetDir + "\\Gen_Offset_Log.csv", FileMode.OpenOrCreate))
+                                // Create truncates any existing file, so no old trailing bytes
+                                // remain; the whole accumulated data list is rewritten each time.
+                                using (FileStream myFile = new FileStream(m_Panel_LocalVar.PanelTestTool_Var.AutoPanelTestGenOffsetDir + "\\Gen_Offset_Log.csv", FileMode.Create))
                                 using (StreamWriter myOut = new StreamWriter(myFile))
                                 {
                                     // Appends offset X/Y and scale X/Y to the path name, producing
