@@ -237,7 +237,7 @@ namespace FuncMethodCmd
                             strErrMsg += (boolResult) ? "Pass" : $"Return Value 0x{iCnts:X2}";
                             // The UART result goes into the same flag as SensorID, so a failure in
                             // either one clears it for the log summary.
-                            boolBitMask = boolResult;
+                            boolBitMask &= boolResult;
                             strErrItem = (boolResult) ? "OK" : "NG";
                         }
 
@@ -342,8 +342,8 @@ namespace FuncMethodCmd
             Result.iFailCnts = 0;
 
             int delay;
-            // All three spec values are read before the interface check, so count also sets the
-            // size of the report even when the test does not run.
+            // All three spec values are read before the interface check; count sets the size of
+            // the report only over I2C, where the test runs.
             GetSpecData(Result.SPEC, $"{INI_Name_CurrentTest.DetectWait}", out delay);
 
             int count;
@@ -446,7 +446,7 @@ namespace FuncMethodCmd
             GenLog.SensorTest.Current_Test(genlog, i2c, Result.iFailCnts == 0);
 
 
-            Result.RowHeaderName[0] = new string[count];
+            Result.RowHeaderName[0] = new string[i2c ? count : 1];
             Result.DT_ReportArr = new DataTable[1];
             Result.DT_ReportArr[0] = new DataTable();
             string ColumnsName = "Test Result";
