@@ -253,7 +253,7 @@ namespace FuncMethodCmd
             string strReportFileName_NG = "";
             string strCopyCSV_Path = GetMainSetValue(SectionName.Report.ToString(), KeyName.Path.ToString());
             string strCopyPathRule = GetMainSetValue(SectionName.Report.ToString(), KeyName.PathRule.ToString());
-            string strFolderMoiblePath = enReportPathRule.Absolute_Path.Desc();
+            string strFolderMoiblePath = enReportPathRule.Relative_Path.Desc();
 
             if (strCopyPathRule == strFolderMoiblePath)
             {
