@@ -383,9 +383,12 @@ namespace FuncMethodCmd
                 // panel's X and Y channel counts.
                 string pattern = @"X:(\d+)\s+Y:(\d+)";
 
-                Match channel = System.Text.RegularExpressions.Regex.Match(sReadCh, pattern);
-                LocalVariable.Var_Multi.DevPanelInfo.iAA_X = int.Parse(channel.Groups[1].Value);
-                LocalVariable.Var_Multi.DevPanelInfo.iAA_Y = int.Parse(channel.Groups[2].Value);
+                Match channel = System.Text.RegularExpressions.Regex.Match(sReadCh ?? "", pattern);
+                if (channel.Success)
+                {
+                    LocalVariable.Var_Multi.DevPanelInfo.iAA_X = int.Parse(channel.Groups[1].Value);
+                    LocalVariable.Var_Multi.DevPanelInfo.iAA_Y = int.Parse(channel.Groups[2].Value);
+                }
             }
             else
             {
@@ -429,7 +432,7 @@ namespace FuncMethodCmd
                 {
                     // A single-item retest rebuilds the log record from report text. The PID
                     // string is parsed as hex and used for both the system and HID PIDs.
-                    common.sys.pid = ushort.Parse(sReadIcPID, System.Globalization.NumberStyles.HexNumber);
+                    common.sys.pid = sReadIcPID.Equals("No Judge") ? (ushort)0 : ushort.Parse(sReadIcPID, System.Globalization.NumberStyles.HexNumber);
                     common.hid.pid = common.sys.pid;
 
                     if (m_GBV_globe.m_Flow.isI2C(EnumTool.ParseEnum<DEV_INTERFACE_TYPE>(sReadInterface))) 
