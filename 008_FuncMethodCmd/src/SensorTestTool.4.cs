@@ -362,6 +362,7 @@ namespace FuncMethodCmd
                     Result &= FrequencyScan_Init();
                     break;
                 case FunType.JudgeTest:
+                    Result &= FrequencyScan_Test(Parameters);
                     break;
                 case FunType.SaveReport:
 
