@@ -421,15 +421,20 @@ namespace FuncMethodCmd
                 bPass = !(_reportContant.FindAll(x => x.Contains("NG")).Count != 0);
             }
 
-            // An empty report has no "Not Support" line, so it counts as supported. FindIndex then
-            // returns -1, +1 points at line 0, and indexing that empty list throws.
+            // An empty report has no "Not Support" line, so it counts as supported. Without a
+            // "(Test Result)" line followed by a value line, no result is read and the test fails.
             bSupport = !(_reportContant.FindAll(x => x.Contains("Not Support")).Count != 0);
             if (bSupport)
             {
                 // The result is the line after "(Test Result)", second comma field.
                 int ichk = _reportContant.FindIndex(x => x.Contains("(Test Result)")) + 1;
-                var split = _reportContant[ichk].Split(',');
-                MainResult = split[1];
+                if (ichk > 0 && ichk < _reportContant.Count)
+                {
+                    var split = _reportContant[ichk].Split(',');
+                    MainResult = split[1];
+                }
+                else
+                    bPass = false;
             }
 
             if (!bPass)
@@ -561,9 +566,17 @@ namespace FuncMethodCmd
                 // Values are on the line after "(Test Result)". Each comma field except the last
                 // becomes a row "Test n".
                 int ichk = _reportContant.FindIndex(x => x.Contains("(Test Result)")) + 1;
-                MainResult = _reportContant[ichk].Split(',');
-                // Example: "a,b,c," splits into 4 parts, giving 3 rows, a, b and c.
-                row = MainResult.Length - 1;
+                if (ichk > 0 && ichk < _reportContant.Count)
+                {
+                    MainResult = _reportContant[ichk].Split(',');
+                    // Example: "a,b,c," splits into 4 parts, giving 3 rows, a, b and c.
+                    row = MainResult.Length - 1;
+                }
+                else
+                {
+                    MainResult[0] = "";
+                    bPass = false;
+                }
             }
 
             if (!bPass)
