@@ -393,8 +393,8 @@ namespace FuncMethodCmd
             int iNodeCnts = 0, iRowCnts = 0;
             MultiSenTest_VAR.TestStatus uniformity_test = ArrTestResult[TestItemNameDefine.Uniformity];
             List<Uniformity_TestItems> items = EnumTool.EnumToList<Uniformity_TestItems>().ToList();
-            // Page names are the enum names with the "Uniformity_" prefix removed. Enum.Parse
-            // below adds the prefix back, so each page maps to its item.
+            // Page names are the enum names with the "Uniformity_" prefix removed. Page p is
+            // items[p], so each page maps to its item.
             uniformity_test.ReportPageName = (items.Select(x => x.ToString().Replace("Uniformity_", ""))).ToArray<string>();
             uniformity_test.iResultCnts = uniformity_test.ReportPageName.Length;
             
@@ -410,7 +410,7 @@ namespace FuncMethodCmd
             for (int p = 0; p < uniformity_test.iResultCnts; ++p)
             {
                 uniformity_test.DT_ReportArr[p] = new DataTable();
-                Uniformity_TestItems item = (Uniformity_TestItems)Enum.Parse(typeof(Uniformity_TestItems), string.Format("Uniformity_{0}", uniformity_test.ReportPageName[p]));
+                Uniformity_TestItems item = items[p];
                 // This pass sets only the table shape. Normal pages are X by Y, and key pages have
                 // one row of key columns. Rx_Diff has X-1 columns, Tx_Diff and Win1_Diff have Y-1
                 // rows, and Win2_Diff has both.
@@ -492,7 +492,7 @@ namespace FuncMethodCmd
             for (int p = 0; p < uniformity_test.iResultCnts; p++)
             {
                 bool is_found;
-                Uniformity_TestItems item = (Uniformity_TestItems)Enum.Parse(typeof(Uniformity_TestItems), string.Format("Uniformity_{0}", uniformity_test.ReportPageName[p]));
+                Uniformity_TestItems item = items[p];
                 // The spec key is the item name with its last four characters removed and "_En"
                 // appended, so a name ending in "_Raw" loses that suffix. The page is filled only
                 // when that enable key is found in SPEC. Otherwise it stays flagged null and its
