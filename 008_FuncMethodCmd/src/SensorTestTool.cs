@@ -176,7 +176,7 @@ namespace FuncMethodCmd
                     }
                     if (m_AutoGen.m_setting.enable)
                     {
-                        if ((item != TestItemNameDefine.Key || item != TestItemNameDefine.SNR_CRC) && !_TestStatus.bEnable)
+                        if ((item != TestItemNameDefine.Key && item != TestItemNameDefine.SNR_CRC) && !_TestStatus.bEnable)
                         {
                             continue;
                         }
