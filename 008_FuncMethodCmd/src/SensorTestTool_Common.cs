@@ -537,6 +537,11 @@ namespace FuncMethodCmd
 
         private void bgwWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs _event)
         {
+            if (_event.Error != null)
+            {
+                LocalVariable.VarSenTest_Multi.iTotalFailCounts++;
+                LocalVariable.VarSenTest_Multi._GridView_Cell.strTotleReult_ErrCode += _event.Error.Message + "\r\n";
+            }
             if (use_commonflow)
             {
                 Commonflow_Finish_Test(_event.Cancelled);
