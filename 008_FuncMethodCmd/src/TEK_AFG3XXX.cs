@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using ThirdPartyTools;
 
 namespace FuncMethodCmd
@@ -37,9 +38,9 @@ namespace FuncMethodCmd
                 check = FindRscr(ref sDevicePath, ref itemCnt); // Find Instrument resource        
             }
             MyTool.Save_DBG_Log("First Device Path : " + sDevicePath);
-            // Only a descriptor containing "USB::" is accepted as the instrument. This holds even
-            // if FindRscr failed, because sDevicePath may keep a value from an earlier call.
-            if (sDevicePath.Contains("USB::"))
+            // Only a descriptor containing "USB::" is accepted as the instrument, and only when
+            // FindRscr succeeded.
+            if (check && sDevicePath.Contains("USB::"))
             {
                 return true;
             }
@@ -77,13 +78,11 @@ namespace FuncMethodCmd
         {
             bool check = false;
             sErrorMsg = string.Empty;
-            // Success depends only on finding a USB resource. The result of OpenDevice is ignored,
-            // so isConneted can be true while the open failed.
-            check = CheckUSBDevice();
+            // Success requires finding a USB resource and opening the device.
+            check = CheckUSBDevice() && OpenDevice(sDevicePath); // Open Instrument device
             if (check)
             {
                 isConneted = true;
-                OpenDevice(sDevicePath); // Open Instrument device
             }
             else
             {
@@ -145,14 +144,14 @@ namespace FuncMethodCmd
         public bool SetFrequence(double inFreq)
         {
             // The value is already converted to a string, so the {1:E} specifier has no effect.
-            // The number is sent in the current culture's default format.
-            string sCmd = string.Format("SOUR{0}:FREQ {1:E}", "1", inFreq.ToString());
+            // The number is sent in the invariant culture's default format.
+            string sCmd = string.Format("SOUR{0}:FREQ {1:E}", "1", inFreq.ToString(CultureInfo.InvariantCulture));
             return Write(sCmd);
         }
         public bool SetPhase(double inDeg)
         {
-            // Units are appended as DEG. The value is formatted as in SetFrequence.
-            string sCmd = string.Format("SOUR{0}:PHASE:ADJUST {1:E}DEG", "1", inDeg.ToString());
+            // Units are appended as DEG. The value is sent in the invariant culture's default format.
+            string sCmd = string.Format("SOUR{0}:PHASE:ADJUST {1:E}DEG", "1", inDeg.ToString(CultureInfo.InvariantCulture));
 
             return Write(sCmd);
         }
@@ -166,11 +165,11 @@ namespace FuncMethodCmd
         public bool SetVolt(float fHigh, float fLow)
         {
             bool resulthigh, resultlow;
-            // Each float is sent with the culture's default ToString, and "V" is appended. For
+            // Each float is sent with the invariant culture's default ToString, and "V" is appended. For
             // example, 3.3f gives "SOUR1:VOLT:HIGH 3.3V".
-            string sCmd = string.Format("SOUR{0}:VOLT:HIGH {1}V", "1", fHigh.ToString());
+            string sCmd = string.Format("SOUR{0}:VOLT:HIGH {1}V", "1", fHigh.ToString(CultureInfo.InvariantCulture));
             resulthigh = Write(sCmd);
-            sCmd = string.Format("SOUR{0}:VOLT:LOW {1}V", "1", fLow.ToString());
+            sCmd = string.Format("SOUR{0}:VOLT:LOW {1}V", "1", fLow.ToString(CultureInfo.InvariantCulture));
             // The low level is written even if the high write failed. The method returns true only
             // if both writes succeed.
             resultlow = Write(sCmd);
@@ -180,7 +179,7 @@ namespace FuncMethodCmd
         {
             bool result;
 
-            string sCmd = string.Format("SOUR{0}:VOLT:AMPL {1}V", "1", fAmp.ToString());
+            string sCmd = string.Format("SOUR{0}:VOLT:AMPL {1}V", "1", fAmp.ToString(CultureInfo.InvariantCulture));
             result = Write(sCmd);
             return result;
         }
@@ -226,7 +225,7 @@ namespace FuncMethodCmd
         {
             // Sends the value followed by "Hz". The :E format does not apply to the
             // already-formatted string.
-            string sCmd = string.Format("SOUR{0}:AM:INT:FREQ {1:E}Hz", "1", inFreq.ToString());
+            string sCmd = string.Format("SOUR{0}:AM:INT:FREQ {1:E}Hz", "1", inFreq.ToString(CultureInfo.InvariantCulture));
             return Write(sCmd);
         }
         /// <summary>
@@ -237,7 +236,7 @@ namespace FuncMethodCmd
         public bool SetAMDept(double inFreq)
         {
             // The depth value is passed in the parameter named inFreq.
-            string sCmd = string.Format("SOUR{0}:AM:DEPT {1}", "1", inFreq.ToString());
+            string sCmd = string.Format("SOUR{0}:AM:DEPT {1}", "1", inFreq.ToString(CultureInfo.InvariantCulture));
             return Write(sCmd);
         }
         /// <summary>
@@ -251,9 +250,9 @@ namespace FuncMethodCmd
             string sCmd = string.Empty;
             if (!isInfinity)
             {
-                // The resistance is formatted with the current culture and no unit. When
+                // The resistance is formatted with the invariant culture and no unit. When
                 // isInfinity is true, the resistance value is ignored.
-                sCmd = string.Format("OUTP{0}:IMP {1}", "1", resisten);
+                sCmd = string.Format("OUTP{0}:IMP {1}", "1", resisten.ToString(CultureInfo.InvariantCulture));
             }
             else
             {
