@@ -75,9 +75,8 @@ namespace FuncMethodCmd.Tools.ProcessorTools
             // The checksum is the two's complement of the byte sum. Example: length 1, address
             // 0x0010, tag 0, data 0x01 gives 0x100 - 0x12 = 0xEE.
             byte CheckSum = (byte)(0x100 - ArrAddr.Sum() - Tag - (from x in Data select (int)x).Sum() - _datalen);
-            // {1:X04} prints iAddr in full, so an address above 0xFFFF gives a longer field, while
-            // the checksum uses only the low 16 bits.
-            return string.Format(":{0:X02}{1:X04}{2:X02}{3}{4:X02}\r\n", _datalen, iAddr, Tag, strData, CheckSum);
+            // {1:X04} prints the low 16 bits of iAddr, the same bits the checksum uses.
+            return string.Format(":{0:X02}{1:X04}{2:X02}{3}{4:X02}\r\n", _datalen, iAddr & 0xFFFF, Tag, strData, CheckSum);
         }
 
         // Hex format Data parsing
