@@ -353,6 +353,10 @@ namespace FuncMethodCmd.Tools
             
             // skip reports of the FPC station
             index                   = m_sensortool._ReportInfo.FindIndex(x => x.Contains("Test_Station"));
+            if (index == -1)
+            {
+                return false;
+            }
             string[] station_str    = m_sensortool._ReportInfo[index].Trim().Replace(" ", "").Replace("*", "").Split(',').ToArray();
             // Field 1 is the value after the label. A report from the FPC station never counts as
             // a pass.
@@ -368,6 +372,10 @@ namespace FuncMethodCmd.Tools
                 return false;
             }
             index                   = m_sensortool._Report[tmpItem].FindIndex(x => x.Contains("IC_Type"));
+            if (index == -1)
+            {
+                return false;
+            }
             IC                      = m_sensortool._Report[tmpItem][index].Trim().Replace(" ", "").Replace("*", "").Split(',').ToArray();
             if (ictype != IC[1])
             {
@@ -380,6 +388,10 @@ namespace FuncMethodCmd.Tools
                 return false;
             }
             index                   = m_sensortool._Report[tmpItem].FindIndex(x => x.Contains("XChannel"));
+            if (index == -1)
+            {
+                return false;
+            }
             IC                      = m_sensortool._Report[tmpItem][index].Trim().Replace(" ", "").Replace("*", "").Split(',').ToArray();
             if (xch != Convert.ToInt32(IC[1]))
             {
@@ -390,6 +402,10 @@ namespace FuncMethodCmd.Tools
                 return false;
             }
             index                   = m_sensortool._Report[tmpItem].FindIndex(x => x.Contains("YChannel"));
+            if (index == -1)
+            {
+                return false;
+            }
             IC                      = m_sensortool._Report[tmpItem][index].Trim().Replace(" ", "").Replace("*", "").Replace("*", "").Split(',').ToArray();
             if (ych != Convert.ToInt32(IC[1]))
             {
