@@ -301,6 +301,8 @@ namespace FuncMethodCmd
                 LocalVariable.Var_Multi.MultiDev_SendMSG(StaticVar.MainFormHandle, enWM_MSG.WM_USER_DISPLAY_MSGBOX, strErrorMSG_IC, "");
             }
 
+            LocalVariable.TuningVar.lsGroup.Clear();
+
             if (!DecodeTPL_tuning(LocalVariable.TuningVar.strTPLPathandFileName, out XML_Buff, ref LocalVariable.TuningVar.lsXML, true))
             {
                 string strErrorMSG_loadXML_2 = "";
