@@ -65,6 +65,7 @@ namespace FuncMethodCmd.V3
 			// Tx end, Rx start and Rx end.
 			byte[] array = new byte[22];
 			byte[] array2 = new byte[4];
+			bool bRangeRead = false;
 			this.LocalVariable.Var_Multi.MultiDev_SendMSG(StaticVar.AutoScanFormHandle, enWM_MSG.s_Message_rev_show, (IntPtr)1L, "SetTestMode\r\n");
 			flag = this.m_GBV.Globe_Multi.m_Method_CMD.SetTestMode(Command._SWITCH.En);
 			// The 200 ms delay runs even when entering test mode failed.
@@ -86,8 +87,9 @@ namespace FuncMethodCmd.V3
 				else
 				{
 					// Keeps the original range so it can be written back at the end. If
-					// GetScanChInfo failed this stays all zero, and zeros are what get restored.
+					// GetScanChInfo failed nothing is kept and no restore is written.
 					Array.Copy(array, 18, array2, 0, 4);
+					bRangeRead = true;
 					string strIn2 = string.Format("Tx:{0}~{1} Rx:{2}~{3}\r\n", new object[]
 					{
 						array2[0],
@@ -188,12 +190,15 @@ namespace FuncMethodCmd.V3
 					}
 				}
 			}
-			// Restore runs on every path, including failures, so the chip is not left with the
-			// widened range. flag uses &=, so an earlier failure still fails the result even if
-			// the restore succeeds.
-			Array.Copy(array2, 0, array, 18, 4);
-			this.LocalVariable.Var_Multi.MultiDev_SendMSG(StaticVar.AutoScanFormHandle, enWM_MSG.s_Message_rev_show, (IntPtr)1L, "====================\nRestore the original channel range\n");
-			flag &= this.m_FlowClass.SetScanChInfo(array, 26);
+			// Restore runs on every path once the original range was read, including failures,
+			// so the chip is not left with the widened range. flag uses &=, so an earlier failure
+			// still fails the result even if the restore succeeds.
+			if (bRangeRead)
+			{
+				Array.Copy(array2, 0, array, 18, 4);
+				this.LocalVariable.Var_Multi.MultiDev_SendMSG(StaticVar.AutoScanFormHandle, enWM_MSG.s_Message_rev_show, (IntPtr)1L, "====================\nRestore the original channel range\n");
+				flag &= this.m_FlowClass.SetScanChInfo(array, 26);
+			}
 			if (!flag)
 			{
 				strIn += "Result failed.\r\n";
