@@ -100,12 +100,11 @@ namespace FuncMethodCmd.V3
 
                 if (strmessage != null)
                 {
-                    // FWVerifyCode[0] is read with no length check. An empty device reply makes
-                    // this throw IndexOutOfRangeException.
-                    strmessage += string.Format("[{0}] \r\nFW : 0x{1:X}, Hex : 0x{2:X}\r\n", HexCodeType, FWVerifyCode[iWhichDev], LocalVariable.VarUpgrade_Multi.CodeBlock[i].Block_CRC16);
+                    // FWVerifyCode[0] is read as 0 when the device reply is empty.
+                    strmessage += string.Format("[{0}] \r\nFW : 0x{1:X}, Hex : 0x{2:X}\r\n", HexCodeType, FWVerifyCode.ElementAtOrDefault(iWhichDev), LocalVariable.VarUpgrade_Multi.CodeBlock[i].Block_CRC16);
                     if (!bResult)
                     {
-                        if (FWVerifyCode[iWhichDev] != LocalVariable.VarUpgrade_Multi.CodeBlock[i].Block_CRC16)
+                        if (FWVerifyCode.ElementAtOrDefault(iWhichDev) != LocalVariable.VarUpgrade_Multi.CodeBlock[i].Block_CRC16)
                         {
                             strmessage += string.Format("[{0}] \r\nCRC not match!\r\n", HexCodeType);
                         }
@@ -127,10 +126,10 @@ namespace FuncMethodCmd.V3
 
                 if (strmessage != null)
                 {
-                    strmessage += string.Format("[{0}] \r\nFW : 0x{1:X}, Hex : 0x{2:X}\r\n", HexCodeType, FWVerifyCode[iWhichDev], LocalVariable.VarUpgrade_Multi.CodeBlock[i].Block_Checksum);
+                    strmessage += string.Format("[{0}] \r\nFW : 0x{1:X}, Hex : 0x{2:X}\r\n", HexCodeType, FWVerifyCode.ElementAtOrDefault(iWhichDev), LocalVariable.VarUpgrade_Multi.CodeBlock[i].Block_Checksum);
                     if (!bResult)
                     {
-                        if (FWVerifyCode[iWhichDev] != LocalVariable.VarUpgrade_Multi.CodeBlock[i].Block_Checksum)
+                        if (FWVerifyCode.ElementAtOrDefault(iWhichDev) != LocalVariable.VarUpgrade_Multi.CodeBlock[i].Block_Checksum)
                         {
                             strmessage += string.Format("[{0}] \r\nChecksum not match!\r\n", HexCodeType);
                         }
@@ -336,12 +335,14 @@ namespace FuncMethodCmd.V3
             else if (m_FlowClass.CheckDevMode(FW_MODE.BL_MODE))
             {
                 ProcessTextMsg(bIsConsoleMode, "Switch to AP Mode\r\n");
+                bool bEndResult = true;
                 if (StaticVar.lsMain_USBDevInfo[m_iDev].bIsHID_Over_I2C)
                     m_FlowClass.HID_OVER_I2C_EndProgram(ref strmessage);
                 else
-                    TransferResult = m_FlowClass.EndProgram(ref strmessage);
+                    bEndResult = m_FlowClass.EndProgram(ref strmessage);
 
-                if (!TransferResult)
+                TransferResult &= bEndResult;
+                if (!bEndResult)
                     ProcessTextMsg(bIsConsoleMode, "Switching to AP Mode was a failed\r\n");
 
             }
@@ -530,9 +531,8 @@ namespace FuncMethodCmd.V3
             }
             else
             {
-                // The check tests TransferResult instead of the Tuning flag, so a failed run that
-                // did not need AP is still reported as done.
-                if (!bNeedUpgradeAP && !TransferResult)
+                // Nothing needed writing, so the run counts as a success.
+                if (!bNeedUpgradeAP && !bNeedUpgradeTuning)
                 {
                     TransferResult = true;
                     tmp_string = "Don't need to upgrade.\r\n";
