@@ -957,8 +957,12 @@ namespace FuncMethodCmd.V3
                 for (int i = 0; i < VerifyCode.Length; i++)
                 {
                     string tmp = LocalVariable.Var_Multi.DevPanelInfo.VerifyCode.ToArray()[i];
-                    // Every verify-code string must be plain hex. A timeout text would throw here.
-                    VerifyCode[i] = int.Parse(tmp, NumberStyles.HexNumber);
+                    // A verify-code string that is not plain hex, such as a timeout text, counts as a failure.
+                    if (!int.TryParse(tmp, NumberStyles.HexNumber, CultureInfo.InvariantCulture, out VerifyCode[i]))
+                    {
+                        Final_Pass = false;
+                        NowTestitem.iFailCnts += 1;
+                    }
                 }
 
                 var FW_IC_Ver = LocalVariable.VarUpgrade_Multi.DevInfo[0].FW_Ver == null ? "" : string.Join(".", LocalVariable.VarUpgrade_Multi.DevInfo[0].FW_Ver);
@@ -1271,6 +1275,7 @@ namespace FuncMethodCmd.V3
                 if (Passcounts < ChkPassAmount)
                 {
                     NowTestitem.iFailCnts += 1;
+                    ReturnStatus = false;
                 }
 
                 LocalVariable.Var_Multi.MultiDev_SendMSG(StaticVar.MainFormHandle, enWM_MSG.WmUpDateProgressBar, (IntPtr)6, ShowStatusLabel);
@@ -1780,7 +1785,7 @@ namespace FuncMethodCmd.V3
                     CollectionAllData.Add(new double[ChWidth, ChHeight]);
                     // Array.Copy copies in memory order. This relies on MutualData having the same
                     // shape as [ChWidth, ChHeight].
-                    Array.Copy(LocalVariable.VarCDCTool_Multi.MutualData, CollectionAllData[u], LocalVariable.VarCDCTool_Multi.MutualData.Length);
+                    Array.Copy(LocalVariable.VarCDCTool_Multi.MutualData, CollectionAllData[CollectionAllData.Count - 1], LocalVariable.VarCDCTool_Multi.MutualData.Length);
                     for (int yIndex = 0; yIndex < ChHeight; yIndex++)
                     {
                         for (int xIndex = 0; xIndex < ChWidth; xIndex++)
@@ -1797,9 +1802,8 @@ namespace FuncMethodCmd.V3
                 }
                 else
                 {
-                    // A failed read is recorded but does not stop the loop. Because
-                    // CollectionAllData then has fewer entries than u, later frames index past its
-                    // end.
+                    // A failed read is recorded but does not stop the loop. CollectionAllData
+                    // then has fewer entries than u, and later frames are appended after it.
                     NowTestitem.iFailCnts = 1;
                 }
             }
