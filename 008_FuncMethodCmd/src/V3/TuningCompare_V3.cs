@@ -160,7 +160,7 @@ namespace FuncMethodCmd.V3
                                     lsOutHexByte.Add((byte)0);
                                 }
                             }
-                            uint AddrH = inPage_Control_Count == 3 ? lsXML[iXml_Idx / 3].inStartAddr : lsXML[iXml_Idx].inStartAddr;
+                            uint AddrH = inPage_Control_Count == 3 ? lsXML[iXml_Idx / 3 * 3].inStartAddr : lsXML[iXml_Idx].inStartAddr;
                             //轉為可寫入格式hex檔
                             strTPLBuffer.AppendFormat(":02000004{0:X2}{1:X2}{2:X2}\r\n", AddrH >> 24, AddrH >> 16, (0 - (6 + (AddrH >> 24) + (AddrH >> 16)) & 0xff));
                             int iTempCount = 0;
