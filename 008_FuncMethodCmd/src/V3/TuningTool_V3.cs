@@ -25,7 +25,7 @@ namespace FuncMethodCmd.V3
         }
         public override bool bfLoadTPL()
         {
-            LocalVariable.TuningVar.strTuningVersionTPL = string.Join(".", LocalVariable.Var_Multi.DevPanelInfo.CoreVersion.GetRange(0, 4).Select(x => x.ToString("X")).ToArray());
+            LocalVariable.TuningVar.strTuningVersionTPL = string.Join(".", LocalVariable.Var_Multi.DevPanelInfo.CoreVersion.Take(4).Select(x => x.ToString("X")).ToArray());
 
             return base.bfLoadTPL();
         }
@@ -124,7 +124,7 @@ namespace FuncMethodCmd.V3
                                 boResult = WriteOneModeTuningData(pg, DataBuf);
                                 if (!boResult)
                                 {
-                                    break;
+                                    return false;
                                 }
                             }
                         }
@@ -247,6 +247,8 @@ namespace FuncMethodCmd.V3
                                 break;
                         }
                     }
+                    if (!boResult)
+                        break;
                     /* 把讀回來的data 更新到xml */
                     UpdateDataToLsXML(iPage, DataBuf);
                 }//if
