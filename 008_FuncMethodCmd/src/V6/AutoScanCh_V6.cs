@@ -303,12 +303,15 @@ namespace FuncMethodCmd.V6
                 }
 
                 LocalVariable.Var_Multi.MultiDev_SendMSG(AutoScanFormHandle, enWM_MSG.enShow_Window, (IntPtr)1, "Scan Tx Die0\n");
-                // The Tx pass takes its range from the second half of the buffer that
-                // GetChannelRange produced.
-                trx_buf[0] = trx_buf[4];
-                trx_buf[1] = trx_buf[5];
-                trx_buf[2] = trx_buf[6];
-                trx_buf[3] = trx_buf[7];
+                // When GetChannelRange produced an 8-byte buffer, the Tx pass takes its range
+                // from the second half of it.
+                if (trx_buf.Length >= 8)
+                {
+                    trx_buf[0] = trx_buf[4];
+                    trx_buf[1] = trx_buf[5];
+                    trx_buf[2] = trx_buf[6];
+                    trx_buf[3] = trx_buf[7];
+                }
                 Succ = StarttoScan(false, trx_buf, ref ret_buf, ref ErrorMSG);
                 if (!Succ)
                 {
