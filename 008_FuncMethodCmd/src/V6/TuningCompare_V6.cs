@@ -102,6 +102,7 @@ namespace FuncMethodCmd.V6
 			for (j = 0; j < tmp; j++)
 			{
 				List<byte> TuningBuffer = new List<byte>();
+				SegStatus.Clear();
 				int i;
 				for (i = 0; i < inModeID; i++)
 				{
@@ -192,7 +193,7 @@ namespace FuncMethodCmd.V6
 					{
 						continue;
 					}
-					uint pgID = (inModeID == 3) ? lsXML[index / 3].inStartAddr : lsXML[index].inStartAddr;
+					uint pgID = (inModeID == 3) ? lsXML[index / 3 * 3].inStartAddr : lsXML[index].inStartAddr;
 					// Type-04 record checksum: two's complement of 2+4 plus the address bytes.
 					strTPLBuffer.AppendFormat(":02000004{0:X2}{1:X2}{2:X2}\r\n", pgID >> 24, pgID >> 16, (0u - (6u + (pgID >> 24) + (pgID >> 16))) & 0xFFu);
 					int ptr = 0;
