@@ -31,7 +31,7 @@ namespace FuncMethodCmd.V6
                 string _RecMsg = "";
                 m_FlowClass.Update_TuningVersion(ref _RecMsg);
             }
-			LocalVariable.TuningVar.strTuningVersionTPL = string.Join(".", LocalVariable.Var_Multi.DevPanelInfo.TuningVersion.GetRange(0, 4).Select((byte x) => x.ToString("X")).ToArray());
+			LocalVariable.TuningVar.strTuningVersionTPL = string.Join(".", LocalVariable.Var_Multi.DevPanelInfo.TuningVersion.Take(4).Select((byte x) => x.ToString("X")).ToArray());
             return base.bfLoadTPL();
         }
 
@@ -242,7 +242,10 @@ namespace FuncMethodCmd.V6
 				m_write_param_CRC_ret = (en_V6_Para_CRC_Ret)_ret;
 				if (!valid)
 				{
-					break;
+					bRetIfSuccess = false;
+					m_FlowClass.SetTouchMode(TouchMode.DebugMode, Command._SWITCH.Dis);
+					MyTool.Delay_ms(100);
+					return bRetIfSuccess;
 				}
 				bRetIfSuccess = m_write_param_CRC_ret == en_V6_Para_CRC_Ret.OK;
 				// If the firmware changed the data itself, resending would not help, so retrying
@@ -312,10 +315,11 @@ namespace FuncMethodCmd.V6
 			byte CmdErase = 0;
 			byte CmdSetup = 1;
 			// A failed page does not stop the remaining pages; only the last page's result decides
-			// whether to retry. The offset also keeps growing across retries.
+			// whether to retry. Each retry starts again from offset 0.
 			for (; !bRetIfSuccess && times >= 0; times--)
 			{
 				int ptr = tmp;
+				offset = 0;
 				for (int i = 0; i < MPPktNum; i++)
 				{
 					if (!m_FlowClass.vfPrepareTuning_Data(ref errmessage, new byte[3] { CmdErase, 2, 0 }))
