@@ -136,9 +136,9 @@ namespace FuncMethodCmd
             // Sends sCommand.Length bytes. This matches the ASCII byte count because ASCII encodes
             // one byte per char.
             visa_status = viWrite(visa_connection, temp, sCommand.Length, out retCt);
-            // Only the value 1 counts as failure. Zero and every other status, including negative
-            // VISA error codes, return true.
-            if (visa_status != (int)FunctionStatus.FAIL)
+            // The value 1 and negative VISA error codes count as failure. Zero and every other
+            // non-negative status return true.
+            if (visa_status >= (int)FunctionStatus.PASS && visa_status != (int)FunctionStatus.FAIL)
             {
                 return true;
             }
@@ -153,7 +153,7 @@ namespace FuncMethodCmd
             // Reads at most 1024 bytes. The whole buffer is converted, not just the retCt bytes
             // received.
             visa_status = viRead(visa_connection,temp,1024, out retCt);
-            if (visa_status != (int)FunctionStatus.FAIL)
+            if (visa_status >= (int)FunctionStatus.PASS && visa_status != (int)FunctionStatus.FAIL)
             {
                 sGetMsg = (ThirdPartyTools.StringTool.ASCIIToString(temp));
                 return sGetMsg;
