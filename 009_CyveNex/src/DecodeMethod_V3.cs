@@ -363,7 +363,7 @@ namespace CyveNex
                     _MoveBit = (_Decrease + (i * 2));
                     if (_Signed)
                     {
-                        LocalVariable.VarCDCTool_Multi.MutualKey[i] = InBuffer[_MoveBit + 1] << 8 | InBuffer[_MoveBit];
+                        LocalVariable.VarCDCTool_Multi.MutualKey[i] = (short)(InBuffer[_MoveBit + 1] << 8 | InBuffer[_MoveBit]);
                     }
                     else
                     {
