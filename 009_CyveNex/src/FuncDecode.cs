@@ -365,13 +365,13 @@ namespace CyveNex
 
                     // && binds tighter than ||. The walk stops past the last Y row when the key
                     // mode is a hardware key, because key data fills one extra row. In every other
-                    // mode except HW_Self_Key it stops on reaching iAA_Y. This test ends only the
-                    // inner loop, so the next cut starts again from where the walk stopped.
+                    // mode except HW_Self_Key it stops on reaching iAA_Y. This test ends the whole
+                    // decode, so no later cut is written past the walk's end.
                     if (LocalVariable.VarCDCTool_Multi.IsHW_Key(LocalVariable.Var_Multi.DevPanelInfo.g_KeyInfo.Key_Mode) &&
                        sCol > LocalVariable.Var_Multi.DevPanelInfo.iAA_Y || LocalVariable.Var_Multi.DevPanelInfo.g_KeyInfo.Key_Mode != enKey_Mode.HW_Self_Key && sCol == LocalVariable.Var_Multi.DevPanelInfo.iAA_Y)
                     {
                         // HW Mode為Key時Key數會填滿後Col Size,若判斷sCol == DevicePanelInfo.iAA_Y會Break導致只解1筆Data.
-                        break;
+                        return true;
                     }
                 }
             }
