@@ -379,9 +379,8 @@ namespace CyveNex
             if (String.IsNullOrEmpty(HIDDevice_Port.Port_Chain))
                 return;
 
-            // Contains is a substring test, so an existing chain "3_2_14" also blocks a new chain
-            // "3_2_1"; changing it to equality changes which devices are skipped.
-            if (m_DeviceBinding_List.FindIndex(x => x.Port_Chain.Contains(HIDDevice_Port.Port_Chain)) != -1)
+            // An existing entry with exactly the same chain blocks the new device.
+            if (m_DeviceBinding_List.FindIndex(x => x.Port_Chain == HIDDevice_Port.Port_Chain) != -1)
                 return;
 
             // Collects the child device IDs under the device: the first child, then each sibling
