@@ -382,7 +382,7 @@ namespace TalvaVan
             LocalVariable.Var_Multi.ProtocolType = enPROTOCOL.V6;
 
             // This path always forces V6 over I2C, without asking the device.
-            string strFilter = "UI_ShowName = 'Protocol_V6_I2C'";
+            string strFilter = string.Format("{0} = 'Protocol_{1}{2}'", ICTableColumn.UI_ShowName, LocalVariable.Var_Multi.ProtocolType, IC_PROTOCOL_FUN.enum_Interface_Name.I2C);
             DataRow[] findRow;
 
             findRow = AutoSelectTable.Select(strFilter);
