@@ -120,7 +120,8 @@ namespace TalvaVan
         public bool gbResult = true;
         /// <summary>
         /// Thread entry that takes an object parameter, which must be a MyObject. It answers each
-        /// SET_LOT_NO message with OK or ERR until the stream is nulled or stops being readable.
+        /// SET_LOT_NO message with OK or ERR until the stream is nulled, stops being readable or
+        /// the host closes the connection.
         /// </summary>
         public void WaitData(object obj)
 		{
@@ -145,7 +146,7 @@ namespace TalvaVan
                 {
                     // Polling Available every 50 ms keeps Read from blocking, so the loop can
                     // notice the stream condition between messages.
-                    if (m_client.Available <= 0) {
+                    if (m_client.Available <= 0 && !m_client.Client.Poll(0, SelectMode.SelectRead)) {
                         System.Threading.Thread.Sleep(50);
                         continue;
                     }
@@ -153,7 +154,7 @@ namespace TalvaVan
                     // split across reads fails the keyword check or the XML parse.
                     bytesRead = stream.Read(bytes_data, 0, bytes_data.Length);
                     if (bytesRead == 0) {
-                        continue;
+                        break;
                     }
                     str_data = System.Text.Encoding.ASCII.GetString(bytes_data, 0, bytesRead);
                     // Messages without the keyword get no reply at all.
@@ -174,14 +175,14 @@ namespace TalvaVan
                         Console.WriteLine("Write Exception:{0}", ex);
                         continue;
                     }
+                    gbResult = false;
                     XmlReader reader_data = XmlReader.Create(new StringReader(str_data));
                     while (reader_data.Read()) {
                         // Only the first Param1 element is used; its text becomes the lot number.
                         if (reader_data.IsStartElement() && "Param1" == reader_data.Name.ToString()) {
                             str_Reason = reader_data.ReadString();
                             // While the caller is busy, no OK is sent and result keeps its old
-                            // value. ERR then follows only if gbResult is still false from
-                            // earlier.
+                            // value. ERR then follows.
                             if (myObj.bBusy) {
                                 break;
                             }
@@ -208,6 +209,9 @@ namespace TalvaVan
                 }
             } catch (SocketException e) {
                 Console.WriteLine("SocketException: {0}", e);
+                gbResult = false;
+            } catch (IOException e) {
+                Console.WriteLine("IOException: {0}", e);
                 gbResult = false;
             }
 
