@@ -603,12 +603,12 @@ namespace GlobeVariable
             string strVal = ini_tool.IniReadValue(Section, "Uni_RawData", "100");
             string[] temp = strVal.Split(',');
             m_blk_thr_def.unimax = temp[0].Replace("(", "").Replace(")", "");
-            m_blk_thr_def.unimin = temp[1].Replace("(", "").Replace(")", "");
+            m_blk_thr_def.unimin = temp[temp.Length - 1].Replace("(", "").Replace(")", "");
 
             strVal = ini_tool.IniReadValue(Section, "Uni_RawData_Edge", "100");
             temp = strVal.Split(',');
             m_blk_thr_def.unimax_e = temp[0].Replace("(", "").Replace(")", "");
-            m_blk_thr_def.unimin_e = temp[1].Replace("(", "").Replace(")", "");
+            m_blk_thr_def.unimin_e = temp[temp.Length - 1].Replace("(", "").Replace(")", "");
 
             m_blk_thr_def.open = ini_tool.IniReadValue(Section, "Open", "50%");
             m_blk_thr_def.rxdiff = ini_tool.IniReadValue(Section, "RX_Diff", "10%");
