@@ -60,6 +60,13 @@ namespace LogAnalysis_Tool.Forms
         }
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                timer.Enabled = false;
+                timer.Tick -= new EventHandler(timer_Tick);
+                timer.Dispose();
+            }
+            base.Dispose(disposing);
         }
 
 
