@@ -104,6 +104,8 @@ namespace LogAnalysis_Tool.Forms
                 // ArgumentException.
                 m_RadioName = (Enum_CdcName)Enum.Parse(typeof(Enum_CdcName), rd.Name);
                 lb_NodeBox.ClearSelected();
+                m_now_x = 1;
+                m_now_y = 1;
                 rd_max.Text = "Max";
                 // These sizes feed the node index in ListFiletoBox. A name not listed here keeps
                 // the previous GBV.m_cdc_x and m_cdc_y.
@@ -271,6 +273,7 @@ namespace LogAnalysis_Tool.Forms
             rd_max.Checked = false;
             rd_min.Checked = false;
             rd_avg.CheckedChanged += new EventHandler(rd_griddata_CheckedChanged);
+            m_ShowDataType = enDF._Avg;
 
             ShowChartAct();
         }
