@@ -694,6 +694,8 @@ namespace LogAnalysis_Tool.Forms
         /// </summary>
         private void lb_NodeBox_MouseClick(object sender, MouseEventArgs e)
         {
+            if (lb_NodeBox.SelectedItem == null)
+                return;
             m_fileIdx = lb_NodeBox.SelectedItem.ToString();
             if (tab_Data.SelectedTab.Name == "tab_Max")
             {
@@ -722,14 +724,17 @@ namespace LogAnalysis_Tool.Forms
         }
 
         /// <summary>
-        /// short.Parse throws on non-numeric text or values outside -32768..32767. Both charts are
+        /// Non-numeric text or values outside -32768..32767 are ignored. Both charts are
         /// redrawn afterwards.
         /// </summary>
         private void tb_suggest_KeyDown(object sender, KeyEventArgs e)
         {
             if(e.KeyCode == Keys.Return)
             {
-                m_suggest_val = short.Parse(tb_suggest.Text);
+                short val;
+                if (!short.TryParse(tb_suggest.Text, out val))
+                    return;
+                m_suggest_val = val;
                 m_suggest_val = m_CC.GetResult((double)m_suggest_val);
                 UpdateChart(tChart_Max, barMax);
                 UpdateChart(tChart_Avg, barAvg);
