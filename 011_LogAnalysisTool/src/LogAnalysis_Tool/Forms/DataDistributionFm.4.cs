@@ -241,7 +241,7 @@ namespace LogAnalysis_Tool.Forms
         /// </summary>
         public void ListFailtoBox()
         {
-            Dictionary<int, string> temp = new Dictionary<int, string>();
+            List<KeyValuePair<int, string>> temp = new List<KeyValuePair<int, string>>();
             if (list_FailBox.Items.Count != 0)
             {
                 // Walks from the end so RemoveAt(i) does not shift the items still to be read.
@@ -262,23 +262,23 @@ namespace LogAnalysis_Tool.Forms
                             tmp[0].Replace("TP[", "").Replace("]", "")        
                         );
                             
-                        // Two fail entries with the same test point number make Add throw, since
-                        // the number is the dictionary key.
-                        temp.Add(tpNum, tmp[1].Trim());
+                        // Two fail entries with the same test point number are both kept, each as
+                        // its own pair.
+                        temp.Add(new KeyValuePair<int, string>(tpNum, tmp[1].Trim()));
                     }
                     list_FailBox.Items.RemoveAt(i);
                 }
             }
 
-            Dictionary<int, string> tmpStrDataInfo;
+            List<KeyValuePair<int, string>> tmpStrDataInfo;
 
             if(m_Form.chk_descenting.Checked==true)
             {
-                tmpStrDataInfo = temp.OrderByDescending(key => key.Key).ToDictionary(z => z.Key, z => z.Value); 
+                tmpStrDataInfo = temp.OrderByDescending(key => key.Key).ToList(); 
             }
             else
             {
-                tmpStrDataInfo = temp.OrderBy(key => key.Key).ToDictionary(z => z.Key, z => z.Value);
+                tmpStrDataInfo = temp.OrderBy(key => key.Key).ToList();
             }
             
 
