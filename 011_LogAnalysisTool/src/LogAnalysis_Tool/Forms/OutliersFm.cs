@@ -860,7 +860,7 @@ namespace LogAnalysis_Tool.Forms
 			double idx = 0;
 			if (vs == this.vScrollBar_aa_uf)
 			{
-				idx = Double.Parse(tb_upper_ratio.Text);
+				Double.TryParse(tb_upper_ratio.Text, out idx);
 				// SmallDecrement is the up arrow, so it raises the ratio. Values are floored at
 				// zero.
 				if (e.Type == ScrollEventType.SmallDecrement)
@@ -874,7 +874,7 @@ namespace LogAnalysis_Tool.Forms
 			}
 			else if (vs == this.vScrollBar_aa_lf)
 			{
-				idx = Double.Parse(tb_lower_ratio.Text);
+				Double.TryParse(tb_lower_ratio.Text, out idx);
 				if (e.Type == ScrollEventType.SmallDecrement)
 					idx++;
 				else if (e.Type == ScrollEventType.SmallIncrement)
@@ -886,7 +886,7 @@ namespace LogAnalysis_Tool.Forms
 			}
 			else if (vs == this.vScrollBar_edge_uf)
 			{
-				idx = Double.Parse(tb_upper_edge_ratio.Text);
+				Double.TryParse(tb_upper_edge_ratio.Text, out idx);
 				if (e.Type == ScrollEventType.SmallDecrement)
 					idx++;
 				else if (e.Type == ScrollEventType.SmallIncrement)
@@ -898,7 +898,7 @@ namespace LogAnalysis_Tool.Forms
 			}
 			else
 			{
-				idx = Double.Parse(tb_lower_edge_ratio.Text);
+				Double.TryParse(tb_lower_edge_ratio.Text, out idx);
 				if (e.Type == ScrollEventType.SmallDecrement)
 					idx++;
 				else if (e.Type == ScrollEventType.SmallIncrement)
@@ -1107,16 +1107,17 @@ namespace LogAnalysis_Tool.Forms
 
 			// Rows are removed only after the move loop, since removing earlier would shift the
 			// SelectedIndices being read.
-			int total_cnt = otherLB.Items.Count;
 			foreach (var file in delete_fileList)
 			{
+				int total_cnt = otherLB.Items.Count;
 				LB.Items.Remove(file);
 				var split = file.Split(',');
 				for (int j = 0; j < total_cnt; j++)
 				{
-					// The matching row in the other list is found by its "TP[n]" prefix alone, and
-					// only the first hit is removed.
-					if (otherLB.Items[j].ToString().Contains(split[0]))
+					// The matching row in the other list is found by its "TP[n]" prefix and file
+					// name, and only the first hit is removed.
+					var other_split = otherLB.Items[j].ToString().Split(',');
+					if (other_split[0] == split[0] && other_split[other_split.Length - 1].Trim() == split[split.Length - 1].Trim())
 					{
 						otherLB.Items.RemoveAt(j);
 						break;
