@@ -365,8 +365,7 @@ namespace LogAnalysis_Tool.Forms
             {
 
                 Dictionary<int, NodeDesc> temp = mCurRes_Data;
-                max = temp.Cast<double>().Max();
-                min = temp.Cast<double>().Min();
+                GetMaxMin_fromResult(ref max, ref min);
             }
             else
             {
@@ -383,7 +382,15 @@ namespace LogAnalysis_Tool.Forms
                 if (m_CurFile.RawData_Set[m_RadioIdx].Count == 0) { return; }
 
 
-                fw_ver_1 = m_CurFile.RawData_Set[m_RadioIdx].Select(a => a.ToArray()).ToArray();
+                if (((m_RadioIdx == Enum_KeyName.Uniformity_TxDiff) || (m_RadioIdx == Enum_KeyName.Uniformity_RxDiff))
+                    && (GBV.m_avgtype != AvgType.ByLog))
+                {
+                    fw_ver_1 = m_CurFile.Diff_RawData_Set[(int)GBV.m_avgtype][m_RadioIdx].Select(a => a.ToArray()).ToArray();
+                }
+                else
+                {
+                    fw_ver_1 = m_CurFile.RawData_Set[m_RadioIdx].Select(a => a.ToArray()).ToArray();
+                }
                 // Only the first Ych rows are scanned, and each row contributes its own extremes.
                 for (int i = 0; i < x; i++)
                 {
