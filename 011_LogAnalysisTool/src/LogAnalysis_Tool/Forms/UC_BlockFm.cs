@@ -46,6 +46,8 @@ namespace LogAnalysis_Tool.Forms
             m_btn_add = btn_add;
 
             this.ShowDialog();
+            if (m_wait_next == status._STANDBY)
+                m_wait_next = status._CANCEL;
 
             //wait for next
             do
