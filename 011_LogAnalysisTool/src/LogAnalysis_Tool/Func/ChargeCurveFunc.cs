@@ -58,9 +58,8 @@ namespace LogAnalysis_Tool.Func
                 }
 
                 arr.Sort();
-                // If no log is valid, arr is empty and ElementAt(-1) throws
-                // ArgumentOutOfRangeException.
-                if (arr.ElementAt(arr.Count() - 1) >= suggest_value)
+                // If no log is valid, arr is empty and no setting qualifies.
+                if (arr.Count() > 0 && arr.ElementAt(arr.Count() - 1) >= suggest_value)
                 {
                     return i;
                 }
