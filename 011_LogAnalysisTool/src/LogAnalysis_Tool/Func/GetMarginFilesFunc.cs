@@ -234,9 +234,13 @@ namespace LogAnalysis_Tool.Func
 
                 Dictionary<string, double> vals = new Dictionary<string, double>();
                 // Compares each entry with the next one, so the last entry is reached only through
-                // the tie branch or the checks after the loop.
+                // the final pair of either branch or the checks after the loop.
                 for (int i = 0; i < cnt_sort.Count - 1; i++)
                 {
+                    if (ret.Count >= GBV.m_Margin.WorstCnt)
+                    {
+                        break;
+                    }
                     if (cnt_sort.Values.ElementAt(i) != cnt_sort.Values.ElementAt(i + 1))
                     {
                         string filename = cnt_sort.Keys.ElementAt(i);
@@ -256,6 +260,10 @@ namespace LogAnalysis_Tool.Func
                         else
                         {
                             ret.Add(cnt_sort.Keys.ElementAt(i));
+                        }
+                        if (i + 1 == cnt_sort.Count - 1 && ret.Count < GBV.m_Margin.WorstCnt)
+                        {
+                            ret.Add(cnt_sort.Keys.ElementAt(i + 1));
                         }
                     }
                     else
