@@ -101,7 +101,7 @@ namespace LogAnalysis_Tool.Func
                 Q1_idx =  NodeList.Count/4;
                 if ((Q1_idx + 1) >= NodeList.Count()) { Plots.Q1 = NodeList[Q1_idx]; }
                 else { Plots.Q1 = GlobeVariable.GBV.MathRound2((NodeList[Q1_idx] + NodeList[Q1_idx + 1]) / 2); }
-                Q3_idx = Q1_idx * 3;
+                Q3_idx = (NodeList.Count * 3) / 4;
                 if ((Q3_idx + 1) >= NodeList.Count()) { Plots.Q3 = NodeList[Q3_idx]; }
                 else { Plots.Q3 = GlobeVariable.GBV.MathRound2((NodeList[Q3_idx] + NodeList[Q3_idx + 1]) / 2); }
                 Plots.IRQ = Plots.Q3 - Plots.Q1;
