@@ -87,13 +87,18 @@ namespace LogAnalysis_Tool
         {            
             string[] PassArgu = args;   //for MessageBox.Show(args), args is String[] cannot convert to string
 
-            // Any argument at all selects the automatic path, which reads args[0] to args[3];
-            // fewer than four throws IndexOutOfRangeException.
+            // Four or more arguments select the automatic path, which reads args[0] to args[3];
+            // one to three arguments are reported as incomplete and the tool exits.
             if (PassArgu.Count() == 0)
             {
                 GBV.m_AssignProfile = false;
                 GBV.m_run_ui = true;
                 Application.Run(new MainForm());
+            }
+            else if (PassArgu.Count() < 4)
+            {
+                Console.WriteLine(string.Format("Four arguments are required, {0} given.", PassArgu.Count()));
+                return 1;
             }
             else 
             {
