@@ -273,6 +273,15 @@ namespace ThirdPartyTools
 
             foreach (var field in typeof(T).GetFields())
             {
+                var exact = System.Attribute.GetCustomAttribute(field, typeof(System.ComponentModel.DescriptionAttribute))
+                    as System.ComponentModel.DescriptionAttribute;
+
+                if (exact != null && exact.Description.Equals(description))
+                    return (T)field.GetValue(null);
+            }
+
+            foreach (var field in typeof(T).GetFields())
+            {
                 System.ComponentModel.DescriptionAttribute attribute;
 
                 attribute = System.Attribute.GetCustomAttribute(field, typeof(System.ComponentModel.DescriptionAttribute))
@@ -280,8 +289,8 @@ namespace ThirdPartyTools
 
                 if (attribute != null)
                 {
-                    // Returns the first field in declaration order whose description contains the
-                    // text, so short or shared text can pick the wrong member.
+                    // Without an exact match, returns the first field in declaration order whose
+                    // description contains the text, so short or shared text can pick the wrong member.
                     if (attribute.Description.Contains(description))
                         return (T)field.GetValue(null);
                     continue;
