@@ -110,9 +110,9 @@ namespace ThirdPartyTools
             // 參考wikipedia填寫W (t = 0 to 15)
             for (int t = 0; t < 16; t++)
             {
-                // BitConverter reads in machine byte order, so on a little-endian machine the
-                // first byte of each group of four becomes the lowest byte of the word.
-                W[t] = BitConverter.ToUInt32(block, t * 4);// BitConverter GetBytes return LSB first
+                // Each group of four bytes is read big-endian, so the first byte becomes the
+                // highest byte of the word.
+                W[t] = (uint)((block[t * 4] << 24) | (block[t * 4 + 1] << 16) | (block[t * 4 + 2] << 8) | block[t * 4 + 3]);
             }
             // 參考wikipedia填寫W (t = 16 to 63) 
             for (int t = 16; t < 64; t++)
@@ -195,8 +195,7 @@ namespace ThirdPartyTools
                 padlen++;
             }
 
-            // The array is padlen + 8 long, and nothing below writes to its last 8 bytes, so they
-            // stay zero.
+            // The array is padlen + 8 long, and its last 8 bytes hold the big-endian bit length.
             byte[] paddedChars = new byte[padlen + 8];
 
             Array.Copy(message, paddedChars, message.Length);
@@ -204,15 +203,15 @@ namespace ThirdPartyTools
             paddedChars[message.Length] = 0x80;
 
             // 因為此演算法最大支援為32bit , 不用考慮更大的可能
-            paddedChars[padlen - 8] = (byte)(unpad_bitlen >> 24);
-            paddedChars[padlen - 7] = (byte)(unpad_bitlen >> 16);
-            paddedChars[padlen - 6] = (byte)(unpad_bitlen >> 8);
-            paddedChars[padlen - 5] = (byte)(unpad_bitlen);
+            paddedChars[padlen + 0] = 0;
+            paddedChars[padlen + 1] = 0;
+            paddedChars[padlen + 2] = 0;
+            paddedChars[padlen + 3] = 0;
 
-            paddedChars[padlen - 4] = (byte)(unpad_bitlen >> 24);
-            paddedChars[padlen - 3] = (byte)(unpad_bitlen >> 16);
-            paddedChars[padlen - 2] = (byte)(unpad_bitlen >> 8);
-            paddedChars[padlen - 1] = (byte)(unpad_bitlen);
+            paddedChars[padlen + 4] = (byte)(unpad_bitlen >> 24);
+            paddedChars[padlen + 5] = (byte)(unpad_bitlen >> 16);
+            paddedChars[padlen + 6] = (byte)(unpad_bitlen >> 8);
+            paddedChars[padlen + 7] = (byte)(unpad_bitlen);
 
             // 演算次數
             for (int i = 0; i < (paddedChars.Length / 64); i++)
