@@ -140,7 +140,7 @@ namespace Windows_Download_ITS.Fun
             }
             else
             {
-                if (m_download_tool_info.Subversion != "1")
+                if (m_download_tool_info.Subversion != "" && m_download_tool_info.Subversion != GlobeVar.m_Subversion)
                 {
                     return false;
 
