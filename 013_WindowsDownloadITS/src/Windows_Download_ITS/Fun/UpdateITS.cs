@@ -91,6 +91,9 @@ namespace Windows_Download_ITS.Fun
                 // Copy files in sourceDir and all sub-folders
                 foreach (FileInfo file in TempfileList)
                 {
+                    if (file.Directory.Name.Contains("CommonFlow"))
+                        continue;
+
                     var OldFilePath = file.FullName;
                     var NewFilePath = OldFilePath.Replace(sourceDir, destDir);
                     File.Copy(OldFilePath, NewFilePath, true);
