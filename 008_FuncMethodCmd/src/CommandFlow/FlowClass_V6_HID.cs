@@ -861,10 +861,9 @@ namespace FuncMethodCmd.CommandFlow
             if (StaticVar.iNowDeviceCnts == 0)
                 return false;
 
-            List<byte> Buf = new List<byte>(Data.GetRange(startadd, rawdata_size));
+            List<byte> Buf = new List<byte>(Data.Skip(startadd).Take(rawdata_size));
             int _orgdata_size = Buf.Count;
-            // GetRange throws if the range runs past Data. The padding adds nothing when
-            // rawdata_size bytes were taken.
+            // Data shorter than startadd + rawdata_size is padded with zeros to rawdata_size.
             Buf.AddRange(Enumerable.Repeat((byte)0x00, rawdata_size - _orgdata_size).ToArray());
 
             var _2nd_feature = StaticVar.lsMain_USBDevInfo[m_iSelectedDev].Dev_Item_Tag.First(x => rawdata_size < x.Value.HID_Buff_Size);
@@ -1205,10 +1204,10 @@ namespace FuncMethodCmd.CommandFlow
 
 
                 // The counter drops only by whole 18-byte steps, so any remainder of a packet
-                // stays in the counter for the next round. If a packet holds fewer than 18 bytes,
-                // the count is zero, the counter never shrinks, and the loop does not end.
+                // stays in the counter for the next round. A remainder below one step ends the
+                // loop.
                 _szCounter -= _iZCount * 18;
-                bWhile = (_szCounter > 0) ? true : false;
+                bWhile = (_szCounter >= 18) ? true : false;
             } while (bWhile);
 
             return true;
