@@ -143,4 +143,37 @@ public class CallItsTests : IDisposable
         Assert.Equal(0, Run());
         Assert.Equal(new[] { "started Path=D:\\Profile\\Edid2.ini", "ended" }, File.ReadAllLines(Started));
     }
+
+    /// <summary>
+    /// A monitor name under Enum\DISPLAY with no device instance, so that WMI lists no display
+    /// (written as files of Mono's registry: its path is fixed in this process by the first test).
+    /// </summary>
+    void DisplayNameWithoutDevice()
+    {
+        Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(m_Root, "registry"));
+        Directory.CreateDirectory(Path.Combine(m_Root, "registry/LocalMachine/system/currentcontrolset/enum/display/sam0f0b"));
+    }
+
+    [Fact]
+    public void EdidWithoutKnownDisplay_ReportedAndNextModeRuns()
+    {
+        DisplayNameWithoutDevice();
+        Layout("EDID|SENSOR_ID", 7, 0xAB12, 0x0102);
+        Assert.Equal(1, Run());
+        Assert.Equal(new[] { "started Path=D:\\Profile\\Sensor7.ini", "ended" }, File.ReadAllLines(Started));
+    }
+
+    [Fact]
+    public void TwoModesEndingWithoutSuccess_ToolEndsNormally()
+    {
+        // SENSOR_ID finds no History.ini, EDID an end byte below the start byte: both stop the monitor
+        // (the first stop closes the form, so EDID's message box closes at once).
+        DisplayNameWithoutDevice();
+        Layout("SENSOR_ID|EDID", 7, 0xAB12, 0x0102);
+        File.Delete(History);
+        string ini = Path.Combine(m_Root, @"work\IDPinSetting.ini");
+        File.WriteAllText(ini, File.ReadAllText(ini).Replace("EDID_EndByte=11", "EDID_EndByte=7"));
+        Run();
+        Assert.False(File.Exists(Started));
+    }
 }

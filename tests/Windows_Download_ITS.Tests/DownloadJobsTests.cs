@@ -95,6 +95,19 @@ namespace Windows_Download_ITS.Tests
         }
 
         [Fact]
+        public void ServerWithoutSubversion_ToolOfTheSameVersionIsNotRenewed()
+        {
+            using (Site site = new Site())
+            {
+                File.WriteAllText(Path.Combine(site.Server, "00_Windows_Download_ITS/Version.txt"), "Version = 1.0.0.0\r\nName = Windows_Download_ITS.zip\r\n");
+                string output = site.Run(new[] { Tester, "main=download" }, "Windows_Studio_ITS.exe", "1.0.12.1", "1", "0", "false");
+
+                Assert.Contains("BOX Info: Download completed.", output);
+                Assert.DoesNotContain("goto Download_New()", string.Concat(site.Logs()));
+            }
+        }
+
+        [Fact]
         public void Job5_ServerDown_OpensThePingDialogOnTheConfiguredAddress()
         {
             using (Site site = new Site(serverUp: false))
