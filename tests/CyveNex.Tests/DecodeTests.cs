@@ -28,5 +28,47 @@ namespace CyveNex.Tests
             Assert.False(new DecodeMethod_V6(ref lv).Decode_CDC_MutualRawData(frame.Length, frame, format));
             Assert.Equal(0, lv.VarCDCTool_Multi.MutualData[0, 0]);
         }
+
+        /// <summary>
+        /// A V3 new-open read whose cuts hold more samples than the panel has cells fills the
+        /// grid once and stops, without writing past its last row.
+        /// </summary>
+        [Fact]
+        public void V3NewOpenCutsBeyondTheGridStopAtItsEnd()
+        {
+            NotStaticVar lv = new NotStaticVar();
+            lv.Var_Multi.DevPanelInfo = new Panel_Info();
+            lv.Var_Multi.DevPanelInfo.iAA_X = 4;
+            lv.Var_Multi.DevPanelInfo.iAA_Y = 3;
+            lv.Var_Multi.DevPanelInfo.g_KeyInfo = new Key_Prototype(enKey_Mode.NO_Key, null);
+            lv.VarCDCTool_Multi.MutualData = new int[4, 3];
+
+            // Two 64-byte cuts of 30 samples each (header of 4 bytes), starting at cell (0, 0).
+            byte[] frame = new byte[128];
+            for (int n = 0; n < 12; n++)
+                frame[4 + n * 2] = (byte)(n + 1);
+            string format = "0x29:0x80,0x00:ROW,2:COL,3:HEADER,4;DECODECUTS,2";
+
+            Assert.True(new DecodeMethod_V3(ref lv).Parse_NewOpen_Data_HID(new System.Collections.Generic.List<byte>(frame), format));
+            Assert.Equal(1, lv.VarCDCTool_Multi.MutualData[0, 0]);
+            Assert.Equal(12, lv.VarCDCTool_Multi.MutualData[3, 2]);
+        }
+
+        /// <summary>
+        /// Signed 16-bit key data keeps its sign: 0xFFF6 is -10, unsigned it is 65526.
+        /// </summary>
+        [Fact]
+        public void V3SignedKeyDataKeepsNegativeValues()
+        {
+            NotStaticVar lv = new NotStaticVar();
+            lv.VarCDCTool_Multi.MutualKey = new int[2];
+            byte[] frame = { 0, 0, 0, 0, 0, 0, 0xF6, 0xFF, 0x05, 0x00 };
+            string format = "0x29:0x02:0x00:0x00:START,6;DATA_RESOLUTION_MUTUAL,_16_BITS:CDC_SIGNED_MUTUAL,{0}:STDEVICETYPE,I2C";
+
+            Assert.True(new DecodeMethod_V3(ref lv).Decode_CDC_KeyRawData(0, frame, string.Format(format, "_SIGNED")));
+            Assert.Equal(new[] { -10, 5 }, lv.VarCDCTool_Multi.MutualKey);
+            Assert.True(new DecodeMethod_V3(ref lv).Decode_CDC_KeyRawData(0, frame, string.Format(format, "_UNSIGNED")));
+            Assert.Equal(new[] { 65526, 5 }, lv.VarCDCTool_Multi.MutualKey);
+        }
     }
 }

@@ -163,6 +163,13 @@ namespace LogAnalysis.Tests
             // A grid cell lists the file values of its node.
             grid.ListFiletoBox(2, 3);
             Assert.Equal(3, grid.lb_NodeBox.Items.Count);
+
+            // Max shows the node maxima; a click in the file list turns the grid back to Avg.
+            Get<RadioButton>(grid, "rd_max").Checked = true;
+            Assert.Equal(func.m_NodeRet[Enum_CdcName.Mutual][(int)enDF._Avg][9].dmax, cg.YValues[9]);
+            Call(grid, "lb_NodeBox_MouseClick", null, null);
+            Assert.True(Get<RadioButton>(grid, "rd_avg").Checked);
+            Assert.Equal(func.m_NodeRet[Enum_CdcName.Mutual][(int)enDF._Avg][9].davg, cg.YValues[9]);
         }
 
         static CDC_Replay Load(string name, string text)

@@ -86,6 +86,27 @@ namespace LogAnalysis.Tests
                     Assert.Equal("0,1340,990,1", raw[y].Split(';')[x]);
         }
 
+        /// <summary>
+        /// Fewer than the four arguments of the command line are reported, and the tool exits
+        /// instead of crashing.
+        /// </summary>
+        [Fact]
+        public void CommandLine_WithTooFewArguments_SaysSo()
+        {
+            string dir = NewRunFolder();
+            ProcessStartInfo psi = new ProcessStartInfo("mono", string.Format("\"{0}\" \"Profile\\Test.ini\" Logs", typeof(MainForm).Assembly.Location));
+            psi.WorkingDirectory = dir;
+            psi.UseShellExecute = false;
+            psi.RedirectStandardOutput = true;
+            using (Process p = Process.Start(psi))
+            {
+                string output = p.StandardOutput.ReadToEnd();
+                Assert.True(p.WaitForExit(120000));
+                Assert.Contains("Four arguments are required, 2 given.", output);
+                Assert.Equal(1, p.ExitCode);
+            }
+        }
+
         [Fact]
         public void Parser_RejectsFourCommasAndMissingChannelSize()
         {
