@@ -61,5 +61,23 @@ namespace ExcelExportDLL.Tests
                 Assert.Equal("Uniformity_Ratio_Of_Sensor_Edge", new HSSFWorkbook(fs).GetSheetAt(1).SheetName);
             Directory.Delete(strDir, true);
         }
+
+        // A report without a Result_Summary line still gets its section sheets, and an upper-case
+        // .CSV input is kept, its workbook written beside it.
+        [Fact]
+        public void DllEntryMain_SplitsUpperCaseCsvWithoutSummary()
+        {
+            string strDir = Path.Combine(Path.GetTempPath(), "xlnosum_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(strDir);
+            string strCsv = Path.Combine(strDir, "plain.CSV");
+            File.WriteAllText(strCsv, "Report_Version,1.0.0,\n\n[Open_Test]\nOpen_Test,Pass,\n\nCh,X1,X2,\nY1,5,6,\n\n");
+
+            ExcelFormatTool.DllEntryMain(strCsv);
+
+            Assert.True(File.Exists(strCsv));
+            using (FileStream fs = File.OpenRead(Path.Combine(strDir, "plain_Split_Sheet.xls")))
+                Assert.Equal(6, new HSSFWorkbook(fs).GetSheet("Open_Test").GetRow(2).GetCell(2).NumericCellValue);
+            Directory.Delete(strDir, true);
+        }
     }
 }

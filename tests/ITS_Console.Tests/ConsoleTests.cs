@@ -2,7 +2,12 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
 using ITS_Console;
+using TalvaVan;
 using Xunit;
 
 namespace ITS_Console.Tests
@@ -313,6 +318,41 @@ namespace ITS_Console.Tests
             Assert.Equal(enCMD_Parms_List.pid, "/pid=0x5021".ParseCommandParms());
             Assert.Equal(enCMD_Parms_List.logpath, "/log_path=logs".ParseCommandParms());
             Assert.Equal(enCMD_Parms_List.None, "/cdc=Mutual_Raw".ParseCommandParms());
+        }
+    }
+
+    /// <summary>
+    /// The lot-number link to the production-line host (TalvaVan's NetConnection), against a host
+    /// on loopback.
+    /// </summary>
+    public class NetConnectionTests
+    {
+        // A SET_LOT_NO message is answered OK and its lot taken; when the host closes the
+        // connection, the waiting thread ends.
+        [Fact]
+        public void WaitData_AnswersTheLotNumber_AndEndsWhenTheHostCloses()
+        {
+            TcpListener host = new TcpListener(IPAddress.Loopback, 0);
+            host.Start();
+            NetConnection net = new NetConnection();
+            net.IniSetting.strIP = "127.0.0.1";
+            net.IniSetting.strPort = ((IPEndPoint)host.LocalEndpoint).Port.ToString();
+            Assert.True(net.ConnectServer());
+            TcpClient peer = host.AcceptTcpClient();
+            NetConnection.MyObject obj = new NetConnection.MyObject();
+            Thread wait = new Thread(net.WaitData) { IsBackground = true };
+            wait.Start(obj);
+
+            byte[] msg = Encoding.ASCII.GetBytes("<?xml version='1.0' encoding='UTF-8'?><Request><Cmd>SET_LOT_NO</Cmd><Param1>LOT42</Param1></Request>");
+            peer.GetStream().Write(msg, 0, msg.Length);
+            byte[] reply = new byte[1024];
+            int n = peer.GetStream().Read(reply, 0, reply.Length);
+            Assert.Contains("<Result>OK</Result>", Encoding.ASCII.GetString(reply, 0, n));
+
+            peer.Close();
+            Assert.True(wait.Join(3000));
+            Assert.Equal("LOT42", obj.result);
+            host.Stop();
         }
     }
 }
