@@ -1,0 +1,196 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using CommonExt;
+using FuncMethodCmd;
+using Xunit;
+
+namespace FuncMethodCmd.Tests
+{
+    public class PanelAndSensorTestToolTests
+    {
+        private static string Data(string name)
+        {
+            return Path.Combine(Path.GetDirectoryName(typeof(PanelAndSensorTestToolTests).Assembly.Location), "data", name);
+        }
+
+        private static string TempFile(string ext)
+        {
+            return Path.Combine(Path.GetTempPath(), "fmc_" + Guid.NewGuid().ToString("N") + ext);
+        }
+
+        /// <summary>
+        /// The per-device objects as the studio and console build them.
+        /// </summary>
+        private static GBV NewDevice(out NotStaticVar LocalVariable)
+        {
+            LocalVariable = new NotStaticVar();
+            return new GBV(0, new CyveNex.HID_API(), ref LocalVariable);
+        }
+
+        private static string HexLine(int address, int type, params byte[] data)
+        {
+            int sum = data.Length + (address >> 8) + (address & 0xFF) + type + data.Sum(x => x);
+            return string.Format(":{0:X2}{1:X4}{2:X2}{3}{4:X2}", data.Length, address, type,
+                string.Concat(data.Select(x => x.ToString("X2"))), (-sum) & 0xFF);
+        }
+
+        [Fact]
+        public void IntelHex_ExtendedSegmentAddress_PutsTheDataAtSegmentTimes16()
+        {
+            NotStaticVar var;
+            GBV gbv = NewDevice(out var);
+            FirmwareUpgrade upgrade = new FirmwareUpgrade(0, gbv.Globe_Multi.m_Flow);
+            string err = "";
+            Assert.True(upgrade.DecodeFile_API_forMerage2Hex("", Data("fw_v6.hex"), ref err), err);
+            var expected = var.VarUpgrade_Multi.CodeBlock.Select(x => new { x.StartAddress, Data = x.OneBlockData }).ToList();
+
+            // The same image with the block at 0x3000 written as segment 0x0280 (base 0x2800)
+            // plus offsets 0x0800 and 0x0810.
+            string path = TempFile(".hex");
+            try
+            {
+                List<string> lines = File.ReadAllLines(Data("fw_v6.hex")).ToList();
+                int at = lines.FindIndex(x => x.StartsWith(":10300000"));
+                Assert.NotEqual(-1, at);
+                lines.Insert(at, HexLine(0, 0x02, 0x02, 0x80));
+                lines[at + 1] = ":10" + "0800" + lines[at + 1].Substring(7, lines[at + 1].Length - 9);
+                lines[at + 2] = ":10" + "0810" + lines[at + 2].Substring(7, lines[at + 2].Length - 9);
+                for (int i = at + 1; i <= at + 2; i++)
+                {
+                    byte[] data = Enumerable.Range(0, 16).Select(k => Convert.ToByte(lines[i].Substring(9 + 2 * k, 2), 16)).ToArray();
+                    lines[i] = HexLine(Convert.ToInt32(lines[i].Substring(3, 4), 16), 0, data);
+                }
+                File.WriteAllLines(path, lines);
+
+                Assert.True(upgrade.DecodeFile_API_forMerage2Hex("", path, ref err), err);
+                var blocks = var.VarUpgrade_Multi.CodeBlock;
+                Assert.Equal(expected.Count, blocks.Count);
+                for (int i = 0; i < expected.Count; i++)
+                {
+                    Assert.Equal(expected[i].StartAddress, blocks[i].StartAddress);
+                    Assert.Equal(expected[i].Data, blocks[i].OneBlockData);
+                }
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
+
+        [Fact]
+        public void NoiseFrequencyReport_WithThreeSections_SplitsEachSectionToTheNext()
+        {
+            NotStaticVar var;
+            GBV gbv = NewDevice(out var);
+            var flow = gbv.Globe_Multi.m_Flow;
+            string path = TempFile(".csv");
+            try
+            {
+                File.WriteAllLines(path, new[] {
+                    "Sine,Pass", "Mutual_SW_Cap,Pass", "Self_SW_Cap,Pass",
+                    "<Sine>,", "s1", "s2", "s3", "",
+                    "<Mutual_SW_Cap>,", "m1", "",
+                    "<Self_SW_Cap>,", "c1" });
+                NoiseFrequency noise = new NoiseFrequency(0, ref flow);
+                noise.LoadReport(path, false);
+
+                // Each type keeps its summary line, then its own section (to the line before the
+                // next marker; the last one to the end of the report).
+                Assert.Equal(new[] { "Sine,Pass", "<Sine>,", "s1", "s2", "s3" }, noise._Report[enFrqDataType._MC_SINE_]);
+                Assert.Equal(new[] { "Mutual_SW_Cap,Pass", "<Mutual_SW_Cap>,", "m1" }, noise._Report[enFrqDataType._MC_SW_Cap_]);
+                Assert.Equal(new[] { "Self_SW_Cap,Pass", "<Self_SW_Cap>,", "c1" }, noise._Report[enFrqDataType._SC_SW_Cap_]);
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
+
+        [Fact]
+        public void PanelTestPattern_SavedWithFractionalPoints_ReadsBack()
+        {
+            NotStaticVar var;
+            GBV gbv = NewDevice(out var);
+            PanelTestTool tool = new PanelTestTool(0, gbv.Globe_Multi.m_Flow);
+            string path = TempFile(".xml");
+            try
+            {
+                Pattern_Format pattern = new Pattern_Format
+                {
+                    sURL = path,
+                    PatternStyle = Pattern_Style.Horizontal,
+                    iNumber = new List<int> { 1 },
+                    iMax_X = new List<int> { 4 },
+                    iMax_Y = new List<int> { 4 },
+                    StartX = new List<double> { 0.5 },
+                    StartY = new List<double> { 1.25 },
+                    EndX = new List<double> { 3.5 },
+                    EndY = new List<double> { 1.25 },
+                    iRepeatCount = 1,
+                };
+                Assert.True(tool.SaveXmlForPattern(pattern));
+
+                Pattern_Format read = tool.ReadAllPatternXMLData(path);
+                Assert.Equal(new[] { 0.5 }, read.StartX);
+                Assert.Equal(new[] { 1.25 }, read.StartY);
+                Assert.Equal(new[] { 3.5 }, read.EndX);
+                Assert.Equal(new[] { 1.25 }, read.EndY);
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
+
+        [Fact]
+        public void PanelTestMutualPoints_WithNewIndentation_EndWhereTheyStart()
+        {
+            NotStaticVar var;
+            GBV gbv = NewDevice(out var);
+            // 101 x 101 controller units over a 100 x 100 mm panel with a 10 mm border: 10 units
+            // of border, 80 of active area.
+            PanelTestTool tool = new PanelTestTool(0, gbv.Globe_Multi.m_Flow)
+            {
+                MachineName = Machine.Handheld,
+                dICResX = 101,
+                dICResY = 101,
+                dPanelWidth = 100,
+                dPanelHeight = 100,
+                deBorderWidth = 10,
+                deBorderHeight = 10,
+            };
+            tool.bIsNewSunUpIndentation = true;
+            // A 5 x 5 grid: an interior point, and a point on the right column of an interior row.
+            Pattern_Format pattern = new Pattern_Format
+            {
+                PatternStyle = Pattern_Style.stMutual,
+                iNumber = new List<int> { 1, 2 },
+                iMax_X = new List<int> { 4, 4 },
+                iMax_Y = new List<int> { 4, 4 },
+                StartX = new List<double> { 1, 4 },
+                StartY = new List<double> { 1, 1 },
+                EndX = new List<double> { 1, 4 },
+                EndY = new List<double> { 1, 1 },
+            };
+            tool.InitialTestCondition(pattern);
+
+            var starts = var.PanelTestTool_Var.PatternSettingVar.PattenCoordinates_Start;
+            var ends = var.PanelTestTool_Var.PatternSettingVar.PattenCoordinates_End;
+            // Two computed points, then 50 filler points (65535) per point.
+            Assert.Equal(2 * 51, starts.Count);
+            // Interior: 1/4 * (100 - 10) + 5 on both axes.
+            Assert.Equal(27.5, starts[0].X, 6);
+            Assert.Equal(27.5, starts[0].Y, 6);
+            // Right column: 100 - 5 on X.
+            Assert.Equal(95.0, starts[1].X, 6);
+            Assert.Equal(27.5, starts[1].Y, 6);
+            for (int i = 0; i < 2; i++)
+            {
+                Assert.Equal(starts[i].X, ends[i].X, 6);
+                Assert.Equal(starts[i].Y, ends[i].Y, 6);
+            }
+        }
+    }
+}
