@@ -61,12 +61,11 @@ namespace LogAnalysis_Tool.Func
 
 
                     // A limit that falls below the block average would fail every node. It is
-                    // replaced by davg*1.2, and that value is written back into the block's
-                    // uplimit string with a "%" suffix. Example: davg=500 gives 600%.
+                    // replaced by davg*1.2, and the block's uplimit becomes the matching 20%.
                     if (max_perc < Ret_byBlock[type][i].davg)
                     {
                         max_perc = GBV.MathRound2(Ret_byBlock[type][i].davg * 1.2);
-                        m_BlockInfo[type].Partition[idx].thr.uplimit = string.Format("{0}%", max_perc);
+                        m_BlockInfo[type].Partition[idx].thr.uplimit = "20%";
                     }
                 }
                 else if (type == Enum_KeyName.Uniformity_RxDiff || type == Enum_KeyName.Uniformity_TxDiff)
@@ -96,12 +95,12 @@ namespace LogAnalysis_Tool.Func
                         min_perc = GBV.ConvertPercentage2Value(Convert.ToDouble(min.Trim().Replace("%", "")), (int)Ret_byBlock[type][i].davg, false);
                     }
 
-                    // In the same way, a minimum above the average is replaced by davg*0.8, which
-                    // is also written back to the block. Example: davg=500 gives 400%.
+                    // In the same way, a minimum above the average is replaced by davg*0.8, and the
+                    // block's downlimit becomes the matching 20%.
                     if (min_perc > Ret_byBlock[type][i].davg)
                     {
                         min_perc = GBV.MathRound2(Ret_byBlock[type][i].davg * 0.8);
-                        m_BlockInfo[type].Partition[idx].thr.downlimit = string.Format("{0}%", min_perc);
+                        m_BlockInfo[type].Partition[idx].thr.downlimit = "20%";
                     }
 
                     Ret_byBlock[type][i].dmin = GBV.MathRound2(min_perc);

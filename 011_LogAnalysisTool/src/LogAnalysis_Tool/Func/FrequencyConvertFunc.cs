@@ -218,27 +218,27 @@ namespace LogAnalysis_Tool.Func
             {
                 if (isdump1)
                 {
-                    Console.WriteLine("dump1 : {0}", 30000000 / (2 * frequency) - 26 - (4 * (m_ShortParas[(int)m_ictype].charge1 + m_ShortParas[(int)m_ictype].dump1)));
-                    // Example for _Lego dump1 at 25000: 30000000/50000=600, and 600-26-560=14.
-                    return (30000000 / (2 * frequency)) - 26 - (4 * (m_ShortParas[(int)m_ictype].charge1 + m_ShortParas[(int)m_ictype].dump1));
+                    Console.WriteLine("dump1 : {0}", 30000000 / frequency - 26 - (4 * (m_ShortParas[(int)m_ictype].charge1 + m_ShortParas[(int)m_ictype].dump1)));
+                    // Example for _Lego dump1 at 50000: 30000000/50000=600, and 600-26-560=14.
+                    return (30000000 / frequency) - 26 - (4 * (m_ShortParas[(int)m_ictype].charge1 + m_ShortParas[(int)m_ictype].dump1));
                 }
                 else
                 {
-                    Console.WriteLine("dump2 : {0}", 30000000 / (2 * frequency) - 26 - (4 * (m_ShortParas[(int)m_ictype].charge2 + m_ShortParas[(int)m_ictype].dump2)));
-                    return (30000000 / (2 * frequency)) - 26 - (4 * (m_ShortParas[(int)m_ictype].charge2 + m_ShortParas[(int)m_ictype].dump2));
+                    Console.WriteLine("dump2 : {0}", 30000000 / frequency - 26 - (4 * (m_ShortParas[(int)m_ictype].charge2 + m_ShortParas[(int)m_ictype].dump2)));
+                    return (30000000 / frequency) - 26 - (4 * (m_ShortParas[(int)m_ictype].charge2 + m_ShortParas[(int)m_ictype].dump2));
                 }
             }
             else
             {
                 if (isdump1)
                 {
-                    Console.WriteLine("dump1 : {0}", 32000000 / (2 * frequency) - 30 - (4 * (m_ShortParas[(int)m_ictype].charge1 + m_ShortParas[(int)m_ictype].dump1)));
-                    return (32000000 / (2 * frequency)) - 30 - (4 * (m_ShortParas[(int)m_ictype].charge1 + m_ShortParas[(int)m_ictype].dump1));
+                    Console.WriteLine("dump1 : {0}", 32000000 / frequency - 30 - (4 * (m_ShortParas[(int)m_ictype].charge1 + m_ShortParas[(int)m_ictype].dump1)));
+                    return (32000000 / frequency) - 30 - (4 * (m_ShortParas[(int)m_ictype].charge1 + m_ShortParas[(int)m_ictype].dump1));
                 }
                 else
                 {
-                    Console.WriteLine("dump2 : {0}", 32000000 / (2 * frequency) - 30 - (4 * (m_ShortParas[(int)m_ictype].charge2 + m_ShortParas[(int)m_ictype].dump2)));
-                    return (32000000 / (2 * frequency)) - 30 - (4 * (m_ShortParas[(int)m_ictype].charge2 + m_ShortParas[(int)m_ictype].dump2));
+                    Console.WriteLine("dump2 : {0}", 32000000 / frequency - 30 - (4 * (m_ShortParas[(int)m_ictype].charge2 + m_ShortParas[(int)m_ictype].dump2)));
+                    return (32000000 / frequency) - 30 - (4 * (m_ShortParas[(int)m_ictype].charge2 + m_ShortParas[(int)m_ictype].dump2));
                 }
             }
         }
