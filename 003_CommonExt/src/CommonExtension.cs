@@ -60,7 +60,7 @@ namespace CommonExt
         /// <summary>
         /// Sized to iMaxSupportDev (0x20 = 32) device slots.
         /// </summary>
-        public static USBHID_DATA[] lsMain_USBDevInfo = new USBHID_DATA[0x20];
+        public static USBHID_DATA[] lsMain_USBDevInfo = new USBHID_DATA[iMaxSupportDev];
         public static Mutex _ManualEnumUSB = new Mutex();
         public static enMode _ITSTool_Var = enMode.RDMode;
         public static enLangTable g_Lang = enLangTable.LANG_ENGLISH;
