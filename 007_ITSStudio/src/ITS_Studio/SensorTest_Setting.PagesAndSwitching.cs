@@ -484,8 +484,7 @@ namespace ITS_Studio
 
 		private void Cross(MultiSenTest_VAR._SPEC_ _item)
 		{
-			MultiSenTest_VAR._SPEC_ _item2 = _item;
-			enPaintTestPattern _NowPattern = (enPaintTestPattern)Enum.Parse(typeof(enPaintTestPattern), _item2.Name);
+			enPaintTestPattern _NowPattern = (enPaintTestPattern)Enum.Parse(typeof(enPaintTestPattern), _item.Name);
 			DataGridView _dgv_ = this.DataGridViewArr[_NowPattern];
 			if (_item.ShowType == enSPECShowType.ComboBox)
 			{
@@ -533,7 +532,7 @@ namespace ITS_Studio
 			List<string> Type_now = new List<string>();
 			// Cross specs must carry a drawing setting whose name contains "LineSetting"; its
 			// default value holds the lines, separated by ';'.
-			string strFormatLine = _item2.lsDrawingSpec.Find((MultiSenTest_VAR.LineTestSetting x) => { return x.Name.Contains("LineSetting"); }).strDefaultValue;
+			string strFormatLine = _item.lsDrawingSpec.Find((MultiSenTest_VAR.LineTestSetting x) => { return x.Name.Contains("LineSetting"); }).strDefaultValue;
 			Type_now.Clear();
 			Type_now = strFormatLine.Split(new char[]
 			{
@@ -563,7 +562,7 @@ namespace ITS_Studio
 			this.PaintingTreeView.SelectedNode = this.PaintingTreeView.Nodes[0];
 			// Selecting the first tree node and resetting the pattern happens on every cross spec.
 			this.PatternReset(false, enPaintTestPattern.Paint_PaintCross);
-			foreach (MultiSenTest_VAR.LineTestSetting lineTestSetting in _item2.lsDrawingSpec)
+			foreach (MultiSenTest_VAR.LineTestSetting lineTestSetting in _item.lsDrawingSpec)
 			{
 				if (lineTestSetting.Visible != enSPECVisible.None)
 				{

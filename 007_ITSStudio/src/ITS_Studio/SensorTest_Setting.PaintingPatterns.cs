@@ -23,15 +23,12 @@ namespace ITS_Studio
         /// </summary>
         private void FreeDrawing(MultiSenTest_VAR._SPEC_ _item)
         {
-            MultiSenTest_VAR._SPEC_ spec;
-
-            spec = _item;
 #region
 
             enPaintTestPattern TestSetting;
-            // spec.Name must be the exact name of an enPaintTestPattern member, or Enum.Parse
+            // _item.Name must be the exact name of an enPaintTestPattern member, or Enum.Parse
             // throws. The parsed value is the key into DataGridViewArr and picks the tab title.
-            TestSetting = (enPaintTestPattern)Enum.Parse(typeof(enPaintTestPattern), spec.Name);
+            TestSetting = (enPaintTestPattern)Enum.Parse(typeof(enPaintTestPattern), _item.Name);
             // Each pattern has one grid. Adding it to a tab page moves it away from any page it
             // was on before.
             var SourceDataGridView = DataGridViewArr[TestSetting];
@@ -94,14 +91,14 @@ namespace ITS_Studio
                 }
             }
 
-            // The reset always uses FreeDrawing, whatever pattern was parsed from spec.Name.
+            // The reset always uses FreeDrawing, whatever pattern was parsed from _item.Name.
             PatternReset(false, enPaintTestPattern.Paint_FreeDrawing);
 
 #endregion
 
 #region add subitem into TabPage DataGridView
 
-            foreach (MultiSenTest_VAR.LineTestSetting item in spec.lsDrawingSpec)
+            foreach (MultiSenTest_VAR.LineTestSetting item in _item.lsDrawingSpec)
             {
                 // Items marked enSPECVisible.INVISIBLE get no row in the grid.
                 if (item.Visible == enSPECVisible.INVISIBLE)
@@ -145,14 +142,11 @@ namespace ITS_Studio
             // testPattern is read here but is not used later in this method.
             var testPattern= ((ITS_Studio.UI_GBV.mDev[m_iSelectedDev] as CtrlILIDevice).LocalVariable.PaintTool_Var.g_NowTestPattern);
 
-            MultiSenTest_VAR._SPEC_ spec;
-
-            spec = _item;
 
 #region
 
             enPaintTestPattern TestSetting;
-            TestSetting = (enPaintTestPattern)Enum.Parse(typeof(enPaintTestPattern), spec.Name);
+            TestSetting = (enPaintTestPattern)Enum.Parse(typeof(enPaintTestPattern), _item.Name);
             var SourceDataGridView = DataGridViewArr[TestSetting];
             if (_item.ShowType == enSPECShowType.Combo)
             {
@@ -213,7 +207,7 @@ namespace ITS_Studio
             // Only the first item whose name contains "LineSetting" is used. If no item matches,
             // Find returns null and reading strDefaultValue throws. The value is a ';'-separated
             // list of records, each a ','-separated list of fields.
-            string strLinebuf=spec.lsDrawingSpec.Find(x => x.Name.Contains("LineSetting")).strDefaultValue;
+            string strLinebuf=_item.lsDrawingSpec.Find(x => x.Name.Contains("LineSetting")).strDefaultValue;
             List<string> Linebuf = new List<string>();
             Linebuf.Clear();
             Linebuf = strLinebuf.Split(';').ToList();
@@ -247,7 +241,7 @@ namespace ITS_Studio
 
 #region add subitem into TabPage DataGridView
 
-            foreach (MultiSenTest_VAR.LineTestSetting item in spec.lsDrawingSpec)
+            foreach (MultiSenTest_VAR.LineTestSetting item in _item.lsDrawingSpec)
             {
                 if (item.Visible == enSPECVisible.INVISIBLE)
                     continue;
@@ -299,13 +293,10 @@ namespace ITS_Studio
         {
             var testPattern= ((ITS_Studio.UI_GBV.mDev[m_iSelectedDev] as CtrlILIDevice).LocalVariable.PaintTool_Var.g_NowTestPattern);
 
-            MultiSenTest_VAR._SPEC_ spec;
-
-            spec = _item;
 #region
 
             enPaintTestPattern TestSetting;
-            TestSetting = (enPaintTestPattern)Enum.Parse(typeof(enPaintTestPattern), spec.Name);
+            TestSetting = (enPaintTestPattern)Enum.Parse(typeof(enPaintTestPattern), _item.Name);
             var SourceDataGridView = DataGridViewArr[TestSetting];
             if (_item.ShowType == enSPECShowType.Combo)
             {
@@ -336,14 +327,14 @@ namespace ITS_Studio
             }
 
 
-            // The reset always uses FingerDetection, whatever pattern was parsed from spec.Name.
+            // The reset always uses FingerDetection, whatever pattern was parsed from _item.Name.
             PatternReset(false, enPaintTestPattern.Paint_FingerDetection);
 
 #endregion
 
 #region add subitem into TabPage DataGridView
 
-            foreach (MultiSenTest_VAR.LineTestSetting item in spec.lsDrawingSpec)
+            foreach (MultiSenTest_VAR.LineTestSetting item in _item.lsDrawingSpec)
             {
                 if (item.Visible == enSPECVisible.INVISIBLE)
                     continue;
@@ -380,14 +371,11 @@ namespace ITS_Studio
         {
             var testPattern= ((ITS_Studio.UI_GBV.mDev[m_iSelectedDev] as CtrlILIDevice).LocalVariable.PaintTool_Var.g_NowTestPattern);
 
-            MultiSenTest_VAR._SPEC_ spec;
-
-            spec = _item;
 
 #region
 
             enPaintTestPattern TestSetting;
-            TestSetting = (enPaintTestPattern)Enum.Parse(typeof(enPaintTestPattern), spec.Name);
+            TestSetting = (enPaintTestPattern)Enum.Parse(typeof(enPaintTestPattern), _item.Name);
             var SourceDataGridView = DataGridViewArr[TestSetting];
             if (_item.ShowType == enSPECShowType.Combo)
             {
@@ -438,14 +426,14 @@ namespace ITS_Studio
                 }
             }
 
-            // The reset uses TrajectoryOfRight, not the pattern parsed from spec.Name.
+            // The reset uses TrajectoryOfRight, not the pattern parsed from _item.Name.
             PatternReset(false, enPaintTestPattern.TrajectoryOfRight);
 
 #endregion
 
 #region add subitem into TabPage DataGridView
 
-            foreach (MultiSenTest_VAR.LineTestSetting item in spec.lsDrawingSpec)
+            foreach (MultiSenTest_VAR.LineTestSetting item in _item.lsDrawingSpec)
             {
                 if (item.Visible == enSPECVisible.INVISIBLE)
                     continue;
@@ -482,14 +470,11 @@ namespace ITS_Studio
         {
             var testPattern= ((ITS_Studio.UI_GBV.mDev[m_iSelectedDev] as CtrlILIDevice).LocalVariable.PaintTool_Var.g_NowTestPattern);
 
-            MultiSenTest_VAR._SPEC_ spec;
-
-            spec = _item;
 
 #region
 
             enPaintTestPattern TestSetting;
-            TestSetting = (enPaintTestPattern)Enum.Parse(typeof(enPaintTestPattern), spec.Name);
+            TestSetting = (enPaintTestPattern)Enum.Parse(typeof(enPaintTestPattern), _item.Name);
             var SourceDataGridView = DataGridViewArr[TestSetting];
             if (_item.ShowType == enSPECShowType.Combo)
             {
@@ -541,14 +526,14 @@ namespace ITS_Studio
                 }
             }
 
-            // The reset uses TrajectoryOfLeft, not the pattern parsed from spec.Name.
+            // The reset uses TrajectoryOfLeft, not the pattern parsed from _item.Name.
             PatternReset(false, enPaintTestPattern.TrajectoryOfLeft);
 
 #endregion
 
 #region add subitem into TabPage DataGridView
 
-            foreach (MultiSenTest_VAR.LineTestSetting item in spec.lsDrawingSpec)
+            foreach (MultiSenTest_VAR.LineTestSetting item in _item.lsDrawingSpec)
             {
                 if (item.Visible == enSPECVisible.INVISIBLE)
                     continue;
