@@ -514,32 +514,32 @@ namespace FuncMethodCmd.CommandFlow
 
         /// <summary>
         /// Adds and removes handlers with a compare-and-swap loop, so concurrent subscribers never
-        /// lose each other's changes. The loop repeats until dy still holds the delegate the new
+        /// lose each other's changes. The loop repeats until transformPositionHandlers still holds the delegate the new
         /// combination was built from.
         /// </summary>
         public event CommonExt.TransformPos_delegate TransformPosition
         {
             add
             {
-                CommonExt.TransformPos_delegate tmp_event = dy;
+                CommonExt.TransformPos_delegate tmp_event = transformPositionHandlers;
                 CommonExt.TransformPos_delegate cmp_event;
                 do
                 {
                     cmp_event = tmp_event;
                     CommonExt.TransformPos_delegate new_event = (CommonExt.TransformPos_delegate)Delegate.Combine(cmp_event, value);
-                    tmp_event = Interlocked.CompareExchange(ref dy, new_event, cmp_event);
+                    tmp_event = Interlocked.CompareExchange(ref transformPositionHandlers, new_event, cmp_event);
                 }
                 while ((object)tmp_event != cmp_event);
             }
             remove
             {
-                CommonExt.TransformPos_delegate tmp_event = dy;
+                CommonExt.TransformPos_delegate tmp_event = transformPositionHandlers;
                 CommonExt.TransformPos_delegate cmp_event;
                 do
                 {
                     cmp_event = tmp_event;
                     CommonExt.TransformPos_delegate new_event = (CommonExt.TransformPos_delegate)Delegate.Remove(cmp_event, value);
-                    tmp_event = Interlocked.CompareExchange(ref dy, new_event, cmp_event);
+                    tmp_event = Interlocked.CompareExchange(ref transformPositionHandlers, new_event, cmp_event);
                 }
                 while ((object)tmp_event != cmp_event);
             }
@@ -649,9 +649,9 @@ namespace FuncMethodCmd.CommandFlow
                         //In system and maximum coordinate mapping
                         if (CommonExt.StaticVar.NowExecuteTool == CommonExt.enToolName.Maximum_Coordinate_Mapping)
                         {
-                            // The dy delegate must be subscribed while in this tool, or the call
+                            // The transformPositionHandlers delegate must be subscribed while in this tool, or the call
                             // throws NullReferenceException.
-                            Point _tmp = dy(new Point(_report.touch.finger[i].x, _report.touch.finger[i].y));
+                            Point _tmp = transformPositionHandlers(new Point(_report.touch.finger[i].x, _report.touch.finger[i].y));
 
                             _SwitchFinger[_PaintIdx][_fid] = new CommonExt.MultiPaintTool_VAR.FingerStatus(true, _Touch, _tmp.X, _tmp.Y, _report.touch.finger[i].width, _report.touch.finger[i].height, _report.touch.finger[i].pressure);
                         }

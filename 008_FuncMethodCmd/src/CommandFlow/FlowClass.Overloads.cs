@@ -5,7 +5,7 @@ namespace FuncMethodCmd.CommandFlow
         /// <summary>
         /// Handlers of the TransformPosition event.
         /// </summary>
-        private CommonExt.TransformPos_delegate dy;
+        private CommonExt.TransformPos_delegate transformPositionHandlers;
 
         /// <summary>
         /// Polls the busy flag until the TP reports free; false on an I2C NACK or when the tries
