@@ -1,4 +1,4 @@
-// Example for 006_ExcelExportDLL: runs ExcelFormatTool.DllEntryMain on each CSV given (by default
+// Example for ExcelExportDLL: runs ExcelFormatTool.DllEntryMain on each CSV given (by default
 // the CSVs copied beside this program) and prints the sheets of the workbook it writes.
 using System;
 using System.IO;

@@ -1,5 +1,5 @@
 // Stand-in for the enums of the Excel COM interop (Microsoft.Office.Interop.Excel) that
-// 006_ExcelExportDLL uses; values as in Excel's type library.
+// ExcelExportDLL uses; values as in Excel's type library.
 namespace Microsoft.Office.Interop.Excel
 {
     public enum XlFileFormat

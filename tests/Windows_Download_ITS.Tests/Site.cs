@@ -44,7 +44,7 @@ namespace Windows_Download_ITS.Tests
             Zip(Path.Combine(sw, "1.0.12.1/Samples.zip"), "Samples/Sample.ini", "[Sample]");
             Zip(Path.Combine(Server, "SW/02_LogAnalysis_Tool/2.0.1.0/LogAnalysis_Tool_2.0.1.0.zip"), "LogAnalysis_Tool/LogAnalysis_Tool.exe", "tool");
 
-            CopyDir(Path.Combine(Repo, "013_WindowsDownloadITS/bin", Config, "net48"), Update);
+            CopyDir(Path.Combine(Repo, "Windows_Download_ITS/bin", Config, "net48"), Update);
             CopyDir(Path.Combine(Repo, "tests/Windows_Download_ITS.Tests/FormDriver/bin", Config, "net48"), Update);
             File.WriteAllText(Path.Combine(Its, "Windows_Studio_ITS.exe"), "old ITS");
             Directory.CreateDirectory(Path.Combine(Update, "MDbg"));

@@ -1,6 +1,6 @@
 #!/bin/sh
-# Call_ITS example, after `dotnet build 002_CallITS/Call_ITS.csproj`:
-#   002_CallITS/example/run.sh [Test_Sequence] [SensorID] [FirmwareID] [EDID bytes 8-11, hex]
+# Call_ITS example, after `dotnet build Call_ITS/Call_ITS.csproj`:
+#   Call_ITS/example/run.sh [Test_Sequence] [SensorID] [FirmwareID] [EDID bytes 8-11, hex]
 # Lays out in a new temp folder what Call_ITS reads and writes, under the names it builds with '\'
 # (an ordinary file-name character under Mono): app/ (the program), work/ (its working folder) with
 # "work\IDPinSetting.ini", the main tool "ITS\ITS_Main.sh" (Process.Start runs ITS/ITS_Main.sh:

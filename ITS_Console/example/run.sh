@@ -1,6 +1,6 @@
 #!/bin/sh
-# ITS_Console example, after `dotnet build 010_ITSConsole/ITS_Console.csproj`:
-#   010_ITSConsole/example/run.sh [ITS_Console arguments ...]
+# ITS_Console example, after `dotnet build ITS_Console/ITS_Console.csproj`:
+#   ITS_Console/example/run.sh [ITS_Console arguments ...]
 # Lays out in a new temp folder the program and what it reads, under the names it builds with '\'
 # (an ordinary file-name character under Mono): "Config\History.ini", "Config\ChargeCurve.xml",
 # IDPinSetting.ini, the sensor-test profile "Profile\Sensor_ID_1.ini", the hex files, and the

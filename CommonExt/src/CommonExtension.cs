@@ -7,7 +7,7 @@ namespace CommonExt
     using System.Threading;
     using System.Windows.Forms;
 
-    // Built from 011_LogAnalysisTool/src/CommonExt/CommonExtension.cs: the shared state of the
+    // Built from LogAnalysis_Tool/src/CommonExt/CommonExtension.cs: the shared state of the
     // device tools. INI and enum helpers come from ThirdPartyTools instead of the LogAnalysis
     // library, so CommonExt depends on nothing of LogAnalysis. VersionInfo and Log_Ctrl stand in
     // AboutITS.cs.
