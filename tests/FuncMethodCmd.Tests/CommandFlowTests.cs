@@ -8,33 +8,6 @@ namespace FuncMethodCmd.Tests
 {
     public class CommandFlowTests
     {
-        private static GBV NewDevice(out NotStaticVar LocalVariable)
-        {
-            LocalVariable = new NotStaticVar();
-            return new GBV(0, new CyveNex.HID_API(), ref LocalVariable);
-        }
-
-        /// <summary>
-        /// The touch-controller stand-in (touchdev.ini: V6 on HID) with the V6 method set and HID
-        /// flow, as FuncMethodCmdTests opens it.
-        /// </summary>
-        private static GBV.GlobeClass OpenV6Device(out NotStaticVar var)
-        {
-            StaticVar.m_VID_Filter.Clear();
-            StaticVar.m_VID_Filter.Add(0x222A);
-            StaticVar.iNowDeviceCnts = CyveNex.Static_HID.EnumDevice(0);
-            CyveNex.Static_HID.SyncMaiDevInfoBuff(CyveNex.DevSyncStatus.ADD_NEW);
-            var = new NotStaticVar();
-            CyveNex.HID_API hid = new CyveNex.HID_API();
-            GBV gbv = new GBV(0, hid, ref var);
-            GBV.GlobeClass g = gbv.Globe_Multi;
-            g.m_ScriptCore._DecodeMethod = new CyveNex.DecodeMethod_V6(ref var);
-            g.m_ScriptCore.AssignDECODE_Func();
-            g.m_Method_CMD = new FuncMethod_V6(g.m_ScriptCore, StaticVar.lsMain_USBDevInfo[0].stuDeviceType, ref var);
-            g.m_Flow = new CommandFlow.FlowClass_V6_HID(0, hid, ref g.m_Method_CMD);
-            return g;
-        }
-
         /// <summary>
         /// A one-die V6 panel of 10 x 10 channels whose mutual frame holds 3000 on the given lines
         /// (first index) and 0 elsewhere; the scan range is the whole panel.
@@ -55,7 +28,7 @@ namespace FuncMethodCmd.Tests
         public void AutoScan_RefusesRunsShorterThanTheMinimum_AndKeepsALongRun()
         {
             NotStaticVar var;
-            GBV gbv = NewDevice(out var);
+            GBV gbv = FuncMethodCmdTests.NewDevice(out var);
             AutoScanCh scan = new AutoScanCh(0, ref gbv);
             byte[] range = { 0, 9, 0, 9 };
             byte[] ret = new byte[4];
@@ -83,7 +56,7 @@ namespace FuncMethodCmd.Tests
         public void AutoScan_TypicalLevel_IsTheAverageOfTheGroupAfterARise()
         {
             NotStaticVar var;
-            GBV gbv = NewDevice(out var);
+            GBV gbv = FuncMethodCmdTests.NewDevice(out var);
             AutoScanCh scan = new AutoScanCh(0, ref gbv);
             // Line medians 1000, then six lines at 3000, then 1000 again: the group of 3000 ends at
             // the drop.
@@ -101,7 +74,7 @@ namespace FuncMethodCmd.Tests
         public void SlaveIdMask_HasOneBitPerSlave()
         {
             NotStaticVar var;
-            GBV gbv = NewDevice(out var);
+            GBV gbv = FuncMethodCmdTests.NewDevice(out var);
             var flow = gbv.Globe_Multi.m_Flow;
             Assert.Equal(1, flow.Transform_ALL_SLAVE_ID(1));
             Assert.Equal(3, flow.Transform_ALL_SLAVE_ID(2));
@@ -112,7 +85,7 @@ namespace FuncMethodCmd.Tests
         public void TuningWrite_LastBlockShorterThanThePacket_IsPaddedAndSent()
         {
             NotStaticVar var;
-            GBV.GlobeClass g = OpenV6Device(out var);
+            GBV.GlobeClass g = FuncMethodCmdTests.OpenV6Device(out var, out _);
             Assert.Equal(1, StaticVar.iNowDeviceCnts);
             g.m_Flow.g_OpenReadMonitor();
             try

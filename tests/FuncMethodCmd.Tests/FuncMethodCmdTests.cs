@@ -23,7 +23,7 @@ namespace FuncMethodCmd.Tests
         /// <summary>
         /// The per-device objects as the studio and console build them.
         /// </summary>
-        private static GBV NewDevice(out NotStaticVar LocalVariable)
+        internal static GBV NewDevice(out NotStaticVar LocalVariable)
         {
             LocalVariable = new NotStaticVar();
             return new GBV(0, new CyveNex.HID_API(), ref LocalVariable);
@@ -33,7 +33,7 @@ namespace FuncMethodCmd.Tests
         /// The touch-controller stand-in (touchdev.ini: V6, 40 x 24 channels), found as the tools
         /// find it, with the V6 method set, HID flow and device main as the console assigns them.
         /// </summary>
-        private static GBV.GlobeClass OpenV6Device(out NotStaticVar var, out GBV gbv)
+        internal static GBV.GlobeClass OpenV6Device(out NotStaticVar var, out GBV gbv)
         {
             StaticVar.m_VID_Filter.Clear();
             StaticVar.m_VID_Filter.Add(0x222A);

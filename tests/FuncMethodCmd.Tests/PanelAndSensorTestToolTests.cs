@@ -23,12 +23,6 @@ namespace FuncMethodCmd.Tests
         /// <summary>
         /// The per-device objects as the studio and console build them.
         /// </summary>
-        private static GBV NewDevice(out NotStaticVar LocalVariable)
-        {
-            LocalVariable = new NotStaticVar();
-            return new GBV(0, new CyveNex.HID_API(), ref LocalVariable);
-        }
-
         private static string HexLine(int address, int type, params byte[] data)
         {
             int sum = data.Length + (address >> 8) + (address & 0xFF) + type + data.Sum(x => x);
@@ -40,7 +34,7 @@ namespace FuncMethodCmd.Tests
         public void IntelHex_ExtendedSegmentAddress_PutsTheDataAtSegmentTimes16()
         {
             NotStaticVar var;
-            GBV gbv = NewDevice(out var);
+            GBV gbv = FuncMethodCmdTests.NewDevice(out var);
             FirmwareUpgrade upgrade = new FirmwareUpgrade(0, gbv.Globe_Multi.m_Flow);
             string err = "";
             Assert.True(upgrade.DecodeFile_API_forMerage2Hex("", Data("fw_v6.hex"), ref err), err);
@@ -83,7 +77,7 @@ namespace FuncMethodCmd.Tests
         public void NoiseFrequencyReport_WithThreeSections_SplitsEachSectionToTheNext()
         {
             NotStaticVar var;
-            GBV gbv = NewDevice(out var);
+            GBV gbv = FuncMethodCmdTests.NewDevice(out var);
             var flow = gbv.Globe_Multi.m_Flow;
             string path = TempFile(".csv");
             try
@@ -112,7 +106,7 @@ namespace FuncMethodCmd.Tests
         public void PanelTestPattern_SavedWithFractionalPoints_ReadsBack()
         {
             NotStaticVar var;
-            GBV gbv = NewDevice(out var);
+            GBV gbv = FuncMethodCmdTests.NewDevice(out var);
             PanelTestTool tool = new PanelTestTool(0, gbv.Globe_Multi.m_Flow);
             string path = TempFile(".xml");
             try
@@ -148,7 +142,7 @@ namespace FuncMethodCmd.Tests
         public void PanelTestMutualPoints_WithNewIndentation_EndWhereTheyStart()
         {
             NotStaticVar var;
-            GBV gbv = NewDevice(out var);
+            GBV gbv = FuncMethodCmdTests.NewDevice(out var);
             // 101 x 101 controller units over a 100 x 100 mm panel with a 10 mm border: 10 units
             // of border, 80 of active area.
             PanelTestTool tool = new PanelTestTool(0, gbv.Globe_Multi.m_Flow)

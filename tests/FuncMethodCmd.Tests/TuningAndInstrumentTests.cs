@@ -18,12 +18,6 @@ namespace FuncMethodCmd.Tests
         /// <summary>
         /// The per-device objects as the studio and console build them.
         /// </summary>
-        private static GBV NewDevice(out NotStaticVar LocalVariable)
-        {
-            LocalVariable = new NotStaticVar();
-            return new GBV(0, new CyveNex.HID_API(), ref LocalVariable);
-        }
-
         /// <summary>
         /// The function generator with its query pair, as GetDeviceInfo sends *IDN?.
         /// </summary>
@@ -72,7 +66,7 @@ namespace FuncMethodCmd.Tests
         public void TuningRecords_OfTheSecondPage_CarryItsSegment()
         {
             NotStaticVar var;
-            GBV gbv = NewDevice(out var);
+            GBV gbv = FuncMethodCmdTests.NewDevice(out var);
             var flow = gbv.Globe_Multi.m_Flow;
 
             StringBuilder v3 = new StringBuilder();
@@ -95,7 +89,7 @@ namespace FuncMethodCmd.Tests
         public void TuningTemplate_WithAShortVersionRead_IsNotFound()
         {
             NotStaticVar var;
-            GBV gbv = NewDevice(out var);
+            GBV gbv = FuncMethodCmdTests.NewDevice(out var);
             var.Var_Multi.DevPanelInfo.MCU = "ILI2901";
             // A version query that gave two bytes only.
             var.Var_Multi.DevPanelInfo.TuningVersion = new List<byte> { 1, 2 };
