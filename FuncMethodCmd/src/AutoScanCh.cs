@@ -379,13 +379,10 @@ namespace FuncMethodCmd
             ch_ret[2] = temp_start;
             ch_ret[3] = temp_end;
             // Failure when no channel was marked or no run of at least m_InSpecCount channels was kept.
-            if (!Find_group || Chcount < m_InSpecCount)
+            if (Chcount < m_InSpecCount || (!Find_group && temp_start == 0 && temp_end == 0))
             {
-                if (Chcount < m_InSpecCount || (temp_start == 0 && temp_end == 0))
-                {
-                    strErrorMSG = string.Format("[ERROR] Scan Rx info: The number of consecutive channels doesn't exceed {0}\n", m_InSpecCount);
-                    return false;
-                }
+                strErrorMSG = string.Format("[ERROR] Scan Rx info: The number of consecutive channels doesn't exceed {0}\n", m_InSpecCount);
+                return false;
             }
             strErrorMSG = "";
             return true;
@@ -420,7 +417,6 @@ namespace FuncMethodCmd
             }
             // Marks are indexed by Rx channel number, so Rx_End must be below 1024.
             int[] tmp_Ondie = new int[1024];
-            bool Find_group = false;
             int Numcount = 0;
             int Count_thr = m_InSpecCount;
             ushort TX_Start = 0;
@@ -477,7 +473,6 @@ namespace FuncMethodCmd
                             if (Numcount == Count_thr)
                             {
                                 tmp_Ondie[j] = 1;
-                                Find_group = true;
                             }
                         }
                     }
@@ -528,13 +523,10 @@ namespace FuncMethodCmd
             } while (num != 0);
             ch_ret[0] = (byte)TX_Start;
             ch_ret[1] = (byte)TX_End;
-            if (!Find_group || TX_End == 0)
+            if (TX_End == 0)
             {
-                if (TX_End == 0)
-                {
-                    strErrorMSG = string.Format("[ERROR] Scanning TX info: The number of consecutive channels does not exceed {0}\n", m_InSpecCount);
-                    return false;
-                }
+                strErrorMSG = string.Format("[ERROR] Scanning TX info: The number of consecutive channels does not exceed {0}\n", m_InSpecCount);
+                return false;
             }
 
             strErrorMSG = "";
