@@ -289,17 +289,13 @@ namespace FuncMethodCmd
                             List<double> tmp_lstFilterData = lstFilterData.Where(x => x != -999).ToList();
                             if (tmp_lstFilterData.Count > 0)
                             {
-                                // The trim removes dStDevP_StartIndex values from each end before
-                                // the deviation is taken. For example, 20 values with a start
-                                // index of 2 keep indices 2 to 17, which is 16 values. If fewer
-                                // than twice the start index remain, no values are trimmed.
-                                lstFilterData = tmp_lstFilterData.Count >= 2 * (int)(double)m_Panel_LocalVar.PanelTestTool_Var.SettingVar.dStDevP_StartIndex ? tmp_lstFilterData.GetRange((int)(double)m_Panel_LocalVar.PanelTestTool_Var.SettingVar.dStDevP_StartIndex, tmp_lstFilterData.Count - 2 * (int)(double)m_Panel_LocalVar.PanelTestTool_Var.SettingVar.dStDevP_StartIndex) : tmp_lstFilterData;
+                                lstFilterData = TrimForStdDevP(tmp_lstFilterData);
                                 StDevPFilterData = CalculateStdDevP(lstFilterData);
                             }
                         }
                         if (lstBorderData.Count > 0)
                         {
-                            lstBorderData = lstBorderData.Count >= 2 * (int)(double)m_Panel_LocalVar.PanelTestTool_Var.SettingVar.dStDevP_StartIndex ? lstBorderData.GetRange((int)(double)m_Panel_LocalVar.PanelTestTool_Var.SettingVar.dStDevP_StartIndex, lstBorderData.Count - 2 * (int)(double)m_Panel_LocalVar.PanelTestTool_Var.SettingVar.dStDevP_StartIndex) : lstBorderData;
+                            lstBorderData = TrimForStdDevP(lstBorderData);
                             StDevPBorderData = CalculateStdDevP(lstBorderData);
                         }
                         // StDevPValue is overwritten on every line pattern, so after the loop it
@@ -499,13 +495,13 @@ namespace FuncMethodCmd
                 {
                     foreach (var item in tmp_BoarderData)
                         lstDataSet_Border.Add(item.PrecisionMax_mm);
-                    StDevPBorderData = CalculateStdDevP(lstDataSet_Border.Count >= 2 * (int)(double)m_Panel_LocalVar.PanelTestTool_Var.SettingVar.dStDevP_StartIndex ? lstDataSet_Border.GetRange((int)(double)m_Panel_LocalVar.PanelTestTool_Var.SettingVar.dStDevP_StartIndex, lstDataSet_Border.Count - 2 * (int)(double)m_Panel_LocalVar.PanelTestTool_Var.SettingVar.dStDevP_StartIndex) : lstDataSet_Border);
+                    StDevPBorderData = CalculateStdDevP(TrimForStdDevP(lstDataSet_Border));
                 }
                 if (tmp_FilterData.Count != 0)
                 {
                     foreach (var item2 in tmp_FilterData)
                         lstDataSet_Filter.Add(item2.PrecisionMax_mm);
-                    StDevPFilterData = CalculateStdDevP(lstDataSet_Filter.Count >= 2 * (int)(double)m_Panel_LocalVar.PanelTestTool_Var.SettingVar.dStDevP_StartIndex ? lstDataSet_Filter.GetRange((int)(double)m_Panel_LocalVar.PanelTestTool_Var.SettingVar.dStDevP_StartIndex, lstDataSet_Filter.Count - 2 * (int)(double)m_Panel_LocalVar.PanelTestTool_Var.SettingVar.dStDevP_StartIndex) : lstDataSet_Filter);
+                    StDevPFilterData = CalculateStdDevP(TrimForStdDevP(lstDataSet_Filter));
                 }
                 // For dots, StDevPValue ends as the non-border deviation, which replaces the value
                 // left by any line pattern.

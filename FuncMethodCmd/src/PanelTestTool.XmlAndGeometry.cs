@@ -704,6 +704,18 @@ namespace FuncMethodCmd
         }
 
         /// <summary>
+        /// The values left after dStDevP_StartIndex values are trimmed from each end, before the
+        /// deviation is taken. For example, 20 values with a start index of 2 keep indices 2 to
+        /// 17, which is 16 values. If fewer than twice the start index remain, no values are
+        /// trimmed.
+        /// </summary>
+        private List<double> TrimForStdDevP(List<double> lsInput)
+        {
+            int iStart = (int)(double)m_Panel_LocalVar.PanelTestTool_Var.SettingVar.dStDevP_StartIndex;
+            return lsInput.Count >= 2 * iStart ? lsInput.GetRange(iStart, lsInput.Count - 2 * iStart) : lsInput;
+        }
+
+        /// <summary>
         /// Population standard deviation: it divides by N, not N-1. Example: {2,4,4,4,5,5,7,9} has
         /// mean 5, squared deviations summing to 32, and a result of sqrt(32/8) = 2. An empty list
         /// returns -1, which callers must treat as "no data", since a real result is never
