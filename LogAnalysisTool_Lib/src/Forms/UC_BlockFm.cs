@@ -51,7 +51,6 @@ namespace LogAnalysisTool_Lib.Forms
             this.ShowDialog();
             if (m_wait_next == status._STANDBY)
                 m_wait_next = status._CANCEL;
-            while (m_wait_next == status._STANDBY) ;
 
             if (m_wait_next == status._OK)
             {

@@ -49,11 +49,6 @@ namespace LogAnalysis_Tool.Forms
             if (m_wait_next == status._STANDBY)
                 m_wait_next = status._CANCEL;
 
-            //wait for next
-            do
-            {
-            } while (m_wait_next == status._STANDBY);
-
             // The parent is notified only after SET succeeds. Cancel closes the dialog without any
             // message.
             if (m_wait_next == status._OK)
