@@ -22,28 +22,12 @@ namespace LogAnalysis.Tests
     [Collection("WinForms")]
     public class AnalysisFuncTests
     {
-        static T Get<T>(object obj, string name)
-        {
-            return (T)obj.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(obj);
-        }
-
-        static object Call(object obj, string name, params object[] args)
-        {
-            return obj.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(obj, args);
-        }
-
-        /// <summary>Runs the Log Statistics analysis as StatisticsTabTests does.</summary>
-        static MainForm Analyse(string golden = null)
-        {
-            return (MainForm)typeof(StatisticsTabTests).GetMethod("Analyse", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new object[] { true, golden });
-        }
-
         [Fact]
         public void BlockEditor_ClosedByItsTitleBar_ReturnsAsCancel()
         {
-            using (MainForm main = Analyse())
+            using (MainForm main = StatisticsTabTests.Analyse(true))
             {
-                BlockSettingFm block = Get<BlockSettingFm>(main.AnalysisFm, "m_BlockSettingFm");
+                BlockSettingFm block = StatisticsTabTests.Get<BlockSettingFm>(main.AnalysisFm, "m_BlockSettingFm");
                 block.m_GV_RowIdx = 4;
                 UC_BlockFm editor = null;
                 // The dialog is closed as the title bar's close button does, with no SET or Cancel.
@@ -55,28 +39,13 @@ namespace LogAnalysis.Tests
                     if (editor != null)
                         editor.Close();
                 };
-                // Should ShowForm spin after the dialog is gone, this ends the spin, so the test
-                // fails instead of hanging.
-                bool spun = false;
-                System.Threading.Thread watchdog = new System.Threading.Thread(() =>
-                {
-                    System.Threading.Thread.Sleep(10000);
-                    FieldInfo wait = typeof(UC_BlockFm).GetField("m_wait_next", BindingFlags.Instance | BindingFlags.NonPublic);
-                    if (editor != null && wait.GetValue(editor).ToString() == "_STANDBY")
-                    {
-                        spun = true;
-                        wait.SetValue(editor, Enum.Parse(wait.FieldType, "_CANCEL"));
-                    }
-                });
-                watchdog.IsBackground = true;
                 close.Start();
-                watchdog.Start();
-                Call(block, "btn_modify_Click", null, EventArgs.Empty);
+                StatisticsTabTests.Call(block, "btn_modify_Click", null, EventArgs.Empty);
                 close.Stop();
                 close.Dispose();
 
                 Assert.NotNull(editor);
-                Assert.False(spun);
+                Assert.Equal("_CANCEL", typeof(UC_BlockFm).GetField("m_wait_next", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(editor).ToString());
                 main.Close();
             }
         }
@@ -84,7 +53,7 @@ namespace LogAnalysis.Tests
         [Fact]
         public void GoldenChart_ToolTipOfTheFirstPoint_ShowsThatPoint()
         {
-            using (MainForm main = Analyse("0,1000,-1,1;0,1000,-1,1;0,1000,-1,1;0,1000,-1,1;0,1000,-1,1;0,1000,-1,1;"))
+            using (MainForm main = StatisticsTabTests.Analyse(true, "0,1000,-1,1;0,1000,-1,1;0,1000,-1,1;0,1000,-1,1;0,1000,-1,1;0,1000,-1,1;"))
             {
                 StatisticsFm st = main.AnalysisFm;
                 GoldenComparisonFm golden = new GoldenComparisonFm(st.m_st, st.m_st.m_Bkfunc, false);
@@ -96,7 +65,7 @@ namespace LogAnalysis.Tests
                 hit.Series = series;
                 hit.PointIndex = 0;
                 ToolTipEventArgs tip = new ToolTipEventArgs(0, 0, "", hit);
-                Call(golden, "chart_NodePoint_GetToolTipText", golden, tip);
+                StatisticsTabTests.Call(golden, "chart_NodePoint_GetToolTipText", golden, tip);
                 Assert.Equal("location:0; value:1100.0", tip.Text);
                 golden.Dispose();
                 main.Close();
@@ -106,7 +75,7 @@ namespace LogAnalysis.Tests
         [Fact]
         public void ChargeCurveSuggestion_WithoutAValidLog_IsZero()
         {
-            using (MainForm main = Analyse())
+            using (MainForm main = StatisticsTabTests.Analyse(true))
             {
                 StatisticsFunc st = main.AnalysisFm.m_st;
                 Assert.NotEmpty(st.m_chargecurve_db);
@@ -120,14 +89,14 @@ namespace LogAnalysis.Tests
         [Fact]
         public void MarginVote_KeepsTheFileWithFewestVotes()
         {
-            using (MainForm main = Analyse())
+            using (MainForm main = StatisticsTabTests.Analyse(true))
             {
                 GetMarginFilesFunc margin = new GetMarginFilesFunc(main.AnalysisFm.m_st);
                 List<string> ret = new List<string>();
                 Dictionary<string, int> votes = new Dictionary<string, int> { { "Log_1.csv", 3 }, { "Log_2.csv", 2 }, { "Log_3.csv", 1 } };
                 Dictionary<string, double> values = new Dictionary<string, double> { { "Log_1.csv", 30 }, { "Log_2.csv", 20 }, { "Log_3.csv", 10 } };
                 object[] args = { ret, votes, values };
-                Call(margin, "Vote", args);
+                StatisticsTabTests.Call(margin, "Vote", args);
                 Assert.Equal(new[] { "Log_1.csv", "Log_2.csv", "Log_3.csv" }, (List<string>)args[0]);
                 main.Close();
             }

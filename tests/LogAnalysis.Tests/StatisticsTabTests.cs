@@ -24,12 +24,12 @@ namespace LogAnalysis.Tests
     {
         static readonly string DataDir = Path.Combine(Path.GetDirectoryName(typeof(StatisticsTabTests).Assembly.Location), "Data");
 
-        static T Get<T>(object obj, string name)
+        internal static T Get<T>(object obj, string name)
         {
             return (T)obj.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(obj);
         }
 
-        static object Call(object obj, string name, params object[] args)
+        internal static object Call(object obj, string name, params object[] args)
         {
             return obj.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(obj, args);
         }
@@ -38,7 +38,7 @@ namespace LogAnalysis.Tests
         /// Lays out a run folder as the tool's own, opens the main window as Program.Main does and
         /// runs the analysis of the log folder with Ctrl+F5 on the Log Statistics tab.
         /// </summary>
-        static MainForm Analyse(bool withLogs, string golden = null)
+        internal static MainForm Analyse(bool withLogs, string golden = null)
         {
             string dir = Path.Combine(Path.GetTempPath(), "las_" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Path.Combine(dir, "Logs"));
