@@ -12,7 +12,7 @@ using Xunit;
 
 public class ClassProtocolTests
 {
-    static int FreePort()
+    internal static int FreePort()
     {
         var l = new TcpListener(IPAddress.Loopback, 0);
         l.Start();

@@ -8,15 +8,6 @@ using Xunit;
 
 public class ClassSocketTests
 {
-    static int FreePort()
-    {
-        var l = new TcpListener(IPAddress.Loopback, 0);
-        l.Start();
-        int port = ((IPEndPoint)l.LocalEndpoint).Port;
-        l.Stop();
-        return port;
-    }
-
     [Fact]
     public void PacketOnClosedSocket_FailureIsReported()
     {
@@ -40,7 +31,7 @@ public class ClassSocketTests
     public void SecondConnectionFromTheSameAddress_IsClosed()
     {
         var server = new ClassSocket { _GetSocketMessage = (s, c) => { } };
-        int port = FreePort();
+        int port = ClassProtocolTests.FreePort();
         var clients = new Dictionary<string, Socket>();
         server.StartSocket(IPAddress.Loopback, port, clients);
 
