@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using CommonExt;
 using FuncMethodCmd;
+using FuncMethodCmd.Tools.ProcessorTools;
 using Xunit;
 
 namespace FuncMethodCmd.Tests
@@ -20,22 +21,13 @@ namespace FuncMethodCmd.Tests
             return Path.Combine(Path.GetTempPath(), "fmc_" + Guid.NewGuid().ToString("N") + ext);
         }
 
-        /// <summary>
-        /// The per-device objects as the studio and console build them.
-        /// </summary>
-        private static string HexLine(int address, int type, params byte[] data)
-        {
-            int sum = data.Length + (address >> 8) + (address & 0xFF) + type + data.Sum(x => x);
-            return string.Format(":{0:X2}{1:X4}{2:X2}{3}{4:X2}", data.Length, address, type,
-                string.Concat(data.Select(x => x.ToString("X2"))), (-sum) & 0xFF);
-        }
-
         [Fact]
         public void IntelHex_ExtendedSegmentAddress_PutsTheDataAtSegmentTimes16()
         {
             NotStaticVar var;
             GBV gbv = FuncMethodCmdTests.NewDevice(out var);
             FirmwareUpgrade upgrade = new FirmwareUpgrade(0, gbv.Globe_Multi.m_Flow);
+            Hex_Processor hex = new Hex_Processor(gbv.Globe_Multi.m_Flow);
             string err = "";
             Assert.True(upgrade.DecodeFile_API_forMerage2Hex("", Data("fw_v6.hex"), ref err), err);
             var expected = var.VarUpgrade_Multi.CodeBlock.Select(x => new { x.StartAddress, Data = x.OneBlockData }).ToList();
@@ -48,13 +40,13 @@ namespace FuncMethodCmd.Tests
                 List<string> lines = File.ReadAllLines(Data("fw_v6.hex")).ToList();
                 int at = lines.FindIndex(x => x.StartsWith(":10300000"));
                 Assert.NotEqual(-1, at);
-                lines.Insert(at, HexLine(0, 0x02, 0x02, 0x80));
+                lines.Insert(at, hex.GenerateHexFormat(0, 0x02, new byte[] { 0x02, 0x80 }).TrimEnd());
                 lines[at + 1] = ":10" + "0800" + lines[at + 1].Substring(7, lines[at + 1].Length - 9);
                 lines[at + 2] = ":10" + "0810" + lines[at + 2].Substring(7, lines[at + 2].Length - 9);
                 for (int i = at + 1; i <= at + 2; i++)
                 {
                     byte[] data = Enumerable.Range(0, 16).Select(k => Convert.ToByte(lines[i].Substring(9 + 2 * k, 2), 16)).ToArray();
-                    lines[i] = HexLine(Convert.ToInt32(lines[i].Substring(3, 4), 16), 0, data);
+                    lines[i] = hex.GenerateHexFormat(Convert.ToUInt32(lines[i].Substring(3, 4), 16), 0, data).TrimEnd();
                 }
                 File.WriteAllLines(path, lines);
 

@@ -16,9 +16,6 @@ namespace FuncMethodCmd.Tests
     public class TuningAndInstrumentTests
     {
         /// <summary>
-        /// The per-device objects as the studio and console build them.
-        /// </summary>
-        /// <summary>
         /// The function generator with its query pair, as GetDeviceInfo sends *IDN?.
         /// </summary>
         private class FuncGen : TEK_AFG3XXX
