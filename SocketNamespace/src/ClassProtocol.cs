@@ -84,7 +84,8 @@ namespace SocketNamespace
             int packetIndex = 0;
             if (_type == PacketType.File)
             {
-                packet = new byte[length + 6];
+                packet = CreatePacket(PacketType.Cmd, _cmd, length, data);
+                packet[0] = (byte)_type;
             }
             else if (_type == PacketType.Cmd)
             {

@@ -39,6 +39,13 @@ public class ClassProtocolTests
     }
 
     [Fact]
+    public void FilePacket_CarriesTypeCommandLengthAndData()
+    {
+        byte[] pkt = new ClassProtocol().CreatePacket(PacketType.File, ProtocolCmd.FileACK, 2, new byte[] { 7, 9 });
+        Assert.Equal(new byte[] { (byte)PacketType.File, (byte)ProtocolCmd.FileACK, 2, 0, 0, 0, 7, 9 }, pkt);
+    }
+
+    [Fact]
     public void ServerAndClientExchangeMessageCommandAndFiles()
     {
         string root = Path.Combine(Path.GetTempPath(), "socktest_" + Guid.NewGuid().ToString("N"));
