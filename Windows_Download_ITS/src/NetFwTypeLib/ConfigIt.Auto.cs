@@ -104,6 +104,7 @@ public interface INetFwPolicy
 
 [System.Runtime.InteropServices.ComImportAttribute()]
 [System.Runtime.InteropServices.GuidAttribute("98325047-C671-4174-8D81-DEFCD3F03186")]
+[System.Runtime.InteropServices.InterfaceTypeAttribute(System.Runtime.InteropServices.ComInterfaceType.InterfaceIsIDispatch)]
 public interface INetFwPolicy2
 {
   [System.Runtime.CompilerServices.IndexerName("FirewallEnabled")]
@@ -131,6 +132,7 @@ public interface INetFwProfile
 
 [System.Runtime.InteropServices.ComImportAttribute()]
 [System.Runtime.InteropServices.GuidAttribute("AF230D27-BABA-4E42-ACED-F524F22CFCE2")]
+[System.Runtime.InteropServices.InterfaceTypeAttribute(System.Runtime.InteropServices.ComInterfaceType.InterfaceIsIDispatch)]
 public interface INetFwRule
 {	
 	string Name {[System.Runtime.InteropServices.DispIdAttribute(1)][return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.BStr)] get;[System.Runtime.InteropServices.DispIdAttribute(1)][param:System.Runtime.InteropServices.In, System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.BStr)] set; }
@@ -150,6 +152,7 @@ public interface INetFwRule
 
 [System.Runtime.InteropServices.ComImportAttribute()]
 [System.Runtime.InteropServices.GuidAttribute("9C4C6277-5027-441E-AFAE-CA1F542DA009")]
+[System.Runtime.InteropServices.InterfaceTypeAttribute(System.Runtime.InteropServices.ComInterfaceType.InterfaceIsIDispatch)]
 public interface INetFwRules : System.Collections.IEnumerable
 {
 	[System.Runtime.InteropServices.DispIdAttribute(2)]
