@@ -220,9 +220,9 @@ namespace CyveNex
 
             V6_CDC_MODE_Define.CDC_Type_Mutual operationName = V6_CDC_MODE_Define.CDC_Type_Mutual.Mutual_Key;
 
-            // Nothing is read from the buffer unless the name parses to a CDC_Type_Mutual member.
-            // An unknown name returns false.
-            bool isCheckCDCNameSuccess = Enum.TryParse(strCDC_Name, out operationName);
+            // Nothing is read from the buffer unless the name parses to a CDC_Type_Mutual member,
+            // ignoring case, as the format was upper-cased above. An unknown name returns false.
+            bool isCheckCDCNameSuccess = Enum.TryParse(strCDC_Name, true, out operationName);
             if (!isCheckCDCNameSuccess)
                 return false;
 

@@ -30,6 +30,27 @@ namespace CyveNex.Tests
         }
 
         /// <summary>
+        /// A V6 key read in the format the flows build (CDC_TYPE and CDC_NAME by enum name)
+        /// fills MutualKey and the key short values, though the format is upper-cased first.
+        /// </summary>
+        [Fact]
+        public void V6MutualKeyFrameIsDecodedByItsModeName()
+        {
+            NotStaticVar lv = new NotStaticVar();
+            lv.Var_Multi.DevPanelInfo = new Panel_Info();
+            lv.Var_Multi.DevPanelInfo.iKeyAmounts = 2;
+            lv.VarCDCTool_Multi.MutualKey = new int[2];
+
+            byte[] frame = { 0, 0, 0, 0, 0, 0, 0x34, 0x12, 0x05, 0x00, 0x07, 0x00 };
+            string format = "0x00,0x05;" + string.Format(DecodeFormat.CDC_KeyRawData.Format, 11, enCDC_DecodeType.MUTUAL_KEY, V6_CDC_MODE_Define.CDC_Type_Mutual.Mutual_Key);
+
+            Assert.True(new DecodeMethod_V6(ref lv).Decode_CDC_KeyRawData(0, frame, format));
+            Assert.Equal(new[] { 0x1234, 5 }, lv.VarCDCTool_Multi.MutualKey);
+            Assert.Equal(new[] { 0x1234, 5 }, lv.VarCDCTool_Multi.Dic_ShortValue[SHORT_NAME.X_SLK].ListArray);
+            Assert.Equal(new[] { 7 }, lv.VarCDCTool_Multi.Dic_ShortValue[SHORT_NAME.Y_SLK].ListArray);
+        }
+
+        /// <summary>
         /// A V3 new-open read whose cuts hold more samples than the panel has cells fills the
         /// grid once and stops, without writing past its last row.
         /// </summary>
