@@ -87,7 +87,7 @@ namespace CyveNex
                     // nothing.
                     case CMD_Type.Read:
                         KeyValuePair<CMD_Type, object> _CMDPair = strData[iIndex];
-                        QUERY_RES_FORMAT queryStuct = (QUERY_RES_FORMAT)(_CMDPair.Value);
+                        QUERY_RES_FORMAT queryStuct = _CMDPair.Value is QUERY_RES_FORMAT ? (QUERY_RES_FORMAT)(_CMDPair.Value) : default(QUERY_RES_FORMAT);
                         if (strData[iIndex].Key == CMD_Type.LongPkt)
                         {
                             Query_FeaturePkt(strData_Text);

@@ -82,6 +82,21 @@ namespace CyveNex.Tests
         }
 
         [Fact]
+        public void ScriptReadFollowedByAnotherStepIsSkipped()
+        {
+            // A Read whose next entry is neither LongPkt nor InterruptIn does nothing; the next
+            // entry runs as its own step.
+            List<KeyValuePair<CMD_Type, object>> script = new List<KeyValuePair<CMD_Type, object>>
+            {
+                new KeyValuePair<CMD_Type, object>(CMD_Type.Read, "0x03,0xA3,0x01,0x10,0x20"),
+                new KeyValuePair<CMD_Type, object>(CMD_Type.Sleep, 1),
+            };
+
+            Assert.True(m_Core.RunScript(ref script));
+            Assert.Empty(script);
+        }
+
+        [Fact]
         public void ScriptReadsAMutualCdcFrameFromTheDevice()
         {
             m_Local.Var_Multi.DevPanelInfo = new Panel_Info();
