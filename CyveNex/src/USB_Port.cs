@@ -173,7 +173,7 @@ namespace CyveNex
 
                     if (nodeConnectionInformation.DeviceIsHub)  //If the Node is an USB-Hub
                     {
-                        // The external hub is reached through its driver key name returned by the
+                        // The external hub is reached through its device name returned by the
                         // parent hub, and its ports are walked recursively with the extended
                         // chain.
                         String Next_HubPath = GetExternalHubPath(nodeConnectionInformation.DevicePath, (int)nodeConnectionInformation.ConnectionIndex);
@@ -477,16 +477,16 @@ namespace CyveNex
                 return null;
 
             // ConnectionIndex is both the input port number and part of the returned data, so it
-            // must be set before the call.
+            // must be set before the call. USB_NODE_CONNECTION_NAME has the same layout as this
+            // struct, whose DriverKeyName field receives the name.
             CommonExt.USB_NODE_CONNECTION_DRIVERKEY_NAME driverKeyName = new CommonExt.USB_NODE_CONNECTION_DRIVERKEY_NAME();
             driverKeyName.ConnectionIndex = ConnectionIndex;
 
             int nBytesReturned;
-            Boolean bSuccess = DefineFunc.DeviceIoControl(Device_GetExtHubPath, (Int32)DefineFunc.IOCTL_NUMBER.IOCTL_USB_GET_NODE_CONNECTION_DRIVERKEY_NAME, ref driverKeyName, Marshal.SizeOf(driverKeyName), ref driverKeyName, Marshal.SizeOf(driverKeyName), out nBytesReturned, IntPtr.Zero);
+            Boolean bSuccess = DefineFunc.DeviceIoControl(Device_GetExtHubPath, (Int32)DefineFunc.IOCTL_NUMBER.IOCTL_USB_GET_NODE_CONNECTION_NAME, ref driverKeyName, Marshal.SizeOf(driverKeyName), ref driverKeyName, Marshal.SizeOf(driverKeyName), out nBytesReturned, IntPtr.Zero);
             DefineFunc.CloseHandle(Device_GetExtHubPath);
 
-            // The driver key name returned here is used directly as the external hub's device
-            // path.
+            // The name of the hub on that port is its device path, opened under "\\.\".
             return bSuccess == true ? driverKeyName.DriverKeyName : null;
         }
         #endregion
