@@ -1127,7 +1127,7 @@ namespace FuncMethodCmd
                             {
                                 LocalVariable.VarCDCTool_Multi.PenData_Max[enPenCDC._X][I] = LocalVariable._PlayBar_VAR.PlayBar_Frame[Frame_Idx].Record_PenData[enPenCDC._X][I];
                             }
-                            else if (LocalVariable._PlayBar_VAR.PlayBar_Frame[Frame_Idx].Record_PenData[enPenCDC._X][I] < LocalVariable.VarCDCTool_Multi.PenData_Min[enPenCDC._X][I])
+                            if (LocalVariable._PlayBar_VAR.PlayBar_Frame[Frame_Idx].Record_PenData[enPenCDC._X][I] < LocalVariable.VarCDCTool_Multi.PenData_Min[enPenCDC._X][I])
                             {
                                 LocalVariable.VarCDCTool_Multi.PenData_Min[enPenCDC._X][I] = LocalVariable._PlayBar_VAR.PlayBar_Frame[Frame_Idx].Record_PenData[enPenCDC._X][I];
                             }

@@ -225,6 +225,29 @@ namespace FuncMethodCmd.Tests
         }
 
         [Fact]
+        public void PenPlayback_OldFormat_FirstFrameAfterAResetSetsMaxAndMin()
+        {
+            NotStaticVar var;
+            GBV gbv = NewDevice(out var);
+            var.VarCDCTool_Multi.CDC_Data_Style = enCDCSMStyle.Pen;
+            var.Var_Multi.DevPanelInfo.SupportPenType = Pen_CDC_Format.enPenType.WGP;
+            var.VarCDCTool_Multi.Orig_PenData[enPenCDC._X] = new List<short> { 0 };
+            var._PlayBar_VAR.PlayBar_Frame.Add(new _PlayBar_Frame_New { Record_PenData = new Dictionary<enPenCDC, List<short>> { { enPenCDC._X, new List<short> { 500 } } } });
+            StaticVar.IsPlayback_Mode = true;
+            try
+            {
+                // The lists are reset to the extremes, so the one value is both the max and the min.
+                new CDCTool(0, gbv.Globe_Multi.m_Flow).MaxMinAnalysis(0);
+            }
+            finally
+            {
+                StaticVar.IsPlayback_Mode = false;
+            }
+            Assert.Equal(new short[] { 500 }, var.VarCDCTool_Multi.PenData_Max[enPenCDC._X]);
+            Assert.Equal(new short[] { 500 }, var.VarCDCTool_Multi.PenData_Min[enPenCDC._X]);
+        }
+
+        [Fact]
         public void SensorTest_IcVerify_JudgesTheDeviceAgainstTheProfile()
         {
             // The tools find Config\ChargeCurve.xml beside themselves, so the sensor test runs in
