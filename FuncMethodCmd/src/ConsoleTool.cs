@@ -109,8 +109,8 @@ namespace FuncMethodCmd
 
         public void ConsoleTool_Stop()
         {
-            // Test mode and engineer mode are switched off only under Ver_2; other protocols do
-            // nothing on stop.
+            // Test mode and engineer mode are switched off only under Ver_2; under every
+            // protocol the interrupt listener that start began is stopped.
             if (m_FlowClass.LocalVariable.Var_Multi.ProtocolType == enPROTOCOL.Ver_2)
             {
                 // Test mode is turned off before engineer mode, with a 200 value passed to the
@@ -118,6 +118,8 @@ namespace FuncMethodCmd
                 m_FlowClass.SetTestMode(Command._SWITCH.Dis, 200);
                 m_FlowClass.SetEngineerMode(Command._SWITCH.Dis);
             }
+            m_FlowClass.Stop_ListenInterrupt_API();
+            m_FlowClass.LocalVariable._Console_VAR.bRunningStatus = false;
         }
 
 

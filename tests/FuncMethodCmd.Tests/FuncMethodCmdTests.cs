@@ -130,6 +130,19 @@ namespace FuncMethodCmd.Tests
         }
 
         [Fact]
+        public void ConsoleTool_Stop_EndsTheListeningThatStartBegan()
+        {
+            NotStaticVar var;
+            GBV gbv = NewDevice(out var);
+            ConsoleTool tool = new ConsoleTool(0, gbv.Globe_Multi.m_Flow);
+            tool.ConsoleTool_Start();
+            Assert.True(var._Console_VAR.bRunningStatus);
+            tool.ConsoleTool_Stop();
+            Assert.False(var.VarThread_Multi.m_bThreadListening);
+            Assert.False(var._Console_VAR.bRunningStatus);
+        }
+
+        [Fact]
         public void OpenTestJudgement_MarksTheFailedNodesOfAFrame()
         {
             NotStaticVar var = new NotStaticVar();
