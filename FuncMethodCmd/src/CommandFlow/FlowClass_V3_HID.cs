@@ -28,7 +28,7 @@ namespace FuncMethodCmd.CommandFlow
             if (!vbCheckFWFormat(ref strmessage))//判斷dll是否含有standard mode的mcu flow
                 return false;
 
-            FW_MODE downloadMode = FW_MODE.UNKNOW_MODE;
+            FW_MODE downloadMode = FW_MODE.BL_MODE;
             // If the device is already in the wanted mode, the method returns before taking the
             // USB enumeration mutex.
             if (CheckDevMode(downloadMode))
