@@ -1607,8 +1607,9 @@ namespace FuncMethodCmd.Tools
                 return bRet;
             }
             int _wait_time = 20;//*100ms
-            if (!m_GBV_globe.m_Flow.PollingBusy(_wait_time, 100, false) && !m_GBV_globe.m_Method_CMD.SetTestMode(Command._SWITCH.Dis))
+            if (!m_GBV_globe.m_Flow.PollingBusy(_wait_time, 100, false))
             {
+                m_GBV_globe.m_Method_CMD.SetTestMode(Command._SWITCH.Dis);
                 return bRet;
             }
             if (!Write_MPResult_Rawdata_V3(listSettingByte))
