@@ -381,12 +381,13 @@ namespace FuncMethodCmd
                 return;
             }
             #region ("!@#$ Change ui pattern")
-            // Every progress value other than 0, including mid-test percentages, sends ST_Close.
+            // Progress 0 (Begin) shows the white image and 100 (End) sends ST_Close; mid-test
+            // percentages leave the image as it is.
             if (progress == 0)
             {//after start short test
                 LocalVariable.Var_Multi.MultiDev_SendMSG(StaticVar.MainFormHandle, enWM_MSG.WM_MAC_UI_CONTROL, (IntPtr)enMacUiCtrlType.WHITE_IMG, IntPtr.Zero);
             }
-            else
+            else if (progress == (int)eProgress.End)
             {//after short test done
                 LocalVariable.Var_Multi.MultiDev_SendMSG(StaticVar.MainFormHandle, enWM_MSG.WM_MAC_UI_CONTROL, (IntPtr)enMacUiCtrlType.ST_Close, IntPtr.Zero);
             }
