@@ -467,7 +467,7 @@ namespace ITS_Studio
                     int iXChannel = Convert.ToInt32(UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.GetMainSetValue(group, enPanel_Info.XChannel.ToString()));
                     int iYChannel = Convert.ToInt32(UI_GBV.mDev[m_iSelectedDev].m_GBV._SensorTestTool_.GetMainSetValue(group, enPanel_Info.YChannel.ToString()));
                     string ChSpec = "";
-                    if(!m_LATool.Write_TestItem_Spec_toProfile(UI_GBV.mDev[m_iSelectedDev].LocalVariable.VarSenTest_Multi.strProfileAbsolutePath, iXChannel, iYChannel, ref ChSpec))
+                    if(!m_LATool.Write_TestItem_Spec_toProfile(strPath, iXChannel, iYChannel, ref ChSpec))
                     {
                         if (StaticVar.g_Lang == enLangTable.LANG_TRADITIONAL_CHINESE || StaticVar.g_Lang == enLangTable.LANG_SIMPLIFIED_CHINESE)
                         {
