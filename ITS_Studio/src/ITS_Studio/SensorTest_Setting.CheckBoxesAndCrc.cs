@@ -254,12 +254,12 @@ namespace ITS_Studio
                         // Setting Checked raises CheckedChanged again; the handler is detached
                         // first so unchecking the other box does not re-enter this method and undo
                         // the change just made.
-                        chk_FW_CheckOnly.CheckedChanged -= new EventHandler(chkbox_CheckedChanged);
-                        chk_FW_CheckOnly.Checked = false;
-                        chk_FW_CheckOnly.CheckedChanged += new EventHandler(chkbox_CheckedChanged);
+                        chk_Force_Upgrade.CheckedChanged -= new EventHandler(chkbox_CheckedChanged);
+                        chk_Force_Upgrade.Checked = false;
+                        chk_Force_Upgrade.CheckedChanged += new EventHandler(chkbox_CheckedChanged);
 
                         //Update the setting to parameter item
-                        int idx_Firm = dtLoc.FindIndex(x => x.Name == INI_Name_FW_Verify.FW_Upgrade.ToString());
+                        int idx_Firm = dtLoc.FindIndex(x => x.Name == INI_Name_FW_Verify.Force_Upgrade.ToString());
 
                         var locData = dtLoc[idx_Firm];
                         locData.bTestEn = false;
@@ -269,14 +269,14 @@ namespace ITS_Studio
 
                     // The reverse rule: ticking upgrade clears the check-only box and the CHK_Only
                     // parameter flag.
-                    if (strKeyWord == INI_Name_FW_Verify.FW_Upgrade.ToString() && chk_Force_Upgrade.Checked)
+                    if (strKeyWord == INI_Name_FW_Verify.Force_Upgrade.ToString() && chk_Force_Upgrade.Checked)
                     {
 
                         // Same detach-set-reattach order as above, so the programmatic uncheck is
                         // not handled as a user click.
-                        chk_Force_Upgrade.CheckedChanged -= new EventHandler(chkbox_CheckedChanged);
-                        chk_Force_Upgrade.Checked = false;
-                        chk_Force_Upgrade.CheckedChanged += new EventHandler(chkbox_CheckedChanged);
+                        chk_FW_CheckOnly.CheckedChanged -= new EventHandler(chkbox_CheckedChanged);
+                        chk_FW_CheckOnly.Checked = false;
+                        chk_FW_CheckOnly.CheckedChanged += new EventHandler(chkbox_CheckedChanged);
 
                         //Update the setting to parameter item
                         int idx_Firm = dtLoc.FindIndex(x => x.Name == INI_Name_FW_Verify.FW_CheckOnly.ToString());
