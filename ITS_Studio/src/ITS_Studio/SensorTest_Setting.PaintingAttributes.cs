@@ -138,16 +138,17 @@ namespace ITS_Studio
                 int point_Y = isDown ? ls.EndPoint.Y : ls.StartPoint.Y;
                 Point pt = new Point(point_X, point_Y);
                 // Maximum is derived from the current endpoints. Example: start (0,0), end
-                // (100,100), corner (0,100) gives about 70.71. Value is assigned after this, so
-                // iDistance must not exceed that limit.
-                nuCrossDistance.Maximum = (decimal)DistanceForPointToABLine(pt, ls.StartPoint, ls.EndPoint);
+                // (100,100), corner (0,100) gives about 70.71. A horizontal or vertical line's
+                // corner lies on the line and gives 0, so the limit is never below the stored
+                // iDistance that Value takes next.
+                nuCrossDistance.Maximum = Math.Max((decimal)DistanceForPointToABLine(pt, ls.StartPoint, ls.EndPoint), ls.iDistance);
                 nuCrossDistance.Minimum = 0;
                 nuCrossDistance.Value = ls.iDistance;
                 nuCrossDistance.ValueChanged += LineValueChange;
 
                 // Distance as a whole percent of its maximum. Example: 36 / 70.71 * 100 = 50.91,
-                // shown as 51. Midpoints round away from zero.
-                decimal value_buf = (decimal)ls.iDistance / (decimal)nuCrossDistance.Maximum * 100;
+                // shown as 51. Midpoints round away from zero. A zero maximum shows 0.
+                decimal value_buf = nuCrossDistance.Maximum == 0 ? 0 : (decimal)ls.iDistance / (decimal)nuCrossDistance.Maximum * 100;
                 nuCross_Distance_Percent.Text = Math.Round(value_buf, 0, MidpointRounding.AwayFromZero).ToString();
             }
         }
