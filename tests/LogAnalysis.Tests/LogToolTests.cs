@@ -87,6 +87,36 @@ namespace LogAnalysis.Tests
         }
 
         /// <summary>
+        /// On V3 hardware with background data a block's raw-data limits are measured from Vref:
+        /// the upper one by the maximum threshold, the lower one by the minimum threshold.
+        /// </summary>
+        [Fact]
+        public void ByBlock_V3WithBackground_TakesTheLowerLimitFromTheMinimumThreshold()
+        {
+            bool v3 = GBV.m_is_v3, bk = GBV.m_have_bk;
+            V3_Uniformity_Threshold thr = GBV.m_V3_Uniform_Thr;
+            GBV.m_is_v3 = true;
+            GBV.m_have_bk = true;
+            GBV.m_V3_Uniform_Thr = new V3_Uniformity_Threshold { Vref = 4096, Tolerance = 200 };
+            try
+            {
+                NodeDesc block = new NodeDesc { davg = 5000, _checked = 1 };
+                OneNodeInfo node = new OneNodeInfo { dmax_val = 5100, dmin_val = 4900 };
+                node.thr.max_th = "20%";
+                node.thr.min_th = "10%";
+                StatisticsTabTests.Call(new BlockProcFunc(), "GetMax_Min_thr", 0, Enum_KeyName.Uniformity_RawDataMax, block, new NodeDesc(), node);
+                // 4096 + 1.2 * |5000 - 4096 + 200| and 4096 - 0.9 * |5000 - 4096 - 200|.
+                Assert.Equal(new[] { 5421d, 3462 }, new[] { block.dmax, block.dmin });
+            }
+            finally
+            {
+                GBV.m_is_v3 = v3;
+                GBV.m_have_bk = bk;
+                GBV.m_V3_Uniform_Thr = thr;
+            }
+        }
+
+        /// <summary>
         /// Fewer than the four arguments of the command line are reported, and the tool exits
         /// instead of crashing.
         /// </summary>

@@ -231,7 +231,7 @@ namespace LogAnalysisTool_Lib.Func
                 if (m_is_v3 && m_have_bk) //AA2 hw issue (Spec: Sen_AA2_HW_Issue_Spec_20190417.docx)
                 {
                     double tmp = 0.0;
-                    double bottomer = Convert.ToDouble(max_.Trim().Replace("%", ""));  //convert to double type (remove percentage)
+                    double bottomer = Convert.ToDouble(min_.Trim().Replace("%", ""));  //convert to double type (remove percentage)
                     tmp = ConvertPercentage2Value(bottomer, 1, false);
                     tmp = (Math.Abs(Ret_byBlock.davg - m_V3_Uniform_Thr.Vref - m_V3_Uniform_Thr.Tolerance)) * tmp;
                     dmin = m_V3_Uniform_Thr.Vref - MathRound0(tmp);
