@@ -5,7 +5,7 @@ using System.Data;
 namespace ThirdPartyTools
 {
     /// <summary>
-    /// Only the column headers are copied; the returned table has no rows.
+    /// The column headers and the rows' cell values are copied.
     /// </summary>
     public class DataTable_Interchange
     {
@@ -24,6 +24,15 @@ namespace ThirdPartyTools
                 // be unique.
                 var hederColumn = new DataColumn(column.HeaderText.ToString());
                 dt.Columns.Add(hederColumn);
+            }
+            //Add All the Rows (the grid's new-row placeholder holds no data)
+            foreach (DataGridViewRow row in dgv.Rows)
+            {
+                if (row.IsNewRow) continue;
+                var cellValues = new object[dgv.Columns.Count];
+                foreach (DataGridViewCell cell in row.Cells)
+                    cellValues[cell.ColumnIndex] = cell.Value;
+                dt.Rows.Add(cellValues);
             }
 
             return dt;

@@ -172,6 +172,25 @@ namespace FuncMethodCmd.Tests
             Assert.False(status.IsReportNull[0]);
         }
 
+        /// <summary>
+        /// The sensor test's grid-to-table conversion (ThirdPartyTools) copies the headers and the
+        /// cell values of every row.
+        /// </summary>
+        [Fact]
+        public void GridToTable_CopiesTheHeadersAndTheRows()
+        {
+            using (System.Windows.Forms.DataGridView grid = new System.Windows.Forms.DataGridView())
+            {
+                grid.Columns.Add("name", "Test_Name");
+                grid.Columns.Add("value", "Value");
+                grid.Rows.Add("Short", "10");
+                grid.Rows.Add("Open", "20");
+                DataTable table = new DataTable_Interchange().DataGridView2DataTable(grid);
+                Assert.Equal(new[] { "Test_Name", "Value" }, table.Columns.Cast<DataColumn>().Select(c => c.ColumnName));
+                Assert.Equal(new[] { "Short,10", "Open,20" }, table.Rows.Cast<DataRow>().Select(r => string.Join(",", r.ItemArray)));
+            }
+        }
+
         [Fact]
         public void DeviceInfo_ReadThroughTheV6Flow_FromTheDevice()
         {
