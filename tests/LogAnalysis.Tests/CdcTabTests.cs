@@ -124,6 +124,35 @@ namespace LogAnalysis.Tests
             Assert.Empty(Get<CdcFunc>(none, "m_CdcFunc").m_loginfo_db);
         }
 
+        /// <summary>
+        /// Import with an empty path box warns and clears the tab; the views' radio buttons are
+        /// laid out again, for no log, without an exception on the UI thread.
+        /// </summary>
+        [Fact]
+        public void Import_WithAnEmptyPath_WarnsAndClearsTheViews()
+        {
+            Cdc_StatisticsFm fm = Import(Path.Combine(DataDir, "Cdc"), true, false);
+            fm.text_DataPath.Text = "";
+            Exception thrown = null;
+            System.Threading.ThreadExceptionEventHandler record = (s, e) => thrown = e.Exception;
+            Application.ThreadException += record;
+            Timer ok = new Timer { Interval = 50 };
+            ok.Tick += delegate
+            {
+                foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
+                    ((Button[])box.GetType().GetField("buttons", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(box))[0].PerformClick();
+            };
+            ok.Start();
+            Call(fm, "btn_Import_Click", null, EventArgs.Empty);
+            ok.Stop();
+            ok.Dispose();
+            Application.ThreadException -= record;
+            Assert.Null(thrown);
+            Assert.Empty(fm.listBox_Files.Items);
+            Assert.Empty(Get<Cdc_DistributionFm>(fm, "m_CdcDistributionFm").FLP_Node.Controls);
+            Assert.Empty(Get<Cdc_2DimFm>(fm, "m_Cdc2DimFm").FLP_ShowData.Controls);
+        }
+
         [Fact]
         public void Distribution_ChartsEveryNode_AndDelMarksAFileInvalid()
         {

@@ -529,8 +529,8 @@ namespace LogAnalysis_Tool.Forms
             {
                 RadioButton radio_node = new RadioButton();
                 // Skips None and keeps each flag set in the current log's CDC_Data_Style. This
-                // reads m_loginfo_db[m_db_id], so at least one log must have been classified.
-                if ( cdc_emum.ToString() != CommonExt.enCDCSMStyle.None.ToString() &&  (m_CdcFunc.m_loginfo_db[m_CdcFunc.m_db_id].CDC_Data_Style & cdc_emum) == cdc_emum)
+                // reads m_loginfo_db[m_db_id]; with no log classified no button is laid out.
+                if ( cdc_emum.ToString() != CommonExt.enCDCSMStyle.None.ToString() && m_CdcFunc.m_loginfo_db.Count != 0 && (m_CdcFunc.m_loginfo_db[m_CdcFunc.m_db_id].CDC_Data_Style & cdc_emum) == cdc_emum)
                 {
                     if (cdc_emum == CommonExt.enCDCSMStyle.Mutual || cdc_emum == CommonExt.enCDCSMStyle.Self_X || cdc_emum == CommonExt.enCDCSMStyle.Self_Y)
                     {
