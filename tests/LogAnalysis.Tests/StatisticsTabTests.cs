@@ -299,6 +299,9 @@ namespace LogAnalysis.Tests
                     plot = st.m_OLfunc.m_Ret_Outliers[Enum_KeyName.Uniformity_RawDataMax][0];
                     // Q1 1100, Q3 1200, IQR 100: fences 1100 - 20 and 1200 + 20.
                     Assert.Equal(new[] { 1100d, 1200, 1080, 1220 }, new[] { plot.Q1, plot.Q3, plot.LowerFence, plot.UpperFence });
+                    // An update of the fences alone (the Outliers screen's Set) gives the same.
+                    st.m_OLfunc.Update_Fence(Enum_KeyName.Uniformity_RawDataMax);
+                    Assert.Equal(new[] { 1080d, 1220 }, new[] { plot.LowerFence, plot.UpperFence });
                     // Only Log_1, whose 1000 lies below node 0's lower fence, is dropped; Log_fail's
                     // 4000 is itself the Q3 of the logs left at its node, so it stays inside.
                     Assert.Equal(new[] { "Log_1.csv" }, st.m_AllLogs.Where(l => !l.Value.isValidFile).Select(l => Path.GetFileName(l.Key)).ToArray());

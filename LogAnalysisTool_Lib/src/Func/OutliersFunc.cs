@@ -244,9 +244,9 @@ namespace LogAnalysisTool_Lib.Func
             int Ych = GBV.m_TestItemInfo[type].Ych;
             double k1_final = 0, k2_final = 0;
             int ty, tx;
-            // Fences are always recomputed from the stored Median here, whatever OutlierAlgEnable
-            // is; the stored Q1, Q3 and IRQ are kept but not used for the fences. Edge cells take
-            // k3 as the upper factor and k4 as the lower, interior cells take k1 and k2.
+            // Fences are recomputed as Outliter_Alg builds them: from the stored Q1, Q3 and IRQ
+            // when OutlierAlgEnable is on, from the stored Median otherwise. Edge cells take k3 as
+            // the upper factor and k4 as the lower, interior cells take k1 and k2.
             foreach (KeyValuePair<int, Box_Plot> _Ret_Outliers in m_Ret_Outliers[type])
             {
                 m_Ret_Outliers[type][_Ret_Outliers.Key].IRQ = m_Ret_Outliers[type][_Ret_Outliers.Key].Q3 - m_Ret_Outliers[type][_Ret_Outliers.Key].Q1;
@@ -268,8 +268,16 @@ namespace LogAnalysisTool_Lib.Func
                     k1_final = k1;
                     k2_final = k2;
                 }
-                m_Ret_Outliers[type][_Ret_Outliers.Key].LowerFence = m_Ret_Outliers[type][_Ret_Outliers.Key].Median - GBV.MathRound2(k2_final * m_Ret_Outliers[type][_Ret_Outliers.Key].Median) < 0 ? 0 : m_Ret_Outliers[type][_Ret_Outliers.Key].Median - GBV.MathRound2(k2_final * m_Ret_Outliers[type][_Ret_Outliers.Key].Median);
-                m_Ret_Outliers[type][_Ret_Outliers.Key].UpperFence = m_Ret_Outliers[type][_Ret_Outliers.Key].Median + GBV.MathRound2(k1_final * m_Ret_Outliers[type][_Ret_Outliers.Key].Median);
+                if (GBV.m_OutlierSetting[type].OutlierAlgEnable)
+                {
+                    m_Ret_Outliers[type][_Ret_Outliers.Key].LowerFence = m_Ret_Outliers[type][_Ret_Outliers.Key].Q1 - (k2_final * m_Ret_Outliers[type][_Ret_Outliers.Key].IRQ) < 0 ? 0 : m_Ret_Outliers[type][_Ret_Outliers.Key].Q1 - GBV.MathRound2(k2_final * m_Ret_Outliers[type][_Ret_Outliers.Key].IRQ);
+                    m_Ret_Outliers[type][_Ret_Outliers.Key].UpperFence = m_Ret_Outliers[type][_Ret_Outliers.Key].Q3 + GBV.MathRound2(k1_final * m_Ret_Outliers[type][_Ret_Outliers.Key].IRQ);
+                }
+                else
+                {
+                    m_Ret_Outliers[type][_Ret_Outliers.Key].LowerFence = m_Ret_Outliers[type][_Ret_Outliers.Key].Median - GBV.MathRound2(k2_final * m_Ret_Outliers[type][_Ret_Outliers.Key].Median) < 0 ? 0 : m_Ret_Outliers[type][_Ret_Outliers.Key].Median - GBV.MathRound2(k2_final * m_Ret_Outliers[type][_Ret_Outliers.Key].Median);
+                    m_Ret_Outliers[type][_Ret_Outliers.Key].UpperFence = m_Ret_Outliers[type][_Ret_Outliers.Key].Median + GBV.MathRound2(k1_final * m_Ret_Outliers[type][_Ret_Outliers.Key].Median);
+                }
             }
             return true;
         }
