@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -172,6 +173,30 @@ namespace LogAnalysis.Tests
                 Assert.Contains("Margin files by node (up limit): " + Path.Combine(dir, "Logs", "Log_3.csv"), st.textBox_Content.Text);
                 main.Close();
             }
+        }
+
+        /// <summary>
+        /// The report's short distribution takes a sixth of the largest short value as its bin
+        /// width; below ten (a largest value of 30) the width is kept, not truncated to 0.
+        /// </summary>
+        [Fact]
+        public void ShortDistribution_OfALargestValueUnder60_EndsWithItsBins()
+        {
+            BlockProcFunc bk = new BlockProcFunc();
+            NodeFunc node = new NodeFunc();
+            OutliersFunc ol = new OutliersFunc();
+            TemplateProfile_Proc tp = new TemplateProfile_Proc();
+            StatisticsFunc st = new StatisticsFunc(ref bk, ref node, ref ol, ref tp);
+            st.m_Res_byNode[Enum_KeyName.Short_XSLK] = new Dictionary<int, NodeDesc> { { 0, new NodeDesc { dmax = 30 } } };
+            ReportProcFunc report = new ReportProcFunc(st, bk);
+            System.Threading.Thread run = new System.Threading.Thread(() => Call(report, "Short_Proc", Enum_KeyName.Short_XSLK));
+            run.Start();
+            bool ended = run.Join(1000);
+            if (!ended)
+                run.Abort();
+            Assert.True(ended);
+            List<distribute> bins = Get<Dictionary<Enum_KeyName, List<distribute>>[]>(report, "m_result")[0][Enum_KeyName.Short_XSLK];
+            Assert.Equal("0~5 6~10 11~15 16~20 21~25 26~30 31~1000000", string.Join(" ", bins.Select(b => b.start + "~" + b.end)));
         }
 
         [Fact]

@@ -181,12 +181,14 @@ namespace LogAnalysisTool_Lib.Func
                 else
                 {
                     dis = 6;
-                    // Otherwise the width is dmax/6, truncated to whole tens. For example, dmax
-                    // 250 gives 250/6 = 41, which becomes 40.
+                    // Otherwise the width is dmax/6, truncated to whole tens when it is ten or
+                    // more. For example, dmax 250 gives 250/6 = 41, which becomes 40; dmax 30
+                    // gives 5, which stays 5.
                     result = (int)m_st.m_Res_byNode[type][0].dmax / dis;
                     int rrr = result % 10;
                     int kkk = result / 10;
-                    result = kkk * 10;
+                    if (kkk != 0)
+                        result = kkk * 10;
                 }
 
                 // Adds equal bins until the next one would pass dmax, then a partial bin up to
