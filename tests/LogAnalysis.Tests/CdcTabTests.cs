@@ -136,16 +136,7 @@ namespace LogAnalysis.Tests
             Exception thrown = null;
             System.Threading.ThreadExceptionEventHandler record = (s, e) => thrown = e.Exception;
             Application.ThreadException += record;
-            Timer ok = new Timer { Interval = 50 };
-            ok.Tick += delegate
-            {
-                foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
-                    ((Button[])box.GetType().GetField("buttons", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(box))[0].PerformClick();
-            };
-            ok.Start();
-            Call(fm, "btn_Import_Click", null, EventArgs.Empty);
-            ok.Stop();
-            ok.Dispose();
+            LogToolTests.ClickAnswering(fm, "btn_Import_Click", null);
             Application.ThreadException -= record;
             Assert.Null(thrown);
             Assert.Empty(fm.listBox_Files.Items);

@@ -180,7 +180,7 @@ namespace LogAnalysis.Tests
         /// Clicks a button of the form as a user does, while a timer answers the file dialog it
         /// opens with the given path and confirms the message boxes that follow.
         /// </summary>
-        static void ClickAnswering(Form form, string handler, string path)
+        internal static void ClickAnswering(Form form, string handler, string path)
         {
             Timer timer = new Timer();
             timer.Interval = 50;
