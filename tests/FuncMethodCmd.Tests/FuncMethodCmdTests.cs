@@ -11,6 +11,9 @@ using FuncMethodCmd.V6;
 using ThirdPartyTools;
 using Xunit;
 
+// The test classes share the one device of the process (the stand-in) and StaticVar: one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace FuncMethodCmd.Tests
 {
     public class FuncMethodCmdTests
