@@ -1429,6 +1429,7 @@ namespace LogAnalysisTool_Lib.Func
 
             if (GBV.m_is_v3)
                 type = Enum_KeyName.Short_XDiff;
+            Enum_KeyName tx = type;
 
             // Tx and Rx share one row per bin. Index i is used on both the Tx and Rx lists, which
             // assumes Short_Proc produced the same number of bins for both.
@@ -1458,8 +1459,8 @@ namespace LogAnalysisTool_Lib.Func
                     sh_Report.GetRow(idx).GetCell(3).CellStyle = mReport_Value_Style_Center;
 
 
-                // From here on, type holds the Rx key. Columns 5 and 6 therefore both show the Rx
-                // "with Outlier" values.
+                // From here on, type holds the Rx key until the end of the row, where it is set
+                // back to tx. Columns 5 and 6 therefore both show the Rx "with Outlier" values.
                 type = Enum_KeyName.Short_YSLK;
 
                 if (GBV.m_is_v3)
@@ -1498,6 +1499,7 @@ namespace LogAnalysisTool_Lib.Func
                 else
                     sh_Report.GetRow(idx).GetCell(6).CellStyle = mReport_Value_Style_Center;
                 idx++;
+                type = tx;
             }
         }
         private void Write_Open_Result(int start_row, ISheet sh_Report)
