@@ -199,6 +199,33 @@ namespace LogAnalysis.Tests
             Assert.Equal("0~5 6~10 11~15 16~20 21~25 26~30 31~1000000", string.Join(" ", bins.Select(b => b.start + "~" + b.end)));
         }
 
+        /// <summary>
+        /// Each row of the report's short distribution is labelled by its Tx bin and shows Tx, Rx,
+        /// then the "with Outlier" Tx and Rx proportions.
+        /// </summary>
+        [Fact]
+        public void ShortDistribution_Report_ShowsTxAndRxInEveryRow()
+        {
+            BlockProcFunc bk = new BlockProcFunc();
+            NodeFunc node = new NodeFunc();
+            OutliersFunc ol = new OutliersFunc();
+            TemplateProfile_Proc tp = new TemplateProfile_Proc();
+            StatisticsFunc st = new StatisticsFunc(ref bk, ref node, ref ol, ref tp);
+            st.m_Res_byNode[Enum_KeyName.Short_XSLK] = new Dictionary<int, NodeDesc> { { 0, new NodeDesc { dmax = 5 } } };
+            ReportProcFunc report = new ReportProcFunc(st, bk);
+            Dictionary<Enum_KeyName, List<distribute>>[] res = Get<Dictionary<Enum_KeyName, List<distribute>>[]>(report, "m_result");
+            for (int j = 0; j < 2; j++)
+            {
+                res[j][Enum_KeyName.Short_XSLK] = new List<distribute> { new distribute { start = 0, end = 5, proportion = 1 + j }, new distribute { start = 6, end = 1000000, proportion = 3 + j } };
+                res[j][Enum_KeyName.Short_YSLK] = new List<distribute> { new distribute { start = 0, end = 7, proportion = 5 + j }, new distribute { start = 8, end = 1000000, proportion = 7 + j } };
+            }
+            GBV.m_is_v3 = false;
+            XSSFWorkbook wb = new XSSFWorkbook();
+            NPOI.SS.UserModel.ISheet sh = wb.CreateSheet("Report");
+            Call(report, "Write_Short_Result", 0, sh);
+            Assert.Equal("0 ~ 5 1% 5% 2% 6%|>= 6 3% 7% 4% 8%", string.Join("|", new[] { sh.LastRowNum - 1, sh.LastRowNum }.Select(r => string.Join(" ", new[] { 1, 3, 4, 5, 6 }.Select(c => sh.GetRow(r).GetCell(c).StringCellValue)))));
+        }
+
         [Fact]
         public void Screens_ShowTheAnalysedLogs()
         {

@@ -1460,7 +1460,7 @@ namespace LogAnalysisTool_Lib.Func
 
 
                 // From here on, type holds the Rx key until the end of the row, where it is set
-                // back to tx. Columns 5 and 6 therefore both show the Rx "with Outlier" values.
+                // back to tx. Column 5 reads the Tx "with Outlier" values through tx.
                 type = Enum_KeyName.Short_YSLK;
 
                 if (GBV.m_is_v3)
@@ -1477,10 +1477,10 @@ namespace LogAnalysisTool_Lib.Func
                 else
                     sh_Report.GetRow(idx).GetCell(4).CellStyle = mReport_Value_Style_Center;
 
-                sh_Report.GetRow(idx).CreateCell(5).SetCellValue(m_result[1][type][i].proportion + "%");
-                if (m_result[1][type][i].proportion != 0)
+                sh_Report.GetRow(idx).CreateCell(5).SetCellValue(m_result[1][tx][i].proportion + "%");
+                if (m_result[1][tx][i].proportion != 0)
                 {
-                    if (m_result[1][type][i].end == 1000000)
+                    if (m_result[1][tx][i].end == 1000000)
                         sh_Report.GetRow(idx).GetCell(5).CellStyle = mReport_Value_Style_Red;
                     else
                         sh_Report.GetRow(idx).GetCell(5).CellStyle = mReport_Value_Style_Green;
