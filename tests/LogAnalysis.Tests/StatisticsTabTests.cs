@@ -226,6 +226,30 @@ namespace LogAnalysis.Tests
             Assert.Equal("0 ~ 5 1% 5% 2% 6%|>= 6 3% 7% 4% 8%", string.Join("|", new[] { sh.LastRowNum - 1, sh.LastRowNum }.Select(r => string.Join(" ", new[] { 1, 3, 4, 5, 6 }.Select(c => sh.GetRow(r).GetCell(c).StringCellValue)))));
         }
 
+        /// <summary>
+        /// The report's open distribution ends with an open bin from 101 % of the average up, so a
+        /// sample at 150 % is counted in it.
+        /// </summary>
+        [Fact]
+        public void OpenDistribution_CountsSamplesAbove110PercentInItsTopBin()
+        {
+            BlockProcFunc bk = new BlockProcFunc();
+            NodeFunc node = new NodeFunc();
+            OutliersFunc ol = new OutliersFunc();
+            TemplateProfile_Proc tp = new TemplateProfile_Proc();
+            StatisticsFunc st = new StatisticsFunc(ref bk, ref node, ref ol, ref tp);
+            st.m_Res_byNode[Enum_KeyName.Open_Normal] = new Dictionary<int, NodeDesc> { { 0, new NodeDesc { davg = 100 } } };
+            LogContent log = new LogContent { Pass_BeforeOutlier = true, isValidFile = true };
+            log.RawData_Set = new Dictionary<Enum_KeyName, List<List<double>>> { { Enum_KeyName.Open_Normal, new List<List<double>> { new List<double> { 50, 105, 150 } } } };
+            st.m_AllLogs.Add("Log_1.csv", log);
+            GBV.m_avgtype = AvgType.ByNode;
+            GBV.m_UsedThr = new Threshold { iChannelX = 3, iChannelY = 1, strOpenMinThr = "35%" };
+            ReportProcFunc report = new ReportProcFunc(st, bk);
+            Call(report, "Open_Proc");
+            distribute top = Get<Dictionary<Enum_KeyName, List<distribute>>[]>(report, "m_result")[1][Enum_KeyName.Open_Normal].Last();
+            Assert.Equal("101~1000000: 2", top.start + "~" + top.end + ": " + top.mount);
+        }
+
         [Fact]
         public void Screens_ShowTheAnalysedLogs()
         {

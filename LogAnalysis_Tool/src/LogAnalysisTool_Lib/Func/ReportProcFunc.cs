@@ -347,8 +347,8 @@ namespace LogAnalysisTool_Lib.Func
             // The open threshold is stored as text such as "35%". The "%" is stripped before
             // parsing. short.Parse throws on any other non-numeric text.
             int min = short.Parse(GBV.m_UsedThr.strOpenMinThr.Replace("%", ""));
-            // Bins are <=0, 1~10, 11~20, ..., 101~110 and 111 up. The first bin has start -1000000
-            // and the last has end 1000000, and Write_Open_Result detects both by those values.
+            // Bins are <=0, 1~10, 11~20, ..., 91~100 and 101 up. The first bin has start -1000000
+            // and the last has end 1000000; Write_Open_Result labels them by start -1000000 and 101.
             for (int i = -1; i < 11; i++)
             {
                 for (int j = 0; j < 2; j++)
@@ -359,7 +359,7 @@ namespace LogAnalysisTool_Lib.Func
                     else
                         data.start = i * 10 + 1;
 
-                    if (i == 11)
+                    if (i == 10)
                         data.end = 1000000;
                     else
                         data.end = (i + 1) * 10;
