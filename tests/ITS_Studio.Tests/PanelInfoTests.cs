@@ -18,9 +18,10 @@ namespace ITS_Studio.Tests
         {
             string dir = Site.NewRunFolder();
             string profile = dir + "Profile.ini";
-            // A 6 x 5 profile as the studio saves it: no line settings of the slash patterns.
+            // A 6 x 5 profile as the studio saves it: no line settings of the slash patterns but
+            // Slash's old five-field one.
             string text = File.ReadAllText(profile);
-            File.WriteAllText(profile, text.Remove(text.IndexOf("[Slash]")));
+            File.WriteAllText(profile, text.Remove(text.IndexOf("[Slash]")) + "[Slash]\r\nLineSetting=0,10,15,15,Translate\r\n");
             ITS_Tool main = Site.StartMainWindow(profile);
             SensorTest_Setting fm = null;
             Site.Answering(() => { fm = main.LoadSensorTestSetting(); fm.Show(); Application.DoEvents(); });

@@ -490,15 +490,14 @@ namespace ITS_Studio
                         //------------------
                         // Get Old setting "0, (10), 15, 15, Translate"
                         string strTmp02 = iniTool.IniReadValue(patterns.ToString(), "LineSetting", "");
-                        // A pattern the profile has no line setting for gets none. Each
-                        // ';'-separated line of an old setting has at least six comma fields,
-                        // because field 5 is read.
+                        // A pattern the profile has no line setting for gets none. The last
+                        // comma field of each ';'-separated line of an old setting is read.
                         if (strTmp02 == "")
                             break;
                         var arrayTmp02 = strTmp02.Split(';');
                         string[] paramTmp02 = new string[arrayTmp02.Count()];
                         for (int line = 0; line < arrayTmp02.Count(); line++)
-                            paramTmp02[line] = arrayTmp02[line].Split(',')[5];
+                            paramTmp02[line] = arrayTmp02[line].Split(',').Last();
 
                         //------------------
                         // Set default value                        
