@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using CommonExt;
 using ITS_Studio.AllForms;
@@ -248,6 +249,13 @@ namespace ITS_Studio.Tests
             info.Clear();
             Site.Click(fm, "btn_CaptureFW_CRC");
             Assert.Contains("Device Block_0 : 0x0000", info.Text);
+            // A V3 device with a verify code more than the hex has blocks: that block is NULL.
+            var multi = UI_GBV.mDev[0].LocalVariable.Var_Multi;
+            int blocks = UI_GBV.mDev[0].m_GBV.Globe_Multi.m_Flow.LocalVariable.VarUpgrade_Multi.CodeBlock.Count;
+            multi.ProtocolType = enPROTOCOL.V3;
+            multi.DevPanelInfo.VerifyCode = Enumerable.Repeat("0", blocks + 1).ToList();
+            typeof(SensorTest_Setting).GetMethod("CompareICandHex_CRC", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(fm, new object[] { true, false, "2901", false });
+            Assert.Contains("Hex Block_" + blocks + " : NULL", info.Text);
 
             Site.Click(fm, "ToolStripMenuItem_SaveProfile");
             Assert.Equal("fw_07000002.hex", Key(profile, "FW_Verify", "Path"));

@@ -424,7 +424,7 @@ namespace ITS_Studio
                     {
                         UInt32 block_Data = 0;
                         //Hex bytes to target
-                        if (((CtrlILIDevice_Base)UI_GBV.mDev[m_iSelectedDev]).LocalVariable.Var_Multi.ProtocolType == enPROTOCOL.V3)
+                        if (((CtrlILIDevice_Base)UI_GBV.mDev[m_iSelectedDev]).LocalVariable.Var_Multi.ProtocolType == enPROTOCOL.V3 && j < codeblock.Count)
                         {
                             //Support tuning checksum
                             if (j == 0)
