@@ -243,7 +243,8 @@ namespace CommonExt
         /// <summary>
         /// In console mode _para is (MsgType, text) or, for BarEmployee, (MsgType, BarEmployee,
         /// int). In window mode it is (hWnd, enWM_MSG, IntPtr wParam, IntPtr-or-string lParam);
-        /// with fewer than four entries nothing is posted.
+        /// with fewer than four entries nothing is posted. A string lParam is sent, not posted:
+        /// its marshaled text lives only while the call lasts.
         /// </summary>
         public void MultiDev_PostMSG(bool bIsConsoleMode, params object[] _para)
         {
@@ -274,7 +275,7 @@ namespace CommonExt
             }
             else if (tmp1.Equals(typeof(string)))
             {
-                PostMessage((IntPtr)_para[0], (enWM_MSG)_para[1], (IntPtr)_para[2], (string)_para[3]);
+                SendMessage((IntPtr)_para[0], (enWM_MSG)_para[1], (IntPtr)_para[2], (string)_para[3]);
             }
         }
 

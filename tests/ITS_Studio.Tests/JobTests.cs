@@ -36,6 +36,32 @@ namespace ITS_Studio.Tests
             Assert.Equal(24, UI_GBV.mDev[0].LocalVariable.Var_Multi.DevPanelInfo.iAA_Y);
         }
 
+        class TextWindow : Form
+        {
+            public string Got;
+            protected override void WndProc(ref Message m)
+            {
+                if (m.Msg == (int)enWM_MSG.WM_I2CError)
+                    Got = System.Runtime.InteropServices.Marshal.PtrToStringUni(m.LParam);
+                base.WndProc(ref m);
+            }
+        }
+
+        [Fact]
+        public void WindowModeMessage_WithATextLParam_ReachesTheWindowWhole()
+        {
+            TextWindow w = new TextWindow();
+            w.Show();
+            new MultiCommon_VAR().MultiDev_PostMSG(false, w.Handle, enWM_MSG.WM_I2CError, IntPtr.Zero, string.Format("I2C Error on device {0} !!", 0));
+            // The program goes on allocating before the window reads the text.
+            GC.Collect();
+            for (int i = 0; i < 200000; i++)
+                new string('x', 20).GetHashCode();
+            Site.WaitFor(() => w.Got != null, 5);
+            w.Dispose();
+            Assert.Equal("I2C Error on device 0 !!", w.Got);
+        }
+
         [Fact]
         public void FunctionGenerator_FixedOutput_Sweep_Pause_Stop()
         {
