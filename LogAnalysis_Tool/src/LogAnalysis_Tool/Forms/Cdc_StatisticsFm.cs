@@ -257,18 +257,23 @@ namespace LogAnalysis_Tool.Forms
         private bool ReadFile_and_ParseData(string filename)
         {
             // Tasks call this concurrently, so the insert and Buffer_Init run one at a time under
-            // mLock.
+            // mLock, and so do the parse's look-ups of m_AllLogs, which another task's insert may
+            // be growing.
+            CdcLogContent log = new CdcLogContent();
             lock(mLock)
             {
-                m_CdcFunc.m_AllLogs.Add(filename, new CdcLogContent());
+                m_CdcFunc.m_AllLogs.Add(filename, log);
                 m_CdcFunc.m_AllLogs[filename].m_idx = m_CdcFunc.Buffer_Init();
             }
             
             // A missing file returns here, before its name is posted. Every listed name therefore
             // has content that was read.
-            if (ThreadReadAllFiles(filename, m_CdcFunc.m_AllLogs[filename]) == false) return false;
-            if (m_cdc_type) m_CdcFunc.Load_RecordFile_CDC(filename);
-            else m_CdcFunc.Load_RecordFile_CSV(filename);
+            if (ThreadReadAllFiles(filename, log) == false) return false;
+            lock(mLock)
+            {
+                if (m_cdc_type) m_CdcFunc.Load_RecordFile_CDC(filename);
+                else m_CdcFunc.Load_RecordFile_CSV(filename);
+            }
 
             Win32API.My_lParam my_lparam = new Win32API.My_lParam();
             my_lparam.s = Win32API.Str_To_Unicode(filename);
