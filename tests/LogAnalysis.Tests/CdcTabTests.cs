@@ -144,6 +144,24 @@ namespace LogAnalysis.Tests
             Assert.Empty(Get<Cdc_2DimFm>(fm, "m_Cdc2DimFm").FLP_ShowData.Controls);
         }
 
+        /// <summary>
+        /// A record that cannot be read (here held open by another) is left out, and the import
+        /// still ends with the others listed and the views laid out.
+        /// </summary>
+        [Fact]
+        public void Import_LeavesOutALockedRecord()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "cdc_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            foreach (string f in Directory.GetFiles(Path.Combine(DataDir, "Cdc"), "*.cdc"))
+                File.Copy(f, Path.Combine(dir, Path.GetFileName(f)));
+            using (new FileStream(Path.Combine(dir, "2026_01_05_10_00_00.cdc"), FileMode.Open, FileAccess.ReadWrite, FileShare.None))
+            {
+                Cdc_StatisticsFm fm = Import(dir, true, false);
+                Assert.Equal(2, fm.listBox_Files.Items.Count);
+            }
+        }
+
         [Fact]
         public void Distribution_ChartsEveryNode_AndDelMarksAFileInvalid()
         {

@@ -246,7 +246,7 @@ namespace LogAnalysis_Tool.Forms
                 log.content = lines.ToList();
                 return true;
             }
-            catch (FileNotFoundException e)
+            catch (Exception e) when (e is IOException || e is UnauthorizedAccessException)
             {
                 Console.WriteLine(e.Message);
                 log.content = null;
@@ -264,10 +264,13 @@ namespace LogAnalysis_Tool.Forms
             {
                 m_CdcFunc.m_AllLogs.Add(filename, log);
                 m_CdcFunc.m_AllLogs[filename].m_idx = m_CdcFunc.Buffer_Init();
+                // The slot names its file before the read, so a file that cannot be read is
+                // still found (invalid) by the look-ups that go through its slot.
+                m_CdcFunc.LocalVariable._PlayBar_VAR[log.m_idx].full_fn = filename;
             }
             
-            // A missing file returns here, before its name is posted. Every listed name therefore
-            // has content that was read.
+            // A file that is missing or cannot be read (locked, access denied) returns here, before
+            // its name is posted. Every listed name therefore has content that was read.
             if (ThreadReadAllFiles(filename, log) == false) return false;
             lock(mLock)
             {
