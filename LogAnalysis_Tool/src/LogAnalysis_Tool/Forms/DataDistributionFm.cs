@@ -238,9 +238,9 @@ namespace LogAnalysis_Tool.Forms
         }
 
         /// <summary>
-        /// Lists every log whose value at this node breaks the node's limit. CMMP_dep fails below
-        /// dmax, Xtalk fails outside dmin..dmax, and every other item fails above dmax. Neighbour
-        /// tolerance is not used here.
+        /// Lists every log whose value at this node breaks the node's limit. CMMP_dep and CMML_max
+        /// fail at or below dmax, as SetPntColor draws them, Xtalk fails outside dmin..dmax, and
+        /// every other item fails above dmax. Neighbour tolerance is not used here.
         /// </summary>
         private void GetFailFiles(List<LogList> _list, NodeDesc node)
         {
@@ -265,9 +265,9 @@ namespace LogAnalysis_Tool.Forms
             foreach (var _l in _list)
             {
                 msg_item = "";
-                if (m_RadioIdx == Enum_KeyName.Open_Normal)
+                if (m_RadioIdx == Enum_KeyName.Open_Normal || m_RadioIdx == Enum_KeyName.Open_Avg)
                 {
-                    if (_l.dVal < node.dmax)
+                    if (_l.dVal <= node.dmax)
                     {
                         msg_item = string.Format("TP[{0}],   {1}", _l.tp_idx, m_st.m_AllLogs[_l.full_fn].fn);
                         if (!list_FailBox.Items.Contains(msg_item) && m_st.m_AllLogs[_l.full_fn].data_fmt_ok)
