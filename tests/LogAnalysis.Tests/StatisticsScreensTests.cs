@@ -1,9 +1,12 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using LogAnalysis_Tool;
 using LogAnalysis_Tool.Forms;
 using LogAnalysisTool_Lib.Func;
+using Steema.TeeChart.Styles;
 using Xunit;
 
 namespace LogAnalysis.Tests
@@ -35,6 +38,35 @@ namespace LogAnalysis.Tests
                 };
                 StatisticsTabTests.Call(dist, "GetFailFiles", values, new NodeDesc { dmax = 1000 });
                 Assert.Equal(new[] { "TP[1]", "TP[2]" }, fail.Items.Cast<object>().Select(i => i.ToString().Split(',')[0]));
+                main.Close();
+            }
+        }
+
+        /// <summary>
+        /// The noise scan's log list in the dual-dump mode: a double-click opens a log whose name
+        /// holds a space and a comma.
+        /// </summary>
+        [Fact]
+        public void NoiseList_OpensALogOfAnyName()
+        {
+            using (MainForm main = StatisticsTabTests.Analyse(true))
+            {
+                StatisticsFm st = main.AnalysisFm;
+                File.Copy(Path.Combine(st.text_DataPath.Text, "Log_2.csv"), Path.Combine(st.text_DataPath.Text, "Log 2,b.csv"));
+                StatisticsTabTests.Call(st, "btn_Run_Click", null, EventArgs.Empty);
+                DateTime end = DateTime.Now.AddSeconds(60);
+                while (GBV.m_running && DateTime.Now < end)
+                    Application.DoEvents();
+                NoiseFreqFm noise = StatisticsTabTests.Get<NoiseFreqFm>(st, "m_NoiseFreqFm");
+                StatisticsTabTests.Get<ComboBox>(noise, "cb_type").SelectedItem = "Short_Dump";
+                // PostIdle 20 on each dump's chart.
+                StatisticsTabTests.Call(noise, "m_tChart_NoiseFre_ClickSeries", null, StatisticsTabTests.Get<Bar>(noise, "SeriesBar"), 2, null);
+                StatisticsTabTests.Call(noise, "m_tChart_NoiseFre_ClickSeries", null, StatisticsTabTests.Get<Bar>(noise, "bar_Dump2"), 2, null);
+                ListBox list = StatisticsTabTests.Get<ListBox>(noise, "nb_list");
+
+                list.SelectedIndex = list.Items.Cast<object>().ToList().FindIndex(i => i.ToString().EndsWith("Log 2,b.csv"));
+                StatisticsTabTests.Call(noise, "ListBox_MouseDoubleClick", list, null);
+                Assert.Contains("[Noise_Frequency_Scan]", st.textBox_Content.Text);
                 main.Close();
             }
         }

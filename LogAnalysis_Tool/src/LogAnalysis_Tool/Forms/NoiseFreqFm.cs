@@ -587,8 +587,8 @@ namespace LogAnalysis_Tool.Forms
             foreach (var item in list)
             {
                 // The value comes first and the file name follows the comma.
-                // ListBox_MouseDoubleClick splits on ',' and takes the second part, so the two
-                // must stay in step.
+                // ListBox_MouseDoubleClick takes all that follows the first ',' as the name, so
+                // the two must stay in step.
                 msg = string.Format("{0},    {1}", item.Value.ToString(), item.Key);
                 obj.Items.Add(msg);
             }           
@@ -684,10 +684,10 @@ namespace LogAnalysis_Tool.Forms
                 //跳轉tabpage至[Analysis Log]頁面                   
                 m_Form.action_tab.SelectTab(m_Form.tab_ShowLog);
 
-                string[] voltage = lb.SelectedItem.ToString().Split(',');
-                // All spaces are removed from the name here, but fn is only trimmed at its ends. A
-                // file name containing inner spaces therefore finds no match.
-                voltage[1] = voltage[1].TrimStart().Replace(" ", "");
+                // The name is all that follows the value's comma, commas and inner spaces of the
+                // file name kept; like fn, it is only trimmed at its ends.
+                string[] voltage = lb.SelectedItem.ToString().Split(new char[] { ',' }, 2);
+                voltage[1] = voltage[1].TrimStart();
 
                 // With no match, FirstOrDefault returns a default pair whose Key is null, which
                 // the next check handles.
