@@ -43,11 +43,11 @@ namespace LogAnalysis.Tests
         }
 
         /// <summary>
-        /// The noise scan's log list in the dual-dump mode: a double-click opens a log whose name
-        /// holds a space and a comma.
+        /// The noise scan's log lists in the dual-dump mode: a double-click opens a log whose name
+        /// holds a space and a comma, and both lists follow the data type.
         /// </summary>
         [Fact]
-        public void NoiseList_OpensALogOfAnyName()
+        public void NoiseLists_OpenALogOfAnyName_AndFollowTheDataType()
         {
             using (MainForm main = StatisticsTabTests.Analyse(true))
             {
@@ -67,6 +67,10 @@ namespace LogAnalysis.Tests
                 list.SelectedIndex = list.Items.Cast<object>().ToList().FindIndex(i => i.ToString().EndsWith("Log 2,b.csv"));
                 StatisticsTabTests.Call(noise, "ListBox_MouseDoubleClick", list, null);
                 Assert.Contains("[Noise_Frequency_Scan]", st.textBox_Content.Text);
+
+                // Average for data type: Dump2's list shows averages too (Log_fail's 25, not 30).
+                StatisticsTabTests.Get<RadioButton>(noise, "rb_Avg").Checked = true;
+                Assert.StartsWith("25,", StatisticsTabTests.Get<ListBox>(noise, "nb_list1").Items[1].ToString());
                 main.Close();
             }
         }

@@ -745,6 +745,10 @@ namespace LogAnalysis_Tool.Forms
 
                 ShowBarData();
                 ListFiletoBox(nb_list);
+                if (m_scanmode == Enum_NoiseScanMode.Short_Dump)
+                {
+                    ListFiletoBox(nb_list1);
+                }
             }
         }
 
