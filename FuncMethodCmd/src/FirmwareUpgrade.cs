@@ -255,14 +255,15 @@ namespace FuncMethodCmd
             }
 
             //Check Hex file format version
+            bool isDecodeOK;
             if (!EnumTool.IsEnumDefined<V3_MCU>(TargetMCU))
-                V6_DecodeIntelHex(TargetMCU, strHexPath, ref strErrorMSG);   //for Touch Hex V6 and above u can use this function
+                isDecodeOK = V6_DecodeIntelHex(TargetMCU, strHexPath, ref strErrorMSG);   //for Touch Hex V6 and above u can use this function
             else
-                V3_DecodeIntelHex(TargetMCU, strHexPath, ref strErrorMSG);   //for Touch Hex V5 and below u can use this function
+                isDecodeOK = V3_DecodeIntelHex(TargetMCU, strHexPath, ref strErrorMSG);   //for Touch Hex V5 and below u can use this function
 
-            // The local-parse path returns 0 whatever the decoder returned. Failures show up only
-            // in strErrorMSG.
-            return 0;
+            // The local-parse path returns a negative code when the decoder failed. The reason
+            // shows up only in strErrorMSG.
+            return isDecodeOK ? 0 : -(int)ErrCode.eUpgradeErr_Hex_Get_Block_Log_Fail;
         }
 
         /// <summary>

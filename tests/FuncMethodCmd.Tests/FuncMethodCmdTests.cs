@@ -112,8 +112,12 @@ namespace FuncMethodCmd.Tests
                 lines[lines.Length - 2] = lines[lines.Length - 2].Substring(0, lines[lines.Length - 2].Length - 2) + "00";
                 File.WriteAllLines(path, lines);
                 string err = "";
-                Assert.False(new FirmwareUpgrade(0, gbv.Globe_Multi.m_Flow).DecodeFile_API_forMerage2Hex("", path, ref err));
+                FirmwareUpgrade upgrade = new FirmwareUpgrade(0, gbv.Globe_Multi.m_Flow);
+                Assert.False(upgrade.DecodeFile_API_forMerage2Hex("", path, ref err));
                 Assert.Contains("Checksum", err);
+                // The managed decode that the FW verify and upgrade use refuses it too.
+                typeof(FirmwareUpgrade).GetField("use_commonflow", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(upgrade, false);
+                Assert.True(upgrade.DecodeFile_API("", path, ref err, false) < 0);
             }
             finally
             {
