@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using CommonExt;
 using FuncMethodCmd;
+using FuncMethodCmd.Tools;
 using FuncMethodCmd.Tools.ProcessorTools;
 using Xunit;
 
@@ -62,6 +63,41 @@ namespace FuncMethodCmd.Tests
             finally
             {
                 File.Delete(path);
+            }
+        }
+
+        [Fact]
+        public void MPResult_V6Station_ReadsBackTheResultsItWasWritten()
+        {
+            NotStaticVar var;
+            GBV.GlobeClass g = FuncMethodCmdTests.NewDevice(out var).Globe_Multi;
+            var.Var_Multi.ProtocolType = enPROTOCOL.V6;
+            var.Var_Multi.DevPanelInfo.FirmwareVer = new List<byte>(new byte[8]);
+            string toolVer = StaticVar.ITS_ToolVer, customerVer = StaticVar.ITS_ToolVer_Customer;
+            StaticVar.ITS_ToolVer = "1.0.0.0";
+            StaticVar.ITS_ToolVer_Customer = "0.0.0.0";
+            try
+            {
+                SensorTestTool_MPResult_Proc proc = new SensorTestTool_MPResult_Proc(ref g);
+                var results = new Dictionary<TestItemNameDefine, MultiSenTest_VAR.TestStatus>
+                {
+                    { TestItemNameDefine.enMicroOpenTest, new MultiSenTest_VAR.TestStatus { bEnable = true, iFailCnts = 1 } },
+                };
+                var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+                typeof(SensorTestTool_MPResult_Proc).GetField("m_testRet", flags).SetValue(proc, results);
+                // Station 1 as Save_MPResult writes it, read back as Read_MPResult_Main shows it.
+                object[] gen = { 1, new List<byte>() };
+                typeof(SensorTestTool_MPResult_Proc).GetMethod("Gen_MPResult_Table", flags).Invoke(proc, gen);
+                var.TuningVar.iTuningDataOriginal = ((List<byte>)gen[1]).Concat(Enumerable.Repeat((byte)0xFF, 1002 - 180)).ToArray();
+                object[] parse = { "" };
+                typeof(SensorTestTool_MPResult_Proc).GetMethod("Parse_MPResult_V6_New", flags).Invoke(proc, parse);
+                Assert.Contains("MicroOpen Test Result : NG\n", (string)parse[0]);
+                Assert.Contains("Painting Test Result : N/A\n", (string)parse[0]);
+            }
+            finally
+            {
+                StaticVar.ITS_ToolVer = toolVer;
+                StaticVar.ITS_ToolVer_Customer = customerVer;
             }
         }
 

@@ -236,13 +236,12 @@ namespace FuncMethodCmd.Tools
                             _Short |= (_IT_status << 6);
                             break;
                         case TestItemNameDefine.enMicroOpenTest:
-                            // Byte 30 holds MicroOpen in bits 6-7. The overall result goes in bits
-                            // 4-5 just below.
-                            _AllNode |= (_IT_status << 6);
+                            // Byte 31 holds MicroOpen in bits 0-1, where the parsers read it. It is
+                            // written only for V6; other protocols store 0xFF.
+                            _Open |= (_IT_status << 0);
                             break;
                         case TestItemNameDefine.SelfCapTest:
-                            // Byte 31 holds SelfCap in bits 0-1 and DAC in bits 2-3. It is written
-                            // only for V6; other protocols store 0xFF.
+                            // Byte 31 holds SelfCap in bits 0-1 and DAC in bits 2-3.
                             _Open |= (_IT_status << 0);
                             break;
                         case TestItemNameDefine.DACTest:
