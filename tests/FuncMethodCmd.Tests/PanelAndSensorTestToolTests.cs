@@ -82,6 +82,8 @@ namespace FuncMethodCmd.Tests
                 var results = new Dictionary<TestItemNameDefine, MultiSenTest_VAR.TestStatus>
                 {
                     { TestItemNameDefine.enMicroOpenTest, new MultiSenTest_VAR.TestStatus { bEnable = true, iFailCnts = 1 } },
+                    { TestItemNameDefine.SelfCapTest, new MultiSenTest_VAR.TestStatus { bEnable = true, iFailCnts = 0 } },
+                    { TestItemNameDefine.DACTest, new MultiSenTest_VAR.TestStatus { bEnable = true, iFailCnts = 1 } },
                 };
                 var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
                 typeof(SensorTestTool_MPResult_Proc).GetField("m_testRet", flags).SetValue(proc, results);
@@ -93,6 +95,9 @@ namespace FuncMethodCmd.Tests
                 typeof(SensorTestTool_MPResult_Proc).GetMethod("Parse_MPResult_V6_New", flags).Invoke(proc, parse);
                 Assert.Contains("MicroOpen Test Result : NG\n", (string)parse[0]);
                 Assert.Contains("Painting Test Result : N/A\n", (string)parse[0]);
+                Assert.Contains("Self Cap Test Result : PASS\n", (string)parse[0]);
+                Assert.Contains("DAC Test Result : NG\n", (string)parse[0]);
+                Assert.Contains("GPIO Test Result : N/A\n", (string)parse[0]);
             }
             finally
             {

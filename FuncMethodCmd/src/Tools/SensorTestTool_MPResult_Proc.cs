@@ -225,8 +225,8 @@ namespace FuncMethodCmd.Tools
                     switch (_data.Key)
                     {
                         case TestItemNameDefine.enShortTest:
-                            // Byte 29 holds Short in bits 0-1, Open in bits 2-3 and Uniformity in
-                            // bits 6-7.
+                            // Byte 29 holds Short in bits 0-1, Open in bits 2-3, SelfCap in bits 4-5
+                            // and Uniformity in bits 6-7.
                             _Short |= (_IT_status << 0);
                             break;
                         case TestItemNameDefine.enOpenTest:
@@ -241,11 +241,11 @@ namespace FuncMethodCmd.Tools
                             _Open |= (_IT_status << 0);
                             break;
                         case TestItemNameDefine.SelfCapTest:
-                            // Byte 31 holds SelfCap in bits 0-1 and DAC in bits 2-3.
-                            _Open |= (_IT_status << 0);
+                            _Short |= (_IT_status << 4);
                             break;
                         case TestItemNameDefine.DACTest:
-                            _Open |= (_IT_status << 2);
+                            // Byte 30 holds DAC in bits 0-1. The overall result goes in bits 4-5.
+                            _AllNode |= (_IT_status << 0);
                             break;
                         default:
                             break;
