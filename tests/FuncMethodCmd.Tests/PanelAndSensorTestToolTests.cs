@@ -6,6 +6,7 @@ using CommonExt;
 using FuncMethodCmd;
 using FuncMethodCmd.Tools;
 using FuncMethodCmd.Tools.ProcessorTools;
+using FuncMethodCmd.V6;
 using Xunit;
 
 namespace FuncMethodCmd.Tests
@@ -104,6 +105,35 @@ namespace FuncMethodCmd.Tests
                 StaticVar.ITS_ToolVer = toolVer;
                 StaticVar.ITS_ToolVer_Customer = customerVer;
             }
+        }
+
+        /// <summary>
+        /// A V6 sensor-test tool with its short test set up as the report API does, on the flow of
+        /// a device whose protocol is not known yet: it gets ready for CDC, but gives no short data.
+        /// </summary>
+        private static SensorTestTool_V6 ShortTestTool(out List<MultiSenTest_VAR._SPEC_> spec)
+        {
+            NotStaticVar var;
+            GBV.GlobeClass g = FuncMethodCmdTests.NewDevice(out var).Globe_Multi;
+            g._CDCTool_ = new CDCTool_V6(0, g.m_Flow);
+            var.Var_Multi.ProtocolType = enPROTOCOL.V6;
+            var.Var_Multi.DevPanelInfo.g_KeyInfo = new Key_Prototype(enKey_Mode.NO_Key, null);
+            SensorTestTool_V6 tool = new SensorTestTool_V6(0, ref g);
+            spec = new List<MultiSenTest_VAR._SPEC_>();
+            tool.ArrTestResult[TestItemNameDefine.enShortTest] = new MultiSenTest_VAR.TestStatus { SPEC = spec };
+            tool.ShortTest_API(FunType.ReportAPI, null, new List<Report_RawDataFormat> { Report_RawDataFormat.Rep_SHT_Data });
+            return tool;
+        }
+
+        [Fact]
+        public void ShortTest_ContinuePassWithEveryCaptureFailing_Fails()
+        {
+            List<MultiSenTest_VAR._SPEC_> spec;
+            SensorTestTool_V6 tool = ShortTestTool(out spec);
+            spec.Add(new MultiSenTest_VAR._SPEC_ { Name = "Enable_Continue_Pass", bTestEn = true });
+            spec.Add(new MultiSenTest_VAR._SPEC_ { Name = "Total_Test_Cnts", Default_Value = "2" });
+            Assert.False(tool.vbShortTest_Test(FunType.DirectlyTest, null, new List<Report_RawDataFormat> { Report_RawDataFormat.Rep_SHT_Data }));
+            Assert.NotEqual(0, tool.ArrTestResult[TestItemNameDefine.enShortTest].iFailCnts);
         }
 
         [Fact]

@@ -1845,8 +1845,8 @@ namespace FuncMethodCmd.V6
 
                 // Continue-Pass rescues the test when every channel passed in enough runs on its
                 // own, even if no single run passed. The stored log result is then rewritten to
-                // pass.
-                if (bActiveContinuePass && TestPass_Cnt < iTotalPassCnt)
+                // pass. Without any captured run there are no pass counters and nothing to rescue.
+                if (bActiveContinuePass && TestPass_Cnt < iTotalPassCnt && LocalVariable.VarSenTest_Multi.Short.x_pass_count != null)
                 {
                     bool isContinuePassCondition = false;
                     for (int ix = 0; ix < LocalVariable.VarSenTest_Multi.Short.x_pass_count.Length; ix++)
