@@ -137,6 +137,16 @@ namespace FuncMethodCmd.Tests
         }
 
         [Fact]
+        public void ShortTest_ReplayOfAReportWithoutAShortSection_Fails()
+        {
+            List<MultiSenTest_VAR._SPEC_> spec;
+            SensorTestTool_V6 tool = ShortTestTool(out spec);
+            tool._Report[TestItemNameDefine.enOpenTest] = new List<string> { "Open,OK" };
+            Assert.False(tool.vbShortTest_Test(FunType.ReplayLog));
+            Assert.Equal(1, tool.ArrTestResult[TestItemNameDefine.enShortTest].iFailCnts);
+        }
+
+        [Fact]
         public void NoiseFrequencyReport_WithThreeSections_SplitsEachSectionToTheNext()
         {
             NotStaticVar var;

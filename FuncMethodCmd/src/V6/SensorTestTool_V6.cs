@@ -1921,10 +1921,11 @@ namespace FuncMethodCmd.V6
 
             if (type == FunType.ReplayLog)
             {
-                List<string> ReportData_Result = _Report[TestItemNameDefine.enShortTest];
+                List<string> ReportData_Result = _Report.ContainsKey(TestItemNameDefine.enShortTest) ? _Report[TestItemNameDefine.enShortTest] : new List<string>();
 
                 // In replay the final verdict is "no NG line anywhere". This adds at most one
-                // failure on top of any per-node failures.
+                // failure on top of any per-node failures. A report without a short section has
+                // already failed above.
                 _TestStatus = (ReportData_Result.FindAll(x => x.Contains("NG")).Count == 0);
 
                 if (!_TestStatus)
