@@ -255,6 +255,14 @@ namespace FuncMethodCmd.Tests
                         int expected = 3000 + 120 * (x + y) / 64;
                         Assert.InRange(m[x, y], expected - 8, expected + 8);
                     }
+
+                // The self data (X channels, then Y) is the selected CDC's, also when the tool's
+                // style lacks its X bit: 3000 + 120 * i / 64 on self channel i.
+                var.VarCDCTool_Multi.CDC_Data_Style &= ~enCDCSMStyle.Self_X;
+                Array.Clear(var.VarCDCTool_Multi.SelfData[enSelf.Y], 0, 24);
+                Assert.True(g._CDCTool_.CDC_MainEntry_Local(ref msg, false, false), msg);
+                for (int y = 0; y < 24; y++)
+                    Assert.InRange(var.VarCDCTool_Multi.SelfData[enSelf.Y][y], 3000 + 120 * (40 + y) / 64 - 8, 3000 + 120 * (40 + y) / 64 + 8);
             }
             finally
             {

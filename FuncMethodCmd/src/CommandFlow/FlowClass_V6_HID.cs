@@ -553,9 +553,9 @@ namespace FuncMethodCmd.CommandFlow
             // size zero is still done.
             if ((_cdc_data_style & enCDCSMStyle.Self_Y) == enCDCSMStyle.Self_Y)
                 _iDataSize += LocalVariable.Var_Multi.DevPanelInfo.iAA_Y * 2;
-            // Y is tested on the selected CDC's style, but X is tested on the tool-level
-            // CDC_Data_Style.
-            if ((LocalVariable.VarCDCTool_Multi.CDC_Data_Style & enCDCSMStyle.Self_X) == enCDCSMStyle.Self_X)
+            // X is tested on the selected CDC's style too, as the device sends the self data of
+            // that CDC.
+            if ((_cdc_data_style & enCDCSMStyle.Self_X) == enCDCSMStyle.Self_X)
                 _iDataSize += LocalVariable.Var_Multi.DevPanelInfo.iAA_X * 2;
 
 
