@@ -142,7 +142,10 @@ namespace CyveNex
                         MyTool.Delay_ms(Convert.ToInt32(strData_Text));
                         break;
                     case CMD_Type.ReadFeature:
-                        Read_FeaturePkt(strData_Text);
+                        if (!Read_FeaturePkt(strData_Text))
+                        {
+                            return false;
+                        }
                         break;
                     default:
                         break;

@@ -97,6 +97,19 @@ namespace CyveNex.Tests
         }
 
         [Fact]
+        public void ScriptStopsAtAFailingReadFeature()
+        {
+            // Report ID 0x99 is not a REPORT_ID, so the read fails and the script stops there.
+            List<KeyValuePair<CMD_Type, object>> script = new List<KeyValuePair<CMD_Type, object>>
+            {
+                new KeyValuePair<CMD_Type, object>(CMD_Type.ReadFeature, "0x99,0x407;" + string.Format(DecodeFormat.CDC_RawData.Format, 965, 966)),
+            };
+
+            Assert.False(m_Core.RunScript(ref script));
+            Assert.Single(script);
+        }
+
+        [Fact]
         public void ScriptReadsAMutualCdcFrameFromTheDevice()
         {
             m_Local.Var_Multi.DevPanelInfo = new Panel_Info();
