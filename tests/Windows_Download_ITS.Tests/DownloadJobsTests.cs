@@ -153,6 +153,21 @@ namespace Windows_Download_ITS.Tests
         }
 
         [Fact]
+        public void TargetThatCannotBeOpened_IsAskedAboutOnceWhenCancelled()
+        {
+            using (Site site = new Site())
+            {
+                // A socket in place of the installed exe: no one, root neither, opens it read/write.
+                string its = Path.Combine(site.Its, "Windows_Studio_ITS.exe");
+                File.Delete(its);
+                Process.Start("python3", "-c \"import socket; socket.socket(socket.AF_UNIX).bind('" + its + "')\"").WaitForExit();
+                string output = site.Run(new[] { Tester, "main=confirm", "continue=no" }, "Windows_Studio_ITS.exe", "1.0.11.0", "0", "0", "false");
+
+                Assert.Single(output.Split('\n'), l => l.Contains("is currently in use."));
+            }
+        }
+
+        [Fact]
         public void InstalledVersionIsTheLatest_NothingIsDownloaded()
         {
             using (Site site = new Site())

@@ -87,10 +87,10 @@ namespace Windows_Download_ITS.Tests
         {
             string argline = "Update/FormDriver.exe Update/Windows_Download_ITS.exe " + string.Join(" ", opts.Select(o => "\"" + o + "\"")) + " -- " + string.Join(" ", args);
             Process p = Start("mono", argline, Its, true);
-            string output = p.StandardOutput.ReadToEnd();
+            System.Threading.Tasks.Task<string> output = p.StandardOutput.ReadToEndAsync();
             if (!p.WaitForExit(120000))
                 p.Kill();
-            return output;
+            return output.Result;
         }
 
         /// <summary>Windows_Download_ITS as a user starts it, in its own process group (for EndGroup).</summary>

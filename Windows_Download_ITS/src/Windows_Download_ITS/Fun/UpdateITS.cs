@@ -215,9 +215,10 @@ namespace Windows_Download_ITS.Fun
                     {
                         CloseHandle(vHandle);
                         string msg = string.Format("{0} is currently in use.\r\nPlease close it.", local_file);
-                        fm_CustomMessageBox dlg = new fm_CustomMessageBox(msg, MessageBox_Status.Warning);
+                        fm_CustomMessageBox dlg = new fm_CustomMessageBox(msg, MessageBox_Status.Info);
                         dlg.ShowDialog();
                         GlobeVar.WriteLog(msg);
+                        if (!dlg.m_continue) Environment.Exit(0);
                         return false;
                     }
                     CloseHandle(vHandle);
@@ -229,7 +230,7 @@ namespace Windows_Download_ITS.Fun
             catch (Exception ex)
             {
                 Console.WriteLine(string.Format("[Error]     DeleteFile()-Exception: {0}", ex.Message));
-                MessageBox.Show(ex.Message);
+                if (MessageBox.Show(ex.Message, "", MessageBoxButtons.RetryCancel) != DialogResult.Retry) Environment.Exit(0);
                 return false;
             }
         }
