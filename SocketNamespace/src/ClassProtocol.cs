@@ -74,6 +74,7 @@ namespace SocketNamespace
         private DynamicTool MyTool = new DynamicTool();
         private readonly string str_connect_pass = "join server success";
         private Dictionary<string, List<string>> m_DicSplitFiles = new Dictionary<string, List<string>>();
+        private System.Collections.Concurrent.ConcurrentDictionary<Socket, List<byte>> m_DicRecvBuf = new System.Collections.Concurrent.ConcurrentDictionary<Socket, List<byte>>();
         private object m_connect_pass_Lock = new object();
         #endregion
         
@@ -175,7 +176,7 @@ namespace SocketNamespace
         private string CombinFile(string FilePath, string RemoteEndPoint, byte[] InBuffer, int PayloadSize)
         {
             ProtocolCmd opt = (ProtocolCmd)InBuffer[0];
-            int index = 1;
+            int index = 1 + sizeof(Int32);    // command, packet's data length (4 bytes)
             byte[] remainingBuffer = InBuffer.Skip(index).ToArray();
 
             //file's Name length(4 bytes) + file's Name size + file content size
@@ -243,11 +244,20 @@ namespace SocketNamespace
                             _SocketError = PauseReceive(_Socket, asyncResult2, out length);
                             if (_SocketError == SocketError.Success && length != 0)
                             {
-                                JudgePkt(_Socket, data, length);
+                                // File and Cmd packets (type, command, 4-byte length, data) are handled once whole; the rest waits for the next receive. A message has no length: it takes what has arrived.
+                                List<byte> pending = m_DicRecvBuf.GetOrAdd(_Socket, s => new List<byte>());
+                                pending.AddRange(data.Take(length));
+                                int size;
+                                while (pending.Count > 0 && (size = (pending[0] != (byte)PacketType.File && pending[0] != (byte)PacketType.Cmd) ? pending.Count : pending.Count < 6 ? int.MaxValue : 6 + BitConverter.ToInt32(pending.GetRange(2, 4).ToArray(), 0)) <= pending.Count)
+                                {
+                                    JudgePkt(_Socket, pending.GetRange(0, size).ToArray(), size);
+                                    pending.RemoveRange(0, size);
+                                }
                                 AsyncReceive(_Socket);
                             }
                             else
                             {
+                                m_DicRecvBuf.TryRemove(_Socket, out _);
                                 Socket_StaticVar.SendMessage(FormHandle, enSocketWM_MSG.WM_RetryConnectServer, "AsyncReceive()", (int)_SocketError);
                                 if (mClientExist_DelObj != null)
                                     mClientExist_DelObj("Remove", _Socket.RemoteEndPoint.ToString().Split(':')[0]);

@@ -23,12 +23,12 @@ public class ClassProtocolTests
 
     static byte[] FilePacket(string name, byte[] content)
     {
-        var pkt = new List<byte> { (byte)PacketType.File, 0 };
+        var data = new List<byte>();
         byte[] bName = Encoding.UTF8.GetBytes(name);
-        pkt.AddRange(BitConverter.GetBytes(bName.Length));
-        pkt.AddRange(bName);
-        pkt.AddRange(content);
-        return pkt.ToArray();
+        data.AddRange(BitConverter.GetBytes(bName.Length));
+        data.AddRange(bName);
+        data.AddRange(content);
+        return new ClassProtocol().CreatePacket(PacketType.File, 0, data.Count, data.ToArray());
     }
 
     static T Take<T>(BlockingCollection<T> q, [System.Runtime.CompilerServices.CallerLineNumber] int line = 0)
@@ -88,6 +88,16 @@ public class ClassProtocolTests
         string merged = Take(files);
         Assert.Equal("big.bin", Path.GetFileName(merged));
         Assert.Equal("one-two", File.ReadAllText(merged));
+
+        // two packets in one read, and a packet that arrives in two reads, are each taken whole
+        client.AsyncSendPacket(sock, FilePacket("a.txt", Encoding.UTF8.GetBytes("first")).Concat(FilePacket("b.txt", Encoding.UTF8.GetBytes("second"))).ToArray());
+        Assert.Equal("first", File.ReadAllText(Take(files)));
+        Assert.Equal("second", File.ReadAllText(Take(files)));
+        byte[] big = FilePacket("c.bin", new byte[300000]);
+        client.AsyncSendPacket(sock, big.Take(100).ToArray());
+        Thread.Sleep(300);
+        client.AsyncSendPacket(sock, big.Skip(100).ToArray());
+        Assert.Equal(300000, new FileInfo(Take(files)).Length);
         sock.Close();
     }
 }
