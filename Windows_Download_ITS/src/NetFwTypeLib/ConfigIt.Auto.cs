@@ -63,6 +63,7 @@ public interface INetFwMgr
 
 [System.Runtime.InteropServices.ComImportAttribute()]
 [System.Runtime.InteropServices.GuidAttribute("E0483BA0-47FF-4D9C-A6D6-7741D0B195F7")]
+[System.Runtime.InteropServices.InterfaceTypeAttribute(System.Runtime.InteropServices.ComInterfaceType.InterfaceIsIDispatch)]
 public interface INetFwOpenPort
 {	
 	string Name {[System.Runtime.InteropServices.DispIdAttribute(1)][return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.BStr)] get;[System.Runtime.InteropServices.DispIdAttribute(1)][param:System.Runtime.InteropServices.In, System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.BStr)] set; }
@@ -78,6 +79,7 @@ public interface INetFwOpenPort
 
 [System.Runtime.InteropServices.ComImportAttribute()]
 [System.Runtime.InteropServices.GuidAttribute("C0E9D7FA-E07E-430A-B19A-090CE82D92E2")]
+[System.Runtime.InteropServices.InterfaceTypeAttribute(System.Runtime.InteropServices.ComInterfaceType.InterfaceIsIDispatch)]
 public interface INetFwOpenPorts : System.Collections.IEnumerable
 {	
 	[System.Runtime.InteropServices.DispIdAttribute(2)]
@@ -121,6 +123,7 @@ public interface INetFwPolicy2
 
 [System.Runtime.InteropServices.ComImportAttribute()]
 [System.Runtime.InteropServices.GuidAttribute("174A0DDA-E9F9-449D-993B-21AB667CA456")]
+[System.Runtime.InteropServices.InterfaceTypeAttribute(System.Runtime.InteropServices.ComInterfaceType.InterfaceIsIDispatch)]
 public interface INetFwProfile
 {	
 	bool FirewallEnabled {[System.Runtime.InteropServices.DispIdAttribute(2)] get;[System.Runtime.InteropServices.DispIdAttribute(2)][param:System.Runtime.InteropServices.In] set; }
