@@ -139,6 +139,19 @@ namespace Windows_Download_ITS.Tests
         }
 
         [Fact]
+        public void Firewall_RuleThatCannotBeAdded_EndsTheProgramAfterTheWarning()
+        {
+            using (Site site = new Site(serverUp: false))
+            {
+                File.WriteAllText(Path.Combine(site.Home, "FirewallStandIn"), "not a folder: the rules cannot be stored");
+                string output = site.Run(new[] { "main=confirm" });
+
+                Assert.Contains("BOX Failed to add the firewall rule", output);
+                Assert.DoesNotContain("MAIN", output);
+            }
+        }
+
+        [Fact]
         public void InstalledVersionInMinVersion_ForcesTheUpgradeWithoutAsking()
         {
             using (Site site = new Site())

@@ -64,6 +64,7 @@ namespace Windows_Download_ITS
                         GlobeVar.WriteLog(string.Format("[Error]     {0}", err_msg));
                         fm_CustomMessageBox msg = new fm_CustomMessageBox(err_msg,MessageBox_Status.Warning);
                         msg.ShowDialog();
+                        Environment.Exit(0);
                         return;
                     }
                 }
