@@ -244,12 +244,18 @@ namespace SocketNamespace
                             _SocketError = PauseReceive(_Socket, asyncResult2, out length);
                             if (_SocketError == SocketError.Success && length != 0)
                             {
-                                // File and Cmd packets (type, command, 4-byte length, data) are handled once whole; the rest waits for the next receive. A message has no length: it takes what has arrived.
+                                // File and Cmd packets (type, command, 4-byte length, data) are handled once
+                                // whole; the rest waits for the next receive. A message has no length: it
+                                // takes what has arrived.
                                 List<byte> pending = m_DicRecvBuf.GetOrAdd(_Socket, s => new List<byte>());
                                 pending.AddRange(data.Take(length));
-                                int size;
-                                while (pending.Count > 0 && (size = (pending[0] != (byte)PacketType.File && pending[0] != (byte)PacketType.Cmd) ? pending.Count : pending.Count < 6 ? int.MaxValue : 6 + BitConverter.ToInt32(pending.GetRange(2, 4).ToArray(), 0)) <= pending.Count)
+                                while (pending.Count > 0)
                                 {
+                                    int size = pending.Count;
+                                    if (pending[0] == (byte)PacketType.File || pending[0] == (byte)PacketType.Cmd)
+                                        size = pending.Count < 6 ? int.MaxValue : 6 + BitConverter.ToInt32(pending.GetRange(2, 4).ToArray(), 0);
+                                    if (size > pending.Count)
+                                        break;
                                     JudgePkt(_Socket, pending.GetRange(0, size).ToArray(), size);
                                     pending.RemoveRange(0, size);
                                 }
