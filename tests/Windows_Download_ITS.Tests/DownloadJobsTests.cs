@@ -37,6 +37,19 @@ namespace Windows_Download_ITS.Tests
         }
 
         [Fact]
+        public void UpdateWhoseDownloadFails_IsNotReportedAsDone()
+        {
+            using (Site site = new Site())
+            {
+                File.Delete(Path.Combine(site.Server, "SW/01_Windows_Studio_ITS/1.0.13.5/Windows_Studio_ITS_1.0.13.5.zip"));
+                string output = site.Run(new[] { Tester, "toupdate=update", "main=confirm" }, "Windows_Studio_ITS.exe", "1.0.12.1", "0", "0", "false");
+
+                Assert.DoesNotContain("Update completed", output);
+                Assert.Contains("Update is Failure!!", output);
+            }
+        }
+
+        [Fact]
         public void Job2_AddOnFilesOfTheInstalledVersion_LandInTheItsFolder()
         {
             using (Site site = new Site())

@@ -601,7 +601,7 @@ namespace Windows_Download_ITS
                 {
                     bool isUpdatePass = true;
                     int retry = 3;
-                    this.BeginInvoke((MethodInvoker)delegate
+                    this.Invoke((MethodInvoker)delegate
                     {
                         if (!m_run_alone)
                         {
