@@ -1089,7 +1089,7 @@ namespace Windows_Download_ITS
                 {
                     string strText = "Existing folders will be removed, please backup first.\r\nIf the backup is completed,please press \"Continue\".";
                     fm_CustomMessageBox messageDlg = new fm_CustomMessageBox(strText, MessageBox_Status.Info);
-                    messageDlg.ShowDialog(this);
+                    this.Invoke((MethodInvoker)delegate { messageDlg.ShowDialog(this); });
                     if (!messageDlg.m_continue) Environment.Exit(0);
                     btn_download.Enabled = false;
                     AppendMsg("rtb_dbg", Color.Blue, "Start downloading...", true);
@@ -1172,14 +1172,14 @@ namespace Windows_Download_ITS
                     string strText1 = "Info: Download completed.";
 
                     fm_CustomMessageBox messageDlg1 = new fm_CustomMessageBox(strText1, MessageBox_Status.Check_OK);
-                    messageDlg1.ShowDialog(this);
+                    this.Invoke((MethodInvoker)delegate { messageDlg1.ShowDialog(this); });
                     Close();
                 }
                 catch (Exception exp)
                 {
                     string strText = "Error: Download failed.";
                     fm_CustomMessageBox messageDlg = new fm_CustomMessageBox(strText, MessageBox_Status.Warning);
-                    messageDlg.ShowDialog(this);
+                    this.Invoke((MethodInvoker)delegate { messageDlg.ShowDialog(this); });
                     string ex = string.Format("Error: download failed - {0}", exp.Message);
                     throw new Exception(ex);
                 }
