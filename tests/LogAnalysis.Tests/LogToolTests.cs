@@ -141,11 +141,8 @@ namespace LogAnalysis.Tests
         public void Parser_RejectsFourCommasAndMissingChannelSize()
         {
             NewRunFolder();
-            BlockProcFunc bk = new BlockProcFunc();
-            NodeFunc node = new NodeFunc();
-            OutliersFunc ol = new OutliersFunc();
-            TemplateProfile_Proc tp = new TemplateProfile_Proc();
-            StatisticsFunc st = new StatisticsFunc(ref bk, ref node, ref ol, ref tp);
+            BlockProcFunc bk;
+            StatisticsFunc st = StatisticsTabTests.NewStatistics(out bk);
             string good = File.ReadAllText(Path.Combine(DataDir, "Log", "Logs", "Log_1.csv"));
             string[] bad = new string[]
             {

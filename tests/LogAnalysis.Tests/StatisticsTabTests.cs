@@ -35,6 +35,16 @@ namespace LogAnalysis.Tests
             return obj.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(obj, args);
         }
 
+        /// <summary>A StatisticsFunc on fresh helpers; bk is its block helper.</summary>
+        internal static StatisticsFunc NewStatistics(out BlockProcFunc bk)
+        {
+            bk = new BlockProcFunc();
+            NodeFunc node = new NodeFunc();
+            OutliersFunc ol = new OutliersFunc();
+            TemplateProfile_Proc tp = new TemplateProfile_Proc();
+            return new StatisticsFunc(ref bk, ref node, ref ol, ref tp);
+        }
+
         /// <summary>
         /// Lays out a run folder as the tool's own, opens the main window as Program.Main does and
         /// runs the analysis of the log folder with Ctrl+F5 on the Log Statistics tab.
@@ -182,11 +192,8 @@ namespace LogAnalysis.Tests
         [Fact]
         public void ShortDistribution_OfALargestValueUnder60_EndsWithItsBins()
         {
-            BlockProcFunc bk = new BlockProcFunc();
-            NodeFunc node = new NodeFunc();
-            OutliersFunc ol = new OutliersFunc();
-            TemplateProfile_Proc tp = new TemplateProfile_Proc();
-            StatisticsFunc st = new StatisticsFunc(ref bk, ref node, ref ol, ref tp);
+            BlockProcFunc bk;
+            StatisticsFunc st = NewStatistics(out bk);
             st.m_Res_byNode[Enum_KeyName.Short_XSLK] = new Dictionary<int, NodeDesc> { { 0, new NodeDesc { dmax = 30 } } };
             ReportProcFunc report = new ReportProcFunc(st, bk);
             System.Threading.Thread run = new System.Threading.Thread(() => Call(report, "Short_Proc", Enum_KeyName.Short_XSLK));
@@ -206,11 +213,8 @@ namespace LogAnalysis.Tests
         [Fact]
         public void ShortDistribution_Report_ShowsTxAndRxInEveryRow()
         {
-            BlockProcFunc bk = new BlockProcFunc();
-            NodeFunc node = new NodeFunc();
-            OutliersFunc ol = new OutliersFunc();
-            TemplateProfile_Proc tp = new TemplateProfile_Proc();
-            StatisticsFunc st = new StatisticsFunc(ref bk, ref node, ref ol, ref tp);
+            BlockProcFunc bk;
+            StatisticsFunc st = NewStatistics(out bk);
             st.m_Res_byNode[Enum_KeyName.Short_XSLK] = new Dictionary<int, NodeDesc> { { 0, new NodeDesc { dmax = 5 } } };
             ReportProcFunc report = new ReportProcFunc(st, bk);
             Dictionary<Enum_KeyName, List<distribute>>[] res = Get<Dictionary<Enum_KeyName, List<distribute>>[]>(report, "m_result");
@@ -233,11 +237,8 @@ namespace LogAnalysis.Tests
         [Fact]
         public void OpenDistribution_CountsSamplesAbove110PercentInItsTopBin()
         {
-            BlockProcFunc bk = new BlockProcFunc();
-            NodeFunc node = new NodeFunc();
-            OutliersFunc ol = new OutliersFunc();
-            TemplateProfile_Proc tp = new TemplateProfile_Proc();
-            StatisticsFunc st = new StatisticsFunc(ref bk, ref node, ref ol, ref tp);
+            BlockProcFunc bk;
+            StatisticsFunc st = NewStatistics(out bk);
             st.m_Res_byNode[Enum_KeyName.Open_Normal] = new Dictionary<int, NodeDesc> { { 0, new NodeDesc { davg = 100 } } };
             LogContent log = new LogContent { Pass_BeforeOutlier = true, isValidFile = true };
             log.RawData_Set = new Dictionary<Enum_KeyName, List<List<double>>> { { Enum_KeyName.Open_Normal, new List<List<double>> { new List<double> { 50, 105, 150 } } } };
