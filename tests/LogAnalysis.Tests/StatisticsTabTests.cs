@@ -251,6 +251,26 @@ namespace LogAnalysis.Tests
             Assert.Equal("101~1000000: 2", top.start + "~" + top.end + ": " + top.mount);
         }
 
+        /// <summary>
+        /// Without a valid log the report's header table is empty, and each outlier fence still
+        /// gets its own row below the status row.
+        /// </summary>
+        [Fact]
+        public void Report_WithoutAValidLog_WritesEveryFenceRow()
+        {
+            using (MainForm main = Analyse(false))
+            {
+                main.AnalysisFm.WriteReport("Report.xlsx");
+                using (FileStream fs = File.OpenRead("Report.xlsx"))
+                {
+                    NPOI.SS.UserModel.ISheet sh = new XSSFWorkbook(fs).GetSheetAt(0);
+                    Fence_Define last = Enum.GetValues(typeof(Fence_Define)).Cast<Fence_Define>().Last();
+                    Assert.Equal(Utility.GetDescriptionFromEnumValue(last), sh.GetRow(12 + (int)last).GetCell(10).StringCellValue);
+                }
+                main.Close();
+            }
+        }
+
         [Fact]
         public void Screens_ShowTheAnalysedLogs()
         {

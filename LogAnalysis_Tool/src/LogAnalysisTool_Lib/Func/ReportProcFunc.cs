@@ -2270,7 +2270,7 @@ namespace LogAnalysisTool_Lib.Func
                 // Each fence row is offset from the status row by the enum's integer value.
                 // Fence_Define values must therefore be small and consecutive from 0.
                 int rrr = row_idx + (int)fd;
-                if (sh_Report.GetRow(row_idx) == null)
+                if (sh_Report.GetRow(rrr) == null)
                     sh_Report.CreateRow(rrr);
 
                 range_top = new CellRangeAddress(rrr, rrr, 10, 11);
