@@ -83,6 +83,21 @@ namespace ITS_Studio.Tests
             Site.Click(fm, "uiBtn_StopTest");
             Assert.Equal("0", Instrument()["OUTP1:STAT"]);
 
+            // Random amplitude: new levels within the boxes' range, then the interval from its box
+            // (the settings file gives none) before the next.
+            Site.F<UICheckBox>(fm, "uiChk_RandomAmp").Checked = true;
+            Site.F<Control>(fm, "uiTxt_Random_Amp_High_Max").Text = "5";
+            Site.F<Control>(fm, "uiTxt_Random_Amp_High_Min").Text = "3";
+            Site.F<UIDoubleUpDown>(fm, "uiDouble_RandomIntervalTime").Value = 2;
+            Site.Click(fm, "uiBtn_FixedStart");
+            Site.Pump(0.5);
+            string high = Instrument()["SOUR1:VOLT:HIGH"];
+            Assert.NotEqual("3V", high);
+            Site.Pump(1);
+            Assert.Equal(high, Instrument()["SOUR1:VOLT:HIGH"]);
+            Site.Click(fm, "uiBtn_StopTest");
+            Site.F<UICheckBox>(fm, "uiChk_RandomAmp").Checked = false;
+
             // Sweep 100 to 110 kHz in 5 kHz steps, 1 s each; the main window hears each step.
             Site.Click(fm, "uiBtn_SweepStart");
             Assert.True(Site.WaitFor(() => Instrument()["SOUR1:FREQ"] == "100000" && Instrument()["OUTP1:STAT"] == "1", 2));

@@ -689,10 +689,8 @@ namespace ITS_Studio.AllForms
                 // gives High -7.5 V and Low 2.5 V.
                 Double Low_Amp = (Normailze_X * (Low_Max - Low_Min)) + Low_Min;
                 isActive &= _FuncGen.SetVolt((float)High_Amp, (float)Low_Amp);
-                // The interval is in seconds and comes from _Class. _Class is filled from the
-                // settings file at load and written back only on closing, so edits to the interval
-                // box take effect in the next session.
-                myTool.Delay_ms((long)(this._Class.RandomAmp_IntervalTime * 1000));
+                // The interval is in seconds and is read from its box, like the limits above.
+                myTool.Delay_ms((long)(uiDouble_RandomIntervalTime.Value * 1000));
                 // Shares m_Pause with the sweep. While that event is reset, during each sweep
                 // dwell or while paused, the next amplitude waits for it.
                 m_Pause.WaitOne();
