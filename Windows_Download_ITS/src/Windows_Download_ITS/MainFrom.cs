@@ -922,7 +922,10 @@ namespace Windows_Download_ITS
             {
                 try
                 {
-                    progressBar_Download.Value = 0;
+                    if (progressBar_Download.InvokeRequired)
+                        this.Invoke((MethodInvoker)delegate { progressBar_Download.Value = 0; });
+                    else
+                        progressBar_Download.Value = 0;
                     Uri URI = new Uri(URL + file);
                     string tmp_url = URI.ToString().Replace(GlobeVar.m_RootUrl, "http://xxx/");
                     GlobeVar.WriteLog(string.Format("[Info]     DownloadFromWeb: {0}", tmp_url));
@@ -1091,8 +1094,7 @@ namespace Windows_Download_ITS
                     fm_CustomMessageBox messageDlg = new fm_CustomMessageBox(strText, MessageBox_Status.Info);
                     this.Invoke((MethodInvoker)delegate { messageDlg.ShowDialog(this); });
                     if (!messageDlg.m_continue) Environment.Exit(0);
-                    btn_download.Enabled = false;
-                    AppendMsg("rtb_dbg", Color.Blue, "Start downloading...", true);
+                    this.Invoke((MethodInvoker)delegate { btn_download.Enabled = false; AppendMsg("rtb_dbg", Color.Blue, "Start downloading...", true); });
                     string path = Directory.GetCurrentDirectory();
                     MethodInvoker method = null;
                     for (int i = 0; i < GlobeVar.m_UpdateInfo.Download_List.Count(); ++i)
@@ -1152,10 +1154,10 @@ namespace Windows_Download_ITS
                         }
                     }
                     
-                    AppendMsg("rtb_dbg", Color.Blue, "Download completed...\r\n", true);
+                    this.Invoke((MethodInvoker)delegate { AppendMsg("rtb_dbg", Color.Blue, "Download completed...\r\n", true); });
                     System.IO.File.Delete(path + Path.DirectorySeparatorChar + GlobeVar.m_UpdateInfo.sMainFileName);
 
-                    btn_download.Enabled = true;
+                    this.Invoke((MethodInvoker)delegate { btn_download.Enabled = true; });
                     
                     MethodInvoker hide_method = null;
                     if (hide_method == null)
@@ -1173,7 +1175,7 @@ namespace Windows_Download_ITS
 
                     fm_CustomMessageBox messageDlg1 = new fm_CustomMessageBox(strText1, MessageBox_Status.Check_OK);
                     this.Invoke((MethodInvoker)delegate { messageDlg1.ShowDialog(this); });
-                    Close();
+                    this.Invoke((MethodInvoker)delegate { Close(); });
                 }
                 catch (Exception exp)
                 {
@@ -1181,7 +1183,7 @@ namespace Windows_Download_ITS
                     fm_CustomMessageBox messageDlg = new fm_CustomMessageBox(strText, MessageBox_Status.Warning);
                     this.Invoke((MethodInvoker)delegate { messageDlg.ShowDialog(this); });
                     string ex = string.Format("Error: download failed - {0}", exp.Message);
-                    throw new Exception(ex);
+                    GlobeVar.WriteLog(ex);
                 }
             }
             private void btn_download_Click(object sender, EventArgs e)

@@ -43,6 +43,8 @@ public class FormDriver : MarshalByRefObject
             int i = o.IndexOf('=');
             m_opts[o.Substring(0, i)] = o.Substring(i + 1);
         }
+        // Controls touched from another thread than their own throw, as under a debugger.
+        Control.CheckForIllegalCrossThreadCalls = true;
         foreach (string s in Opt("signin", "").Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
             m_signins.Enqueue(s);
         Thread t = new Thread(Watch);
