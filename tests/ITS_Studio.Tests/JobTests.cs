@@ -90,9 +90,8 @@ namespace ITS_Studio.Tests
             Site.F<Control>(fm, "uiTxt_Random_Amp_High_Min").Text = "3";
             Site.F<UIDoubleUpDown>(fm, "uiDouble_RandomIntervalTime").Value = 2;
             Site.Click(fm, "uiBtn_FixedStart");
-            Site.Pump(0.5);
+            Assert.True(Site.WaitFor(() => Instrument()["SOUR1:VOLT:HIGH"] != "3V", 2));
             string high = Instrument()["SOUR1:VOLT:HIGH"];
-            Assert.NotEqual("3V", high);
             Site.Pump(1);
             Assert.Equal(high, Instrument()["SOUR1:VOLT:HIGH"]);
             Site.Click(fm, "uiBtn_StopTest");
