@@ -922,10 +922,7 @@ namespace Windows_Download_ITS
             {
                 try
                 {
-                    if (progressBar_Download.InvokeRequired)
-                        this.Invoke((MethodInvoker)delegate { progressBar_Download.Value = 0; });
-                    else
-                        progressBar_Download.Value = 0;
+                    UpdateProgressBar(0);
                     Uri URI = new Uri(URL + file);
                     string tmp_url = URI.ToString().Replace(GlobeVar.m_RootUrl, "http://xxx/");
                     GlobeVar.WriteLog(string.Format("[Info]     DownloadFromWeb: {0}", tmp_url));
@@ -973,7 +970,10 @@ namespace Windows_Download_ITS
             }
             private void UpdateProgressBar(int iPercent)
             {
-                progressBar_Download.Value = iPercent;
+                if (progressBar_Download.InvokeRequired)
+                    this.Invoke((MethodInvoker)delegate { progressBar_Download.Value = iPercent; });
+                else
+                    progressBar_Download.Value = iPercent;
             }
             
             private bool UpdateChangeLog(string ToolBaseUrl)
